@@ -1,0 +1,76 @@
+/// <summary>
+/// Channel for lobby tables. 1000 and 1001 report download progress and failure, and 1002 onward
+/// handle table display and lobby navigation.
+/// </summary>
+public class LobbyTableSubject : Subject
+{
+	public const int NotifyKind_Progress = 1000;
+	public const int NotifyKind_DownloadFailed = 1001;
+
+	public const int NotifyKind_SetLuck = 1002;
+	public const int NotifyKind_SetTableVisible = 1003;
+	public const int NotifyKind_SetTableComingSoon = 1004;
+	public const int NotifyKind_SetSTActive = 1005;
+	public const int NotifyKind_GoLobby2 = 1006;
+	public const int NotifyKind_BackLobby1 = 1007;
+	public const int NotifyKind_GoVipLobby = 1008;
+	/// <summary>
+	/// LotteryInfo and BingoInfo also exist in GameStateSubject with different values (1063, 1071).
+	/// Send each kind through its own subject.
+	/// </summary>
+	public const int NotifyKind_LotteryInfo = 1009;
+	public const int NotifyKind_BingoInfo = 1010;
+	public const int NotifyKind_BingoLobbyInfo = 1011;
+	public const int NotifyKind_GoTournamentLobby = 1012;
+	public const int NotifyKind_Slot = 1013;
+	public const int NotifyKind_Mario = 1014;
+
+	public LobbyTableSubject() : base("LobbyTableSubject")
+	{
+	}
+	
+	//SINGLETONE
+	public static LobbyTableSubject Instance {
+		get{
+			return Soloist.instance;
+		}
+	}
+
+	public override SubjectKind getSubjectKind() { return SubjectKind.LOBBY_TABLE; }
+	
+
+	//******************
+	//SINGLETONE SOLOIST 
+	//******************
+	private class Soloist{
+ 		static Soloist() {}
+ 		//變數/方法必須是static的才能從static method來存取
+ 		internal static readonly LobbyTableSubject instance = new LobbyTableSubject(); 
+	}
+}
+
+/// <summary>
+/// The observer attaches itself to LobbyTableSubject when it is constructed. The singleton
+/// registers it once.
+/// </summary>
+public class LobbyTableObs : Observer{
+	public LobbyTableObs(){
+		LobbyTableSubject.Instance.attachObserver( this );
+	}
+	
+	//SINGLETONE
+	public static LobbyTableObs Instance {
+		get{
+			return Soloist.instance;
+		}
+	}
+
+	//******************
+	//SINGLETONE SOLOIST 
+	//******************
+	private class Soloist{
+ 		static Soloist() {}
+ 		//變數/方法必須是static的才能從static method來存取
+ 		internal static readonly LobbyTableObs instance = new LobbyTableObs(); 
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Multiplier and which reels change, using a SlotsVIPReelChange code.
+/// </summary>
+public class SlotsVIPReelChangeInfo {
+    public int multiplier;
+    public int reels;
+}
