@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using TcpNet;
 using UnityEngine;
 
-public class cs_main : cs_proc_base
+public partial class cs_main : cs_proc_base
 {
 
 	private cs_g_message_manager _cs_g_message_manager;
@@ -55,7 +55,6 @@ public class cs_main : cs_proc_base
 	/// </summary>
 	private cs_net_object_data_loader _net_obj_loader;
 	private cs_login_receive_checker _login_receive_checker;
-	private static cs_proc_manager _proc_manager = null;
 	/// <summary>
 	/// Casts whatever proc is registered as "main". _proc_manager must be assigned before this is
 	/// read.
