@@ -68,6 +68,25 @@ public class ActivitySubject : Subject
 /// registration.
 /// </summary>
 public class ActivityObs : Observer{
+	// Kinds as the turntable window reads them.
+	public const int TIME_UP = ActivitySubject.NotifiKind_Open_Turntable;
+	public const int TABLE_TIMEOUT = ActivitySubject.NotifyKind_TimeOut_Turntable;
+	public const int TABLE_GO = ActivitySubject.NotifyKind_Go_Turntable;
+	public const int TABLE_COLLECT = ActivitySubject.NotifyKind_Collect_Turntable;
+	public const int TABLE_COLLECT_COMPLETE = ActivitySubject.NotifyKind_CollectComplete_Turntable;
+	public const int TABLE_COLLECT_FAIL = ActivitySubject.NotifyKind_CollectFail_Turntable;
+	public const int CLOSE = ActivitySubject.NotifyKind_leave_Turntable;
+
+	/// <summary>
+	/// Kinds as the coin bank limit window reads them.
+	/// </summary>
+	public static class notify_kind
+	{
+		public const int OPEN = ActivitySubject.NotifyKind_Open_CoinBank_Limit;
+		public const int COLLECT_COMPLETE = ActivitySubject.NotifyKind_CollectComplete_CoinBank_Limit;
+		public const int LEAVE = ActivitySubject.NotifyKind_leave_CoinBank_Limit;
+	}
+
 	public ActivityObs(){
 		ActivitySubject.Instance.attachObserver( this );
 	}

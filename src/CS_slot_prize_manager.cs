@@ -239,7 +239,7 @@ public class cs_slot_prize_manager : MonoBehaviour
 			{
 				singleReelNumbers = new List<int>();
 				
-				SlotsVIPReelChange.reelLocations [] 
+				int [] 
 				reelCollections = SlotsVIPReelChange.GetSingleReelCollection();
 				for (int i = 0; i < reelCollections.Length; i++) 
 				{

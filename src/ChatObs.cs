@@ -3,6 +3,9 @@
 /// </summary>
 public class ChatObs : Observer
 {
+	// A chat line said at the table.
+	public const int NOTIFY_IS_CHAT_MSG = ChatSubject.NotifyKind_Say;
+
 	public ChatObs()
 	{
 		ChatSubject.Instance.attachObserver(this);

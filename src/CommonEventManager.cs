@@ -50,6 +50,22 @@ public class CommonSubject : Subject
 	public const int NotifyKind_UpdateLuckyBoxInfo = 1059;
 	public const int NotifyKind_GetLuckyBoxReward = 1060;
 	public const int NotifyKind_LuckyBoxBigWinOverCheck = 1062;
+	public const int SUBJ_ITEM_CARD_LIST = 1063;
+	public const int SUBJ_ITEM_CARD_INFO = 1064;
+	public const int SUBJ_INVESTMENT_ENTER = 1099;
+	public const int SUBJ_INVESTMENT_LEAVE = 1100;
+	public const int SUBJ_MONEY_REBOUND = NotifyKind_MoneyReboundData;
+	public const int SUBJ_LUCKY_BOX = NotifyKind_UpdateLuckyBoxInfo;
+	public const int SUBJ_VIP_LEVEL_UP = NotifyKind_UpdateVipInfo;
+
+	/// <summary>
+	/// Kinds by the names cs_main sends them with.
+	/// </summary>
+	public static class EVENT_ID
+	{
+		public const int COMMON_ID_CHECK_MESSAGE = 1101;
+		public const int COMMON_ID_HEAD_SHOT_INFO = NotifyKind_OnReturnBaseInfo;
+	}
 
 	/// <summary>
 	/// The string passed to the base constructor is this subject's name. Each subject class passes
@@ -89,6 +105,26 @@ public class CommonSubject : Subject
 /// also creates the subject if it does not exist yet.
 /// </summary>
 public class CommonObs : Observer{
+	// Kinds as the purchase and coin bank windows read them.
+	public const int NOTIFY_SHOW_IAP = CommonSubject.NotifyKind_ShowInAppPurchase;
+	public const int NOTIFY_HIDE_IAP = CommonSubject.NotifyKind_hideInAppPurchase;
+	public const int NOTIFY_UPDATE_IAP = CommonSubject.NotifyKind_CreatePurchaseList;
+	public const int open_coin_bank_panel = CommonSubject.NotifyKind_ShowCoinBank;
+	public const int close_coin_bank_panel = 1094;
+	public const int open_coin_bank_ui = 1095;
+	public const int check_coin_bank_result = 1096;
+	public const int fake_close_coin_bank_result = 1097;
+	public const int coin_bank_change_vip_was_upgraded = 1098;
+
+	/// <summary>
+	/// Kinds as the VIP window reads them.
+	/// </summary>
+	public static class NotifyKind
+	{
+		public const int PAYMENT_SUCCESS = CommonSubject.NotifyKind_ShowVipInfo;
+		public const int REFRESH_MONEY = CommonSubject.NotifyKind_UpdateVipInfo;
+	}
+
 	public CommonObs(){
 		CommonSubject.Instance.attachObserver( this );
 	}

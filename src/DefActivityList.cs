@@ -1,4 +1,3 @@
-using OnePiecePackage;
 
 /// <summary>
 /// Activity indices 0 to 8.

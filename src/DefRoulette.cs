@@ -10,6 +10,8 @@ internal class DefRoulette
 {
 	public const uint MAX_BET_NUM		= 4;//遊戲畫面下方顯示有幾個按鈕
 	public const uint MAX_SEAT_NUM 		= 6;			//可坐下的玩家數量
+	// Seat roots of the roulette scene, one per seat.
+	public const int MAX_PLAYER_OF_PLAYER_UNIT = RT_MAX_SEAT_NUM;
 	/// <summary>
 	/// Once more than this many past results are kept, older entries are dropped.
 	/// </summary>
@@ -245,5 +247,18 @@ internal class DefRoulette
 		}
 
 		return nParam;
+	}
+
+	/// <summary>
+	/// Coin effects of a win, as the other prize managers number them: -1 none, then copper, silver,
+	/// gold and diamond.
+	/// </summary>
+	public enum COIN_TYPE
+	{
+		NONE = -1,
+		COPPER = 0,
+		SILVER = 1,
+		GOLD = 2,
+		DIAMONG = 3,
 	}
 }

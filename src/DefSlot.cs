@@ -141,6 +141,16 @@ internal class DefSlot
 	public const int TABLE_TOP_LABLE_COMINGSOON = 2;
 
 	/// <summary>
+	/// Slot ids of VIP-show machines the other players' panel lays out on its own. No table gives
+	/// them; they take the ids after the highest slot id src names (97) and DefGame.SLOT_TYPE's.
+	/// </summary>
+	public const int SLOT_ID__MONKEY_TOURNAMENT = 102;
+
+	public const int SLOT_ID__BIG_MONEY_WHEEL = 103;
+
+	public const int SLOT_ID__DIAMOND_DROP = 104;
+
+	/// <summary>
 	/// Reward codes are grouped by hundreds, and the last digit of a plate code gives a count, e.g.
 	/// 803 is scatter with 3 and 705 is wild with 5.
 	/// </summary>

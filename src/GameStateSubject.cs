@@ -5,6 +5,29 @@
 public class GameStateSubject : Subject
 {
 	/// <summary>
+	/// The lottery and bingo kinds by the names cs_main sends them with.
+	/// </summary>
+	public static class SUBJECT_TYPE
+	{
+		public const int LotteryWinPrize = NotifyKind_LotteryBettingHistory;
+		public const int LotteryFrequency = NotifyKind_LotteryFrequencyChart;
+		public const int BINGO_LOBBY_INFO = NotifyKind_BingoLobbyUpdateData;
+		public const int BINGO_INGAME_BASIC_INFO_CHANGE = NotifyKind_BingoInfo;
+		public const int BINGO_INGAME_BUY = NotifyKind_BingoBuy;
+		public const int BINGO_INGAME_GETCARD = NotifyKind_BingoGetCard;
+		public const int BINGO_INGAME_NEW_NUMBER_CALL = NotifyKind_BingoGetBingoNumber;
+		public const int BINGO_INGAME_HIT = NotifyKind_BingoGetHitBingoResponce;
+		public const int BINGO_INGAME_PLAYER_RANK = NotifyKind_BingoGetBingoPlayerRank;
+		public const int BINGO_INGAME_ROUND_RESULT = NotifyKind_BingoGetBingoResult;
+		public const int BINGO_INGAME_GET_ITEMS = NotifyKind_BingoGetItemList;
+		public const int BINGO_INGAME_BUY_ITEM_INFO = NotifyKind_BingoGetItemPackage;
+		public const int BINGO_INGAME_NEXT_ITEM = NotifyKind_BingoGetNextItem;
+		public const int BINGO_INGAME_USE_ITEM_INFO = NotifyKind_BingoUseItem;
+		public const int BINGO_INGAME_SLOT_SPIN = NotifyKind_BingoJpSlotSpin;
+		public const int BINGO_GET_NEW_PRIZE = NotifyKind_BingoGetNewPrize;
+	}
+
+	/// <summary>
 	/// SpinFinish is 999, below the 1000 base that other kinds use. Range checks starting at 1000
 	/// would miss it.
 	/// </summary>
@@ -148,6 +171,28 @@ public class GameStateSubject : Subject
 /// registration.
 /// </summary>
 public class GameStateObs : Observer{
+	// Kinds as the five-card poker panels read them (GameStateSubject's kinds; 1103-1105 are the
+	// next free numbers after the 1095-1102 that the Mario and nine-square panels use).
+	public const int NOTIFY_CHANGE_CARD = GameStateSubject.NotifyKind_Spin;
+	public const int NOTIFY_ADD_GOLD = GameStateSubject.NotifyKind_Gamble;
+	public const int NOTIFY_ADD_GOLD_JUMP = 1103;
+	public const int NOF_WIN_GAME_KIND_SPIN = GameStateSubject.NotifyKind_BonusGame;
+	public const int NOF_WIN_GAME_KIND_ELECTION = GameStateSubject.NotifyKind_BigWin;
+	public const int NOF_WIN_GAME_KIND_JACKPOT = GameStateSubject.NotifyKind_Jackpot;
+	public const int NOF_WIN_GAME_KIND_SLOT = GameStateSubject.NotifyKind_MegaWin;
+	public const int GS_GAME_5pk_START = GameStateSubject.NotifyKind_EnterGamble;
+	public const int GS_GAME_5pk_LOSE = GameStateSubject.NotifyKind_PlayGamble;
+	public const int GS_GAME_5pk_OVER = GameStateSubject.NotifyKind_CollectGamble;
+	public const int GS_GAME_SLOTS_STATE_OVER = GameStateSubject.NotifyKind_Idle;
+
+	public enum Notify {
+		rev_game_state = GameStateSubject.NotifyKind_Idle,
+		rev_winning_info = GameStateSubject.NotifyKind_Spin,
+		cmd_close_bonus = GameStateSubject.NotifyKind_BonusGameEnd,
+		pre_rev_game_state = 1104,
+		rev_game_err_state = 1105,
+	}
+
 	public GameStateObs(){
 		GameStateSubject.Instance.attachObserver( this );
 	}

@@ -58,6 +58,26 @@ public class GiftSubject : Subject
 /// only once.
 /// </summary>
 public class GiftObs : Observer{
+	// 禮物系統送出的通知 (cs_gift_system)
+	public const int RecvBtn_Alert = GiftSubject.NotifyKind_ShowReceiveGift;				// 收到禮物
+	public const int RecvBtn_clearItem = GiftSubject.NotifyKind_InitReceiveGift;
+	public const int RecvBtn_addItem = GiftSubject.NotifyKind_AddReceiveGift;				// (gift)
+	public const int RecvBtn_removeItemInstently = GiftSubject.NotifyKind_RemoveReceiveGift;	// (gift id)
+	public const int RecvBtn_setGiftNum = GiftSubject.NotifyKind_UpdateReceiveGiftNum;		// (數量字串)
+	public const int RecvBtn_setLastRow = GiftSubject.NotifyKind_DisplayHandleGiftResultText;	// (gift id, 訊息)
+	public const int RecvBtn_removeItem = GiftSubject.NotifyKind_ReceiveGiftFinish;			// (gift id)
+	public const int RecvBtn_clearFriendRequestItem = GiftSubject.NotifyKind_InitReceiveFirnedRequestGift;
+	public const int RecvBtn_addFriendRequestItem = GiftSubject.NotifyKind_AddReceiveFirnedRequestGift;
+	public const int RecvBtn_removeFriendRequestItemInstently = GiftSubject.NotifyKind_RemoveReceiveFirnedRequestGift;
+	public const int RecvBtn_setFriendRequestGiftNum = GiftSubject.NotifyKind_UpdateReceiveFirnedRequestGiftNum;
+	public const int RecvBtn_acceptResult = GiftSubject.NotifyKind_DisplayHandleFirnedRequestGiftResultText;
+	public const int RecvBtn_removeFriendRequestItem = GiftSubject.NotifyKind_ReceiveFirnedRequestGiftFinish;
+
+	// 好友選單收到的通知
+	public const int _NTF_DONE_GIFT = GiftSubject.NotifyKind_InitReceiveFirnedRequestGift;
+	public const int _NTF_RECEVIE_GIFT = GiftSubject.NotifyKind_AddReceiveFirnedRequestGift;
+	public const int _NTF_REMOVE_RECEIVE_GIFT = GiftSubject.NotifyKind_RemoveReceiveFirnedRequestGift;
+
 	public GiftObs(){
 		GiftSubject.Instance.attachObserver( this );
 	}

@@ -25,6 +25,14 @@ public class LobbyTableSubject : Subject
 	public const int NotifyKind_Slot = 1013;
 	public const int NotifyKind_Mario = 1014;
 
+	/// <summary>
+	/// Kinds by the names cs_main sends them with.
+	/// </summary>
+	public static class SUBJECT_TYPE
+	{
+		public const int BINGO_LOBBYINFO_UPDATE = NotifyKind_BingoLobbyInfo;
+	}
+
 	public LobbyTableSubject() : base("LobbyTableSubject")
 	{
 	}
@@ -54,6 +62,27 @@ public class LobbyTableSubject : Subject
 /// registers it once.
 /// </summary>
 public class LobbyTableObs : Observer{
+	// Kinds as the lobby and activity windows read them.
+	public const int GO_ACTIVITY = LobbyTableSubject.NotifyKind_Progress;
+	public const int ACTIVITY_DOWNLOAD_FAILED = LobbyTableSubject.NotifyKind_DownloadFailed;
+	public const int GAMEICON_TABLE_CHANGE = LobbyTableSubject.NotifyKind_SetTableVisible;
+	public const int GAMEICON_ACTIVE_CHANGE = LobbyTableSubject.NotifyKind_SetSTActive;
+	public const int HIDE_NGUI_PANEL = LobbyTableSubject.NotifyKind_BackLobby1;
+
+	public static class notify_kind
+	{
+		public const int PROGRESS = LobbyTableSubject.NotifyKind_Progress;
+		public const int DOWNLOAD_FAILED = LobbyTableSubject.NotifyKind_DownloadFailed;
+	}
+
+	public static class list
+	{
+		public const int LEVEL_LIST_POPUP = DefLobbyEvt.OpenRoom;
+		public const int SELECT_LOBBY_POPUP_HIDE = LobbyTableSubject.NotifyKind_BackLobby1;
+		public const int LOBBY_ALL_CLEAR = 1039;
+		public const int LOBBY_SCROLLVIEW_CLEAR = 1040;
+	}
+
 	public LobbyTableObs(){
 		LobbyTableSubject.Instance.attachObserver( this );
 	}

@@ -11,6 +11,27 @@ public class PlayInfoSubject : Subject
 	public const int NotifyKind_SetLotJackpot = 1004;
 	public const int NotifyKind_SetBingoExp = 1005;
 	public const int NotifyKind_SetItemCardEffect = 1006;
+	public const int ACTION_HORSE_INVESTMENT_MONEY = NotifyKind_SetMoney;
+	public const int SHOW_REWARD_VIDEO = 1007;
+
+	/// <summary>
+	/// Kinds by the names cs_main sends them with.
+	/// </summary>
+	public static class EVENT_ID
+	{
+		public const int PLAYINFO_ID_UPDATE_GRADE = NotifyKind_SetMainLevel;
+		public const int PLAYINFO_ID_UPDATE_MONEY = NotifyKind_SetMoney;
+		public const int PLAYINFO_ID_EFFECT_ITEMCARD = NotifyKind_SetItemCardEffect;
+	}
+
+	/// <summary>
+	/// Kinds by the names the bingo window sends them with.
+	/// </summary>
+	public enum eNotifyKind
+	{
+		ADD_PRIZE = NotifyKind_AddMoney,
+		ADD_EXP = NotifyKind_SetBingoExp,
+	}
 
 	/// <summary>
 	/// The name passed here identifies this subject and differs from every other subject's name.
@@ -44,6 +65,11 @@ public class PlayInfoSubject : Subject
 /// exactly once, on first access.
 /// </summary>
 public class PlayInfoObs : Observer{
+	// Kinds as the five-card poker panels read them.
+	public const int NOTIFY_UPDATE_LEVEL = PlayInfoSubject.NotifyKind_SetMainLevel;
+	public const int NOTIFY_UPDATE_GOLD = PlayInfoSubject.NotifyKind_SetMoney;
+	public const int NOTIFY_SHOW_PROFILE_INFO = CommonSubject.NotifyKind_ShowBaseInfo;
+
 	public PlayInfoObs(){
 		PlayInfoSubject.Instance.attachObserver( this );
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Five-card poker send codes, 0 to 15 with no gaps. REQ marks a request and IND a one-way notice.

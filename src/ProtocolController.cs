@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Send-side message codes for the main connection. Each value is a wire id the server must decode

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Sub-codes carried inside CMD_GIFT_HEAD (26). Values run from 0 with no gaps.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// These 98 and 99 reuse numbers from the main receive table, where 98 and 99 are coinbank and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Sub-codes for the small Mario slot table; the separator comments split seat, spin and gamble

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Pachislot send codes; GAMECMD_NONE here has the same name as in Protocol5PokerSend, so use the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Roulette sub-codes; they share small numbers with the other game tables, so they only make sense

@@ -40,6 +40,10 @@ public class SNSInfoSubject : Subject
 /// SNSInfoSubject.
 /// </summary>
 public class SNSInfoObs : Observer{
+	public const int InfoCount = SNSInfoSubject.NotifyKind_UpdateFriendsMenuEffect;		// 好友邀請數 ("0" = 無)
+	public const int _DONE_SNS_INFO = SNSInfoSubject.NotifyKind_ShowFriendsMenu;
+	public const int _DONE_SNS_DEL_FRIEND = SNSInfoSubject.NotifyKind_UpdateSNSInfo;
+
 	public SNSInfoObs(){
 		SNSInfoSubject.Instance.attachObserver( this );
 	}

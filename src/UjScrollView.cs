@@ -520,21 +520,21 @@ public class UjScrollView : UIScrollView {
 
 	public void SetContent<T>(int count, OnItemUpdate<T> setter, bool keepPostiton = false) where T : UnityEngine.Component
 	{
-		SetContent(count, (Transform obj, int idx) => {
+		SetContent(count, (OnItemUpdate)delegate (Transform obj, int idx) {
 			setter(obj.GetComponent<T>(), idx);
 		}, keepPostiton);
 	}
 
 	public void UpdateContent<T>(OnItemUpdate<T> setter) where T : UnityEngine.Component
 	{
-		UpdateContent((Transform obj, int idx) => {
+		UpdateContent((OnItemUpdate)delegate (Transform obj, int idx) {
 			setter(obj.GetComponent<T>(), idx);
 		});
 	}
 
 	public void Reposition<T>(OnItemUpdate<T> setter) where T : UnityEngine.Component
 	{
-		Reposition((Transform obj, int idx) => {
+		Reposition((OnItemUpdate)delegate (Transform obj, int idx) {
 			setter(obj.GetComponent<T>(), idx);
 		});
 	}

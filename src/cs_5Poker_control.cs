@@ -5,6 +5,7 @@ using UnityEngine;
 
 // idle: 5 Poker Game目前狀態
 public class cs_5Poker_control {
+    public const int GAME_ID = DefGameID.FIVEPOKER;
     bool _is_gamble = false;
     bool _is_spin = false;
 

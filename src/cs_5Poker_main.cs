@@ -493,7 +493,7 @@ public class cs_5Poker_main : cs_proc_base
         cs_main.getInstance.getCsAudioM.unloadPatchData();
 
         // BGM & Sound close 
-        _audio.breakMusic();
+        _audio.breakMusic((int)audio_effect_ctrl.IN_GAME_BACKGROUND);
 
         cs_main.getInstance.getCsAudioM.stopEffectSound("slot_big_win_copper");
         cs_main.getInstance.getCsAudioM.stopEffectSound("slot_big_win_silver");
@@ -1277,7 +1277,7 @@ public class cs_5Poker_main : cs_proc_base
 
                 _5PokerMeau.setStartBtnVis(true);
                 _5PokerMeau.setAutoBtnColl(true);
-                _5PokerMeau.resetSelfCoin();
+                _5PokerMeau.resetSelfCoin(0);
 
                 for (int i = 0; i < isChange.Length; i++)
                 {

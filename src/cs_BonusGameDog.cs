@@ -31,7 +31,7 @@ public class cs_BonusGameDog : cs_BonusGameBase {
         dog = new DOG();
         dog.Init(_middle.transform.Find("Dog").gameObject);
 
-        HideScore(_score);
+        HideScore(_score, 10);
 
         _isCreate = true;
     }

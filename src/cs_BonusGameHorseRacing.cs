@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Holoville.HOTween;
 using System.Linq;
-using KingsBoost;
-using P31;
-using Utils;
 using System;
 
 /// <summary>

@@ -277,7 +277,7 @@ public class cs_BonusGameSnowWhite : cs_AbstractBonusGameBase {
 
                     if (_steps == 0) {
                         //有特別處理，是木頭特別長
-                        int len = cs_casino_random.RandomInt(0, 2);
+                        int len = cs_random.RandomInt(0, 2);
                         _moveManager.ShowBoardwalk(len, _steps);
 
                     } else {
@@ -302,11 +302,11 @@ public class cs_BonusGameSnowWhite : cs_AbstractBonusGameBase {
                     // 0.._distance-1 without an empty range.
                     if (_steps == _totalSteps && _steps < _MAX_STEPS) {
 
-                        _distance = cs_casino_random.RandomInt(1, 2);
+                        _distance = cs_random.RandomInt(1, 2);
 
                     } else {
 
-                        _distance = cs_casino_random.RandomInt(0, 2);
+                        _distance = cs_random.RandomInt(0, 2);
 
                     }
 
@@ -339,14 +339,14 @@ public class cs_BonusGameSnowWhite : cs_AbstractBonusGameBase {
                     //結束
                     if (_steps + 1 == _MAX_STEPS) {
 
-                        _distance = cs_casino_random.RandomInt(0, 1);
+                        _distance = cs_random.RandomInt(0, 1);
                         _moveManager.ShowBoardwalkDrown(_distance, _steps);
 
                     } else {
 
                         // The drowned plank is one size shorter than the gap at most, so it
                         // visibly falls short; with _distance 2 it is 0 or 1.
-                        _distance = cs_casino_random.RandomInt(0, (_distance - 1));
+                        _distance = cs_random.RandomInt(0, (_distance - 1));
                         _moveManager.ShowBoardwalkDrown(_distance, _steps);
 
                     }

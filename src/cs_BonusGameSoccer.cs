@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
 
 /// <summary>
 /// Bonus soccer round flow: five shots, each scored from the preset reward rules, then the total is

@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using Holoville.HOTween;
-using FenvoVan;
 
 public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
 {
     private cs_BonusRewardSpaceWars m_BonusRewardSpaceWars = null;
     private int m_ShowPeopleNumber;
+    // One score board a ship: cs_BonusRewardSpaceWars.GetPeopleScore gives a score for each of its 5 ships.
+    private int _people_num = 5;
     private enum ESpaceWarsState
     {
         ST_INITIAL = 0,

@@ -49,6 +49,16 @@ public class cs_BonusGameSuperBowl : cs_AbstractBonusGameBase
 		gameover
 	};
 
+	// Effect sounds, played as "bonus_{n}"; numbered from 1 like the other bonus games' sounds.
+	private enum audio
+	{
+		start = 1,
+		tackle,
+		touchdown,
+		passBall,
+		count
+	};
+
 	private class ENEMY
 	{
 		public GameObject	_enemy;

@@ -244,7 +244,7 @@ public class cs_BonusRewardAladdin : cs_BonusRewardBase
             if (nStoryID == 3)
             {
                 // The key slot is drawn from 1 to _nGold, so at least one gold comes before it.
-                int nKeyIndex = cs_casino_random.RandomInt(1, _nGold);
+                int nKeyIndex = cs_random.RandomInt(1, _nGold);
 
                 _vnItemList[nKeyIndex] = ITEM_KEY;
                 for (i1 = 0; i1 < nKeyIndex; i1++)

@@ -535,7 +535,7 @@ public class cs_BonusRewardBase
 
     public void randomStory(int nMin , int nMax)
     {
-        _gameStoryID = cs_casino_random.RandomInt(nMin, nMax);
+        _gameStoryID = cs_random.RandomInt(nMin, nMax);
     }
 
     public void RandomShuffleArrayIntByIndex(int[] vnVector, int nFromIndex, int nToIndex)

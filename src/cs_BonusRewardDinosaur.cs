@@ -328,7 +328,7 @@ public class cs_BonusRewardDinosaur : cs_BonusRewardBase
                 // Each score except the last takes up to a 30% swing, and the next score pays it
                 // back, so the swings cancel out and the success scores add up to count times the
                 // average.
-                nDiffTemp = ( int )( nAverageScore * cs_casino_random.RandomInt( -30, 30 ) * 0.01 );
+                nDiffTemp = ( int )( nAverageScore * cs_random.RandomInt( -30, 30 ) * 0.01 );
             }
             nPlayScoreSuccess[ i1 ] = nAverageScore + nDiffTemp - nBalance;
             nBalance = nDiffTemp;
@@ -345,7 +345,7 @@ public class cs_BonusRewardDinosaur : cs_BonusRewardBase
             nDiffTemp = 0;
             if( i1 != nPlayScoreFailed.Length - 1 )
             {
-                nDiffTemp = ( int )( nAverageFailedScore * cs_casino_random.RandomInt( -30, 30 ) * 0.01 );
+                nDiffTemp = ( int )( nAverageFailedScore * cs_random.RandomInt( -30, 30 ) * 0.01 );
             }
             nPlayScoreFailed[ i1 ] = nAverageFailedScore + nDiffTemp - nBalance;
             nBalance = nDiffTemp;
@@ -361,12 +361,12 @@ public class cs_BonusRewardDinosaur : cs_BonusRewardBase
         {
             // Hidden scores are display-only and never counted in nTotalShow, so they swing freely
             // without pay-back.
-            nDiffTemp = ( int )( nAverageScore * cs_casino_random.RandomInt( -30, 30 ) * 0.01 );
+            nDiffTemp = ( int )( nAverageScore * cs_random.RandomInt( -30, 30 ) * 0.01 );
             nHiddenScoreSuccess[ i1 ] = nAverageScore + nDiffTemp - nBalance;
         }
         for( i1 = 0; i1 < nHiddenScoreFailed.Length; i1++ )
         {
-            nDiffTemp = ( int )( nAverageFailedScore * cs_casino_random.RandomInt( -30, 30 ) * 0.01 );
+            nDiffTemp = ( int )( nAverageFailedScore * cs_random.RandomInt( -30, 30 ) * 0.01 );
             nHiddenScoreFailed[ i1 ] = nAverageFailedScore + nDiffTemp;
         }
 
@@ -444,7 +444,7 @@ public class cs_BonusRewardDinosaur : cs_BonusRewardBase
         if( _bHasDiamond )
         {
             // The diamond may land on any played slot except the last.
-            _nDiamondIndex = cs_casino_random.RandomInt( 0, _nPlayTimes - 1 );
+            _nDiamondIndex = cs_random.RandomInt( 0, _nPlayTimes - 1 );
         }
     }
 

@@ -39,7 +39,7 @@ public class cs_BonusRewardHalloween : cs_BonusRewardBase
 
 	private void CreatSuccessListByStory() {
 		_bIsSuccess = new List<bool>(3) {false, false, false};
-		int a = cs_casino_random.RandomInt(0, 100);
+		int a = cs_random.RandomInt(0, 100);
 		switch (GetGameStoryID()) {
 			case 1:
 				_bIsSuccess[0] = true;

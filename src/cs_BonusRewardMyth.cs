@@ -99,8 +99,8 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
                 //16, 17,18 點數，或fateLanderIndex在兩側出現，都是錯的，代表玩家選錯邊。
                 _bWillGoHeaven = false; // 有此參數
                 _bWillFall = true;// 有此參數
-                _bHasFate = cs_casino_random.RandomBool(20);
-                _nDiceTotal = _bHasFate ? cs_casino_random.RandomInt(3, 18) : cs_casino_random.RandomInt(16, 18);
+                _bHasFate = cs_random.RandomBool(20);
+                _nDiceTotal = _bHasFate ? cs_random.RandomInt(3, 18) : cs_random.RandomInt(16, 18);
 
                 _nTargetLadder = 1;
 
@@ -112,7 +112,7 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
 
                 _nDiceTotal = 3;
                 // For example, scenario 3 passes with a probability of 3/13 and then moves to 4.
-                _bIsPassFate = cs_casino_random.RandomBool(_nDiceTotal / 13f * 100);
+                _bIsPassFate = cs_random.RandomBool(_nDiceTotal / 13f * 100);
                 _nDiceTotal = _bIsPassFate ? _nDiceTotal + 1 : _nDiceTotal;
 
                 _nTargetLadder = _nDiceTotal;
@@ -132,7 +132,7 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
                 _bHasFate = false;
 
                 _nDiceTotal = GetGameStoryID();
-                _bIsPassFate = cs_casino_random.RandomBool(_nDiceTotal / 14f * 100);
+                _bIsPassFate = cs_random.RandomBool(_nDiceTotal / 14f * 100);
                 _nDiceTotal = _bIsPassFate ? _nDiceTotal + 1 : _nDiceTotal;
 
                 _nTargetLadder = _nDiceTotal;
@@ -140,10 +140,10 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
                 break;
             case 14://作弊但會天堂 make them no fate line because of 16areas and 3fate lines
                 _bWillGoHeaven = true;
-                _bHasFate = cs_casino_random.RandomBool(80);
+                _bHasFate = cs_random.RandomBool(80);
                 // Without a fate selection, the total is fixed at 15, which matches the target
                 // ladder.
-                _nDiceTotal = _bHasFate ? cs_casino_random.RandomInt(3, 18) : 15;
+                _nDiceTotal = _bHasFate ? cs_random.RandomInt(3, 18) : 15;
 
                 _nTargetLadder = 15;
 
@@ -152,8 +152,8 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
             default:
                 _bWillGoHeaven = false;
                 _bWillFall = true;
-                _bHasFate = cs_casino_random.RandomBool(50);
-                _nDiceTotal = _bHasFate ? cs_casino_random.RandomInt(3, 18) : cs_casino_random.RandomInt(16, 18);
+                _bHasFate = cs_random.RandomBool(50);
+                _nDiceTotal = _bHasFate ? cs_random.RandomInt(3, 18) : cs_random.RandomInt(16, 18);
 
                 _nTargetLadder = 1;
 
@@ -187,7 +187,7 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
             {
                 break;
             }
-            _vDice[i] = cs_casino_random.RandomInt(1, 6);
+            _vDice[i] = cs_random.RandomInt(1, 6);
         }
         // The last die takes whatever remains, so the three dice always sum to _nDiceTotal.
         _vDice[_vDice.Length - 1] = _nDiceTotal - _vDice[0] - _vDice[1];
@@ -199,7 +199,7 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
         // changes to 1.
         if (_vDice[0] == 2 && _vDice[1] == 1 && _vDice[2] == 1 && _bIsPassFate)
         {
-            if (cs_casino_random.RandomBool(50)) //命運三階與上天堂會結合，命運三階得骰到1, 2, 1或1, 1, 2才能上天堂，這邊隨機重骰出合法的骰子組合。
+            if (cs_random.RandomBool(50)) //命運三階與上天堂會結合，命運三階得骰到1, 2, 1或1, 1, 2才能上天堂，這邊隨機重骰出合法的骰子組合。
             {
                 _vDice[0] = 1;
                 _vDice[1] = 2;
@@ -281,7 +281,7 @@ public class cs_BonusRewardMyth : cs_BonusRewardBase
         }
 
         // At least one candidate is needed here.
-        int nFateSelection = cs_casino_random.RandomInt(0, (nCandidate-1));
+        int nFateSelection = cs_random.RandomInt(0, (nCandidate-1));
         _nFateLadderIndex = vCandidate[nFateSelection];
     }
 

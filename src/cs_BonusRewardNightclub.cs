@@ -130,7 +130,7 @@ public class cs_BonusRewardNightclub : cs_BonusRewardBase {
 				}
 			}
 
-			_nGetTypeList[1] = cs_casino_random.RandomInt(tmpMinCheckMo, tmpMaxCheckMo);
+			_nGetTypeList[1] = cs_random.RandomInt(tmpMinCheckMo, tmpMaxCheckMo);
 
 			nCheckScore -= _nScoreBoardList[_nGetTypeList[1]];
 			for (int i = 0; i < 8; i++) {
@@ -148,7 +148,7 @@ public class cs_BonusRewardNightclub : cs_BonusRewardBase {
 			//先把3格平均總分數 * 一個不爆表的值，爆表的由後面處理
 			for (int i = 0; i < 3; i ++) {
 				// Each of the three hits starts at 50%-150% of a third of the total.
-				playerGetScore[i] = Mathf.FloorToInt( nMyTotalScore / 3f * (cs_casino_random.RandomInt(5, 15) * 0.1f));
+				playerGetScore[i] = Mathf.FloorToInt( nMyTotalScore / 3f * (cs_random.RandomInt(5, 15) * 0.1f));
 				random10ToTotalScore += playerGetScore[i];
 
 				if (playerGetScore[i] > playerGetScore[maxPlayer]) {

@@ -156,7 +156,7 @@ public class cs_BonusRewardNinja : cs_BonusRewardBase {
 			_vnItemList[1] = ITEM_TYPE_WANA;
 			break;
 		case 4:
-			if (cs_casino_random.RandomBool(50)) {
+			if (cs_random.RandomBool(50)) {
 				_bGetScroll = true;
 				_bUseScroll = true;
 			}
@@ -199,7 +199,7 @@ public class cs_BonusRewardNinja : cs_BonusRewardBase {
 
 			// The first floor gets 1-3 coins and later floors get 1-4; the number can never go
 			// above what is left.
-			nRandGold = i == 0 ? cs_casino_random.RandomInt(1, 3) : cs_casino_random.RandomInt(1, 4);
+			nRandGold = i == 0 ? cs_random.RandomInt(1, 3) : cs_random.RandomInt(1, 4);
 			if (nRandGold > nRemainGold) {
 				nRandGold = nRemainGold;
 			}
@@ -284,7 +284,7 @@ public class cs_BonusRewardNinja : cs_BonusRewardBase {
 		int nRemainGold = _nGold;
 		// Only when the scroll is used is a bomb placed, on floor 1-4; every other floor starts
 		// with one coin.
-		int nWanaPos = _bUseScroll ? cs_casino_random.RandomInt(1, 4) : -1;
+		int nWanaPos = _bUseScroll ? cs_random.RandomInt(1, 4) : -1;
 		for (i = 0; i < 5; i ++) {
 			if (i == nWanaPos) {
 				_vnGoldNum[i] = 0;
@@ -303,7 +303,7 @@ public class cs_BonusRewardNinja : cs_BonusRewardBase {
 		// The 1000-step cap ends the loop even if the coins cannot all be placed.
 		while (nRemainGold > 0 && nLoopPreventNum < 1000) {
 			nLoopPreventNum ++;
-			nRandNum = cs_casino_random.RandomInt(0, 4);
+			nRandNum = cs_random.RandomInt(0, 4);
 
 			int nLoopTimes = 0;
 			// Full floors (4 or more coins) and the bomb floor are stepped over; after 10 steps
@@ -326,11 +326,11 @@ public class cs_BonusRewardNinja : cs_BonusRewardBase {
 		int nBookPos;
 		if (_bUseScroll) {
 			// The book goes on a floor before the bomb.
-			nBookPos = cs_casino_random.RandomInt(0, nWanaPos - 1);
+			nBookPos = cs_random.RandomInt(0, nWanaPos - 1);
 			_vnItemList[nBookPos] = ITEM_TYPE_BOOK;
 		}
 		else if (_bGetScroll) {
-			nBookPos = cs_casino_random.RandomInt(0, 4);
+			nBookPos = cs_random.RandomInt(0, 4);
 			_vnItemList[nBookPos] = ITEM_TYPE_BOOK;
 		}
 	}

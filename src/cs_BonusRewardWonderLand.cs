@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataCenter;
 
 public class cs_BonusRewardWonderLand : cs_BonusRewardBase
 {

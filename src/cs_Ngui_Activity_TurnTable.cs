@@ -82,7 +82,7 @@ sealed public class cs_ngui_activity_turntable : cs_ngui_base
         return false;
     }
 
-    override protected void V_OnNguiBridge(cs.Subject suject, int notify_kind, ArrayList args)
+    override protected void V_OnNguiBridge(Subject suject, int notify_kind, ArrayList args)
     {
         if (suject.getSubjectKind() == SubjectKind.ACTIVITY)
         {
@@ -564,7 +564,7 @@ sealed public class cs_ngui_activity_turntable : cs_ngui_base
             GameObject panel_score = bindGameObject(path);
             UILabel _label = panel_score.GetComponent<UILabel>();
 
-            _label.text = GameMethod.GMethod.conversionCash(tableturn_list[i], 0);
+            _label.text = GMethod.conversionCash(tableturn_list[i], 0);
         }
     }
 

@@ -93,7 +93,7 @@ public class cs_advertising_manager {
 			arg_list.Add(CS_USE_MESSAGE.NEW_UNIQUE_MESSAGE);
 			arg_list.Add(msg);
 			arg_list.Add("ADEffect");
-			cs_main.getInstance.getCsMM.addMessage (cs_message_manager.INDEX_NEW_UNIQUE, arg_list, MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage (cs_g_message_manager.INDEX_NEW_UNIQUE, arg_list, MsgUniqueType.NORMAL);
 			// Cleared after showing, so a second call shows 0 instead of repeating the reward.
 			_ADReward = 0;
 		}
@@ -126,7 +126,7 @@ public class cs_advertising_manager {
 			ArrayList arg_list = new ArrayList();
 			arg_list.Add(CS_USE_MESSAGE.NEW_UNIQUE_MESSAGE);
 			arg_list.Add(msg);
-			cs_main.getInstance.getCsMM.addMessage (cs_message_manager.INDEX_NEW_UNIQUE, arg_list, MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage (cs_g_message_manager.INDEX_NEW_UNIQUE, arg_list, MsgUniqueType.NORMAL);
 		}
 
 		// Reset after every check, so each video result is handled once.
@@ -175,6 +175,6 @@ public class cs_advertising_manager {
 		ArrayList arg_list = new ArrayList();
 		arg_list.Add(CS_USE_MESSAGE.NEW_UNIQUE_MESSAGE);
 		arg_list.Add(msg);
-		cs_main.getInstance.getCsMM.addMessage (cs_message_manager.INDEX_NEW_UNIQUE, arg_list, MsgUniqueType.NORMAL);
+		cs_main.getInstance.getCsMM.addMessage (cs_g_message_manager.INDEX_NEW_UNIQUE, arg_list, MsgUniqueType.NORMAL);
 	}
 }

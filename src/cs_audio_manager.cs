@@ -26,6 +26,21 @@ public class cs_audio_manager : MonoBehaviour
 	private int _current_music = -1;
 	
 	public const int MAX_BONUS_EFFECT = 50;
+	// Roulette effects played as "bonus_{id}": ids 0-37 are the number voices (37 is "00"), the
+	// other roulette sounds follow them.
+	public enum audioKind {
+		INGAME_ROUL_NUM_SINGLE_ZERO = 0,
+		INGAME_ROUL_NUMBER_00 = 37,
+		INGAME_ROUL_RED,
+		INGAME_ROUL_USA_BLACK,
+		INGAME_ROUL_SYS_WHEELSOUND,
+		INGAME_ROUL_MARKER,
+		INGAME_ROUL_COUNT_BEEP,
+		INGAME_ROUL_SYS_NO_MORE_BET,
+		INGAME_ROUL_SYS_PLACE_YOUR_BET,
+		INGAME_ROUL_CHIP_PLACE_BET,
+		INGAME_ROUL_CHIP_PAYOUT,
+	}
 	public const int AUDIO_LOADING = 0;
 	public const int AUDIO_LOGIN = 1;
 	public const int AUDIO_LOBBY = 2;

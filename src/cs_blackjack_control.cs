@@ -9,6 +9,7 @@ using Holoville.HOTween;
 // 主要負責 Blackjack_server 的 TCP-Client control
 public class cs_blackjack_control
 {
+	public const int GAME_ID = DefGameID.BLACKJACK;
 	// storage
 
 	// request: module callback

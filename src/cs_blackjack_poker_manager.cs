@@ -411,7 +411,7 @@ public class cs_blackjack_poker_manager
 		{
 			pile = 0;
 		}
-		cs_blackjack_main.getInstance.setScoreBoardsText(seat * 2 + pile);
+		cs_blackjack_main.getInstance.setScoreBoardsText(seat * 2 + pile, string.Empty);
 		cs_blackjack_main.getInstance.setScoreBoardsShow(seat * 2 + pile, false);
 		if (seat != 5)
 		{
@@ -465,13 +465,13 @@ public class cs_blackjack_poker_manager
 		card.setEnable(true);
 		if (cardPID <= 0)
 		{
-			card.setDark(isDark: true);
+			card.setDark(bDark: true);
 		}
 		else
 		{
-			card.setDark(isDark: false);
+			card.setDark(bDark: false);
 		}
-		card.drawCardIcon(draw: true);
+		card.drawCardIcon(bShow: true);
 		shiftCardPile(seat, pile, uid);
 		float x = _tableCards.getCardX(seat, pile, cardIdx);
 		float y = _tableCards.getCardY(seat, pile, cardIdx);
@@ -518,13 +518,13 @@ public class cs_blackjack_poker_manager
 		card.setEnable(true);
 		if (cardPID <= 0)
 		{
-			card.setDark(isDark: true);
+			card.setDark(bDark: true);
 		}
 		else
 		{
-			card.setDark(isDark: false);
+			card.setDark(bDark: false);
 		}
-		card.drawCardIcon(draw: true);
+		card.drawCardIcon(bShow: true);
 		// A face-down card adds nothing until it is revealed in flipCardToFront.
 		if (cardPID > 0)
 		{

@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class cs_changeshow_data_xml
 {
+	// The VIP change-show modes (getShowType) that cs_slot_manager plays: 1 plate, 2 board, 3 freeze.
+	public enum changeShow { PLATE = 1, BOARD, FREEZE }
+
 	private int 	_id;		
 	private int 	_theme_id;		
 	private int 	_type;

@@ -454,7 +454,7 @@ public class cs_classic_control
 			return;
 		}
 		_slots_result_data[seat_id] = readPacket_spinResult(prt, fastSpin);
-		cs_main.getInstance.getPM.setSpinInfo(seat_id, _slots_result_data[seat_id]);
+		cs_main.getInstance.getPM.setSpinInfo(seat_id, _slots_result_data[seat_id], false);
 		
 		ArrayList spin_message = new ArrayList();
 		spin_message.Add(seat_id);
@@ -577,8 +577,8 @@ public class cs_classic_control
 		// The total byte must be read before the spin result, which follows it on the wire.
 		int total_free_spin = prt.readByte();
 		if (seat_id == player_self_data.SeatID) {
-			if( cs_main.getInstance.getCsAudioM.hasMusic((int)cs_AudioMusicCtrl.BGM_NAME.FREESPIN))
-				cs_main.getInstance.getCsAudioM.playBGMusic((int)cs_AudioMusicCtrl.BGM_NAME.FREESPIN);
+			if( cs_main.getInstance.getCsAudioM.hasMusic(cs_audio_manager.AUDIO_FREESPIN))
+				cs_main.getInstance.getCsAudioM.playBGMusic(cs_audio_manager.AUDIO_FREESPIN);
 			
 			// After the increment, a value of 1 means the server reported zero spins left, so this
 			// free spin is the last one.

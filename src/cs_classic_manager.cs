@@ -7,6 +7,7 @@ using UnityEngine;
 
 public class cs_classic_manager : MonoBehaviour
 {
+	public delegate void spinEndCallback(cs_slots_result_data spin_result);
 	protected spinEndCallback _spinEndCallback;
 
 	// slots服務
@@ -372,12 +373,12 @@ public class cs_classic_manager : MonoBehaviour
 
 			args.Add (this._slot_id);
 
-			cs_main.getInstance.getCsMM.addMessage ((int)MSGWND_TYPE.BIG_WIN, args,MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage ((int)MessageEnum.SMALL_WIN, args,MsgUniqueType.NORMAL);
 			GMethod.askRateUs ();
 
 			// Polls until the message manager's current window is the one queued. If that window
 			// never reaches the front, this coroutine waits forever.
-			while (cs_main.getInstance.getCsMM.GetMsgType () != (int)MSGWND_TYPE.BIG_WIN)
+			while (cs_main.getInstance.getCsMM.GetMsgType () != (int)MessageEnum.SMALL_WIN)
 			{
 				yield return new WaitForSeconds (0.3f);
 			}
@@ -439,11 +440,11 @@ public class cs_classic_manager : MonoBehaviour
 				Debug.Log("playMegaWinCoin : " + this._slots_result_data.win_line_value + " [win_line_value]");
 
 			args.Add (this._slots_result_data.win_line_value);
-			cs_main.getInstance.getCsMM.addMessage ((int)MSGWND_TYPE.MEGA_WIN, args,MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage ((int)MessageEnum.MEGA_WIN, args,MsgUniqueType.NORMAL);
 
 			GMethod.askRateUs ();
 
-			while (cs_main.getInstance.getCsMM.GetMsgType () != (int)MSGWND_TYPE.MEGA_WIN)
+			while (cs_main.getInstance.getCsMM.GetMsgType () != (int)MessageEnum.MEGA_WIN)
 			{
 				yield return new WaitForSeconds (0.3f);
 			}
@@ -495,11 +496,11 @@ public class cs_classic_manager : MonoBehaviour
 				Debug.Log("playJackpotCoin : " + this._slots_result_data.win_line_value + " [win_line_value]");
 
 			args.Add (this._slots_result_data.win_line_value);
-			cs_main.getInstance.getCsMM.addMessage ((int)(MSGWND_TYPE.JACKPOT), args,MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage ((int)(MessageEnum.BIG_WIN), args,MsgUniqueType.NORMAL);
 
 			GMethod.askRateUs ();
 
-			while (cs_main.getInstance.getCsMM.GetMsgType () != (int)MSGWND_TYPE.JACKPOT)
+			while (cs_main.getInstance.getCsMM.GetMsgType () != (int)MessageEnum.BIG_WIN)
 			{
 				yield return new WaitForSeconds (0.3f);
 			}

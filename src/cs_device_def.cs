@@ -194,6 +194,25 @@ class DefGameID {
     public const int MATCH4 = 17;   //Match4
     public const int SHERLOCK = 19;   //Sherlock 福爾摩斯
 
+    // The same game ids by the names the loading scene uses.
+    public const int GAME_ID_CSROOT = LOBBY;
+    public const int GAME_ID_SLOT = SLOT;
+    public const int GAME_ID_BLACKJACK = BLACKJACK;
+    public const int GAME_ID_ROULETTE = ROULETTE;
+    public const int GAME_ID_MARIO_SLOT = SMALLMARIO;
+    public const int GAME_ID_NINE_SQUARE = NINESQUARE;
+    public const int GAME_ID_5POKER = FIVEPOKER;
+    public const int GAME_ID_MATCH4 = MATCH3;
+    public const int GAME_ID_BINGO = BINGO;
+    public const int GAME_ID_PACHI_SLOT = PACHISLOT;
+    public const int GAME_ID_PAYLINE_MAG = PAYLINEMAG;
+    public const int GAME_ID_CLASSIC = CLASSIC;
+    public const int GAME_ID_SCRATCH = SCRATCH;
+    public const int GAME_ID_HORSE = HORSERACING;
+    public const int GAME_ID_DIAMOND_LIGHT = MATCH4;
+    public const int GAME_ID_NINE_SQUARE_LUCKYDINER = SHERLOCK;
+    public const int GAME_ID_HORSE_BET = LOTTERY;
+
     /// <summary>
     /// Maps a bet id to a slot id, then to a machine type, then to a game id. Returns -1 when no
     /// slot data exists for the bet.

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Facebook.Unity;
-using Facebook.MiniJSON;
 
 using LitJson;
 

@@ -10,6 +10,25 @@ using System.Collections.Generic;//需要使用List
 /// </summary>
 public class cs_g_message_manager : MonoBehaviour {
   /// <summary>
+  /// 單一(不重複)訊息用的視窗 id
+  /// </summary>
+  public const int INDEX_NEW_UNIQUE = MessageEnum.TOTO1_OK;
+
+  /// <summary>
+  /// 訊息視窗的種類
+  /// </summary>
+  public static class MSG_KIND {
+    public const int SYSTEM_DIALOG = MessageEnum.TOTO1_OK;
+  }
+
+  /// <summary>
+  /// 訊息內容第一格: 字串來源 (只有確認鈕的系統對話框用本地字串)
+  /// </summary>
+  public static class BUTTON_TYPE {
+    public const int ONLY_CONFIRM = 0;
+  }
+
+  /// <summary>
   /// One queued pop-up request: its id, uniqueness type and the argument list its panel constructor
   /// unpacks by position.
   /// </summary>
@@ -163,7 +182,7 @@ public class cs_g_message_manager : MonoBehaviour {
   /// or already queued. A showing TOURNAMENT pop-up is instead destroyed to make room, without
   /// calling showMessage until the end.
   /// </summary>
-  public void addMessage(int id, ArrayList text, MsgUniqueType type = MsgUniqueType.NORMAL) {
+  public void addMessage(int id, ArrayList text = null, MsgUniqueType type = MsgUniqueType.NORMAL) {
     if (type != MsgUniqueType.NORMAL && isWorkMsg()) {//如果當前有彈出 判斷當前顯示的彈窗是否是同一個類型的
       if (_message_obj.type == MsgUniqueType.TOURNAMENT) {//需要強制刪除當前正在播放的錦標賽結算彈匡
         clearTournamentMessage();

@@ -7,6 +7,12 @@ using TcpNet;
 
 public class cs_game_control
 {
+	// Keys of isAutoSpinSkip (1 big win, 4 free spin, 5-7 bonus games, 8 first hint seen) and the
+	// setting flags client action 42 saves them with (4 big win, 5 free spin, 6 bonus, 7 first hint).
+	public enum AutoSpinType { BIG_WIN = 1, FREE_SPIN = 4, BONUS_GOD_FORTUNE = 5, BONUS = 6, CHRISTMAS_GIFTS = 7, FIRST = 8 }
+	public enum DefISAutoSpinSkip { BigWin = 1, FreeGame = 4, BonusGame = 5, MarioSpecialGame = 6, StampMission = 7, FirstMario = 8 }
+	public enum DefAutoSkipFlag { BigWin = 4, FreeGame = 5, MarioSpecialGame = 6, FirstMario = 7 }
+
 	/// <summary>
 	/// Maps a packet type to its handler. Each type can be registered only once, because
 	/// Dictionary.Add throws on a duplicate key.

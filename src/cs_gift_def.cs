@@ -111,6 +111,33 @@ public class cs_gift_def : MonoBehaviour
 
     public const int GIFT_SYSTEM_BACKSTAGE = 15; // 後台贈送
 
+    // 系統禮物 (item param2) without a value above
+    public const int GIFT_VIP = 13;               // VIP 禮物
+    public const int GIFT_MAIL = 14;              // 系統信件
+    public const int GIFT_CARD_DUMMY_MJ = 16;     // 道具卡
+    public const int GIFT_AFTB_JP_LOTTERY = 17;   // ATM 彩金
+    public const int GIFT_MARQUEE = 18;           // 跑馬燈賽事
+
+    // 系統禮物 REASON, after the player reasons
+    public const int GIFT_TOURNAMENT = 9;         // 競賽獎勵
+    public const int GIFT_ACTIVE_FRIEND = 10;     // 主動索取
+
+    // 處理禮物: 收下
+    public const int GIFT_ACTION_ACCEPT = GIFTHANDLE_ACCEPT;
+
+    // 系統禮物的道具 (item proto), after the friend request gift 598
+    public const int GIFT_ID_TOURNAMENT = 599;
+    public const int GIFT_ID_TOURNAMENT_PLOT = 600;
+    public const int GIFT_ID_TOURNAMENT_BINGO = 601;
+    public const int GIFT_ID_TOURNAMENT_ATM = 602;
+    public const int GIFT_ID_TOURNAMENT_RACCING = 603;
+    public const int GIFT_ID_SCRATCH = 604;
+    public const int GIFT_ID_SCRATCH_TOURNAMENT_BINGO = 605;
+    public const int GIFT_ID_SCRATCH_TOURNAMENT = 606;
+    public const int GIFT_ID_DEAILY_WHEEL = 607;
+    public const int GIFT_ID_CARD_DUMMY_MJ = 608;
+    public const int GIFT_ID_AFTB_JP_LOTTERY = 609;
+
     public const int MAX_GIFT_MESSAGE_LENGTH = 400; // 禮物訊息最長字元數
 
     public const int MAX_RECIPIENT_DAILYGIFT = 50;// 免費禮物一般是一次送50

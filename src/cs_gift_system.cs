@@ -196,7 +196,7 @@ public class cs_gift_system
 		
 		//update gift count
 		if (_mapRecvGiftData.Count > 0 && _bFirstRecvGift) {
-			GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_Alert, null);
+			GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_Alert, null);
 		}
 		
 		updateAvailableGiftNumber(_mapRecvGiftData.Count);
@@ -685,7 +685,7 @@ public class cs_gift_system
 					ArrayList ar = new ArrayList();
 					ar.Add(dfGiftID);
 					ar.Add(language_no);
-					GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_acceptResult, ar);
+					GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_acceptResult, ar);
 					
 					//remove
 					removeFriendRequestGiftAndDestory(dfGiftID);
@@ -695,7 +695,7 @@ public class cs_gift_system
 					ArrayList ar = new ArrayList();
 					ar.Add(dfGiftID);
 					ar.Add(language_no);
-					GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_setLastRow, ar);
+					GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_setLastRow, ar);
 					
 					//remove
 					removeGiftAndReadyDestory(dfGiftID);
@@ -723,7 +723,7 @@ public class cs_gift_system
 				ArrayList ar = new ArrayList();
 				ar.Add(dfGiftID);
 				ar.Add(language_no);
-				GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_setLastRow, ar);
+				GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_setLastRow, ar);
 				
 				//remove
 				removeGiftAndReadyDestory(dfGiftID);
@@ -750,7 +750,7 @@ public class cs_gift_system
 		ArrayList ar = new ArrayList();
 		ar.Add(nGiftID);
 		ar.Add(msg);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_setLastRow, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_setLastRow, ar);
 	}
 	
 	//設置接受訊息
@@ -1187,7 +1187,7 @@ public class cs_gift_system
 
 		ArrayList ar = new ArrayList();
 		ar.Add(sText);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_setGiftNum, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_setGiftNum, ar);
 	}
 
 	void updateFriendRequestGiftNumber(int num)
@@ -1202,9 +1202,9 @@ public class cs_gift_system
 
 		ArrayList ar = new ArrayList();
 		ar.Add(sText);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_setFriendRequestGiftNum, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_setFriendRequestGiftNum, ar);
 
-		SNSInfoSubject.Instance.SubjectNotify(SNSInfoObserveDefine.InfoCount, ar);
+		SNSInfoSubject.Instance.SubjectNotify(SNSInfoObs.InfoCount, ar);
 	}
 
 
@@ -1214,7 +1214,7 @@ public class cs_gift_system
 
 		ArrayList ar = new ArrayList();
 		ar.Add(gift);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_addItem, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_addItem, ar);
 	}
 
 	void addFriendRequestGift(cs_gift_recv_data gift)
@@ -1223,7 +1223,7 @@ public class cs_gift_system
 		
 		ArrayList ar = new ArrayList();
 		ar.Add(gift);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_addFriendRequestItem, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_addFriendRequestItem, ar);
 
 	}
 
@@ -1251,7 +1251,7 @@ public class cs_gift_system
 
 		ArrayList ar = new ArrayList();
 		ar.Add(dfGiftID);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_removeItemInstently, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_removeItemInstently, ar);
 	}
 	
 	public void removeFriendRequestGiftAndDestory(double dfGiftID)
@@ -1260,7 +1260,7 @@ public class cs_gift_system
 
 		ArrayList ar = new ArrayList();
 		ar.Add(dfGiftID);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_removeFriendRequestItemInstently, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_removeFriendRequestItemInstently, ar);
 	}
 
 	/// <summary>
@@ -1274,7 +1274,7 @@ public class cs_gift_system
 		//set ready destory.
 		ArrayList ar = new ArrayList();
 		ar.Add(dfGiftID);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_removeItem, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_removeItem, ar);
 	}
 
 	public void removeFriendRequestGiftAndReadyDestory(double dfGiftID)
@@ -1284,7 +1284,7 @@ public class cs_gift_system
 		//set ready destory.
 		ArrayList ar = new ArrayList();
 		ar.Add(dfGiftID);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_removeFriendRequestItem, ar);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_removeFriendRequestItem, ar);
 	}
 	
 	void clearGift()
@@ -1292,8 +1292,8 @@ public class cs_gift_system
 		_mapRecvGiftData.Clear();
 		_mapRecvFriendRequestGiftData.Clear();
 
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_clearItem, null);
-		GiftSubject.Instance.SubjectNotify(GiftObserveDefine.RecvBtn_clearFriendRequestItem, null);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_clearItem, null);
+		GiftSubject.Instance.SubjectNotify(GiftObs.RecvBtn_clearFriendRequestItem, null);
 	}
 
 	//指删除是送活动卡片

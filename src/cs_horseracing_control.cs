@@ -7,6 +7,7 @@ using Game.Racing;
 
 public class cs_horseracing_control
 {
+    public const int GAME_ID = DefGameID.HORSERACING;
     private bool _is_sitdown;
     private bool _change_room;
     private bool _joinOtherTable;

@@ -27,6 +27,10 @@ public class cs_load_main : cs_proc_base {
   public const int LOAD_STATE_LOGIN_DATA = 1;
   public const int LOAD_STATE_SITDOWN = 2;
   public const int LOAD_STATE_NUM = 3;
+  /// <summary>
+  /// A table change inside a game sits down again at the new table.
+  /// </summary>
+  public const int STATE_CHANGE_SCENE = LOAD_STATE_SITDOWN;
 
   private int _cur_state = 0;
   public int _change_timer = 0;
@@ -183,7 +187,7 @@ public class cs_load_main : cs_proc_base {
 
           // The request is sent once and the state moves to SITDOWN right away. The next frames
           // only poll isSitDown and never send the request again.
-          cs_net_sender_slots.getInstance.sendAction(SLOTS_ACTION.SLOTS_REQ_SIT_DOWN);
+          cs_net_sender_slots.getInstance.sendAction(SLOTS_ACTION.SLOTS_REQ_SIT_DOWN, 0, 0);
           changeState(LOAD_STATE_SITDOWN);
           showLoadingProgress(10);
         }
@@ -271,12 +275,12 @@ public class cs_load_main : cs_proc_base {
           int gameType = DefGameID.GAME_ID_NINE_SQUARE;
           uint table = cs_player_self_data.getInstance.table_Info.getBetID();
           int slotID = cs_xml_data.getInstance.getSlotID((int)table);
-          if (slotID == DefPlateID.SLOT_85_SHERLOCK) {
+          if (slotID == DefNineSquareSlotID.NS_SHERLOCK) {
             gameType = DefGameID.GAME_ID_NINE_SQUARE_LUCKYDINER;
           }
 
           cs_net_sender_slots.getInstance.setGameID = gameType;
-          cs_net_sender_slots.getInstance.sendAction(SLOTS_ACTION.SLOTS_REQ_SIT_DOWN);
+          cs_net_sender_slots.getInstance.sendAction(SLOTS_ACTION.SLOTS_REQ_SIT_DOWN, 0, 0);
           changeState(LOAD_STATE_SITDOWN);
           showLoadingProgress(10);
         }
@@ -357,7 +361,7 @@ public class cs_load_main : cs_proc_base {
 
           pachiSlot_ctrl.setMachineConfig();
 
-          cs_net_sender_pachiSlot.getInstance.sendAction(PACHISLOT_ACTION.PACHISLOT_REQ_SIT_DOWN);
+          cs_net_sender_pachiSlot.getInstance.sendAction(PACHISLOT_ACTION.PACHISLOT_REQ_SIT_DOWN, 0, 0);
           changeState(LOAD_STATE_SITDOWN);
           showLoadingProgress(10);
         }
@@ -430,7 +434,7 @@ public class cs_load_main : cs_proc_base {
 
           cs_net_sender_slots.getInstance.setGameID = DefGameID.GAME_ID_CLASSIC;
 
-          cs_net_sender_slots.getInstance.sendAction(SLOTS_ACTION.SLOTS_REQ_SIT_DOWN);
+          cs_net_sender_slots.getInstance.sendAction(SLOTS_ACTION.SLOTS_REQ_SIT_DOWN, 0, 0);
           changeState(LOAD_STATE_SITDOWN);
           showLoadingProgress(10);
         }
@@ -1259,11 +1263,11 @@ public class cs_load_main : cs_proc_base {
               showLoadingProgress(80);
             } else if (cs_player_self_data.getInstance.table_Info.game_id == DefGameID.GAME_ID_SLOT) {
               fever = (GameObject)asset.LoadAsset("fever");
-            } else if (id == DefRootSlotID.SLOT_ID_DIAMOND_CLASSIC) {
+            } else if (id == DefClassicSlotID.CS_DIAMONDCLASSIC) {
               freeSpinGame = (GameObject)asset.LoadAsset("freeSpinGame");
             }
 
-            if (id == DefPlateID.SLOT_85_SHERLOCK) {
+            if (id == DefNineSquareSlotID.NS_SHERLOCK) {
               freeSpinGame = (GameObject)asset.LoadAsset("freeSpinGame");
               bonusGame = (GameObject)asset.LoadAsset("bonusGame");
               yield return bonusGame;
@@ -2664,19 +2668,19 @@ public class cs_load_main : cs_proc_base {
       string nsBillingBGAltasUiName = string.Empty;
       // Each Nine Square plate has its own billing atlas. An unlisted slot leaves an empty name,
       // which is still added, and it then resolves to a language path with an empty base name.
-      if (slotID == DefPlateID.SLOT_33_XYJ_NINE_SQUARE) {
+      if (slotID == DefNineSquareSlotID.NS_FRUIT) {
         nsBillingBGAltasUiName = "_nine_square_2dui";
-      } else if (slotID == DefPlateID.SLOT_45_XYJ_MAHJONG) {
+      } else if (slotID == DefNineSquareSlotID.NS_MAHJONG) {
         nsBillingBGAltasUiName = "_nine_square_mahjong_2dui";
-      } else if (slotID == DefPlateID.SLOT_57_XYJ_NINESQUARE_OCEAN_STORY) {
+      } else if (slotID == DefNineSquareSlotID.NS_XIYOUJI) {
         nsBillingBGAltasUiName = "_nine_square_xiyouji_2dui";
-      } else if (slotID == DefPlateID.SLOT_59_XYJ_NINESQUARE_ANIMAL_PARADISE) {
+      } else if (slotID == DefNineSquareSlotID.NS_PILI) {
         nsBillingBGAltasUiName = "_nine_square_pili_2dui";
-      } else if (slotID == DefPlateID.SLOT_67_LUCKY_DINER) {
+      } else if (slotID == DefNineSquareSlotID.NS_LUCKYDINER) {
         nsBillingBGAltasUiName = "_nine_square_luckydiner_2dui";
-      } else if (slotID == DefPlateID.SLOT_85_SHERLOCK) {
+      } else if (slotID == DefNineSquareSlotID.NS_SHERLOCK) {
         nsBillingBGAltasUiName = "_nine_square_sherlock_2dui";
-      } else if (slotID == DefPlateID.SLOT_97_NS_LOY_KRATHONG) {
+      } else if (slotID == DefNineSquareSlotID.NS_LOYKRATHONG) {
         nsBillingBGAltasUiName = "_nine_square_loykrathong_2dui";
       }
 
@@ -2704,9 +2708,9 @@ public class cs_load_main : cs_proc_base {
       table = (int)cs_player_self_data.getInstance.table_Info.getBetID();
       slotID = cs_xml_data.getInstance.getSlotID(table);
       string pachiSlotBillingAtlasUiName = string.Empty;
-      if (slotID == DefPlateID.SLOT_64_PACHI_FEVER_DRAGON) {
+      if (slotID == DefPachiSlotID.XIYU) {
         pachiSlotBillingAtlasUiName = "_pachislot_billing_atlas";
-      } else if (slotID == DefPlateID.SLOT_73_PACHI_JOKER_FAIR) {
+      } else if (slotID == DefPachiSlotID.PILI) {
         pachiSlotBillingAtlasUiName = "_pachislot_billing_pili";
       }
 
@@ -2741,7 +2745,7 @@ public class cs_load_main : cs_proc_base {
       }
 
       ret_val.AddRange(new string[] { "_lobby_lang_2dui", "_slot_2dui" });
-      if (slotID == DefRootSlotID.SLOT_ID_DIAMOND_CLASSIC) {
+      if (slotID == DefClassicSlotID.CS_DIAMONDCLASSIC) {
         ret_val.Add("_diamondclassic");
       }
       if (isTournamentOpen && cs_xml_data.getInstance.getSlotData(slotID).getIsTournament == 1) {

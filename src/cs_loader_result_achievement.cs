@@ -1,5 +1,3 @@
-using PlayFab;
-using PlayFab.ClientModels;
 
 /// <summary>
 /// One loaded achievement plus whether it is the current player's.

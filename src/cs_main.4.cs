@@ -897,7 +897,7 @@ public partial class cs_main : cs_proc_base
 		bool isSlotsMini = false;
 		
 		// 小瑪莉冠詞 200
-		if(area_id == (int)EnumGameId.SLOTS_MINI)
+		if(area_id == DefGameID.SMALLMARIO)
 		{
 			isSlotsMini = true;
 			
@@ -908,7 +908,7 @@ public partial class cs_main : cs_proc_base
 			play_bet_id += 200;
 		}
 		
-		if(area_id == (int)EnumGameId.ROULETTE)
+		if(area_id == DefGameID.ROULETTE)
 		{
 			if (GameConfig.DEBUG)
 				Debug.Log("更新輪盤資訊");
@@ -924,7 +924,7 @@ public partial class cs_main : cs_proc_base
 			play_bet_id = cs_xml_data.getInstance.getBetID((int)EnumGameBaseBetID.BET_BASE_ROULETTE);
 		}
 
-		if(area_id == (int)EnumGameId.BLACKJACK)
+		if(area_id == DefGameID.BLACKJACK)
 		{
 			if (GameConfig.DEBUG)
 				Debug.Log("更新21點資訊");
@@ -939,7 +939,7 @@ public partial class cs_main : cs_proc_base
 			play_bet_id = cs_xml_data.getInstance.getBetID((int)EnumGameBaseBetID.BET_BASE_BJ);
 		}
 		
-		if(area_id == (int)EnumGameId.POKER)
+		if(area_id == DefGameID.FIVEPOKER)
 		{
 			if (GameConfig.DEBUG)
 				Debug.Log("更新5Pk資訊");
@@ -948,7 +948,7 @@ public partial class cs_main : cs_proc_base
 			play_bet_id = cs_xml_data.getInstance.getBetID((int)EnumGameBaseBetID.BET_BASE_POKER);
 		}
 		
-		if(area_id == (int)EnumGameId.BINGO)
+		if(area_id == DefGameID.BINGO)
 		{
 			if (GameConfig.DEBUG)
 				Debug.Log("更新Bingo資訊");
@@ -957,7 +957,7 @@ public partial class cs_main : cs_proc_base
 			play_bet_id = cs_xml_data.getInstance.getBetID((int)EnumGameBaseBetID.BET_BASE_BINGO);
 		}
 
-		if(area_id == (int)EnumGameId.DIAMOND)
+		if(area_id == DefGameID.MATCH4)
 		{
 			if (GameConfig.DEBUG)
 				Debug.Log("更新鑽石資訊");

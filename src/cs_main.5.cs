@@ -11,7 +11,6 @@ using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
 
 using Facebook.Unity;
-using Firebase.Analytics;
 using UnityEngine.SceneManagement;
 
 //=============================================================================

@@ -5,10 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Game.Core.Common;
 using UnityEngine.SceneManagement;
-using Game.Mahattan;
-using Firebase;
-using Firebase.Analytics;
-using Torbedex.Lobby;
 using Game.Gamble;
 public partial class cs_main : cs_proc_base
 {

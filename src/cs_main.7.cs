@@ -5,9 +5,7 @@ using Game.Gamble;
 using Game.Core.Data;
 using Game.Racing;
 using System;
-using Soaring.Tinkers;
 using Game.Core.Common;
-using TC.Logic.Core;
 
 public partial class cs_main : cs_proc_base
 {
@@ -1061,7 +1059,7 @@ public abstract class Subject
     _observers.Remove(obs);
   }
 
-  public void SubjectNotify(int subjectKind, ArrayList args)
+  public void SubjectNotify(int subjectKind, ArrayList args = null)
   {
     // The observer list is enumerated directly, so observers must not be attached to or detached
     // from this subject during a notification.

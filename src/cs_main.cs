@@ -72,9 +72,9 @@ public partial class cs_main : cs_proc_base
 						// whether the roulette or the blackjack lock levels are used.
 						if(otherG_id == DefOtherGame.OPEN_MACHINE[1] || otherG_id == DefOtherGame.OPEN_MACHINE[2]){
 							Dictionary<int, int> openTableLv=new Dictionary<int, int>();
-							if(a.getRuleParam(0)==RouletteControl.GAME_ID){
+							if(a.getRuleParam(0)==cs_roulette_control.GAME_ID){
 								openTableLv = cs_xml_data.getInstance.getRouletteLockLV();
-							}else if(a.getRuleParam(0)==BlackJackControl.GAME_ID){
+							}else if(a.getRuleParam(0)==cs_blackjack_control.GAME_ID){
 								openTableLv = cs_xml_data.getInstance.getBlackJackLockLV();
 							}
 							// The lock level table must hold keys 0 to 3. Each table whose lock
@@ -673,29 +673,29 @@ public partial class cs_main : cs_proc_base
 		case 17:
 			_cs_game_control.addSlotsPlayerData(tmp.net_id, tmp);
 			break;
-		case MarioControl.GAME_ID:
+		case cs_mario_control.GAME_ID:
 			_cs_mario_control.addMarioPlayerData(tmp.net_id, tmp);
 			break;
 		case 8:
 		case 19:
 			_cs_nineSquare_control.addSlotsPlayerData(tmp.net_id, tmp);
 			break;
-		case BlackJackControl.GAME_ID:
+		case cs_blackjack_control.GAME_ID:
 			_cs_Bj_control.addPlayerData(tmp.net_id, tmp);
 			break;
-		case RouletteControl.GAME_ID:
+		case cs_roulette_control.GAME_ID:
 			_cs_roulette_control.addRoulettePlayerData(tmp.net_id, tmp);
 			break;
-		case Five_Poker_Control.GAME_ID:
+		case cs_5Poker_control.GAME_ID:
 			_cs_5Poker_control.addPlayerData(tmp.net_id, tmp);
 			break;
-		case Pachislot_Control.GAME_ID:
+		case cs_pachiSlot_control.GAME_ID:
 			_cs_pachislot_control.addPlayerData(tmp.net_id, tmp);
 			break;
 		case 14:
 			_cs_classic_control.addSlotsPlayerData(tmp.net_id, tmp);
 			break;
-		case HorseRacing_Control.GAME_ID:
+		case cs_horseracing_control.GAME_ID:
 			_cs_horseracing_control.addPlayerData(tmp.net_id, tmp);
 			break;
 

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class cs_mario_control
 {
+	public const int GAME_ID = DefGameID.SMALLMARIO;
 	private bool _is_spin;
 	private bool _is_gamble;
 	private bool _autospin_switch;

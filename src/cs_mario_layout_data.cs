@@ -92,7 +92,7 @@ public class cs_mario_layout_data {
     public int GetIconRandomIndex(int nIconType, int nSeed = -1) {
         // A negative seed means pick a fresh random seed, so only a given seed is repeatable.
         if (nSeed < 0) {
-            nSeed = cs_casino_random.RandomInt(0, 10000);
+            nSeed = cs_random.RandomInt(0, 10000);
         }
         // nIconType must be 0..13 or the array access throws.
         int nIconCount = _nLayoutMap[nIconType].Count;
@@ -104,7 +104,7 @@ public class cs_mario_layout_data {
 
         // Assumes RandomIntBySeed includes its upper bound, so nIconCount - 1 is the last valid
         // position.
-        int nTargetID = cs_casino_random.RandomIntBySeed(0, nIconCount - 1, nSeed);
+        int nTargetID = cs_random.RandomIntBySeed(0, nIconCount - 1, nSeed);
         return _nLayoutMap[nIconType][nTargetID];
     } // GetIconRandomIndex
 

@@ -142,7 +142,7 @@ public class cs_net_sender
         _IP = IP;
         _port = port;
         _external_account = external_account;
-        _login_web_type = cs_gs.SOCIAL_TYPE.SOCIAL_TYPE_DEV;
+        _login_web_type = DefLoginType.LOGIN_WEB_TYPE_EXTERNAL_ACC;
         _login_web_UID = string.Empty;
         _login_auth_code = login_auth_code;
 
@@ -661,7 +661,7 @@ public class cs_net_sender
     /// </summary>
     public static int getLoginDeviceType()
     {
-        return e_LoginDeviceType.APPSTORE;  // 先都回appstore的
+        return DefDeviceType.LOGIN_DEVICE_TYPE_IOS;  // 先都回appstore的
     }
 
     public void sendADSource(string ADSource)

@@ -16,6 +16,10 @@ public class cs_net_sender_gift {
 	private const int cmd_gift_handle = 2;
 	private const int cmd_gift_send = 3;
 
+	// sendCmdGiftHandle's handle type: accept, refuse.
+	public const int GIFT_HANDLE_YES = cs_gift_def.GIFTHANDLE_ACCEPT;
+	public const int GIFT_HANDLE_NO = cs_gift_def.GIFTHANDLE_REJECT;
+
 	private static cs_net_sender_gift _instance;
 	public cs_net_sender_gift() {}
 	public static cs_net_sender_gift getInstance {
@@ -56,10 +60,10 @@ public class cs_net_sender_gift {
 		}
 		TcpNet.FlashRequestWithStr request = this.initGiftPacket(cmd_gift_send);
 		
-		request.writeShort(giftData.reasonParam);
-		request.writeShort(giftData.shopID);
-		request.writeShort(giftData.proto);
-		request.writeShort(giftData.count);
+		request.writeShort((int)giftData.reasonParam);
+		request.writeShort((int)giftData.shopID);
+		request.writeShort((int)giftData.proto);
+		request.writeShort((int)giftData.count);
 		// A zero double, a zero short and 400 zero bytes fill fixed fields the server layout
 		// expects before the recipient count.
 		request.writeDouble(0);

@@ -94,4 +94,9 @@ public class cs_net_sender_pachiSlot {
 		
 		TcpNet.cs_net_agent.getInstance.send(request);
 	}
+
+	// Special actions sent with sendAction: after a bonus the client asks for the next state.
+	public enum MarioBossSendType {
+		CS_MARIOBOSS_SLOTGAME_END_REQ = DefPachiSlot.PACHISLOT_ACT_TYPE_REQUEST_NEXT_STATE,
+	}
 }

@@ -23,6 +23,11 @@ public class cs_net_sender_slots {
 	private const int cmd_spin__9xfastspin = 7;
 	private const int cmd_send_freeSpin_result_data = 9;
 
+	// Action codes of sendAction that other screens name; a finished jackpot show asks for the next state.
+	public static class eNetCmdType {
+		public const int COMMAND_TYPE_COMPLETE = DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE;
+	}
+
 	private static int _gameID = 3;
 	/// <summary>
 	/// Setting this changes the game id of every later packet from any caller, because the field is

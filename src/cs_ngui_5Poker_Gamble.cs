@@ -521,7 +521,7 @@ public class cs_ngui_5Poker_gamble : cs_ngui_base
 
 
             cs_main.getInstance.getCsAudioM.closeBGMusicVol(false);
-            cs_main.getInstance.getCsAudioM.playBGMusic(cs_AudioManager.BGM_NORMAL_GAME_task_pass);
+            cs_main.getInstance.getCsAudioM.playBGMusic(cs_audio_manager.AUDIO_SLOT_GAME);
 
             Transitions("Out");
 
@@ -608,7 +608,7 @@ public class cs_ngui_5Poker_gamble : cs_ngui_base
         }
         _number = -1;
 
-        cs_main.getInstance.getCsAudioM.playBGMusic(cs_AudioManager.BGM_GAMBLE_START_JUMP);
+        cs_main.getInstance.getCsAudioM.playBGMusic(cs_audio_manager.AUDIO_GAMBLE);
         visible = true;
         Transitions("In");
     }
@@ -948,7 +948,7 @@ public class cs_ngui_5Poker_gamble : cs_ngui_base
             }
 
             cs_main.getInstance.getCsAudioM.closeBGMusicVol(false);
-            cs_main.getInstance.getCsAudioM.playBGMusic(cs_AudioManager.BGM_NORMAL_GAME_task_pass);
+            cs_main.getInstance.getCsAudioM.playBGMusic(cs_audio_manager.AUDIO_SLOT_GAME);
 
 
             Transitions("Out");

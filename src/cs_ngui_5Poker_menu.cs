@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Holoville.HOTween;
-using obroren.addon;
 
 /// <summary>
 /// Menu panel of the five-card poker table. It routes NGUI clicks, presses and drags to the game
@@ -723,7 +722,7 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
         // Clones a prefab under the panel and copies the prefab's local transform, so the clone
         // appears where the prefab was laid out.
         GameObject go;
-        go = (GameObject)(Instantiate(prefab));
+        go = (GameObject)(GameObject.Instantiate(prefab));
         go.transform.parent = _panelGameObj.transform;
         go.transform.localPosition = prefab.transform.localPosition;
         go.transform.localRotation = prefab.transform.localRotation;
@@ -1431,7 +1430,7 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
     public void createPeepObj(int _index, UnityEngine.Transform _tran)
     {
         GameObject go;
-        go = (GameObject)(Instantiate(peepPrefab));
+        go = (GameObject)(GameObject.Instantiate(peepPrefab));
         go.transform.parent = _tran;
         go.transform.localPosition = new Vector3(10, -35, -2);
         go.transform.localRotation = peepPrefab.transform.localRotation;
@@ -1443,19 +1442,19 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
     {
         for (int i=0;i< peepListGo.Length;i++)
         {
-            Destroy(peepListGo[i]);
+            GameObject.Destroy(peepListGo[i]);
         }
     }
 
     public void destoryPeep(int _index)
     {
-        Destroy(peepListGo[_index]);
+        GameObject.Destroy(peepListGo[_index]);
     }
 
     public void createChangeObj(int _index, UnityEngine.Transform _tran)
     {
         GameObject go;
-        go = (GameObject)(Instantiate(changePrefab));
+        go = (GameObject)(GameObject.Instantiate(changePrefab));
         go.transform.parent = _tran;
         go.transform.localPosition = new Vector3(0, -50, 0);
         go.transform.localRotation = peepPrefab.transform.localRotation;
@@ -1468,13 +1467,13 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
         // The loop bound comes from peepListGo. It matches because both arrays have five slots.
         for (int i=0;i < peepListGo.Length;i++)
         {
-            Destroy(changeListGo[i]);
+            GameObject.Destroy(changeListGo[i]);
         }
     }
 
     public void destoryChange(int _index)
     {
-        Destroy(changeListGo[_index]);
+        GameObject.Destroy(changeListGo[_index]);
     }
 
     /// <summary>
@@ -1486,25 +1485,25 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
         GameObject _otherAward = null;
         switch(_otherAwardType) {
         case 7: //FULLHOUSE
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_FullHouse));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_FullHouse));
             break;
         case 8:
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_FLUSH));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_FLUSH));
             break;
         case 9:
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_STRAIGHT));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_STRAIGHT));
             break;
         case 10:
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_3ofakind));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_3ofakind));
             break;
         case 11:
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_TwoPairs));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_TwoPairs));
             break;
         case 12:
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_HighPair));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_HighPair));
             break;
         case 30:
-            _otherAward = (GameObject)(Instantiate(_prefab_Award_BonusGame));
+            _otherAward = (GameObject)(GameObject.Instantiate(_prefab_Award_BonusGame));
             break;
         case 13:
             //take gamble card
@@ -1521,7 +1520,7 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
             _otherAward.transform.localPosition = new Vector3(0, -450, 0);
             _otherAward.transform.localEulerAngles = Vector3.zero;
             _otherAward.transform.localScale = Vector3.one;
-            Destroy(_otherAward, 2);
+            GameObject.Destroy(_otherAward, 2);
         }
     }
 
@@ -1611,7 +1610,7 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
             tempGo.SetActive(true);
             // Peep effects remove themselves after 2 seconds, and light effects after 0.7 seconds.
             // Neither is tracked in goTitle.
-            Destroy(tempGo, 2);
+            GameObject.Destroy(tempGo, 2);
         }
 
         public void showPokerChangeEx(int cardID, Vector3 _pos)
@@ -1632,7 +1631,7 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
         {
             GameObject tempGo = bindEffect(PokerLightEffect, _pos);
             tempGo.SetActive(true);
-            Destroy(tempGo, 0.7f);
+            GameObject.Destroy(tempGo, 0.7f);
         }
 
         public void showPokerLightEx2(int cardID, Vector3 _pos)
@@ -1650,20 +1649,20 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
 
         public void destoryGoAni(int _index)
         {
-            Destroy(goTitle[_index]);
+            GameObject.Destroy(goTitle[_index]);
         }
 
         public void destoryAllGoAni()
         {
             for (int i=0;i< goTitle.Length;i++)
             {
-                Destroy(goTitle[i]);
+                GameObject.Destroy(goTitle[i]);
             }
         }
 
         private GameObject bindEffect (GameObject _go, Vector3 _pos)
         {
-            GameObject tempGo = (GameObject)(Instantiate(_go));
+            GameObject tempGo = (GameObject)(GameObject.Instantiate(_go));
             tempGo.transform.parent = parent;
             tempGo.transform.localPosition = _pos;
             tempGo.transform.localRotation = _go.transform.localRotation;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
-using GN;
 
 public sealed class cs_ngui_activity_timed_offer : cs_ngui_base
 {

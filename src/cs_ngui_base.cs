@@ -147,7 +147,7 @@ public abstract class cs_ngui_base
 		_panelGameObj.transform.localScale = new Vector3( x , y , _panelGameObj.transform.localScale.z );
 	}
 
-	public void create( string nameID , bool bCreateFinish)
+	public void create( string nameID , bool bCreateFinish = true)
 	{
 		_nameID = nameID;
 		if( bCreateFinish )

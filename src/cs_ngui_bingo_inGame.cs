@@ -1,5 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -654,7 +655,7 @@ public class cs_ngui_bingo_inGame : cs_ngui_base
 		{
 			switch(notify_kind){
 			//bingo tournament
-			case (int)eSEND_TOURNAMENTEVT.BINGO_BOUT:
+			case (int)TournamentSubjectMsg.UPDATE_NOW_DATA:
 				int id = (int)args[0];
 				double pool = (double)args[1];
 				int timer = (int)args[2];
@@ -1927,7 +1928,7 @@ public class cs_ngui_bingo_inGame : cs_ngui_base
 			
 			cs_main.getInstance.getCsBingo.playSound(cs_bingo_control.soundType.Bingo);
 
-			PlayInfoSubject.Instance.SubjectNotify((int)PlayInfoSubject.eNotifyKind.ADD_PRIZE, new ArrayList(){prize});
+			PlayInfoSubject.Instance.SubjectNotify(PlayInfoSubject.NotifyKind_AddMoney, new ArrayList(){prize});
 			_btnBingoClick.transform.GetChild(1).gameObject.SetActive(false);
 		}
 		
@@ -2062,12 +2063,12 @@ public class cs_ngui_bingo_inGame : cs_ngui_base
 			if(_bingoData.bingoCard[index].itemType == eBINGO_ITEM_TYPE.TOKEN)
 			{
 				double money = cs_xml_data.getInstance.GetBingoItemTypeValue(1);
-				PlayInfoSubject.Instance.SubjectNotify((int)PlayInfoSubject.eNotifyKind.ADD_PRIZE, new ArrayList(){money});
+				PlayInfoSubject.Instance.SubjectNotify(PlayInfoSubject.NotifyKind_AddMoney, new ArrayList(){money});
 			}
 			else if (_bingoData.bingoCard[index].itemType == eBINGO_ITEM_TYPE.EXP)
 			{
 				//exp
-				PlayInfoSubject.Instance.SubjectNotify((int)PlayInfoSubject.eNotifyKind.ADD_EXP, null);
+				PlayInfoSubject.Instance.SubjectNotify(PlayInfoSubject.NotifyKind_SetBingoExp, null);
 			}
 			
 			GameObject bground = _bingoBlocks[index].transform.Find("Background").gameObject;

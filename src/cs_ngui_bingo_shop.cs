@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using com.obnoto.util;
-using dc;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
 using UnityEngine;

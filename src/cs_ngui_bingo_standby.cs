@@ -36,7 +36,7 @@ public class cs_ngui_bingo_standby : cs_ngui_base
     float[] _spendTime = new float[] { 0.28f, 0.36f, 0.24f, 0.2f };
     float[] _delayTime = new float[] { 0.18f, 0.26f, 0.14f, 0.1f };
 
-    public cs_ngui_bingo_standby() : base(isPopMenu:false, isToggle:false, serializedFieldDic:null){
+    public cs_ngui_bingo_standby() : base(false, false, null){
 		_prefabName = "inGameBingo/panel_bingo_standby";
 		_pixelPerfect = false;
         
@@ -157,7 +157,7 @@ public class cs_ngui_bingo_standby : cs_ngui_base
         cs_bingo_group_info_data_xml bingoGroupInfo = cs_xml_data.getInstance.getBingoGroupInfoDataByGroupIndex(cs_main.getInstance.getCsBingo.BetSelection);
         // The price is the bet per card times the card count. For example, a bet of 100 with 3
         // cards gives 300.
-        int times = bingoGroupInfo.bet * cards;
+        double times = bingoGroupInfo.bet * cards;
         _label_cardsPrice.text = " " + GMethod.conversionCash(times, 0);
 
     }

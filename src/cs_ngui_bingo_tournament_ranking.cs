@@ -1,9 +1,7 @@
-using DataAccessor;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Util;
 
 public class cs_ngui_bingo_tournament_ranking : cs_ngui_base
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 
 using GameStateMachine;
-using Facebook.MiniJSON;
 using Holoville.HOTween;
 
 public class cs_ngui_blackjack_description : cs_ngui_base {

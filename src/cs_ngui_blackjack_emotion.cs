@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine;
 using GameStateMachine;
 using Holoville.HOTween;
-using Facebook.MiniJSON;
 
 public class cs_ngui_blackjack_emotion : cs_ngui_base {
   private GameObject _dlgInsurrance;

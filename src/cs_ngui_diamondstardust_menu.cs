@@ -2,10 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;//啟用串列
-using DefineCS;
-using PELMEVO_network;//一定要加上這行
 using System.Timers;
-using SimpleFrameWork;
 using Holoville.HOTween;
 
 public class cs_ngui_diamondstardust_menu : cs_ngui_nineSquare_menu
@@ -651,12 +648,12 @@ public class cs_ngui_diamondstardust_menu : cs_ngui_nineSquare_menu
         // sprites under the free spin background.
         if(_label_free_spin != null)
         { 
-            Destroy(_label_free_spin); //刪除前一次的次數
+            GameObject.Destroy(_label_free_spin); //刪除前一次的次數
             _label_free_spin = null;
         }
         if (_label_free_spin != null)
         {
-            Destroy(_label_free_spin);//刪除前一次的次數
+            GameObject.Destroy(_label_free_spin);//刪除前一次的次數
             _label_free_spin = null;
         }
         _label_free_spin = new GameObject();

@@ -3,7 +3,6 @@ using System;
 using Holoville.HOTween;
 using UnityEngine;
 
-using LinqTools;
 using obj_float_int = DefObj.float_int;
 
 /// <summary>

@@ -728,8 +728,8 @@ public sealed class cs_ngui_gift : cs_ngui_base
             // 有bug的禮物剔除掉
             if (string.IsNullOrEmpty(_reciveGift.name.text))
             {
-                Destroy(temp);
-                Destroy(temp1);
+                GameObject.Destroy(temp);
+                GameObject.Destroy(temp1);
                 return;
             }
 
@@ -777,8 +777,8 @@ public sealed class cs_ngui_gift : cs_ngui_base
     /// </summary>
     private void removeReceiveGiftToList(int index) 
     {
-        Destroy(_receive_gift_buffer[index].root);
-        Destroy(_receive_gift_buffer_bg[_receive_gift_buffer_bg.Count - 1]);
+        GameObject.Destroy(_receive_gift_buffer[index].root);
+        GameObject.Destroy(_receive_gift_buffer_bg[_receive_gift_buffer_bg.Count - 1]);
 
         _receive_gift_buffer.RemoveAt(index);
         _receive_gift_buffer_bg.RemoveAt(_receive_gift_buffer_bg.Count - 1);
@@ -902,7 +902,7 @@ public sealed class cs_ngui_gift : cs_ngui_base
         {
             for (int i = 0; i < _gift_friend_buffer.Count; i++)
             {
-                Destroy(_gift_friend_buffer[i].btn);
+                GameObject.Destroy(_gift_friend_buffer[i].btn);
             }
             _gift_friend_buffer.Clear();
             _gift_friend_buffer = null;
@@ -923,11 +923,11 @@ public sealed class cs_ngui_gift : cs_ngui_base
         {
             for (int i = 0; i < _receive_gift_buffer.Count; i++)
             {
-                Destroy(_receive_gift_buffer[i].root);
+                GameObject.Destroy(_receive_gift_buffer[i].root);
             }
             for (int i = 0; i < _receive_gift_buffer_bg.Count; i++)
             {
-                Destroy(_receive_gift_buffer_bg[i]);
+                GameObject.Destroy(_receive_gift_buffer_bg[i]);
             }
             _receive_gift_buffer.Clear();
             _receive_gift_buffer = null;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Holoville.HOTween;
 
-using GameEvent;
 using Game.Core.Common;
 using Game.Core.Data;
 using Game.Gamble;
@@ -831,7 +830,7 @@ public class cs_ngui_horseracing_settle : cs_ngui_base
 
     void JpMoneyPrint(double _jpMoney)
     {
-        TurnScrollValue _jpMoneyJS = _jpMoneyWin.GetComponent<TurnScrollValue>();
+        cs_scroll_value _jpMoneyJS = _jpMoneyWin.GetComponent<cs_scroll_value>();
         _jpMoneyJS.PlayScrollValue(_jpMoney, 3);
         _printDetail[2].SetActive(true);
     }
@@ -840,7 +839,7 @@ public class cs_ngui_horseracing_settle : cs_ngui_base
     {
         _totalWinNoBetLabel.text = string.Empty;
 
-        TurnScrollValue _totalWinScript = _totalWin.GetComponent<TurnScrollValue>();
+        cs_scroll_value _totalWinScript = _totalWin.GetComponent<cs_scroll_value>();
 
         //支持位數
         _totalWinScript.PlayScrollValue(_total, 3);

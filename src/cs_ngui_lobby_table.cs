@@ -8,6 +8,11 @@ using Random = UnityEngine.Random;
 //	Define Data includes slot id, bet id, state for
 public class TableState
 {
+    // Win states of a slot table (cs_slot_manager.changeState).
+    public const int TABLE_WIN = DefSlot.STATE_BIG_WIN;
+    public const int TABLE_FULL_WIN = DefSlot.STATE_MEGA_WIN;
+    public const int TABLE_JACKPOT_WIN = DefSlot.STATE_JACKPOT;
+
     public int nSlotID;
     public int nBetID;
     public eTableState state;

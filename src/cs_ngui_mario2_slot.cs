@@ -1,5 +1,3 @@
-using gamestateObsCore;
-using spaceMo;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

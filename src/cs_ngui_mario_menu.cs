@@ -13,6 +13,12 @@ using Holoville.HOTween.Plugins;
 /// </summary>
 public class cs_ngui_mario_menu : cs_ngui_base
 {
+    // Board kinds of a stake unit's Mario_type: 1 Little Mary, 2 Little Mary 2.
+    public static class MarioType
+    {
+        public const int Mario2 = 2;
+    }
+
     // ==========
     // 邏輯
     // ==========
@@ -504,7 +510,7 @@ public class cs_ngui_mario_menu : cs_ngui_base
         _label_win = bindLabel("menu_info/label_win_num");
         // Buttons start disabled, and the spin-start notice sent below opens the usable ones.
         hideAllButton();
-        setStakeNum((int)_mario_control.BetData.BetValue);
+        setStakeNum(_mario_control.BetData.BetValue);
         setWinNum(0);
 
         // Passes null args so the handler falls back to this player's seat and runs the spin-start
@@ -542,7 +548,7 @@ public class cs_ngui_mario_menu : cs_ngui_base
                     return false;
                 }
                 
-                cs_mario_main.getInstance.onSpin();
+                cs_mario_main.getInstance.onSpin(false);
                 GMethod.CompleteFirstUse("FirstMario", _object_first_play);
             }
             // bet btn
@@ -554,7 +560,7 @@ public class cs_ngui_mario_menu : cs_ngui_base
             else if (e.fromGameObj.Equals(_btn_stakemax) && _btn_stakemax.GetComponent<UIButtonColor>().isEnabled == true)
             {
                 cs_mario_main.getInstance.goMaxStake();
-                cs_mario_main.getInstance.onSpin();
+                cs_mario_main.getInstance.onSpin(false);
             }
             // gamble btn
             else if (e.fromGameObj.Equals(_btn_gamble) && _btn_gamble.GetComponent<UIButtonColor>().isEnabled == true)

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Holoville.HOTween;
-using UnityEngine.EventSystems;
 using Holoville.HOTween.Core;
 /// <summary>
 /// Tournament result panel; it drops in from above with a bounce, takes a screenshot, then closes

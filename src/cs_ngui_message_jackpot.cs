@@ -270,7 +270,7 @@ public sealed class cs_ngui_message_jackpot : cs_ngui_base,cs_ngui_message_autos
             case 19:        //六堵樓
             case 3:         //慢活隨便玩
                 //全破
-                cs_net_sender_slots.getInstance.sendAction(cs_net_sender_slots.eNetCmdType.COMMAND_TYPE_COMPLETE); break;
+                cs_net_sender_slots.getInstance.sendAction(cs_net_sender_slots.eNetCmdType.COMMAND_TYPE_COMPLETE, 0, 0); break;
 
             case 7: //瑪莉歐 - 通知結束大贏提示
                 cs_mario_main.getInstance.OnFinishBigWin(MAIN_FIN_STATE.BIG_WIN); break;

@@ -82,7 +82,7 @@ public class cs_ngui_message_scratch_reward : cs_ngui_base, cs_ngui_message_auto
 		_title.transform.GetComponent<UISprite>().spriteName = prefabPath;
 
 		_label_coin			= _panelGameObj.transform.Find("label_coin").GetComponent<cs_scroll_value>();
-		_label_coin.InitDisplayValue ();
+		_label_coin.InitDisplayValue (0);
 
 		//提高面板位置
 		Vector3 pos = new Vector3(_panelGameObj.transform.localPosition.x,80.0f,_panelGameObj.transform.localPosition.z);

@@ -48,6 +48,8 @@ public sealed class cs_ngui_news : cs_ngui_base {
 	public const int NO_SHOW = 0;
 	public const int FADE_IN = 1;
 	public const int FADE_OUT = 2;
+	// The same states by the names the five-card poker scene reads them.
+	public enum StateList { WAIT_FOR_MSG = NO_SHOW, FRAME_SMALL = FADE_IN, FRAME_READY_TO_SHOW = FADE_OUT }
 
 	/// <summary>
 	/// MAX_SHOW_FRAME and FADE_OUT_TIME are not read in this class. The timer that drives ShowFrame

@@ -313,7 +313,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
                 float RANGE = 360f / NUM_IN_ROULETTE.Length;
                 if (StartSound)
                 {
-                    cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_SYS_WHEELSOUND));
+                    cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_SYS_WHEELSOUND));
                     StartSound = false;
                 }
 
@@ -321,7 +321,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
                 // pockets crossed, not degrees.
                 if ((int)(angle / RANGE) != lastAngle)
                 {
-                    cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_MARKER));
+                    cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_MARKER));
                     lastAngle = (int)(angle / RANGE);
                 }
 
@@ -1213,7 +1213,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
                             // so two cannot write the value at once.
                             CDTween = Holoville.HOTween.HOTween.To(count_down, 1, new Holoville.HOTween.TweenParms().Prop("NowSecFloat", countNum - 1).Ease(Holoville.HOTween.EaseType.Linear));
                             CDTween.Play();
-                            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_COUNT_BEEP));
+                            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_COUNT_BEEP));
                         }
 
                         break;
@@ -1231,7 +1231,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
                         }
 
                         ShowWordVisible(NoMoreBets, SHOW_HIDE);
-                        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_SYS_NO_MORE_BET));
+                        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_SYS_NO_MORE_BET));
 
                         nResult = ((int)args[0]);
                         // Slides the wheel into view before the spin starts.
@@ -1331,7 +1331,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
                         {
                             chips[i].SetEnable(true);
                         }
-                        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_SYS_PLACE_YOUR_BET));
+                        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_SYS_PLACE_YOUR_BET));
 
                         break;
                     }
@@ -1571,17 +1571,17 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
             {
                 if (e.fromGameObj.Equals(Btn_ClearAll))
                 {
-                    cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_CANCEL_BETCHIP);
+                    cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_CANCEL_BETCHIP, 0, 0);
                     return true;
                 }
                 else if (e.fromGameObj.Equals(Btn_Spin))
                 {
-                    cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_SPIN);
+                    cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_SPIN, 0, 0);
                     return true;
                 }
                 else if (e.fromGameObj.Equals(Btn_Rebet))
                 {
-                    cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ROU_USR_REUSE);
+                    cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ROU_USR_REUSE, 0, 0);
                     return true;
                 }
                 else if (e.fromGameObj.Equals(Btn_Teaching))
@@ -1877,7 +1877,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
     {
         _prefabName = "inGameRoulette/panel_roulette_menu";
         _pixelPerfect = false;
-        Subject subject = GameStateObs.Instance;
+        Observer subject = GameStateObs.Instance;
         attachObesrvCb(subject);
     }
     private GameObject SMALL_CHIP_PREF;
@@ -1937,7 +1937,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
         {
             ShowWordVisible(PleaseWait, HIDE);
             ShowWordVisible(PlaceYourBets, SHOW_HIDE);
-            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_SYS_PLACE_YOUR_BET));
+            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_SYS_PLACE_YOUR_BET));
         }
 
         // 贏錢籌碼桿子
@@ -2474,7 +2474,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
             TotalBet.text = GMethod.conversionCashPoint(nTotalBet.ToString(), 3);
         }
 
-        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
+        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
         for (int i = 0; i < num + num2; i++)
         {
             if (i == num + num2 - 1)
@@ -2598,7 +2598,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
             TotalBet.text = GMethod.conversionCashPoint(nTotalBet.ToString(), 3);
         }
 
-        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
+        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
         for (int i = 0; i < num + num2; i++)
         {
             if (i == num + num2 - 1)
@@ -2684,7 +2684,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
         background.transform.localScale = new Vector3(0.5f, 0.5f, 1);
         xPool.transform.localScale = background.transform.localScale;
 
-        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_CHIP_PAYOUT));
+        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_CHIP_PAYOUT));
 
         Holoville.HOTween.HOTween.To(this, 0f, new Holoville.HOTween.TweenParms().Prop("tweenInt", 0).Delay(1f).OnComplete(RouletteDone));
     }
@@ -2696,7 +2696,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
         // then pay seat by seat.
         SayNumber();
         Roulette.Done();
-        cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_PLAY_WIN_EFFECT);
+        cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_PLAY_WIN_EFFECT, 0, 0);
 
         additionTopBG = 0;
         // Never set to true, so every losing pile goes to a random point on a circle of radius 105
@@ -2735,7 +2735,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
 
         if (noOne == false)
         {
-            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
+            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
             Chips_Pole.SetActive(true);
             Chips_Pole.transform.Find("Sprite (Chips_Pole)").GetComponent<UISprite>().alpha = 1;                    // 桿子閃一下
             // Index 6 of the pole arrays is the collect position, used for losing chips. Indices
@@ -2831,7 +2831,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
         // 贏錢加分特效動華
         if (chipPlayerIndex == SeatId + 1)
         {
-            cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_PLAY_WIN_CHIP_EFFECT);
+            cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_PLAY_WIN_CHIP_EFFECT, 0, 0);
 
             string path = "_prefab/tweens/score/add_gold";
             GameObject temp = GMethod.loadPrefab(path);
@@ -2858,7 +2858,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
 
         if (chipPlayerIndex >= 6)
         {
-            cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_PLAY_LIGHT_EFFECT);
+            cs_net_sender_roulette.getInstance.SendAction(ROULETTE_DEF.ACTION_PLAY_LIGHT_EFFECT, 0, 0);
             if (nResult == 0)
             {
                 winAreaLight[0].SetLight(false);
@@ -2921,7 +2921,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
             CPPolePoint = new Vector3(288, 64, -1);
         }
 
-        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
+        cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_CHIP_PLACE_BET));
         float setAngle;
         // Spread grows with the log of the chip count: 1 chip gives 1×, 6 give 2×, 36 give 3×,
         // times 76 by 40 px.
@@ -3006,12 +3006,12 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
     {
         if (nResult == 37)
         {
-            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_NUMBER_00));
+            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_NUMBER_00));
             return;
         }
         if (nResult == 0)
         {
-            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_NUM_SINGLE_ZERO));
+            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_NUM_SINGLE_ZERO));
             return;
         }
         bool isRed = false;
@@ -3019,14 +3019,14 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
         {
             if (nResult == DefRouletteArea.RT_RED_ARRAY[i])
             {
-                cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_RED));
+                cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_RED));
                 isRed = true;
                 break;
             }
         }
         if (!isRed)
         {
-            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_main.getInstance.getCsAudioM.audioKind.INGAME_ROUL_USA_BLACK));
+            cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)cs_audio_manager.audioKind.INGAME_ROUL_USA_BLACK));
         }
 
         Holoville.HOTween.HOTween.To(this, 0f, new Holoville.HOTween.TweenParms().Prop("tweenInt", 0).Delay(0.65f).OnComplete(SayNumber2));

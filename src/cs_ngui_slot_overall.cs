@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Linq.Expressions;
-using P31RestKit;
-using MiniJSON;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
 using Holoville.HOTween.Core;

@@ -202,7 +202,7 @@ public class cs_ngui_vip_info : cs_ngui_base {
     void RefreshTopBar() {
 		// VIP還沒升到滿的時候
 		if (_top_bar != null && _is_change_ui == true) {
-			Destroy(_top_bar);
+			GameObject.Destroy(_top_bar);
 			_top_bar = null;
 		}
 
@@ -272,7 +272,7 @@ public class cs_ngui_vip_info : cs_ngui_base {
             // The old main page always sits at index 0 of _page_data, so it is removed there
             // before destroying it.
             _page_data.RemoveAt(0);
-			Destroy(_page_main);
+			GameObject.Destroy(_page_main);
 			_page_main = null;
         }
 

@@ -285,7 +285,7 @@ public class cs_nineSquare_control {
         // Skip one byte whose value is not used; it must still be consumed to keep the stream
         // aligned.
         prt.readByte();
-        byte bet_size = prt.readByte();
+        byte bet_size = (byte)prt.readByte();
 
         // Always reads five net ids, one per seat, matching the five-slot seat buffer. A zero net
         // id marks an empty seat, which checkSitDown relies on.

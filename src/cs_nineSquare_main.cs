@@ -185,7 +185,7 @@ public class cs_nineSquare_main : cs_proc_base
 
 
         int con = _machineConfig.isTournament;
-        if (con == (int)DefTournament.OPEN && cs_xml_data.getInstance.isTournamentOpen())
+        if (con == DefTournament.TOURNAMENT_ACT_OPEN && cs_xml_data.getInstance.isTournamentOpen())
         {
              _isTournament = true;
         }
@@ -270,7 +270,7 @@ public class cs_nineSquare_main : cs_proc_base
             GameObject slots_script = null;
 
             string nineSquare_name = "_prefab/sm2/inGame/panel_nineSquare_kind";
-            switch ((DefGame)_gameSlotsID)
+            switch (_gameSlotsID)
             {
                 case DefGame.SLOTS_NINESQUARE_MAHJONG:
                 case DefGame.SLOTS_NINESQUARE_SIYOUJI:
@@ -696,7 +696,7 @@ public class cs_nineSquare_main : cs_proc_base
         // connection is up.
         if (Input.GetKeyDown(KeyCode.Escape) && !cs_main.getInstance.getCsMM.isWorkMsg() && cs_net_sender.getInstance.isNetConnected())
         {
-            cs_net_sender.getInstance.sendClientAction(9, (uint)DefClientActionValue.LOBBY, 0);
+            cs_net_sender.getInstance.sendClientAction(9, (int)DefClientActionValue.LOBBY, 0);
         }
 
         if (Input.GetKeyDown(KeyCode.Menu))
@@ -1259,7 +1259,7 @@ public class cs_nineSquare_main : cs_proc_base
         cs_g_assetbundle_manager _am = cs_main.getInstance.getCsAM;
         if (_am != null)
         {
-            GameObject main_object = _main.transform.Find("main_object").gameObject;
+            GameObject main_object = this._main.transform.Find("main_object").gameObject;
             GameObject background_script = (GameObject)_am.data_buffer.getBackground;
 
             GameObject background = Instantiate(background_script) as GameObject;
@@ -1339,7 +1339,7 @@ public class cs_nineSquare_main : cs_proc_base
             cs_main.getInstance.getCsAudioM.loadPatchData_nineSquare(_am.data_buffer.getMusicPatch);
 
             //paytable載入
-            switch ((DefGame)_gameSlotsID)
+            switch (_gameSlotsID)
             {
                 case DefGame.SLOTS_NINESQUARE:
                     _cs_ngui_paytable = new cs_ngui_paytable("panel_paytable_nineSquare");

@@ -466,7 +466,7 @@ public class cs_nineSquare_manager : MonoBehaviour{
 		if(isPlayer){
             if(GameConfig.DEBUG)Debug.Log("GetMsgType (2) : "+cs_main.getInstance.getCsMM.GetMsgType()+" <------------------------");
             if(GameConfig.DEBUG)Debug.Log("_cs_ngui_message_big_win (2) : "+_cs_ngui_message_big_win+" <------------------------");
-            if (_cs_ngui_message_big_win)
+            if (_cs_ngui_message_big_win != null)
             {
                 
 				if(GameConfig.DEBUG)Debug.Log ("停止 big win : (hideCoin now !!)");
@@ -521,7 +521,7 @@ public class cs_nineSquare_manager : MonoBehaviour{
 		
 		if(isPlayer)
         {
-            if (mega_win)
+            if (mega_win != null)
             {
 				if(GameConfig.DEBUG)Debug.Log ("停止 mega_win : (hideCoin now !!)");
 				mega_win.hideCoin();

@@ -7,6 +7,7 @@ using UnityEngine;
 
 public class cs_pachiSlot_control
 {
+	public const int GAME_ID = DefGameID.PACHISLOT;
 	private cs_slots_machine_config _machine_config;
 	// 是否在自動轉動中
 	private bool _autospin_switch;

@@ -19,6 +19,14 @@ public class cs_player_self_data : cs_player_data {
     public int playerState;
 
     /// <summary>
+    /// Values of playerState.
+    /// </summary>
+    public enum PlayerState {
+        POS_LOBBY = 0,
+        POS_GAME = 1,
+    }
+
+    /// <summary>
     /// Holds whichever instance was constructed last; a second construction silently replaces the
     /// first.
     /// </summary>

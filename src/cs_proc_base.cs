@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using TcpNet;
-using Renvoro.Protocol;
 
 
 /// <summary>
@@ -10,6 +9,11 @@ using Renvoro.Protocol;
 /// registered handler is dropped silently.
 /// </summary>
 public class cs_proc_base : MonoBehaviour, INetReceiver {
+
+    /// <summary>
+    /// 進入的 proc: 美容院 (新角色)
+    /// </summary>
+    public const int PROC_BEATY_SALON = 1;
 
     //儲存 key 和函式 key 是response type value 是要呼叫的函式
     private Dictionary<int, ResponseFun> _response_func = new Dictionary<int, ResponseFun>();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TcpNet;
 using System;
-using Renvoro.Protocol;
 
 /// <summary>
 /// Forwards every network and UI event to objProcNow, which must be set before any event arrives or
@@ -16,6 +15,7 @@ public class cs_proc_manager : INetReceiver {
     public static uint LOADING_THEN_DO_SEND_RELOGIN = 2U;
 
     cs_proc_base _obj_proc_now;
+    System.Collections.Generic.Dictionary<string, cs_proc_base> _procs = new System.Collections.Generic.Dictionary<string, cs_proc_base>();
     string _next_scene;
     string _action_type;
     /// <summary>
@@ -30,6 +30,22 @@ public class cs_proc_manager : INetReceiver {
     public  cs_proc_base objProcNow {
         get { return _obj_proc_now;        }
         set { _obj_proc_now    = value;     }
+    }
+
+    /// <summary>
+    /// 登記常駐的 proc (例如 "main")
+    /// </summary>
+    public void addProc(string name, cs_proc_base proc) {
+        _procs[name] = proc;
+    }
+
+    /// <summary>
+    /// 取得以 name 登記的 proc, 沒有則為 null
+    /// </summary>
+    public cs_proc_base getCurProc(string name) {
+        cs_proc_base proc;
+        _procs.TryGetValue(name, out proc);
+        return proc;
     }
 
     /// <summary>

@@ -29,6 +29,20 @@ public class cs_random {
     }
 
     /// <summary>
+    /// 取亂數 nMin ~ nMax (含兩端)
+    /// </summary>
+    public static int RandomInt(int nMin, int nMax) {
+        return UnityEngine.Random.Range(nMin, nMax + 1);
+    }
+
+    /// <summary>
+    /// 以種子取亂數 nMin ~ nMax (含兩端), 同一種子得到同一個值
+    /// </summary>
+    public static int RandomIntBySeed(int nMin, int nMax, int nSeed) {
+        return new System.Random(nSeed).Next(nMin, nMax + 1);
+    }
+
+    /// <summary>
     /// 把所有的值再打亂一次
     /// </summary>
     /// <param name='vVector'>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using TcpNet;
 
 public class cs_roulette_control {
+    public const int GAME_ID = DefGameID.ROULETTE;
     public const uint GAME_STATE_NONE = 0;
     public const uint GAME_STATE_JOIN_GAME = 1;
     public const uint GAME_STATE_NO_BET = 2;

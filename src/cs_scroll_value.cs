@@ -1,6 +1,5 @@
 using UnityEngine;
 using TcpNet;
-using Renvoro.Protocol;
 
 public class cs_scroll_value : MonoBehaviour {
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using TcpNet;
-using Renvoro.Protocol;
-using MiniJSON;
-using Kbdev;
 
 /// <summary>
 /// 載入新角色的Main

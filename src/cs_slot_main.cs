@@ -1466,7 +1466,7 @@ public class cs_slot_main : cs_proc_base
         // condition value logs an error and rejects the bet.
         switch (_betSettingData.condition)
         {
-            case cs_bet_setting_data_xml.OPEN_CONDITION_OR:
+            case (int)DefBetOpenCondition.LV_OPEN:
                 if ((main_level >= _betSettingData.lv)
                     || (vip_lv >= _betSettingData.vip_lv))
                 {
@@ -1482,7 +1482,7 @@ public class cs_slot_main : cs_proc_base
                     }
                 }
                 break;
-            case cs_bet_setting_data_xml.OPEN_CONDITION_AND:
+            case (int)DefBetOpenCondition.LV_AND_VIP_OPEN:
                 if ((main_level >= _betSettingData.lv)
                     && (vip_lv >= _betSettingData.vip_lv))
                 {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 /// </summary>
 public class cs_slot_manager : MonoBehaviour
 {
+	public delegate void spinEndCallback(cs_slots_result_data spin_result);
 	protected spinEndCallback _spinEndCallback;
 	protected cs_slots_result_data _slots_result_data;
 	protected bool _is_free_spin;
@@ -270,7 +271,7 @@ public class cs_slot_manager : MonoBehaviour
         }
 		switch (_state) {
             // 主盤面的時間刻度開始
-			case cs_slot_state.BIGWIN:
+			case DefSlot.STATE_BIG_WIN:
 				// Big win and mega win wait 100 Update frames before showing, and jackpot waits
 				// 15. The guard stops the coroutine from starting again after the threshold.
 				if (_state_frame < 100) {
@@ -283,7 +284,7 @@ public class cs_slot_manager : MonoBehaviour
 					}
 				}
 				break;
-			case cs_slot_state.MEGAWIN:
+			case DefSlot.STATE_MEGA_WIN:
 				if (_state_frame < 100) {
 					_state_frame++;
 					if (_state_frame >= 100) {
@@ -294,7 +295,7 @@ public class cs_slot_manager : MonoBehaviour
 					}
 				}
 				break;
-			case cs_slot_state.JACKPOT:
+			case DefSlot.STATE_JACKPOT:
 				if (_state_frame < 15) {
 					_state_frame++;
 					if (_state_frame >= 15) {
@@ -451,7 +452,7 @@ public class cs_slot_manager : MonoBehaviour
 			// 相當於該玩家的overall時間結束
 			System.Collections.ArrayList arg_list = new System.Collections.ArrayList();
 			arg_list.Add(_seat_id);
-			GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_OVERALLTIME_END_ACTION, arg_list);
+			GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_Slot_Overall, arg_list);
 		} else {
 			// 此時 獎倍是否顯示在 overall移動至中獎的位置裡面
 			getCsSlotPrizeManager().showOtherOverall();
@@ -460,17 +461,17 @@ public class cs_slot_manager : MonoBehaviour
 
 		// Mega is checked before big win. Only when neither applies does this send the round-end
 		// action at once; otherwise the win-coin coroutines take over.
-		if (_slots_result_data.special_event == cs_slot_data.MEGA) {
-			changeState(cs_slot_state.MEGAWIN);
+		if (_slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_MEGA_WIN) {
+			changeState(DefSlot.STATE_MEGA_WIN);
 		}
 		else if (isBigWin()) {
-			changeState(cs_slot_state.BIGWIN);
+			changeState(DefSlot.STATE_BIG_WIN);
 		} else {
 			if (GameConfig.DEBUG) {
 			Debug.Log("playOverallAnimationThenSend 結束準備進入下一個狀態");
 			}
 			if (isPlayer()) {
-				cs_net_sender_slots.getInstance.sendAction(cs_slots_global.SLOT_BASE_SLOT, 0, 0);
+				cs_net_sender_slots.getInstance.sendAction(DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE, 0, 0);
 			}
 		}
 		
@@ -549,7 +550,7 @@ public class cs_slot_manager : MonoBehaviour
 		}
 		
 		if (isPlayer()) {
-			cs_net_sender_slots.getInstance.sendAction(cs_slots_global.SLOT_BASE_SLOT, 0, 0);
+			cs_net_sender_slots.getInstance.sendAction(DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE, 0, 0);
 		}
 	}
 	
@@ -614,7 +615,7 @@ public class cs_slot_manager : MonoBehaviour
 		}
 		
 		if (isPlayer()) {
-			cs_net_sender_slots.getInstance.sendAction(cs_slots_global.SLOT_BASE_SLOT, 0, 0);
+			cs_net_sender_slots.getInstance.sendAction(DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE, 0, 0);
 		}
 	}
 
@@ -653,7 +654,7 @@ public class cs_slot_manager : MonoBehaviour
 			Debug.Log("playLinePrizeAnimationThenSend 結束準備進入下一個狀態");
 		}
 		if (isPlayer()) {
-			cs_net_sender_slots.getInstance.sendAction(cs_slots_global.SLOT_BASE_SLOT, 0, 0);
+			cs_net_sender_slots.getInstance.sendAction(DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE, 0, 0);
 		}
 	}
 	
@@ -706,13 +707,13 @@ public class cs_slot_manager : MonoBehaviour
 			}
 			args.Add(_slot_id);
 
-			cs_main.getInstance.getCsMM.addMessage((int)MsgGlobalType.MSG_TYPE_GAME_BIG_WIN, args, MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage((int)MessageEnum.SMALL_WIN, args, MsgUniqueType.NORMAL);
 
 			GMethod.askRateUs();			
 			
 			// Polls every 0.3 s until the message manager shows the big-win message. This can wait
 			// forever if another message stays on screen.
-			while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MsgGlobalType.MSG_TYPE_GAME_BIG_WIN) {
+			while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MessageEnum.SMALL_WIN) {
 				yield return new WaitForSeconds(0.3f);
 			}
 			
@@ -726,7 +727,7 @@ public class cs_slot_manager : MonoBehaviour
 		System.Collections.ArrayList tempArgs = new System.Collections.ArrayList();
 		tempArgs.Add(_seat_id);
 		
-		GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_BIGWINTIME_END_ACTION, tempArgs);
+		GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_BigWin, tempArgs);
 		// Waits 10% longer than the sound and coin effect before hiding them.
 		yield return new WaitForSeconds(wait_time * 1.1f);
 		
@@ -768,11 +769,11 @@ public class cs_slot_manager : MonoBehaviour
 			}
 			args.Add(_slots_result_data.win_line_value);
 			
-			cs_main.getInstance.getCsMM.addMessage((int)MsgGlobalType.MSG_TYPE_GAME_MAGA_WIN, args, MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage((int)MessageEnum.MEGA_WIN, args, MsgUniqueType.NORMAL);
 
 			GMethod.askRateUs();	
 			
-			while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MsgGlobalType.MSG_TYPE_GAME_MAGA_WIN) {
+			while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MessageEnum.MEGA_WIN) {
 				yield return new WaitForSeconds(0.3f);
 			}
 			
@@ -785,7 +786,7 @@ public class cs_slot_manager : MonoBehaviour
 		System.Collections.ArrayList tempArgs = new System.Collections.ArrayList();
 		tempArgs.Add(_seat_id);
 		
-		GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_MEGAWINTIME_END_ACTION, tempArgs);
+		GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_MegaWin, tempArgs);
 
 		yield return new WaitForSeconds(wait_time * 1.1f);
         
@@ -821,11 +822,11 @@ public class cs_slot_manager : MonoBehaviour
 			}
 			args.Add(_slots_result_data.win_line_value);
 			
-			cs_main.getInstance.getCsMM.addMessage((int)MsgGlobalType.MSG_TYPE_GAME_JACK_POT, args, MsgUniqueType.NORMAL);
+			cs_main.getInstance.getCsMM.addMessage((int)MessageEnum.BIG_WIN, args, MsgUniqueType.NORMAL);
 
 			GMethod.askRateUs();
 			
-			while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MsgGlobalType.MSG_TYPE_GAME_JACK_POT) {
+			while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MessageEnum.BIG_WIN) {
 				yield return new WaitForSeconds(0.3f);
 			}
 			cs_jp = (cs_ngui_message_jackpot)(cs_main.getInstance.getCsMM.GetNguiMessageObj() as cs_ngui_message_jackpot);
@@ -837,7 +838,7 @@ public class cs_slot_manager : MonoBehaviour
 		System.Collections.ArrayList tempArgs = new System.Collections.ArrayList();
 		tempArgs.Add(_seat_id);
 		
-		GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_JACKPOTTIME_END_ACTION, tempArgs);
+		GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_Jackpot, tempArgs);
 		yield return new WaitForSeconds(wait_time * 1.1f);
 			
 		if (isPlayer) {
@@ -865,7 +866,7 @@ public class cs_slot_manager : MonoBehaviour
 				_needShowVipEndAnim = false;
 				
 				// notify Subject
-				GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTS_ISVIPSHOW_ACTION, null);
+				GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_VipSubAnimation, null);
 				
 				// shape cd ,vip cd(9 + randnum1~30 sec)
 				_vipShow.playSubShow_after(_slots_result_data.fastspin);
@@ -886,7 +887,7 @@ public class cs_slot_manager : MonoBehaviour
 				if (rand < rate || _slots_result_data.vipAnim > 0)
 				{//存檔比率 or (一接還傳得獎的vipshow 肯定要開)
 					// notify Subject
-					GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTS_ISVIPSHOW_ACTION, null);
+					GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_VipSubAnimation, null);
 					
 					// shape cd ,vip cd(9 + randnum1~30 sec)
 					_vipShow.playSubShow_before(_slots_result_data.fastspin);
@@ -1049,7 +1050,7 @@ public class cs_slot_manager : MonoBehaviour
 		arg_list.Add(_slot_id);
 		arg_list.Add(true);
 		
-		GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_SHOW_OTHER_VIPSHOW_ACTION, arg_list);
+		GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_VipAnimation, arg_list);
 		
 		yield return new WaitForSeconds(2.6f);
 		
@@ -1065,7 +1066,7 @@ public class cs_slot_manager : MonoBehaviour
 		arg_list.RemoveAt(2);
 		arg_list.Add(false);
 		
-		GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_SHOW_OTHER_VIPSHOW_ACTION, arg_list);
+		GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_VipAnimation, arg_list);
 	}
 	
 	// 外層playSlotAnimation會去呼叫
@@ -1136,14 +1137,14 @@ public class cs_slot_manager : MonoBehaviour
 			// The callback is picked from free spin and jackpot; afterStop calls it once and then
 			// clears it.
 			_spinEndCallback = onSpinComplete;
-			if (slots_result_data.special_event == cs_slot_data.JACKPOT)
+			if (slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_JACKPOT)
 			{
 				_spinEndCallback = onJackpotSpinComplete;
 			}
 		}else
 		{
 			_spinEndCallback = onFreeSpinComplete;
-			if (slots_result_data.special_event == cs_slot_data.JACKPOT)
+			if (slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_JACKPOT)
 			{
 				_spinEndCallback = onJackpotFreeSpinComplete;
 			}
@@ -1228,7 +1229,7 @@ public class cs_slot_manager : MonoBehaviour
 		playSound_reelStop();
 		// Runs only once every plate, including the hidden ones, has stopped.
 		if (_stop_conut == _width * _height) {
-			GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_STOPALLPLATE_ACTION, null);
+			GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_VipSubAnimationFinish, null);
 			
 			if (_isChangeShowSlot && _slots_result_data.vipAnim > 0){
 				
@@ -1304,7 +1305,7 @@ public class cs_slot_manager : MonoBehaviour
 		System.Collections.ArrayList arglist = new System.Collections.ArrayList();
 		arglist.Add(_seat_id);
 		arglist.Add(_slots_result_data.win_line_value);
-		GameStateSubject.Instance.SubjectNotify(cs_slots_global.EVENT_SLOTDATA_STOPALLPANEL_ACTION, arglist);
+		GameStateSubject.Instance.SubjectNotify(GameStateSubject.NotifyKind_SpinFinish, arglist);
 
 		// The overall animation is used when the pay count reaches the configured threshold; a
 		// threshold of 0 turns it off.
@@ -1335,31 +1336,31 @@ public class cs_slot_manager : MonoBehaviour
 					playSound_winScatter();
 					
 					if (isPlayer()) {
-						playSlotAnimation(cs_slots_global.REWARD_PLATE_SCATTER);						
+						playSlotAnimation(DefSlot.REWARD_PLATE_SCATTER);						
 					}
 				}
-				else if (_slots_result_data.special_event == cs_slot_data.JACKPOT) {
+				else if (_slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_JACKPOT) {
 					_animation_name = "playFullPrizeAnimation";
-					changeState(cs_slot_state.JACKPOT);
+					changeState(DefSlot.STATE_JACKPOT);
 					playSound_winJackpot();
 					if (isPlayer()) {
-						playSlotAnimation(cs_slots_global.REWARD_JACKPOT);
+						playSlotAnimation(DefSlot.REWARD_JACKPOT);
 					}
 				}
-				else if (_slots_result_data.special_event == cs_slot_data.MEGA) {
+				else if (_slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_MEGA_WIN) {
 					_animation_name = "playFullPrizeAnimation";
-					changeState(cs_slot_state.MEGAWIN);
+					changeState(DefSlot.STATE_MEGA_WIN);
 					playSound_winLine();
 					if (isPlayer()) {
-						playSlotAnimation(cs_slots_global.REWARD_MEGAWIN);
+						playSlotAnimation(DefSlot.REWARD_MEGAWIN);
 					}
 				}
 				else if (isBigWin()) {
 					_animation_name = "playFullPrizeAnimation";
-					changeState(cs_slot_state.BIGWIN);
+					changeState(DefSlot.STATE_BIG_WIN);
 					playSound_winLine();
 					if (isPlayer()) {
-						playSlotAnimation(cs_slots_global.REWARD_BIGWIN);
+						playSlotAnimation(DefSlot.REWARD_BIGWIN);
 					}
 				}
 				else if (_is_free_spin) {
@@ -1376,10 +1377,10 @@ public class cs_slot_manager : MonoBehaviour
 					if (isPlayer()) {
 						// In a plain win the round-end action is sent at once and the line
 						// animation keeps looping for show.
-						cs_net_sender_slots.getInstance.sendAction(cs_slots_global.SLOT_BASE_SLOT, 0, 0);
+						cs_net_sender_slots.getInstance.sendAction(DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE, 0, 0);
 						
 						playSound_winLine();
-						playSlotAnimation(cs_slots_global.REWARD_NORMAL_PRIZE);
+						playSlotAnimation(DefSlot.REWARD_PLATE_FULLLINES);
 					}
 				}
 				_run_prize_animation = true;
@@ -1387,7 +1388,7 @@ public class cs_slot_manager : MonoBehaviour
 		}else {
 			// With no win, only the local player sends the round-end action.
 			if (isPlayer()) {
-				cs_net_sender_slots.getInstance.sendAction(cs_slots_global.SLOT_BASE_SLOT, 0, 0);
+				cs_net_sender_slots.getInstance.sendAction(DefSlot.SLOTS_ACT_TYPE_REQUEST_NEXT_STATE, 0, 0);
 			}
 		}
 		
@@ -1607,7 +1608,7 @@ public class cs_slot_manager : MonoBehaviour
 		int rew_no = reward_type;
 		
 		switch(reward_type){
-			case (int)cs_slots_global.REWARD_PLATE_BONUS :
+			case (int)DefSlot.REWARD_PLATE_BONUS :
 				
 				int bonus_symbol_num = -1;
 				// The bonus id is the base plus the symbol count in param[0]; otherwise it falls
@@ -1615,7 +1616,7 @@ public class cs_slot_manager : MonoBehaviour
 				if (param != null){
 					if(param.Length == 1){
 						bonus_symbol_num = (int)param[0];
-						bonus_symbol_num = (int)cs_slots_global.REWARD_PLATE_BONUS + bonus_symbol_num;
+						bonus_symbol_num = (int)DefSlot.REWARD_PLATE_BONUS + bonus_symbol_num;
 						
 						if(GameConfig.DEBUG) {Debug.Log("REWARD_PLATE_BONUS");}
 						if(GameConfig.DEBUG) {Debug.Log("bonus reward_no = " + bonus_symbol_num);}
@@ -1624,7 +1625,7 @@ public class cs_slot_manager : MonoBehaviour
 				}
 				
 				break;
-			case (int)cs_slots_global.REWARD_PLATE_SCATTER :
+			case (int)DefSlot.REWARD_PLATE_SCATTER :
 				
 				
 				if(_slots_result_data == null){
@@ -1637,7 +1638,7 @@ public class cs_slot_manager : MonoBehaviour
 				if(s_scatter_symbol_data != null){
 					// The scatter id is the base plus the number of scatter locations.
 					int scatter_symbol_num = s_scatter_symbol_data.loc.Length;
-					scatter_symbol_num = (int)cs_slots_global.REWARD_PLATE_SCATTER + scatter_symbol_num;
+					scatter_symbol_num = (int)DefSlot.REWARD_PLATE_SCATTER + scatter_symbol_num;
 					
 					if(GameConfig.DEBUG) {Debug.Log("REWARD_PLATE_SCATTER");}
 					if(GameConfig.DEBUG) {Debug.Log("scatter symbol num = " + (scatter_symbol_num - 800) );}
@@ -1645,7 +1646,7 @@ public class cs_slot_manager : MonoBehaviour
 				}
 				
 				break;
-			case (int)cs_slots_global.REWARD_BIGWIN :
+			case (int)DefSlot.REWARD_BIGWIN :
 				
 				if(_slots_result_data == null){
 					Debug.LogWarning("_slots_result_data is Null!!!");
@@ -1656,32 +1657,32 @@ public class cs_slot_manager : MonoBehaviour
 				
 				if ((_slots_result_data.win_line_value / total_bet) >= cs_main.getInstance.getCsGc.getMachineConfig.silver_big_win_mul) {
 					if(GameConfig.DEBUG) {Debug.Log("REWARD_BIGWIN_SILVER");}
-					return ((int)cs_slots_global.REWARD_BIGWIN_SILVER);
+					return ((int)DefSlot.REWARD_BIGWIN_SILVER);
 				}else if ((_slots_result_data.win_line_value / total_bet) >= cs_main.getInstance.getCsGc.getMachineConfig.copper_big_win_mul) {
 					if(GameConfig.DEBUG) {Debug.Log("REWARD_BIGWIN_COPPER");}
-					return ((int)cs_slots_global.REWARD_BIGWIN_COPPER);
+					return ((int)DefSlot.REWARD_BIGWIN_COPPER);
 				}
 				break;
 			
-			case (int)cs_slots_global.REWARD_MEGAWIN :
+			case (int)DefSlot.REWARD_MEGAWIN :
 				if(_slots_result_data == null){
 					Debug.LogWarning("_slots_result_data is Null!!!");
 					return rew_no;
 				}
-				if(_slots_result_data.special_event == cs_slot_data.MEGA) {
+				if(_slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_MEGA_WIN) {
 					if(GameConfig.DEBUG) {Debug.Log("REWARD_MEGAWIN");}
-					return ((int)cs_slots_global.REWARD_MEGAWIN);
+					return ((int)DefSlot.REWARD_MEGAWIN);
 				}
 				break;
 			
-			case (int)cs_slots_global.REWARD_JACKPOT :
+			case (int)DefSlot.REWARD_JACKPOT :
 				if(_slots_result_data == null){
 					Debug.LogWarning("_slots_result_data is Null!!!");
 					return rew_no;
 				}	
-				if(_slots_result_data.special_event == cs_slot_data.JACKPOT) {
+				if(_slots_result_data.special_event == DefSlot.SLOTS_SPECIAL_EVENT_JACKPOT) {
 					if(GameConfig.DEBUG) {Debug.Log("REWARD_JACKPOT");}
-					return ((int)cs_slots_global.REWARD_JACKPOT);
+					return ((int)DefSlot.REWARD_JACKPOT);
 				}
 				break;
 		}

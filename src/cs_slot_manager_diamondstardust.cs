@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Lantavio;
 using System;
 
 public class cs_slot_manager_diamondstardust : cs_slot_manager

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameConfigData;
 
 public class cs_slot_manager_fortune : cs_slot_manager
 {

@@ -197,11 +197,11 @@ public class cs_slot_manager_match3 : cs_slot_manager
                 UnityEngine.Debug.LogWarning(_slot_id);
             }
             args.Add(_slot_id);
-            cs_main.getInstance.getCsMM.addMessage((int)NGUIMessageType.BIG_WIN, args, MsgUniqueType.NORMAL);
+            cs_main.getInstance.getCsMM.addMessage((int)MessageEnum.SMALL_WIN, args, MsgUniqueType.NORMAL);
             GMethod.askRateUs();
             // Polls every 0.3 seconds until the message manager is showing the big win popup, so
             // the popup object can be fetched.
-            while (cs_main.getInstance.getCsMM.GetMsgType() != (int)NGUIMessageType.BIG_WIN)
+            while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MessageEnum.SMALL_WIN)
             {
                 yield return new WaitForSeconds(0.3f);
             }
@@ -269,10 +269,10 @@ public class cs_slot_manager_match3 : cs_slot_manager
                 UnityEngine.Debug.Log("playMegaWinCoin : " + total_win + " [win_line_value]");
             }
             args.Add(total_win);
-            cs_main.getInstance.getCsMM.addMessage((int)NGUIMessageType.MEGA_WIN, args, MsgUniqueType.NORMAL);
+            cs_main.getInstance.getCsMM.addMessage((int)MessageEnum.MEGA_WIN, args, MsgUniqueType.NORMAL);
             GMethod.askRateUs();
             // Blocks until the mega win popup is the current message.
-            while (cs_main.getInstance.getCsMM.GetMsgType() != (int)NGUIMessageType.MEGA_WIN)
+            while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MessageEnum.MEGA_WIN)
             {
                 yield return new WaitForSeconds(0.3f);
             }
@@ -331,10 +331,10 @@ public class cs_slot_manager_match3 : cs_slot_manager
                 UnityEngine.Debug.Log("playJackpotCoin : " + total_win + " [win_line_value]");
             }
             args.Add(total_win);
-            cs_main.getInstance.getCsMM.addMessage((int)NGUIMessageType.JACKPOT, args, MsgUniqueType.NORMAL);
+            cs_main.getInstance.getCsMM.addMessage((int)MessageEnum.BIG_WIN, args, MsgUniqueType.NORMAL);
             GMethod.askRateUs();
             // Blocks until the jackpot popup is the current message.
-            while (cs_main.getInstance.getCsMM.GetMsgType() != (int)NGUIMessageType.JACKPOT)
+            while (cs_main.getInstance.getCsMM.GetMsgType() != (int)MessageEnum.BIG_WIN)
             {
                 yield return new WaitForSeconds(0.3f);
             }
@@ -974,13 +974,13 @@ public class cs_slot_manager_match3 : cs_slot_manager
             else if (_slots_result_data.special_event == 1)
             {
                 _animation_name = "playIconPrizeAnimation";
-                changeState((int)TableState.TABLE_JACKPOT_WIN);
+                changeState(DefSlot.STATE_JACKPOT);
                 playSound_winJackpot();
             }
             else if (_slots_result_data.special_event == 2)
             {
                 _animation_name = "playFullPrizeAnimation";
-                changeState((int)TableState.TABLE_FULL_WIN);
+                changeState(DefSlot.STATE_MEGA_WIN);
                 playSound_winLine();
             }
             else if (_is_free_spin)
@@ -1008,7 +1008,7 @@ public class cs_slot_manager_match3 : cs_slot_manager
         else if (cs_main.getInstance.getCsGc.getResultTotalWin[_seat_id] > 0 && isBigWin())
         {
             _animation_name = "playFullPrizeAnimation";
-            changeState((int)TableState.TABLE_WIN);
+            changeState(DefSlot.STATE_BIG_WIN);
             playSound_winLine();
         }
         else if (isPlayer())

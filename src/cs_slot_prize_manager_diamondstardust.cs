@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PreLoadPackage;
 using Holoville.HOTween;
 
 /// <summary>

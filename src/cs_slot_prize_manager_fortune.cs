@@ -1,5 +1,4 @@
 using UnityEngine;
-using PreLoadPackage;
 using System;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TcpNet;
-using Renvoro.Protocol;
 
 /// <summary>
 /// 拉霸機種的設定檔

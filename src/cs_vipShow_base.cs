@@ -66,7 +66,7 @@ public abstract class cs_vipShow_base : MonoBehaviour {
 	{
 		_slotId = slotID;
 
-		List<int> _slot_source_icon_ary = cs_xml_data.getInstance.getVipShowAllFake(_slotId);
+		List<int> _slot_source_icon_ary = new List<int>(cs_xml_data.getInstance.getVipShowAllFake(_slotId));
 		// A template is kept only when its node exists, so _plateAnimList and _symbolIndexList
 		// stay paired by position, and each stored index is the icon id minus one (icon 7 is
 		// stored as 6).

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using NsdSocket;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using System.Net.Sockets;
 namespace TcpNet
 {

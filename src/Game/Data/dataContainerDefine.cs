@@ -1,4 +1,3 @@
-using Tools;
 
 namespace Game.Data
 {

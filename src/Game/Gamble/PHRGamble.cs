@@ -1,7 +1,5 @@
 using UnityEngine;
-using Game.Utility;
 using LitJson;
-using Common.ResourceManagement;
 
 namespace Game.Gamble
 {

@@ -6,7 +6,6 @@ using PolarAVG.GameBehavior;
 using PolarAVG.PlayerBehavior;
 using PolarAVG.FloatingPlateBehavior;
 using PolarAVG.ShoresideBehavior;
-using PolarAVG.RewardBehavior;
 
 namespace PolarAVG.FloeBehavior
 {

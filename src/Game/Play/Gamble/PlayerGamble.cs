@@ -1,11 +1,5 @@
-using Common;
-using Common.ResourceManagement;
 using Game.Core.Common;
-using Game.DispatcherCenter;
 using Game.Gamble;
-using Game.Redis;
-using Game.UI;
-using Game.Utility;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

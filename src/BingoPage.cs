@@ -1,0 +1,7 @@
+/// <summary>
+/// Bingo scene pages (cs_bingo_control.CurPage).
+/// </summary>
+public enum BingoPage
+{
+	INGAME = 1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 禮物的遊戲種類, as betsetting.xml keys them.
+/// </summary>
+public enum CataUseType
+{
+	SCRATCH = DefGameID.SCRATCH,
+}

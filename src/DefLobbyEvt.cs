@@ -1,0 +1,22 @@
+/// <summary>
+/// 大廳用的 LobbyTableSubject 通知代碼.
+/// </summary>
+public static class DefLobbyEvt
+{
+	public const int OnDownloading = 1019;
+	public const int OnFinishDownLoad = 1020;
+	public const int OnLv = 1021;
+	public const int CanOpenGame = 1022;
+	public const int CheckOpenGameButton = 1023;
+	public const int ACTIVITY_ON = 1024;
+	public const int OPEN_SLOTLOBBY = 1025;
+	public const int BACK_OPEN_SLOTLOBBY = 1026;
+	public const int OPEN_HOUSELOBBY = 1027;
+	public const int TIME_TICK = 1028;
+	public const int OPEN_BINGOLOBBY = 1029;
+	public const int OpenSlotLobby = 1030;
+	public const int OpenCircleSlotsLobby = 1031;
+	public const int OPEN_VIPLOBBY = 1032;
+	public const int OPENSLOTLOBBY = 1033;
+	public const int OpenRoom = 1034;
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Kinds of the classic slot's play-state reply (sub-protocol 2); the same numbers as
+/// DefSlot.SLOTS_REQ_TYPE_*.
+/// </summary>
+public enum EM_PLAYSTATE_NTF
+{
+	EM_PLAYSTATE_NTF_SIT_DOWN = (int)DefSlot.SLOTS_REQ_TYPE_PLAYER_SIT_DOWN,
+	EM_PLAYSTATE_NTF_STAND_UP = (int)DefSlot.SLOTS_REQ_TYPE_PLAYER_STAND_UP,
+	EM_PLAYSTATE_NTF_BONUS_GAME_END = (int)DefSlot.SLOTS_REQ_TYPE_BONUS_END,
+	EM_PLAYSTATE_NTF_CAN_BET_RESULT = (int)DefSlot.SLOTS_REQ_TYPE_BUY_PLAYBET_RESPONSE,
+	EM_PLAYSTATE_NTF_CAN_BET = (int)DefSlot.SLOTS_REQ_TYPE_UPDATE_BUY_PLAYBET,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 陣列索引.
+/// </summary>
+public enum EnumArrayIndex
+{
+	zero = 0,
+}

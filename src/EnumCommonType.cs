@@ -1,0 +1,9 @@
+/// <summary>
+/// CommonSubject 的通知代碼.
+/// </summary>
+public enum EnumCommonType
+{
+	COUNT_ACHIEVEMENT = 1086,
+	COUNT_DAY_REWARD = 1087,
+	SET_PLAYER_INFO_RANK = 1088,
+}

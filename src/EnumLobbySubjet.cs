@@ -1,0 +1,7 @@
+/// <summary>
+/// LobbyTableSubject 的通知代碼.
+/// </summary>
+public enum EnumLobbySubjet
+{
+	LOBBY_SUBJECT_ADD_TABLE = 1035,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// PlayInfoSubject 的通知代碼.
+/// </summary>
+public enum EnumPlayInfoType
+{
+	PI_UPDATE_JACKPOT_COINS = 1101,
+	PI_UPDATE_SHARE_REWARD = 1102,
+	PI_UPDATE_TIME_REWARD = 1103,
+}

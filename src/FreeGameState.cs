@@ -1,0 +1,8 @@
+/// <summary>
+/// 免費遊戲的狀態.
+/// </summary>
+public enum FreeGameState
+{
+	NONE,
+	NEXT,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// PlayInfoSubject 的通知代碼.
+/// </summary>
+public enum PlayInfoMsgCode
+{
+	REFRESH_CURRENT_PLAY_GAME_INFO = 1104,
+}

@@ -1,0 +1,219 @@
+// Stand-in for the game server: bingo replies.
+using System.Collections.Generic;
+using System.Threading;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Bingo (cs_net_sender_bingo, raw commands 58-66 → cs_main bingo handlers): the lobby's
+	/// rooms, a room's info, cards bought and cancelled, the numbers called from a seeded
+	/// shuffled 1..75 every few seconds, a daubed number answered, a bingo ranked with no prize,
+	/// the item lists, buy and use, and the exit.
+	/// </summary>
+	public static class Bingo
+	{
+		// Commands (src/ProtocolController.cs ProtocolSend)
+		public const int CMD_GET_BINGO_INFO = 58;
+		public const int CMD_BINGO_BUY_CARD = 59;
+		public const int CMD_BINGO_CANCEL_CARD = 60;
+		public const int CMD_BINGO_HIT_NUMBER = 61;
+		public const int CMD_BINGO_HIT_BINGO = 62;
+		public const int CMD_GET_BINGO_ITEM_INFO = 63;
+		public const int CMD_BUY_BINGO_ITEM = 64;
+		public const int CMD_USE_BINGO_ITEM = 65;
+		public const int CMD_BINGO_INGAME_EXIT = 66;
+
+		// Replies (ProtocolRecv)
+		public const int PRT_BINGO_INFO = 108;
+		public const int PRT_BINGO_BUY_CARD = 109;
+		public const int PRT_BINGO_CANCEL_CARD = 110;
+		public const int PRT_BINGO_CARD_INFO = 111;
+		public const int PRT_BINGO_NUMBER = 112;
+		public const int PRT_BINGO_HIT_BINGO = 113;
+		public const int PRT_BINGO_PLAYER_RANK = 114;
+		public const int PRT_BINGO_CARD_RESULT = 115;
+		public const int PRT_BINGO_ALL_ITEM = 117;
+		public const int PRT_BUY_BINGO_ITEM = 118;
+		public const int PRT_NEXT_BINGO_ITEM = 119;
+		public const int PRT_USE_BINGO_ITEM = 120;
+		public const int PRT_BINGO_LOBBY_INFO = 121;
+
+		/// <summary>SendBingoRequest types: 0 a room's info (value = room), 1 the lobby's rooms.</summary>
+		public const int REQ_ROOM_INFO = 0;
+		public const int REQ_LOBBY_INFO = 1;
+		/// <summary>SendBingoUseItem item 0 asks for the next item's index.</summary>
+		public const int ITEM_INDEX_REQUEST = 0;
+
+		public const int ROOMS = 4;
+		public const int CELLS = 25;            // cs_bingo_card_data.bingoCard
+		public const int FREE_CELL = 12;
+		public const int BALLS = 75;
+		public const int CALL_MS = 3000;
+		public const int BUY_ITEMS = 10;        // the item list of a bought package
+		public const int NICKNAME_BYTES = 33, WEB_UID_BYTES = 129;
+		/// <summary>Room states: waiting for cards, playing.</summary>
+		public const int STATE_WAIT = 0, STATE_PLAY = 1;
+
+		private sealed class State
+		{
+			public int Room = 1;
+			public List<long> Cards = new List<long>();
+			public List<int> Balls = new List<int>();
+			public Timer Caller;
+			public long NextCardId = 1;
+		}
+
+		public static void Register(Server server)
+		{
+			server.Commands[CMD_GET_BINGO_INFO] = OnRequest;
+			server.Commands[CMD_BINGO_BUY_CARD] = OnBuy;
+			server.Commands[CMD_BINGO_CANCEL_CARD] = (s, r) => { StopCalls(GameHandlers.State<State>(s)); s.Send(new Reply(PRT_BINGO_CANCEL_CARD).Byte(0)); };
+			server.Commands[CMD_BINGO_HIT_NUMBER] = OnHitNumber;
+			server.Commands[CMD_BINGO_HIT_BINGO] = OnHitBingo;
+			server.Commands[CMD_GET_BINGO_ITEM_INFO] = (s, r) => s.Send(new Reply(PRT_BINGO_ALL_ITEM).Byte(0).Byte(0));
+			server.Commands[CMD_BUY_BINGO_ITEM] = OnBuyItem;
+			server.Commands[CMD_USE_BINGO_ITEM] = OnUseItem;
+			server.Commands[CMD_BINGO_INGAME_EXIT] = (s, r) => StopCalls(GameHandlers.State<State>(s));
+		}
+
+		// u8 type, u8 value
+		private static void OnRequest(Session s, Request r)
+		{
+			int type = r.ReadByte();
+			int value = r.ReadByte();
+			State st = GameHandlers.State<State>(s);
+			if (type == REQ_LOBBY_INFO)
+			{
+				// u8 rooms, per room (u8 id, i32 players, u8 state, u32 timer)
+				Reply m = new Reply(PRT_BINGO_LOBBY_INFO).Byte(ROOMS);
+				for (int i = 1; i <= ROOMS; i++)
+					m.Byte(i).Int(1).Byte(STATE_WAIT).UInt(0);
+				s.Send(m);
+			}
+			else
+			{
+				st.Room = value;
+				// u8 room, i32 players, u8 state, i32 state param, i32 auto times, i32 auto cool down
+				s.Send(new Reply(PRT_BINGO_INFO).Byte(value).Int(1).Byte(st.Caller != null ? STATE_PLAY : STATE_WAIT).Int(0).Int(0).Int(0));
+			}
+		}
+
+		/// <summary>
+		/// u8 tempo, u8 room, u8 cards, u8 auto → BUY (u8 error 0), CARD_INFO (i32 result, i64
+		/// gallery, i32 room, u8 state, u8 cards, u8 drawn, i64 prize, per card i64 id + 25 ×
+		/// (u8 number, u8 item)), then the number calls begin.
+		/// </summary>
+		private static void OnBuy(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			r.ReadByte();
+			st.Room = r.ReadByte();
+			int count = r.ReadByte();
+			s.Send(new Reply(PRT_BINGO_BUY_CARD).Byte(0));
+
+			StopCalls(st);
+			st.Cards.Clear();
+			Reply m = new Reply(PRT_BINGO_CARD_INFO).Int(0).Bytes(System.BitConverter.GetBytes((long)st.Room))
+				.Int(st.Room).Byte(STATE_PLAY).Byte(count).Byte(0).Bytes(new byte[8]);
+			for (int c = 0; c < count; c++)
+			{
+				long id = st.NextCardId++;
+				st.Cards.Add(id);
+				m.Bytes(System.BitConverter.GetBytes(id));
+				// column j holds 15j+1 .. 15j+15, five of them drawn; the middle cell is free
+				List<int>[] columns = new List<int>[5];
+				for (int j = 0; j < 5; j++)
+					columns[j] = GameHandlers.Shuffled(s, 15);
+				for (int i = 0; i < CELLS; i++)
+				{
+					int column = i / 5;
+					int number = i == FREE_CELL ? 0 : column * 15 + columns[column][i % 5] + 1;
+					m.Byte(number).Byte(0);
+				}
+			}
+			s.Send(m);
+
+			st.Balls = GameHandlers.Shuffled(s, BALLS);
+			Session session = s;
+			lock (st)
+				st.Caller = new Timer(_ => CallNumber(session, st), null, CALL_MS, CALL_MS);
+		}
+
+		// u8 result 0, u8 number
+		private static void CallNumber(Session s, State st)
+		{
+			int ball;
+			lock (st)
+			{
+				if (st.Balls.Count == 0)
+				{
+					StopCalls(st);
+					return;
+				}
+				ball = st.Balls[0] + 1;
+				st.Balls.RemoveAt(0);
+			}
+			s.Send(new Reply(PRT_BINGO_NUMBER).Byte(0).Byte(ball));
+		}
+
+		private static void StopCalls(State st)
+		{
+			lock (st)
+			{
+				if (st.Caller != null)
+					st.Caller.Dispose();
+				st.Caller = null;
+			}
+		}
+
+		// u8 room, f64 card id, u8 cell, u8 state → i64 card id, u8 state
+		private static void OnHitNumber(Session s, Request r)
+		{
+			r.ReadByte();
+			double card = r.ReadDouble();
+			r.ReadByte();
+			int state = r.ReadByte();
+			s.Send(new Reply(PRT_BINGO_HIT_BINGO).Bytes(System.BitConverter.GetBytes((long)card)).Byte(state));
+		}
+
+		/// <summary>
+		/// u8 room, f64 card id, u8 line → PLAYER_RANK (i32 0, i32 rank 1, i64 player, i64 prize
+		/// change, u32 face, nickname[33], u8 talk, web UID[129]), CARD_RESULT (i64 round prize,
+		/// i64 total prize, i32 bets); the round ends.
+		/// </summary>
+		private static void OnHitBingo(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			StopCalls(st);
+			byte[] nick = new byte[NICKNAME_BYTES];
+			byte[] uid = new byte[WEB_UID_BYTES];
+			byte[] name = System.Text.Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
+			System.Array.Copy(name, nick, System.Math.Min(name.Length, NICKNAME_BYTES - 1));
+			System.Array.Copy(name, uid, System.Math.Min(name.Length, WEB_UID_BYTES - 1));
+			s.Send(new Reply(PRT_BINGO_PLAYER_RANK).Int(0).Int(1).Bytes(System.BitConverter.GetBytes((long)s.AccId))
+				.Bytes(new byte[8]).UInt(0).Bytes(nick).Byte(0).Bytes(uid));
+			s.Send(new Reply(PRT_BINGO_CARD_RESULT).Bytes(new byte[8]).Bytes(new byte[8]).Int(st.Cards.Count));
+		}
+
+		// u8 package, u8 count → u8 result, u8 error 0, 10 × i32 items
+		private static void OnBuyItem(Session s, Request r)
+		{
+			int package = r.ReadByte();
+			Reply m = new Reply(PRT_BUY_BINGO_ITEM).Byte(package).Byte(0);
+			for (int i = 0; i < BUY_ITEMS; i++)
+				m.Int(0);
+			s.Send(m);
+		}
+
+		// u8 room, u8 item: 0 → NEXT_ITEM (u8 index); else USE_ITEM (u8 rounds 0)
+		private static void OnUseItem(Session s, Request r)
+		{
+			r.ReadByte();
+			int item = r.ReadByte();
+			if (item == ITEM_INDEX_REQUEST)
+				s.Send(new Reply(PRT_NEXT_BINGO_ITEM).Byte(0));
+			else
+				s.Send(new Reply(PRT_USE_BINGO_ITEM).Byte(0));
+		}
+	}
+}

@@ -1,0 +1,324 @@
+// Stand-in for the game server: blackjack replies.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Blackjack (cs_net_sender_blackjack → cs_blackjack_control): the table info, bets on the
+	/// seats (main and any pair), clear, deal from a seeded shuffled deck, hit/stand/double (split,
+	/// surrender and insurance stand), the banker drawing to 17, each hand settled against the
+	/// banker's, and the rebet.
+	/// </summary>
+	public static class Blackjack
+	{
+		public const int GAME = 4;
+
+		// Commands (src/ProtocolBlackjackController.cs GAMECMD_BLACKJACK_*)
+		public const int CMD_ACTION = 1;
+		public const int CMD_REBET = 3;
+		public const int CMD_GM_CARD = 4;
+
+		// Replies (GAMEPRT_BLACKJACK_*)
+		public const int PRT_UPDATE = 1;
+		public const int PRT_UPDATE_DF = 2;
+		public const int PRT_DEAL_CARD = 3;
+		public const int PRT_SEAT_BET = 5;
+		public const int PRT_REBET = 6;
+		public const int PRT_BANKER_INFO = 7;
+		public const int PRT_START_PLAY = 9;
+
+		// Action types of CMD_ACTION (src/ActTypeBlackjack.cs)
+		public const int ACT_TRY_SITDOWN = 1;
+		public const int ACT_TRY_STANDUP = 2;
+		public const int ACT_BET = 3;
+		public const int ACT_BET_ANYPAIR = 4;
+		public const int ACT_RESPONSE = 5;
+		public const int ACT_INFO = 6;
+		public const int ACT_CLEAR_ALL_BET = 7;
+		public const int ACT_READY_TO_DEAL = 8;
+		public const int ACT_RE_INSURE = 9;
+		// ACT_RESPONSE's b
+		public const int ACT_HIT = 1;
+		public const int ACT_STAND = 2;
+		public const int ACT_DOUBLE = 4;
+
+		// PRT_UPDATE types (cs_blackjack_control.onNetServerType)
+		public const int UPD_SHOW_CARD = 1;
+		public const int UPD_PANEL_ENABLE = 4;
+		public const int UPD_CLEAR_SEAT = 6;
+		public const int UPD_M_WAIT_BET = 12;
+		public const int UPD_M_PLAYING = 13;
+		public const int UPD_CLOSE_INSURE_MSG = 15;
+		public const int UPD_INIT_DONE = 20;
+		public const int UPD_BANKER_DONE = 21;
+		// PRT_UPDATE_DF types (onNetServerDfType)
+		public const int DF_RESULT_WIN = 4;
+		public const int DF_RESULT_PUSH = 5;
+		public const int DF_RESULT_BUST = 6;
+		public const int DF_RESULT_LOSE = 7;
+		public const int DF_RESULT_BLACKJACK = 9;
+		public const int DF_DOUBLE = 12;
+
+		public const int MODE_SET_SEAT = 1;
+		public const int SEATS = 5;              // BlackjackDef.UserSeatNum
+		public const int BANKER = 5;             // BlackjackDef.BankerSeatID
+		public const int CARDS = 19;
+		public const int TOKEN_ID_FACT = 7;      // BlackjackDef.MAX_TAG_PILE_NUM
+		// Buttons of PANEL_ENABLE (cs_ngui_blackjack_game.setAvalibleBtns): stand 2, hit 4, double 16.
+		public const int PANEL_STAND_HIT_DOUBLE = 2 | 4 | 16;
+		public const int TEMPO_SEC = 15;
+		public const double MIN_BET = 100, MAX_BET = 10000, MIN_BUYIN = 1000, MAX_BUYIN = 100000;
+
+		private sealed class State
+		{
+			public double[] Bet = new double[SEATS];
+			public double[] AnyPair = new double[SEATS];
+			public List<int>[] Hand = new List<int>[SEATS + 1];
+			public List<int> Deck = new List<int>();
+			public int Turn = -1;
+		}
+
+		public static void Register(Server server)
+		{
+			GameHandlers.On(server, GAME, CMD_ACTION, OnAction);
+			GameHandlers.On(server, GAME, CMD_REBET, OnRebet);
+			GameHandlers.On(server, GAME, CMD_GM_CARD, (s, r) => { });
+		}
+
+		private static Reply Update(int type, int a, int b)
+		{
+			return GameHandlers.Ctrl(GAME, PRT_UPDATE).Short(type).Int(a).Int(b);
+		}
+
+		private static Reply UpdateDf(int type, int seat, int pile, double value)
+		{
+			return GameHandlers.Ctrl(GAME, PRT_UPDATE_DF).Short(type).Short(seat).Short(pile).Double(value);
+		}
+
+		// i16 type, i32 a, i32 b
+		private static void OnAction(Session s, Request r)
+		{
+			int type = r.ReadShort();
+			int a = r.ReadInt();
+			int b = r.ReadInt();
+			State st = GameHandlers.State<State>(s);
+			switch (type)
+			{
+				case ACT_TRY_SITDOWN:
+				case ACT_INFO:
+					SendBankerInfo(s);
+					s.Send(Update(UPD_INIT_DONE, 0, 0));
+					break;
+				case ACT_BET:
+					if (a >= 0 && a < SEATS && b > 0)
+					{
+						st.Bet[a] += b;
+						s.Send(GameHandlers.Ctrl(GAME, PRT_SEAT_BET).Short(a).UInt(s.NetId).Double(b));
+					}
+					break;
+				case ACT_BET_ANYPAIR:
+					if (a >= 0 && a < SEATS && b > 0)
+					{
+						st.AnyPair[a] += b;
+						s.Send(GameHandlers.Ctrl(GAME, PRT_REBET).Short(a).Byte(0).Double(0).Double(b));
+					}
+					break;
+				case ACT_CLEAR_ALL_BET:
+					for (int i = 0; i < SEATS; i++)
+					{
+						if (st.Bet[i] > 0 || st.AnyPair[i] > 0)
+							s.Send(Update(UPD_CLEAR_SEAT, i, 0));
+						st.Bet[i] = 0;
+						st.AnyPair[i] = 0;
+					}
+					break;
+				case ACT_READY_TO_DEAL:
+					Deal(s, st);
+					break;
+				case ACT_RESPONSE:
+					OnResponse(s, st, a / 2, b);
+					break;
+				case ACT_RE_INSURE:
+					s.Send(Update(UPD_CLOSE_INSURE_MSG, 0, 0));
+					break;
+			}
+		}
+
+		/// <summary>
+		/// u8 mode, u32 banker net id (none), 19 × i16 banker cards (none), u8 tempo, i32 tempo
+		/// seconds, f64 min bet, max bet, min buy-in, max buy-in.
+		/// </summary>
+		private static void SendBankerInfo(Session s)
+		{
+			Reply m = GameHandlers.Ctrl(GAME, PRT_BANKER_INFO).Byte(MODE_SET_SEAT).UInt(0);
+			for (int i = 0; i < CARDS; i++)
+				m.Short(-1);
+			m.Byte(1).Int(TEMPO_SEC).Double(MIN_BET).Double(MAX_BET).Double(MIN_BUYIN).Double(MAX_BUYIN);
+			s.Send(m);
+		}
+
+		/// <summary>A card id 1..52 (as cs_blackjack_pokercard reads it).</summary>
+		private static int Draw(State st)
+		{
+			int card = st.Deck[0] + 1;
+			st.Deck.RemoveAt(0);
+			return card;
+		}
+
+		/// <summary>Hand total: card value (id-1)%13+1, 10 for ten to king, an ace 11 when it fits.</summary>
+		private static int Score(List<int> hand)
+		{
+			int total = 0;
+			bool ace = false;
+			foreach (int card in hand)
+			{
+				int value = (card - 1) % 13 + 1;
+				if (value > 10)
+					value = 10;
+				if (value == 1)
+					ace = true;
+				total += value;
+			}
+			return ace && total + 10 <= 21 ? total + 10 : total;
+		}
+
+		/// <summary>
+		/// M_PLAYING, then START_PLAY: 6 × i16 first cards, 6 × i16 second cards (the banker's
+		/// face down), 6 × f64 bets, 6 × f64 any pair bets; then the first seat's turn.
+		/// </summary>
+		private static void Deal(Session s, State st)
+		{
+			st.Deck = GameHandlers.Shuffled(s, 52);
+			for (int i = 0; i <= SEATS; i++)
+				st.Hand[i] = new List<int>();
+			for (int round = 0; round < 2; round++)
+				for (int i = 0; i <= SEATS; i++)
+					if (i == BANKER || st.Bet[i] > 0)
+						st.Hand[i].Add(Draw(st));
+
+			s.Send(Update(UPD_M_PLAYING, 0, 0));
+			Reply m = GameHandlers.Ctrl(GAME, PRT_START_PLAY);
+			for (int round = 0; round < 2; round++)
+				for (int i = 0; i <= SEATS; i++)
+				{
+					if (st.Hand[i].Count == 0)
+						m.Short(-1);
+					else if (i == BANKER && round == 1)
+						m.Short(0);
+					else
+						m.Short(st.Hand[i][round]);
+				}
+			for (int i = 0; i <= SEATS; i++)
+				m.Double(i < SEATS ? st.Bet[i] : 0);
+			for (int i = 0; i <= SEATS; i++)
+				m.Double(i < SEATS ? st.AnyPair[i] : 0);
+			s.Send(m);
+			st.Turn = -1;
+			NextTurn(s, st);
+		}
+
+		/// <summary>Gives the next seat with a bet its panel, or plays the banker when none is left.</summary>
+		private static void NextTurn(Session s, State st)
+		{
+			for (int i = st.Turn + 1; i < SEATS; i++)
+			{
+				if (st.Hand[i] != null && st.Hand[i].Count > 0)
+				{
+					st.Turn = i;
+					s.Send(Update(UPD_PANEL_ENABLE, i * TOKEN_ID_FACT, PANEL_STAND_HIT_DOUBLE));
+					return;
+				}
+			}
+			st.Turn = SEATS;
+			s.Send(Update(UPD_PANEL_ENABLE, SEATS * TOKEN_ID_FACT, 0));
+			PlayBanker(s, st);
+		}
+
+		private static void DealTo(Session s, State st, int seat)
+		{
+			int card = Draw(st);
+			st.Hand[seat].Add(card);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_DEAL_CARD).Short(seat).Short(card).Byte(0));
+		}
+
+		// a = token / 2 (seat), b = the action
+		private static void OnResponse(Session s, State st, int seat, int act)
+		{
+			if (seat != st.Turn || seat < 0 || seat >= SEATS)
+				return;
+			if (act == ACT_HIT)
+			{
+				DealTo(s, st, seat);
+				if (Score(st.Hand[seat]) >= 21)
+					NextTurn(s, st);
+				else
+					s.Send(Update(UPD_PANEL_ENABLE, seat * TOKEN_ID_FACT, PANEL_STAND_HIT_DOUBLE));
+			}
+			else if (act == ACT_DOUBLE)
+			{
+				st.Bet[seat] *= 2;
+				s.Send(UpdateDf(DF_DOUBLE, seat, 0, st.Bet[seat] / 2));
+				DealTo(s, st, seat);
+				NextTurn(s, st);
+			}
+			else
+			{
+				NextTurn(s, st);
+			}
+		}
+
+		/// <summary>
+		/// Turns the banker's second card, draws to 17, then settles each seat's hand (win,
+		/// blackjack, push, lose, bust: the amount paid back) and opens the next round's bets.
+		/// </summary>
+		private static void PlayBanker(Session s, State st)
+		{
+			List<int> banker = st.Hand[BANKER];
+			s.Send(Update(UPD_SHOW_CARD, BANKER, banker[1]));
+			while (Score(banker) < 17)
+				DealTo(s, st, BANKER);
+			int bank = Score(banker);
+			s.Send(Update(UPD_BANKER_DONE, bank, 0));
+			for (int i = 0; i < SEATS; i++)
+			{
+				if (st.Hand[i] == null || st.Hand[i].Count == 0)
+					continue;
+				int score = Score(st.Hand[i]);
+				double bet = st.Bet[i];
+				if (score > 21)
+					s.Send(UpdateDf(DF_RESULT_BUST, i, 0, 0));
+				else if (score == 21 && st.Hand[i].Count == 2)
+					s.Send(UpdateDf(DF_RESULT_BLACKJACK, i, 0, bet * 2.5));
+				else if (bank > 21 || score > bank)
+					s.Send(UpdateDf(DF_RESULT_WIN, i, 0, bet * 2));
+				else if (score == bank)
+					s.Send(UpdateDf(DF_RESULT_PUSH, i, 0, bet));
+				else
+					s.Send(UpdateDf(DF_RESULT_LOSE, i, 0, 0));
+				st.Bet[i] = 0;
+				st.AnyPair[i] = 0;
+			}
+			s.Send(Update(UPD_M_WAIT_BET, MODE_SET_SEAT, 0));
+		}
+
+		/// <summary>
+		/// f64 total, 5 × f64 bets, 5 × f64 any pair bets, u8 with deal → per seat REBET (i16 seat,
+		/// u8 rebet, f64 bet, f64 any pair), then the deal when asked.
+		/// </summary>
+		private static void OnRebet(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			r.ReadDouble();
+			for (int i = 0; i < SEATS; i++)
+				st.Bet[i] = r.ReadDouble();
+			for (int i = 0; i < SEATS; i++)
+				st.AnyPair[i] = r.ReadDouble();
+			int withDeal = r.ReadByte();
+			for (int i = 0; i < SEATS; i++)
+				if (st.Bet[i] > 0 || st.AnyPair[i] > 0)
+					s.Send(GameHandlers.Ctrl(GAME, PRT_REBET).Short(i).Byte(1).Double(st.Bet[i]).Double(st.AnyPair[i]));
+			if (withDeal != 0)
+				Deal(s, st);
+		}
+	}
+}

@@ -1,0 +1,212 @@
+// Stand-in for the game server: 5-card poker replies.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	/// <summary>
+	/// 5-card poker (cs_net_sender_5Poker → cs_5Poker_control): table info, sit down, a hand
+	/// dealt face down from a seeded shuffled deck, peek/change/deal turning its cards, the result
+	/// display begin/end, and the gamble and bonus answers. No hand is paid.
+	/// </summary>
+	public static class FivePoker
+	{
+		public const int GAME = 9;
+
+		// Commands (src/Protocol5PokerController.cs GAMECMD_*)
+		public const int CMD_REQ_INIT_INFO = 1;
+		public const int CMD_REQ_SIT_DOWN = 2;
+		public const int CMD_REQ_STAND_UP = 3;
+		public const int CMD_REQ_BEGIN = 4;
+		public const int CMD_REQ_PEEK = 5;
+		public const int CMD_REQ_CHANGE = 6;
+		public const int CMD_REQ_DEAL = 7;
+		public const int CMD_REQ_BONUS_OPEN = 8;
+		public const int CMD_IND_BONUS_COLLECT = 9;
+		public const int CMD_REQ_GAMBLE_OPEN = 10;
+		public const int CMD_IND_GAMBLE_SELECT = 11;
+		public const int CMD_IND_GAMBLE_GET = 12;
+		public const int CMD_IND_DISPLAY_END = 13;
+		public const int CMD_IND_GMCMD = 15;
+
+		// Replies (GAMEPRT_*)
+		public const int PRT_RES_INIT_INFO = 1;
+		public const int PRT_UPD_PEEK_POINT = 3;
+		public const int PRT_RES_SIT_DOWN = 5;
+		public const int PRT_RES_STAND_UP = 6;
+		public const int PRT_RES_BEGIN = 7;
+		public const int PRT_RES_PEEK = 8;
+		public const int PRT_RES_CHANGE = 9;
+		public const int PRT_RES_DEAL = 10;
+		public const int PRT_RES_BONUS_OPEN = 11;
+		public const int PRT_RES_GAMBLE_OPEN = 12;
+		public const int PRT_IND_GAMBLE_RESULT = 13;
+		public const int PRT_IND_DISPLAY_BEGIN = 14;
+		public const int PRT_IND_DISPLAY_END = 15;
+
+		/// <summary>Display end types: a hand ended, a bonus ended.</summary>
+		public const int DISPLAY_END_NORMAL = 0;
+		public const int DISPLAY_END_BONUS = 1;
+
+		public const int PEEKS = 3;
+		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
+
+		private sealed class State
+		{
+			public uint Bet;
+			public List<int> Deck = new List<int>();
+			public int[] Hand = new int[5];
+			public bool[] Shown = new bool[5];
+			public int Peeks;
+			public double Bank;
+		}
+
+		public static void Register(Server server)
+		{
+			GameHandlers.On(server, GAME, CMD_REQ_INIT_INFO, OnInitInfo);
+			GameHandlers.On(server, GAME, CMD_REQ_SIT_DOWN, OnSitDown);
+			GameHandlers.On(server, GAME, CMD_REQ_STAND_UP, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_RES_STAND_UP).UInt(s.NetId)));
+			GameHandlers.On(server, GAME, CMD_REQ_BEGIN, OnBegin);
+			GameHandlers.On(server, GAME, CMD_REQ_PEEK, OnPeek);
+			GameHandlers.On(server, GAME, CMD_REQ_CHANGE, OnChange);
+			GameHandlers.On(server, GAME, CMD_REQ_DEAL, OnDeal);
+			GameHandlers.On(server, GAME, CMD_IND_DISPLAY_END, OnDisplayEnd);
+			GameHandlers.On(server, GAME, CMD_REQ_BONUS_OPEN, OnBonusOpen);
+			GameHandlers.On(server, GAME, CMD_IND_BONUS_COLLECT, (s, r) => SendDisplayEnd(s, DISPLAY_END_BONUS));
+			GameHandlers.On(server, GAME, CMD_REQ_GAMBLE_OPEN, OnGambleOpen);
+			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_SELECT, OnGambleSelect);
+			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_GET, (s, r) => SendDisplayEnd(s, DISPLAY_END_NORMAL));
+			GameHandlers.On(server, GAME, CMD_IND_GMCMD, (s, r) => { });
+		}
+
+		/// <summary>
+		/// u8 layout type, 5 seats × (u32 net id, 5 cards, u8 type, u8 reward), all free,
+		/// u32 bet limit, u8 bet count, the bets.
+		/// </summary>
+		private static void OnInitInfo(Session s, Request r)
+		{
+			Reply m = GameHandlers.Ctrl(GAME, PRT_RES_INIT_INFO).Byte(0);
+			for (int i = 0; i < 5; i++)
+				m.UInt(0).Bytes(new byte[5]).Byte(0).Byte(0);
+			m.UInt(BETS[BETS.Length - 1]).Byte(BETS.Length);
+			foreach (uint bet in BETS)
+				m.UInt(bet);
+			s.Send(m);
+		}
+
+		// u8 seat → u32 net id, u8 seat
+		private static void OnSitDown(Session s, Request r)
+		{
+			int seat = r.ReadByte();
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_SIT_DOWN).UInt(s.NetId).Byte(seat >= 0 && seat < 5 ? seat : 0));
+		}
+
+		// u32 bet, u8 AI type [, u8 auto] → BEGIN (u32 net id, u8 jackpot), PEEK_POINT (u8 peeks)
+		private static void OnBegin(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			st.Bet = r.ReadUInt();
+			st.Deck = GameHandlers.Shuffled(s, 52);
+			for (int i = 0; i < 5; i++)
+			{
+				st.Hand[i] = Draw(st);
+				st.Shown[i] = false;
+			}
+			st.Peeks = PEEKS;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BEGIN).UInt(s.NetId).Byte(0));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_UPD_PEEK_POINT).Byte(st.Peeks));
+		}
+
+		/// <summary>A card id 1..52 (0 is a card face down).</summary>
+		private static int Draw(State st)
+		{
+			if (st.Deck.Count == 0)
+				return 1;
+			int card = st.Deck[0] + 1;
+			st.Deck.RemoveAt(0);
+			return card;
+		}
+
+		private static Reply Cards(int sub, Session s, State st)
+		{
+			Reply m = GameHandlers.Ctrl(GAME, sub).UInt(s.NetId);
+			for (int i = 0; i < 5; i++)
+				m.Byte(st.Shown[i] ? st.Hand[i] : 0);
+			return m;
+		}
+
+		// u8 card index → the hand with that card turned
+		private static void OnPeek(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			int index = r.ReadByte();
+			if (index >= 0 && index < 5)
+				st.Shown[index] = true;
+			if (st.Peeks > 0)
+				st.Peeks--;
+			s.Send(Cards(PRT_RES_PEEK, s, st));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_UPD_PEEK_POINT).Byte(st.Peeks));
+		}
+
+		// u8 card index → the hand with that card replaced
+		private static void OnChange(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			int index = r.ReadByte();
+			if (index >= 0 && index < 5)
+			{
+				st.Hand[index] = Draw(st);
+				st.Shown[index] = true;
+			}
+			s.Send(Cards(PRT_RES_CHANGE, s, st));
+		}
+
+		/// <summary>
+		/// 5 card bytes → DEAL (all cards turned), then DISPLAY_BEGIN (u32 net id, u8 pref type,
+		/// u8 hand type 0 = nothing, u8 jackpot, f64 candy).
+		/// </summary>
+		private static void OnDeal(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			for (int i = 0; i < 5; i++)
+				st.Shown[i] = true;
+			s.Send(Cards(PRT_RES_DEAL, s, st));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(0).Byte(0).Byte(0).Double(0));
+		}
+
+		// u8 display type → u32 net id, u8 display type
+		private static void OnDisplayEnd(Session s, Request r)
+		{
+			SendDisplayEnd(s, r.ReadByte());
+		}
+
+		private static void SendDisplayEnd(Session s, int type)
+		{
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_END).UInt(s.NetId).Byte(type));
+		}
+
+		// → u32 bet, u32 multiple (0: nothing won), u8 story, i32, i32
+		private static void OnBonusOpen(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BONUS_OPEN).UInt(st.Bet).UInt(0).Byte(0).Int(0).Int(0));
+		}
+
+		// → f64 the most the gamble can win
+		private static void OnGambleOpen(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			st.Bank = st.Bet;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_GAMBLE_OPEN).Double(st.Bank));
+		}
+
+		// u8 choice → u8 win type (0 lost, 1 won), u8 finished, f64 bank
+		private static void OnGambleSelect(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			r.ReadByte();
+			bool win = GameHandlers.Next(s, 0, 2) == 1;
+			st.Bank = win ? st.Bank * 2 : 0;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_GAMBLE_RESULT).Byte(win ? 1 : 0).Byte(win ? 0 : 1).Double(st.Bank));
+		}
+	}
+}

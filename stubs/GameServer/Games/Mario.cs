@@ -1,0 +1,132 @@
+// Stand-in for the game server: Little Mary (Mario) replies.
+namespace GameServer
+{
+	/// <summary>
+	/// Little Mary (cs_net_sender_mario → cs_mario_control): table info, sit down, a spin whose
+	/// light stops on a seeded random lamp with no prize, and the gamble open/select/get/end.
+	/// </summary>
+	public static class Mario
+	{
+		public const int GAME = 7;
+
+		// Commands (src/ProtocolMarioController.cs GAMECMD_MARIO_*)
+		public const int CMD_REQ_INIT_INFO = 1;
+		public const int CMD_TRY_SIT_DOWN = 2;
+		public const int CMD_TRY_STAND_UP = 3;
+		public const int CMD_ON_SPIN = 4;
+		public const int CMD_ON_SPIN_END = 5;
+		public const int CMD_ON_GAMBLE_OPEN = 6;
+		public const int CMD_ON_GAMBLE_SELECT = 7;
+		public const int CMD_ON_GAMBLE_GET = 8;
+		public const int CMD_ON_GAMBLE_END = 9;
+		public const int CMD_ON_BIG_WIN_END = 10;
+
+		// Replies (GAMEPRT_MARIO_*)
+		public const int PRT_INFO_INIT = 1;
+		public const int PRT_STATE_WAIT = 3;
+		public const int PRT_SIT_DOWN = 4;
+		public const int PRT_STAND_UP = 5;
+		public const int PRT_SPIN_NOTHING = 7;
+		public const int PRT_SPIN_END = 11;
+		public const int PRT_GAMBLE_OPEN = 12;
+		public const int PRT_GAMBLE_RESULT = 13;
+		public const int PRT_GAMBLE_END = 14;
+		public const int PRT_GET_MONEY = 15;
+
+		public const int LAMPS = 24;
+		public const int ODDS = 11;
+		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
+
+		private sealed class State
+		{
+			public int Seat;
+			public double Bank;
+		}
+
+		public static void Register(Server server)
+		{
+			GameHandlers.On(server, GAME, CMD_REQ_INIT_INFO, OnInitInfo);
+			GameHandlers.On(server, GAME, CMD_TRY_SIT_DOWN, OnSitDown);
+			GameHandlers.On(server, GAME, CMD_TRY_STAND_UP, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_STAND_UP)));
+			GameHandlers.On(server, GAME, CMD_ON_SPIN, OnSpin);
+			GameHandlers.On(server, GAME, CMD_ON_SPIN_END, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_STATE_WAIT)));
+			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_OPEN, OnGambleOpen);
+			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_SELECT, OnGambleSelect);
+			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_GET, OnGambleGet);
+			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_END, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_END)));
+			GameHandlers.On(server, GAME, CMD_ON_BIG_WIN_END, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_STATE_WAIT)));
+		}
+
+		/// <summary>
+		/// u8 bet count, u8 layout type, 5 × u32 seat net ids (all free), 5 × 3 light bytes,
+		/// 24 lamp icons, 11 × u16 odds, u32 bet limit, the bets.
+		/// </summary>
+		private static void OnInitInfo(Session s, Request r)
+		{
+			Reply m = GameHandlers.Ctrl(GAME, PRT_INFO_INIT).Byte(BETS.Length).Byte(0);
+			for (int i = 0; i < 5; i++)
+				m.UInt(0);
+			for (int i = 0; i < 5 * 3; i++)
+				m.Byte(0);
+			for (int i = 0; i < LAMPS; i++)
+				m.Byte(i % ODDS);
+			for (int i = 0; i < ODDS; i++)
+				m.Short((i + 1) * 2);
+			m.UInt(BETS[BETS.Length - 1]);
+			foreach (uint bet in BETS)
+				m.UInt(bet);
+			s.Send(m);
+		}
+
+		// u8 seat
+		private static void OnSitDown(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			int seat = r.ReadByte();
+			st.Seat = seat >= 0 && seat < 5 ? seat : 0;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_SIT_DOWN).Byte(st.Seat));
+		}
+
+		/// <summary>
+		/// u32 bet, 9 line bytes, u8 auto → SPIN_NOTHING (u8 lamp, u8 odds type, u16 show seed,
+		/// 3 slot icons), then SPIN_END (u8 can gamble, u8 flag).
+		/// </summary>
+		private static void OnSpin(Session s, Request r)
+		{
+			r.ReadUInt();
+			Reply m = GameHandlers.Ctrl(GAME, PRT_SPIN_NOTHING)
+				.Byte(GameHandlers.Next(s, 0, LAMPS))
+				.Byte(0)
+				.Short(GameHandlers.Next(s, 0, 0x8000));
+			for (int i = 0; i < 3; i++)
+				m.Byte(GameHandlers.Next(s, 0, 8));
+			s.Send(m);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_END).Byte(0).Byte(0));
+		}
+
+		// → f64 the most the gamble can win (nothing was won)
+		private static void OnGambleOpen(Session s, Request r)
+		{
+			s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_OPEN).Double(GameHandlers.State<State>(s).Bank));
+		}
+
+		// u8 item, f64 money → u8 result code (2 lost, 3 won), f64 money
+		private static void OnGambleSelect(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			r.ReadByte();
+			double money = r.ReadDouble();
+			bool win = GameHandlers.Next(s, 0, 2) == 1;
+			st.Bank = win ? money * 2 : 0;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_RESULT).Byte(win ? 3 : 2).Double(st.Bank));
+		}
+
+		// f64 money → f64 money, u8 page
+		private static void OnGambleGet(Session s, Request r)
+		{
+			double money = r.ReadDouble();
+			GameHandlers.State<State>(s).Bank = 0;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(money).Byte(0));
+		}
+	}
+}

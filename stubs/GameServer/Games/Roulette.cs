@@ -1,0 +1,175 @@
+// Stand-in for the game server: roulette replies.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Roulette (cs_net_sender_roulette → cs_roulette_control): join the table, sit down, bets
+	/// confirmed, the spin drawn by the seeded random (a bet on the number's area pays 36 times),
+	/// clear, rebet and the next round.
+	/// </summary>
+	public static class Roulette
+	{
+		public const int GAME = 5;
+
+		// Commands (src/ProtocolRouletteController.cs)
+		public const int CMD_TEST = 1;
+		public const int CMD_ACTION = 2;
+		public const int CMD_BET = 3;
+		public const int CMD_EXCHANGE = 4;
+
+		// Replies
+		public const int PRT_REQUIRE = 2;
+		public const int PRT_JOIN_GAME = 3;
+		public const int PRT_CONFIRM_BET = 4;
+		public const int PRT_RESULT = 6;
+		public const int PRT_NEW_ROUND = 7;
+		public const int PRT_REBET = 8;
+
+		// Actions (src/DefRoulette.cs RT_ACT_TYPE_*)
+		public const int ACT_CLEAR_BET = 1;
+		public const int ACT_FINISH_BET = 2;
+		public const int ACT_FINISH_CLEANUP = 6;
+		public const int ACT_SIT_DOWN = 7;
+		public const int ACT_STAND_UP = 8;
+		public const int ACT_REBET = 9;
+		public const int ACT_BUY_IN_AND_SIT_DOWN = 10;
+
+		// Require codes (cs_roulette_control.initSvrRequire)
+		public const int REQ_UPDATE_PLACE = 1;
+		public const int REQ_UPDATE_SEAT_INFO = 2;
+		public const int REQ_FINISH_BET = 3;
+		public const int REQ_SPIN = 4;
+		public const int REQ_CLEAR_BET = 6;
+		public const int REQ_USER_LEAVE = 7;
+
+		public const int SERVER_STATE_IDLE = 1;   // RT_SERVER_STATE_IDLE
+		public const int SEATS = 6;
+		public const int VIEWER = 6;
+		public const int NUMBERS = 37;
+		public const double MAX_BET = 10000, MIN_BET = 10, MAX_BUYIN = 100000, MIN_BUYIN = 1000, BASE_CHIP = 10;
+
+		private sealed class State
+		{
+			public int Place = VIEWER;
+			public List<KeyValuePair<int, uint>> Bets = new List<KeyValuePair<int, uint>>();
+			public List<KeyValuePair<int, uint>> LastBets = new List<KeyValuePair<int, uint>>();
+			public List<int> History = new List<int>();
+		}
+
+		public static void Register(Server server)
+		{
+			GameHandlers.On(server, GAME, CMD_TEST, (s, r) => { });
+			GameHandlers.On(server, GAME, CMD_ACTION, OnAction);
+			GameHandlers.On(server, GAME, CMD_BET, OnBet);
+			GameHandlers.On(server, GAME, CMD_EXCHANGE, (s, r) => { });
+		}
+
+		private static Reply Require(int code, int a, int b)
+		{
+			return GameHandlers.Ctrl(GAME, PRT_REQUIRE).Short(code).Int(a).Int(b);
+		}
+
+		// i16 type, i32 a, i32 b
+		private static void OnAction(Session s, Request r)
+		{
+			int type = r.ReadShort();
+			int a = r.ReadInt();
+			r.ReadInt();
+			State st = GameHandlers.State<State>(s);
+			switch (type)
+			{
+				case ACT_SIT_DOWN:
+					SendJoin(s, st);
+					break;
+				case ACT_BUY_IN_AND_SIT_DOWN:
+					st.Place = a >= 0 && a < SEATS ? a : 0;
+					s.Send(Require(REQ_UPDATE_PLACE, st.Place, 0));
+					s.Send(Require(REQ_UPDATE_SEAT_INFO, st.Place, (int)s.NetId));
+					break;
+				case ACT_STAND_UP:
+					s.Send(Require(REQ_USER_LEAVE, st.Place, 0));
+					st.Place = VIEWER;
+					break;
+				case ACT_CLEAR_BET:
+					st.Bets.Clear();
+					s.Send(Require(REQ_CLEAR_BET, st.Place, 0));
+					break;
+				case ACT_FINISH_BET:
+					Spin(s, st);
+					break;
+				case ACT_FINISH_CLEANUP:
+					SendNewRound(s, st);
+					break;
+				case ACT_REBET:
+				{
+					st.Bets = new List<KeyValuePair<int, uint>>(st.LastBets);
+					Reply m = GameHandlers.Ctrl(GAME, PRT_REBET).Byte(st.Place).Byte(0).Int(st.Bets.Count);
+					foreach (KeyValuePair<int, uint> bet in st.Bets)
+						m.Byte(bet.Key).UInt(bet.Value);
+					s.Send(m);
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// u8 place (viewer), i32 server state, u8 game type, u32 banker net id, u8 tempo, f64 max
+		/// bet, min bet, max buy-in, min buy-in, base chip, 6 × u32 seat net ids (all free), i32
+		/// history count, the history bytes (the idle state carries nothing more).
+		/// </summary>
+		private static void SendJoin(Session s, State st)
+		{
+			Reply m = GameHandlers.Ctrl(GAME, PRT_JOIN_GAME).Byte(VIEWER).Int(SERVER_STATE_IDLE).Byte(0).UInt(0).Byte(1)
+				.Double(MAX_BET).Double(MIN_BET).Double(MAX_BUYIN).Double(MIN_BUYIN).Double(BASE_CHIP);
+			for (int i = 0; i < SEATS; i++)
+				m.UInt(0);
+			m.Int(st.History.Count);
+			foreach (int number in st.History)
+				m.Byte(number);
+			s.Send(m);
+		}
+
+		// u8 area, u32 value → u8 place, u8 area, u32 value, u8 confirmed
+		private static void OnBet(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			int area = r.ReadByte();
+			uint value = r.ReadUInt();
+			st.Bets.Add(new KeyValuePair<int, uint>(area, value));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_CONFIRM_BET).Byte(st.Place).Byte(area).UInt(value).Byte(1));
+		}
+
+		/// <summary>
+		/// FINISH_BET, SPIN (the number), then RESULT: i32 number, 6 × (u8 place, f64 income),
+		/// i32 win area count, the win areas.
+		/// </summary>
+		private static void Spin(Session s, State st)
+		{
+			int number = GameHandlers.Next(s, 0, NUMBERS);
+			double income = 0;
+			foreach (KeyValuePair<int, uint> bet in st.Bets)
+				if (bet.Key == number)
+					income += bet.Value * 36.0;
+			st.History.Add(number);
+			st.LastBets = new List<KeyValuePair<int, uint>>(st.Bets);
+			st.Bets.Clear();
+			s.Send(Require(REQ_FINISH_BET, 0, 0));
+			s.Send(Require(REQ_SPIN, number, 0));
+			Reply m = GameHandlers.Ctrl(GAME, PRT_RESULT).Int(number);
+			for (int i = 0; i < SEATS; i++)
+				m.Byte(i).Double(i == st.Place ? income : 0);
+			m.Int(1).Byte(number);
+			s.Send(m);
+		}
+
+		// 6 × u32, u8 rebet possible
+		private static void SendNewRound(Session s, State st)
+		{
+			Reply m = GameHandlers.Ctrl(GAME, PRT_NEW_ROUND);
+			for (int i = 0; i < SEATS; i++)
+				m.UInt(0);
+			s.Send(m.Byte(st.LastBets.Count > 0 ? 1 : 0));
+		}
+	}
+}

@@ -1,0 +1,272 @@
+// Stand-in for the game server: slots, classic slots and nine-square replies.
+namespace GameServer
+{
+	/// <summary>
+	/// The slot family of packet 18 (cs_net_sender_slots → cs_game_control, cs_classic_control,
+	/// cs_nineSquare_control): join, sit down, spin and fast spin with reels drawn by the seeded
+	/// random and no line won, the next state, gamble, bonus collect/leave, the free spins a
+	/// free-spin game asks for, and the nine-square stop column.
+	/// </summary>
+	public static class Slots
+	{
+		// Game ids of the family (src/cs_device_def.cs DefGameID): slots, match3, payline mag, match4,
+		// classic, nine-square and Sherlock.
+		public static readonly int[] GAMES = { 3, 10, 13, 17, 14, 8, 19 };
+		public const int CLASSIC = 14;
+		public const int NINE_SQUARE = 8;
+		public const int SHERLOCK = 19;
+
+		// Commands (src/Protocol_Slot_Client.cs ProtocolSlotsSend)
+		public const int CMD_ACTION = 1;
+		public const int CMD_SPIN = 2;
+		public const int CMD_BONUS_COLLECT = 3;
+		public const int CMD_BONUS_LEAVE = 4;
+		public const int CMD_BONUS_INFO = 5;
+		public const int CMD_STOP_COLUMN = 6;
+		public const int CMD_SPIN_FAST = 7;
+		public const int CMD_SELECT_FREE_SPIN = 9;
+
+		// Replies (ProtocolSlotsRecv)
+		public const int PRT_JOIN_GAME_RESPONSE = 1;
+		public const int PRT_REQUIRE = 2;
+		public const int PRT_SPIN = 3;
+		public const int PRT_FREE_SPIN = 4;
+		public const int PRT_IDLE = 6;
+		public const int PRT_ENTER_GAMBLE = 8;
+		public const int PRT_GAMBLE = 9;
+		public const int PRT_COLLECT_GAMBLE_BANK = 10;
+		public const int PRT_FREE_SPIN_END = 11;
+		public const int PRT_STOP_COLUMN = 14;
+		public const int PRT_UPDATE_FEVER = 15;
+		public const int PRT_SPIN_FAST = 16;
+
+		// Actions (src/DefSlot.cs SLOTS_ACT_TYPE_*)
+		public const int ACT_BUYIN_AND_SITDOWN = 1;
+		public const int ACT_JOIN_GAME = 2;
+		public const int ACT_STAND_UP = 3;
+		public const int ACT_FINISH_SPIN = 4;
+		public const int ACT_FINISH_FREE_SPIN = 5;
+		public const int ACT_ENTER_GAMBLE = 6;
+		public const int ACT_GAMBLE = 7;
+		public const int ACT_COLLECT_GAMBLE_BANK = 8;
+		public const int ACT_REQUEST_NEXT_STATE = 9;
+		public const int ACT_BUY_PLAYBET = 10;
+		public const int ACT_FINISH_BONUS_GAME = 12;
+		public const int ACT_FINISH_FREE_BONUS_GAME = 13;
+		public const int ACT_UPDATE_TRIGGER_SYMBOL_COUNT = 14;
+
+		// Require codes (DefSlot.SLOTS_REQ_TYPE_*)
+		public const int REQ_PLAYER_SIT_DOWN = 1;
+		public const int REQ_PLAYER_STAND_UP = 2;
+		public const int REQ_BONUS_END = 3;
+		public const int REQ_BUY_PLAYBET_RESPONSE = 4;
+
+		public static readonly uint[] BETS = { 1, 2, 5, 10, 20, 50, 100 };
+
+		private sealed class State
+		{
+			public int Seat;
+			public uint Bet = 1;
+			public int Line = 1;
+			public int Mul = 1;
+			public double LastWin;
+			public double GambleBank;
+			public int FreeLeft;
+			public int FreeMultiple = 1;
+			public double FreeTotal;
+		}
+
+		public static void Register(Server server)
+		{
+			foreach (int game in GAMES)
+			{
+				int g = game;
+				GameHandlers.On(server, g, CMD_ACTION, (s, r) => OnAction(s, r, TableGame(s, g)));
+				GameHandlers.On(server, g, CMD_SPIN, (s, r) => OnSpin(s, r, TableGame(s, g), false));
+				GameHandlers.On(server, g, CMD_SPIN_FAST, (s, r) => OnSpin(s, r, TableGame(s, g), true));
+				GameHandlers.On(server, g, CMD_BONUS_COLLECT, (s, r) => OnBonusEnd(s, r, TableGame(s, g)));
+				GameHandlers.On(server, g, CMD_BONUS_LEAVE, (s, r) => OnBonusEnd(s, r, TableGame(s, g)));
+				GameHandlers.On(server, g, CMD_BONUS_INFO, (s, r) => { });
+				GameHandlers.On(server, g, CMD_STOP_COLUMN, (s, r) => OnStopColumn(s, r, TableGame(s, g)));
+				GameHandlers.On(server, g, CMD_SELECT_FREE_SPIN, (s, r) => OnSelectFreeSpin(s, r, TableGame(s, g)));
+			}
+		}
+
+		/// <summary>The game id the client reads the replies by: its table's game, else the request's.</summary>
+		private static int TableGame(Session s, int game)
+		{
+			return s.GameId != 0 ? s.GameId : game;
+		}
+
+		private static bool IsNineSquare(int game) { return game == NINE_SQUARE || game == SHERLOCK; }
+
+		private static int SymbolCount(int game) { return game == CLASSIC || IsNineSquare(game) ? 9 : 15; }
+
+		private static int SymbolKinds(int game) { return game == CLASSIC || IsNineSquare(game) ? 7 : 10; }
+
+		// i16 type, i32 a, i32 b
+		private static void OnAction(Session s, Request r, int game)
+		{
+			int type = r.ReadShort();
+			int a = r.ReadInt();
+			r.ReadInt();
+			State st = GameHandlers.State<State>(s);
+			switch (type)
+			{
+				case ACT_JOIN_GAME:
+					SendJoin(s, game);
+					break;
+				case ACT_BUYIN_AND_SITDOWN:
+					st.Seat = a >= 0 && a < 5 ? a : 0;
+					s.Send(Require(game, REQ_PLAYER_SIT_DOWN, (int)s.NetId, st.Seat));
+					break;
+				case ACT_STAND_UP:
+					s.Send(Require(game, REQ_PLAYER_STAND_UP, (int)s.NetId, st.Seat));
+					break;
+				case ACT_FINISH_SPIN:
+				case ACT_REQUEST_NEXT_STATE:
+				case ACT_FINISH_BONUS_GAME:
+				case ACT_FINISH_FREE_BONUS_GAME:
+					SendIdle(s, game, st);
+					break;
+				case ACT_FINISH_FREE_SPIN:
+					if (st.FreeLeft > 0)
+						SendFreeSpin(s, game, st);
+					else
+						s.Send(GameHandlers.Ctrl(game, PRT_FREE_SPIN_END).Byte(st.Seat).Int(st.FreeMultiple).Double(st.FreeTotal));
+					break;
+				case ACT_ENTER_GAMBLE:
+					st.GambleBank = st.LastWin;
+					s.Send(GameHandlers.Ctrl(game, PRT_ENTER_GAMBLE).Byte(st.Seat).Double(st.LastWin));
+					break;
+				case ACT_GAMBLE:
+				{
+					bool win = GameHandlers.Next(s, 0, 2) == 1;
+					st.GambleBank = win ? st.GambleBank * 2 : 0;
+					s.Send(GameHandlers.Ctrl(game, PRT_GAMBLE).Byte(st.Seat).Byte(win ? 1 : 0).Byte(0).Double(st.GambleBank));
+					break;
+				}
+				case ACT_COLLECT_GAMBLE_BANK:
+					s.Send(GameHandlers.Ctrl(game, PRT_COLLECT_GAMBLE_BANK).Byte(st.Seat).Double(st.GambleBank));
+					st.GambleBank = 0;
+					st.LastWin = 0;
+					SendIdle(s, game, st);
+					break;
+				case ACT_BUY_PLAYBET:
+					s.Send(Require(game, REQ_BUY_PLAYBET_RESPONSE, a, 0));
+					break;
+				case ACT_UPDATE_TRIGGER_SYMBOL_COUNT:
+					s.Send(GameHandlers.Ctrl(game, PRT_UPDATE_FEVER).Byte(st.Seat).Byte(0).Byte(0));
+					break;
+			}
+		}
+
+		private static Reply Require(int game, int code, int a, int b)
+		{
+			return GameHandlers.Ctrl(game, PRT_REQUIRE).Short(code).Int(a).Int(b);
+		}
+
+		/// <summary>
+		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free), the bets,
+		/// u8 machine count, per machine u8 layout size + symbols; nine-square adds per machine
+		/// u8 star, u8 bell.
+		/// </summary>
+		private static void SendJoin(Session s, int game)
+		{
+			Reply m = GameHandlers.Ctrl(game, PRT_JOIN_GAME_RESPONSE).Byte(BETS.Length).Byte(BETS.Length);
+			for (int i = 0; i < 5; i++)
+				m.UInt(0);
+			foreach (uint bet in BETS)
+				m.UInt(bet);
+			m.Byte(1);
+			AddSymbols(s, m, game);
+			if (IsNineSquare(game))
+				m.Byte(0).Byte(0);
+			s.Send(m);
+		}
+
+		private static void AddSymbols(Session s, Reply m, int game)
+		{
+			int n = SymbolCount(game);
+			m.Byte(n);
+			for (int i = 0; i < n; i++)
+				m.Byte(GameHandlers.Next(s, 1, SymbolKinds(game) + 1));
+		}
+
+		// u8 lines, u32 bet, u8 bet multiple, u8 auto [, u8 fast]
+		private static void OnSpin(Session s, Request r, int game, bool fast)
+		{
+			State st = GameHandlers.State<State>(s);
+			st.Line = r.ReadByte();
+			st.Bet = r.ReadUInt();
+			st.Mul = r.ReadByte();
+			Reply m = GameHandlers.Ctrl(game, fast ? PRT_SPIN_FAST : PRT_SPIN).Byte(st.Seat);
+			AddSpinResult(s, m, game, st);
+			s.Send(m);
+		}
+
+		/// <summary>
+		/// The spin result every slot control reads: u32 bet, u8 lines, u8 multiple, the board,
+		/// f64 line win, u8 special event, u8 bonus, u8 scatter, u8 win lines, u32 VIP show,
+		/// u8 amount pay count, u8 show types, then the game's own tail.
+		/// </summary>
+		private static void AddSpinResult(Session s, Reply m, int game, State st)
+		{
+			st.LastWin = 0;
+			m.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
+			AddSymbols(s, m, game);
+			m.Double(st.LastWin).Byte(0).Byte(0).Byte(0).Byte(0).UInt(0).Byte(0).Byte(0);
+			if (game == 13)
+				m.Bytes(new byte[8]).Int(0).Int(0).Double(0);       // multiplier, start, steps, original win
+			else if (game == 17)
+				m.Byte(0).Double(0).Double(0);                      // combo multiple, combo win, combo total
+			else if (game == CLASSIC)
+				m.Byte(0);                                          // wild win scale
+			else if (IsNineSquare(game))
+				m.Byte(0).Byte(0).Byte(0).Byte(0);                  // overall type, rabbit reel, star, bell
+		}
+
+		private static void SendIdle(Session s, int game, State st)
+		{
+			Reply m = GameHandlers.Ctrl(game, PRT_IDLE).Byte(st.Seat);
+			if (IsNineSquare(game))
+				m.Byte(0).Byte(0);                                  // star, bell
+			s.Send(m);
+		}
+
+		// f64 win money: the bonus is over, the client asks for the next state
+		private static void OnBonusEnd(Session s, Request r, int game)
+		{
+			r.ReadDouble();
+			s.Send(Require(game, REQ_BONUS_END, 0, 0));
+		}
+
+		// i32 column
+		private static void OnStopColumn(Session s, Request r, int game)
+		{
+			int column = r.ReadInt();
+			s.Send(GameHandlers.Ctrl(game, PRT_STOP_COLUMN).Byte(GameHandlers.State<State>(s).Seat).Int(column));
+		}
+
+		// u8 spin times, u8 multiplier: the free spins begin
+		private static void OnSelectFreeSpin(Session s, Request r, int game)
+		{
+			State st = GameHandlers.State<State>(s);
+			st.FreeLeft = r.ReadByte();
+			st.FreeMultiple = r.ReadByte();
+			st.FreeTotal = 0;
+			if (st.FreeLeft > 0)
+				SendFreeSpin(s, game, st);
+		}
+
+		/// <summary>u8 seat, i32 free spins left after this one, u8 multiple (nine-square: type), the spin result.</summary>
+		private static void SendFreeSpin(Session s, int game, State st)
+		{
+			st.FreeLeft--;
+			Reply m = GameHandlers.Ctrl(game, PRT_FREE_SPIN).Byte(st.Seat).Int(st.FreeLeft).Byte(st.FreeMultiple);
+			AddSpinResult(s, m, game, st);
+			st.FreeTotal += st.LastWin;
+			s.Send(m);
+		}
+	}
+}

@@ -1,0 +1,163 @@
+// Stand-in for the game server (TCP) and for the login web service and the patch server (HTTP), on 127.0.0.1 only.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Threading;
+
+namespace GameServer
+{
+	/// <summary>A handler of one client command; the request is positioned after the command header.</summary>
+	public delegate void Handler(Session session, Request request);
+	/// <summary>A handler of one client action type (Cmd.ClientAction: i16 type, i32 a, i32 b).</summary>
+	public delegate void ActionHandler(Session session, int a, int b);
+
+	/// <summary>
+	/// The plain game server: one TCP port speaking the client's framing and cipher, one HTTP port
+	/// for the login web service and the patch files. Replies are looked up by command id in
+	/// Commands, by action type in ClientActions and by (game, sub command) in GameCommands; a
+	/// game's replies are added by registering handlers there.
+	/// </summary>
+	public sealed class Server
+	{
+		public readonly Dictionary<int, Handler> Commands = new Dictionary<int, Handler>();
+		public readonly Dictionary<int, ActionHandler> ClientActions = new Dictionary<int, ActionHandler>();
+		public readonly Dictionary<int, Handler> GameCommands = new Dictionary<int, Handler>();
+
+		/// <summary>Log lines go here (the console by default).</summary>
+		public Action<string> Log = Console.WriteLine;
+		/// <summary>Seeded random for everything the server draws.</summary>
+		public readonly Random Random;
+
+		public int TcpPort { get; private set; }
+		public int HttpPort { get; private set; }
+		public string DataDir { get; private set; }
+
+		private TcpListener _listener;
+		private WebServer _web;
+		private readonly List<Session> _sessions = new List<Session>();
+		private readonly Dictionary<string, string> _authCodes = new Dictionary<string, string>();
+		private readonly Dictionary<string, uint> _accIds = new Dictionary<string, uint>();
+		private uint _nextAccId = 1001;
+		private uint _nextNetId = 1;
+
+		public Server(int seed = 1)
+		{
+			Random = new Random(seed);
+			LoginHandlers.Register(this);
+			LobbyHandlers.Register(this);
+			GameHandlers.Register(this);
+		}
+
+		public static int GameKey(int game, int subCmd) { return (game << 16) | (subCmd & 0xFFFF); }
+
+		/// <summary>
+		/// Listens on 127.0.0.1 (port 0 picks a free port; see TcpPort/HttpPort) and serves
+		/// dataDir/patch over HTTP.
+		/// </summary>
+		public void Start(int tcpPort, int httpPort, string dataDir)
+		{
+			DataDir = dataDir;
+			_listener = new TcpListener(IPAddress.Loopback, tcpPort);
+			_listener.Start();
+			TcpPort = ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+			_web = new WebServer(this);
+			HttpPort = _web.Start(httpPort);
+
+			Thread t = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer.accept" };
+			t.Start();
+			Log(string.Format("game server on 127.0.0.1:{0}, web on http://127.0.0.1:{1}/ (data {2})", TcpPort, HttpPort, dataDir));
+		}
+
+		public void Stop()
+		{
+			try { _listener?.Stop(); } catch (Exception) { }
+			_web?.Stop();
+			Session[] sessions;
+			lock (_sessions) sessions = _sessions.ToArray();
+			foreach (Session s in sessions)
+				s.Close();
+		}
+
+		/// <summary>The patch URL handed out by the login web service.</summary>
+		public string PatchUrl { get { return string.Format("http://127.0.0.1:{0}/patch/", HttpPort); } }
+
+		/// <summary>Issues a fresh auth code for the account's next game server login.</summary>
+		public string IssueAuthCode(string account)
+		{
+			string code = Convert.ToHexString(RandomNumberGenerator.GetBytes(8));
+			lock (_authCodes) _authCodes[account] = code;
+			return code;
+		}
+
+		public bool CheckAuthCode(string account, string code)
+		{
+			lock (_authCodes)
+			{
+				string expected;
+				return account != null && _authCodes.TryGetValue(account, out expected) && expected == code;
+			}
+		}
+
+		/// <summary>Each account keeps one account id for the server's life.</summary>
+		public uint AccountId(string account)
+		{
+			lock (_accIds)
+			{
+				uint id;
+				if (!_accIds.TryGetValue(account, out id))
+				{
+					id = _nextAccId++;
+					_accIds[account] = id;
+				}
+				return id;
+			}
+		}
+
+		public uint NewNetId() { lock (_accIds) return _nextNetId++; }
+
+		internal void Dispatch(Session session, Request request)
+		{
+			Handler handler;
+			bool found;
+			lock (Commands) found = Commands.TryGetValue(request.Cmd, out handler);
+			if (!found)
+			{
+				Log("no handler for command " + request.Cmd);
+				return;
+			}
+			try
+			{
+				handler(session, request);
+			}
+			catch (Exception e)
+			{
+				Log(string.Format("command {0} failed: {1}", request.Cmd, e));
+			}
+		}
+
+		internal void Remove(Session session)
+		{
+			lock (_sessions) _sessions.Remove(session);
+		}
+
+		private void AcceptLoop()
+		{
+			while (true)
+			{
+				TcpClient client;
+				try { client = _listener.AcceptTcpClient(); }
+				catch (Exception) { return; }
+
+				byte[] key = new byte[8];
+				lock (Random) Random.NextBytes(key);
+				Session session = new Session(this, client, key);
+				lock (_sessions) _sessions.Add(session);
+				Thread t = new Thread(session.Run) { IsBackground = true, Name = "GameServer.session" };
+				t.Start();
+			}
+		}
+	}
+}
