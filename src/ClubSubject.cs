@@ -55,6 +55,20 @@ public class ClubSubject : Subject
     public const int NotifyKind_OnGetMembersAccIDs = 1034;
     public const int NotifyKind_OnGetInvitationUpdate = 1035;
     public const int NotifyKind_OnReviewOneRequest = 1036;
+    public const int NotifyKind_InviteClubNum = 1037;       // 邀請數 (int), for the lobby club button
+
+    /// <summary>
+    /// The kinds other windows send to the club window.
+    /// </summary>
+    public enum eNotifyCode
+    {
+        LEAVE_BUTTON_PRESSED_MSG = NotifyKind_OpenMyClub,   // 聊天窗的加入俱樂部鈕
+    }
+
+    public static class NotifyEvent
+    {
+        public const int EVENT_CENABLE_MEMBER_EXECUTE = NotifyKind_OnReviewOneRequest;   // 審核申請 (acc id, 1 同意 / 2 拒絕)
+    }
 		
 	public ClubSubject() : base("ClubSubject")
 	{}

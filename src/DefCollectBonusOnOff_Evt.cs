@@ -3,7 +3,7 @@
 /// </summary>
 public static class DefCollectBonusOnOff_Evt
 {
-	public const int BONUS_NOT_YET = 1100;
-	public const int BONUS_MAY_GET = 1101;
-	public const int BONUS_GET = 1102;
+	public const int BONUS_NOT_YET = CollectBonusSubject.NotifyKind_SetTimer;		// 倒數中 (剩餘時間)
+	public const int BONUS_MAY_GET = CollectBonusSubject.NotifyKind_ReadyTake;
+	public const int BONUS_GET = CollectBonusSubject.NotifyKind_CoinEffect;
 }

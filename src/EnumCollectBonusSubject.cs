@@ -3,5 +3,5 @@
 /// </summary>
 public enum EnumCollectBonusSubject
 {
-	COLLECT_BONUS_SUBJECT_UPDATE_COINS_ANIAMTION = 1003,
+	COLLECT_BONUS_SUBJECT_UPDATE_COINS_ANIAMTION = CollectBonusSubject.NotifyKind_CoinEffect,
 }

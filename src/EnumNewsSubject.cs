@@ -3,5 +3,5 @@
 /// </summary>
 public enum EnumNewsSubject
 {
-	NEWS_SUBJECT_ADD_NEWS_CONTENT = 1000,
+	NEWS_SUBJECT_ADD_NEWS_CONTENT = NewsSubject.NotifyKind_ShowNews,
 }

@@ -4,6 +4,8 @@
 /// </summary>
 public class PayMentObs : Observer
 {
+	public const int CHECK_RECEIPT_OK = PayMentSubject.NotifyKind_ClosePayMent;	// 儲值活動結束
+
 	public PayMentObs()
 	{
 		PayMentSubject.Instance.attachObserver(this);

@@ -107,7 +107,7 @@ public class cs_advertising_manager {
 			Debug.Log ("看完廣告，請求 server 加錢");
 			// Only APPROVED asks the server to pay out. Every other status only shows its error
 			// code.
-			cs_net_sender.getInstance.sendClientAction (NetAction.C_WATCH_AD_VIDEO_TYPE, (uint)CS_YouAD_CltOpType.Do, 0);
+			cs_net_sender.getInstance.sendClientAction (NetAction.C_WATCH_AD_VIDEO_TYPE, (int)CS_YouAD_CltOpType.Do, 0);
 			break;
 		case REWARD_STATUS.REJECTED:
 			msg = "Error: ADLRJ";
@@ -168,7 +168,7 @@ public class cs_advertising_manager {
 		if (GameConfig.DEBUG) {
 			Debug.Log ("玩家要看廣告，通知 server 紀錄狀態");
 		}
-		cs_net_sender.getInstance.sendClientAction (NetAction.C_WATCH_AD_VIDEO_TYPE, (uint)CS_YouAD_CltOpType.Request, 0);
+		cs_net_sender.getInstance.sendClientAction (NetAction.C_WATCH_AD_VIDEO_TYPE, (int)CS_YouAD_CltOpType.Request, 0);
 	}
 
 	private void ShowMessage(string msg) {

@@ -303,8 +303,8 @@ public class cs_game_social : MonoBehaviour
 	{
 		// The all-pages flag is set only when every bit of MASK_SYNC_FRIEND_PAGE_ALL is present in
 		// the mask, but the account IDs of every page are still queued.
-		if( ( packet_page_mask & cs_game_social_manager.MASK_SYNC_FRIEND_PAGE_ALL ) == 
-		   cs_game_social_manager.MASK_SYNC_FRIEND_PAGE_ALL )
+		if( ( packet_page_mask & cs_game_social_state_manager.MASK_SYNC_FRIEND_PAGE_ALL ) == 
+		   cs_game_social_state_manager.MASK_SYNC_FRIEND_PAGE_ALL )
 		{
 			_bSvrSyncFriendResponsed = true;
 			setSocialStateDisplayStrID("Synchronizing facebook friend's information ...");

@@ -18,6 +18,12 @@ public class cs_game_social_state_manager : cs_game_social_state_base
 	/// Number of state ids; changeState rejects anything outside 0 to 5.
 	/// </summary>
 	public const int GS_STATE_NUM = 6;
+
+	public const int STATE_INIT_SOCIAL = GS_STATE_CHECK_GAME_FRIEND_ROSTER;	// 開始社交初始化
+	public const int STATE_READY = GS_STATE_AVALIABLE;
+
+	// 好友同步: every page of the roster has been sent (the bit after EnumSyncType.ST_MASK_BE_FRIEND)
+	public const uint MASK_SYNC_FRIEND_PAGE_ALL = 0x02;
 	
 	
 	private cs_game_social_state_base _cur_state;

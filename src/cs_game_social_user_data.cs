@@ -11,6 +11,12 @@ public class cs_game_social_user_data
 	public const int ONLINE_SELF   = 2;
 	public const int JUST_LEAVE   = 3;
 	public const int ONLINE_STATUS_NUM = 4;
+
+	public const int ONLINE_STATUS_ONLINE = ONLINE_FRIEND;				// 在牌桌上
+	public const int ONLINE_STATUS_SAME_GAME_OFFILNE = JUST_LEAVE;		// 剛離開牌桌
+
+	public const int LOGIN_WEB_TYPE_FACEBOOK = DefLoginType.LOGIN_WEB_TYPE_FACEBOOK;
+	public const int LOGIN_WEB_TYPE_GUEST = DefLoginType.LOGIN_WEB_TYPE_CONSOLE;
 	
 	
 	/// <summary>

@@ -2091,13 +2091,13 @@ public class cs_ngui_club : cs_ngui_base
         args1.Add(type);
         args1.Add(cs_main.getInstance.getCC.GetTimeLeft(type));
         args1.Add(top3);
-        ClubSubject.Instance.SubjectNotify(NotifyKind_OnGetLadder, args1);
+        ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_OnClubRankLadder, args1);
 
         Dictionary<int, ClubInfoRank> around = cs_main.getInstance.getCC.GetRankAround(type);
         ArrayList args2 = new ArrayList();
         args2.Add(type);
         args2.Add(around);
-        ClubSubject.Instance.SubjectNotify(NotifyKind_OnGetLadderRank, args2);
+        ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_OnClubRankAround, args2);
     }
 
     private void ShowLeaderboard(Dictionary<int, ClubInfoRank> infos)
@@ -2810,7 +2810,7 @@ public class cs_ngui_club : cs_ngui_base
         {
             switch (notify_kind)
             {
-                case NotifyKind_OpenClub:
+                case ClubSubject.NotifyKind_OpenMyClub:
                     if(cs_main.getInstance.getCC.isSystemOpen == false)
                     {
                         return;
@@ -2842,14 +2842,14 @@ public class cs_ngui_club : cs_ngui_base
                         cs_net_sender.getInstance.sendGetClubInvitation();
                     }
                     break;
-                case NotifyKind_CloseClub:
+                case ClubSubject.NotifyKind_CloseClub:
                     ApplyVisible(false);
                     break;
-                case NotifyKind_OnGetRandomClub:
+                case ClubSubject.NotifyKind_ShowRandomClub:
                     SwitchRandomAndSearch(ClubListContent.RandomList);
                     ListClubs(ClubFindTab.ClubList, (List<ClubInfo>)args[0]);
                     break;
-                case NotifyKind_OnApplyClubFail:
+                case ClubSubject.NotifyKind_OnApplyForClubResult:
                     // A non-zero reason drops the club from the list and shows a failure message.
                     // Either way the pending join is cleared.
                     int reason = (int)args[0];
@@ -2865,7 +2865,7 @@ public class cs_ngui_club : cs_ngui_base
                     _waitAddMember = WaitAddMember.nil;
                     _tryJoinClubID = 0;
                     break;
-                case NotifyKind_LoadSelfClubInfo:
+                case ClubSubject.NotifyKind_OnGetSelfClubInfo:
                     // The wait state records why the self info was requested: create and join open
                     // the Info tab, join also shows a welcome message, and class only refreshes
                     // this player's row. It is always reset to nil afterwards.
@@ -2909,12 +2909,12 @@ public class cs_ngui_club : cs_ngui_base
 
                     ArrayList args1 = new ArrayList();
                     args1.Add((int)InviteMsgType.FORWARD);
-                    ClubSubject.Instance.SubjectNotify(NotifyKind_OnGetInvitationMsg, args1);
+                    ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_ShowClubInvitations, args1);
                     break;
-                case NotifyKind_OpenClubCreate:
+                case ClubSubject.NotifyKind_ShowCreateFailed:
                     ShowPanel(ClubPanel.Create);
                     break;
-                case NotifyKind_RemoveFromMemberList:
+                case ClubSubject.NotifyKind_OnGetMembersAccIDs:
                     List<uint> gotIDList = (List<uint>)args[0];
                     // Members missing from the latest id list are collected first and removed
                     // afterwards, because removing inside the loop would change _dic_im_members
@@ -2932,10 +2932,10 @@ public class cs_ngui_club : cs_ngui_base
                         RemoveFromMembersList(removeIDList[i]);
                     }
                     break;
-                case NotifyKind_OnGetClubMemberInfo:
+                case ClubSubject.NotifyKind_OnGetMembersInfo:
                     OnGetMemberInfo((ClubMember)args[0]);
                     break;
-                case NotifyKind_OnGetClubInviteData:
+                case ClubSubject.NotifyKind_OnGetPlayerInfoForClubInvite:
                     _inviteInfo = (cs_friend_share_data)args[0];
                     if (_inviteInfo.acc_ID != 0)
                     {
@@ -2951,7 +2951,7 @@ public class cs_ngui_club : cs_ngui_base
                         cs_main.getInstance.getCsMM.addMessage(1, args2, MsgUniqueType.NORMAL);
                     }
                     break;
-                case NotifyKind_OnSendInviteClubSucceed:
+                case ClubSubject.NotifyKind_InviteSuccess:
                     ArrayList args3 = new ArrayList();
                     args3.Add((int)1);
                     args3.Add((int)7616);
@@ -2960,9 +2960,9 @@ public class cs_ngui_club : cs_ngui_base
                     ShowPanel(ClubPanel.InfoMain);
                     ShowInfoTab(ClubInfoTab.Invitation);
                     break;
-                case NotifyKind_OnModifyInvitationSucceed:
+                case ClubSubject.NotifyKind_OnGetInvitationUpdate:
                     break;
-                case NotifyKind_OnNewClubMembers:
+                case ClubSubject.NotifyKind_RemoveMember:
                     ClubMember changed = (ClubMember)args[0];
                     RemoveFromMembersList(changed.acc_id);
                     ArrayList args4 = new ArrayList();
@@ -2972,13 +2972,13 @@ public class cs_ngui_club : cs_ngui_base
                     args4.Add(new object[] { changed.nick_name });
                     cs_main.getInstance.getCsMM.addMessage(1, args4, MsgUniqueType.NORMAL);
                     break;
-                case NotifyKind_OnGetClubInvitation:
+                case ClubSubject.NotifyKind_ShowInvitation:
                     ListClubs(ClubFindTab.Invitation, (List<ClubInfo>)args[0]);
                     break;
-                case NotifyKind_OnModifyClass:
+                case ClubSubject.NotifyKind_ModifyClass:
                     OnModifyClass((uint)args[0], (int)args[1]);
                     break;
-                case NotifyKind_OnGetSearchClub:
+                case ClubSubject.NotifyKind_OnGetSearchClub:
                     if (_isSearchBar == true)
                     {
                         SwitchRandomAndSearch(ClubListContent.SearchResult);
@@ -2999,10 +2999,10 @@ public class cs_ngui_club : cs_ngui_base
                     }
                     else
                     {
-                        Debug.LogWarning("[NotifyKind_OnGetSearchClub from unknown source]");
+                        Debug.LogWarning("[ClubSubject.NotifyKind_OnGetSearchClub from unknown source]");
                     }
                     break;
-                case NotifyKind_OnOpenClubInfoMain:
+                case ClubSubject.NotifyKind_OpenOthersClub:
                     if (cs_main.getInstance.getCC.isSystemOpen == false)
                     {
                         return;
@@ -3047,15 +3047,15 @@ public class cs_ngui_club : cs_ngui_base
                         cs_net_sender.getInstance.sendSearchClubByID(id);
                     }
                     break;
-                case NotifyKind_OnGetClubLeaderName:
+                case ClubSubject.NotifyKind_OnGetPresidentInfo:
                     ClubInfo info = (ClubInfo)args[0];
                     FillLeaderName(info);
                     break;
-                case NotifyKind_OnGetClubApplyRequests:
+                case ClubSubject.NotifyKind_OnGetRequestInfo:
                     cs_player_full_show_info pfs = (cs_player_full_show_info)args[0];
                     OnGetRequestInfo(pfs);
                     break;
-                case NotifyKind_OnGetClubApplyList:
+                case ClubSubject.NotifyKind_OnGetRequests:
                     _list_re_requests_accids = (List<UInt32>)args[0];
                     int cnt = _list_re_requests_accids.Count;
                     _list_re_requests_info_idx = new List<UInt32>();
@@ -3094,7 +3094,7 @@ public class cs_ngui_club : cs_ngui_base
                         }
                     }
                     break;
-                case NotifyKind_OnModifyApplyPlayerSucceed:
+                case ClubSubject.NotifyKind_OnAddMemberResult:
                     int type = (int)args[2];
                     // Type 0 is treated as success. After approving a request, the panel returns
                     // to the Invitation tab once no requests remain. Otherwise this player joined,
@@ -3123,7 +3123,7 @@ public class cs_ngui_club : cs_ngui_base
                     _tryJoinClubID = 0;
                     _waitAddMember = WaitAddMember.nil;
                     break;
-                case NotifyKind_OnCreateClubSucceed:
+                case ClubSubject.NotifyKind_OnCreateClubSuccess:
                     cs_net_sender.getInstance.sendGetSelfClubInfo();
                     _waitSelfClubInfo = WaitSelfClubInfo.Create;
                     break;
@@ -3613,7 +3613,7 @@ public class cs_ngui_club : cs_ngui_base
                     _isSearchBar = false;
                     ArrayList args = new ArrayList();
                     args.Add(_searchClubInfo.club_id);
-                    ClubSubject.Instance.SubjectNotify(NotifyKind_OnClickClubFlag, args);
+                    ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_OpenOthersClub, args);
                 }
             }
 
@@ -3890,7 +3890,7 @@ public class cs_ngui_club : cs_ngui_base
                     {
                         ArrayList args = new ArrayList();
                         args.Add(k.Key);
-                        ClubSubject.Instance.SubjectNotify(NotifyKind_OnClickClubFlag, args);
+                        ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_OpenOthersClub, args);
                         return true;
                     }
                 }
@@ -3920,7 +3920,7 @@ public class cs_ngui_club : cs_ngui_base
                         }
                         ArrayList args = new ArrayList();
                         args.Add((int)num);
-                        ClubSubject.Instance.SubjectNotify(NotifyKind_InviteClubNum, args);
+                        ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_InviteClubNum, args);
                         return true;
                     }
                     else if (e.fromGameObj.Equals(reject.gameObject))
@@ -3941,14 +3941,14 @@ public class cs_ngui_club : cs_ngui_base
                         }
                         ArrayList args = new ArrayList();
                         args.Add((int)num);
-                        ClubSubject.Instance.SubjectNotify(NotifyKind_InviteClubNum, args);
+                        ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_InviteClubNum, args);
                         return true;
                     }
                     else if (e.fromGameObj.Equals(flag.gameObject))
                     {
                         ArrayList args = new ArrayList();
                         args.Add(k.Key);
-                        ClubSubject.Instance.SubjectNotify(NotifyKind_OnClickClubFlag, args);
+                        ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_OpenOthersClub, args);
                         return true;
                     }
                 }
@@ -4115,7 +4115,7 @@ public class cs_ngui_club : cs_ngui_base
                         {
                             ArrayList args = new ArrayList();
                             args.Add(info.club_id);
-                            ClubSubject.Instance.SubjectNotify(NotifyKind_OnClickClubFlag, args);
+                            ClubSubject.Instance.SubjectNotify(ClubSubject.NotifyKind_OpenOthersClub, args);
                         }
                     }
                 }

@@ -105,7 +105,7 @@ public sealed class cs_ngui_message_luckypay : cs_ngui_base
 	{
 		if(suject.getSubjectKind() == SubjectKind.PAY_MENT)
 		{
-			if(notify_kind == (int)PayMentObsKind.CHECK_RECEIPT_OK)
+			if(notify_kind == PayMentObs.CHECK_RECEIPT_OK)
 			{
 				clearLuckyMenu();
 			}

@@ -64,6 +64,20 @@ namespace Holoville.HOTween
 			return m_duration;
 		}
 
+		// Calls the named method, with the value, on each MonoBehaviour of the target, as SendMessage does.
+		public float AppendCallback(UnityEngine.GameObject p_sendMessageTarget, string p_methodName, object p_value)
+		{
+			return AppendCallback(() =>
+			{
+				if (p_sendMessageTarget == null) return;
+				foreach (UnityEngine.MonoBehaviour mb in p_sendMessageTarget.GetComponents<UnityEngine.MonoBehaviour>())
+				{
+					System.Reflection.MethodInfo m = UnityEngine.Runtime.FindMethod(mb.GetType(), p_methodName, 1);
+					if (m != null) UnityEngine.Runtime.Call(mb, m, new object[] { p_value });
+				}
+			});
+		}
+
 		public override void Kill()
 		{
 			base.Kill();

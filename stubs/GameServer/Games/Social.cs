@@ -4,16 +4,19 @@ using System.Text;
 namespace GameServer
 {
 	/// <summary>
-	/// The lobby's social requests: gifts (command 26: query, handle, send), chat (say, channel
-	/// say, change channel, channel state, silent time), the club (no club yet: empty lists, a
-	/// club created as asked), and the client actions of the daily reward, news, timed bonus,
-	/// daily quests and the daily login wheel.
+	/// The lobby's social requests: friends (GID, search, delete), gifts (command 26: query,
+	/// handle, send), chat (say, channel say, change channel, channel state, silent time), the
+	/// club (no club yet: empty lists, a club created as asked), and the client actions of the
+	/// daily reward, news, timed bonus, daily quests and the daily login wheel.
 	/// </summary>
 	public static class Social
 	{
 		// Commands (src/ProtocolController.cs ProtocolSend)
 		public const int CMD_SAY = 7;
 		public const int CMD_GIFT_HEAD = 26;
+		public const int CMD_FRIENDS_DEL = 46;
+		public const int CMD_GET_GID = 47;
+		public const int CMD_SEARCH_PLAYER = 48;
 		public const int CMD_CHANNEL_SAY = 100;
 		public const int CMD_CHANNEL_CHANGE = 101;
 		public const int CMD_CHANNEL_LANGALLOWSTATE = 102;
@@ -39,6 +42,9 @@ namespace GameServer
 		public const int PRT_TIME_REWARD_REMAIN_TIME = 47;
 		public const int PRT_GET_TIME_REWARD = 48;
 		public const int PRT_UPDATE_NEWS = 56;
+		public const int PRT_GID = 75;
+		public const int PRT_FRIEND_MODIFY_RESPONSE = 85;
+		public const int PRT_SEARCH_PLAYER = 86;
 		public const int PRT_CHANNEL_CHAT = 200;
 		public const int PRT_CHANNEL_ENTERCHL = 201;
 		public const int PRT_CHANNEL_LANGALLOWSTATE = 202;
@@ -86,6 +92,8 @@ namespace GameServer
 		public const int TIME_REWARD_COINS = 1000;
 		public const int TIME_REWARD_SEC = 4 * 60 * 60;
 		public const int CLUB_SIZE = 20;
+		/// <summary>FRIEND_MODIFY_RESPONSE header of a friend deleted by the player.</summary>
+		public const int FRIEND_MODIFY_DELETE = 2;
 
 		public static void Register(Server server)
 		{
@@ -96,6 +104,17 @@ namespace GameServer
 			server.Commands[CMD_CHANNEL_LANGALLOWSTATE] = (s, r) =>
 				s.Send(new Reply(PRT_CHANNEL_LANGALLOWSTATE).Short(r.ReadShort()).Int(0).Short(0));
 			server.Commands[CMD_CHANNEL_SILENTTIME] = (s, r) => s.Send(new Reply(PRT_CHANNEL_SILENTTIME).UInt(0));
+
+			// Friends: a player's GID is its account id.
+			server.Commands[CMD_GET_GID] = (s, r) =>
+			{
+				uint acc = r.ReadUInt();
+				uint callback = r.ReadUInt();
+				byte[] gid = Encoding.UTF8.GetBytes(acc.ToString());
+				s.Send(new Reply(PRT_GID).UInt(acc).UInt(callback).Short(gid.Length).Bytes(gid));
+			};
+			server.Commands[CMD_SEARCH_PLAYER] = OnSearchPlayer;
+			server.Commands[CMD_FRIENDS_DEL] = OnDelFriend;
 
 			// The club: the player has none, so lists come back empty.
 			server.Commands[CMD_GET_CLUB_MEMBERS] = (s, r) => s.Send(new Reply(PRT_GET_CLUB_MEMBERS).Int(0));
@@ -210,6 +229,45 @@ namespace GameServer
 			int language = r.ReadShort();
 			int room = r.ReadShort();
 			s.Send(new Reply(PRT_CHANNEL_ENTERCHL).Short(ACK_SUCCESS).Byte(CHAT_TYPE_LOBBY).Int(language).Int(room));
+		}
+
+		/// <summary>
+		/// str GID → the player found (the asker's own GID finds the asker, any other none): u16
+		/// login type, i16 web UID length, u32 account, i16 nickname length, f64 experience,
+		/// f64 money, u32 achievement points, f64 logout time, f64, u8 profile image, 20 × u16,
+		/// u8, 10 × (u16, u8, u16, f64), the web UID, the nickname.
+		/// </summary>
+		private static void OnSearchPlayer(Session s, Request r)
+		{
+			r.ReadString();
+			string[] strings = r.Strings();
+			bool self = strings.Length > 0 && strings[0] == s.AccId.ToString();
+			byte[] name = Encoding.UTF8.GetBytes(self ? s.Account ?? string.Empty : string.Empty);
+			Reply m = new Reply(PRT_SEARCH_PLAYER).Short(self ? s.WebType : 0).Short(name.Length).UInt(self ? s.AccId : 0)
+				.Short(name.Length).Double(0).Double(self ? LoginHandlers.START_MONEY : 0).UInt(0).Double(0).Double(0).Byte(0);
+			for (int i = 0; i < 20; i++)
+				m.Short(0);
+			m.Byte(0);
+			for (int i = 0; i < 10; i++)
+				m.Short(0).Byte(0).Short(0).Double(0);
+			s.Send(m.Bytes(name).Bytes(name));
+		}
+
+		// i16 count, str GIDs → u8 header, u8 result, u16 done, u16 not done, the account ids done
+		private static void OnDelFriend(Session s, Request r)
+		{
+			int n = r.ReadShort();
+			for (int i = 0; i < n; i++)
+				r.ReadString();
+			string[] gids = r.Strings();
+			Reply m = new Reply(PRT_FRIEND_MODIFY_RESPONSE).Byte(FRIEND_MODIFY_DELETE).Byte(0).Short(gids.Length).Short(0);
+			foreach (string gid in gids)
+			{
+				uint acc;
+				uint.TryParse(gid, out acc);
+				m.UInt(acc);
+			}
+			s.Send(m);
 		}
 
 		/// <summary>

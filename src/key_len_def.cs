@@ -1,0 +1,8 @@
+/// <summary>
+/// 固定長度字串欄位的長度 (without the ending zero) in the gift records.
+/// </summary>
+public static class key_len_def
+{
+	public const int KEY_LEN_NAME = 32;
+	public const int KEY_LEN_LOGIN_WEB_UID = 64;
+}
