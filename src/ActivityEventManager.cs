@@ -39,6 +39,19 @@ public class ActivitySubject : Subject
 	public const int NotifyKind_OpenDailyRank = 1028;
 	public const int NotifyKind_UpdateDailyRankRewardList = 1029;
 
+	// 活動事件 (cs_activity_*_event) 送給活動視窗的通知
+	public const int UI_WEEKLY_ICON_OPEN = NotifyKind_Open;
+	public const int UI_WEEK_ICONS_RECEIVED = NotifyKind_CollectComplete;
+	public const int UI_WEEK_ICONS_CLOSE = NotifyKind_leave;
+	public const int UI_TIMED_OFFER_OPEN = NotifyKind_Open_TimedOffer;
+	public const int UI_TIMED_OFFER_CLOSE = NotifyKind_leave_TimedOffer;
+	public const int UI_TURNTABLE_OPEN = NotifiKind_Open_Turntable;
+	public const int UI_TURNTABLE_CLOSE = NotifyKind_leave_Turntable;
+	public const int UI_TURNTABLE_UPDATE = NotifyKind_Go_Turntable;
+	public const int UI_TURNTABLE_GET = NotifyKind_Collect_Turntable;
+	public const int UI_TURNTABLE_GET_AWARD = NotifyKind_CollectComplete_Turntable;
+	public const int UI_TURNTABLE_NOT_GET_AWARD = NotifyKind_CollectFail_Turntable;
+
 	public ActivitySubject() : base("ActivitySubject")
 	{
 	}

@@ -61,6 +61,14 @@ public class CommonSubject : Subject
 	/// <summary>
 	/// Kinds by the names cs_main sends them with.
 	/// </summary>
+	/// <summary>
+	/// Kinds by the names the chat window sends them with.
+	/// </summary>
+	public enum eNotifyCode
+	{
+		SHOW_PROFILE_PAGE = CommonNotify.COME_INTO_PLAYER_INFO,	// 開啟玩家資料 (acc id)
+	}
+
 	public static class EVENT_ID
 	{
 		public const int COMMON_ID_CHECK_MESSAGE = 1101;

@@ -24,6 +24,7 @@ public class LobbyTableSubject : Subject
 	public const int NotifyKind_GoTournamentLobby = 1012;
 	public const int NotifyKind_Slot = 1013;
 	public const int NotifyKind_Mario = 1014;
+	public const int UPDATE_PACKAGE_ICON = 1042;		// 限時禮包圖示更新
 
 	/// <summary>
 	/// Kinds by the names cs_main sends them with.

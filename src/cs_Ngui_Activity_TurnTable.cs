@@ -48,7 +48,7 @@ sealed public class cs_ngui_activity_turntable : cs_ngui_base
 
         _object_load_page = bindGameObject("load_page");
         _progress_label = _object_load_page.transform.Find("Label").GetComponent<UILabel>();
-        createBunnyGirlInCircle(_object_load_page, 30.0f);
+        createBunnyGirlInCircle(_object_load_page, 30);
 
         setOrder(DefNguiOrder.ACTIVITY);
 
@@ -556,9 +556,9 @@ sealed public class cs_ngui_activity_turntable : cs_ngui_base
 
     private void setTurntableAward(int[] award_list, int[] tableturn_list)
     {
-        // tableturn_list must hold at least MAX_AWARD_COUNT entries, and there must be a
+        // tableturn_list must hold at least AWARD_NUMBER entries, and there must be a
         // label_score_N node for every N up to that count, or this throws.
-        for (int i = 0; i < cs_activity_turntable_event.MAX_AWARD_COUNT; i++)
+        for (int i = 0; i < cs_activity_turntable_event.AWARD_NUMBER; i++)
         {
             string path = string.Format("content_panel/page_2/panel_circle/turn_circle_obj/label_score_{0}", i);
             GameObject panel_score = bindGameObject(path);

@@ -33,7 +33,7 @@ public class cs_achievement_info
 		// Clearing first lets a second load replace the data; without it the Add calls below throw
 		// on ids that already exist.
 		_is_finish.Clear();
-		byte serialize_param_type = prt.readUnsignedByte();
+		byte serialize_param_type = (byte)prt.readUnsignedByte();
 
 		if(GameConfig.DEBUG) Debug.Log("serialize_param_type = " + serialize_param_type);
 

@@ -78,7 +78,9 @@ public class cs_dailyRank_control
 			_prizeList.Add(row);
 		}
 
+		// Every ACTIVITY notice starts with an int (the activity windows read it as their kind): the day.
 		ArrayList args = new ArrayList();
+		args.Add(_day);
 		args.Add(_prizeList);
 		ActivitySubject.Instance.SubjectNotify(ActivitySubject.NotifyKind_UpdateDailyRankRewardList, args);
 	}

@@ -4351,13 +4351,13 @@ public class cs_ngui_club : cs_ngui_base
                 if (temp_num != -1)
                 {
                     _obj_member[i].SetActive(true);
-                    cs_friend_share_data item = myClub.club_table_member[temp_num];
-                    _member_name[i].text = item.nickname;
+                    cs_friend_share_data member = myClub.club_table_member[temp_num];
+                    _member_name[i].text = member.nickname;
 
                     Transform img = _obj_member_face[temp_num].transform.GetChild(0);
                     if (img != null)
                     {
-                        showFace(img.gameObject, item.login_web_type, item.login_web_UID, item.profileImage, item.nickname);
+                        showFace(img.gameObject, member.login_web_type, member.login_web_UID, member.profileImage, member.nickname);
                     }
 
                     // The kick button carries the seat index, not the display row, because onKick

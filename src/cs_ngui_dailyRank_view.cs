@@ -98,9 +98,9 @@ public class cs_ngui_dailyRank_view : cs_ngui_base
 				setBoard((ArrayList)args[5]);
 				visible = true;
 				break;
-			// rows (first rank, last rank, prize)
+			// day, rows (first rank, last rank, prize)
 			case ActivitySubject.NotifyKind_UpdateDailyRankRewardList:
-				setPrizeList((ArrayList)args[0]);
+				setPrizeList((ArrayList)args[1]);
 				break;
 		}
 	}

@@ -419,22 +419,22 @@ public class cs_ngui_dailyquest : cs_ngui_base
 							
 
 					int _xmlID = _saveIDtoInfo[i].getXmlID;
-					cs_dailyquest_xml _xml = cs_xml_data.getInstance.GetDailyQuestData(_xmlID);
+					cs_dailyquest_xml _questXml = cs_xml_data.getInstance.GetDailyQuestData(_xmlID);
 					
-					long _block = _xml.getParam(3);
+					long _block = _questXml.getParam(3);
 
 					// Param 3 under 11 puts a quest in the top group whatever its status; 11 or
 					// more groups by status, and statuses outside 0..2 are left out of the list.
 					if( _block< 11 )
 					{
 						noGoto_savelist_id.Add(i);
-						noGoto_sortlist_id.Add( _xml.getParam(3) );
+						noGoto_sortlist_id.Add( _questXml.getParam(3) );
 					}
 					else{
 						switch(_saveIDtoInfo[i].getStatus){
 						case 0:
 							noCheck_savelist_id.Add(i);
-							noCheck_sortlist_id.Add( _xml.getParam(3) );
+							noCheck_sortlist_id.Add( _questXml.getParam(3) );
 							break;
 						case 1:
 							Check_savelist_id.Add(i);

@@ -96,7 +96,7 @@ public class cs_ngui_message_getReward : cs_ngui_base
 
         switch (_type)
         {
-            case RewardType.tournament:
+            case RewardType.TOURNAMENT:
                 {
                     // Order of content is fixed: title type, bonus rate ID, rank, start prize,
                     // target prize, lucky star rate, final prize.
@@ -137,7 +137,7 @@ public class cs_ngui_message_getReward : cs_ngui_base
 
         switch (_type)
         {
-            case RewardType.tournament:
+            case RewardType.TOURNAMENT:
                 {
                     // Share and close stay hidden until the animation sequence reaches
                     // setShareBtnActive, so the player cannot leave mid-animation.

@@ -50,6 +50,11 @@ public class cs_rank_def {
 	public const int RANKING_TYPE_WINMONEYLASTWEEK      	= 2;
 	public const int RANKING_TYPE_CACHE_MAX_NUM				= 3;
 
+	// 排行種類 as the profile page's rank tabs name them
+	public const int kind_ladder_level						= RANKING_TYPE_EXP;
+	public const int kind_personal_this						= RANKING_TYPE_WINMONEYTHISWEEK;
+	public const int kind_personal_last						= RANKING_TYPE_WINMONEYLASTWEEK;
+
 	public const int RANKING_TYPE_DEFAULT					= 1;
 	public const int RANKING_LADDER_RANGE					= 3;
 	public const int RANKING_PERSONAL_MAX					= 50000;
