@@ -74,12 +74,14 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type componentType)
+		public Component AddComponent(Type componentType) { return AddComponent(componentType, Runtime.FillingScene); }
+		// A component the scene or a placeholder prefab holds (not one the game's code adds) gets its null fields filled.
+		internal Component AddComponent(Type componentType, bool fill)
 		{
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = AttachComponent(componentType);
-			if (IsPlaceholder || Runtime.FillingScene) Placeholders.Fill(c);
+			if (fill) Placeholders.Fill(c);
 			if (c is MonoBehaviour) Runtime.ActivateAdded((MonoBehaviour)c);
 			return c;
 		}
@@ -96,7 +98,7 @@ namespace UnityEngine
 		{
 			Component c = FindComponent(type);
 			if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Transform))
-				c = AddComponent(type);
+				c = AddComponent(type, true);
 			return c;
 		}
 

@@ -535,13 +535,29 @@ namespace UnityEngine
 			finally { s_depth--; }
 		}
 
+		// An abstract field type gets its nearest concrete subclass, as a scene would hold one.
+		static Type Concrete(Type type)
+		{
+			Type best = null;
+			int bestDepth = int.MaxValue;
+			foreach (Type t in type.Assembly.GetTypes())
+			{
+				if (t.IsAbstract || !type.IsAssignableFrom(t)) continue;
+				int depth = 0;
+				for (Type b = t; b != type; b = b.BaseType) depth++;
+				if (depth < bestDepth) { best = t; bestDepth = depth; }
+			}
+			return best;
+		}
+
 		static Object Blank(GameObject owner, Type type, string name)
 		{
 			if (type == typeof(GameObject)) return MakeChild(owner, name);
 			if (type == typeof(Transform)) return MakeChild(owner, name).transform;
 			if (typeof(Component).IsAssignableFrom(type))
 			{
-				if (type.IsAbstract) return null;
+				if (type.IsAbstract) type = Concrete(type);
+				if (type == null) return null;
 				return MakeChild(owner, name).FindOrMake(type);
 			}
 			return MakeBlank(type, name);
