@@ -1,6 +1,7 @@
 // The host's part of the program, what Unity does for the game and no more: the scene table, the first scene,
 // the frame loop and where the settings file is.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -41,6 +42,28 @@ namespace Start
 			("_InGameHorseRacing", typeof(cs_horseracing_main)),
 		};
 
+		const string SPRITE_LAYER = "SpriteLayer_Root/SpriteLayer_Camera/";
+		static readonly string[] SLOT_OBJECTS = { SPRITE_LAYER + "slot_main_game/slot_game_0", "slot_other_game", "prize_object", "prize_generic_object", "prize_effect" };
+
+		/// <summary>
+		/// The objects each scene holds that the game's code finds by name: blank placeholders, as the art is not shipped.
+		/// </summary>
+		static readonly Dictionary<string, string[]> SCENE_OBJECTS = new Dictionary<string, string[]>
+		{
+			{ "_Lobby", new[] { "lobby_theme_obj" } },
+			{ "_InGame", SLOT_OBJECTS },
+			{ "_InGameMatch3", SLOT_OBJECTS },
+			{ "_InGamePaylineMag", SLOT_OBJECTS },
+			{ "_InGameDiamondStardust", SLOT_OBJECTS },
+			{ "_InGameClassic", SLOT_OBJECTS },
+			{ "_InGame5Poker", SLOT_OBJECTS },
+			{ "_InGameNineSquare", new[] { SPRITE_LAYER + "nineSquare_main_game/slot_game_0", "nineSquare_other_game", "prize_object", "prize_generic_object" } },
+			{ "_InGameMario", new[] { "mario_main_game", "mario_other_game", "prize_object", "prize_generic_object" } },
+			{ "_InGameRoulette", new[] { "roulette_main_game", "roulette_other_game", "prize_object", "prize_generic_object", "CollisionSimulator/BallAvatar" } },
+			{ "_InGameBingo", new[] { "bingo_main_game" } },
+			{ "_InGameLottery", new[] { "lottery_main_game" } },
+		};
+
 		public static void Register()
 		{
 			EngineHost.RegisterScene(FIRST_SCENE, () => Build(FIRST_SCENE, SPLASH));
@@ -52,6 +75,24 @@ namespace Start
 		{
 			UiRoot("UILayer_Root", "UILayer_Camera", "UILayer_Anchor");
 			UiRoot("MessageBox_Root", "MessageBox_Camera", "MessageBox_Anchor");
+			string[] objects;
+			if (SCENE_OBJECTS.TryGetValue(scene, out objects))
+				foreach (string path in objects)
+				{
+					Transform parent = null;
+					foreach (string name in path.Split('/'))
+					{
+						Transform found = parent == null ? (GameObject.Find(name) != null ? GameObject.Find(name).transform : null) : parent.Find(name);
+						if (found == null)
+						{
+							GameObject blank = (GameObject)UnityEngine.Object.Instantiate(EngineHost.LoadPlaceholder(name, typeof(GameObject)));
+							blank.name = name;
+							blank.transform.parent = parent;
+							found = blank.transform;
+						}
+						parent = found;
+					}
+				}
 			GameObject go = new GameObject(scene);
 			foreach (Type main in mains)
 				go.AddComponent(main);

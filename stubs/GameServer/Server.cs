@@ -24,6 +24,8 @@ namespace GameServer
 		public readonly Dictionary<int, Handler> Commands = new Dictionary<int, Handler>();
 		public readonly Dictionary<int, ActionHandler> ClientActions = new Dictionary<int, ActionHandler>();
 		public readonly Dictionary<int, Handler> GameCommands = new Dictionary<int, Handler>();
+		/// <summary>Every request received, in order, each read from its start.</summary>
+		public readonly List<Request> Received = new List<Request>();
 
 		/// <summary>Log lines go here (the console by default).</summary>
 		public Action<string> Log = Console.WriteLine;
@@ -120,6 +122,7 @@ namespace GameServer
 
 		internal void Dispatch(Session session, Request request)
 		{
+			lock (Received) Received.Add(new Request(request.Payload));
 			Handler handler;
 			bool found;
 			lock (Commands) found = Commands.TryGetValue(request.Cmd, out handler);

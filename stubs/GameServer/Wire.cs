@@ -111,6 +111,7 @@ namespace GameServer
 			_pos = 3;
 		}
 
+		public byte[] Payload { get { return _data; } }
 		public int Remaining { get { return _data.Length - _pos; } }
 
 		public int ReadByte() { return _pos < _data.Length ? _data[_pos++] : 0; }

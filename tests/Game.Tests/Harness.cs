@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in is one process-wide world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Runs the program as the start does (its scene table, its first scene, the user's click on the login
+	/// screen), against the server stand-in in this process on free loopback ports.
+	/// </summary>
+	public static class Harness
+	{
+		static GameServer.Server s_server;
+
+		public static GameServer.Server Server
+		{
+			get
+			{
+				if (s_server == null)
+				{
+					string root = FindRoot();
+					s_server = new GameServer.Server();
+					s_server.Log = _ => { };
+					s_server.Start(0, 0, Path.Combine(root, "data"));
+					string settings = Path.Combine(Path.GetTempPath(), "game-tests-settings-" + Environment.ProcessId + ".json");
+					File.WriteAllText(settings, File.ReadAllText(Path.Combine(root, cs_setting_file.FILE_NAME))
+						.Replace(":17480/", ":" + s_server.HttpPort + "/"));
+					cs_setting_file.path = settings;
+				}
+				return s_server;
+			}
+		}
+
+		/// <summary>Starts the program afresh and runs it to the login screen.</summary>
+		public static void StartToLogin()
+		{
+			GameServer.Server server = Server;
+			EngineHost.Reset();
+			Start.SceneTable.Register();
+			SceneManager.LoadScene(Start.SceneTable.FIRST_SCENE);
+			Assert.True(Until(() => GameObject.Find("button_guest") != null), "login screen");
+		}
+
+		/// <summary>Starts the program, logs in by the guest route and runs it to the lobby.</summary>
+		public static void StartToLobby()
+		{
+			StartToLogin();
+			Click("button_guest");
+			Assert.True(Until(() => Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Scene);
+			EngineHost.RunFrames(20);
+		}
+
+		/// <summary>From the lobby, joins the game through the game's own tryJoinGameArea and waits for its scene.</summary>
+		public static void JoinGame(int gameId, int betId, string scene)
+		{
+			cs_main.getInstance.tryJoinGameArea(gameId, betId);
+			Assert.True(Until(() => Scene == scene, 6000), scene + ", now " + Scene);
+			EngineHost.RunFrames(20);
+		}
+
+		public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+		public static bool Until(Func<bool> done, int maxFrames = 3000) { return EngineHost.RunUntil(done, maxFrames); }
+
+		/// <summary>The user's click on the named object, as NGUI delivers it.</summary>
+		public static void Click(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			Assert.True(go != null, name);
+			Click(go);
+		}
+
+		public static void Click(GameObject go)
+		{
+			UICamera.Notify(go, "OnClick", null);
+		}
+
+		/// <summary>Requests received by the server since the mark, with the given command id.</summary>
+		public static GameServer.Request[] Sent(int cmd, int mark = 0)
+		{
+			lock (Server.Received) return Server.Received.Skip(mark).Where(r => r.Cmd == cmd).ToArray();
+		}
+
+		public static int Mark() { lock (Server.Received) return Server.Received.Count; }
+
+		static string FindRoot()
+		{
+			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+			while (dir != null && !File.Exists(Path.Combine(dir.FullName, cs_setting_file.FILE_NAME)))
+				dir = dir.Parent;
+			return dir.FullName;
+		}
+	}
+}
