@@ -8,7 +8,7 @@ public static class DefCommonEvt
 	public const int CONVERTGATHERINFORMATION = 1079;
 	public const int INFO_SHOW_FULLINFO = 1080;
 	public const int OPENGATHERINFORMATIONUI = 1081;
-	public const int OPEN_SEVENDAYWINDOW = 1082;
+	public const int OPEN_SEVENDAYWINDOW = CommonSubject.NotifyKind_ShowDailyLogin;	// cs_ngui_dailylogin opens on it (bool: by a click)
 	public const int OPEN_VIP_SLOTLIST = 1083;
 	public const int OPEN_WEEKCARD = 1084;
 	public const int SHOW_MENU2 = 1085;

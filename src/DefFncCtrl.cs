@@ -5,7 +5,7 @@ public static class DefFncCtrl
 {
 	public const uint CHECK_ACCUMULATED_COIN = 80;
 	public const uint USER_REQURST_DAILUQUEDATA = 81;
-	public const uint SERVER_FNC_TORUNAMENTINFO_GETDATA = 82;
+	public const uint SERVER_FNC_TORUNAMENTINFO_GETDATA = 41;	// as cs_ngui_tournament_lobby sends it (41, 0, 0)
 	public const uint SERVER_PLAYBONUS_GET = 83;
 	public const uint SERVER_FNCCTRL_GET_OPENBANK_DATA = 84;
 	public const uint PSG_UPDATE_CATEGORY_STATE = 85;

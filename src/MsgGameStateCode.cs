@@ -3,5 +3,5 @@
 /// </summary>
 public enum MsgGameStateCode
 {
-	CLOSE_ALL_CONFIG = 1089,
+	CLOSE_ALL_CONFIG = CommonSubject.NotifyKind_ShowDailyQuest,	// sent before the quest list: cs_ngui_dailyquest shows on it
 }

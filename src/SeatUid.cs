@@ -1,10 +1,10 @@
 namespace GameStruct
 {
 	/// <summary>
-	/// Seat count with the banker.
+	/// Player seat count (the banker's seat not counted): the seat loops index the five seats' panels.
 	/// </summary>
 	public enum SeatUid
 	{
-		MAX_SEAT_COUNT = BlackjackDef.SeatNum,
+		MAX_SEAT_COUNT = BlackjackDef.UserSeatNum,
 	}
 }

@@ -100,6 +100,7 @@ public partial class cs_main : cs_proc_base
 		_cs_Bj_control.initNetBlackjackCallbackFunctions();
 		_cs_roulette_control = new cs_roulette_control();
 		_cs_roulette_control.init();
+		_cs_roulette_control.initNetRouletteCallbackFunctions();
 		_cs_5Poker_control = new cs_5Poker_control();
 		_cs_5Poker_control.init();
 		_cs_5Poker_control.initNet5PokerCallbackFunctions();

@@ -8,7 +8,7 @@ using UnityEngine;
 /// step, and the last step ends in EndTween, which tells the server where the light stopped.
 /// Subclasses lay out the tiles and drive the tween (cs_mario_manager).
 /// </summary>
-public class cs_mario_manager_base : MonoBehaviour
+public abstract class cs_mario_manager_base : MonoBehaviour
 {
 	// Tiles of the board grid and the layout of the first tile and the step between tiles.
 	public int _width = 7;

@@ -138,7 +138,7 @@ public class cs_ngui_friends_menu : cs_ngui_base
             else if (e.fromGameObj.Equals(_btn_main_tab[1]))
             {
                 // The current sort is passed along. Before any sort has been chosen it is -1, and
-                // in that case SwitchFriendList indexes the sort buttons with -1.
+                // in that case SwitchFriendList ticks no sort button.
                 RefreshPage(_PAGE_DELETE_FRIEND,_current_sort_type);
             }
             else if (e.fromGameObj.Equals(_btn_main_tab[2]))
@@ -435,9 +435,9 @@ public class cs_ngui_friends_menu : cs_ngui_base
         {
             _btn_DF_sort[i].transform.Find("sprite_tick").gameObject.SetActive(false);
         }
-        // Only the active sort shows a tick. The choice is remembered so it is used the next time
-        // the page is opened or refreshed.
-        _btn_DF_sort[sortType].transform.Find("sprite_tick").gameObject.SetActive(true);
+        // Only the active sort shows a tick (none before a sort is chosen). The choice is
+        // remembered so it is used the next time the page is opened or refreshed.
+        if (sortType >= 0) _btn_DF_sort[sortType].transform.Find("sprite_tick").gameObject.SetActive(true);
         _current_sort_type = sortType;
     }
 

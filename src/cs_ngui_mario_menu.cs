@@ -75,7 +75,7 @@ public class cs_ngui_mario_menu : cs_ngui_base
 
             // The tooltip is built without a background, so _colorType stays empty, and SetEnable
             // and SetPress return at once for it.
-            if(_bg != null){
+            if(_bg != null && _bg.spriteName.Length >= 2){
                 // Drops the last two characters of the sprite name to get its stem, e.g.
                 // "stake_red01" gives "stake_red". SetPress then adds "01"/"02" or "_1"/"_2", so
                 // the prefab names must end in two characters.

@@ -10,7 +10,8 @@ public class cs_nineSquare_line_layer : MonoBehaviour
     /// </summary>
 	public GameObject[] _allLine = new GameObject[8];  
 
-	void Start ()
+	// The lines are found when the layer is made, so a spin on a plate built in the same frame can hide them.
+	void Awake ()
 	{
 		for(int i = 0; i < 8; i++)
 		{

@@ -2141,13 +2141,12 @@ public class cs_xml_data
             levelUpExp = getLevelUpExp(i);
             levelUpExp2 = getLevelUpExp(i + 1);
 
-            // When the next level has no data, i is past the last real level, so the result is
-            // i-1. With 50 levels, exp above level 50's threshold stops at i=50, because level 51
-            // is missing, and returns 49. This makes the top level reachable only through the
-            // matching-range check.
+            // When the next level has no data, i is the last real level and exp has passed every
+            // lower range. With 50 levels, exp above level 50's threshold stops at i=50, because
+            // level 51 is missing, and returns 50.
             if (levelUpExp2 == 0)
             {
-                level = i - 1;
+                level = i;
                 break;
             }
             else

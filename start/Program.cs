@@ -2,6 +2,7 @@
 // the frame loop and where the settings file is.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -44,24 +45,45 @@ namespace Start
 
 		const string SPRITE_LAYER = "SpriteLayer_Root/SpriteLayer_Camera/";
 		static readonly string[] SLOT_OBJECTS = { SPRITE_LAYER + "slot_main_game/slot_game_0", "slot_other_game", "prize_object", "prize_generic_object", "prize_effect" };
+		// The slot scenes' five seat objects, bound to the main's _slot_game (the player's under the main game, the others'
+		// under the other game).
+		static readonly string[] SLOT_SEATS = { "_slot_game=" + SPRITE_LAYER + "slot_main_game/slot_game_0", "_slot_game=slot_other_game/slot_game_1",
+			"_slot_game=slot_other_game/slot_game_2", "_slot_game=slot_other_game/slot_game_3", "_slot_game=slot_other_game/slot_game_4", "prize_object", "prize_generic_object", "prize_effect" };
 
 		/// <summary>
 		/// The objects each scene holds that the game's code finds by name: blank placeholders, as the art is not shipped.
+		/// "field=path" also puts the object into the main's array field of that name, in the order given.
 		/// </summary>
 		static readonly Dictionary<string, string[]> SCENE_OBJECTS = new Dictionary<string, string[]>
 		{
 			{ "_Lobby", new[] { "lobby_theme_obj" } },
-			{ "_InGame", SLOT_OBJECTS },
-			{ "_InGameMatch3", SLOT_OBJECTS },
-			{ "_InGamePaylineMag", SLOT_OBJECTS },
-			{ "_InGameDiamondStardust", SLOT_OBJECTS },
-			{ "_InGameClassic", SLOT_OBJECTS },
-			{ "_InGame5Poker", SLOT_OBJECTS },
-			{ "_InGameNineSquare", new[] { SPRITE_LAYER + "nineSquare_main_game/slot_game_0", "nineSquare_other_game", "prize_object", "prize_generic_object" } },
-			{ "_InGameMario", new[] { "mario_main_game", "mario_other_game", "prize_object", "prize_generic_object" } },
-			{ "_InGameRoulette", new[] { "roulette_main_game", "roulette_other_game", "prize_object", "prize_generic_object", "CollisionSimulator/BallAvatar" } },
+			{ "_InGame", SLOT_SEATS },
+			{ "_InGameMatch3", SLOT_SEATS },
+			{ "_InGamePaylineMag", SLOT_SEATS },
+			{ "_InGameDiamondStardust", SLOT_SEATS },
+			{ "_InGameClassic", SLOT_SEATS },
+			{ "_InGame5Poker", new[] { "_5Poker_game=" + SPRITE_LAYER + "slot_main_game/slot_game_0", "_5Poker_game=slot_other_game/slot_game_1", "_5Poker_game=slot_other_game/slot_game_2", "_5Poker_game=slot_other_game/slot_game_3", "_5Poker_game=slot_other_game/slot_game_4", "prize_object", "prize_generic_object", "prize_effect" } },
+			{ "_InGameNineSquare", new[] { "_nineSquare_game=" + SPRITE_LAYER + "nineSquare_main_game/slot_game_0", "_nineSquare_game=nineSquare_other_game/slot_game_1", "_nineSquare_game=nineSquare_other_game/slot_game_2", "_nineSquare_game=nineSquare_other_game/slot_game_3", "_nineSquare_game=nineSquare_other_game/slot_game_4", "prize_object", "prize_generic_object" } },
+			{ "_InGameMario", new[] { "_mario_game=mario_main_game/mario_game_0", "_mario_game=mario_other_game/mario_game_1", "_mario_game=mario_other_game/mario_game_2", "_mario_game=mario_other_game/mario_game_3", "_mario_game=mario_other_game/mario_game_4", "prize_object", "prize_generic_object" } },
+			{ "_InGamePachiSlot", new[] { "_pachislot_game=pachislot_main_game/pachislot_game_0", "_pachislot_game=pachislot_other_game/pachislot_game_1", "_pachislot_game=pachislot_other_game/pachislot_game_2", "_pachislot_game=pachislot_other_game/pachislot_game_3", "_pachislot_game=pachislot_other_game/pachislot_game_4" } },
+			{ "_InGameRoulette", new[] { "_roulette_game=roulette_main_game/roulette_game_0", "_roulette_game=roulette_other_game/roulette_game_1", "_roulette_game=roulette_other_game/roulette_game_2", "_roulette_game=roulette_other_game/roulette_game_3", "_roulette_game=roulette_other_game/roulette_game_4", "_roulette_game=roulette_other_game/roulette_game_5", "prize_object", "prize_generic_object", "CollisionSimulator/BallAvatar" } },
 			{ "_InGameBingo", new[] { "bingo_main_game" } },
 			{ "_InGameLottery", new[] { "lottery_main_game" } },
+		};
+
+		/// <summary>
+		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when the
+		/// scene is built: "path [Component field=value ...] [+child ...]", where "+name_#N" stands for name_1 .. name_N.
+		/// </summary>
+		static readonly string[] SLOT_PREFABS =
+		{
+			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
+			"_prefab/sm2/inGame/panel_slot_line_25 +line_#25",
+		};
+
+		static readonly Dictionary<string, string[]> PREFAB_VALUES = new Dictionary<string, string[]>
+		{
+			{ "_InGame", SLOT_PREFABS },
 		};
 
 		public static void Register()
@@ -76,9 +98,12 @@ namespace Start
 			UiRoot("UILayer_Root", "UILayer_Camera", "UILayer_Anchor");
 			UiRoot("MessageBox_Root", "MessageBox_Camera", "MessageBox_Anchor");
 			string[] objects;
+			List<(string field, GameObject go)> bound = new List<(string, GameObject)>();
 			if (SCENE_OBJECTS.TryGetValue(scene, out objects))
-				foreach (string path in objects)
+				foreach (string entry in objects)
 				{
+					int eq = entry.IndexOf('=');
+					string path = entry.Substring(eq + 1);
 					Transform parent = null;
 					foreach (string name in path.Split('/'))
 					{
@@ -92,10 +117,44 @@ namespace Start
 						}
 						parent = found;
 					}
+					if (eq > 0)
+						bound.Add((entry.Substring(0, eq), parent.gameObject));
+				}
+			if (PREFAB_VALUES.TryGetValue(scene, out objects))
+				foreach (string entry in objects)
+				{
+					string[] parts = entry.Split(' ');
+					GameObject prefab = (GameObject)EngineHost.LoadPlaceholder(parts[0], typeof(UnityEngine.Object));
+					Component c = null;
+					foreach (string part in parts.Skip(1))
+					{
+						int eq = part.IndexOf('=');
+						if (part.StartsWith("+"))
+						{
+							int n = part.IndexOf('#') < 0 ? 0 : int.Parse(part.Substring(part.IndexOf('#') + 1));
+							for (int i = n == 0 ? 0 : 1; i <= n; i++)
+								prefab.transform.Find(n == 0 ? part.Substring(1) : part.Substring(1, part.IndexOf('#') - 1) + i);
+						}
+						else if (eq < 0)
+							c = prefab.GetComponent(typeof(cs_slot_main).Assembly.GetType(part));
+						else
+						{
+							System.Reflection.FieldInfo f = c.GetType().GetField(part.Substring(0, eq));
+							f.SetValue(c, Convert.ChangeType(part.Substring(eq + 1), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+						}
+					}
 				}
 			GameObject go = new GameObject(scene);
 			foreach (Type main in mains)
-				go.AddComponent(main);
+			{
+				Component c = go.AddComponent(main);
+				foreach (var g in bound.GroupBy(b => b.field))
+				{
+					System.Reflection.FieldInfo f = main.GetField(g.Key);
+					if (f != null)
+						f.SetValue(c, g.Select(b => b.go).ToArray());
+				}
+			}
 		}
 
 		static void UiRoot(string root, string camera, string anchor)

@@ -72,7 +72,7 @@ namespace GameServer
 			SendSelf(s);
 			SendAchievement(s);
 			s.Send(new Reply(Msg.UpdateAllItem));
-			s.Send(new Reply(Msg.FriendRoster).UInt(0));
+			FriendReplies.SendRoster(s);
 			SendServerTime(s);
 		}
 

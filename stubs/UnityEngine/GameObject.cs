@@ -97,6 +97,9 @@ namespace UnityEngine
 		internal Component FindOrMake(Type type)
 		{
 			Component c = FindComponent(type);
+			// an abstract kind is answered with its nearest concrete subclass, as a serialized field is filled
+			if (c == null && IsPlaceholder && type.IsAbstract && typeof(Component).IsAssignableFrom(type) && type.Assembly != typeof(Component).Assembly)
+				type = Placeholders.Concrete(type) ?? type;
 			if (c == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Transform))
 				c = AddComponent(type, true);
 			return c;
@@ -127,6 +130,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>()
 		{
 			T[] all = GetComponentsInChildren<T>(false);
+			// a placeholder (an unshipped prefab) holds what is asked of it, as GetComponent does
+			if (all.Length == 0 && IsPlaceholder) return (T)(object)FindOrMake(typeof(T));
 			return all.Length > 0 ? all[0] : default(T);
 		}
 
@@ -173,7 +178,8 @@ namespace UnityEngine
 				}
 				else if (go.m_transform.m_parent == null && go.name == path.Substring(0, slash))
 				{
-					Transform t = go.m_transform.FindPath(path.Substring(slash + 1), false);
+					// A path into a placeholder answers blank children, as Transform.Find does.
+					Transform t = go.m_transform.FindPath(path.Substring(slash + 1), true);
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 			}

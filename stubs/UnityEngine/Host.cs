@@ -421,8 +421,10 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject go in SceneObjects())
-				if (go.m_transform.m_parent == null) DestroyNow(go);
+			// An OnDestroy may create objects (a singleton's getInstance): they go too, so none outlives the world.
+			for (int pass = 0; pass < 5 && SceneObjects().Count > 0; pass++)
+				foreach (GameObject go in SceneObjects())
+					if (go.m_transform.m_parent == null) DestroyNow(go);
 			s_objects.Clear();
 			s_behaviours.Clear();
 			s_coroutines.Clear();
@@ -536,7 +538,7 @@ namespace UnityEngine
 		}
 
 		// An abstract field type gets its nearest concrete subclass, as a scene would hold one.
-		static Type Concrete(Type type)
+		internal static Type Concrete(Type type)
 		{
 			Type best = null;
 			int bestDepth = int.MaxValue;

@@ -17,7 +17,12 @@ namespace UnityEngine
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
+		public Transform GetChild(int index)
+		{
+			// a placeholder (an unshipped prefab's part) answers blank children, as Find does
+			while (index >= m_children.Count && gameObject.IsPlaceholder) Placeholders.MakeChild(gameObject, "child" + m_children.Count);
+			return m_children[index];
+		}
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }

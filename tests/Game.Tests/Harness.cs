@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -42,6 +46,7 @@ namespace Game.Tests
 		{
 			GameServer.Server server = Server;
 			EngineHost.Reset();
+			ResetGameStatics();
 			Start.SceneTable.Register();
 			SceneManager.LoadScene(Start.SceneTable.FIRST_SCENE);
 			Assert.True(Until(() => GameObject.Find("button_guest") != null), "login screen");
@@ -89,9 +94,72 @@ namespace Game.Tests
 
 		public static int Mark() { lock (Server.Received) return Server.Received.Count; }
 
-		static string FindRoot()
+		static Dictionary<FieldInfo, object> s_pristine;
+
+		/// <summary>
+		/// A new program run starts with the game's static state as a new process has it: the values the game's
+		/// static fields held before the first run (taken once, after their initializers ran) are put back,
+		/// each collection and object a fresh copy of the first one.
+		/// </summary>
+		static void ResetGameStatics()
 		{
-			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+			const BindingFlags STATIC = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			bool first = s_pristine == null;
+			if (first)
+			{
+				s_pristine = new Dictionary<FieldInfo, object>();
+				foreach (Type t in typeof(cs_main).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+				{
+					RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+					foreach (FieldInfo f in t.GetFields(STATIC).Where(f => !f.IsLiteral))
+						s_pristine[f] = Copy(f.GetValue(null));
+				}
+				return;
+			}
+			foreach (KeyValuePair<FieldInfo, object> kv in s_pristine)
+			{
+				if (!kv.Key.IsInitOnly)
+					kv.Key.SetValue(null, Copy(kv.Value));
+				else if (kv.Value is IDictionary && kv.Key.GetValue(null) is IDictionary dict)
+				{
+					dict.Clear();
+					foreach (DictionaryEntry e in (IDictionary)kv.Value) dict[e.Key] = e.Value;
+				}
+				else if (kv.Value is IList && !(kv.Value is Array) && kv.Key.GetValue(null) is IList list)
+				{
+					list.Clear();
+					foreach (object o in (IList)kv.Value) list.Add(o);
+				}
+			}
+		}
+
+		static object Copy(object v)
+		{
+			if (v == null || v is string || v is Delegate || v.GetType().IsValueType || v is Type) return v;
+			if (v is Array a) return a.Clone();
+			Type t = v.GetType();
+			if (v is IDictionary d && t.GetConstructor(Type.EmptyTypes) != null)
+			{
+				IDictionary copy = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in d) copy[e.Key] = e.Value;
+				return copy;
+			}
+			if (v is IList l && t.GetConstructor(Type.EmptyTypes) != null)
+			{
+				IList copy = (IList)Activator.CreateInstance(t);
+				foreach (object o in l) copy.Add(o);
+				return copy;
+			}
+			if (v is UnityEngine.Object) return v;
+			if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return Activator.CreateInstance(t, true);
+			return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+		}
+
+		// The checkout this file was built from, wherever the build's output went.
+		static string FindRoot([CallerFilePath] string source = null)
+		{
+			DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(source));
 			while (dir != null && !File.Exists(Path.Combine(dir.FullName, cs_setting_file.FILE_NAME)))
 				dir = dir.Parent;
 			return dir.FullName;

@@ -44,7 +44,8 @@ namespace GameServer
 		/// <summary>SendBingoUseItem item 0 asks for the next item's index.</summary>
 		public const int ITEM_INDEX_REQUEST = 0;
 
-		public const int ROOMS = 4;
+		/// <summary>The rooms of data/patch bingo_info.xml (the bingo lobby's two bet buttons).</summary>
+		public const int ROOMS = 2;
 		public const int CELLS = 25;            // cs_bingo_card_data.bingoCard
 		public const int FREE_CELL = 12;
 		public const int BALLS = 75;

@@ -44,6 +44,7 @@ namespace GameServer
 
 		// PRT_UPDATE types (cs_blackjack_control.onNetServerType)
 		public const int UPD_SHOW_CARD = 1;
+		public const int UPD_SEAT = 2;
 		public const int UPD_PANEL_ENABLE = 4;
 		public const int UPD_CLEAR_SEAT = 6;
 		public const int UPD_M_WAIT_BET = 12;
@@ -52,12 +53,20 @@ namespace GameServer
 		public const int UPD_INIT_DONE = 20;
 		public const int UPD_BANKER_DONE = 21;
 		// PRT_UPDATE_DF types (onNetServerDfType)
+		public const int DF_TABLE_BET = 1;
 		public const int DF_RESULT_WIN = 4;
 		public const int DF_RESULT_PUSH = 5;
 		public const int DF_RESULT_BUST = 6;
 		public const int DF_RESULT_LOSE = 7;
 		public const int DF_RESULT_BLACKJACK = 9;
 		public const int DF_DOUBLE = 12;
+
+		// Pile tags of TABLE_BET (cs_blackjack_main.prtAddBetOnTable): the main bet, any pair.
+		public const int PILE_MAIN = 0;
+		public const int PILE_ANY_PAIR = 6;
+		// The player's data update (src/ProtocolController.cs PRT_UPDATE_DATA; type 0 = money).
+		public const int PRT_UPDATE_DATA = 20;
+		public const int UPDATE_MONEY = 0;
 
 		public const int MODE_SET_SEAT = 1;
 		public const int SEATS = 5;              // BlackjackDef.UserSeatNum
@@ -76,6 +85,9 @@ namespace GameServer
 			public List<int>[] Hand = new List<int>[SEATS + 1];
 			public List<int> Deck = new List<int>();
 			public int Turn = -1;
+			public bool Joined;
+			public bool[] Seated = new bool[SEATS];
+			public double Money = LoginHandlers.START_MONEY;
 		}
 
 		public static void Register(Server server)
@@ -95,6 +107,12 @@ namespace GameServer
 			return GameHandlers.Ctrl(GAME, PRT_UPDATE_DF).Short(type).Short(seat).Short(pile).Double(value);
 		}
 
+		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 money.</summary>
+		private static void SendMoney(Session s, State st)
+		{
+			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
+		}
+
 		// i16 type, i32 a, i32 b
 		private static void OnAction(Session s, Request r)
 		{
@@ -105,22 +123,43 @@ namespace GameServer
 			switch (type)
 			{
 				case ACT_TRY_SITDOWN:
+					// a = the seat: the table's info the first time, then the player in the seat.
+					if (!st.Joined)
+						SendBankerInfo(s);
+					if (a >= 0 && a < SEATS)
+					{
+						st.Seated[a] = true;
+						s.Send(Update(UPD_SEAT, (int)s.NetId, a));
+					}
+					if (!st.Joined)
+						s.Send(Update(UPD_INIT_DONE, 0, 0));
+					st.Joined = true;
+					break;
 				case ACT_INFO:
+					// the table's info and the player's seats
 					SendBankerInfo(s);
+					for (int i = 0; i < SEATS; i++)
+						if (st.Seated[i])
+							s.Send(Update(UPD_SEAT, (int)s.NetId, i));
 					s.Send(Update(UPD_INIT_DONE, 0, 0));
 					break;
 				case ACT_BET:
+					// the seat's pile total (TABLE_BET, pile 0), the money left
 					if (a >= 0 && a < SEATS && b > 0)
 					{
 						st.Bet[a] += b;
-						s.Send(GameHandlers.Ctrl(GAME, PRT_SEAT_BET).Short(a).UInt(s.NetId).Double(b));
+						st.Money -= b;
+						s.Send(UpdateDf(DF_TABLE_BET, a, PILE_MAIN, st.Bet[a]));
+						SendMoney(s, st);
 					}
 					break;
 				case ACT_BET_ANYPAIR:
 					if (a >= 0 && a < SEATS && b > 0)
 					{
 						st.AnyPair[a] += b;
-						s.Send(GameHandlers.Ctrl(GAME, PRT_REBET).Short(a).Byte(0).Double(0).Double(b));
+						st.Money -= b;
+						s.Send(UpdateDf(DF_TABLE_BET, a, PILE_ANY_PAIR, st.AnyPair[a]));
+						SendMoney(s, st);
 					}
 					break;
 				case ACT_CLEAR_ALL_BET:
@@ -128,9 +167,11 @@ namespace GameServer
 					{
 						if (st.Bet[i] > 0 || st.AnyPair[i] > 0)
 							s.Send(Update(UPD_CLEAR_SEAT, i, 0));
+						st.Money += st.Bet[i] + st.AnyPair[i];
 						st.Bet[i] = 0;
 						st.AnyPair[i] = 0;
 					}
+					SendMoney(s, st);
 					break;
 				case ACT_READY_TO_DEAL:
 					Deal(s, st);
@@ -256,6 +297,7 @@ namespace GameServer
 			}
 			else if (act == ACT_DOUBLE)
 			{
+				st.Money -= st.Bet[seat];
 				st.Bet[seat] *= 2;
 				s.Send(UpdateDf(DF_DOUBLE, seat, 0, st.Bet[seat] / 2));
 				DealTo(s, st, seat);
@@ -285,19 +327,34 @@ namespace GameServer
 					continue;
 				int score = Score(st.Hand[i]);
 				double bet = st.Bet[i];
+				int result;
+				double paid;
 				if (score > 21)
-					s.Send(UpdateDf(DF_RESULT_BUST, i, 0, 0));
+				{
+					result = DF_RESULT_BUST; paid = 0;
+				}
 				else if (score == 21 && st.Hand[i].Count == 2)
-					s.Send(UpdateDf(DF_RESULT_BLACKJACK, i, 0, bet * 2.5));
+				{
+					result = DF_RESULT_BLACKJACK; paid = bet * 2.5;
+				}
 				else if (bank > 21 || score > bank)
-					s.Send(UpdateDf(DF_RESULT_WIN, i, 0, bet * 2));
+				{
+					result = DF_RESULT_WIN; paid = bet * 2;
+				}
 				else if (score == bank)
-					s.Send(UpdateDf(DF_RESULT_PUSH, i, 0, bet));
+				{
+					result = DF_RESULT_PUSH; paid = bet;
+				}
 				else
-					s.Send(UpdateDf(DF_RESULT_LOSE, i, 0, 0));
+				{
+					result = DF_RESULT_LOSE; paid = 0;
+				}
+				s.Send(UpdateDf(result, i, 0, paid));
+				st.Money += paid;
 				st.Bet[i] = 0;
 				st.AnyPair[i] = 0;
 			}
+			SendMoney(s, st);
 			s.Send(Update(UPD_M_WAIT_BET, MODE_SET_SEAT, 0));
 		}
 
@@ -316,7 +373,11 @@ namespace GameServer
 			int withDeal = r.ReadByte();
 			for (int i = 0; i < SEATS; i++)
 				if (st.Bet[i] > 0 || st.AnyPair[i] > 0)
+				{
+					st.Money -= st.Bet[i] + st.AnyPair[i];
 					s.Send(GameHandlers.Ctrl(GAME, PRT_REBET).Short(i).Byte(1).Double(st.Bet[i]).Double(st.AnyPair[i]));
+				}
+			SendMoney(s, st);
 			if (withDeal != 0)
 				Deal(s, st);
 		}

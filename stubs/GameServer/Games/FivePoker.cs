@@ -5,8 +5,8 @@ namespace GameServer
 {
 	/// <summary>
 	/// 5-card poker (cs_net_sender_5Poker → cs_5Poker_control): table info, sit down, a hand
-	/// dealt face down from a seeded shuffled deck, peek/change/deal turning its cards, the result
-	/// display begin/end, and the gamble and bonus answers. No hand is paid.
+	/// dealt face down from a seeded shuffled deck, peek/change/deal turning its cards, the hand
+	/// ranked and paid by the stand-in's pay table at the display end, and the gamble and bonus answers.
 	/// </summary>
 	public static class FivePoker
 	{
@@ -47,6 +47,24 @@ namespace GameServer
 		public const int DISPLAY_END_NORMAL = 0;
 		public const int DISPLAY_END_BONUS = 1;
 
+		// Hand ranks (src/DefFivePokerReward.cs)
+		public const int ROYAL_FLUSH = 3;
+		public const int STRAIGHT_FLUSH = 5;
+		public const int FOUR_OF_A_KIND = 6;
+		public const int FULL_HOUSE = 7;
+		public const int FLUSH = 8;
+		public const int STRAIGHT = 9;
+		public const int THREE_OF_A_KIND = 10;
+		public const int TWO_PAIR = 11;
+		public const int ONE_PAIR = 12;
+		public const int NO_HAND = 13;
+		/// <summary>The stand-in's own pay table (times the bet), by rank 3..13: src holds none.</summary>
+		public static readonly int[] PAYS = { 0, 0, 0, 250, 100, 50, 25, 9, 6, 4, 3, 2, 1, 0 };
+
+		// The player's data update (src/ProtocolController.cs PRT_UPDATE_DATA; type 0 = money).
+		public const int PRT_UPDATE_DATA = 20;
+		public const int UPDATE_MONEY = 0;
+
 		public const int PEEKS = 3;
 		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
 
@@ -57,7 +75,9 @@ namespace GameServer
 			public int[] Hand = new int[5];
 			public bool[] Shown = new bool[5];
 			public int Peeks;
+			public double Win;
 			public double Bank;
+			public double Money = LoginHandlers.START_MONEY;
 		}
 
 		public static void Register(Server server)
@@ -74,7 +94,7 @@ namespace GameServer
 			GameHandlers.On(server, GAME, CMD_IND_BONUS_COLLECT, (s, r) => SendDisplayEnd(s, DISPLAY_END_BONUS));
 			GameHandlers.On(server, GAME, CMD_REQ_GAMBLE_OPEN, OnGambleOpen);
 			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_SELECT, OnGambleSelect);
-			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_GET, (s, r) => SendDisplayEnd(s, DISPLAY_END_NORMAL));
+			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_GET, (s, r) => { Collect(s, GameHandlers.State<State>(s)); SendDisplayEnd(s, DISPLAY_END_NORMAL); });
 			GameHandlers.On(server, GAME, CMD_IND_GMCMD, (s, r) => { });
 		}
 
@@ -100,11 +120,14 @@ namespace GameServer
 			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_SIT_DOWN).UInt(s.NetId).Byte(seat >= 0 && seat < 5 ? seat : 0));
 		}
 
-		// u32 bet, u8 AI type [, u8 auto] → BEGIN (u32 net id, u8 jackpot), PEEK_POINT (u8 peeks)
+		// u32 bet, u8 AI type [, u8 auto] → PEEK_POINT (u8 peeks), BEGIN (u32 net id, u8 jackpot)
 		private static void OnBegin(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
 			st.Bet = r.ReadUInt();
+			st.Money -= st.Bet;
+			st.Win = 0;
+			SendMoney(s, st);
 			st.Deck = GameHandlers.Shuffled(s, 52);
 			for (int i = 0; i < 5; i++)
 			{
@@ -112,18 +135,69 @@ namespace GameServer
 				st.Shown[i] = false;
 			}
 			st.Peeks = PEEKS;
-			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BEGIN).UInt(s.NetId).Byte(0));
+			// The peeks first: the hand's first step deals at once when it finds none.
 			s.Send(GameHandlers.Ctrl(GAME, PRT_UPD_PEEK_POINT).Byte(st.Peeks));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BEGIN).UInt(s.NetId).Byte(0));
 		}
 
-		/// <summary>A card id 1..52 (0 is a card face down).</summary>
+		/// <summary>
+		/// A card as cs_5Poker_pokercard reads it: suit 0..3 in bits 4-5, value 1..13 in the low bits
+		/// (0 is a card face down).
+		/// </summary>
 		private static int Draw(State st)
 		{
-			if (st.Deck.Count == 0)
-				return 1;
-			int card = st.Deck[0] + 1;
-			st.Deck.RemoveAt(0);
-			return card;
+			int index = 0;
+			if (st.Deck.Count > 0)
+			{
+				index = st.Deck[0];
+				st.Deck.RemoveAt(0);
+			}
+			return (index / 13) << 4 | (index % 13 + 1);
+		}
+
+		/// <summary>The hand's rank (src/DefFivePokerReward.cs: 3 royal flush .. 12 one pair, 13 none).</summary>
+		public static int Rank(int[] hand)
+		{
+			int[] count = new int[14];
+			bool flush = true;
+			foreach (int card in hand)
+			{
+				count[card & 15]++;
+				if ((card >> 4 & 3) != (hand[0] >> 4 & 3))
+					flush = false;
+			}
+			List<int> groups = new List<int>();
+			foreach (int n in count)
+				if (n > 1)
+					groups.Add(n);
+			groups.Sort();
+			bool high = count[1] == 1 && count[10] == 1 && count[11] == 1 && count[12] == 1 && count[13] == 1;
+			bool straight = high;
+			for (int low = 1; low <= 9 && !straight; low++)
+				straight = count[low] == 1 && count[low + 1] == 1 && count[low + 2] == 1 && count[low + 3] == 1 && count[low + 4] == 1;
+			if (straight && flush)
+				return high ? ROYAL_FLUSH : STRAIGHT_FLUSH;
+			if (groups.Contains(4))
+				return FOUR_OF_A_KIND;
+			if (groups.Count == 2 && groups[1] == 3)
+				return FULL_HOUSE;
+			if (flush)
+				return FLUSH;
+			if (straight)
+				return STRAIGHT;
+			if (groups.Contains(3))
+				return THREE_OF_A_KIND;
+			if (groups.Count == 2)
+				return TWO_PAIR;
+			if (groups.Count == 1)
+				return ONE_PAIR;
+			return NO_HAND;
+		}
+
+		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 money.</summary>
+		private static void SendMoney(Session s, State st)
+		{
+			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
 		}
 
 		private static Reply Cards(int sub, Session s, State st)
@@ -162,21 +236,36 @@ namespace GameServer
 
 		/// <summary>
 		/// 5 card bytes → DEAL (all cards turned), then DISPLAY_BEGIN (u32 net id, u8 pref type,
-		/// u8 hand type 0 = nothing, u8 jackpot, f64 candy).
+		/// u8 hand rank, u8 jackpot, f64 win); the win is paid at the display end or gambled.
 		/// </summary>
 		private static void OnDeal(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
 			for (int i = 0; i < 5; i++)
 				st.Shown[i] = true;
+			int rank = Rank(st.Hand);
+			st.Win = (double)st.Bet * PAYS[rank];
 			s.Send(Cards(PRT_RES_DEAL, s, st));
-			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(0).Byte(0).Byte(0).Double(0));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(rank).Byte(rank).Byte(0).Double(st.Win));
 		}
 
 		// u8 display type → u32 net id, u8 display type
 		private static void OnDisplayEnd(Session s, Request r)
 		{
-			SendDisplayEnd(s, r.ReadByte());
+			int type = r.ReadByte();
+			if (type == DISPLAY_END_NORMAL)
+				Collect(s, GameHandlers.State<State>(s));
+			SendDisplayEnd(s, type);
+		}
+
+		/// <summary>The hand's win (or the gamble's bank) goes to the money.</summary>
+		private static void Collect(Session s, State st)
+		{
+			if (st.Win <= 0)
+				return;
+			st.Money += st.Win;
+			st.Win = 0;
+			SendMoney(s, st);
 		}
 
 		private static void SendDisplayEnd(Session s, int type)
@@ -195,7 +284,7 @@ namespace GameServer
 		private static void OnGambleOpen(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
-			st.Bank = st.Bet;
+			st.Bank = st.Win;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_GAMBLE_OPEN).Double(st.Bank));
 		}
 
@@ -206,6 +295,7 @@ namespace GameServer
 			r.ReadByte();
 			bool win = GameHandlers.Next(s, 0, 2) == 1;
 			st.Bank = win ? st.Bank * 2 : 0;
+			st.Win = st.Bank;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_GAMBLE_RESULT).Byte(win ? 1 : 0).Byte(win ? 0 : 1).Double(st.Bank));
 		}
 	}

@@ -17,6 +17,7 @@ namespace GameServer
 		public static void Register(Server server)
 		{
 			Slots.Register(server);
+			NineSquare.Register(server);
 			Mario.Register(server);
 			FivePoker.Register(server);
 			Blackjack.Register(server);
@@ -26,6 +27,7 @@ namespace GameServer
 			Scratch.Register(server);
 			Lottery.Register(server);
 			HorseRacing.Register(server);
+			Rewards.Register(server);
 			Social.Register(server);
 		}
 

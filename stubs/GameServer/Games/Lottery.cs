@@ -1,9 +1,12 @@
 // Stand-in for the game server: lottery replies.
+using System.Collections.Generic;
+
 namespace GameServer
 {
 	/// <summary>
 	/// Lottery (cs_lottery_main, raw commands 50/51/52/54/57 → cs_main lottery handlers): a ticket
-	/// or an automatic ticket accepted, and empty history, past results and frequency chart.
+	/// or automatic tickets accepted and kept, the betting history of the tickets kept (not drawn
+	/// yet), the past results of a month (no draw is held) and the frequency chart (no draw yet).
 	/// </summary>
 	public static class Lottery
 	{
@@ -23,34 +26,103 @@ namespace GameServer
 
 		/// <summary>Betting result 0: no error (cs_ngui_lottery_menu).</summary>
 		public const int RESULT_OK = 0;
-		/// <summary>The numbers of the draw (the chart has one count per number).</summary>
-		public const int NUMBERS = 80;
+		/// <summary>The numbers of the draw (1..49, cs_ngui_lottery_menu ALL_NUM) and a ticket's six.</summary>
+		public const int NUMBERS = 49;
+		public const int TICKET_NUMBERS = 6;
+		/// <summary>The numbers a draw opens (the history's open numbers; 0 = not drawn yet).</summary>
+		public const int OPEN_NUMBERS = 6;
+
+		private sealed class Ticket
+		{
+			public uint Bought;
+			public uint Draw;
+			public int[] Numbers;
+		}
+
+		private sealed class State
+		{
+			public List<Ticket> Tickets = new List<Ticket>();
+		}
 
 		public static void Register(Server server)
 		{
-			// u32 time stamp, u8 count, the numbers → u32 time stamp, u8 result
-			server.Commands[CMD_REQUEST_LOTTERY_BETTING] = (s, r) =>
-				s.Send(new Reply(PRT_LOTTERY_BETTING_RESULT).UInt(r.ReadUInt()).Byte(RESULT_OK));
-			// u32 time stamp, i32 tickets → u32 time stamp, u8 result
-			server.Commands[CMD_REQUEST_AUTO_LOTTERY_BETTING] = (s, r) =>
-				s.Send(new Reply(PRT_LOTTERY_AUTO_BETTING_RESULT).UInt(r.ReadUInt()).Byte(RESULT_OK));
+			server.Commands[CMD_REQUEST_LOTTERY_BETTING] = OnBet;
+			server.Commands[CMD_REQUEST_AUTO_LOTTERY_BETTING] = OnAutoBet;
 			server.Commands[CMD_GET_LOTTERY_BETTING_HISTORY] = OnHistory;
 			server.Commands[CMD_GET_LOTTERY_PAST_RESULTS] = OnPastResults;
 			server.Commands[CMD_GET_LOTTERY_FREQUENCY_CHART] = OnFrequencyChart;
 		}
 
-		// i32 page, u8 items → i32 lottery id, i32 betting id, u8 bonus count 0, u8 n 0
+		private static uint Now()
+		{
+			return (uint)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		// u32 time stamp, u8 count, the numbers → u32 time stamp, u8 result
+		private static void OnBet(Session s, Request r)
+		{
+			uint draw = r.ReadUInt();
+			int count = r.ReadByte();
+			int[] numbers = new int[count];
+			for (int i = 0; i < count; i++)
+				numbers[i] = r.ReadByte();
+			State st = GameHandlers.State<State>(s);
+			lock (st) st.Tickets.Add(new Ticket { Bought = Now(), Draw = draw, Numbers = numbers });
+			s.Send(new Reply(PRT_LOTTERY_BETTING_RESULT).UInt(draw).Byte(RESULT_OK));
+		}
+
+		// u32 time stamp, i32 tickets → u32 time stamp, u8 result; each ticket's six numbers drawn by the seeded random
+		private static void OnAutoBet(Session s, Request r)
+		{
+			uint draw = r.ReadUInt();
+			int tickets = r.ReadInt();
+			State st = GameHandlers.State<State>(s);
+			for (int t = 0; t < tickets; t++)
+			{
+				List<int> deck = GameHandlers.Shuffled(s, NUMBERS).GetRange(0, TICKET_NUMBERS);
+				deck.Sort();
+				lock (st) st.Tickets.Add(new Ticket { Bought = Now(), Draw = draw, Numbers = deck.ConvertAll(n => n + 1).ToArray() });
+			}
+			s.Send(new Reply(PRT_LOTTERY_AUTO_BETTING_RESULT).UInt(draw).Byte(RESULT_OK));
+		}
+
+		/// <summary>
+		/// i32 page, u8 items → i32 total pages, i32 page, u8 rows, u8 open numbers, per row (u32 bought,
+		/// u32 draw, u64 prize, u8 count, the numbers, the open numbers), the newest ticket first.
+		/// </summary>
 		private static void OnHistory(Session s, Request r)
 		{
 			int page = r.ReadInt();
-			s.Send(new Reply(PRT_LOTTERY_BETTING_HISTORY).Int(page).Int(0).Byte(0).Byte(0));
+			int items = r.ReadByte();
+			State st = GameHandlers.State<State>(s);
+			List<Ticket> tickets;
+			lock (st) tickets = new List<Ticket>(st.Tickets);
+			tickets.Reverse();
+			int pages = System.Math.Max(1, (tickets.Count + items - 1) / System.Math.Max(1, items));
+			int first = (page - 1) * items;
+			int rows = System.Math.Max(0, System.Math.Min(items, tickets.Count - first));
+			Reply m = new Reply(PRT_LOTTERY_BETTING_HISTORY).Int(pages).Int(page).Byte(rows).Byte(OPEN_NUMBERS);
+			for (int i = first; i < first + rows; i++)
+			{
+				Ticket t = tickets[i];
+				m.UInt(t.Bought).UInt(t.Draw).Bytes(new byte[8]).Byte(t.Numbers.Length);
+				foreach (int n in t.Numbers)
+					m.Byte(n);
+				m.Bytes(new byte[OPEN_NUMBERS]);
+			}
+			s.Send(m);
 		}
 
-		// i32 year, u8 month, u8 page, u8 items → i32 record id, u8 level, u8 account, u8 length, u8 winning length 0, u8 count 0
+		/// <summary>
+		/// i32 year, u8 month, u8 page, u8 items → i32 year, u8 month, u8 total pages, u8 page, u8 numbers
+		/// a draw opens, u8 draws (none: the stand-in holds no draw).
+		/// </summary>
 		private static void OnPastResults(Session s, Request r)
 		{
 			int year = r.ReadInt();
-			s.Send(new Reply(PRT_LOTTERY_PAST_RESULTS).Int(year).Byte(0).Byte(0).Byte(0).Byte(0).Byte(0));
+			int month = r.ReadByte();
+			int page = r.ReadByte();
+			s.Send(new Reply(PRT_LOTTERY_PAST_RESULTS).Int(year).Byte(month).Byte(1).Byte(page).Byte(OPEN_NUMBERS).Byte(0));
 		}
 
 		// u32 time stamp → u32 lottery id, i32 draws 0, u8 numbers, i32 count each

@@ -5,7 +5,7 @@ namespace GameServer
 {
 	/// <summary>
 	/// Roulette (cs_net_sender_roulette → cs_roulette_control): join the table, sit down, bets
-	/// confirmed, the spin drawn by the seeded random (a bet on the number's area pays 36 times),
+	/// confirmed, the spin drawn by the seeded random (a straight-up bet on the number pays 36 times),
 	/// clear, rebet and the next round.
 	/// </summary>
 	public static class Roulette
@@ -25,6 +25,11 @@ namespace GameServer
 		public const int PRT_RESULT = 6;
 		public const int PRT_NEW_ROUND = 7;
 		public const int PRT_REBET = 8;
+		public const int PRT_BET_CLOCK = 9;
+		// The player's data update (src/ProtocolController.cs PRT_UPDATE_DATA; type 0 = money).
+		public const int PRT_UPDATE_DATA = 20;
+		public const int UPDATE_MONEY = 0;
+		public const int BET_SEC = 30;            // under the clock's 40 seconds (cs_ngui_roulette_menu COUNT_DOWN.MAX_SEC)
 
 		// Actions (src/DefRoulette.cs RT_ACT_TYPE_*)
 		public const int ACT_CLEAR_BET = 1;
@@ -47,6 +52,7 @@ namespace GameServer
 		public const int SEATS = 6;
 		public const int VIEWER = 6;
 		public const int NUMBERS = 37;
+		public const int HISTORY = 10;           // cs_ngui_roulette_menu.HISTORY_NUM
 		public const double MAX_BET = 10000, MIN_BET = 10, MAX_BUYIN = 100000, MIN_BUYIN = 1000, BASE_CHIP = 10;
 
 		private sealed class State
@@ -55,6 +61,7 @@ namespace GameServer
 			public List<KeyValuePair<int, uint>> Bets = new List<KeyValuePair<int, uint>>();
 			public List<KeyValuePair<int, uint>> LastBets = new List<KeyValuePair<int, uint>>();
 			public List<int> History = new List<int>();
+			public double Money = LoginHandlers.START_MONEY;
 		}
 
 		public static void Register(Server server)
@@ -63,6 +70,24 @@ namespace GameServer
 			GameHandlers.On(server, GAME, CMD_ACTION, OnAction);
 			GameHandlers.On(server, GAME, CMD_BET, OnBet);
 			GameHandlers.On(server, GAME, CMD_EXCHANGE, (s, r) => { });
+		}
+
+		// i32 seconds left to bet
+		private static Reply BetClock()
+		{
+			return GameHandlers.Ctrl(GAME, PRT_BET_CLOCK).Int(BET_SEC);
+		}
+
+		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 money.</summary>
+		private static void SendMoney(Session s, State st)
+		{
+			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
+		}
+
+		/// <summary>The straight-up bet area of a number (DefRouletteArea: 0 at 1, 00 at 2, 1..36 at 3..38).</summary>
+		private static int StraightUpArea(int number)
+		{
+			return number == 0 ? 1 : number == 37 ? 2 : number + 2;
 		}
 
 		private static Reply Require(int code, int a, int b)
@@ -86,14 +111,18 @@ namespace GameServer
 					st.Place = a >= 0 && a < SEATS ? a : 0;
 					s.Send(Require(REQ_UPDATE_PLACE, st.Place, 0));
 					s.Send(Require(REQ_UPDATE_SEAT_INFO, st.Place, (int)s.NetId));
+					s.Send(BetClock());
 					break;
 				case ACT_STAND_UP:
 					s.Send(Require(REQ_USER_LEAVE, st.Place, 0));
 					st.Place = VIEWER;
 					break;
 				case ACT_CLEAR_BET:
+					foreach (KeyValuePair<int, uint> bet in st.Bets)
+						st.Money += bet.Value;
 					st.Bets.Clear();
 					s.Send(Require(REQ_CLEAR_BET, st.Place, 0));
+					SendMoney(s, st);
 					break;
 				case ACT_FINISH_BET:
 					Spin(s, st);
@@ -106,8 +135,12 @@ namespace GameServer
 					st.Bets = new List<KeyValuePair<int, uint>>(st.LastBets);
 					Reply m = GameHandlers.Ctrl(GAME, PRT_REBET).Byte(st.Place).Byte(0).Int(st.Bets.Count);
 					foreach (KeyValuePair<int, uint> bet in st.Bets)
+					{
+						st.Money -= bet.Value;
 						m.Byte(bet.Key).UInt(bet.Value);
+					}
 					s.Send(m);
+					SendMoney(s, st);
 					break;
 				}
 			}
@@ -116,10 +149,13 @@ namespace GameServer
 		/// <summary>
 		/// u8 place (viewer), i32 server state, u8 game type, u32 banker net id, u8 tempo, f64 max
 		/// bet, min bet, max buy-in, min buy-in, base chip, 6 × u32 seat net ids (all free), i32
-		/// history count, the history bytes (the idle state carries nothing more).
+		/// history count, the history bytes, oldest first (the idle state carries nothing more).
 		/// </summary>
 		private static void SendJoin(Session s, State st)
 		{
+			// The table's past results (oldest first), as many as the screen shows.
+			while (st.History.Count < HISTORY)
+				st.History.Insert(0, GameHandlers.Next(s, 0, NUMBERS));
 			Reply m = GameHandlers.Ctrl(GAME, PRT_JOIN_GAME).Byte(VIEWER).Int(SERVER_STATE_IDLE).Byte(0).UInt(0).Byte(1)
 				.Double(MAX_BET).Double(MIN_BET).Double(MAX_BUYIN).Double(MIN_BUYIN).Double(BASE_CHIP);
 			for (int i = 0; i < SEATS; i++)
@@ -137,7 +173,9 @@ namespace GameServer
 			int area = r.ReadByte();
 			uint value = r.ReadUInt();
 			st.Bets.Add(new KeyValuePair<int, uint>(area, value));
+			st.Money -= value;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_CONFIRM_BET).Byte(st.Place).Byte(area).UInt(value).Byte(1));
+			SendMoney(s, st);
 		}
 
 		/// <summary>
@@ -149,8 +187,9 @@ namespace GameServer
 			int number = GameHandlers.Next(s, 0, NUMBERS);
 			double income = 0;
 			foreach (KeyValuePair<int, uint> bet in st.Bets)
-				if (bet.Key == number)
+				if (bet.Key == StraightUpArea(number))
 					income += bet.Value * 36.0;
+			st.Money += income;
 			st.History.Add(number);
 			st.LastBets = new List<KeyValuePair<int, uint>>(st.Bets);
 			st.Bets.Clear();
@@ -159,8 +198,9 @@ namespace GameServer
 			Reply m = GameHandlers.Ctrl(GAME, PRT_RESULT).Int(number);
 			for (int i = 0; i < SEATS; i++)
 				m.Byte(i).Double(i == st.Place ? income : 0);
-			m.Int(1).Byte(number);
+			m.Int(1).Byte(StraightUpArea(number));
 			s.Send(m);
+			SendMoney(s, st);
 		}
 
 		// 6 × u32, u8 rebet possible
@@ -170,6 +210,7 @@ namespace GameServer
 			for (int i = 0; i < SEATS; i++)
 				m.UInt(0);
 			s.Send(m.Byte(st.LastBets.Count > 0 ? 1 : 0));
+			s.Send(BetClock());
 		}
 	}
 }

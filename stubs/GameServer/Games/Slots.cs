@@ -4,14 +4,16 @@ namespace GameServer
 	/// <summary>
 	/// The slot family of packet 18 (cs_net_sender_slots → cs_game_control, cs_classic_control,
 	/// cs_nineSquare_control): join, sit down, spin and fast spin with reels drawn by the seeded
-	/// random and no line won, the next state, gamble, bonus collect/leave, the free spins a
-	/// free-spin game asks for, and the nine-square stop column.
+	/// random and no line won (unless Next says otherwise), the stake and win settled on the
+	/// player's money, the next state (bonus game, free-spin game, gamble decision or idle),
+	/// gamble, bonus collect/leave, the free spins a free-spin game asks for, and the nine-square
+	/// stop column.
 	/// </summary>
 	public static class Slots
 	{
 		// Game ids of the family (src/cs_device_def.cs DefGameID): slots, match3, payline mag, match4,
-		// classic, nine-square and Sherlock.
-		public static readonly int[] GAMES = { 3, 10, 13, 17, 14, 8, 19 };
+		// classic (nine-square and Sherlock: NineSquare.cs).
+		public static readonly int[] GAMES = { 3, 10, 13, 17, 14 };
 		public const int CLASSIC = 14;
 		public const int NINE_SQUARE = 8;
 		public const int SHERLOCK = 19;
@@ -39,6 +41,33 @@ namespace GameServer
 		public const int PRT_STOP_COLUMN = 14;
 		public const int PRT_UPDATE_FEVER = 15;
 		public const int PRT_SPIN_FAST = 16;
+		public const int PRT_BONUS_GAME = 5;
+		public const int PRT_GAMBLE_DECISION = 7;
+		public const int PRT_FREE_SPIN_GAME = 22;
+
+		// The player's data update (src/ProtocolController.cs PRT_UPDATE_DATA; type 0 = money).
+		public const int PRT_UPDATE_DATA = 20;
+		public const int UPDATE_MONEY = 0;
+
+		/// <summary>What a spin draws besides its reels: a line win, a bonus game, a free-spin game.</summary>
+		public sealed class Outcome
+		{
+			public double Win;
+			public bool Bonus;
+			public bool Scatter;
+		}
+
+		/// <summary>
+		/// The outcome the next spin draws (one spin, then back to the plain draw of reels with no
+		/// win): the server's stand-in for its reel strips, set by whoever runs it.
+		/// </summary>
+		public static Outcome Next;
+
+		/// <summary>Whether the next gamble wins (one gamble; the seeded draw decides otherwise).</summary>
+		public static bool? NextGambleWins;
+
+		/// <summary>The symbols of the last board a spin drew (as sent, 1-based).</summary>
+		public static int[] LastBoard;
 
 		// Actions (src/DefSlot.cs SLOTS_ACT_TYPE_*)
 		public const int ACT_BUYIN_AND_SITDOWN = 1;
@@ -61,7 +90,8 @@ namespace GameServer
 		public const int REQ_BONUS_END = 3;
 		public const int REQ_BUY_PLAYBET_RESPONSE = 4;
 
-		public static readonly uint[] BETS = { 1, 2, 5, 10, 20, 50, 100 };
+		// The bets of every game's rows in data/patch betsetting.xml (the client plays only bets it has settings for).
+		public static readonly uint[] BETS = { 100, 500, 1000 };
 
 		private sealed class State
 		{
@@ -74,6 +104,11 @@ namespace GameServer
 			public int FreeLeft;
 			public int FreeMultiple = 1;
 			public double FreeTotal;
+			public double Money = LoginHandlers.START_MONEY;
+			public bool PendingBonus;
+			public bool PendingScatter;
+			public bool BonusOpen;
+			public bool InFreeSpins;
 		}
 
 		public static void Register(Server server)
@@ -124,26 +159,38 @@ namespace GameServer
 					s.Send(Require(game, REQ_PLAYER_STAND_UP, (int)s.NetId, st.Seat));
 					break;
 				case ACT_FINISH_SPIN:
+					// Slots ask for the next state (9) once the spin's show is over; nine-square
+					// goes on at once.
+					if (IsNineSquare(game))
+						SendIdle(s, game, st);
+					break;
 				case ACT_REQUEST_NEXT_STATE:
 				case ACT_FINISH_BONUS_GAME:
 				case ACT_FINISH_FREE_BONUS_GAME:
-					SendIdle(s, game, st);
+					SendNextState(s, game, st);
 					break;
 				case ACT_FINISH_FREE_SPIN:
 					if (st.FreeLeft > 0)
 						SendFreeSpin(s, game, st);
 					else
+					{
+						st.InFreeSpins = false;
+						st.LastWin = 0;
 						s.Send(GameHandlers.Ctrl(game, PRT_FREE_SPIN_END).Byte(st.Seat).Int(st.FreeMultiple).Double(st.FreeTotal));
+					}
 					break;
 				case ACT_ENTER_GAMBLE:
-					st.GambleBank = st.LastWin;
-					s.Send(GameHandlers.Ctrl(game, PRT_ENTER_GAMBLE).Byte(st.Seat).Double(st.LastWin));
+					s.Send(GameHandlers.Ctrl(game, PRT_ENTER_GAMBLE).Byte(st.Seat).Double(st.GambleBank));
 					break;
 				case ACT_GAMBLE:
 				{
-					bool win = GameHandlers.Next(s, 0, 2) == 1;
+					bool win = NextGambleWins ?? GameHandlers.Next(s, 0, 2) == 1;
+					NextGambleWins = null;
+					st.Money -= st.GambleBank;
 					st.GambleBank = win ? st.GambleBank * 2 : 0;
+					st.Money += st.GambleBank;
 					s.Send(GameHandlers.Ctrl(game, PRT_GAMBLE).Byte(st.Seat).Byte(win ? 1 : 0).Byte(0).Double(st.GambleBank));
+					SendMoney(s, st);
 					break;
 				}
 				case ACT_COLLECT_GAMBLE_BANK:
@@ -168,8 +215,8 @@ namespace GameServer
 
 		/// <summary>
 		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free), the bets,
-		/// u8 machine count, per machine u8 layout size + symbols; nine-square adds per machine
-		/// u8 star, u8 bell.
+		/// u8 machine count (one a seat), per machine u8 layout size + symbols; nine-square then adds
+		/// per machine u8 star, u8 bell.
 		/// </summary>
 		private static void SendJoin(Session s, int game)
 		{
@@ -178,31 +225,75 @@ namespace GameServer
 				m.UInt(0);
 			foreach (uint bet in BETS)
 				m.UInt(bet);
-			m.Byte(1);
-			AddSymbols(s, m, game);
+			m.Byte(5);
+			for (int i = 0; i < 5; i++)
+				AddSymbols(s, m, game);
 			if (IsNineSquare(game))
-				m.Byte(0).Byte(0);
+				for (int i = 0; i < 5; i++)
+					m.Byte(0).Byte(0);
 			s.Send(m);
 		}
 
-		private static void AddSymbols(Session s, Reply m, int game)
+		private static int[] AddSymbols(Session s, Reply m, int game)
 		{
 			int n = SymbolCount(game);
+			int[] board = new int[n];
 			m.Byte(n);
 			for (int i = 0; i < n; i++)
-				m.Byte(GameHandlers.Next(s, 1, SymbolKinds(game) + 1));
+				m.Byte(board[i] = GameHandlers.Next(s, 1, SymbolKinds(game) + 1));
+			return board;
 		}
 
-		// u8 lines, u32 bet, u8 bet multiple, u8 auto [, u8 fast]
-		private static void OnSpin(Session s, Request r, int game, bool fast)
+		// u8 lines, u32 bet, u8 bet multiple, u8 auto [, u8 fast]: the fast-spin command carries
+		// whether the reels run fast
+		private static void OnSpin(Session s, Request r, int game, bool fastCmd)
 		{
 			State st = GameHandlers.State<State>(s);
 			st.Line = r.ReadByte();
 			st.Bet = r.ReadUInt();
 			st.Mul = r.ReadByte();
+			r.ReadByte();
+			bool fast = fastCmd && r.ReadByte() != 0;
 			Reply m = GameHandlers.Ctrl(game, fast ? PRT_SPIN_FAST : PRT_SPIN).Byte(st.Seat);
+			st.Money -= (double)st.Bet * st.Line * st.Mul;
 			AddSpinResult(s, m, game, st);
+			st.Money += st.LastWin;
 			s.Send(m);
+			SendMoney(s, st);
+		}
+
+		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 value.</summary>
+		private static void SendMoney(Session s, State st)
+		{
+			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
+		}
+
+		/// <summary>
+		/// After a spin's show: the bonus game (u8 seat, u32 bet, u8 multiple, f64 win, u8 level,
+		/// i32 jackpot type, i32 jackpot bet), the free-spin game (u8 seat), the gamble decision
+		/// after a win (u8 seat), else idle.
+		/// </summary>
+		private static void SendNextState(Session s, int game, State st)
+		{
+			if (st.PendingBonus)
+			{
+				st.PendingBonus = false;
+				st.BonusOpen = true;
+				s.Send(GameHandlers.Ctrl(game, PRT_BONUS_GAME).Byte(st.Seat).UInt(st.Bet).Byte(st.Mul).Double(st.LastWin).Byte(1).Int(0).Int(0));
+			}
+			else if (st.PendingScatter)
+			{
+				st.PendingScatter = false;
+				s.Send(GameHandlers.Ctrl(game, PRT_FREE_SPIN_GAME).Byte(st.Seat));
+			}
+			else if (st.LastWin > 0 && !st.InFreeSpins)
+			{
+				st.GambleBank = st.LastWin;
+				st.LastWin = 0;
+				s.Send(GameHandlers.Ctrl(game, PRT_GAMBLE_DECISION).Byte(st.Seat));
+			}
+			else
+				SendIdle(s, game, st);
 		}
 
 		/// <summary>
@@ -212,10 +303,23 @@ namespace GameServer
 		/// </summary>
 		private static void AddSpinResult(Session s, Reply m, int game, State st)
 		{
-			st.LastWin = 0;
+			Outcome o = Next ?? new Outcome();
+			Next = null;
+			st.LastWin = o.Win;
+			st.PendingBonus = o.Bonus;
+			st.PendingScatter = o.Scatter;
 			m.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
-			AddSymbols(s, m, game);
-			m.Double(st.LastWin).Byte(0).Byte(0).Byte(0).Byte(0).UInt(0).Byte(0).Byte(0);
+			LastBoard = AddSymbols(s, m, game);
+			// A win is paid on line 1 by the symbols of the first three reels' top row (plates 0, 3, 6).
+			m.Double(st.LastWin).Byte(0).Byte(o.Bonus ? 1 : 0).Byte(o.Scatter ? 1 : 0).Byte(o.Win > 0 ? 1 : 0);
+			if (o.Win > 0)
+				m.Byte(1).Byte(1).Byte(3).Byte(0).Byte(3).Byte(6);
+			// u8 level, u8 count, the plates showing the symbol
+			if (o.Bonus)
+				m.Byte(1).Byte(3).Byte(1).Byte(4).Byte(7);
+			if (o.Scatter)
+				m.Byte(3).Byte(3).Byte(2).Byte(5).Byte(8);
+			m.UInt(0).Byte(0).Byte(0);
 			if (game == 13)
 				m.Bytes(new byte[8]).Int(0).Int(0).Double(0);       // multiplier, start, steps, original win
 			else if (game == 17)
@@ -234,10 +338,18 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		// f64 win money: the bonus is over, the client asks for the next state
+		// f64 win money: the bonus game's win is paid once (collect, or leave without collecting);
+		// the bonus is over and the client asks for the next state
 		private static void OnBonusEnd(Session s, Request r, int game)
 		{
-			r.ReadDouble();
+			double win = r.ReadDouble();
+			State st = GameHandlers.State<State>(s);
+			if (!st.BonusOpen)
+				return;
+			st.BonusOpen = false;
+			st.LastWin = 0;
+			st.Money += win;
+			SendMoney(s, st);
 			s.Send(Require(game, REQ_BONUS_END, 0, 0));
 		}
 
@@ -255,6 +367,7 @@ namespace GameServer
 			st.FreeLeft = r.ReadByte();
 			st.FreeMultiple = r.ReadByte();
 			st.FreeTotal = 0;
+			st.InFreeSpins = st.FreeLeft > 0;
 			if (st.FreeLeft > 0)
 				SendFreeSpin(s, game, st);
 		}
@@ -266,7 +379,9 @@ namespace GameServer
 			Reply m = GameHandlers.Ctrl(game, PRT_FREE_SPIN).Byte(st.Seat).Int(st.FreeLeft).Byte(st.FreeMultiple);
 			AddSpinResult(s, m, game, st);
 			st.FreeTotal += st.LastWin;
+			st.Money += st.LastWin;
 			s.Send(m);
+			SendMoney(s, st);
 		}
 	}
 }

@@ -1,0 +1,133 @@
+// Stand-in for the game server: nine-square (fruit) and Sherlock replies.
+namespace GameServer
+{
+	/// <summary>
+	/// The nine-square machines of packet 18 (cs_net_sender_slots → cs_nineSquare_control): join with a
+	/// start layout for each of the five seats, sit down, spin and fast spin with a 3×3 board drawn by
+	/// the seeded random and no line won, the stop of a column, the fever counts and the idle that
+	/// lets the next spin go.
+	/// </summary>
+	public static class NineSquare
+	{
+		// Game ids (src/cs_device_def.cs DefGameID): nine-square and Sherlock.
+		public static readonly int[] GAMES = { 8, 19 };
+		public const int SEATS = 5;
+		public const int CELLS = 9;
+		public const int SYMBOL_KINDS = 7;
+
+		// Commands and replies: the slot family's (Slots)
+		private sealed class State
+		{
+			public int Seat;
+			public uint Bet = 1;
+			public int Line = 1;
+			public int Mul = 1;
+			public int Star;
+			public int Bell;
+		}
+
+		public static void Register(Server server)
+		{
+			foreach (int game in GAMES)
+			{
+				int g = game;
+				GameHandlers.On(server, g, Slots.CMD_ACTION, (s, r) => OnAction(s, r, TableGame(s, g)));
+				GameHandlers.On(server, g, Slots.CMD_SPIN, (s, r) => OnSpin(s, r, TableGame(s, g), false));
+				GameHandlers.On(server, g, Slots.CMD_SPIN_FAST, (s, r) => OnSpin(s, r, TableGame(s, g), true));
+				GameHandlers.On(server, g, Slots.CMD_STOP_COLUMN, (s, r) => OnStopColumn(s, r, TableGame(s, g)));
+			}
+		}
+
+		private static int TableGame(Session s, int game)
+		{
+			return s.GameId != 0 ? s.GameId : game;
+		}
+
+		// i16 type, i32 a, i32 b
+		private static void OnAction(Session s, Request r, int game)
+		{
+			int type = r.ReadShort();
+			int a = r.ReadInt();
+			r.ReadInt();
+			State st = GameHandlers.State<State>(s);
+			switch (type)
+			{
+				case Slots.ACT_JOIN_GAME:
+					SendJoin(s, game, st);
+					break;
+				case Slots.ACT_BUYIN_AND_SITDOWN:
+					st.Seat = a >= 0 && a < SEATS ? a : 0;
+					s.Send(Require(game, Slots.REQ_PLAYER_SIT_DOWN, (int)s.NetId, st.Seat));
+					break;
+				case Slots.ACT_STAND_UP:
+					s.Send(Require(game, Slots.REQ_PLAYER_STAND_UP, (int)s.NetId, st.Seat));
+					break;
+				case Slots.ACT_FINISH_SPIN:
+				case Slots.ACT_REQUEST_NEXT_STATE:
+					s.Send(GameHandlers.Ctrl(game, Slots.PRT_IDLE).Byte(st.Seat).Byte(st.Star).Byte(st.Bell));
+					break;
+				case Slots.ACT_UPDATE_TRIGGER_SYMBOL_COUNT:
+					// u8 seat, u8 bell, u8 star
+					s.Send(GameHandlers.Ctrl(game, Slots.PRT_UPDATE_FEVER).Byte(st.Seat).Byte(st.Bell).Byte(st.Star));
+					break;
+			}
+		}
+
+		private static Reply Require(int game, int code, int a, int b)
+		{
+			return GameHandlers.Ctrl(game, Slots.PRT_REQUIRE).Short(code).Int(a).Int(b);
+		}
+
+		/// <summary>
+		/// u8 (unused), u8 bet count, 5 × u32 seat net ids (all free), the bets, u8 machine count (one a
+		/// seat), per machine u8 layout size + symbols, then per machine u8 star, u8 bell.
+		/// </summary>
+		private static void SendJoin(Session s, int game, State st)
+		{
+			Reply m = GameHandlers.Ctrl(game, Slots.PRT_JOIN_GAME_RESPONSE).Byte(Slots.BETS.Length).Byte(Slots.BETS.Length);
+			for (int i = 0; i < SEATS; i++)
+				m.UInt(0);
+			foreach (uint bet in Slots.BETS)
+				m.UInt(bet);
+			m.Byte(SEATS);
+			for (int i = 0; i < SEATS; i++)
+				AddBoard(s, m);
+			for (int i = 0; i < SEATS; i++)
+				m.Byte(st.Star).Byte(st.Bell);
+			s.Send(m);
+		}
+
+		private static void AddBoard(Session s, Reply m)
+		{
+			m.Byte(CELLS);
+			for (int i = 0; i < CELLS; i++)
+				m.Byte(GameHandlers.Next(s, 1, SYMBOL_KINDS + 1));
+		}
+
+		/// <summary>
+		/// u8 lines, u32 bet, u8 bet multiple, u8 auto → u8 seat, u32 bet, u8 lines, u8 multiple, the
+		/// board, f64 line win, u8 special event, u8 bonus, u8 scatter, u8 win lines, u32 VIP show,
+		/// u8 amount pay count, u8 show types, u8 overall type, u8 rabbit reel, u8 star, u8 bell.
+		/// </summary>
+		private static void OnSpin(Session s, Request r, int game, bool fast)
+		{
+			State st = GameHandlers.State<State>(s);
+			st.Line = r.ReadByte();
+			st.Bet = r.ReadUInt();
+			st.Mul = r.ReadByte();
+			Reply m = GameHandlers.Ctrl(game, fast ? Slots.PRT_SPIN_FAST : Slots.PRT_SPIN).Byte(st.Seat)
+				.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
+			AddBoard(s, m);
+			m.Double(0).Byte(0).Byte(0).Byte(0).Byte(0).UInt(0).Byte(0).Byte(0);
+			m.Byte(0).Byte(0).Byte(st.Star).Byte(st.Bell);
+			s.Send(m);
+		}
+
+		// i32 column → u8 seat, i32 column
+		private static void OnStopColumn(Session s, Request r, int game)
+		{
+			int column = r.ReadInt();
+			s.Send(GameHandlers.Ctrl(game, Slots.PRT_STOP_COLUMN).Byte(GameHandlers.State<State>(s).Seat).Int(column));
+		}
+	}
+}

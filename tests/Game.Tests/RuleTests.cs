@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using TcpNet;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The rules the jobs rest on that sit below the screens: reconnect, the agent's heartbeat and time-out, card
+	/// codes of blackjack and 5-poker, horse-bet odds, bingo lines, scratch areas and the slots' VIP reel change.
+	/// </summary>
+	public class RuleTests
+	{
+		[Fact]
+		public void ReconnectRetriesOnlyWhileRecoverableAndBudgetLeft()
+		{
+			EngineHost.Reset();
+			cs_main.Create();
+			cs_reconnect_data data = cs_main.getInstance.getReConnectData;
+			data.DisableReConnect();
+			Assert.False(data.IsNeedReConnect());
+
+			data.EnableReConnect(7, 215, 3);
+			Assert.Equal(cs_reconnect_data.DEFAULT_RECONNECT_TIMES, data.retryReConnectTimes);
+			Assert.True(data.IsNeedReConnect());
+			data.isReConnecting = true;
+			Assert.False(data.IsNeedReConnect());
+			data.isReConnecting = false;
+			// A negative seat keeps the seat saved before.
+			data.EnableReConnect(7, 215, -1);
+			Assert.Equal(3, data.lastSeatID);
+
+			// Login failure acks 2 and 5 during a reconnect retry slowly, after a social logout (acks 1/3 and the
+			// others: ProtocolTests.LoginFailureWhileReconnectingRetriesOrStopsByAck).
+			Assert.True(data.retryReConnectQuickly);
+			Assert.True(data.dealWithReConnectFail(5));
+			Assert.False(data.retryReConnectQuickly);
+			Assert.True(data.isEnableReConnect);
+
+			// The retry budget runs out: reconnect switches itself off.
+			data.EnableReConnect(7, 215, 3);
+			for (int i = 0; i < cs_reconnect_data.DEFAULT_RECONNECT_TIMES; i++)
+				data.descReConnectTimes();
+			Assert.False(data.IsNeedReConnect());
+			Assert.False(data.isEnableReConnect);
+
+			// Nothing to go back to: tryEnterLastGame only switches reconnect off.
+			data.EnableReConnect(0, 0, 0);
+			data.tryEnterLastGame();
+			Assert.False(data.isEnableReConnect);
+		}
+
+		/// <summary>Records what the agent reports to its proc base.</summary>
+		class Receiver : INetReceiver
+		{
+			public int Success;
+			public readonly List<bool> Closes = new List<bool>();
+			public void onSvrConnectSuccess() { Success++; }
+			public void onSvrConnectClose(bool is_client_drive) { Closes.Add(is_client_drive); }
+			public void onSvrConnectError(string error_msg) { }
+			public void onSvrNetEvent(uint recv_type, FlashResponseBase prt) { }
+			public void ShowMessage(string sAddMessage) { }
+		}
+
+		/// <summary>
+		/// Reads the client's frames on a loopback connection and decrypts them with the key frame's key, which
+		/// the client's cipher rolls by each frame's length; a null marks the end of the stream.
+		/// </summary>
+		static ConcurrentQueue<byte[]> ServeKeyThenRead(TcpClient client, byte[] key)
+		{
+			ConcurrentQueue<byte[]> frames = new ConcurrentQueue<byte[]>();
+			NetworkStream stream = client.GetStream();
+			byte[] keyFrame = new byte[8 + key.Length];
+			int n = 4 + key.Length;
+			keyFrame[0] = (byte)(n ^ 0x58);
+			keyFrame[1] = 0x23;
+			keyFrame[2] = (byte)(key.Length ^ n);
+			keyFrame[3] = (byte)n;
+			BitConverter.GetBytes((uint)key.Length).CopyTo(keyFrame, 4);
+			key.CopyTo(keyFrame, 8);
+			stream.Write(keyFrame);
+			byte[] k = (byte[])key.Clone();
+			Task.Run(() =>
+			{
+				try
+				{
+					while (true)
+					{
+						byte[] head = Read(stream, 4);
+						int len = (head[0] | head[1] << 8) ^ 0x2358;
+						byte[] body = Read(stream, len);
+						for (int i = 0; i < len; i++) body[i] ^= k[i % k.Length];
+						for (int i = 0; i < k.Length; i++) k[i] += (byte)len;
+						frames.Enqueue(body);
+					}
+				}
+				catch (Exception) { frames.Enqueue(null); }
+			});
+			return frames;
+		}
+
+		static byte[] Read(Stream s, int n)
+		{
+			byte[] b = new byte[n];
+			for (int got = 0; got < n; )
+			{
+				int len = s.Read(b, got, n - got);
+				if (len <= 0) throw new EndOfStreamException();
+				got += len;
+			}
+			return b;
+		}
+
+		static bool Next(ConcurrentQueue<byte[]> frames, out byte[] frame, int maxFrames)
+		{
+			byte[] f = null;
+			bool got = EngineHost.RunUntil(() => frames.TryDequeue(out f), maxFrames);
+			frame = f;
+			return got;
+		}
+
+		[Fact]
+		public void AgentSendsLoginThenLifePacketsAndClosesOnSilence()
+		{
+			EngineHost.Reset();
+			Receiver receiver = new Receiver();
+			cs_net_agent agent = cs_net_agent.getInstance;
+			agent.setCallbackProcBase(receiver);
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+			FlashRequestWithStr login = new FlashRequestWithStr(NetCmd.LoginFrom);
+			login.writeShort(1);
+			agent.connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, login);
+			using (TcpClient client = accept.Result)
+			{
+				listener.Stop();
+				// Before the key frame nothing may be sent: the request is dropped.
+				cs_net_sender.getInstance.sendLifePacket();
+				ConcurrentQueue<byte[]> frames = ServeKeyThenRead(client, new byte[] { 0x21, 0x7E, 0x90, 0x05 });
+				byte[] frame;
+
+				// The key frame: the login goes out first (the dropped request never), then the proc base hears of it.
+				Assert.True(Next(frames, out frame, 100));
+				Assert.Equal(new byte[] { 2, 0, 0, 1, 0 }, frame);
+				Assert.Equal(1, receiver.Success);
+
+				// A life packet every LIFE_PACKET_SEC; the answers (recvLifePacket) keep the connection.
+				int perLife = (int)(cs_net_agent.LIFE_PACKET_SEC / Time.deltaTime);
+				for (int i = 0; i < 3; i++)
+				{
+					int start = Time.frameCount;
+					Assert.True(Next(frames, out frame, perLife + 5));
+					Assert.True(Time.frameCount - start >= perLife / 2, "life packet too early");
+					Assert.Equal(new byte[] { (byte)NetCmd.LifePacket, 0, 0 }, frame);
+					agent.recvLifePacket();
+				}
+				Assert.True(agent.isConnected());
+
+				// No answer for TIME_OUT_SEC: the socket closes at once, the close is reported CLOSE_DELAY_SEC later
+				// as not the client's doing.
+				int silent = Time.frameCount;
+				Assert.True(EngineHost.RunUntil(() => !agent.isConnected(), (int)(cs_net_agent.TIME_OUT_SEC / Time.deltaTime) + 5));
+				Assert.True((Time.frameCount - silent) * Time.deltaTime >= cs_net_agent.TIME_OUT_SEC - 0.1f);
+				Assert.Empty(receiver.Closes);
+				Assert.True(EngineHost.RunUntil(() => receiver.Closes.Count > 0, (int)(cs_net_agent.CLOSE_DELAY_SEC / Time.deltaTime) + 5));
+				Assert.Equal(new[] { false }, receiver.Closes);
+				// The server sees the end of the stream.
+				Assert.True(EngineHost.RunUntil(() =>
+				{
+					byte[] f;
+					while (frames.TryDequeue(out f))
+						if (f == null) return true;
+					return false;
+				}, 100));
+			}
+			agent.destory();
+		}
+
+		[Fact]
+		public void BlackjackCardIdsGiveSuitValueAndScore()
+		{
+			EngineHost.Reset();
+			cs_blackjack_pokercard card = new cs_blackjack_pokercard(1, 10u, "_1");
+			GameObject go = new GameObject("card");
+			go.AddComponent<UISprite>();
+			card.init(go);
+			// Ids are 1-based: 1 is the ace of the first suit, 13 its king, 27 the ace of the third suit.
+			int[][] cases = { new[] { 1, 0, 0, 1 }, new[] { 9, 0, 8, 9 }, new[] { 10, 0, 9, 10 }, new[] { 13, 0, 12, 10 },
+				new[] { 27, 2, 0, 1 }, new[] { 52, 3, 12, 10 } };
+			foreach (int[] c in cases)
+			{
+				card.changeCardID(c[0]);
+				Assert.Equal(new[] { c[1], c[2], c[3] }, new[] { card.pCardType, card.pCardValue, card.pCardScore });
+			}
+			// A new card shows its back until revealed, then its face (value + 1, suit); no card (0) scores nothing.
+			UISprite face = go.GetComponent<UISprite>();
+			Assert.True(card.getDark());
+			Assert.Equal("poker_0_0_1", face.spriteName);
+			card.revealCard();
+			Assert.Equal("poker_13_3", face.spriteName);
+			card.changeCardID(0);
+			Assert.Equal(0, card.pCardScore);
+		}
+
+		[Fact]
+		public void BlackjackCardUidsAreRecycledNewestFirst()
+		{
+			var ids = new cs_blackjack_poker_manager.SerialNumProducer();
+			Assert.Equal(new uint[] { 1, 2, 3, 4 }, new[] { ids.getID(), ids.getID(), ids.getID(), ids.getID() });
+			ids.releaseID(4); // the top id just lowers the counter
+			Assert.Equal(3u, ids.getMaxID());
+			ids.releaseID(1);
+			ids.releaseID(2);
+			Assert.Equal(new uint[] { 2, 1, 4 }, new[] { ids.getID(), ids.getID(), ids.getID() });
+			ids.releaseID(3);
+			Assert.Equal(3u, ids.getID());
+		}
+
+		[Fact]
+		public void HorseOddsFromServerPayStakeTimesOddsPerHorseOrPair()
+		{
+			EngineHost.Reset();
+			cs_main.Create();
+			// GAMBLE_ODDS: 21 hundredths, the six horses then the pairs 1|2 .. 5|6; "3" is the third, "2|5" the 14th.
+			MemoryStream body = new MemoryStream();
+			body.Write(BitConverter.GetBytes((ushort)CS_MESSAGE_ID.GAMBLE_ODDS));
+			for (int i = 0; i < 21; i++)
+				body.Write(BitConverter.GetBytes((ushort)(i == 2 ? 1234 : i == 13 ? 256 : 100)));
+			byte[] bytes = body.ToArray();
+			FlashResponseBase prt = new FlashResponseBase(ref bytes, bytes.Length);
+			cs_main.getInstance.onSvrNetEvent(prt.prt, prt);
+
+			Game.Gamble.GambleData g = Game.Gamble.GambleData.Instance;
+			Assert.Equal(12.3, g.odds["3"]);
+			Assert.Equal(2.6, g.odds["2|5"]);
+			Assert.Equal(1.0, g.odds["5|6"]);
+			g.clearAllBet();
+			Assert.Equal(21, g.bets.Count);
+			g.SetBetState(2);
+			Assert.Equal(Game.Gamble.GambleDefine.STAKE_VALUE_50000, g.GetBetValue());
+			g.AddBetInputButton("3");
+			g.AddBetInputButton("3");
+			g.SetBetValue(Game.Gamble.GambleDefine.STAKE_VALUE_5000);
+			Assert.Equal(1, g.GetBetState());
+			g.AddBetInputButton(g.CombineKey(5, 2));
+			Assert.Equal(105000.0, g.GetTotalBetMoney());
+			Assert.Equal(1230000.0, g.GetFirstWin(3), 6);
+			Assert.Equal(13000.0, g.GetDoubleWin(5, 2), 6);
+			Assert.Equal(13000.0, g.GetDoubleWin(2, 5), 6);
+			Assert.Equal(0.0, g.GetFirstWin(4));
+			Assert.Equal(0.0, g.GetFirstWin(7));
+		}
+
+		[Fact]
+		public void BingoLineFromDataWinsOnlyWhenAllItsNumbersAreDrawn()
+		{
+			cs_xml_data data = new cs_xml_data();
+			data.initXMLData();
+			data.loadBingoLines("<data><row id=\"1\" bingo_para1=\"0\" bingo_para2=\"1\" bingo_para3=\"2\" bingo_para4=\"3\" bingo_para5=\"4\"/>" +
+				"<row id=\"11\" bingo_para1=\"2\" bingo_para2=\"7\" bingo_para3=\"12\" bingo_para4=\"17\" bingo_para5=\"22\"/></data>");
+			cs_bingo_control bingo = new cs_bingo_control();
+			// Card cell i holds number i + 1; the centre cell counts as marked and has no number to draw.
+			List<int> line = new List<int>();
+			for (int c = 0; c < 5; c++)
+			{
+				int cell = bingo.BingoLineContent(1, c);
+				if (cell != bingo.Center) line.Add(cell + 1);
+			}
+			Assert.Equal(new[] { 3, 8, 18, 23 }, line);
+			Assert.True(bingo.CheckBingo(new List<int>()));
+			foreach (int n in new[] { 23, 3, 40, 8 })
+				bingo.AddNewNumber(n);
+			Assert.False(bingo.CheckBingo(line));
+			Assert.False(bingo.CheckAnswer(18));
+			bingo.AddNewNumber(18);
+			Assert.True(bingo.CheckBingo(line));
+			Assert.Equal(18, bingo.GetLastNumber());
+			Assert.Equal(5, bingo.GetResultCount());
+		}
+
+		/// <summary>A scratch card root (placeholder: its anchors are found by name) and a cell template.</summary>
+		static cs_scratch_area_match_win ScratchCard(out List<ScratchAreaInfo> areas)
+		{
+			GameObject root = (GameObject)EngineHost.LoadPlaceholder("scratch_card", typeof(GameObject));
+			GameObject plate = new GameObject("plate");
+			GameObject img = new GameObject("list_img");
+			img.AddComponent<UISprite>();
+			img.transform.parent = plate.transform;
+			new GameObject("win_mark").transform.parent = plate.transform;
+			cs_scratch_area_match_win card = new GameObject("card").AddComponent<cs_scratch_area_match_win>();
+			card.init(root, plate, 2, new double[] { 1, 2, 3, 4, 5, 6 }, 6);
+			areas = new List<ScratchAreaInfo>
+			{
+				new ScratchAreaInfo { id = 1, type = 1, obj_num = 6, target_num = 3 },
+				new ScratchAreaInfo { id = 2, type = 1, obj_num = 6, target_num = 3 },
+			};
+			card.bindGameobject(areas);
+			return card;
+		}
+
+		[Fact]
+		public void ScratchMatchAreaShowsTargetCountOfPrizeSymbolAndNoOtherMatch()
+		{
+			EngineHost.Reset();
+			List<ScratchAreaInfo> areas;
+			cs_scratch_area_match_win card = ScratchCard(out areas);
+			// Area 1 wins symbol 5 (prize 300); area 2 loses.
+			card.setScratchAreaPrize(new[] { 5, 0 }, new[] { 300.0, 0.0 });
+			card.createCard();
+			card.showWinMark();
+			for (int a = 0; a < 2; a++)
+			{
+				var symbols = new Dictionary<string, int>();
+				int marked = 0;
+				foreach (GameObject cell in areas[a].objList)
+				{
+					string sprite = cell.transform.Find("list_img").GetComponent<UISprite>().spriteName;
+					symbols[sprite] = symbols.TryGetValue(sprite, out int n) ? n + 1 : 1;
+					if (cell.transform.Find("win_mark").gameObject.activeSelf)
+					{
+						marked++;
+						Assert.Equal("prize_type_5", sprite);
+					}
+				}
+				Assert.Equal(6, areas[a].resultList.Count);
+				if (a == 0)
+				{
+					Assert.Equal(3, symbols["prize_type_5"]);
+					Assert.Equal(3, marked);
+				}
+				else
+				{
+					Assert.Equal(0, marked);
+				}
+				// No symbol but the prize reaches the target count.
+				foreach (var kv in symbols)
+					if (kv.Key != "prize_type_5" || a == 1) Assert.True(kv.Value < 3, kv.Key + " x" + kv.Value);
+			}
+		}
+
+		[Fact]
+		public void FivePokerCardCodeGivesHoldSuitValueAndFace()
+		{
+			EngineHost.Reset();
+			GameObject go = new GameObject("card");
+			foreach (string part in new[] { "0", "1", "2", "3", "4", "cardBack" })
+			{
+				GameObject child = new GameObject(part);
+				child.AddComponent<UISprite>();
+				child.transform.parent = go.transform;
+			}
+			cs_5Poker_pokercard card = new cs_5Poker_pokercard(1, 1u, "poker_back");
+			card.init(go, 0);
+			Func<int, string> sprite = i => go.transform.Find(i == 5 ? "cardBack" : i.ToString()).GetComponent<UISprite>().spriteName;
+
+			// Code = hold bit 6 | suit bits 4-5 | value bits 0-3: a held queen of hearts.
+			card.changeCardID(0x40 | 1 << 4 | 12);
+			Assert.Equal(new object[] { true, 1, 12 }, new object[] { card.needHold, card.pCardType, card.pCardValue });
+			Assert.Equal(new[] { "Red_12", "heart_s", "heart_Q", "heart_s", "Red_12", "vpk_poker_bg" },
+				new[] { sprite(0), sprite(1), sprite(2), sprite(3), sprite(4), sprite(5) });
+			// A plain seven of clubs: number cards show the big suit in the middle.
+			card.changeCardID(2 << 4 | 7);
+			Assert.False(card.needHold);
+			Assert.Equal(new[] { "Black_07", "club_s", "club_b" }, new[] { sprite(0), sprite(1), sprite(2) });
+			// Values 14 and 15 are the jokers, 0 the back; both cover the face with the back sprite.
+			card.changeCardID(3 << 4 | 15);
+			Assert.Equal("Joker_02", sprite(5));
+			Assert.Equal("Black_07", sprite(0));
+			card.changeCardID(0);
+			Assert.Equal("poker_back", sprite(5));
+		}
+
+		[Fact]
+		public void SlotVipReelChangeCodesCoverTheirSingleReels()
+		{
+			// Codes 0-2 are reels 2-4 alone, 3-6 their combinations; the prize layer hides the three cells of each
+			// covered reel (reel r: cells (r-1)*3 .. (r-1)*3+2).
+			var covered = new List<string>();
+			for (int code = 0; code <= 7; code++)
+			{
+				var cells = new List<int>();
+				foreach (int reel in SlotsVIPReelChange.GetSingleReelCollection())
+					if (SlotsVIPReelChange.Contain(code, reel))
+						for (int j = 0; j < 3; j++) cells.Add((SlotsVIPReelChange.GetSingleReelIndex(reel) - 1) * 3 + j);
+				covered.Add(string.Join(",", cells));
+			}
+			Assert.Equal(new[] { "3,4,5", "6,7,8", "9,10,11", "3,4,5,6,7,8", "3,4,5,9,10,11", "6,7,8,9,10,11",
+				"3,4,5,6,7,8,9,10,11", "" }, covered);
+			Assert.False(SlotsVIPReelChange.Contain(SlotsVIPReelChange.Reel234, SlotsVIPReelChange.Reel23));
+			Assert.Equal(0, SlotsVIPReelChange.GetSingleReelIndex(3));
+		}
+	}
+}
