@@ -6,7 +6,7 @@ public static class CommonNotify
 	public const int DOWNLOAD_PROGRESS = LobbyTableSubject.NotifyKind_Progress;
 	public const int DOWNLOAD_COMPLETE = 1015;
 	public const int UNLOCKED_LEVEL_OBSV_E = 1016;
-	public const int COME_INTO_PLAYER_INFO = 1065;
+	public const int COME_INTO_PLAYER_INFO = CommonSubject.NotifyKind_ShowBaseInfo;
 	public const int DATA_SHOW = 1066;
 	public const int LEAVE_PLAYER_INFO = 1092;
 	public const int NOTICE_UPDATE_RANK = 1093;

@@ -3,9 +3,9 @@
 /// </summary>
 public static class DefLobbyEvt
 {
-	public const int OnDownloading = 1019;
-	public const int OnFinishDownLoad = 1020;
-	public const int OnLv = 1021;
+	public const int OnDownloading = CommonNotify.DOWNLOAD_PROGRESS;
+	public const int OnFinishDownLoad = CommonNotify.DOWNLOAD_COMPLETE;
+	public const int OnLv = CommonNotify.UNLOCKED_LEVEL_OBSV_E;
 	public const int CanOpenGame = 1022;
 	public const int CheckOpenGameButton = 1023;
 	public const int ACTIVITY_ON = 1024;

@@ -3,5 +3,5 @@
 /// </summary>
 public enum EnumLobbySubjet
 {
-	LOBBY_SUBJECT_ADD_TABLE = 1035,
+	LOBBY_SUBJECT_ADD_TABLE = DefLobbyEvt.CanOpenGame,	// 機台開放 (bet id)
 }

@@ -648,8 +648,7 @@ public class cs_audio_manager : MonoBehaviour
     		
 	/// <summary>
 	/// Binds the AudioSource at path under parent to a music key. If the path or component is
-	/// missing, the old binding stays. An existing binding is stopped and replaced, so Add never
-	/// throws on a duplicate key.
+	/// missing, the old binding stays. An existing binding is stopped and replaced.
 	/// </summary>
 	public void bindMusic (int index, GameObject parent, string path)
 	{
@@ -676,7 +675,7 @@ public class cs_audio_manager : MonoBehaviour
 					UnityEngine.Debug.Log ("bindMusic, index = " + index + "     source=" + source.name);
 				}
 				
-				_music_buf.Add (index, source);
+				_music_buf [index] = source; // also over an old binding whose source is already destroyed
 			}
 		}
 	}

@@ -728,6 +728,8 @@ public class cs_load_main : cs_proc_base {
   }
   //---------------------------------------------------------------------------
   IEnumerator loadSceneWithXML() {
+    // Every login (also a reconnect that replays the last login packet) loads the whole XML data afresh.
+    cs_xml_data.getInstance.initXMLData();
     int progrees_unit = 5;
     int max_progrees_unit = 0;
     int cur_index = 0;

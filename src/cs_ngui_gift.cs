@@ -217,7 +217,8 @@ public sealed class cs_ngui_gift : cs_ngui_base
             }
             else 
             {
-                for (int i = 0; i < _btn_item.Length; i++)
+                // No item buttons exist when the shop sent no gift items.
+                for (int i = 0; _btn_item != null && i < _btn_item.Length; i++)
                 {
                     if (e.fromGameObj.Equals(_btn_item[i]))
                     {

@@ -10,7 +10,7 @@ using Holoville.HOTween;
 /// Spinning steps every reel's strip on; a stop either keeps the symbol in view (Stop), lands a given
 /// symbol on a given row (smoothStop), or, as a cheat, lands on a view that shows none of the
 /// symbol/row pairs set beforehand (setCheatIndex...). When a reel of the player's own board stops,
-/// the scene is told how many reels have stopped (plateToMovie).
+/// the scene moves on to its next button state (nextPrepareBoxColliderState).
 /// </summary>
 public class cs_pachi_plate_manager
 {
@@ -305,7 +305,9 @@ public class cs_pachi_plate_manager
 			_stop_count++;
 			if (cs_pachiSlot_main.getInstance != null)
 			{
-				cs_pachiSlot_main.getInstance.SendMessageUpwards("plateToMovie", _stop_count);
+				// as the first plate's stop callback (cs_pachi_plate.plateBoxColliderCallBack): the scene
+				// moves its buttons on and plays the stop's movie (plateToMovie)
+				cs_pachiSlot_main.getInstance.nextPrepareBoxColliderState();
 			}
 		}
 	}

@@ -130,14 +130,11 @@ public class cs_web_service : MonoBehaviour
 
 	/// <summary>
 	/// Sets the patch URL that the XML loader (cs_load_main) and the asset bundle manager read.
-	/// At the login screen the XML data is made ready for the loading that follows.
 	/// </summary>
 	private void setPatchUrl(string patch_url)
 	{
 		cs_player_self_data.getInstance.PatchURL = patch_url;
 		cs_main.getInstance.getCsAM.setPatchUrl(patch_url);
-		if (cs_main.getInstance.getPM.objProcNow is cs_login_main)
-			cs_xml_data.getInstance.initXMLData();
 	}
 
 	private IEnumerator requestFacebookBind()

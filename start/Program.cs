@@ -69,6 +69,7 @@ namespace Start
 			{ "_InGameRoulette", new[] { "_roulette_game=roulette_main_game/roulette_game_0", "_roulette_game=roulette_other_game/roulette_game_1", "_roulette_game=roulette_other_game/roulette_game_2", "_roulette_game=roulette_other_game/roulette_game_3", "_roulette_game=roulette_other_game/roulette_game_4", "_roulette_game=roulette_other_game/roulette_game_5", "prize_object", "prize_generic_object", "CollisionSimulator/BallAvatar" } },
 			{ "_InGameBingo", new[] { "bingo_main_game" } },
 			{ "_InGameLottery", new[] { "lottery_main_game" } },
+			{ "_InGameHorseRacing", new[] { "ScriptCtrlMain", "CameraMove", "rider_04", "rider_07", "HorseTrigger_1", "HorseTrigger_2", "HorseTrigger_3", "HorseTrigger_4", "HorseTrigger_5", "HorseTrigger_6", "HorseTrigger_7", "DistanceMain/Distance_1", "DistanceMain/Distance_2", "DistanceMain/Distance_3", "DistanceMain/Distance_4", "DistanceMain/Distance_5", "DistanceMain/Distance_6" } },
 		};
 
 		/// <summary>
@@ -78,6 +79,7 @@ namespace Start
 		static readonly string[] SLOT_PREFABS =
 		{
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
+			"_prefab/sm2/inGame/panel_slot_kind_fortune cs_slot_manager_fortune _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_line_25 +line_#25",
 		};
 

@@ -86,10 +86,10 @@ namespace Game.Tests
 			UICamera.Notify(go, "OnClick", null);
 		}
 
-		/// <summary>Requests received by the server since the mark, with the given command id.</summary>
+		/// <summary>Requests received by the server since the mark, with the given command id, each read from its start.</summary>
 		public static GameServer.Request[] Sent(int cmd, int mark = 0)
 		{
-			lock (Server.Received) return Server.Received.Skip(mark).Where(r => r.Cmd == cmd).ToArray();
+			lock (Server.Received) return Server.Received.Skip(mark).Where(r => r.Cmd == cmd).Select(r => new GameServer.Request(r.Payload)).ToArray();
 		}
 
 		public static int Mark() { lock (Server.Received) return Server.Received.Count; }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -132,6 +133,162 @@ namespace Game.Tests
 			Assert.Equal(GameServer.Lottery.NUMBERS, cs_main.getInstance.getCsLo._nNumTimes.Length);
 			Assert.Equal("1,2,3,4,5", cs_main.getInstance.getCsLo.GetHotNumString());
 			Assert.Equal("1", OtherGames.Find(Menu, "page_FrequencyChart/InnerPanel/Contents/FrequencyChart_table/table_type1/num_ballnumber").GetComponent<UILabel>().text);
+		}
+	}
+
+	public class BingoFixture
+	{
+		public BingoFixture()
+		{
+			Harness.StartToLobby();
+		}
+	}
+
+	public class BingoTests : IClassFixture<BingoFixture>
+	{
+		public const int BINGO_GAME = 60000;   // DefOtherGame.OTHER_GAME_ID_BINGO: the lobby's bingo button
+
+		// Job: Bingo: choose room, buy cards
+		[Fact]
+		public void ChooseRoomAndBuyCards()
+		{
+			// the lobby's bingo button opens the bingo lobby; the user picks the first room
+			int mark = Harness.Mark();
+			cs_lobby_main.getInstance.getNguiSelectTable.ShowBingoLobby(BINGO_GAME);
+			EngineHost.RunFrames(10);
+			Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_1"));
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+			GameServer.Request room = Harness.Sent(GameServer.Bingo.CMD_GET_BINGO_INFO, mark).First(r => r.ReadByte() == GameServer.Bingo.REQ_ROOM_INFO);
+			Assert.Equal(1, room.ReadByte());
+			Assert.Equal(1, cs_main.getInstance.getCsBingo.BetSelection);
+
+			// two cards
+			mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_2"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 2, 300), "cards dealt");
+			GameServer.Request buy = Assert.Single(Harness.Sent(GameServer.Bingo.CMD_BINGO_BUY_CARD, mark));
+			buy.ReadByte();
+			Assert.Equal(1, buy.ReadByte());
+			Assert.Equal(2, buy.ReadByte());
+			Assert.Equal(2, cs_main.getInstance.getCsBingo.CardAmount);
+			cs_bingo_card_data card = cs_main.getInstance.getCsBingo.PlayCards[0];
+			Assert.Equal(0, card.bingoCard[GameServer.Bingo.FREE_CELL].number);
+			for (int i = 0; i < GameServer.Bingo.CELLS; i++)
+				if (i != GameServer.Bingo.FREE_CELL)
+					Assert.InRange(card.bingoCard[i].number, i / 5 * 15 + 1, i / 5 * 15 + 15);
+		}
+	}
+
+	public class BingoRoomFixture
+	{
+		/// <summary>In the first bingo room (the lobby's bingo button, then the room's).</summary>
+		public BingoRoomFixture()
+		{
+			Harness.StartToLobby();
+			cs_lobby_main.getInstance.getNguiSelectTable.ShowBingoLobby(BingoTests.BINGO_GAME);
+			EngineHost.RunFrames(10);
+			Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_1"));
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+		}
+	}
+
+	public class BingoRoundFixture : BingoRoomFixture
+	{
+		/// <summary>In the first bingo room with one card bought, the numbers being called.</summary>
+		public BingoRoundFixture()
+		{
+			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 1, 300), "card dealt");
+		}
+	}
+
+	public class BingoRoundTests : IClassFixture<BingoRoundFixture>
+	{
+		static Transform Card0 { get { return OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoinGame, "panel_bingo_match/card/content/Card0").transform; } }
+
+		static Transform Deep(Transform t, string name)
+		{
+			if (t.name == name) return t;
+			foreach (Transform c in t)
+			{
+				Transform f = Deep(c, name);
+				if (f != null) return f;
+			}
+			return null;
+		}
+
+		// Job: Bingo: daub numbers & call bingo
+		[Fact]
+		public void DaubNumbersAndCallBingo()
+		{
+			cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
+			cs_bingo_card_data card = bingo.PlayCards[0];
+			// the server calls the numbers: wait for a whole line of the card to be called
+			int line = -1;
+			Assert.True(Harness.Until(() =>
+			{
+				System.Threading.Thread.Sleep(5);
+				for (int l = 0; l < bingo.maxLine && line < 0; l++)
+					if (cs_xml_data.getInstance.getBingoLines(l).All(i => card.bingoCard[i].number == 0 || bingo.CheckAnswer(card.bingoCard[i].number)))
+						line = l;
+				return line >= 0;
+			}, 12000), "a line of the card called");
+			int[] cells = cs_xml_data.getInstance.getBingoLines(line).Where(i => card.bingoCard[i].number != 0).ToArray();
+
+			// daub the line's numbers: each sent, none freezes the card
+			int mark = Harness.Mark();
+			foreach (int i in cells)
+				Harness.Click(Card0.Find("Block" + i).gameObject);
+			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark).Length == cells.Length, 300), "daubs sent");
+			GameServer.Request hit = Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark)[0];
+			Assert.Equal(1, hit.ReadByte());
+			Assert.Equal(card.cardID, hit.ReadDouble());
+			Assert.Equal(cells[0], hit.ReadByte());
+			Assert.Equal(0, hit.ReadByte());
+			EngineHost.RunFrames(30);
+			Transform bad = Deep(Card0, "BadResult");
+			Assert.True(bad == null || !bad.gameObject.activeInHierarchy, "not frozen");
+
+			// call bingo: the line is claimed; the server ranks it and, the player's one card won, the result page shows
+			Harness.Click(Card0.Find("button_bingo_click").gameObject);
+			Assert.True(Harness.Until(() => bingo.CurPage == 2, 300), "result page");
+			GameServer.Request claim = Assert.Single(Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_BINGO, mark));
+			Assert.Equal(1, claim.ReadByte());
+			Assert.Equal(card.cardID, claim.ReadDouble());
+			Assert.Equal(cs_xml_data.getInstance.getBingoLineID(line), claim.ReadByte());
+			Assert.True(cs_bingo_main.getInstance.getNguiBingoResult.visible);
+		}
+	}
+
+	public class BingoShopTests : IClassFixture<BingoRoomFixture>
+	{
+		// Job: Bingo items / shop
+		[Fact]
+		public void BuyItemPackage()
+		{
+			cs_bingo_shop_open();
+			cs_ngui_bingo_shop shop = cs_bingo_main.getInstance.getNguiBingoShop;
+			int mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(shop, "content/Package_1/button_buy"));
+			// the package's items fly into the shop, each kind with its count
+			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BUY_BINGO_ITEM, mark).Length == 1, 300), "buy sent");
+			GameServer.Request buy = Harness.Sent(GameServer.Bingo.CMD_BUY_BINGO_ITEM, mark)[0];
+			Assert.Equal(1, buy.ReadByte());
+			Assert.Equal(1, buy.ReadByte());
+			EngineHost.RunFrames(10);
+			int got = 0;
+			foreach (Transform t in shop.panelGameObj.transform)
+				if (t.name.StartsWith("bingo_item_content"))
+					got += int.Parse(t.Find("sprite_count/label_count").GetComponent<UILabel>().text.TrimStart('+'));
+			Assert.Equal(GameServer.Bingo.PACKAGE_ITEMS[0], got);
+		}
+
+		static void cs_bingo_shop_open()
+		{
+			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_shop"));
+			EngineHost.RunFrames(10);
 		}
 	}
 }

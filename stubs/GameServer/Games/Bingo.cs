@@ -49,8 +49,13 @@ namespace GameServer
 		public const int CELLS = 25;            // cs_bingo_card_data.bingoCard
 		public const int FREE_CELL = 12;
 		public const int BALLS = 75;
-		public const int CALL_MS = 3000;
+		public const int CALL_MS = 250;
+		/// <summary>The rank of a bingo called (the stand-in's room holds the one player).</summary>
+		public const int RANK = 1;
 		public const int BUY_ITEMS = 10;        // the item list of a bought package
+		public const int ITEM_KINDS = 9;        // cs_ngui_bingo_shop's item slots
+		public const int PACKAGES = 4;          // cs_ngui_bingo_shop's packages (data/patch bingo_item_pack.xml)
+		public static readonly int[] PACKAGE_ITEMS = { 5, 20, 50, 100 };
 		public const int NICKNAME_BYTES = 33, WEB_UID_BYTES = 129;
 		/// <summary>Room states: waiting for cards, playing.</summary>
 		public const int STATE_WAIT = 0, STATE_PLAY = 1;
@@ -59,6 +64,9 @@ namespace GameServer
 		{
 			public int Room = 1;
 			public List<long> Cards = new List<long>();
+			public Dictionary<long, int[]> Numbers = new Dictionary<long, int[]>();
+			public HashSet<int> Called = new HashSet<int>();
+			public int[] Items = new int[ITEM_KINDS];
 			public List<int> Balls = new List<int>();
 			public Timer Caller;
 			public long NextCardId = 1;
@@ -71,7 +79,7 @@ namespace GameServer
 			server.Commands[CMD_BINGO_CANCEL_CARD] = (s, r) => { StopCalls(GameHandlers.State<State>(s)); s.Send(new Reply(PRT_BINGO_CANCEL_CARD).Byte(0)); };
 			server.Commands[CMD_BINGO_HIT_NUMBER] = OnHitNumber;
 			server.Commands[CMD_BINGO_HIT_BINGO] = OnHitBingo;
-			server.Commands[CMD_GET_BINGO_ITEM_INFO] = (s, r) => s.Send(new Reply(PRT_BINGO_ALL_ITEM).Byte(0).Byte(0));
+			server.Commands[CMD_GET_BINGO_ITEM_INFO] = OnItemInfo;
 			server.Commands[CMD_BUY_BINGO_ITEM] = OnBuyItem;
 			server.Commands[CMD_USE_BINGO_ITEM] = OnUseItem;
 			server.Commands[CMD_BINGO_INGAME_EXIT] = (s, r) => StopCalls(GameHandlers.State<State>(s));
@@ -114,6 +122,11 @@ namespace GameServer
 
 			StopCalls(st);
 			st.Cards.Clear();
+			lock (st)
+			{
+				st.Numbers.Clear();
+				st.Called.Clear();
+			}
 			Reply m = new Reply(PRT_BINGO_CARD_INFO).Int(0).Bytes(System.BitConverter.GetBytes((long)st.Room))
 				.Int(st.Room).Byte(STATE_PLAY).Byte(count).Byte(0).Bytes(new byte[8]);
 			for (int c = 0; c < count; c++)
@@ -125,12 +138,14 @@ namespace GameServer
 				List<int>[] columns = new List<int>[5];
 				for (int j = 0; j < 5; j++)
 					columns[j] = GameHandlers.Shuffled(s, 15);
+				int[] numbers = new int[CELLS];
 				for (int i = 0; i < CELLS; i++)
 				{
 					int column = i / 5;
-					int number = i == FREE_CELL ? 0 : column * 15 + columns[column][i % 5] + 1;
-					m.Byte(number).Byte(0);
+					numbers[i] = i == FREE_CELL ? 0 : column * 15 + columns[column][i % 5] + 1;
+					m.Byte(numbers[i]).Byte(0);
 				}
+				lock (st) st.Numbers[id] = numbers;
 			}
 			s.Send(m);
 
@@ -153,6 +168,7 @@ namespace GameServer
 				}
 				ball = st.Balls[0] + 1;
 				st.Balls.RemoveAt(0);
+				st.Called.Add(ball);
 			}
 			s.Send(new Reply(PRT_BINGO_NUMBER).Byte(0).Byte(ball));
 		}
@@ -167,42 +183,88 @@ namespace GameServer
 			}
 		}
 
-		// u8 room, f64 card id, u8 cell, u8 state → i64 card id, u8 state
+		/// <summary>
+		/// u8 room, f64 card id, u8 cell, u8 state (0 marks, 1 unmarks) → i64 card id, u8 freeze: 1 when
+		/// a number not called yet is marked (cs_ngui_bingo_inGame freezes the card), else 0.
+		/// </summary>
 		private static void OnHitNumber(Session s, Request r)
 		{
+			State st = GameHandlers.State<State>(s);
 			r.ReadByte();
 			double card = r.ReadDouble();
-			r.ReadByte();
+			int cell = r.ReadByte();
 			int state = r.ReadByte();
-			s.Send(new Reply(PRT_BINGO_HIT_BINGO).Bytes(System.BitConverter.GetBytes((long)card)).Byte(state));
+			int freeze = 0;
+			lock (st)
+			{
+				int[] numbers;
+				if (state == 0 && st.Numbers.TryGetValue((long)card, out numbers) && cell < CELLS && numbers[cell] != 0 && !st.Called.Contains(numbers[cell]))
+					freeze = 1;
+			}
+			s.Send(new Reply(PRT_BINGO_HIT_BINGO).Bytes(System.BitConverter.GetBytes((long)card)).Byte(freeze));
 		}
 
 		/// <summary>
-		/// u8 room, f64 card id, u8 line → PLAYER_RANK (i32 0, i32 rank 1, i64 player, i64 prize
-		/// change, u32 face, nickname[33], u8 talk, web UID[129]), CARD_RESULT (i64 round prize,
-		/// i64 total prize, i32 bets); the round ends.
+		/// u8 room, f64 card id, u8 line. Line 0 (no line on the card) is a bad bingo: answered as a daub
+		/// that freezes the card. Else PLAYER_RANK as cs_ngui_bingo_inGame reads it (i32 rank 1,
+		/// i32 places left 0, u32 account, web UID[33], u8 face, name[129], i64 prize, i64 next rank's prize) and CARD_RESULT (f64 card id, f64 prize 0,
+		/// i32 rank 1: cs_ngui_bingo_inGame shows it on the card); the round ends.
 		/// </summary>
 		private static void OnHitBingo(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
+			r.ReadByte();
+			double card = r.ReadDouble();
+			int line = r.ReadByte();
+			if (line == 0)
+			{
+				s.Send(new Reply(PRT_BINGO_HIT_BINGO).Bytes(System.BitConverter.GetBytes((long)card)).Byte(1));
+				return;
+			}
 			StopCalls(st);
 			byte[] nick = new byte[NICKNAME_BYTES];
 			byte[] uid = new byte[WEB_UID_BYTES];
 			byte[] name = System.Text.Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
 			System.Array.Copy(name, nick, System.Math.Min(name.Length, NICKNAME_BYTES - 1));
 			System.Array.Copy(name, uid, System.Math.Min(name.Length, WEB_UID_BYTES - 1));
-			s.Send(new Reply(PRT_BINGO_PLAYER_RANK).Int(0).Int(1).Bytes(System.BitConverter.GetBytes((long)s.AccId))
-				.Bytes(new byte[8]).UInt(0).Bytes(nick).Byte(0).Bytes(uid));
-			s.Send(new Reply(PRT_BINGO_CARD_RESULT).Bytes(new byte[8]).Bytes(new byte[8]).Int(st.Cards.Count));
+			s.Send(new Reply(PRT_BINGO_PLAYER_RANK).Int(RANK).Int(0).UInt((uint)s.AccId).Bytes(nick).Byte(0).Bytes(uid)
+				.Bytes(new byte[8]).Bytes(new byte[8]));
+			s.Send(new Reply(PRT_BINGO_CARD_RESULT).Bytes(System.BitConverter.GetBytes((long)card)).Bytes(new byte[8]).Int(RANK));
 		}
 
-		// u8 package, u8 count → u8 result, u8 error 0, 10 × i32 items
+		// → u8 item kinds, u8 packages, the kinds' counts held, the packages' cool-down seconds (none)
+		private static void OnItemInfo(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			Reply m = new Reply(PRT_BINGO_ALL_ITEM).Byte(ITEM_KINDS).Byte(PACKAGES);
+			lock (st)
+				foreach (int count in st.Items)
+					m.Int(count);
+			for (int i = 0; i < PACKAGES; i++)
+				m.Int(0);
+			s.Send(m);
+		}
+
+		/// <summary>
+		/// u8 package, u8 count → u8 package, u8 error 0, 10 × i32 items got: the package's PACKAGE_ITEMS
+		/// items (data/patch bingo_item_pack.xml item_number) drawn among the item kinds by the seeded random.
+		/// </summary>
 		private static void OnBuyItem(Session s, Request r)
 		{
+			State st = GameHandlers.State<State>(s);
 			int package = r.ReadByte();
+			int[] got = new int[BUY_ITEMS];
+			int items = package >= 1 && package <= PACKAGES ? PACKAGE_ITEMS[package - 1] : 0;
+			for (int i = 0; i < items; i++)
+				got[GameHandlers.Next(s, 0, ITEM_KINDS)]++;
 			Reply m = new Reply(PRT_BUY_BINGO_ITEM).Byte(package).Byte(0);
-			for (int i = 0; i < BUY_ITEMS; i++)
-				m.Int(0);
+			lock (st)
+				for (int i = 0; i < BUY_ITEMS; i++)
+				{
+					if (i < ITEM_KINDS)
+						st.Items[i] += got[i];
+					m.Int(got[i]);
+				}
 			s.Send(m);
 		}
 

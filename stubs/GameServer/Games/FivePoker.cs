@@ -65,6 +65,10 @@ namespace GameServer
 		public const int PRT_UPDATE_DATA = 20;
 		public const int UPDATE_MONEY = 0;
 
+		// Gamble results (cs_ngui_5Poker_gamble.playGame)
+		public const int GAMBLE_LOST = 1;
+		public const int GAMBLE_WON = 3;
+
 		public const int PEEKS = 3;
 		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
 
@@ -288,7 +292,7 @@ namespace GameServer
 			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_GAMBLE_OPEN).Double(st.Bank));
 		}
 
-		// u8 choice → u8 win type (0 lost, 1 won), u8 finished, f64 bank
+		// u8 choice → u8 win type, u8 finished, f64 bank
 		private static void OnGambleSelect(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
@@ -296,7 +300,7 @@ namespace GameServer
 			bool win = GameHandlers.Next(s, 0, 2) == 1;
 			st.Bank = win ? st.Bank * 2 : 0;
 			st.Win = st.Bank;
-			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_GAMBLE_RESULT).Byte(win ? 1 : 0).Byte(win ? 0 : 1).Double(st.Bank));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_GAMBLE_RESULT).Byte(win ? GAMBLE_WON : GAMBLE_LOST).Byte(win ? 0 : 1).Double(st.Bank));
 		}
 	}
 }

@@ -22,6 +22,7 @@ namespace GameServer
 		// Replies (ProtocolRecv)
 		public const int PRT_FRIEND_SHARE = 25;
 		public const int PRT_FRIEND_ONLINE_UPDATE = 27;
+		public const int PRT_SHOP_ITEM_INFO = 31;
 		public const int PRT_GIFT_HEAD = 34;
 		public const int PRT_FRIEND_SHARE_FAILED = 43;
 		public const int PRT_FRIEND_ROSTER = 61;
@@ -39,6 +40,10 @@ namespace GameServer
 		public const int GIFTPRT_HANDLE_GIFT = 2;
 		public const int GIFTPRT_ACCEPT_GIFT_INFO = 3;
 		public const int GIFTPRT_GIFT_SEND = 4;
+		public const int GIFTPRT_DAILY_SEND = 5;
+		public const int GIFTPRT_DAILY_ASK = 6;
+		/// <summary>A daily list's flags: reset (0xF0) and complete (0x0F).</summary>
+		public const int DAILY_ALL = 0xFF;
 		public const int GIFT_RESULT_OK = 1;
 		public const int GIFT_NOT_FOUND = 2;
 		public const int GIFTHANDLE_ACCEPT = 1;
@@ -54,6 +59,19 @@ namespace GameServer
 
 		public static void Register(Server server)
 		{
+			// The gift shop is listed with the login data (before the lobby builds its gift window).
+			Handler login = server.Commands[Cmd.StartPlaying];
+			server.Commands[Cmd.StartPlaying] = (s, r) =>
+			{
+				login(s, r);
+				if (s.LoggedIn)
+				{
+					SendShop(s);
+					// today's gifts sent and asked: none (u8 reset + complete, u16 count 0)
+					s.Send(Gift(GIFTPRT_DAILY_SEND).Byte(DAILY_ALL).Short(0));
+					s.Send(Gift(GIFTPRT_DAILY_ASK).Byte(DAILY_ALL).Short(0));
+				}
+			};
 			server.Commands[CMD_GIFT_HEAD] = OnGift;
 			server.Commands[CMD_FRIEND_SHARE_ACCID] = OnFriendShare;
 			server.Commands[CMD_SOCIAL_READY] = OnSocialReady;
@@ -66,6 +84,19 @@ namespace GameServer
 			};
 			server.Commands[CMD_SEARCH_PLAYER] = OnSearchPlayer;
 			server.Commands[CMD_FRIENDS_DEL] = OnDelFriend;
+		}
+
+		/// <summary>The gift shop (cs_shop_item_container's kind 2): the cash gifts of item.xml, shop id = item id.</summary>
+		public const int SHOP_GIFT = 2;
+		public static readonly int[] GIFT_ITEMS = { 1, 4 };
+
+		/// <summary>SHOP_ITEM_INFO: u16 shops, each u8 kind, u8 pages, each u16 items, each i32 shop id, i32 item.</summary>
+		public static void SendShop(Session s)
+		{
+			Reply m = new Reply(PRT_SHOP_ITEM_INFO).Short(1).Byte(SHOP_GIFT).Byte(1).Short(GIFT_ITEMS.Length);
+			foreach (int item in GIFT_ITEMS)
+				m.Int(item).Int(item);
+			s.Send(m);
 		}
 
 		/// <summary>FRIEND_ROSTER after the login: u32 count, the friends' account ids.</summary>

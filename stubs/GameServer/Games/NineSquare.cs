@@ -15,7 +15,7 @@ namespace GameServer
 		public const int CELLS = 9;
 		public const int SYMBOL_KINDS = 7;
 
-		// Commands and replies: the slot family's (Slots)
+		// Commands, replies, actions and bets are the slot family's (Slots).
 		private sealed class State
 		{
 			public int Seat;

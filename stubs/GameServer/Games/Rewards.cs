@@ -5,8 +5,10 @@ namespace GameServer
 {
 	/// <summary>
 	/// The day reward (the first collect of a session counts the reward, the next collects it),
-	/// the billing start (MDAP after the login data), the purchase offer lists (PAYMENT) and the
-	/// purchase start (MDP_CREATE), and the tournament lobby's data (client action 41).
+	/// the billing start (MDAP) and the coin bank after the login data, the purchase offer lists
+	/// (PAYMENT) and the purchase start (MDP_CREATE; the store then answers unpaid), the
+	/// tournament lobby's data (client action 41), the daily login's switch (with the activities'
+	/// info) and the daily rank board.
 	/// </summary>
 	public static class Rewards
 	{
@@ -20,6 +22,7 @@ namespace GameServer
 		public const int PRT_GET_DAY_REWARD = 46;
 		public const int PRT_MDP_CREATE = 71;
 		public const int PRT_MDAP = 73;
+		public const int PRT_COINBANK_DATA = 97;
 		public const int PRT_TOURNAMENT_INFO = 82;
 		public const int PRT_TOURNAMENT_OVERALL_RANK = 105;
 		public const int PRT_TOURNAMENT_INFO_SELF = 106;
@@ -32,7 +35,6 @@ namespace GameServer
 		public const int ACT_PAYMENT = 37;
 		public const int ACT_TOURNAMENT = 41;
 		public const int ACT_COINBANK_PAYMENT = 45;
-		public const int ACT_BANK_PAYMENT = 55;
 		public const int ACT_ACTIVITY_INFO = 66;
 
 		// Offer lists: PAYMENT type, its group, and the prices (cs_InAppPurchase_manager's item lists
@@ -40,19 +42,13 @@ namespace GameServer
 		public const int PAY_GENERAL = 1;
 		public const int PAY_LUCKY = 2;
 		public const int PAY_COINBANK = 4;
-		public const int PAY_DAILYBANK = 5;
-		public const int PAY_LEVELBANK = 6;
 		public const int PAY_DAILYWHEEL = 7;
 		public const int GROUP_GENERAL = 1;
 		public const int GROUP_COINBANK = 200000004;
-		public const int GROUP_DAILYBANK = 200000005;
-		public const int GROUP_LEVELBANK = 200000006;
 		public const int GROUP_DAILYWHEEL = 200000007;
 		public static readonly int[] GENERAL_PRICES = { 6500, 3500, 1650, 879, 349, 179, 35 };
 		public static readonly int[] LUCKY_PRICES = { 179 };
 		public static readonly int[] COINBANK_PRICES = { 249 };
-		public static readonly int[] DAILYBANK_PRICES = { 2300 };
-		public static readonly int[] LEVELBANK_PRICES = { 1150 };
 		public static readonly int[] DAILYWHEEL_PRICES = { 879, 1650, 3500 };
 		/// <summary>Coins a pack gives per price unit (the buy count), and the offer's time left.</summary>
 		public const int COINS_PER_PRICE = 1000;
@@ -68,6 +64,12 @@ namespace GameServer
 		public const int TOURNAMENT_PERSON = 1;
 		public const int NAME_SIZE = 33;
 
+		// The coin bank (coinbank.xml theme 1): empty, filled by play up to its limit; breaking it
+		// is bought (pay item 1).
+		public const int COINBANK_ID = 0;
+		public const int COINBANK_MAX = 1000000;
+		public const int COINBANK_PAY_ITEM = 1;
+
 		// The daily board: who has played today ranks; the prizes of the top ranks.
 		public const int BOARD_PRIZE_FIRST = 1;
 		public const int BOARD_PRIZE_LAST = 10;
@@ -81,31 +83,37 @@ namespace GameServer
 
 		public static void Register(Server server)
 		{
-			// The billing start follows the login data.
+			// The billing start and the coin bank follow the login data.
 			Handler startPlaying = server.Commands[Cmd.StartPlaying];
 			server.Commands[Cmd.StartPlaying] = (s, r) =>
 			{
 				startPlaying(s, r);
-				if (s.LoggedIn)
-					s.Send(new Reply(PRT_MDAP).Short(0));
+				if (!s.LoggedIn)
+					return;
+				s.Send(new Reply(PRT_MDAP).Short(0));
+				SendCoinBank(s);
 			};
 
 			server.ClientActions[ACT_COLLECT_DAY_REWARD] = OnCollectDayReward;
 			server.ClientActions[ACT_PAYMENT] = (s, a, b) => SendPayment(s, PAY_GENERAL, GROUP_GENERAL, GENERAL_PRICES);
 			server.ClientActions[ACT_LUCKY_PAYMENT] = (s, a, b) => SendPayment(s, PAY_LUCKY, GROUP_GENERAL, LUCKY_PRICES);
 			server.ClientActions[ACT_COINBANK_PAYMENT] = (s, a, b) => SendPayment(s, PAY_COINBANK, GROUP_COINBANK, COINBANK_PRICES);
-			server.ClientActions[ACT_BANK_PAYMENT] = (s, a, b) =>
-			{
-				if (a == 0)
-					SendPayment(s, PAY_DAILYBANK, GROUP_DAILYBANK, DAILYBANK_PRICES);
-				else
-					SendPayment(s, PAY_LEVELBANK, GROUP_LEVELBANK, LEVELBANK_PRICES);
-			};
 			server.Commands[CMD_MDP_CREATE] = OnMdpCreate;
 			server.ClientActions[ACT_TOURNAMENT] = OnTournament;
 			// The activities' info (asked on entering the lobby or a slot): the daily login is on.
 			server.ClientActions[ACT_ACTIVITY_INFO] = (s, a, b) => s.SendRequire(Social.REQ_DAY_LOGIN_ENABLE, 1, 0);
 			server.Commands[CMD_DAILY_BOARD_GET_INFO] = OnDailyBoard;
+		}
+
+		/// <summary>
+		/// COINBANK_DATA: u8 banks, each u8 id, i32 now, i32 max, i32 seconds left, u64 now, u64
+		/// max, i32 pay item, i32 multiplier, i32 flag, u8 1 = may be broken.
+		/// </summary>
+		private static void SendCoinBank(Session s)
+		{
+			byte[] max = System.BitConverter.GetBytes((ulong)COINBANK_MAX);
+			s.Send(new Reply(PRT_COINBANK_DATA).Byte(1).Byte(COINBANK_ID).Int(0).Int(COINBANK_MAX).Int(0)
+				.Bytes(new byte[8]).Bytes(max).Int(COINBANK_PAY_ITEM).Int(1).Int(0).Byte(1));
 		}
 
 		/// <summary>

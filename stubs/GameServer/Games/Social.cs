@@ -140,12 +140,13 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The day's quests (dayquizsetting.xml ids), none done yet: u32 mission points, u8 count,
+		/// The day's quests (dayquizsetting.xml ids), none done yet: u32 seconds left (the window
+		/// counts them down and closes at 0), u8 count,
 		/// each u8 save id (1..count), u16 quest id, u8 status (0 = to do), u8 theme, u16 value.
 		/// </summary>
 		private static void OnDailyQuests(Session s, int a, int b)
 		{
-			Reply m = new Reply(PRT_DAY_QUIZ_INFO).UInt(0).Byte(DAILY_QUESTS.Length);
+			Reply m = new Reply(PRT_DAY_QUIZ_INFO).UInt(DAY_SEC).Byte(DAILY_QUESTS.Length);
 			for (int i = 0; i < DAILY_QUESTS.Length; i++)
 				m.Byte(i + 1).Short(DAILY_QUESTS[i]).Byte(0).Byte(0).Short(0);
 			s.Send(m);

@@ -68,11 +68,13 @@ namespace GameServer
 
 		private SocialData(Server server) { Server = server; }
 
-		/// <summary>Forgets every friendship, gift, club and invitation (a fresh world).</summary>
+		/// <summary>Forgets every player seen, friendship, gift, club and invitation (a fresh world).</summary>
 		public void Clear()
 		{
 			lock (this)
 			{
+				Players.Clear();
+				Online.Clear();
 				Friends.Clear();
 				Gifts.Clear();
 				Clubs.Clear();

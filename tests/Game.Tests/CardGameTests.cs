@@ -1,0 +1,283 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Group H card and table games: what they share.</summary>
+	public static class CardGames
+	{
+		/// <summary>The game packets (18: u8 game, i16 sub command) received since the mark, read past their head.</summary>
+		public static GameServer.Request[] GameSent(int game, int sub, int mark)
+		{
+			return Harness.Sent(18, mark).Select(r => new GameServer.Request(r.Payload))
+				.Where(r => r.ReadByte() == game && r.ReadShort() == sub).ToArray();
+		}
+
+		/// <summary>A fresh program, logged in, joined to the game from the lobby and seated.</summary>
+		public static void Join(int gameId, string scene)
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(gameId, 1, scene);
+		}
+
+		public static double Money { get { return cs_player_self_data.getInstance.full_show_info.money; } }
+	}
+
+	/// <summary>5-card video poker, joined once for the class.</summary>
+	public class CardGameFivePokerFixture
+	{
+		public CardGameFivePokerFixture()
+		{
+			CardGames.Join(cs_5Poker_control.GAME_ID, "_InGame5Poker");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCs5Poker.isSitDown && cs_5Poker_main.getInstance != null), "seated");
+		}
+	}
+
+	public class CardGameFivePokerTests : IClassFixture<CardGameFivePokerFixture>
+	{
+		const string MENU = "UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_5Poker_menu(Clone)/";
+
+		static cs_5Poker_main Main { get { return cs_5Poker_main.getInstance; } }
+
+		static GameObject Card(int i) { return GameObject.Find(MENU + "Parent_0/Card_" + i); }
+
+		/// <summary>Back at the bet step: a hand left at its result is taken (the start button ends it).</summary>
+		static void ToBetStep()
+		{
+			for (int i = 0; i < 3 && Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN; i++)
+			{
+				EngineHost.RunFrames(300);
+				Harness.Click("Button_Start");
+				Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300);
+			}
+			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.BETORSTART && Main.IsProcessAni), "bet step, now " + Main.m_GameState);
+			EngineHost.RunFrames(200);
+		}
+
+		/// <summary>Starts a hand and deals it as it stands; answers the cards dealt.</summary>
+		static int[] PlayHand()
+		{
+			Main.IsPrecess = true;
+			Harness.Click("Button_Start");
+			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.PEEPORDEAL), "hand begun");
+			Harness.Until(() => Main.IsProcessAni && Main.TotalTurn > 0, 600);
+			EngineHost.RunFrames(200);
+			int[] cards = null;
+			Harness.Click("Button_Start");
+			Assert.True(Harness.Until(() => (cards = Main.cardData).All(c => c != 0)), "cards dealt");
+			return cards.ToArray();
+		}
+
+		// Job: 5-card video poker hand
+		[Fact]
+		public void FivePokerHand()
+		{
+			ToBetStep();
+			double before = CardGames.Money;
+			int bet = cs_main.getInstance.getCs5Poker.BetData.BetNow;
+			int mark = Harness.Mark();
+
+			Main.IsPrecess = true;
+			Harness.Click("Button_Start");
+			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.PEEPORDEAL), "hand begun");
+			Assert.Equal((uint)bet, Assert.Single(CardGames.GameSent(9, 4, mark)).ReadUInt());
+			Assert.True(Harness.Until(() => CardGames.Money == before - bet), "bet taken");
+			Assert.Equal(3, Main.TotalTurn);
+			Harness.Until(() => Main.IsProcessAni, 600);
+			EngineHost.RunFrames(200);
+
+			// the first card is peeked, then changed
+			Harness.Click(Card(0));
+			Assert.True(Harness.Until(() => Main.cardData[0] != 0), "card peeked");
+			Assert.Equal(0, Assert.Single(CardGames.GameSent(9, 5, mark)).ReadByte());
+			int peeked = Main.cardData[0];
+			Assert.Equal(new[] { 0, 0, 0, 0 }, Main.cardData.Skip(1).ToArray());
+			EngineHost.RunFrames(200);
+			Harness.Click(Card(0));
+			Assert.True(Harness.Until(() => Main.cardData[0] != peeked), "card changed");
+			Assert.Equal(0, Assert.Single(CardGames.GameSent(9, 6, mark)).ReadByte());
+			int changed = Main.cardData[0];
+			EngineHost.RunFrames(200);
+
+			int[] cards = null;
+			Harness.Click("Button_Start");
+			Assert.True(Harness.Until(() => (cards = Main.cardData.ToArray()).All(c => c != 0)), "cards dealt");
+			Assert.Equal(changed, Assert.Single(CardGames.GameSent(9, 7, mark)).ReadByte());
+			Assert.Equal(changed, cards[0]);
+			Assert.Equal(5, cards.Distinct().Count());
+
+			// the hand's result: its win paid when the hand is taken
+			int rank = GameServer.FivePoker.Rank(cards);
+			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN), "result shown");
+			Assert.Equal(rank != GameServer.FivePoker.NO_HAND && rank != GameServer.FivePoker.ROYAL_FLUSH, Main.isReward);
+			ToBetStep();
+			Assert.Equal(before - bet + bet * GameServer.FivePoker.PAYS[rank], CardGames.Money);
+		}
+
+		// Job: 5-poker gamble & bonus
+		[Fact]
+		public void FivePokerGamble()
+		{
+			ToBetStep();
+			// hands are played until one wins something to gamble
+			int[] cards = null;
+			for (int i = 0; i < 40 && !Main.isReward; i++)
+			{
+				cards = PlayHand();
+				Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
+				if (!Main.isReward)
+					ToBetStep();
+			}
+			Assert.True(Main.isReward, "a winning hand");
+			EngineHost.RunFrames(400);
+			double before = CardGames.Money;
+			double win = cs_main.getInstance.getCs5Poker.BetData.BetNow * GameServer.FivePoker.PAYS[GameServer.FivePoker.Rank(cards)];
+			int mark = Harness.Mark();
+
+			Harness.Click(MENU + "Button_AI");
+			Assert.True(Harness.Until(() => CardGames.GameSent(9, 10, mark).Length == 1), "gamble asked");
+			Assert.True(Harness.Until(() => GameObject.Find("Button_Bigger") != null), "gamble screen");
+			EngineHost.RunFrames(100);
+			Harness.Click("Button_Bigger");
+			GameServer.Request select = null;
+			Assert.True(Harness.Until(() => (select = CardGames.GameSent(9, 11, mark).SingleOrDefault()) != null), "chosen");
+			Assert.Equal(1, select.ReadByte());
+			EngineHost.RunFrames(600);
+
+			if (Main.m_GameState == cs_5Poker_main.gameState.BETORSTART)
+			{
+				// lost: the win is gone, the hand over
+				Assert.Equal(before, CardGames.Money);
+			}
+			else
+			{
+				// won: the doubled bank is taken
+				Harness.Click("button_collect");
+				Assert.True(Harness.Until(() => CardGames.GameSent(9, 12, mark).Length == 1), "collected");
+				Assert.True(Harness.Until(() => CardGames.Money == before + win * 2), "doubled win paid");
+			}
+		}
+	}
+
+	/// <summary>Blackjack, joined once for the class.</summary>
+	public class CardGameBlackjackFixture
+	{
+		public CardGameBlackjackFixture()
+		{
+			CardGames.Join(cs_blackjack_control.GAME_ID, "_InGameBlackjack");
+			Assert.True(Harness.Until(() => cs_blackjack_main.getInstance != null && cs_blackjack_main.getInstance.getIsSelfSeat(0)), "seated");
+		}
+	}
+
+	public class CardGameBlackjackTests : IClassFixture<CardGameBlackjackFixture>
+	{
+		static cs_blackjack_main Main { get { return cs_blackjack_main.getInstance; } }
+
+		/// <summary>Ends a hand left in play (stand), back at the bets.</summary>
+		static void ToBets()
+		{
+			if (GameObject.Find("btn_stand") != null)
+				Harness.Click("btn_stand");
+			Assert.True(Harness.Until(() => GameObject.Find("btn_bethere_0") != null && GameObject.Find("btn_stand") == null), "bets open");
+			EngineHost.RunFrames(100);
+		}
+
+		// Job: Blackjack: sit, bet, deal
+		[Fact]
+		public void BlackjackSitBetDeal()
+		{
+			ToBets();
+			double before = CardGames.Money;
+			int mark = Harness.Mark();
+
+			Harness.Click("btn_bethere_0");
+			Assert.True(Harness.Until(() => GameObject.Find("btn_deal_bet") != null), "bet on the table");
+			GameServer.Request bet = Assert.Single(CardGames.GameSent(4, 1, mark));
+			Assert.Equal(GameServer.Blackjack.ACT_BET, bet.ReadShort());
+			Assert.Equal(0, bet.ReadInt());
+			int value = bet.ReadInt();
+			Assert.True(value > 0);
+			Assert.True(Harness.Until(() => CardGames.Money == before - value), "bet taken");
+
+			mark = Harness.Mark();
+			Harness.Click("btn_deal_bet");
+			Assert.True(Harness.Until(() => GameObject.Find("btn_stand") != null), "cards dealt, the seat's turn");
+			GameServer.Request deal = Assert.Single(CardGames.GameSent(4, 1, mark));
+			Assert.Equal(GameServer.Blackjack.ACT_READY_TO_DEAL, deal.ReadShort());
+			Assert.Equal(0, Main.targetSeatID);
+		}
+
+		// Job: Blackjack: hit/stand/split/double/surrender/insurance, rebet
+		[Fact]
+		public void BlackjackStandAndRebet()
+		{
+			ToBets();
+			Harness.Click("btn_bethere_0");
+			Assert.True(Harness.Until(() => GameObject.Find("btn_deal_bet") != null), "bet on the table");
+			Harness.Click("btn_deal_bet");
+			Assert.True(Harness.Until(() => GameObject.Find("btn_stand") != null), "the seat's turn");
+			double staked = CardGames.Money;
+			int mark = Harness.Mark();
+
+			Harness.Click("btn_stand");
+			Assert.True(Harness.Until(() => GameObject.Find("btn_rebet") != null && GameObject.Find("btn_stand") == null), "hand settled");
+			GameServer.Request stand = CardGames.GameSent(4, 1, mark).First();
+			Assert.Equal(GameServer.Blackjack.ACT_RESPONSE, stand.ReadShort());
+			Assert.Equal(0, stand.ReadInt());
+			Assert.Equal(2, stand.ReadInt());
+			Assert.True(Harness.Until(() => CardGames.Money != staked || Main.getRebetTotal() > 0), "settled");
+			double settled = CardGames.Money;
+			double last = Main.getRebetTotal();
+			Assert.True(last > 0);
+
+			mark = Harness.Mark();
+			Harness.Click("btn_rebet");
+			Assert.True(Harness.Until(() => CardGames.Money == settled - last), "the last bet again");
+			GameServer.Request rebet = Assert.Single(Harness.Sent(18, mark).Select(r => new GameServer.Request(r.Payload))
+				.Where(r => r.ReadByte() == 4 && r.ReadShort() == GameServer.Blackjack.CMD_REBET));
+			Assert.Equal(last, rebet.ReadDouble());
+			Assert.Equal(last, rebet.ReadDouble());
+			Assert.True(Harness.Until(() => GameObject.Find("btn_stand") != null), "dealt again");
+		}
+	}
+
+	/// <summary>Roulette, joined once for the class.</summary>
+	public class CardGameRouletteFixture
+	{
+		public CardGameRouletteFixture()
+		{
+			CardGames.Join(cs_roulette_control.GAME_ID, "_InGameRoulette");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsRc.isSitDown && cs_roulette_main.getInstance != null), "seated");
+		}
+	}
+
+	public class CardGameRouletteTests : IClassFixture<CardGameRouletteFixture>
+	{
+		// Job: Roulette: bet & spin
+		[Fact]
+		public void RouletteBetAndSpin()
+		{
+			cs_roulette_control control = cs_main.getInstance.getCsRc;
+			int[] history = control.History.ToArray();
+			double before = CardGames.Money;
+			int mark = Harness.Mark();
+
+			// a straight-up bet on 1 (area 3), then the spin
+			Harness.Click("UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/background(Clone)/Btn/_3");
+			GameServer.Request bet = null;
+			Assert.True(Harness.Until(() => (bet = CardGames.GameSent(5, 3, mark).SingleOrDefault()) != null), "bet sent");
+			Assert.Equal(3, bet.ReadByte());
+			uint value = bet.ReadUInt();
+			Assert.True(Harness.Until(() => CardGames.Money == before - value), "bet taken");
+
+			Harness.Click("Btn_Spin");
+			Assert.True(Harness.Until(() => !control.History.SequenceEqual(history)), "wheel stopped");
+			GameServer.Request spin = CardGames.GameSent(5, 2, mark).First();
+			Assert.Equal(GameServer.Roulette.ACT_FINISH_BET, spin.ReadShort());
+			int number = control.History.Last();
+			Assert.Equal(history.Skip(1).Concat(new[] { number }), control.History);
+			Assert.True(Harness.Until(() => CardGames.Money == before - value + (number == 1 ? value * 36.0 : 0)), "settled");
+		}
+	}
+}

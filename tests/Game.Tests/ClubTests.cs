@@ -1,0 +1,272 @@
+using System.Linq;
+using System.Text;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Group F: the club, through cs_ngui_club's own buttons and cs_club_control's handlers.</summary>
+	public class ClubTests
+	{
+		static SocialData World { get { return SocialWorld.Data; } }
+
+		/// <summary>The shared lobby with no club in the world, then the given setup.</summary>
+		static void Start(System.Action<SocialData> setup = null)
+		{
+			SocialWorld.Lobby();
+			lock (World) World.Clubs.Clear();
+			if (setup != null) setup(World);
+			// the client learns its club (none, or the one set up) the game's own way
+			cs_net_sender.getInstance.sendGetSelfClubInfo();
+			bool mine = World.ClubOf(SocialWorld.Me) != null;
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub == mine), "own club known");
+			EngineHost.RunFrames(5);
+		}
+
+		/// <summary>Another player's club, joined at once or by approval.</summary>
+		static Club OthersClub(SocialData d, string president, string title, int apply)
+		{
+			Club c = d.NewClub(d.AddPlayer(president).AccId);
+			c.Title = title;
+			c.Apply = apply;
+			return c;
+		}
+
+		static cs_ngui_club Screen { get { return cs_lobby_main.getInstance.getNguiClub; } }
+
+		static GameObject Obj(string path)
+		{
+			Transform t = Screen.panelGameObj.transform.Find(path);
+			Assert.True(t != null, path);
+			return t.gameObject;
+		}
+
+		static void Click(string path) { Harness.Click(Obj(path)); EngineHost.RunFrames(2); }
+
+		/// <summary>
+		/// A click on a button of a row the screen made from an unshipped prefab. Such a prefab
+		/// carries a forwarder of its NGUI events to the screen's panel with its object fields unset
+		/// (this object, the nearest panel); the blank copy's forwarder has them filled with blanks.
+		/// </summary>
+		static void ClickRow(Transform t)
+		{
+			Assert.True(t != null, "row button");
+			FenmeRel_ForwardEvents fwd = t.GetComponent<FenmeRel_ForwardEvents>() ?? t.gameObject.AddComponent<FenmeRel_ForwardEvents>();
+			fwd.panelGameobj = null;
+			fwd.fromGameObj = null;
+			Harness.Click(t.gameObject);
+			EngineHost.RunFrames(2);
+		}
+
+		/// <summary>The player's own club, with the given members (account, class).</summary>
+		static Club MyClub(SocialData d, string title, params Player[] members)
+		{
+			Club c = d.NewClub(SocialWorld.Me);
+			c.Title = title;
+			foreach (Player p in members) c.Members[p.AccId] = ClubReplies.MEMBER;
+			return c;
+		}
+
+		static string Label(string path) { return Obj(path).GetComponent<UILabel>().text; }
+
+		/// <summary>The notice the lobby's club button sends (cs_ngui_select_table; the button itself asks level 15, the guest is level 1).</summary>
+		static void OpenClub()
+		{
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.isSystemOpen), "club system open");
+			ClubSubject.Instance.SubjectNotify(DefClubEvt.ACTION_LIST, null);
+			EngineHost.RunFrames(5);
+		}
+
+		static string ShortText(GameServer.Request r)
+		{
+			int len = r.ReadShort();
+			byte[] b = new byte[len];
+			for (int i = 0; i < len; i++) b[i] = (byte)r.ReadByte();
+			return Encoding.UTF8.GetString(b);
+		}
+
+		// Job: Create club
+		[Fact]
+		public void CreateClub()
+		{
+			Start();
+			OpenClub();
+			Click("panel_club_find_main/button_create");
+			Obj("panel_club_create/obj_name/input_name/label_name").GetComponent<UILabel>().text = "LuckyStars";
+			Obj("panel_club_create/obj_desc/input_desc/label_desc").GetComponent<UILabel>().text = "Spin together";
+			int mark = Harness.Mark();
+			Click("panel_club_create/button_ok");
+			Click("panel_club_message/button_ok");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub), "club created");
+			EngineHost.RunFrames(10);
+
+			GameServer.Request create = Assert.Single(Harness.Sent(ClubReplies.CMD_CREATE_CLUB, mark));
+			Assert.Equal("LuckyStars", ShortText(create));
+			Assert.Equal("LuckyStars", cs_main.getInstance.getCC.myClub.title);
+			Assert.Equal("LuckyStars", Label("panel_club_info_main/obj_info/obj_name/label_name"));
+		}
+
+		// Job: Join club (apply / quick join / random)
+		[Fact]
+		public void QuickJoinClub()
+		{
+			Start(d => OthersClub(d, "pres001", "OpenDoors", ClubReplies.APPLY_AUTO));
+			OpenClub();
+			int mark = Harness.Mark();
+			Click("panel_club_find_main/button_auto_join");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub), "club joined");
+
+			Assert.Single(Harness.Sent(ClubReplies.CMD_CLUB_FAST_JOIN, mark));
+			Assert.Equal("OpenDoors", cs_main.getInstance.getCC.myClub.title);
+			Assert.Equal(ClubClass.MEMBER, cs_main.getInstance.getCC.myClub._class);
+		}
+
+		// Job: Search club by ID
+		[Fact]
+		public void SearchClubById()
+		{
+			uint id = 0;
+			Start(d => id = OthersClub(d, "pres002", "FarAway", ClubReplies.APPLY_MANUAL).Id);
+			OpenClub();
+			Click("panel_club_find_main/button_find");
+			Obj("panel_club_find/obj_club_list/obj_scroll_view/grid/list_club_search/input_club_id").GetComponent<UIInput>().value = id.ToString();
+			int mark = Harness.Mark();
+			Click("panel_club_find/obj_club_list/obj_scroll_view/grid/list_club_search/button_search");
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_SEARCH_CLUB_BY_ID, mark).Length > 0));
+			EngineHost.RunFrames(20);
+
+			GameServer.Request search = Assert.Single(Harness.Sent(ClubReplies.CMD_SEARCH_CLUB_BY_ID, mark));
+			Assert.Equal(id, search.ReadUInt());
+			Assert.Contains("FarAway", Screen.panelGameObj.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
+		}
+
+		// Job: View club & members
+		[Fact]
+		public void ViewClubMembers()
+		{
+			Start(d => MyClub(d, "HomeClub", SocialWorld.Pal));
+			OpenClub();
+			int mark = Harness.Mark();
+			Click("panel_club_info_main/tabs/tab_member_off");
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_GET_CLUB_MEMBER_INFO, mark).Length > 0), "member info asked");
+			EngineHost.RunFrames(20);
+
+			Assert.Single(Harness.Sent(ClubReplies.CMD_GET_CLUB_MEMBERS, mark));
+			GameServer.Request info = Harness.Sent(ClubReplies.CMD_GET_CLUB_MEMBER_INFO, mark).Last();
+			Assert.Equal(2, info.ReadInt());
+			Assert.Equal("HomeClub", Label("panel_club_info_main/obj_info/obj_name/label_name"));
+			Transform grid = Obj("panel_club_info_main/obj_members/obj_content/obj_scroll_view/grid").transform;
+			Assert.Contains("pal001", grid.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
+		}
+
+		// Job: Leave / kick / dismiss
+		[Fact]
+		public void LeaveClub()
+		{
+			Start(d =>
+			{
+				Club c = OthersClub(d, "pres003", "LeaveMe", ClubReplies.APPLY_AUTO);
+				c.Members[SocialWorld.Me] = ClubReplies.MEMBER;
+			});
+			OpenClub();
+			Click("panel_club_info_main/obj_info/button_config");
+			int mark = Harness.Mark();
+			Click("panel_club_config/button_leave_club");
+			Click("panel_club_message/button_ok");
+			Assert.True(Harness.Until(() => !cs_main.getInstance.getCC.hasClub), "left the club");
+
+			GameServer.Request quit = Assert.Single(Harness.Sent(ClubReplies.CMD_QUIT_CLUB, mark));
+			Assert.Equal(SocialWorld.Me, quit.ReadUInt());
+			Assert.Null(World.ClubOf(SocialWorld.Me));
+		}
+
+		// Job: Manage: roles, donate, level up, join rules, notice
+		[Fact]
+		public void DonateToClub()
+		{
+			Start(d => MyClub(d, "RichClub"));
+			OpenClub();
+			Click("panel_club_info_main/obj_info/obj_table/obj_money/button_donate");
+			int mark = Harness.Mark();
+			Click("panel_club_donate/button_donate");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.property_money > 0), "donated");
+			EngineHost.RunFrames(5);
+
+			double money = Assert.Single(Harness.Sent(ClubReplies.CMD_CLUB_DONATE, mark)).ReadDouble();
+			Assert.True(money > 0);
+			Assert.Equal(money, cs_main.getInstance.getCC.myClub.property_money);
+			Assert.StartsWith(GMethod.conversionCash(money), Label("panel_club_info_main/obj_info/obj_table/obj_money/label_money_num"));
+		}
+
+		// Job: Club ranking & rank reward
+		[Fact]
+		public void ClubRanking()
+		{
+			Start(d =>
+			{
+				MyClub(d, "SmallClub").Money = 100;
+				OthersClub(d, "pres004", "TopClub", ClubReplies.APPLY_AUTO).Money = 5000;
+			});
+			OpenClub();
+			int mark = Harness.Mark();
+			Click("panel_club_info_main/tabs/tab_leader_off");
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_HAVE_CLUB_LADDER_REWARD, mark).Length > 0), "ladder asked");
+			EngineHost.RunFrames(20);
+
+			Assert.Equal(new[] { 0, 1, 2 }, Harness.Sent(ClubReplies.CMD_GET_CLUB_LADDER, mark).Select(r => r.ReadShort()).OrderBy(t => t).ToArray());
+			Assert.Contains("TopClub", Screen.panelGameObj.transform.Find("panel_club_info_main/obj_leaderboard").GetComponentsInChildren<UILabel>(true).Select(l => l.text));
+		}
+
+		// Job: Invite / answer invitations
+		[Fact]
+		public void AcceptClubInvitation()
+		{
+			uint id = 0;
+			Start(d =>
+			{
+				id = OthersClub(d, "pres005", "InviteClub", ClubReplies.APPLY_MANUAL).Id;
+				d.InvitationsOf(SocialWorld.Me).Add(id);
+			});
+			OpenClub();
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_GET_CLUB_INVITATIONS).Length > 0));
+			EngineHost.RunFrames(10);
+			Click("panel_club_find_main/button_find");
+			Assert.True(Harness.Until(() => Obj("panel_club_find/obj_invitation/obj_scroll_view/grid").transform.childCount > 0), "invitation listed");
+			Transform row = Obj("panel_club_find/obj_invitation/obj_scroll_view/grid").transform.GetChild(0);
+			int mark = Harness.Mark();
+			ClickRow(row.Find("button_join"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub), "joined by invitation");
+
+			GameServer.Request answer = Assert.Single(Harness.Sent(ClubReplies.CMD_MODIFY_INVITATIONS, mark));
+			Assert.Equal(id, answer.ReadUInt());
+			Assert.Equal(1, answer.ReadByte());
+			Assert.Equal("InviteClub", cs_main.getInstance.getCC.myClub.title);
+		}
+
+		// Job: Approve applicants
+		[Fact]
+		public void ApproveApplicant()
+		{
+			Start(d => MyClub(d, "ReviewClub").Applicants.Add(SocialWorld.Pal2.AccId));
+			OpenClub();
+			Click("panel_club_info_main/tabs/tab_invitation_off");
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_GET_APPLY_PLAYER_DATA).Length > 0), "applicants asked");
+			EngineHost.RunFrames(10);
+			Assert.Equal("1", Label("panel_club_info_main/tabs/tab_invitation_off/label_notification_num"));
+			Click("panel_club_info_main/obj_invitation/obj_review_requests/button_review");
+			// The review list's accept button as FillRequestInfo sets it up (the scroll view lays out
+			// no rows without the prefab's clip region).
+			List_club_request_handler accept = Obj("panel_club_requests/obj_content/obj_scroll_view").AddComponent<List_club_request_handler>();
+			accept.accID = SocialWorld.Pal2.AccId;
+			accept.option = 1;
+			int mark = Harness.Mark();
+			Harness.Click(accept.gameObject);
+			Assert.True(Harness.Until(() => World.FindClub(cs_main.getInstance.getCC.myClub.club_id).Members.ContainsKey(SocialWorld.Pal2.AccId)), "applicant joined");
+
+			GameServer.Request review = Assert.Single(Harness.Sent(ClubReplies.CMD_MODIFY_APPLY_PLAYER, mark));
+			Assert.Equal(SocialWorld.Pal2.AccId, review.ReadUInt());
+			Assert.Equal(1, review.ReadByte());
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Group D: monetization. Billing answers unpaid, so every purchase ends failed.</summary>
+	public class ShopTests
+	{
+		const int CMD_MDP_CREATE = 41;
+
+		// Job: Buy coins (shop)
+		[Fact]
+		public void BuyCoins()
+		{
+			RewardsTests.InLobby();
+			cs_ngui_InAppPurchase shop = cs_lobby_main.getInstance.getNguiInAppPurchase;
+			int mark = Harness.Mark();
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_inAppPurchase"));
+			Transform list = null;
+			Assert.True(Harness.Until(() => (list = shop.panelGameObj.transform.Find("content/iap_content/Scroll_InAppPurchase/content")) != null
+				&& list.childCount == 7), "offers shown");
+			Assert.Equal(new[] { (12, 0) }, RewardsTests.Actions(37, mark));
+			Transform first = list.GetChild(0);
+			Assert.Equal("6,500,000", first.Find("label_detailed").GetComponent<UILabel>().text);
+		}
+
+		// Job: Lucky-pay / first-pay offers
+		[Fact]
+		public void LuckyPayOffer()
+		{
+			RewardsTests.InLobby();
+			cs_ngui_day_reward window = cs_lobby_main.getInstance.getNguiDayReward;
+			Assert.True(Harness.Until(() => window.visible), "day reward window");
+			EngineHost.RunFrames(1);
+			for (int i = 0; i < 4; i++)
+				RewardsTests.Press(RewardsTests.Ui(window, "level_1/button_item_" + i));
+			Assert.True(Harness.Until(() => RewardsTests.Ui(window, "level_2").activeSelf), "totals shown");
+			int mark = Harness.Mark();
+			Harness.Click(RewardsTests.Ui(window, "level_2/button_x"));
+			// The day's collect asks for the offer; its countdown shows on the top bar's clock.
+			GameObject clock = RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_clock");
+			Assert.True(Harness.Until(() => clock.activeInHierarchy), "offer clock");
+			Assert.Equal(new[] { (10, 0) }, RewardsTests.Actions(23, mark));
+
+			mark = Harness.Mark();
+			Harness.Click(clock);
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 81), "lucky pay offer");
+			Assert.Equal(new[] { (10, 0) }, RewardsTests.Actions(23, mark));
+			cs_ngui_base offer = messages.GetNguiMessageObj();
+			EngineHost.RunFrames(1);
+
+			mark = Harness.Mark();
+			Harness.Click(RewardsTests.Ui(offer, "content/button_buy"));
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+			GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
+			create.ReadString();
+			Assert.Equal(1, create.ReadShort());
+			Assert.Equal(179u, create.ReadUInt());
+			Assert.Equal(179000, create.ReadInt());
+			Assert.Equal(new[] { "com.lorvonia.bunnyonline_lucky_1" }, create.Strings());
+			Assert.Null(cs_main.getInstance.getCsIAP.BuyingPurchase);
+		}
+
+		// Job: Break piggy bank (coin bank)
+		[Fact]
+		public void BreakCoinBank()
+		{
+			RewardsTests.InLobby();
+			GameObject icon = RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_coinback");
+			Assert.True(icon.activeInHierarchy, "coin bank icon");
+			int mark = Harness.Mark();
+			Harness.Click(icon);
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			GameObject panel = null;
+			Assert.True(Harness.Until(() => (panel = GameObject.Find("panel_coinBank(Clone)")) != null && panel.activeInHierarchy), "coin bank shown");
+			Assert.Equal(new[] { (0, 0) }, RewardsTests.Actions(45, mark));
+			GameObject enter = panel.transform.Find("ScaleTarget/button_enter").gameObject;
+			Assert.True(Harness.Until(() => enter.activeInHierarchy), "bank opened");
+
+			Harness.Click(enter);
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 0), "break asked");
+			cs_ngui_base ask = messages.GetNguiMessageObj();
+			EngineHost.RunFrames(1);
+			mark = Harness.Mark();
+			Harness.Click(RewardsTests.Ui(ask, "button_ok"));
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+			GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
+			create.ReadString();
+			Assert.Equal(1, create.ReadShort());
+			Assert.Equal(249u, create.ReadUInt());
+			create.ReadInt();
+			Assert.Equal(new[] { "com.lorvonia.bunnyonline_coinbank_1" }, create.Strings());
+		}
+	}
+}

@@ -1,0 +1,293 @@
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The slot machine at the lobby's slot table (game 3, bet 1: slot 1, 25 lines), joined once.</summary>
+	public sealed class SlotSession
+	{
+		public SlotSession()
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(3, 1, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+		}
+	}
+
+	/// <summary>Group H: slot machines.</summary>
+	public class SlotTests : IClassFixture<SlotSession>
+	{
+		const int SLOT_CMD = 18;
+		const int GAME = 3;     // DefGameID.SLOT
+
+		/// <summary>The game's spin requests (packet 18, game, sub 7) since the mark, read up to the lines.</summary>
+		static Request[] Spins(int mark)
+		{
+			return Sent(mark).Where(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_SPIN_FAST).ToArray();
+		}
+
+		/// <summary>The game's requests since the mark, each to be read from its start.</summary>
+		static Request[] Sent(int mark)
+		{
+			return Harness.Sent(SLOT_CMD, mark).Select(r => new Request(r.Payload)).ToArray();
+		}
+
+		/// <summary>The spin's show is over and the machine is idle again (the next state was asked for, spin is back).</summary>
+		static bool Idle(int mark)
+		{
+			return Actions(DefNextState, mark).Length > 0 && Slot.SpinButton.activeInHierarchy;
+		}
+
+		const int DefNextState = Slots.ACT_REQUEST_NEXT_STATE;
+
+		/// <summary>The game's actions (packet 18, game, sub 1) of one type since the mark.</summary>
+		static Request[] Actions(int type, int mark)
+		{
+			return Sent(mark).Where(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == type).ToArray();
+		}
+
+		// Job: Spin a slot machine (incl. fast spin, auto spin)
+		[Fact]
+		public void SpinShowsTheServersReelsAndTakesTheStake()
+		{
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int lines = int.Parse(Slot.Label("menu_info/label_line_num"));
+			int bet = Slot.Number("menu_info/label_bet_num");
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Idle(mark)), "spin, then idle");
+
+			Request spin = Assert.Single(Spins(mark));
+			Assert.Equal(lines, spin.ReadByte());
+			Assert.Equal((uint)bet, spin.ReadUInt());
+			Assert.Equal(1, spin.ReadByte());       // multiple
+			Assert.Equal(0, spin.ReadByte());       // not auto
+			Assert.Equal(Slots.LastBoard.Select(s => s - 1), Slot.Plates().Take(15));
+			Assert.Equal(money - bet * lines, cs_player_self_data.getInstance.full_show_info.money);
+		}
+
+		// Job: Spin a slot machine (incl. fast spin, auto spin)
+		[Fact]
+		public void FastSpinButtonTurnsTheFastReelsOnAndOff()
+		{
+			bool fast = cs_main.getInstance.getCsGc.isFastSpin;
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.Button("menu_button_1/button_fastspin"));
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Idle(mark)), "spin, then idle");
+			Harness.Click(Slot.Button("menu_button_1/button_fastspin"));
+
+			Request spin = Assert.Single(Spins(mark));
+			spin.ReadByte(); spin.ReadUInt(); spin.ReadByte(); spin.ReadByte();
+			Assert.Equal(fast ? 0 : 1, spin.ReadByte());
+			Assert.Equal(fast, cs_main.getInstance.getCsGc.isFastSpin);
+		}
+
+		// Job: Spin a slot machine (incl. fast spin, auto spin)
+		[Fact]
+		public void AutoSpinSpinsOnItsOwnUntilStopped()
+		{
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.Button("menu_button_2/button_auto"));
+			Assert.True(Harness.Until(() => Spins(mark).Length >= 3), "three spins without a click");
+			Harness.Click(Slot.Button("menu_button_2/button_auto"));
+			int spins = Spins(mark).Length;
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "idle again");
+			Harness.Until(() => false, 200);
+
+			Request[] auto = Spins(mark);
+			Assert.True(auto.Length <= spins + 1, "stopped");
+			foreach (Request spin in auto)
+			{
+				spin.ReadByte(); spin.ReadUInt(); spin.ReadByte();
+				Assert.Equal(1, spin.ReadByte());   // by auto spin
+			}
+		}
+
+		// Job: Change bet / lines / max
+		[Fact]
+		public void BetAndLineButtonsSetTheStakeTheSpinCarries()
+		{
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.Button("menu_button_1/button_bet"));
+			Harness.Click(Slot.Button("menu_button_1/right_button_line"));
+			int bet = Slot.Number("menu_info/label_bet_num");
+			int lines = int.Parse(Slot.Label("menu_info/label_line_num"));
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Idle(mark)), "spin, then idle");
+
+			Assert.Equal(500, bet);     // the next of the table's bets 100, 500, 1000
+			Assert.Equal(1, lines);     // past the 25 lines, back to one
+			Assert.Equal(GMethod.conversionCashPoint(500d), Slot.Label("menu_info/label_total_num"));
+			Request spin = Assert.Single(Spins(mark));
+			Assert.Equal(1, spin.ReadByte());
+			Assert.Equal(500u, spin.ReadUInt());
+
+			// back to 100 a line on 25 lines
+			Harness.Click(Slot.Button("menu_button_1/button_bet"));
+			Harness.Click(Slot.Button("menu_button_1/button_bet"));
+			for (int i = 1; i < 25; i++)
+				Harness.Click(Slot.Button("menu_button_1/right_button_line"));
+		}
+
+		// Job: View paytable
+		[Fact]
+		public void PaytableButtonOpensTheMachinesPaytable()
+		{
+			Harness.Click(Slot.Button("menu_button_1/button_paytable"));
+			Harness.Until(() => false, 5);
+
+			GameObject paytable = GameObject.Find("panel_slot_paytable(Clone)");
+			Assert.True(paytable != null && paytable.activeInHierarchy, "paytable");
+			Assert.Equal(cs_xml_data.getInstance.getSlotsFullGameNameBySlotsDataID(1), paytable.transform.Find("label_title").GetComponent<UILabel>().text);
+			Assert.Equal(10, paytable.transform.Find("content").GetComponentsInChildren<PackedSprite>().Length);   // the machine's symbols
+
+			Harness.Click(paytable.transform.Find("button_close").gameObject);
+			Assert.False(paytable.activeInHierarchy);
+		}
+
+		// Job: Slot gamble (double-up)
+		[Fact]
+		public void GambleDoublesTheWinAndCollectsIt()
+		{
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int stake = Slot.Number("menu_info/label_total_num");
+			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome { Win = 5000 };
+			Slots.NextGambleWins = true;
+
+			Harness.Click(Slot.SpinButton);
+			GameObject gamble = Slot.Button("menu_button_1/button_gamble");
+			Assert.True(Harness.Until(() => Idle(mark) && gamble.GetComponent<UIButton>().isEnabled), "win, gamble offered");
+			Harness.Click(gamble);
+			Assert.True(Harness.Until(() => GameObject.Find("panel_slot_gamble(Clone)") != null && GameObject.Find("panel_slot_gamble(Clone)").activeInHierarchy), "gamble screen");
+			GameObject panel = GameObject.Find("panel_slot_gamble(Clone)");
+			GameObject angel = panel.transform.Find("button_angel").gameObject, collect = panel.transform.Find("button_collect").gameObject;
+			UILabel bank = panel.transform.Find("label_bank").GetComponent<UILabel>(), dbl = panel.transform.Find("label_double").GetComponent<UILabel>();
+			Assert.True(Harness.Until(() => bank.text == "5,000" && angel.activeInHierarchy), "the win in the bank, pick offered");
+			Assert.Equal("10,000", dbl.text);
+			Harness.Until(() => false, 5);    // the screen's first frame
+			Harness.Click(angel);
+			Assert.True(Harness.Until(() => Actions(Slots.ACT_GAMBLE, mark).Length == 1), "picked");
+			Assert.True(Harness.Until(() => collect.activeInHierarchy), "collect offered, anim " + cs_slot_main.getInstance.getNguiGambel.anim_state + " state " + cs_slot_main.getInstance.getNguiGambel.state);
+			Harness.Click(collect);
+			Assert.True(Harness.Until(() => Actions(Slots.ACT_COLLECT_GAMBLE_BANK, mark).Length == 1 && Slot.SpinButton.activeInHierarchy), "collected, idle");
+
+			Assert.Single(Actions(Slots.ACT_ENTER_GAMBLE, mark));
+			Request pick = Actions(Slots.ACT_GAMBLE, mark)[0];
+			Assert.Equal(1, pick.ReadInt());        // the angel
+			Assert.Equal(money - stake + 10000, cs_player_self_data.getInstance.full_show_info.money);
+		}
+	}
+
+	/// <summary>The Fortune machine (slot 84) at the slot table, joined once.</summary>
+	public sealed class FortuneSlotSession
+	{
+		public FortuneSlotSession()
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(3, 84, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+		}
+	}
+
+	/// <summary>Group H: the special slot variants.</summary>
+	public class SlotVariantTests : IClassFixture<FortuneSlotSession>
+	{
+		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
+		[Fact]
+		public void FortuneMachineSpinsOnItsOwnReelsAndPaytable()
+		{
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
+
+			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
+			Assert.Equal(3, spin.ReadByte());
+			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Assert.Equal(25, spin.ReadByte());
+			Assert.Equal(Slots.LastBoard.Select(s => s - 1), Slot.Plates().Take(15));
+			Assert.Equal(money - 2500, cs_player_self_data.getInstance.full_show_info.money);
+			Harness.Click(Slot.Button("menu_button_1/button_paytable"));
+			Harness.Until(() => false, 5);
+			GameObject paytable = GameObject.Find("panel_slot_paytable_ScatterRule4(Clone)");   // Fortune's scatter-rule paytable
+			Assert.True(paytable != null && paytable.activeInHierarchy, "Fortune paytable");
+			Assert.NotNull(paytable.transform.Find("content/page_rule"));                       // with the machine's rule page
+			Harness.Click(paytable.transform.Find("button_close").gameObject);
+		}
+	}
+
+	/// <summary>The classic machine (game 14, slot 7: 3 reels, 5 lines, coins), joined once.</summary>
+	public sealed class ClassicSlotSession
+	{
+		public ClassicSlotSession()
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(14, 7, "_InGameClassic");
+			Assert.True(Harness.Until(() => ClassicSpin.activeInHierarchy), "spin button");
+		}
+
+		public static GameObject ClassicSpin { get { return GameObject.Find("panel_classic_menu(Clone)").transform.Find("menu_button_3/button_spin").gameObject; } }
+	}
+
+	/// <summary>Group H: classic slots.</summary>
+	public class ClassicSlotTests : IClassFixture<ClassicSlotSession>
+	{
+		// Job: Classic slots
+		[Fact]
+		public void ClassicSpinShowsTheServersReelsAndTakesLinesTimesBetTimesCoins()
+		{
+			Transform menu = GameObject.Find("panel_classic_menu(Clone)").transform;
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int total = int.Parse(menu.Find("menu_info/label_total_num").GetComponent<UILabel>().text.Replace(",", ""));
+			int mark = Harness.Mark();
+
+			Harness.Click(ClassicSlotSession.ClassicSpin);
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 14 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+				&& ClassicSlotSession.ClassicSpin.activeInHierarchy), "spin, then idle");
+
+			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
+			Assert.Equal(14, spin.ReadByte());
+			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			int lines = spin.ReadByte(), bet = (int)spin.ReadUInt(), coins = spin.ReadByte();
+			Assert.Equal(menu.Find("menu_info/label_line_num").GetComponent<UILabel>().text, lines.ToString());
+			Assert.Equal(menu.Find("menu_info/label_coin_num").GetComponent<UILabel>().text, coins.ToString());
+			Assert.Equal(total, lines * bet * coins);
+			Transform seat = GameObject.Find("slot_game_0").GetComponentInChildren<cs_classic_manager>().transform;
+			// the classic reel folds symbol types above 3 down by 3 (cs_classic_manager.runSlot)
+			Assert.Equal(Slots.LastBoard.Select(s => s <= 3 ? s : s - 3), Enumerable.Range(0, 9).Select(i => seat.Find("plate_" + i).GetComponent<PackedSprite>().GetCurAnim().GetCurPosition()));
+			Assert.Equal(money - total, cs_player_self_data.getInstance.full_show_info.money);
+		}
+	}
+
+	/// <summary>What the slot screen shows, found as the user sees it.</summary>
+	public static class Slot
+	{
+		public static GameObject Menu { get { return GameObject.Find("panel_slot_menu(Clone)"); } }
+
+		public static GameObject SpinButton { get { return Menu.transform.Find("menu_button_3/button_spin").gameObject; } }
+
+		public static GameObject Button(string path) { return Menu.transform.Find(path).gameObject; }
+
+		public static string Label(string path) { return Menu.transform.Find(path).GetComponent<UILabel>().text; }
+
+		/// <summary>A money label's number ("2,500" is 2500).</summary>
+		public static int Number(string path) { return int.Parse(Label(path).Replace(",", "")); }
+
+		/// <summary>The symbol each of the player's plates shows (0-based frame of its "slot" animation), by plate id.</summary>
+		public static int[] Plates()
+		{
+			cs_slot_manager seat = GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>();
+			return Enumerable.Range(0, 20).Select(i => seat.transform.Find("plate_" + i).GetComponent<PackedSprite>().GetCurAnim().GetCurPosition()).ToArray();
+		}
+	}
+}

@@ -1,0 +1,280 @@
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The one lobby session the social and club tests share, and the server's social world it
+	/// starts with: guest001's friends pal001 and pal002 (told by the login's friend roster), and
+	/// newpal, a player who is not yet a friend.
+	/// </summary>
+	internal static class SocialWorld
+	{
+		public static SocialData Data { get { return SocialData.Of(Harness.Server); } }
+
+		public static uint Me { get { return Harness.Server.AccountId("guest001"); } }
+
+		public static Player Pal { get { return Data.AddPlayer("pal001"); } }
+		public static Player Pal2 { get { return Data.AddPlayer("pal002"); } }
+		public static Player NewPal { get { return Data.AddPlayer("newpal"); } }
+
+		static cs_lobby_main s_lobby;
+
+		/// <summary>The lobby, started once (with the world above) and shared while no other run replaced it.</summary>
+		public static void Lobby()
+		{
+			if (Harness.Scene == "_Lobby" && s_lobby != null && cs_lobby_main.getInstance == s_lobby)
+			{
+				// notices and dialogs an earlier test left open are closed (the message queue shows one at a time)
+				for (int i = 0; i < 10; i++)
+				{
+					GameObject close = MessageButton("panel_message_TOTO1_OK(", "button_ok")
+						?? MessageButton("panel_message_TOTO1_OK_CANCEL", "button_no")
+						?? MessageButton("panel_message_friends_request", "button_no");
+					if (close == null) break;
+					Click(close);
+					EngineHost.RunFrames(20);
+				}
+				return;
+			}
+			Data.Clear();
+			Data.MakeFriends(Harness.Server.AccountId("guest001"), Pal.AccId);
+			Data.MakeFriends(Harness.Server.AccountId("guest001"), Pal2.AccId);
+			Data.AddPlayer("newpal");
+			Harness.StartToLobby();
+			s_lobby = cs_lobby_main.getInstance;
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.isAvaliable()), "social ready");
+			EngineHost.RunFrames(20);
+		}
+
+		public static GameObject Obj(cs_ngui_base screen, string path)
+		{
+			Transform t = screen.panelGameObj.transform.Find(path);
+			Assert.True(t != null, path);
+			return t.gameObject;
+		}
+
+		public static void Click(cs_ngui_base screen, string path) { Harness.Click(Obj(screen, path)); EngineHost.RunFrames(2); }
+
+		public static void Click(GameObject go) { Harness.Click(go); EngineHost.RunFrames(2); }
+
+		/// <summary>
+		/// A click on a button of a row a screen made from an unshipped prefab. Such a prefab
+		/// carries a forwarder of its NGUI events to the screen's panel with its object fields unset
+		/// (this object, the nearest panel); the blank copy's forwarder has them filled with blanks.
+		/// </summary>
+		public static void ClickRow(Transform t)
+		{
+			Assert.True(t != null, "row button");
+			FenmeRel_ForwardEvents fwd = t.GetComponent<FenmeRel_ForwardEvents>() ?? t.gameObject.AddComponent<FenmeRel_ForwardEvents>();
+			fwd.panelGameobj = null;
+			fwd.fromGameObj = null;
+			Harness.Click(t.gameObject);
+			EngineHost.RunFrames(2);
+		}
+
+		/// <summary>The row under a list's content that has the given button (and whose label_name starts with the text).</summary>
+		public static Transform Row(cs_ngui_base screen, string content, string button, string name = "")
+		{
+			foreach (Transform row in Obj(screen, content).transform)
+			{
+				Transform label = row.Find("label_name");
+				if (row.name.EndsWith("(Clone)") && row.Find(button) != null && label != null && label.GetComponent<UILabel>().text.StartsWith(name))
+					return row;
+			}
+			return null;
+		}
+
+		/// <summary>Every label text under the message box layer and the UI layer.</summary>
+		public static string[] ShownTexts()
+		{
+			return new[] { "MessageBox_Root", "UILayer_Root" }.Select(GameObject.Find).Where(g => g != null)
+				.SelectMany(g => g.GetComponentsInChildren<UILabel>(false)).Select(l => l.text).ToArray();
+		}
+
+		/// <summary>The OK button of the open message box made from the given prefab.</summary>
+		public static GameObject MessageButton(string prefab, string button)
+		{
+			GameObject anchor = GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor");
+			foreach (Transform t in anchor.transform)
+				if (t.gameObject.activeInHierarchy && t.name.StartsWith(prefab) && t.Find(button) != null)
+					return t.Find(button).gameObject;
+			return null;
+		}
+
+		public static cs_ngui_friends_menu FriendsMenu { get { return cs_lobby_main.getInstance.getNguiFriendsMenu; } }
+
+		/// <summary>The friends menu, opened by the SNS bar's friends-menu button.</summary>
+		public static void OpenFriendsMenu()
+		{
+			Click(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/button_friends_menu");
+			EngineHost.RunFrames(10);
+			Assert.True(FriendsMenu.panelGameObj.activeInHierarchy, "friends menu open");
+		}
+	}
+
+	/// <summary>Group E: friends, gifts, chat, emotions and sharing, through the lobby's own screens.</summary>
+	public class SocialTests
+	{
+		// Job: Chat (lobby/club/in-game)
+		[Fact]
+		public void ChatInLobby()
+		{
+			SocialWorld.Lobby();
+			cs_ngui_chat chat = cs_lobby_main.getInstance.getNguiChat;
+			// the lobby's chat button (select table menu)
+			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_chat");
+			SocialWorld.Obj(chat, "panel_chat_main/chat_main/panel_input/Input").GetComponent<UIInput>().value = "hello table";
+			int mark = Harness.Mark();
+			SocialWorld.Click(chat, "panel_chat_main/chat_main/panel_input/button_enter");
+			Assert.True(Harness.Until(() => Harness.Sent(Social.CMD_CHANNEL_SAY, mark).Length > 0), "said");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_N.GetChatBuf.Count > 0), "chat received");
+
+			GameServer.Request say = Assert.Single(Harness.Sent(Social.CMD_CHANNEL_SAY, mark));
+			say.ReadByte();
+			say.ReadString();
+			Assert.Equal(0, say.ReadInt());
+			Assert.Equal("hello table", say.Strings()[0]);
+			Assert.Equal("hello table", cs_main.getInstance.getChatMgr.RecvDate_N.GetChatBuf.Last().Content);
+		}
+
+		// Job: Sync Facebook friends
+		[Fact]
+		public void SyncFriendsAtLogin()
+		{
+			SocialWorld.Lobby();
+			cs_game_social gs = cs_main.getInstance.getCsGs;
+
+			GameServer.Request share = Harness.Sent(FriendReplies.CMD_FRIEND_SHARE_ACCID).First();
+			int n = share.ReadShort();
+			uint[] asked = Enumerable.Range(0, n).Select(_ => share.ReadUInt()).ToArray();
+			Assert.Contains(SocialWorld.Pal.AccId, asked);
+			Assert.NotEmpty(Harness.Sent(FriendReplies.CMD_SOCIAL_READY));
+			Assert.Contains(SocialWorld.Pal.AccId, gs.getFriendRoster());
+			Assert.Equal("pal001", gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getName());
+		}
+
+		// Job: Search a player by ID
+		[Fact]
+		public void SearchPlayerById()
+		{
+			SocialWorld.Lobby();
+			SocialWorld.OpenFriendsMenu();
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_add_friend");
+			string gid = SocialData.Gid(SocialWorld.NewPal.AccId);
+			SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/Input/label").GetComponent<UILabel>().text = gid;
+			int mark = Harness.Mark();
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/button_ok");
+			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "search result shown");
+			SocialWorld.Click(SocialWorld.MessageButton("panel_message_friends_request", "button_no"));
+
+			GameServer.Request search = Assert.Single(Harness.Sent(FriendReplies.CMD_SEARCH_PLAYER, mark));
+			search.ReadString();
+			Assert.Equal(gid, search.Strings()[0]);
+		}
+
+		// Job: Recommended friends
+		[Fact]
+		public void RecommendedFriend()
+		{
+			SocialWorld.Lobby();
+			cs_ngui_sns_bar bar = cs_lobby_main.getInstance.getNguiSnsBar;
+			cs_lobby_main.getInstance.showSNSBar();
+			EngineHost.RunFrames(10);
+			Assert.Equal("newpal", SocialWorld.Obj(bar, "obj_panel_sns_bar/obj_recommend/label_id").GetComponent<UILabel>().text);
+			int mark = Harness.Mark();
+			SocialWorld.Click(bar, "obj_panel_sns_bar/obj_recommend/button_invite");
+			Assert.True(Harness.Until(() => Harness.Sent(FriendReplies.CMD_SEARCH_PLAYER, mark).Length > 0), "recommended player looked up");
+
+			Assert.Equal(SocialWorld.NewPal.AccId, Harness.Sent(FriendReplies.CMD_GET_GID, mark)[0].ReadUInt());
+			GameServer.Request search = Harness.Sent(FriendReplies.CMD_SEARCH_PLAYER, mark)[0];
+			search.ReadString();
+			Assert.Equal(SocialData.Gid(SocialWorld.NewPal.AccId), search.Strings()[0]);
+			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "recommended player shown");
+			SocialWorld.Click(SocialWorld.MessageButton("panel_message_friends_request", "button_no"));
+		}
+
+		// Job: Delete friend
+		[Fact]
+		public void DeleteFriend()
+		{
+			SocialWorld.Lobby();
+			uint pal2 = SocialWorld.Pal2.AccId;
+			SocialWorld.OpenFriendsMenu();
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_delete_friend");
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_delete_friend/button_lv_sort");
+			Transform row = null;
+			foreach (Transform t in SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_delete_friend/scroll_friend/content").transform)
+				if (t.Find("label") != null && t.Find("label").GetComponent<UILabel>().text == "pal002") row = t;
+			SocialWorld.ClickRow(row);
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_delete_friend/button_delete");
+			Assert.True(Harness.Until(() => SocialWorld.MessageButton("panel_message_TOTO1_OK_CANCEL", "button_ok") != null), "asked to confirm");
+			int mark = Harness.Mark();
+			SocialWorld.Click(SocialWorld.MessageButton("panel_message_TOTO1_OK_CANCEL", "button_ok"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.getGameSocialUserDataByAccID(pal2) == null), "friend removed");
+
+			GameServer.Request del = Assert.Single(Harness.Sent(FriendReplies.CMD_FRIENDS_DEL, mark));
+			Assert.Equal(1, del.ReadShort());
+			del.ReadString();
+			Assert.Equal(SocialData.Gid(pal2), del.Strings()[0]);
+			Assert.DoesNotContain(pal2, SocialWorld.Data.FriendsOf(SocialWorld.Me));
+		}
+
+		// Job: Receive / accept gifts
+		[Fact]
+		public void AcceptGift()
+		{
+			SocialWorld.Lobby();
+			Gift gift = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, 4, 3);
+			cs_ngui_gift screen = cs_lobby_main.getInstance.getNguiGift;
+			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_giveGift");
+			SocialWorld.Click(screen, "tween/anchor/obj_main/button_receive");
+			const string LIST = "tween/anchor/obj_receive/scroll_view_gift/content";
+			Assert.True(Harness.Until(() => SocialWorld.Row(screen, LIST, "button", "pal001") != null), "gift listed");
+			int mark = Harness.Mark();
+			Transform row = SocialWorld.Row(screen, LIST, "button", "pal001");
+			SocialWorld.ClickRow(row.Find("button"));
+			Assert.True(Harness.Until(() => Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark).Length > 0), "accepted");
+			EngineHost.RunFrames(20);
+
+			GameServer.Request handle = Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark)[0];
+			Assert.Equal(FriendReplies.GIFTCMD_HANDLE_GIFT, handle.ReadShort());
+			Assert.Equal(gift.Id, handle.ReadDouble());
+			Assert.Equal(FriendReplies.GIFTHANDLE_ACCEPT, handle.ReadShort());
+			Assert.Empty(SocialWorld.Data.GiftsOf(SocialWorld.Me));
+			// the gift's row loses its take button once the gift is taken
+			Assert.False(row.Find("button").gameObject.activeSelf);
+		}
+
+		// Job: Send gift
+		[Fact]
+		public void SendGift()
+		{
+			SocialWorld.Lobby();
+			cs_ngui_gift screen = cs_lobby_main.getInstance.getNguiGift;
+			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_giveGift");
+			Assert.True(screen.panelGameObj.activeInHierarchy, "gift window open");
+			Transform item = SocialWorld.Obj(screen, "tween/anchor/obj_main/scroll_view_gift/content").transform.Cast<Transform>()
+				.First(t => t.name.EndsWith("(Clone)") && t.GetComponent<UIButton>().isEnabled);
+			SocialWorld.ClickRow(item);
+			const string LIST = "tween/anchor/obj_send_request/scroll_view_friend/content";
+			Transform friend = SocialWorld.Obj(screen, LIST).transform.Cast<Transform>()
+				.FirstOrDefault(t => t.name.EndsWith("(Clone)") && t.GetComponentsInChildren<UILabel>(true).Any(l => l.text.StartsWith("pal001")));
+			SocialWorld.ClickRow(friend);
+			int mark = Harness.Mark();
+			SocialWorld.Click(screen, "tween/anchor/obj_send_request/button_ok");
+			Assert.True(Harness.Until(() => Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark).Length > 0), "gift sent");
+			EngineHost.RunFrames(10);
+
+			GameServer.Request send = Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark)[0];
+			Assert.Equal(FriendReplies.GIFTCMD_GIFT_SEND, send.ReadShort());
+			send.ReadShort();
+			send.ReadShort();
+			int proto = send.ReadShort();
+			Assert.Contains(proto, FriendReplies.GIFT_ITEMS);
+			Assert.Contains(SocialWorld.Data.GiftsOf(SocialWorld.Pal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == proto);
+		}
+	}
+}
