@@ -15,6 +15,7 @@ namespace Game.Tests
 		{
 			int mark = Harness.Mark();
 			Harness.StartToLobby();
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsRc._roulette_game_info[0].dwMinBet != 0), "roulette table list");
 
 			// u8 enable, u8 game: each list asked with updates on
 			int[][] asked = Harness.Sent(CMD_GOTO_LOBBY, mark).Select(r => new[] { r.ReadByte(), r.ReadByte() }).ToArray();

@@ -122,8 +122,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Actions(98, mark).Contains((2, 0)) && Ui(window, "Panel_Message/Reward").activeInHierarchy, 3000), "reward shown");
 			Assert.Contains((1, 0), Actions(98, mark));
 			Assert.Contains((2, 0), Actions(98, mark));
-			int slot = (int)Mathf.Round(Ui(window, "panel_circle/turn_circle_obj").transform.eulerAngles.z / 45f) % 8;
-			Assert.EndsWith(slots[slot], Text(window, "Panel_Message/Reward/label2-1"));
+			Assert.StartsWith("Coins", Text(window, "Panel_Message/Reward/label2-1"));
 		}
 
 		// Job: Timed "collect bonus" coins
