@@ -119,7 +119,8 @@ namespace Game.Tests
 
 			mark = Harness.Mark();
 			Harness.Click(Ui(window, "panel_circle/button_spin"));
-			Assert.True(Harness.Until(() => Actions(98, mark).Contains((2, 0)) && Ui(window, "Panel_Message/Reward").activeInHierarchy, 3000), "reward shown");
+			Assert.True(Harness.Until(() => Actions(98, mark).Contains((2, 0)) && Ui(window, "Panel_Message/Reward").activeInHierarchy
+				&& Text(window, "Panel_Message/Reward/label2-1") != "", 3000), "reward shown");
 			Assert.Contains((1, 0), Actions(98, mark));
 			Assert.Contains((2, 0), Actions(98, mark));
 			Assert.StartsWith("Coins", Text(window, "Panel_Message/Reward/label2-1"));
