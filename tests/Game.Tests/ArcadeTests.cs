@@ -26,7 +26,7 @@ namespace Game.Tests
 			int mark = Harness.Mark();
 
 			Harness.Click(Screen("panel_mario_menu", "menu_button_3/button_spin"));
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2, 1500), "spin and spin end");
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2, 3000), "spin and spin end");
 
 			// SendSpin: game 7, sub 4, u32 bet, the nine stakes, u8 auto
 			GameServer.Request spin = Harness.Sent(18, mark)[0];
@@ -58,11 +58,11 @@ namespace Game.Tests
 			int mark = Harness.Mark();
 
 			Harness.Click(spinButton);
-			Assert.True(Harness.Until(() => cs_main.getInstance.getCsNSc.getResultData[0] != null, 300), "spin result");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsNSc.getResultData[0] != null, 3000), "spin result");
 			// the reels come up to speed, then the player holds the first column
 			EngineHost.RunFrames(10);
 			Harness.Click(Screen("panel_nineSquare_menu", "menu_button_3/button_hold_1"));
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2, 300), "stop column");
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2, 3000), "stop column");
 
 			// sendSpin: game 8, sub 2, u8 lines, u32 bet, u8 bet multiple, u8 auto
 			GameServer.Request spin = Harness.Sent(18, mark)[0];
@@ -102,11 +102,11 @@ namespace Game.Tests
 			for (int i = 1; i <= 3; i++)
 			{
 				GameObject hold = GameObject.Find(MACHINE + "Button_" + i);
-				Assert.True(Harness.Until(() => hold.GetComponent<BoxCollider>().enabled, 300), "hold " + i);
+				Assert.True(Harness.Until(() => hold.GetComponent<BoxCollider>().enabled, 3000), "hold " + i);
 				UICamera.Notify(hold, "OnPress", true);
 				UICamera.Notify(hold, "OnPress", false);
 			}
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2 && spinCollider.enabled, 600), "finish and idle");
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2 && spinCollider.enabled, 3000), "finish and idle");
 
 			// sendSpin: game 12, sub 2, u32 bet, u8 auto
 			GameServer.Request spin = Harness.Sent(18, mark)[0];

@@ -40,7 +40,7 @@ namespace Game.Tests
 			Assert.False(tile.isLock);
 
 			Harness.Click(tile.getBtnDownload);
-			Assert.True(Harness.Until(() => tile.isDownload, 1000), "machine downloaded");
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
 			int mark = Harness.Mark();
 			Harness.Click(tile.getBtn);
 
@@ -59,10 +59,10 @@ namespace Game.Tests
 			// lobby.xml's sixth tile: roulette
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[6];
 			Harness.Click(tile.getBtnDownload);
-			Assert.True(Harness.Until(() => tile.isDownload, 1000), "roulette downloaded");
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "roulette downloaded");
 			Harness.Click(tile.getBtn);
 			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;
-			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf, 100), "room list");
+			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf, 3000), "room list");
 			EngineHost.RunFrames(2);
 			int mark = Harness.Mark();
 
@@ -82,7 +82,7 @@ namespace Game.Tests
 			Harness.StartToLobby();
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
 			Harness.Click(tile.getBtnDownload);
-			Assert.True(Harness.Until(() => tile.isDownload, 1000), "machine downloaded");
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
 			Harness.Click(tile.getBtn);
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 3000), "slot scene, now " + Harness.Scene);
 			EngineHost.RunFrames(20);

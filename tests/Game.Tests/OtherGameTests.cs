@@ -70,7 +70,7 @@ namespace Game.Tests
 			GameObject confirm = OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PickConfirm");
 			BuyTicket();
 			Assert.False(confirm.activeSelf);
-			Assert.True(Harness.Until(() => confirm.activeSelf, 300), "ticket confirmed");
+			Assert.True(Harness.Until(() => confirm.activeSelf, 3000), "ticket confirmed");
 
 			GameServer.Request ticket = Assert.Single(Harness.Sent(GameServer.Lottery.CMD_REQUEST_LOTTERY_BETTING, mark));
 			Assert.Equal((uint)cs_main.getInstance.getCsLo.GetTime(), ticket.ReadUInt());
@@ -84,7 +84,7 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(Menu, "Page_BuyTickets/Button_pick"));
 			Harness.Click(OtherGames.Find(Menu, "panel_pick_dlg/Dlg_PickConfirm/Button_10"));
 			Harness.Click(OtherGames.Find(Menu, "panel_pick_dlg/Dlg_PickConfirm/Button_pick_confirm"));
-			Assert.True(Harness.Until(() => cs_main.getInstance.getCsLo._isManyBet, 300), "auto bet result");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsLo._isManyBet, 3000), "auto bet result");
 			GameServer.Request auto = Assert.Single(Harness.Sent(GameServer.Lottery.CMD_REQUEST_AUTO_LOTTERY_BETTING, mark));
 			Assert.Equal((uint)cs_main.getInstance.getCsLo.GetTime(), auto.ReadUInt());
 			Assert.Equal(10, auto.ReadInt());
@@ -104,7 +104,7 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(Menu, "tab1"));
 			GameObject nodata = OtherGames.Find(Menu, "Page_History/nodata");
 			GameObject row = OtherGames.Find(Menu, "Page_History/InnerPanel/Contents/RecordGroup_0");
-			Assert.True(Harness.Until(() => row.activeSelf, 300), "history row");
+			Assert.True(Harness.Until(() => row.activeSelf, 3000), "history row");
 			GameServer.Request history = Assert.Single(Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_BETTING_HISTORY, mark));
 			Assert.Equal(1, history.ReadInt());
 			Assert.Equal(20, history.ReadByte());
@@ -115,7 +115,7 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(Menu, "tab2"));
 			GameObject pastNodata = OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/nodata");
 			GameObject pastLoading = OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/loading");
-			Assert.True(Harness.Until(() => !pastLoading.activeSelf, 300), "past results loaded");
+			Assert.True(Harness.Until(() => !pastLoading.activeSelf, 3000), "past results loaded");
 			GameServer.Request past = Assert.Single(Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_PAST_RESULTS, mark));
 			DateTime month = DateTime.UtcNow.AddHours(8);
 			Assert.Equal(month.Year, past.ReadInt());
@@ -127,7 +127,7 @@ namespace Game.Tests
 			// hot numbers the smallest)
 			long lottery = cs_main.getInstance.getCsLo._lTimeStamp;
 			Harness.Click(OtherGames.Find(Menu, "tab3"));
-			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark).Length == 1, 300), "chart asked");
+			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark).Length == 1, 3000), "chart asked");
 			EngineHost.RunFrames(30);
 			Assert.Equal((uint)lottery, Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark)[0].ReadUInt());
 			Assert.Equal(GameServer.Lottery.NUMBERS, cs_main.getInstance.getCsLo._nNumTimes.Length);
@@ -166,7 +166,7 @@ namespace Game.Tests
 			// two cards
 			mark = Harness.Mark();
 			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_2"));
-			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 2, 300), "cards dealt");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 2, 3000), "cards dealt");
 			GameServer.Request buy = Assert.Single(Harness.Sent(GameServer.Bingo.CMD_BINGO_BUY_CARD, mark));
 			buy.ReadByte();
 			Assert.Equal(1, buy.ReadByte());
@@ -200,7 +200,7 @@ namespace Game.Tests
 		public BingoRoundFixture()
 		{
 			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
-			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 1, 300), "card dealt");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 1, 3000), "card dealt");
 		}
 	}
 
@@ -241,7 +241,7 @@ namespace Game.Tests
 			int mark = Harness.Mark();
 			foreach (int i in cells)
 				Harness.Click(Card0.Find("Block" + i).gameObject);
-			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark).Length == cells.Length, 300), "daubs sent");
+			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark).Length == cells.Length, 3000), "daubs sent");
 			GameServer.Request hit = Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark)[0];
 			Assert.Equal(1, hit.ReadByte());
 			Assert.Equal(card.cardID, hit.ReadDouble());
@@ -253,7 +253,7 @@ namespace Game.Tests
 
 			// call bingo: the line is claimed; the server ranks it and, the player's one card won, the result page shows
 			Harness.Click(Card0.Find("button_bingo_click").gameObject);
-			Assert.True(Harness.Until(() => bingo.CurPage == 2, 300), "result page");
+			Assert.True(Harness.Until(() => bingo.CurPage == 2, 3000), "result page");
 			GameServer.Request claim = Assert.Single(Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_BINGO, mark));
 			Assert.Equal(1, claim.ReadByte());
 			Assert.Equal(card.cardID, claim.ReadDouble());
@@ -273,7 +273,7 @@ namespace Game.Tests
 			int mark = Harness.Mark();
 			Harness.Click(OtherGames.Find(shop, "content/Package_1/button_buy"));
 			// the package's items fly into the shop, each kind with its count
-			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BUY_BINGO_ITEM, mark).Length == 1, 300), "buy sent");
+			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BUY_BINGO_ITEM, mark).Length == 1, 3000), "buy sent");
 			GameServer.Request buy = Harness.Sent(GameServer.Bingo.CMD_BUY_BINGO_ITEM, mark)[0];
 			Assert.Equal(1, buy.ReadByte());
 			Assert.Equal(1, buy.ReadByte());

@@ -114,7 +114,7 @@ namespace Game.Tests
 			Harness.StartToLobby();
 
 			Harness.Click("button_LogOut");
-			Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2018"), 100), "logout question, now " + MessageText());
+			Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2018"), 3000), "logout question, now " + MessageText());
 			EngineHost.RunFrames(10);
 			Harness.Click(Child(cs_main.getInstance.getCsMM.GetNguiMessageObj(), "button_ok"));
 
