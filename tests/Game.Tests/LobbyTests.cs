@@ -37,7 +37,7 @@ namespace Game.Tests
 			Harness.StartToLobby();
 			// lobby.xml's fourth tile: the slot with Slot_ID 1 (bet 1)
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
-			Assert.False(tile.isLock);
+			Assert.True(Harness.Until(() => !tile.isLock), "machine open");
 
 			Harness.Click(tile.getBtnDownload);
 			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
@@ -58,6 +58,7 @@ namespace Game.Tests
 			Harness.StartToLobby();
 			// lobby.xml's sixth tile: roulette
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[6];
+			Assert.True(Harness.Until(() => !tile.isLock), "tile open");
 			Harness.Click(tile.getBtnDownload);
 			Assert.True(Harness.Until(() => tile.isDownload, 3000), "roulette downloaded");
 			Harness.Click(tile.getBtn);
@@ -81,6 +82,7 @@ namespace Game.Tests
 		{
 			Harness.StartToLobby();
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
+			Assert.True(Harness.Until(() => !tile.isLock), "tile open");
 			Harness.Click(tile.getBtnDownload);
 			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
 			Harness.Click(tile.getBtn);
