@@ -20,31 +20,15 @@ namespace Game.Tests
 		public static Player Pal2 { get { return Data.AddPlayer("pal002"); } }
 		public static Player NewPal { get { return Data.AddPlayer("newpal"); } }
 
-		static cs_lobby_main s_lobby;
 
-		/// <summary>The lobby, started once (with the world above) and shared while no other run replaced it.</summary>
+		/// <summary>The lobby, started afresh with the world above, so that one test's leftovers reach no other.</summary>
 		public static void Lobby()
 		{
-			if (Harness.Scene == "_Lobby" && s_lobby != null && cs_lobby_main.getInstance == s_lobby)
-			{
-				// notices and dialogs an earlier test left open are closed (the message queue shows one at a time)
-				for (int i = 0; i < 10; i++)
-				{
-					GameObject close = MessageButton("panel_message_TOTO1_OK(", "button_ok")
-						?? MessageButton("panel_message_TOTO1_OK_CANCEL", "button_no")
-						?? MessageButton("panel_message_friends_request", "button_no");
-					if (close == null) break;
-					Click(close);
-					EngineHost.RunFrames(20);
-				}
-				return;
-			}
 			Data.Clear();
 			Data.MakeFriends(Harness.Server.AccountId("guest001"), Pal.AccId);
 			Data.MakeFriends(Harness.Server.AccountId("guest001"), Pal2.AccId);
 			Data.AddPlayer("newpal");
 			Harness.StartToLobby();
-			s_lobby = cs_lobby_main.getInstance;
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.isAvaliable()), "social ready");
 			EngineHost.RunFrames(20);
 		}
