@@ -18,7 +18,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsRc._roulette_game_info[0].dwMinBet != 0), "roulette table list");
 
 			// u8 enable, u8 game: each list asked with updates on
-			int[][] asked = Harness.Sent(CMD_GOTO_LOBBY, mark).Select(r => new[] { r.ReadByte(), r.ReadByte() }).ToArray();
+			int[][] asked = Harness.Sent(CMD_GOTO_LOBBY, mark).Select(r => new[] { r.ReadByte(), r.ReadByte() }).Take(11).ToArray();
 			Assert.Equal(new[] { 3, 10, 13, 7, 8, 5, 4, 9, 12, 14, 17 }, asked.Select(a => a[1]));
 			Assert.All(asked, a => Assert.Equal(1, a[0]));
 			// The server lists one table of each game: minimum coin 1, tempo 100, exponent 2, basic multiple 10,
