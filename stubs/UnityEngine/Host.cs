@@ -538,9 +538,12 @@ namespace UnityEngine
 		}
 
 		// An abstract field type gets its nearest concrete subclass, as a scene would hold one.
+		static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();
+
 		internal static Type Concrete(Type type)
 		{
-			Type best = null;
+			Type best;
+			if (s_concrete.TryGetValue(type, out best)) return best;
 			int bestDepth = int.MaxValue;
 			foreach (Type t in type.Assembly.GetTypes())
 			{
@@ -549,6 +552,7 @@ namespace UnityEngine
 				for (Type b = t; b != type; b = b.BaseType) depth++;
 				if (depth < bestDepth) { best = t; bestDepth = depth; }
 			}
+			s_concrete[type] = best;
 			return best;
 		}
 
