@@ -109,7 +109,8 @@ namespace Start
 					Transform parent = null;
 					foreach (string name in path.Split('/'))
 					{
-						Transform found = parent == null ? (GameObject.Find(name) != null ? GameObject.Find(name).transform : null) : parent.Find(name);
+						GameObject root = parent == null ? GameObject.Find(name) : null;
+						Transform found = parent == null ? (root != null ? root.transform : null) : parent.Find(name);
 						if (found == null)
 						{
 							GameObject blank = (GameObject)UnityEngine.Object.Instantiate(EngineHost.LoadPlaceholder(name, typeof(GameObject)));
