@@ -3,107 +3,21 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The other players of a pachislot table: one info panel ("info_{n}") per other seat with the
-/// player's level and money. Players come and go through the in-game table notices; level and money
-/// follow the player-info notices.
+/// The other players of a pachislot table: one info panel per other seat with the player's level and money.
 /// </summary>
-public class cs_ngui_pachiSlot_other_menu : cs_ngui_base
+public class cs_ngui_pachiSlot_other_menu : cs_ngui_seat_other_menu
 {
-	private class menu_info
+	public cs_ngui_pachiSlot_other_menu() : base("inGame/panel_pachiSlot_other_menu")
 	{
-		public UILabel _label_level;
-		public UILabel _label_gold;
-
-		public void init()
-		{
-			_label_level.text = "0";
-			_label_gold.text = "0";
-		}
 	}
 
-	// Seat id -> info panel of that seat.
-	private Dictionary<int, menu_info> _info_buf = new Dictionary<int, menu_info>();
-
-	public cs_ngui_pachiSlot_other_menu() : base(false, false)
+	protected override cs_player_data getPlayerData(uint net_id)
 	{
-		_prefabName = "inGame/panel_pachiSlot_other_menu";
-		_pixelPerfect = false;
-
-		attachObesrvCb(InGameTableObs.Instance);
-		attachObesrvCb(PlayInfoObs.Instance);
+		return cs_main.getInstance.getCsPachiSlot.getPlayerData(net_id);
 	}
 
-	protected override void V_OnNguiBridge(Subject suject, int notify_kind, ArrayList args)
+	protected override int getSeatIdFromNetId(uint net_id)
 	{
-		cs_pachiSlot_control control = cs_main.getInstance.getCsPachiSlot;
-		if (suject.getSubjectKind() == SubjectKind.IN_GAME_TABLE)
-		{
-			if (notify_kind == InGameTableSubject.NotifyKind_JoinTable)
-			{
-				uint net_id = (uint)args[0];
-				int seat_id = (int)args[1];
-				cs_player_data player = control.getPlayerData(net_id);
-				if (player != null && _info_buf.ContainsKey(seat_id))
-				{
-					_info_buf[seat_id]._label_level.text = player.full_show_info.main_level.ToString();
-					_info_buf[seat_id]._label_gold.text = GMethod.conversionCashPoint((double)player.full_show_info.money, 3, ",");
-				}
-			}
-			else if (notify_kind == InGameTableSubject.NotifyKind_LeaveTable)
-			{
-				int seat_id = (int)args[0];
-				if (_info_buf.ContainsKey(seat_id))
-				{
-					_info_buf[seat_id].init();
-				}
-			}
-		}
-		else if (suject.getSubjectKind() == SubjectKind.PLAYER_INFO)
-		{
-			uint net_id = (uint)args[0];
-			if (net_id == cs_player_self_data.getInstance.net_id)
-			{
-				return;
-			}
-			int seat_id = control.getSeatIdFromNetId(net_id);
-			if (!_info_buf.ContainsKey(seat_id))
-			{
-				return;
-			}
-			if (notify_kind == PlayInfoSubject.NotifyKind_SetMainLevel)
-			{
-				_info_buf[seat_id]._label_level.text = args[1].ToString();
-			}
-			else if (notify_kind == PlayInfoSubject.NotifyKind_SetMoney)
-			{
-				_info_buf[seat_id]._label_gold.text = GMethod.conversionCashPoint((double)args[1], 3, ",");
-			}
-		}
-	}
-
-	protected override void V_postVisible(bool isVisible)
-	{
-		_panelGameObj.SetActive(isVisible);
-	}
-
-	/// <summary>
-	/// Gives seat seat_id the ui_index-th info panel.
-	/// </summary>
-	public void bindFromSeatID(int seat_id, int ui_index)
-	{
-		string np = string.Format("info_{0}", ui_index);
-		menu_info info = new menu_info();
-		info._label_level = bindLabel(np + "/label_level_num");
-		info._label_gold = bindLabel(np + "/label_gold_num");
-		info.init();
-		_info_buf[seat_id] = info;
-	}
-
-	/// <summary>
-	/// The full layout has no room for the other players: the panel moves off screen.
-	/// </summary>
-	public void changeMode(bool isFull)
-	{
-		_panelGameObj.transform.localPosition = isFull ? new Vector3(0, -1000, 0) : Vector3.zero;
+		return cs_main.getInstance.getCsPachiSlot.getSeatIdFromNetId(net_id);
 	}
 }
