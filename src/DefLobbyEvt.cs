@@ -6,8 +6,8 @@ public static class DefLobbyEvt
 	public const int OnDownloading = CommonNotify.DOWNLOAD_PROGRESS;
 	public const int OnFinishDownLoad = CommonNotify.DOWNLOAD_COMPLETE;
 	public const int OnLv = CommonNotify.UNLOCKED_LEVEL_OBSV_E;
-	public const int CanOpenGame = 1022;
-	public const int CheckOpenGameButton = 1023;
+	public const int CanOpenGame = LobbyTableSubject.NotifyKind_SetTableVisible;
+	public const int CheckOpenGameButton = LobbyTableSubject.NotifyKind_SetTableComingSoon;
 	public const int ACTIVITY_ON = 1024;
 	public const int OPEN_SLOTLOBBY = 1025;
 	public const int BACK_OPEN_SLOTLOBBY = 1026;

@@ -3,7 +3,7 @@
 /// </summary>
 public enum EnumPlayInfoType
 {
-	PI_UPDATE_JACKPOT_COINS = 1101,
+	PI_UPDATE_JACKPOT_COINS = PlayInfoSubject.NotifyKind_SetJackpot,
 	PI_UPDATE_SHARE_REWARD = 1102,
 	PI_UPDATE_TIME_REWARD = 1103,
 }

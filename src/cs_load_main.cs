@@ -28,9 +28,9 @@ public class cs_load_main : cs_proc_base {
   public const int LOAD_STATE_SITDOWN = 2;
   public const int LOAD_STATE_NUM = 3;
   /// <summary>
-  /// A table change inside a game sits down again at the new table.
+  /// A table change inside a game waits for the relogin's data and sits down again at the new table.
   /// </summary>
-  public const int STATE_CHANGE_SCENE = LOAD_STATE_SITDOWN;
+  public const int STATE_CHANGE_SCENE = LOAD_STATE_LOGIN_DATA;
 
   private int _cur_state = 0;
   public int _change_timer = 0;

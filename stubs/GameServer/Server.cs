@@ -32,6 +32,9 @@ namespace GameServer
 		/// <summary>Seeded random for everything the server draws.</summary>
 		public readonly Random Random;
 
+		/// <summary>Test control: this many next slot-table joins find all five seats taken (a full table).</summary>
+		public int FullTables;
+
 		public int TcpPort { get; private set; }
 		public int HttpPort { get; private set; }
 		public string DataDir { get; private set; }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,7 +9,7 @@ namespace Game.Tests
 	/// <summary>Group B: lobby, navigation and info.</summary>
 	public class LobbyTests
 	{
-		const int CMD_GOTO_LOBBY = 12, CMD_CLIENT_ACTION = 6, ACT_JOIN_GAME_BY_AREA = 5;
+		const int CMD_GOTO_LOBBY = 12, CMD_CLIENT_ACTION = 6, CMD_JACKPOT_INFO = 28, ACT_JOIN_GAME_BY_AREA = 5, ACT_GET_NEWS_LIST = 4;
 
 		// Job: Enter lobby / refresh tables
 		[Fact]
@@ -96,6 +98,135 @@ namespace Game.Tests
 			int[][] leave = Harness.Sent(CMD_CLIENT_ACTION, mark).Select(r => new[] { r.ReadShort(), r.ReadInt(), r.ReadInt() }).Where(a => a[0] == 9).ToArray();
 			Assert.Equal(new[] { 3, 0 }, leave[0].Skip(1));
 			Assert.Equal(0, (int)cs_player_self_data.getInstance.table_Info.game_id);
+		}
+
+		// Job: Open lottery / scratch / horse / bingo lobby
+		[Fact]
+		public void BingoButtonOpensTheBingoLobbyWithItsRooms()
+		{
+			Harness.StartToLobby();
+			cs_ngui_select_table lobby = cs_lobby_main.getInstance.getNguiSelectTable;
+			// lobby.xml's tenth tile: bingo, opened while bingo_info.xml has an open room
+			cs_table_info tile = lobby.btn_lobby[10];
+			Assert.True(Harness.Until(() => !tile.isLock), "bingo tile open");
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "bingo downloaded");
+			int mark = Harness.Mark();
+
+			Harness.Click(tile.getBtn);
+
+			cs_ngui_bingo_lobby rooms = cs_lobby_main.getInstance.getNguiBingoLobby;
+			Assert.True(rooms.panelGameObj.activeSelf, "bingo lobby shown");
+			Assert.False(lobby.panelGameObj.activeSelf);
+			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_GET_BINGO_INFO, mark).Any(r => r.ReadByte() == GameServer.Bingo.REQ_LOBBY_INFO)), "lobby info asked");
+			UILabel state = rooms.panelGameObj.transform.Find("button_bet_1/Label_Limit_time").GetComponent<UILabel>();
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.Group_Info.Count == GameServer.Bingo.ROOMS && state.text != ""), "rooms listed");
+		}
+
+		// Job: "Happy Pai Gow" button
+		[Fact]
+		public void HappyPaiGowButtonAsksForAGameTheClientHasNoSceneFor()
+		{
+			Harness.StartToLobby();
+			// lobby.xml's eighth tile (fivepoker) is the activity button
+			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[8];
+			Assert.True(Harness.Until(() => !tile.isLock), "tile open");
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "downloaded");
+			int mark = Harness.Mark();
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				Harness.Click(tile.getBtn);
+				Assert.True(Harness.Until(() => log.ToString().Contains("onChangeGameTable().no game id.")), "table change refused");
+			}
+			finally { Console.SetOut(console); }
+
+			GameServer.Request join = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == ACT_JOIN_GAME_BY_AREA);
+			int area = join.ReadInt();
+			Assert.Equal(DefGameType.HAPPY_PAI_GOW, area >> 16);
+			Assert.Equal(1, area & 0xFF);
+			Assert.Equal("_Lobby", Harness.Scene);
+			Assert.Equal(0, (int)cs_player_self_data.getInstance.table_Info.game_id);
+		}
+
+		// Job: Try another room (table full)
+		[Fact]
+		public void FullSlotTableTriesAnotherRoomAndSits()
+		{
+			Harness.StartToLobby();
+			Harness.Server.FullTables = 1;
+			int mark = Harness.Mark();
+
+			Harness.JoinGame(3, 1, "_InGame");
+
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGc.isSitDown, 3000), "seated");
+			Assert.Equal(0, Harness.Server.FullTables);
+			int[] other = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark).Select(r => new[] { r.ReadShort(), r.ReadInt() }), a => a[0] == GameServer.Act.JoinOtherGame);
+			Assert.Equal(51, other[1]);
+			Assert.False(cs_main.getInstance.getCsGc.isChangeRoom);
+		}
+
+		// Job: Visit a friend's table
+		[Fact]
+		public void JoinButtonOfAFriendAtRouletteVisitsTheFriendsTable()
+		{
+			SocialWorld.Data.Clear();
+			GameServer.Player pal = SocialWorld.Pal;
+			pal.GameId = 5;
+			pal.PlayAreaId = 0x1001;
+			SocialWorld.Data.MakeFriends(SocialWorld.Me, pal.AccId);
+			Harness.StartToLobby();
+			Transform page = SocialWorld.Obj(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/panel_friend/sns_page_0").transform;
+			Func<Transform> join = () => page.Cast<Transform>().Where(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("pal001")).Select(r => r.Find("button_join")).FirstOrDefault();
+			Assert.True(Harness.Until(() => join() != null && join().GetComponent<UIButton>().isEnabled), "friend at a table");
+			int mark = Harness.Mark();
+
+			SocialWorld.ClickRow(join());
+
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameRoulette", 6000), "roulette scene, now " + Harness.Scene);
+			Assert.Equal(pal.AccId, Assert.Single(Harness.Sent(GameServer.Cmd.VisitFriendGame, mark)).ReadUInt());
+			// the friend's table (the stand-in numbers tables game × 1000 + bet)
+			Assert.Equal(5001u, cs_player_self_data.getInstance.table_Info.game_table_id);
+		}
+
+		// Job: See jackpots
+		[Fact]
+		public void LobbyJackpotCounterShowsTheServersJackpot()
+		{
+			int mark = Harness.Mark();
+			Harness.StartToLobby();
+			// The (unshipped) top bar prefab: the counter's text the scroll counts up from, and the lottery
+			// jackpot sign off (on, the counter shows the lottery's jackpot instead).
+			Transform bar = cs_lobby_main.getInstance.getNguiTopBar.panelGameObj.transform;
+			UILabel jp = bar.Find("label_jp_num").GetComponent<cs_scroll_value>()._targetLable;
+			jp.text = "0";
+			bar.Find("jp_lottery").gameObject.SetActive(false);
+			double shown = 0;
+			Assert.True(Harness.Until(() => double.TryParse(jp.text.Replace(",", ""), out shown) && shown >= GameServer.LobbyHandlers.JACKPOT_BASE), "jackpot shown, now " + jp.text);
+			Assert.InRange(shown, GameServer.LobbyHandlers.JACKPOT_BASE, GameServer.LobbyHandlers.JACKPOT_BASE + 100000);
+			// u8 game (slots), u8 jackpot handle (the player's locale)
+			GameServer.Request ask = Harness.Sent(CMD_JACKPOT_INFO, mark).First();
+			Assert.Equal(3, ask.ReadByte());
+			Assert.Equal(cs_player_self_data.getInstance.GET_LOCALE_TEMPO(), ask.ReadByte());
+		}
+
+		// Job: Read news
+		[Fact]
+		public void LobbyNewsBannerShowsTheServersNewsItem()
+		{
+			int mark = Harness.Mark();
+			Harness.StartToLobby();
+			cs_ngui_news news = cs_lobby_main.getInstance.getNguiNews;
+			Assert.True(Harness.Until(() => news.panelGameObj.activeSelf), "news shown");
+
+			GameServer.Request ask = Harness.Sent(CMD_CLIENT_ACTION, mark).First(r => r.ReadShort() == ACT_GET_NEWS_LIST);
+			Assert.Equal(1, ask.ReadInt());
+			// data/server/news.xml's first item: an announcement (area 3) "lucky777,1500000"
+			Assert.Equal("lucky777", news.panelGameObj.transform.Find("NewsButton/NameLabel").GetComponent<UILabel>().text);
+			Assert.Equal("1,500,000", news.panelGameObj.transform.Find("NewsButton/NumLabel").GetComponent<UILabel>().text);
 		}
 	}
 }

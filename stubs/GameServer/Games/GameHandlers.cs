@@ -29,6 +29,7 @@ namespace GameServer
 			HorseRacing.Register(server);
 			Rewards.Register(server);
 			Social.Register(server);
+			Visit.Register(server);
 		}
 
 		/// <summary>Registers a handler of packet 18 for (game, sub command).</summary>

@@ -214,15 +214,22 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free), the bets,
-		/// u8 machine count (one a seat), per machine u8 layout size + symbols; nine-square then adds
-		/// per machine u8 star, u8 bell.
+		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free; all taken
+		/// while Server.FullTables counts down), the bets, u8 machine count (one a seat), per machine
+		/// u8 layout size + symbols; nine-square then adds per machine u8 star, u8 bell.
 		/// </summary>
 		private static void SendJoin(Session s, int game)
 		{
 			Reply m = GameHandlers.Ctrl(game, PRT_JOIN_GAME_RESPONSE).Byte(BETS.Length).Byte(BETS.Length);
+			bool full;
+			lock (s.Server)
+			{
+				full = s.Server.FullTables > 0;
+				if (full)
+					s.Server.FullTables--;
+			}
 			for (int i = 0; i < 5; i++)
-				m.UInt(0);
+				m.UInt(full ? s.Server.NewNetId() : 0);
 			foreach (uint bet in BETS)
 				m.UInt(bet);
 			m.Byte(5);

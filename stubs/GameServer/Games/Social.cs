@@ -87,7 +87,7 @@ namespace GameServer
 			ClubReplies.Register(server);
 
 			// Client actions net's handlers don't already answer.
-			AddAction(server, ACT_GET_NEWS_LIST, (s, a, b) => s.Send(new Reply(PRT_UPDATE_NEWS).Short(0)));
+			AddAction(server, ACT_GET_NEWS_LIST, News.OnGetList);
 			AddAction(server, ACT_DAILY_QUEST_DATA, OnDailyQuests);
 			AddAction(server, ACT_PLAY_BONUS_GET, (s, a, b) =>
 			{

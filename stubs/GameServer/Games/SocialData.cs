@@ -12,6 +12,9 @@ namespace GameServer
 		public string Account;
 		public int WebType;
 		public double Money = LoginHandlers.START_MONEY;
+		/// <summary>The table a player without a connection sits at (set by a test): game 0 = none, play area.</summary>
+		public int GameId;
+		public int PlayAreaId;
 	}
 
 	/// <summary>A gift waiting in a player's box (cs_gift_recv_data's fields).</summary>
@@ -276,6 +279,8 @@ namespace GameServer
 			Session s = null;
 			lock (this)
 				if (p != null) Online.TryGetValue(p.AccId, out s);
+			if (s == null && p != null && p.GameId != 0)
+				return m.UInt((uint)(p.GameId * 1000 + (p.PlayAreaId & 0xFF))).Byte(p.GameId).Byte(p.PlayAreaId).Byte(0).Byte(0).Byte(0).Short(0).Byte(0);
 			if (s == null)
 				return m.UInt(uint.MaxValue).Byte(0).Byte(0).Byte(0).Byte(0).Byte(0).Short(0).Byte(0);
 			return m.UInt(s.GameTableId).Byte(s.GameId).Byte(s.PlayAreaId).Byte(0).Byte(0).Byte(0).Short(0).Byte(0);
