@@ -1,3 +1,5 @@
+using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +48,59 @@ namespace Game.Tests
 			Assert.Equal(control.ResultData.OddsType % 4 - 1 + 15, cs_mario_main.getInstance.getNguiMarioMenu.leftOdd);
 			Assert.Equal(control.ResultData.OddsType / 4 - 1 + 15, cs_mario_main.getInstance.getNguiMarioMenu.rightOdd);
 		}
+
+		// Job: Mario gamble
+		[Fact]
+		public void MarioGambleDoublesTheLightsWinAndCollectsIt()
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(7, 1, "_InGameMario");
+			cs_mario_control control = cs_main.getInstance.getCsMc;
+			Transform menu = GameObject.Find(UI_ANCHOR + "panel_mario_menu(Clone)").transform;
+			GameObject spin = menu.Find("menu_button_3/button_spin").gameObject;
+			// the prefab's gamble button carries a UIButton, so the menu disables it rather than hiding it:
+			// the blank gets its UIButton and is shown again as the prefab's would be
+			UIButton gamble = menu.Find("menu_button_1/button_gamble").GetComponent<UIButton>();
+			gamble.gameObject.SetActive(true);
+
+			// the gamble follows a win: spin until the light stops on a staked lamp (most are)
+			for (int i = 0; i < 10; i++)
+			{
+				int spinMark = Harness.Mark();
+				Harness.Click(spin);
+				Assert.True(Harness.Until(() => Harness.Sent(18, spinMark).Any(r => r.ReadByte() == 7 && r.ReadShort() == 5) && !control.isSpin), "spin " + i);
+				if (gamble.isEnabled) break;
+			}
+			Assert.True(gamble.isEnabled, "a win offers the gamble");
+			Mario.NextGambleWins = true;
+			int mark = Harness.Mark();
+			Harness.Click(gamble.gameObject);
+			Assert.True(Harness.Until(() => GameObject.Find("panel_slot_gamble(Clone)") != null && GameObject.Find("panel_slot_gamble(Clone)").activeInHierarchy), "gamble screen");
+			Transform panel = GameObject.Find("panel_slot_gamble(Clone)").transform;
+			GameObject angel = panel.Find("button_angel").gameObject, collect = panel.Find("button_collect").gameObject;
+			Assert.True(Harness.Until(() => angel.activeInHierarchy), "pick offered");
+			// the light's win is the bank at stake, twice it to be won
+			double won = Number(panel.Find("label_bank").GetComponent<UILabel>());
+			Assert.True(won > 0, "the win in the bank");
+			Assert.Equal(won * 2, Number(panel.Find("label_double").GetComponent<UILabel>()));
+			Harness.Until(() => false, 5);    // the screen's first frame
+			Harness.Click(angel);
+			Assert.True(Harness.Until(() => collect.activeInHierarchy), "won, collect offered");
+			Harness.Click(collect);
+			Assert.True(Harness.Until(() => !panel.gameObject.activeInHierarchy && Harness.Sent(18, mark).Any(r => r.ReadByte() == 7 && r.ReadShort() == 9)), "collected, the gamble over");
+
+			Assert.Equal(won * 2, cs_mario_main.getInstance.getNguiGambel.Bank);
+			// SendGambleOpen [6], SendGambleSelect [7] (u8 the angel, f64 0), SendGambleGet [8] (f64 the bank), SendGambleEnd [9]
+			Assert.Equal(new[] { 6, 7, 8, 9 }, Harness.Sent(18, mark).Where(r => r.ReadByte() == 7).Select(r => r.ReadShort()));
+			Request pick = Harness.Sent(18, mark).Single(r => r.ReadByte() == 7 && r.ReadShort() == 7);
+			Assert.Equal(1, pick.ReadByte());
+			Request get = Harness.Sent(18, mark).Single(r => r.ReadByte() == 7 && r.ReadShort() == 8);
+			Assert.Equal(won * 2, get.ReadDouble());
+		}
+
+
+		/// <summary>A money label's number ("2,500" is 2500; not yet shown is 0).</summary>
+		static double Number(UILabel label) { double n; return double.TryParse(label.text.Replace(",", ""), out n) ? n : 0; }
 
 		// Job: Nine-square (fruit/Sherlock) slot, stop reels, fever
 		[Fact]

@@ -186,6 +186,34 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>Group H: sitting down at a slot machine, from the lobby.</summary>
+	public class SlotSitTests
+	{
+		// Job: Sit at slot machine
+		[Fact]
+		public void LoadingSitsAtTheFirstFreeSeatBeforeTheSlotSceneOpens()
+		{
+			Harness.StartToLobby();
+			int mark = Harness.Mark();
+
+			Harness.JoinGame(3, 1, "_InGame");
+
+			// the loading scene asks to join the game (sub 1, action 2); the join reply's free seats
+			// make the control ask for the first one (action 1, seat 0)
+			int[][] actions = Harness.Sent(18, mark).Where(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION)
+				.Select(r => new[] { r.ReadShort(), r.ReadInt() }).ToArray();
+			Assert.Equal(new[] { Slots.ACT_JOIN_GAME, Slots.ACT_BUYIN_AND_SITDOWN }, actions.Select(a => a[0]).Take(2));
+			Assert.Equal(0, actions[1][1]);
+			cs_game_control control = cs_main.getInstance.getCsGc;
+			Assert.True(control.isSitDown);
+			Assert.Equal(0, cs_player_self_data.getInstance.SeatID);
+			Assert.Equal(cs_player_self_data.getInstance.net_id, control.getNetIdFromSeatId[0]);
+			Assert.Equal(Slots.BETS, control.getMachineConfig.bet_buffer);
+			// the player's own machine is the one in front (slot_game_0)
+			Assert.NotNull(GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>());
+		}
+	}
+
 	/// <summary>The Fortune machine (slot 84) at the slot table, joined once.</summary>
 	public sealed class FortuneSlotSession
 	{

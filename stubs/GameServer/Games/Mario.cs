@@ -3,7 +3,9 @@ namespace GameServer
 {
 	/// <summary>
 	/// Little Mary (cs_net_sender_mario → cs_mario_control): table info, sit down, a spin whose
-	/// light stops on a seeded random lamp with no prize, and the gamble open/select/get/end.
+	/// light stops on a seeded random lamp, paid at the light's end (the stake on the lamp's icon
+	/// times its odds times the bet; icons past the nine stakes pay nothing), and the gamble
+	/// open/select/get/end on that win.
 	/// </summary>
 	public static class Mario
 	{
@@ -37,10 +39,14 @@ namespace GameServer
 		public const int ODDS = 11;
 		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
 
+		/// <summary>Whether the next gamble wins (one gamble; the seeded draw decides otherwise).</summary>
+		public static bool? NextGambleWins;
+
 		private sealed class State
 		{
 			public int Seat;
 			public double Bank;
+			public double Win;
 		}
 
 		public static void Register(Server server)
@@ -49,7 +55,7 @@ namespace GameServer
 			GameHandlers.On(server, GAME, CMD_TRY_SIT_DOWN, OnSitDown);
 			GameHandlers.On(server, GAME, CMD_TRY_STAND_UP, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_STAND_UP)));
 			GameHandlers.On(server, GAME, CMD_ON_SPIN, OnSpin);
-			GameHandlers.On(server, GAME, CMD_ON_SPIN_END, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_STATE_WAIT)));
+			GameHandlers.On(server, GAME, CMD_ON_SPIN_END, OnSpinEnd);
 			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_OPEN, OnGambleOpen);
 			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_SELECT, OnGambleSelect);
 			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_GET, OnGambleGet);
@@ -89,44 +95,60 @@ namespace GameServer
 
 		/// <summary>
 		/// u32 bet, 9 line bytes, u8 auto → SPIN_NOTHING (u8 lamp, u8 odds type, u16 show seed,
-		/// 3 slot icons), then SPIN_END (u8 can gamble, u8 flag).
+		/// 3 slot icons). The lamp's icon (OnInitInfo: lamp % ODDS) pays its stake × its odds × the bet.
 		/// </summary>
 		private static void OnSpin(Session s, Request r)
 		{
-			r.ReadUInt();
+			State st = GameHandlers.State<State>(s);
+			uint bet = r.ReadUInt();
+			int[] stakes = new int[9];
+			for (int i = 0; i < 9; i++)
+				stakes[i] = r.ReadByte();
+			int lamp = GameHandlers.Next(s, 0, LAMPS), icon = lamp % ODDS;
+			st.Win = icon < stakes.Length ? (double)bet * stakes[icon] * (icon + 1) * 2 : 0;
 			Reply m = GameHandlers.Ctrl(GAME, PRT_SPIN_NOTHING)
-				.Byte(GameHandlers.Next(s, 0, LAMPS))
+				.Byte(lamp)
 				.Byte(0)
 				.Short(GameHandlers.Next(s, 0, 0x8000));
 			for (int i = 0; i < 3; i++)
 				m.Byte(GameHandlers.Next(s, 0, 8));
 			s.Send(m);
-			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_END).Byte(0).Byte(0));
 		}
 
-		// → f64 the most the gamble can win (nothing was won)
+		// u8 stop lamp, u8 left odds, u8 right odds → GET_MONEY (f64 win, u8 big-win page), then
+		// SPIN_END (u8 can gamble: a win, u8 flag)
+		private static void OnSpinEnd(Session s, Request r)
+		{
+			State st = GameHandlers.State<State>(s);
+			st.Bank = st.Win;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(st.Win).Byte(0));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_END).Byte(st.Win > 0 ? 1 : 0).Byte(0));
+		}
+
+		// → f64 the win the gamble stakes
 		private static void OnGambleOpen(Session s, Request r)
 		{
 			s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_OPEN).Double(GameHandlers.State<State>(s).Bank));
 		}
 
-		// u8 item, f64 money → u8 result code (2 lost, 3 won), f64 money
+		// u8 item, f64 money (the client sends 0) → u8 result code (2 lost, 3 won), f64 the bank
 		private static void OnGambleSelect(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
 			r.ReadByte();
-			double money = r.ReadDouble();
-			bool win = GameHandlers.Next(s, 0, 2) == 1;
-			st.Bank = win ? money * 2 : 0;
+			bool win = NextGambleWins ?? GameHandlers.Next(s, 0, 2) == 1;
+			NextGambleWins = null;
+			st.Bank = win ? st.Bank * 2 : 0;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_RESULT).Byte(win ? 3 : 2).Double(st.Bank));
 		}
 
-		// f64 money → f64 money, u8 page
+		// f64 money → f64 the bank paid, u8 page
 		private static void OnGambleGet(Session s, Request r)
 		{
-			double money = r.ReadDouble();
-			GameHandlers.State<State>(s).Bank = 0;
-			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(money).Byte(0));
+			State st = GameHandlers.State<State>(s);
+			r.ReadDouble();
+			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(st.Bank).Byte(0));
+			st.Bank = 0;
 		}
 	}
 }
