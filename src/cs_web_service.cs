@@ -139,7 +139,8 @@ public class cs_web_service : MonoBehaviour
 
 	private IEnumerator requestFacebookBind()
 	{
-		string query = facebookQuery() + "&account=" + WWW_escape(cs_player_self_data.getInstance.UID);
+		string query = facebookQuery() + "&account=" + WWW_escape(cs_player_self_data.getInstance.UID)
+			+ "&bind_token=" + cs_player_self_data.getInstance.BindToken;
 		JsonData answer = null;
 		using (UnityWebRequest www = UnityWebRequest.Get(webServiceUrl(ROUTE_FACEBOOK_BIND, query)))
 		{

@@ -36,10 +36,20 @@ namespace GameServer
 		public int FullTables;
 
 		public int TcpPort { get; private set; }
+		/// <summary>A second game server port on 127.0.0.1 with the same replies (the server a player is moved to).</summary>
+		public int OtherTcpPort { get; private set; }
 		public int HttpPort { get; private set; }
 		public string DataDir { get; private set; }
 
+		/// <summary>Set by a test: accounts whose next login is their first (asked for a name, sent to the new-player start).</summary>
+		public readonly HashSet<string> NewPlayers = new HashSet<string>();
+		/// <summary>Set by a test: accounts told at login that they may pick a new name (one rename).</summary>
+		public readonly HashSet<string> MayRename = new HashSet<string>();
+		/// <summary>Set by a test: a join into a game moves the player to the other game server port.</summary>
+		public bool MoveAcrossServers;
+
 		private TcpListener _listener;
+		private TcpListener _otherListener;
 		private WebServer _web;
 		private readonly List<Session> _sessions = new List<Session>();
 		private readonly Dictionary<string, string> _authCodes = new Dictionary<string, string>();
@@ -67,18 +77,24 @@ namespace GameServer
 			_listener = new TcpListener(IPAddress.Loopback, tcpPort);
 			_listener.Start();
 			TcpPort = ((IPEndPoint)_listener.LocalEndpoint).Port;
+			_otherListener = new TcpListener(IPAddress.Loopback, 0);
+			_otherListener.Start();
+			OtherTcpPort = ((IPEndPoint)_otherListener.LocalEndpoint).Port;
 
 			_web = new WebServer(this);
 			HttpPort = _web.Start(httpPort);
 
-			Thread t = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer.accept" };
+			Thread t = new Thread(() => AcceptLoop(_listener)) { IsBackground = true, Name = "GameServer.accept" };
 			t.Start();
+			Thread other = new Thread(() => AcceptLoop(_otherListener)) { IsBackground = true, Name = "GameServer.accept" };
+			other.Start();
 			Log(string.Format("game server on 127.0.0.1:{0}, web on http://127.0.0.1:{1}/ (data {2})", TcpPort, HttpPort, dataDir));
 		}
 
 		public void Stop()
 		{
 			try { _listener?.Stop(); } catch (Exception) { }
+			try { _otherListener?.Stop(); } catch (Exception) { }
 			_web?.Stop();
 			Session[] sessions;
 			lock (_sessions) sessions = _sessions.ToArray();
@@ -149,12 +165,12 @@ namespace GameServer
 			lock (_sessions) _sessions.Remove(session);
 		}
 
-		private void AcceptLoop()
+		private void AcceptLoop(TcpListener listener)
 		{
 			while (true)
 			{
 				TcpClient client;
-				try { client = _listener.AcceptTcpClient(); }
+				try { client = listener.AcceptTcpClient(); }
 				catch (Exception) { return; }
 
 				byte[] key = new byte[8];

@@ -14,6 +14,8 @@ namespace GameServer
 	public sealed class Session
 	{
 		public readonly Server Server;
+		/// <summary>The server port the client reached (Server.TcpPort or Server.OtherTcpPort).</summary>
+		public readonly int Port;
 		private readonly TcpClient _client;
 		private readonly NetworkStream _stream;
 		private readonly object _sendLock = new object();
@@ -37,6 +39,7 @@ namespace GameServer
 			_client = client;
 			_client.NoDelay = true;
 			_stream = client.GetStream();
+			Port = ((System.Net.IPEndPoint)client.Client.LocalEndPoint).Port;
 			_key = key;
 			_recvKey = new RollingKey(key, 1);
 			_sendKey = new RollingKey(key, 2);

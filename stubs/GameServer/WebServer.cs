@@ -11,7 +11,7 @@ namespace GameServer
 {
 	/// <summary>
 	/// GET /login?route=console|external&amp;account=A, ?route=facebook&amp;uid=U&amp;token=T: the login answer
-	/// {"result","ip","port","uid","auth","patch_url"}; ?route=bind: {"result","uid"}; ?route=report|gather:
+	/// {"result","ip","port","uid","auth","patch_url"}; ?route=bind&amp;uid=U&amp;token=T&amp;account=A&amp;bind_token=B (B the game server's bind token of A): {"result","uid"}; ?route=report|gather:
 	/// a small page. GET /patch/PATH: the file DataDir/patch/PATH.
 	/// </summary>
 	public sealed class WebServer
@@ -90,8 +90,10 @@ namespace GameServer
 			string account = null;
 			if (route == "console" || route == "external")
 				account = Get(q, "account");
-			else if (route == "facebook" || route == "bind")
+			else if (route == "facebook")
 				account = string.IsNullOrEmpty(Get(q, "token")) ? null : Get(q, "uid");
+			else if (route == "bind")
+				account = string.IsNullOrEmpty(Get(q, "token")) || !Account.CheckBindToken(_server, Get(q, "account"), Get(q, "bind_token")) ? null : Get(q, "uid");
 			else if (route == "report" || route == "gather")
 			{
 				Respond(stream, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><body>" + route + "</body></html>"));

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,9 @@ namespace Game.Tests
 	/// <summary>Group A: session and account.</summary>
 	public class SessionTests
 	{
-		const int CMD_LOGIN_FROM = 2, CMD_LOGIN_FROM_EXTERNAL = 3, CMD_START_PLAYING = 4;
+		const int CMD_LOGIN_FROM = 2, CMD_LOGIN_FROM_EXTERNAL = 3, CMD_START_PLAYING = 4, CMD_CLIENT_ACTION = 6,
+			CMD_STRING_ACTION = 23, CMD_GET_BIND_TOKEN = 29, CMD_FREE_FITTING_ROOM = 32;
+		const int WEB_TYPE_FACEBOOK = 0;  // DefLoginType.LOGIN_WEB_TYPE_FACEBOOK
 
 		/// <summary>The label of the message window on screen.</summary>
 		static string MessageText()
@@ -139,6 +142,124 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
 			GameServer.Request login = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
 			Assert.Equal(1, login.ReadShort());
+			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
+		}
+
+		// Job: First-time character / name
+		[Fact]
+		public void FirstLoginGivesTheDefaultNameAndStartsInTheFirstSlot()
+		{
+			GameServer.Server server = Harness.Server;
+			lock (server.NewPlayers) server.NewPlayers.Add("guest001");
+			int mark = Harness.Mark();
+			try
+			{
+				Harness.StartToLogin();
+				Harness.Click("button_guest");
+
+				Assert.True(Harness.Until(() => Harness.Scene == "_SimpleNewChar", 6000), "new player scene, now " + Harness.Scene);
+				Assert.True(Harness.Until(() => Harness.Scene == "_InGameClassic", 6000), "first slot, now " + Harness.Scene);
+			}
+			finally { lock (server.NewPlayers) server.NewPlayers.Remove("guest001"); }
+			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
+			Assert.Equal(1, name.ReadShort());
+			name.ReadString();
+			Assert.Equal("Guest", name.Strings()[0]);
+			Assert.Single(Harness.Sent(CMD_FREE_FITTING_ROOM, mark));
+			GameServer.Request join = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == 5);
+			int area = join.ReadInt();
+			Assert.Equal(cs_xml_data.getInstance.getBetID(7), area & 0xFF);
+			Assert.Equal((int)cs_player_self_data.getInstance.table_Info.game_id, area >> 16);
+			Assert.False(cs_main.getInstance.isNewChar);
+		}
+
+		// Job: Rename / choose avatar
+		[Fact]
+		public void RenameFromOwnProfileSendsTheNameAndPicture()
+		{
+			GameServer.Server server = Harness.Server;
+			lock (server.MayRename) server.MayRename.Add("guest001");
+			try { Harness.StartToLobby(); }
+			finally { lock (server.MayRename) server.MayRename.Remove("guest001"); }
+			cs_lobby_main lobby = cs_lobby_main.getInstance;
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.CanRename), "rename allowed");
+			int mark = Harness.Mark();
+
+			Harness.Click(Child(lobby.getNguiTopBar, "button_face"));
+			cs_ngui_player_info info = lobby.getNguiPlayerInfo;
+			Assert.True(Harness.Until(() => info.visible && Child(info, "object_profile").activeSelf), "own profile");
+			UILabel profileName = Child(info, "object_profile/label_name").GetComponent<UILabel>();
+			GameObject renameButton = Child(info, "object_profile/button_rename");
+			Assert.Equal("guest001", profileName.text);
+			Assert.True(renameButton.activeSelf);
+			Harness.Click(renameButton);
+			Assert.True(Harness.Until(() => lobby.getNguiRename.visible), "rename window");
+			EngineHost.RunFrames(2);
+			// The offered random name may be longer than the 12 letters allowed: the user types one.
+			GameObject nameInput = Child(lobby.getNguiRename, "label_name");
+			nameInput.GetComponent<UIInput>().value = "Tester";
+			UICamera.Notify(nameInput, "OnSubmit", null);
+			Harness.Click(Child(lobby.getNguiRename, "panel_face/button_reroll"));
+			Harness.Click(Child(lobby.getNguiRename, "button_ok"));
+
+			Assert.Equal("Tester", cs_player_self_data.getInstance.full_show_info.nickname);
+			Assert.Equal("Tester", profileName.text);
+			Assert.False(lobby.getNguiRename.visible);
+			Assert.False(cs_player_self_data.getInstance.CanRename);
+			Assert.True(Harness.Until(() => Harness.Sent(CMD_CLIENT_ACTION, mark).Any(r => r.ReadShort() == 43)), "picture sent");
+			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
+			Assert.Equal(2, name.ReadShort());
+			name.ReadString();
+			Assert.Equal("Tester", name.Strings()[0]);
+			GameServer.Request image = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == 43);
+			Assert.Equal(cs_player_self_data.getInstance.full_show_info.profileImage, image.ReadInt());
+		}
+
+		// Job: Bind guest account to Facebook
+		[Fact]
+		public void BindFacebookLinksTheGuestToTheFacebookUser()
+		{
+			Facebook.Unity.FB.StandInUserId = cs_setting_file.getString("facebook_user_id");
+			Facebook.Unity.FB.StandInToken = cs_setting_file.getString("facebook_token");
+			Harness.StartToLobby();
+			Assert.Equal("guest001", cs_player_self_data.getInstance.UID);
+			int mark = Harness.Mark();
+
+			Harness.Click(Child(cs_lobby_main.getInstance.getNguiTopBar, "sub_menu_set/button_BindFB"));
+
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.UID == "100000000000001"), "bound, UID " + cs_player_self_data.getInstance.UID);
+			Assert.Single(Harness.Sent(CMD_GET_BIND_TOKEN, mark));
+			Assert.NotEqual(0, cs_player_self_data.getInstance.BindToken);
+			Assert.Equal(WEB_TYPE_FACEBOOK, cs_player_self_data.getInstance.WebType);
+			Assert.Equal(WEB_TYPE_FACEBOOK, cs_main.getInstance.getReConnectData.lastLoginMode);
+		}
+
+		// Job: Server move / cross-server
+		[Fact]
+		public void JoinOnAnotherServerMovesTheConnectionThere()
+		{
+			GameServer.Server server = Harness.Server;
+			Harness.StartToLobby();
+			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
+			Assert.True(Harness.Until(() => !tile.isLock), "machine open");
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
+			int mark = Harness.Mark();
+			server.MoveAcrossServers = true;
+			try
+			{
+				Harness.Click(tile.getBtn);
+
+				Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
+			}
+			finally { server.MoveAcrossServers = false; }
+			GameServer.Request login = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
+			Assert.Equal(1, login.ReadShort());
+			Assert.Equal("guest001", LoginStrings(login)[0]);
+			Assert.Single(Harness.Sent(CMD_START_PLAYING, mark));
+			var sessions = (System.Collections.Generic.List<GameServer.Session>)typeof(GameServer.Server)
+				.GetField("_sessions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server);
+			lock (sessions) Assert.Contains(sessions, s => s.Port == server.OtherTcpPort && s.LoggedIn && s.Account == "guest001");
 			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
 		}
 	}

@@ -30,6 +30,7 @@ namespace GameServer
 			Rewards.Register(server);
 			Social.Register(server);
 			Visit.Register(server);
+			Account.Register(server);
 		}
 
 		/// <summary>Registers a handler of packet 18 for (game, sub command).</summary>

@@ -1,0 +1,195 @@
+// Stand-in for the game server: the account's first login, its name and picture, the player profile, the Facebook bind token and the move to another game server.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Text;
+
+namespace GameServer
+{
+	/// <summary>
+	/// A new player (Server.NewPlayers) is asked for a name and sent to the new-player start at its
+	/// first login; a player with a rename (Server.MayRename) is told so at login; the names and
+	/// pictures players pick (string action 1/2, client action 43) are kept and shown in the profile
+	/// the client asks for (client action 90); a bind token is handed out for the Facebook bind (and
+	/// checked by the login web service); with Server.MoveAcrossServers a join into a game moves the
+	/// player to the other of the two game server ports with a fresh auth code.
+	/// </summary>
+	public static class Account
+	{
+		// Client commands (src/ProtocolController.cs ProtocolSend)
+		public const int CMD_STRING_ACTION = 23;
+		public const int CMD_GET_BIND_TOKEN = 29;
+		// Server messages (ProtocolRecv)
+		public const int PRT_REQUEST_PLAYERINFO = 16;
+		public const int PRT_GET_BIND_TOKEN = 39;
+		// REQUIRE codes (src/DefReqType.cs): need a nickname, the proc to enter first, may rename
+		public const int REQ_NEED_NICKNAME = 3;
+		public const int REQ_ENTER_PROC = 5;
+		public const int REQ_RENAME = 24;
+		// src/cs_proc_base.cs PROC_BEATY_SALON: the new-player start
+		public const int PROC_BEATY_SALON = 1;
+		// String action types (cs_main.onRequire CMD_NICKNAME, cs_lobby_main.RenamePostProcess)
+		public const int STR_NICKNAME = 1;
+		public const int STR_RENAME = 2;
+		// Client actions: the profile picture (RenamePostProcess), view a player (src/OWN_EVENT.cs)
+		public const int ACT_PROFILE_IMAGE = 43;
+		public const int ACT_VIEW_PLAYER_INFO = 90;
+		public const int VIEW_PROFILE = 1;
+
+		/// <summary>What an account picked: its nickname and profile picture; the bind token handed out.</summary>
+		private sealed class Picked
+		{
+			public string Nickname;
+			public int ProfileImage;
+			public long BindToken;
+		}
+
+		private static readonly ConditionalWeakTable<Server, Dictionary<string, Picked>> _picked =
+			new ConditionalWeakTable<Server, Dictionary<string, Picked>>();
+
+		private static Picked Of(Server server, string account)
+		{
+			Dictionary<string, Picked> all = _picked.GetValue(server, _ => new Dictionary<string, Picked>());
+			lock (all)
+			{
+				Picked p;
+				if (!all.TryGetValue(account, out p))
+				{
+					p = new Picked { Nickname = account };
+					all[account] = p;
+				}
+				return p;
+			}
+		}
+
+		public static void Register(Server server)
+		{
+			Handler login = server.Commands[Cmd.StartPlaying];
+			server.Commands[Cmd.StartPlaying] = (s, r) =>
+			{
+				if (s.LoggedIn)
+				{
+					bool first, rename;
+					lock (server.NewPlayers) first = server.NewPlayers.Remove(s.Account);
+					lock (server.MayRename) rename = server.MayRename.Contains(s.Account);
+					if (first)
+					{
+						s.SendRequire(REQ_NEED_NICKNAME, 0, 0);
+						s.SendRequire(REQ_ENTER_PROC, PROC_BEATY_SALON, 0);
+					}
+					if (rename)
+						s.SendRequire(REQ_RENAME, 0, 0);
+				}
+				login(s, r);
+			};
+			server.Commands[CMD_STRING_ACTION] = OnStringAction;
+			server.Commands[CMD_GET_BIND_TOKEN] = OnGetBindToken;
+			server.ClientActions[ACT_PROFILE_IMAGE] = (s, a, b) => { lock (_picked) Of(s.Server, s.Account).ProfileImage = a; };
+			server.ClientActions[ACT_VIEW_PLAYER_INFO] = OnViewPlayerInfo;
+
+			ActionHandler join = server.ClientActions[Act.JoinGameByArea];
+			server.ClientActions[Act.JoinGameByArea] = (s, a, b) =>
+			{
+				if (server.MoveAcrossServers && (a >> 16) != 0)
+					MoveToOtherServer(s, a >> 16, a & 0xFFFF);
+				else
+					join(s, a, b);
+			};
+		}
+
+		// i16 type, str text: the name picked at the first login (1) or a rename (2)
+		private static void OnStringAction(Session s, Request r)
+		{
+			int type = r.ReadShort();
+			r.ReadString();
+			string text = r.Strings()[0];
+			if (!s.LoggedIn || (type != STR_NICKNAME && type != STR_RENAME))
+				return;
+			lock (_picked) Of(s.Server, s.Account).Nickname = text;
+			if (type == STR_RENAME)
+				lock (s.Server.MayRename) s.Server.MayRename.Remove(s.Account);
+		}
+
+		// u8 ack (0 = ok), i64 token
+		private static void OnGetBindToken(Session s, Request r)
+		{
+			if (!s.LoggedIn)
+				return;
+			long token;
+			lock (s.Server.Random) token = s.Server.Random.NextInt64(1, long.MaxValue);
+			lock (_picked) Of(s.Server, s.Account).BindToken = token;
+			s.Send(new Reply(PRT_GET_BIND_TOKEN).Byte(0).Bytes(System.BitConverter.GetBytes(token)));
+		}
+
+		/// <summary>Whether the token is the one last handed out to the account for its bind.</summary>
+		public static bool CheckBindToken(Server server, string account, string token)
+		{
+			if (string.IsNullOrEmpty(account))
+				return false;
+			lock (_picked)
+			{
+				long t = Of(server, account).BindToken;
+				return t != 0 && t.ToString() == token;
+			}
+		}
+
+		// a = account id, b = 1 (profile): the player's full show info, web UID and nickname
+		private static void OnViewPlayerInfo(Session s, int a, int b)
+		{
+			if (b != VIEW_PROFILE)
+				return;
+			Player p = SocialData.Of(s.Server).Find((uint)a);
+			if (p == null)
+			{
+				s.Server.Log("player info: no player " + a);
+				return;
+			}
+			string nickname;
+			int image;
+			lock (_picked)
+			{
+				Picked picked = Of(s.Server, p.Account);
+				nickname = picked.Nickname;
+				image = picked.ProfileImage;
+			}
+			byte[] uid = Encoding.UTF8.GetBytes(p.Account);
+			byte[] nick = Encoding.UTF8.GetBytes(nickname);
+			Reply m = new Reply(PRT_REQUEST_PLAYERINFO)
+				.Byte(0)                // state
+				.UInt(p.AccId)
+				.Short(p.WebType)
+				.Short(uid.Length)
+				.Short(nick.Length)
+				.Int(0).Int(0)          // points, points bonus
+				.Double(0)              // main exp
+				.Short(1)               // main level
+				.Short(0)               // main title
+				.UInt(0)                // flag
+				.Double(p.Money)        // money
+				.Double(0)              // chips
+				.UInt(0)                // achievement points
+				.Double(p.Money)        // max have money
+				.Double(0);             // once win money
+			for (int i = 0; i < 2 + 5 + 3; i++) m.Short(0);   // tournament best, special, recent
+			for (int i = 0; i < 10; i++) m.Double(0);         // week win
+			m.Byte(0).Byte(image);                             // fan page, profile image
+			s.Send(m.Bytes(uid).Bytes(nick));
+		}
+
+		/// <summary>
+		/// CHANGE_GAMETABLE into the game on the other game server: the address 127.0.0.1, the port
+		/// the session is not on, and a fresh auth code for the account as the code the client logs in there with.
+		/// </summary>
+		private static void MoveToOtherServer(Session s, int game, int playArea)
+		{
+			byte[] address = Encoding.UTF8.GetBytes("127.0.0.1");
+			byte[] code = Encoding.UTF8.GetBytes(s.Server.IssueAuthCode(s.Account));
+			int port = s.Port == s.Server.TcpPort ? s.Server.OtherTcpPort : s.Server.TcpPort;
+			uint table = (uint)(game * 1000 + (playArea & 0xFF));
+			s.Send(new Reply(Msg.ChangeGameTable)
+				.UInt(table).Byte(game).Short(playArea)
+				.Short(address.Length).Short(port).Short(code.Length)
+				.Bytes(address).Bytes(code));
+			s.Server.Log(string.Format("{0} -> game {1}, play area 0x{2:X} on port {3}", s.Account, game, playArea, port));
+		}
+	}
+}
