@@ -109,10 +109,10 @@ namespace GameServer
 				.Short(1)             // main level
 				.Short(0)             // main title
 				.UInt(0)              // flag
-				.Double(START_MONEY)  // money
+				.Double(s.Server.StartMoney)  // money
 				.Double(0)            // chips
 				.UInt(0)              // achievement points
-				.Double(START_MONEY)  // max have money
+				.Double(s.Server.StartMoney)  // max have money
 				.Double(0);           // once win money
 			for (int i = 0; i < 2 + 5 + 3; i++) m.Short(0);   // tournament best, special, recent
 			for (int i = 0; i < 10; i++) m.Double(0);         // week win

@@ -31,6 +31,8 @@ namespace GameServer
 		public Action<string> Log = Console.WriteLine;
 		/// <summary>Seeded random for everything the server draws.</summary>
 		public readonly Random Random;
+		/// <summary>The money an account logs in with (SELF); a test may set it for its own boot and put it back.</summary>
+		public double StartMoney = LoginHandlers.START_MONEY;
 
 		/// <summary>Test control: this many next slot-table joins find all five seats taken (a full table).</summary>
 		public int FullTables;
@@ -100,6 +102,12 @@ namespace GameServer
 			lock (_sessions) sessions = _sessions.ToArray();
 			foreach (Session s in sessions)
 				s.Close();
+		}
+
+		/// <summary>The players logged in now.</summary>
+		public Session[] LoggedIn()
+		{
+			lock (_sessions) return _sessions.FindAll(s => s.LoggedIn).ToArray();
 		}
 
 		/// <summary>The patch URL handed out by the login web service.</summary>

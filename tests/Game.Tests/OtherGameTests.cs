@@ -291,4 +291,176 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 		}
 	}
+
+	public class BingoRankingTests : IClassFixture<BingoRoomFixture>
+	{
+		// Job: Bingo tournament ranking
+		[Fact]
+		public void LeaderboardButtonShowsTheTournamentRanking()
+		{
+			int mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_leaderborad"));
+			cs_ngui_bingo_tournament_ranking page = cs_bingo_main.getInstance.getNguiBingoTournamentRanking;
+			Assert.True(page.visible);
+			// the room's tournament (bingo_info.xml room 1: tournament 1) is asked, the ranking drawn at the page's refresh
+			Transform first = OtherGames.Find(page, "Scroll_btn/UIGrid").transform.GetChild(0);
+			Assert.True(Harness.Until(() => first.Find("Label_Name").GetComponent<UILabel>().text == "guest001", 3000), "ranking drawn");
+			Assert.Equal((4, 1), RewardsTests.Actions(41, mark)[0]);
+			Assert.Equal("1", first.Find("Label_Ranking").GetComponent<UILabel>().text);
+			Assert.Equal("0", first.Find("Label_Score").GetComponent<UILabel>().text);
+		}
+	}
+
+	public class HorseBetFixture
+	{
+		/// <summary>The stake a quick bet takes, and the 1,000,000 the bet screen keeps back (checkMoneyIsCanBuy).</summary>
+		public const double MONEY = 2000000;
+
+		/// <summary>Logged in with MONEY coins (the stand-in's start money, put back after the login), in the horse bet scene.</summary>
+		public HorseBetFixture()
+		{
+			Harness.Server.StartMoney = MONEY;
+			try { Harness.StartToLobby(); }
+			finally { Harness.Server.StartMoney = GameServer.LoginHandlers.START_MONEY; }
+			// the bet screen's prefab holds the quick bet button (its click is read by name, nothing binds it) and
+			// the six ticket numbers' tweens (played when the tenth ticket is bought)
+			Transform prefab = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameHorseRacing/panel_bet", typeof(GameObject))).transform;
+			prefab.Find("group_bottom/btn_fastbet");
+			for (int i = 1; i <= 6; i++)
+				prefab.Find("Group_ticket_panel/group_ticket/sprite_number_" + i).gameObject.AddComponent<TweenScale>();
+			// the lobby's horse racing button (cs_ngui_select_table): the bet scene by its loader
+			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.HORSE_RACE;
+			cs_main.getInstance.getPM.next_scene = "_InGameHorseBet";
+			cs_main.getInstance.getPM.runScene("loadHorseBetWithAssetbundle");
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet" && cs_horsebet_main.getInstance != null
+				&& cs_player_self_data.getInstance.playerState == 1, 6000), "horse bet open, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+		}
+	}
+
+	public class HorseBetTests : IClassFixture<HorseBetFixture>
+	{
+		// Job: Horse racing: place bets (manual / quick / auto)
+		[Fact]
+		public void ManualQuickAndAutoBets()
+		{
+			cs_ngui_horseracing_bet bet = cs_horsebet_main.getInstance.getPanelbet;
+			UILabel total = OtherGames.Find(bet, "group_bottom/group_bet/Label_TotalBet").GetComponent<UILabel>();
+			int stake = Game.Core.Common.SingletonBase<Game.Gamble.GambleData>.Instance.GetBetValue();
+
+			// manual: one stake on horse 1, on the slip when the server takes it
+			int mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(bet, "group_allbet/Btn_Bet_1"));
+			Assert.True(Harness.Until(() => total.text == GMethod.conversionCashPoint(stake), 3000), "bet taken");
+			GameServer.Request one = Assert.Single(Harness.Sent(GameServer.HorseRacing.CMD_PLAYER_WHR_ADD_BET, mark));
+			Assert.Equal(cs_main.getInstance.getCsHorseRacing.tableType, one.ReadByte());
+			Assert.Equal((1, 0, 1, 1), (one.ReadByte(), one.ReadByte(), one.ReadByte(), one.ReadByte()));
+			Assert.Equal(GMethod.conversionCash(stake), OtherGames.Find(bet, "group_allbet/Btn_Bet_1/Label_BetMoney").GetComponent<UILabel>().text);
+
+			// quick: ten stakes (a single and nine pairs) in one slip
+			mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(bet, "group_bottom/btn_fastbet"));
+			Assert.True(Harness.Until(() => total.text == GMethod.conversionCashPoint(11 * stake), 3000), "quick bet taken");
+			GameServer.Request quick = Assert.Single(Harness.Sent(GameServer.HorseRacing.CMD_PLAYER_WHR_ADD_BET, mark));
+			quick.ReadByte();
+			int kinds = quick.ReadByte();
+			Assert.Equal(1, quick.ReadByte());
+			int[] picks = Enumerable.Range(0, 2 * kinds).Select(_ => quick.ReadByte()).ToArray();
+			Assert.Equal(10, picks.Skip(kinds).Sum());
+			Assert.Equal(11, Game.Core.Common.SingletonBase<Game.Gamble.GambleData>.Instance.betQuantity);
+
+			// auto: one more round
+			mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(bet, "group_bottom/btn_plus"));
+			Assert.True(Harness.Until(() => RewardsTests.Actions(GameServer.HorseRacing.ACT_BET_AUTO_SWITCH, mark).Length == 1, 3000), "auto sent");
+			Assert.Equal((1, 1), RewardsTests.Actions(GameServer.HorseRacing.ACT_BET_AUTO_SWITCH, mark)[0]);
+			Assert.Equal("1", OtherGames.Find(bet, "group_bottom/btn_autobet/group_num/Label_num").GetComponent<UILabel>().text);
+		}
+	}
+
+	/// <summary>Group I: the GM tools.</summary>
+	public class GmTests
+	{
+		// Job: GM string commands (per game)
+		[Fact]
+		public void GmConsoleSendsStringCommandAndPrintsTheAnswer()
+		{
+			// a GM in the lobby: the server opens the GM controller (cs_ngui_gm_publish)
+			Harness.StartToLobby();
+			GameServer.Gm.OpenController(Harness.Server);
+			GameObject console = null;
+			Assert.True(Harness.Until(() => (console = GameObject.Find("panel_publish_log_menu(Clone)")) != null
+				&& console.transform.Find("GM_cmd").gameObject.activeSelf, 3000), "GM console open");
+			EngineHost.RunFrames(10);
+
+			// the GM types a command and enters it
+			int mark = Harness.Mark();
+			console.transform.Find("GM_cmd/cmd/Label_cmd").GetComponent<UILabel>().text = "/addmoney 500";
+			Harness.Click(console.transform.Find("GM_cmd/button_cmd").gameObject);
+			UILabel log = console.transform.Find("GM_publishLog/obj_scroll_view/data_content").GetComponent<UILabel>();
+			Assert.True(Harness.Until(() => log.text.Contains(GameServer.Gm.DONE + "addmoney 500"), 3000), "answer printed");
+			GameServer.Request cmd = Assert.Single(Harness.Sent(GameServer.Gm.CMD_STRCMD, mark));
+			cmd.ReadString();
+			Assert.Equal(new[] { "addmoney 500" }, cmd.Strings());
+			Assert.StartsWith("exec > addmoney 500\n", log.text);
+		}
+	}
+
+	public class ScratchTests
+	{
+		const string LAYOUT = "type_tournament/";
+
+		// Job: Scratch card: pick, buy, scratch, claim
+		[Fact]
+		public void PickBuyScratchAndClaimACard()
+		{
+			Harness.StartToLobby();
+			// the art the card and the scene hold (not shipped): the card's texture and material in the in-game
+			// panel's prefab (the first card's bet layout, scratch.xml layout_type 1), the scene's fog-of-war
+			// camera with its two mask sprites (the scratched-off mask)
+			Transform ingame = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameScratch/panel_scratch_ingame", typeof(GameObject))).transform;
+			UITexture art = ingame.Find(LAYOUT + "scratch_anchor/scratch/main/card_Texture").gameObject.AddComponent<UITexture>();
+			art.mainTexture = new Texture2D(800, 400);
+			art.material = new Material((Shader)null);
+			// the lobby's scratch button (cs_ngui_select_table): the card list asked, the scratch scene loaded
+			cs_net_sender.getInstance.sendAskGetScratchAllInfo();
+			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.SCRATCH;
+			cs_main.getInstance.getPM.next_scene = "_InGameScratch";
+			cs_main.getInstance.getPM.runScene("loadScene");
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameScratch" && cs_scratch_main.getInstance != null, 6000), "scratch, now " + Harness.Scene);
+			GameObject fog = new GameObject("FogOfWarCamera");
+			fog.tag = "FogOfWarTag";
+			fog.AddComponent<Camera>();
+			foreach (string mask in new[] { "mask", "maskf" })
+			{
+				GameObject sprite = new GameObject(mask);
+				sprite.transform.parent = fog.transform;
+				sprite.AddComponent<SpriteRenderer>();
+			}
+			EngineHost.RunFrames(20);
+
+			// pick the first card: its bundle is downloaded, then the card joined and shown
+			Transform card = OtherGames.Find(cs_scratch_main.getInstance.getNguiScratchLobby, "panel_page_0/game_scratch_1").transform;
+			Harness.Click(card.Find("button_table").gameObject);
+			Assert.True(Harness.Until(() => !card.Find("button_download").gameObject.activeSelf, 6000), "card downloaded");
+			int mark = Harness.Mark();
+			Harness.Click(card.Find("button_table").gameObject);
+			cs_ngui_scratch_menu menu = cs_scratch_main.getInstance.getNguiScratchMenu;
+			Assert.True(Harness.Until(() => menu.panelGameObj.activeSelf, 6000), "card shown");
+			EngineHost.RunFrames(10);
+			Assert.Equal(GameServer.Scratch.IDS[0], Assert.Single(Harness.Sent(GameServer.Scratch.CMD_SCRATCH_JOIN, mark)).ReadInt());
+
+			// claim: the card is bought, scratched off by itself and its prizes claimed; the first prize is shown
+			Harness.Click(OtherGames.Find(menu, LAYOUT + "menu_button/button_claim"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsMM.isWorkMsg() && cs_main.getInstance.getCsMM.GetMsgType() == 67, 3000), "prize shown");
+			uint bet = cs_scratch_main.getInstance.getCurBet;
+			GameServer.Request buy = Assert.Single(Harness.Sent(GameServer.Scratch.CMD_SCRATCH_RESULT, mark));
+			Assert.Equal((GameServer.Scratch.IDS[0], bet), (buy.ReadInt(), buy.ReadUInt()));
+			GameServer.Request paid = Assert.Single(Harness.Sent(GameServer.Scratch.CMD_SCRATCH_CLAIM, mark));
+			Assert.Equal((GameServer.Scratch.IDS[0], bet), (paid.ReadInt(), paid.ReadUInt()));
+			int[] prizes = cs_scratch_main.getInstance.getResultData.prizeType;
+			Assert.Equal(GameServer.Scratch.AREAS[0], prizes.Length);
+			Assert.Equal(prizes.Sum(type => (double)bet * type * GameServer.Scratch.PRIZE_STEP), paid.ReadDouble());
+		}
+	}
 }

@@ -28,6 +28,8 @@ namespace GameServer
 			Lottery.Register(server);
 			HorseRacing.Register(server);
 			Rewards.Register(server);
+			BingoTournament.Register(server);
+			Gm.Register(server);
 			Social.Register(server);
 			Visit.Register(server);
 			Account.Register(server);

@@ -27,7 +27,7 @@ namespace GameServer
 
 		/// <summary>The cards of data/patch scratch.xml (id, areas).</summary>
 		public static readonly int[] IDS = { 1, 2 };
-		public static readonly int[] AREAS = { 9, 6 };
+		public static readonly int[] AREAS = { 3, 6 };
 		public static readonly uint[] BETS = { 100, 500, 1000 };
 		/// <summary>Prize types a card area shows (1..PRIZE_TYPES), each paying its type × PRIZE_STEP × bet.</summary>
 		public const int PRIZE_TYPES = 3;
