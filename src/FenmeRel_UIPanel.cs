@@ -25,6 +25,15 @@ namespace FenralioDll
 			attachForwarders();
 		}
 
+		/// <summary>
+		/// Parts put under the panel later (a page prefab instantiated into it, a placeholder's part
+		/// first bound then) get theirs by the next frame, as the real prefabs carry them.
+		/// </summary>
+		void LateUpdate()
+		{
+			attachForwarders();
+		}
+
 		public void SendEvent(aNguiEvent e)
 		{
 			if (_wnd != null && !_wnd.beDestroyed)

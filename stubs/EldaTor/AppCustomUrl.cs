@@ -1,4 +1,4 @@
-// Stand-in for the company's EldaTor.AppCustomUrl (launch by custom URL scheme): as a desktop program is, the app was launched by a URL when one of its command-line arguments is a URL in one of the app's schemes; that URL's query parameters are then read by name.
+// Stand-in for the company's EldaTor.AppCustomUrl (launch by custom URL scheme): as a desktop program is, the app was launched by a URL when one of its command-line arguments (or the URL a run sets as the device's) is a URL in one of the app's schemes; that URL's query parameters are then read by name.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,6 +10,10 @@ namespace EldaTor
 		readonly Dictionary<string, string> m_params = new Dictionary<string, string>();
 
 		public bool isLaunchedByURL { get; private set; }
+
+		// The URL the device handed the app at its launch, when set (as the Facebook stand-in's
+		// user); else a command-line argument in one of the app's schemes.
+		public static string StandInLaunchUrl;
 
 		// The URL schemes that open this app; the game's subclass names them.
 		protected virtual List<string> GetAppSchemeList()
@@ -23,7 +27,7 @@ namespace EldaTor
 			isLaunchedByURL = false;
 			List<string> schemes = GetAppSchemeList();
 			string url = null;
-			foreach (string arg in Environment.GetCommandLineArgs())
+			foreach (string arg in StandInLaunchUrl != null ? new[] { StandInLaunchUrl } : Environment.GetCommandLineArgs())
 			{
 				int colon = arg.IndexOf(':');
 				if (colon > 0 && schemes.Contains(arg.Substring(0, colon))) { url = arg; break; }

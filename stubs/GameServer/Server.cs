@@ -37,6 +37,9 @@ namespace GameServer
 		/// <summary>Test control: this many next slot-table joins find all five seats taken (a full table).</summary>
 		public int FullTables;
 
+		/// <summary>Coins the next logins may win back (0: none); set by tests.</summary>
+		public double CoinsToWinBack;
+
 		public int TcpPort { get; private set; }
 		/// <summary>A second game server port on 127.0.0.1 with the same replies (the server a player is moved to).</summary>
 		public int OtherTcpPort { get; private set; }

@@ -191,6 +191,14 @@ namespace UnityEngine
 		// ---- destroy ----
 		internal static void ScheduleDestroy(Object obj, float at) { s_destroys.Add(new KeyValuePair<Object, float>(obj, at)); }
 
+		/// <summary>Whether the object is to be destroyed at the end of this frame (a Destroy without delay).</summary>
+		internal static bool IsDying(Object obj)
+		{
+			foreach (KeyValuePair<Object, float> d in s_destroys)
+				if (d.Key == (object)obj && d.Value <= Time.time) return true;
+			return false;
+		}
+
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.m_destroyed) return;

@@ -64,21 +64,44 @@ namespace UnityEngine
 
 		internal Transform FindPath(string path, bool makeMissing)
 		{
+			// As Unity does, a path through same-named children tries each of them in turn; a
+			// placeholder's blank parts are made only when no child has the path, under the first
+			// same-named child that is not being destroyed this frame (the page a window replaces).
+			string[] parts = path.Split('/');
+			Transform found = FindExisting(parts, 0);
+			if (found != null || !makeMissing) return found;
 			Transform t = this;
-			foreach (string part in path.Split('/'))
+			foreach (string part in parts)
 			{
 				if (part.Length == 0) continue;
 				Transform next = null;
 				foreach (Transform c in t.m_children)
-					if (!c.m_destroyed && c.gameObject.name == part) { next = c; break; }
+					if (!c.m_destroyed && c.gameObject.name == part && (next == null || Runtime.IsDying(next.gameObject)))
+					{
+						next = c;
+						if (!Runtime.IsDying(c.gameObject)) break;
+					}
 				if (next == null)
 				{
-					if (!makeMissing || !t.gameObject.IsPlaceholder) return null;
+					if (!t.gameObject.IsPlaceholder) return null;
 					next = Placeholders.MakeChild(t.gameObject, part).transform;
 				}
 				t = next;
 			}
 			return t;
+		}
+
+		Transform FindExisting(string[] parts, int from)
+		{
+			while (from < parts.Length && parts[from].Length == 0) from++;
+			if (from == parts.Length) return this;
+			foreach (Transform c in m_children)
+			{
+				if (c.m_destroyed || c.gameObject.name != parts[from]) continue;
+				Transform found = c.FindExisting(parts, from + 1);
+				if (found != null) return found;
+			}
+			return null;
 		}
 
 		// ---- local values ----

@@ -45,6 +45,22 @@ namespace Game.Tests
 			return mark;
 		}
 
+		/// <summary>The shown message box made from the named prefab, or null.</summary>
+		static GameObject Message(string prefab)
+		{
+			foreach (Transform t in GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor").transform)
+				if (t.name.StartsWith(prefab) && t.gameObject.activeInHierarchy)
+					return t.gameObject;
+			return null;
+		}
+
+		/// <summary>The lobby's timed activity button that wears the icon (activity.xml lobby_icon).</summary>
+		static GameObject ActivityButton(string icon)
+		{
+			return cs_lobby_main.getInstance.getNguiSelectTable.panelGameObj.GetComponentsInChildren<UISprite>(true)
+				.First(sp => sp.name == "sprite01" && sp.spriteName == icon + "_01").transform.parent.gameObject;
+		}
+
 		/// <summary>The user's click on a lobby activity button (act_ID, cs_ngui_select_table).</summary>
 		static void ClickActivity(int id)
 		{
@@ -174,5 +190,154 @@ namespace Game.Tests
 			Transform row = Ui(window, "content/Scroll_panel/anchor").transform.GetChild(0);
 			Assert.Equal("guest001", row.Find("label_name").GetComponent<UILabel>().text);
 		}
-	}
+
+		// Job: Coins to win back
+		[Fact]
+		public void CoinsToWinBack()
+		{
+			GameObject panel = null;
+			Harness.Server.CoinsToWinBack = 25000;
+			try
+			{
+				InLobby();
+				Assert.True(Harness.Until(() => (panel = Message("panel_message_CoinsToWinBack")) != null), "win back offer");
+			}
+			finally { Harness.Server.CoinsToWinBack = 0; }
+			Assert.Equal("25,000", panel.transform.Find("label_num").GetComponent<UILabel>().text);
+
+			int mark = Harness.Mark();
+			double before = cs_player_self_data.getInstance.full_show_info.money;
+			Harness.Click(panel.transform.Find("button_get_coins").gameObject);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 25000), "coins back");
+			Assert.Equal(new[] { (0, 0) }, Actions((int)Def.ClientAction.CHARGE, mark));
+			Assert.False(cs_main.getInstance.getCsMM.isWorkMsg());
+		}
+
+		// Job: Item cards (tarot) view/use
+		[Fact]
+		public void ItemCardViewAndUse()
+		{
+			InLobby();
+			cs_ngui_player_info info = cs_lobby_main.getInstance.getNguiPlayerInfo;
+			Harness.Click(Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_face"));
+			Assert.True(Harness.Until(() => info.visible && Ui(info, "button_bag").GetComponent<BoxCollider>().enabled), "profile shown");
+			int mark = Harness.Mark();
+			Harness.Click(Ui(info, "button_bag"));
+			GameObject card = Ui(info, "object_bag/bag_list/button_bag_1");
+			Assert.True(Harness.Until(() => card.transform.Find("front").gameObject.activeSelf), "card in the bag");
+			Assert.Equal("itemcard_1", card.transform.Find("front").GetComponent<UISprite>().spriteName);
+
+			Harness.Click(card);
+			Assert.True(Harness.Until(() => Ui(info, "object_bag/button_use_card").activeSelf), "card info");
+			Assert.Equal("Double Spin Card", Text(info, "object_bag/card_info/label"));
+			Harness.Click(Ui(info, "object_bag/button_use_card"));
+			Assert.True(Harness.Until(() => Ui(info, "object_bag/button_cancel_card").activeSelf), "card in use");
+			Assert.Equal(GameServer.Rewards.ITEM_CARD_ID, cs_player_self_data.getInstance.itemCardID);
+			int id = GameServer.Rewards.ITEM_CARD_ID;
+			Assert.Equal(new[] { (0, 0), (1, id), (2, id) }, Actions((int)OWN_EVENT.AVATAR_VIEW_ITEMCARD, mark).Take(3));
+		}
+
+		// Job: Lucky wheel (turntable activity)
+		[Fact]
+		public void LuckyWheel()
+		{
+			InLobby();
+			cs_ngui_activity_turntable window = cs_lobby_main.getInstance.getNguiActivityTurntable;
+			Assert.NotNull(window);
+			int mark = Harness.Mark();
+			Harness.Click(ActivityButton(cs_main.getInstance.getCsActivityManager.GetActivityTurntableIcon));
+			Assert.True(Harness.Until(() => window.visible && Ui(window, "content_panel/page_1/button_go").activeInHierarchy), "wheel opened");
+			Assert.Equal(new[] { (GameServer.Rewards.TURNTABLE_ACTIVITY, 0) }, Actions((int)DefFncCtrl.SERVER_FNCCTRL_CHARGEACTIVE_COINS_GETDATA, mark));
+			EngineHost.RunFrames(1);
+			Harness.Click(Ui(window, "content_panel/page_1/button_go"));
+			Assert.True(Harness.Until(() => Ui(window, "content_panel/page_2/button_collect_0").activeInHierarchy), "wheel shown");
+			string[] slots = Enumerable.Range(0, 8).Select(i => Text(window, "content_panel/page_2/panel_circle/turn_circle_obj/label_score_" + i)).OrderBy(t => t).ToArray();
+			Assert.Equal(new[] { "1K", "2K", "3K", "4K", "5K", "6K", "7K", "8K" }, slots);
+
+			double before = cs_player_self_data.getInstance.full_show_info.money;
+			EngineHost.RunFrames(1);
+			Harness.Click(Ui(window, "content_panel/page_2/button_collect_0"));
+			Assert.True(Harness.Until(() => Message("panel_message_TOTO1_OK") != null, 6000), "prize shown");
+			Assert.Equal(new[] { (1, 0) }, Actions((int)GameStructure.CS_OPERATION_CODE.ACTION, mark));
+			double won = cs_player_self_data.getInstance.full_show_info.money - before;
+			Assert.Contains(won, GameServer.Rewards.TURNTABLE_AWARDS.Select(x => (double)x));
+			// The wheel stopped on the slot that shows the coins won.
+			float stop = Ui(window, "content_panel/page_2/panel_circle/turn_circle_obj").transform.eulerAngles.z % 360f;
+			int slot = System.Array.FindIndex(cs_activity_turntable_event.AWARD_BONUS_ANGLE, x => System.Math.Abs(x - stop) < 0.5f);
+			Assert.Equal(GMethod.conversionCash(won, 0), Text(window, "content_panel/page_2/panel_circle/turn_circle_obj/label_score_" + slot));
+		}
+
+		// Job: Lucky box (treasure chest)
+		[Fact]
+		public void LuckyBox()
+		{
+			InLobby();
+			int mark = Harness.Mark();
+			Harness.JoinGame(3, 1, "_InGame");
+			cs_ngui_activity_luckybox box = cs_slot_main.getInstance.getNguiActivityLuckyBox;
+			Assert.True(Harness.Until(() => box.visible), "lucky box shown");
+			Assert.Contains((0, 0), Actions(66, mark));
+			// Level 1 needs 1000 points, level 2 2000 (luckybox.xml): 1500 points are 500 of 1000.
+			Assert.Equal("500/1000", Text(box, "content/info/notMaxPage/label_bar_info"));
+			Assert.Equal("01:00:00", Text(box, "content/info/time/label_time"));
+
+			mark = Harness.Mark();
+			Assert.True(Harness.Until(() => Actions((int)enumNetClientAction.LuckyBox, mark).Length > 0), "progress asked");
+			Assert.Equal((0, 0), Actions((int)enumNetClientAction.LuckyBox, mark)[0]);
+		}
+
+		// Job: Deep-link URL bonus
+		[Fact]
+		public void DeepLinkUrlBonus()
+		{
+			EldaTor.AppCustomUrl.StandInLaunchUrl = "letsvegascasino://open?bs=WELCOME50";
+			try
+			{
+				InLobby();
+				// The launch URL is read once the day's reward is taken.
+				cs_ngui_day_reward window = cs_lobby_main.getInstance.getNguiDayReward;
+				Assert.True(Harness.Until(() => window.visible), "day reward window");
+				EngineHost.RunFrames(1);
+				for (int i = 0; i < 4; i++)
+					Press(Ui(window, "level_1/button_item_" + i));
+				Assert.True(Harness.Until(() => Ui(window, "level_2").activeSelf), "totals shown");
+				double before = cs_player_self_data.getInstance.full_show_info.money;
+				int mark = Harness.Mark();
+				Harness.Click(Ui(window, "level_2/button_x"));
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + GameServer.Rewards.URL_BONUS_COINS), "bonus paid");
+				GameServer.Request sent = Assert.Single(Harness.Sent(GameServer.Rewards.CMD_GET_URL_BONUS, mark));
+				sent.ReadString();
+				Assert.Equal(new[] { "WELCOME50" }, sent.Strings());
+			}
+			finally { EldaTor.AppCustomUrl.StandInLaunchUrl = null; }
+		}
+	
+		// Job: Promo/accumulation activities (weekly icons, scratch activity)
+		[Fact]
+		public void WeeklyIconsPromotion()
+		{
+			int start = InLobby();
+			cs_ngui_activity window = cs_lobby_main.getInstance.getNguiActivity;
+			int mark = Harness.Mark();
+			Harness.Click(ActivityButton(cs_main.getInstance.getCsActivityManager.GetActiviteIcon));
+			Assert.True(Harness.Until(() => window.visible && Ui(window, "content_panel").activeInHierarchy), "promotion shown");
+			Assert.Equal(new[] { (DefBillboard.ACTIVITY_STREAK_ID, 0) }, Actions((int)DefFncCtrl.SERVER_FNCCTRL_CHARGEACTIVE_VIP_GETDATA, mark));
+			// The first button is item 2 (done, to take), the second item 6 (0 of 5).
+			GameObject done = Ui(window, "content_panel/page_1/obj_dl_atlas/buttonList/button1");
+			GameObject other = Ui(window, "content_panel/page_1/obj_dl_atlas/buttonList/button2");
+			Assert.True(done.GetComponent<UIButton>().isEnabled);
+			Assert.False(other.GetComponent<UIButton>().isEnabled);
+			Assert.Equal("0/5", other.transform.Find("Label").GetComponent<UILabel>().text);
+
+			double before = cs_player_self_data.getInstance.full_show_info.money;
+			EngineHost.RunFrames(1);
+			mark = Harness.Mark();
+			Harness.Click(done);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + GameServer.Rewards.PROMO_REWARD
+				&& cs_main.getInstance.getCsMM.isWorkMsg()), "reward taken");
+			Assert.Contains((0, 1), Actions((int)ActivityDef.CLIENT_ACTION_KIND.SCRATCH, start));
+			Assert.Equal(new[] { ((int)ActivityDef.CLIENT_ACTION_CONTENT_KIND.SCRATCH_SUPPLY, GameServer.Rewards.PROMO_DONE) },
+				Actions((int)ActivityDef.CLIENT_ACTION_KIND.SCRATCH, mark));
+		}
+}
 }

@@ -8,12 +8,15 @@ namespace GameServer
 	/// the billing start (MDAP) and the coin bank after the login data, the purchase offer lists
 	/// (PAYMENT) and the purchase start (MDP_CREATE; the store then answers unpaid), the
 	/// tournament lobby's data (client action 41), the daily login's switch (with the activities'
-	/// info) and the daily rank board.
+	/// info) and the daily rank board; coins to win back, the lucky wheel, the lucky box's
+	/// progress, the weekly icons promotion, the item card bag (and the own profile it is a tab
+	/// of), the deep link bonus.
 	/// </summary>
 	public static class Rewards
 	{
 		// Commands (src/ProtocolController.cs ProtocolSend)
 		public const int CMD_MDP_CREATE = 41;
+		public const int CMD_GET_URL_BONUS = 49;
 		public const int CMD_DAILY_BOARD_GET_INFO = 141;
 
 		// Replies (ProtocolRecv)
@@ -28,6 +31,14 @@ namespace GameServer
 		public const int PRT_TOURNAMENT_INFO_SELF = 106;
 		public const int PRT_DAILY_BOARD_INFO = 245;
 		public const int PRT_DAILY_BOARD_PRIZE_INFO = 246;
+		public const int PRT_UPDATE_DATA = 20;
+		public const int PRT_GET_COINS_TO_WIN_BACK = 53;
+		public const int PRT_PROMOEVENT_ACCU_INFO = 67;
+		public const int PRT_REQUEST_PLAYERINFO = 16;
+		public const int PRT_ST_EVENT_DATA = 77;
+		public const int PRT_ITEMCARD_LIST = 249;
+		public const int PRT_LUCKY_BOX_INFO = 253;
+		public const int PRT_ITEMCARD_INFO = 250;
 
 		// Client action types (src/NetAction.cs, src/cs_InAppPurchase_manager.cs, src/cs_ngui_tournament_lobby.cs)
 		public const int ACT_COLLECT_DAY_REWARD = 2;
@@ -36,6 +47,52 @@ namespace GameServer
 		public const int ACT_TOURNAMENT = 41;
 		public const int ACT_COINBANK_PAYMENT = 45;
 		public const int ACT_ACTIVITY_INFO = 66;
+		public const int ACT_CHARGE = 99;
+		public const int ACT_CHARGEACTIVE_COINS_GETDATA = 86;   // DefFncCtrl
+		public const int ACT_TURNTABLE = 93;         // CS_OPERATION_CODE.ACTION (1 = spin)
+		public const int ACT_LUCKY_BOX = 94;         // enumNetClientAction.LuckyBox (0 = progress)
+		public const int ACT_PROMO = 35;             // ActivityDef.CLIENT_ACTION_KIND.SCRATCH (a 0 = info, 2 = take a reward)
+		public const int ACT_CHARGEACTIVE_VIP_GETDATA = 87;    // DefFncCtrl: the promotion's window
+		public const int PROMO_SUPPLY = 2;           // ActivityDef.CLIENT_ACTION_CONTENT_KIND.SCRATCH_SUPPLY
+		public const int REQ_PROMOEVENT_ACCU = 20;   // DefReqType.REQ_TYPE_PROMOEVENT_ACCU (main the item, sub the coins)
+		public const int ACT_ITEM_CARD = 91;         // OWN_EVENT.AVATAR_VIEW_ITEMCARD
+		public const int ACT_VIEW_INFO = 90;         // OWN_EVENT.AVATAR_VIEW_OTHER_INFO (the bag is a tab of the own profile)
+
+		// Charge kinds (src/Def.cs ChargeType) and the player's data update kinds (GameConfig.DATA_CHANGE_*).
+		public const int CHARGE_RESTORE_COIN = 0;
+		public const int UPDATE_MONEY = 0;
+		public const int UPDATE_ITEM_CARD = 11;
+		public const int REQ_FREE_MONEY = 22;        // CMD_MAIN.CMD_FREE_MONEY (main 1 = paid, sub the coins)
+
+		// The lucky wheel (activity.xml row 0, DefBillboard.ACTIVITY_TURNTABLE_ID): its awards
+		// (rule params 1-8) and the spins a player has a day.
+		public const int TURNTABLE_ACTIVITY = 2;
+		public static readonly int[] TURNTABLE_AWARDS = { 1000, 2000, 3000, 4000, 5000, 6000, 7000, 8000 };
+		public const int TURNTABLE_SPINS = 1;
+
+		// The weekly icons promotion (activity.xml row 4): its items (cs_ngui_activity packs group *
+		// 8 + item id), each needing PROMO_GOAL; item PROMO_DONE of the first group is done. A
+		// done item's reward, and the time left.
+		public const int PROMO_ITEMS = 8;
+		public const int PROMO_GOAL = 5;
+		public const int PROMO_DONE = 2;
+		public const int PROMO_REWARD = 5000;
+		public const int PROMO_SEC = 3 * 24 * 60 * 60;
+
+		// The coins a deep link's bonus string gives, once a string.
+		public const int URL_BONUS_COINS = 10000;
+
+		// The lucky box (activity_list.xml row 8, luckybox.xml): the player's box level, points,
+		// big wins and the event's time left.
+		public const int LUCKY_BOX_LEVEL = 1;
+		public const long LUCKY_BOX_POINTS = 1500;
+		public const int LUCKY_BOX_BIG_WINS = 0;
+		public const int LUCKY_BOX_SEC = 3600;
+
+		// The item card bag: one card (itemcard.xml row 1), its id, and its time left.
+		public const int ITEM_CARD_ID = 7001;
+		public const int ITEM_CARD_XML = 1;
+		public const int ITEM_CARD_SEC = 3600;
 
 		// Offer lists: PAYMENT type, its group, and the prices (cs_InAppPurchase_manager's item lists
 		// less their group's offset).
@@ -79,6 +136,14 @@ namespace GameServer
 		{
 			public bool DayRewardCounted;
 			public int Trades;
+			public double WinBack;
+			public bool WinBackOffered;
+			public int CardInUse;
+			public int TurntableAward;
+			public int Spins;
+			public double Money = LoginHandlers.START_MONEY;
+			public readonly System.Collections.Generic.HashSet<int> PromoTaken = new System.Collections.Generic.HashSet<int>();
+			public readonly System.Collections.Generic.HashSet<string> UrlBonuses = new System.Collections.Generic.HashSet<string>();
 		}
 
 		public static void Register(Server server)
@@ -93,6 +158,20 @@ namespace GameServer
 				s.Send(new Reply(PRT_MDAP).Short(0));
 				SendCoinBank(s);
 			};
+			server.ClientActions[ACT_CHARGE] = OnCharge;
+			server.ClientActions[ACT_ITEM_CARD] = OnItemCard;
+			server.ClientActions[ACT_CHARGEACTIVE_COINS_GETDATA] = OnTurntableData;
+			server.ClientActions[ACT_TURNTABLE] = OnTurntableSpin;
+			server.ClientActions[ACT_PROMO] = OnPromo;
+			server.ClientActions[ACT_CHARGEACTIVE_VIP_GETDATA] = (s, a, b) => SendPromo(s, true);
+			server.ClientActions[ACT_LUCKY_BOX] = (s, a, b) =>
+			{
+				if (a == 0)
+					SendLuckyBox(s);
+			};
+			// The own profile, unless the players' replies answer it already.
+			if (!server.ClientActions.ContainsKey(ACT_VIEW_INFO))
+				server.ClientActions[ACT_VIEW_INFO] = OnViewOwnInfo;
 
 			server.ClientActions[ACT_COLLECT_DAY_REWARD] = OnCollectDayReward;
 			server.ClientActions[ACT_PAYMENT] = (s, a, b) => SendPayment(s, PAY_GENERAL, GROUP_GENERAL, GENERAL_PRICES);
@@ -101,8 +180,179 @@ namespace GameServer
 			server.Commands[CMD_MDP_CREATE] = OnMdpCreate;
 			server.ClientActions[ACT_TOURNAMENT] = OnTournament;
 			// The activities' info (asked on entering the lobby or a slot): the daily login is on.
-			server.ClientActions[ACT_ACTIVITY_INFO] = (s, a, b) => s.SendRequire(Social.REQ_DAY_LOGIN_ENABLE, 1, 0);
+			server.ClientActions[ACT_ACTIVITY_INFO] = (s, a, b) =>
+			{
+				s.SendRequire(Social.REQ_DAY_LOGIN_ENABLE, 1, 0);
+				// In a game, the lucky box's progress.
+				if (s.GameId != 0)
+					SendLuckyBox(s);
+				// Coins lost that the player may win back (Server.CoinsToWinBack): offered once a session.
+				State st = GameHandlers.State<State>(s);
+				if (server.CoinsToWinBack > 0 && !st.WinBackOffered)
+				{
+					st.WinBackOffered = true;
+					st.WinBack = server.CoinsToWinBack;
+					s.Send(new Reply(PRT_GET_COINS_TO_WIN_BACK).Double(st.WinBack));
+				}
+			};
 			server.Commands[CMD_DAILY_BOARD_GET_INFO] = OnDailyBoard;
+			server.Commands[CMD_GET_URL_BONUS] = OnUrlBonus;
+		}
+
+		/// <summary>
+		/// a CHARGE_RESTORE_COIN: the coins offered to win back are given back (UPDATE_DATA money:
+		/// u32 net id, u32 acc id, i16 kind, i32, i32, f64 money), once.
+		/// </summary>
+		private static void OnCharge(Session s, int a, int b)
+		{
+			State st = GameHandlers.State<State>(s);
+			if (a != CHARGE_RESTORE_COIN || st.WinBack <= 0)
+				return;
+			st.Money += st.WinBack;
+			st.WinBack = 0;
+			SendMoney(s, st);
+		}
+
+		private static void SendMoney(Session s, State st)
+		{
+			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
+		}
+
+		/// <summary>
+		/// PROMOEVENT_ACCU_INFO: u8 1 = open the window, u32 seconds left, u8 items, each u8 item
+		/// (group * 8 + id), u16 count, u16 goal, u8 1 = taken.
+		/// </summary>
+		private static void SendPromo(Session s, bool open)
+		{
+			State st = GameHandlers.State<State>(s);
+			Reply m = new Reply(PRT_PROMOEVENT_ACCU_INFO).Byte(open ? 1 : 0).UInt(PROMO_SEC).Byte(PROMO_ITEMS);
+			for (int id = 1; id <= PROMO_ITEMS; id++)
+				m.Byte(id).Short(id == PROMO_DONE ? PROMO_GOAL : 0).Short(PROMO_GOAL).Byte(st.PromoTaken.Contains(id) ? 1 : 0);
+			s.Send(m);
+		}
+
+		/// <summary>
+		/// a 0: the promotion's items (the window stays shut); a PROMO_SUPPLY, b item: a done
+		/// item's reward is paid once (REQUIRE PROMOEVENT_ACCU item, coins; then the money).
+		/// </summary>
+		private static void OnPromo(Session s, int a, int b)
+		{
+			if (a == 0)
+			{
+				SendPromo(s, false);
+				return;
+			}
+			State st = GameHandlers.State<State>(s);
+			if (a != PROMO_SUPPLY || b != PROMO_DONE || !st.PromoTaken.Add(b))
+				return;
+			st.Money += PROMO_REWARD;
+			s.SendRequire(REQ_PROMOEVENT_ACCU, b, PROMO_REWARD);
+			SendMoney(s, st);
+		}
+
+		/// <summary>str bonus (a deep link's "bs"): each string's coins once (then the money).</summary>
+		private static void OnUrlBonus(Session s, Request r)
+		{
+			r.ReadString();
+			string bonus = r.Strings()[0];
+			State st = GameHandlers.State<State>(s);
+			if (string.IsNullOrEmpty(bonus) || !st.UrlBonuses.Add(bonus))
+				return;
+			st.Money += URL_BONUS_COINS;
+			SendMoney(s, st);
+		}
+
+		/// <summary>LUCKY_BOX_INFO: i32 box level, u64 points, u8 big wins, u32 seconds left.</summary>
+		private static void SendLuckyBox(Session s)
+		{
+			s.Send(new Reply(PRT_LUCKY_BOX_INFO).Int(LUCKY_BOX_LEVEL).Bytes(System.BitConverter.GetBytes(LUCKY_BOX_POINTS))
+				.Byte(LUCKY_BOX_BIG_WINS).UInt(LUCKY_BOX_SEC));
+		}
+
+		/// <summary>
+		/// a TURNTABLE_ACTIVITY: the lucky wheel's state (ST_EVENT_DATA: u8 1 = may spin, u32 the
+		/// award the next spin stops on, drawn from the wheel's awards, i32 spins left).
+		/// </summary>
+		private static void OnTurntableData(Session s, int a, int b)
+		{
+			if (a != TURNTABLE_ACTIVITY)
+				return;
+			State st = GameHandlers.State<State>(s);
+			bool canSpin = st.Spins < TURNTABLE_SPINS;
+			if (canSpin && st.TurntableAward == 0)
+				st.TurntableAward = TURNTABLE_AWARDS[GameHandlers.Next(s, 0, TURNTABLE_AWARDS.Length)];
+			s.Send(new Reply(PRT_ST_EVENT_DATA).Byte(canSpin ? 1 : 0).UInt((uint)st.TurntableAward).Int(TURNTABLE_SPINS - st.Spins));
+		}
+
+		/// <summary>
+		/// a 1 (the wheel stopped): the award drawn is paid (REQUIRE CMD_FREE_MONEY 1, the coins;
+		/// then the money), or, with no spin left, refused (REQUIRE CMD_FREE_MONEY 0).
+		/// </summary>
+		private static void OnTurntableSpin(Session s, int a, int b)
+		{
+			if (a != 1)
+				return;
+			State st = GameHandlers.State<State>(s);
+			if (st.Spins >= TURNTABLE_SPINS || st.TurntableAward == 0)
+			{
+				s.SendRequire(REQ_FREE_MONEY, 0, 0);
+				return;
+			}
+			st.Spins++;
+			st.Money += st.TurntableAward;
+			s.SendRequire(REQ_FREE_MONEY, 1, st.TurntableAward);
+			st.TurntableAward = 0;
+			SendMoney(s, st);
+		}
+
+		/// <summary>
+		/// a own acc id, b 1: REQUEST_PLAYERINFO, the full show info as in SELF (state, acc id,
+		/// web type, UID and nickname lengths, points, exp, level, title, flag, money, chips,
+		/// achievement points, highest money, highest win, 10 achievement shorts, 10 week wins,
+		/// fan page, profile image), then the UID and nickname.
+		/// </summary>
+		private static void OnViewOwnInfo(Session s, int a, int b)
+		{
+			if ((uint)a != s.AccId || b != 1)
+				return;
+			byte[] uid = Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
+			Reply m = new Reply(PRT_REQUEST_PLAYERINFO).Byte(0).UInt(s.AccId).Short(s.WebType).Short(uid.Length).Short(uid.Length)
+				.Int(0).Int(0).Double(0).Short(1).Short(0).UInt(0)
+				.Double(LoginHandlers.START_MONEY).Double(0).UInt(0).Double(LoginHandlers.START_MONEY).Double(0);
+			for (int i = 0; i < 10; i++) m.Short(0);
+			for (int i = 0; i < 10; i++) m.Double(0);
+			s.Send(m.Byte(0).Byte(0).Bytes(uid).Bytes(uid));
+		}
+
+		/// <summary>
+		/// a 0: the bag (ITEMCARD_LIST: u8 cards, each u32 id, u16 xml id, u16 count, u8 timed out);
+		/// a 1, b card: its info (ITEMCARD_INFO: u32 id, u16 xml id, u16 count, u8 timed out, u32
+		/// seconds left, u8 rewards); a 2 / a 4, b card: the card is put in use / out of use
+		/// (UPDATE_DATA item card id), then the bag again.
+		/// </summary>
+		private static void OnItemCard(Session s, int a, int b)
+		{
+			State st = GameHandlers.State<State>(s);
+			switch (a)
+			{
+				case 0:
+					break;
+				case 1:
+					if (b == ITEM_CARD_ID)
+						s.Send(new Reply(PRT_ITEMCARD_INFO).UInt(ITEM_CARD_ID).Short(ITEM_CARD_XML).Short(1).Byte(0)
+							.UInt(ITEM_CARD_SEC).Byte(0));
+					return;
+				case 2:
+				case 4:
+					if (b != ITEM_CARD_ID)
+						return;
+					st.CardInUse = a == 2 ? b : 0;
+					s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_ITEM_CARD).Int(st.CardInUse).Int(0).Double(0));
+					break;
+				default:
+					return;
+			}
+			s.Send(new Reply(PRT_ITEMCARD_LIST).Byte(1).UInt(ITEM_CARD_ID).Short(ITEM_CARD_XML).Short(1).Byte(0));
 		}
 
 		/// <summary>
