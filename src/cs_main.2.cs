@@ -544,7 +544,7 @@ public partial class cs_main : cs_proc_base
 						param.Add (player.full_show_info.main_level);
 						// (uint)100.0 is the integer 100, so this is whole-number division. For
 						// example, a value2 of 250 gives 2.
-						param.Add (obj.value2 / (uint)100.0);
+						param.Add ((int)(obj.value2 / (uint)100.0));	// int / uint is a long; the level readers unbox an int
 						PlayInfoSubject.Instance.SubjectNotify (PlayInfoSubject.EVENT_ID.PLAYINFO_ID_UPDATE_GRADE, param);
 						break;
 					case GameConfig.DATA_CHANGE_MISSION:

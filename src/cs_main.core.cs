@@ -74,6 +74,8 @@ public partial class cs_main : cs_proc_base
 		_login_receive_checker = new cs_login_receive_checker();
 
 		// 元件型的管理者
+		// cs_audio_manager switches the AudioSource of this object on and off (sound setting)
+		gameObject.AddComponent<AudioSource>();
 		_cs_audio_manager = gameObject.AddComponent<cs_audio_manager>();
 		_cs_audio_manager.init();
 		_cs_g_message_manager = gameObject.AddComponent<cs_g_message_manager>();

@@ -119,7 +119,7 @@ namespace GameServer
 			m.Byte(0).Byte(0);                                 // fan page, profile image
 			for (int i = 0; i < 20; i++) m.Short(0);          // doll data
 			m.Byte(s.GameId).Short(s.PlayAreaId).Double(0)    // game, play area, total got
-				.Byte(1).Double(0)                             // vip level, total pay
+				.Byte(PlayerReplies.VipLevel(s)).Double(PlayerReplies.TotalPay(s))   // vip level, total pay
 				.UInt(0)                                       // item card
 				.Bytes(uid).Bytes(nick);
 			s.Send(m);

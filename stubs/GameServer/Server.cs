@@ -29,6 +29,8 @@ namespace GameServer
 
 		/// <summary>Log lines go here (the console by default).</summary>
 		public Action<string> Log = Console.WriteLine;
+		/// <summary>Every player's tournament lucky star state (DefTournamentData: 0 closed, 2 counting down); set by tests.</summary>
+		public int LuckyStarState;
 		/// <summary>Seeded random for everything the server draws.</summary>
 		public readonly Random Random;
 		/// <summary>The money an account logs in with (SELF); a test may set it for its own boot and put it back.</summary>

@@ -244,6 +244,28 @@ namespace Game.Tests
 			Assert.Equal("InviteClub", cs_main.getInstance.getCC.myClub.title);
 		}
 
+		// Job: Club table (create/join/kick)
+		[Fact]
+		public void CreateClubTable()
+		{
+			Start(d => MyClub(d, "TableClub"));
+			OpenClub();
+			Click("panel_club_info_main/tabs/tab_room_off");
+			Assert.True(Obj("panel_club_info_main/obj_room/button_room_create").activeSelf, "the leader may open a table");
+			int mark = Harness.Mark();
+			Click("panel_club_info_main/obj_room/button_room_create");
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameClassic", 6000), "table's game joined, now " + Harness.Scene);
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.club_table != 0), "club table known");
+
+			// a new table (0) of the selected slot (7, classic: game 14, bet 7)
+			(int group, int table) = Assert.Single(RewardsTests.Actions(TableSocial.ACT_CLUB_TABLE_JOIN, mark));
+			Assert.Equal((14, 7, 0), (group >> 16, group & 0xFF, table));
+			Club club = World.ClubOf(SocialWorld.Me);
+			Assert.Equal(club.Table, cs_main.getInstance.getCC.myClub.club_table);
+			Assert.Equal(new[] { SocialWorld.Me }, club.TableSeats);
+			Assert.Equal(1, cs_main.getInstance.getCC.myClub.club_table_count);
+		}
+
 		// Job: Approve applicants
 		[Fact]
 		public void ApproveApplicant()

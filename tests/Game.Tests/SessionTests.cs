@@ -160,7 +160,11 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => Harness.Scene == "_SimpleNewChar", 6000), "new player scene, now " + Harness.Scene);
 				Assert.True(Harness.Until(() => Harness.Scene == "_InGameClassic", 6000), "first slot, now " + Harness.Scene);
 			}
-			finally { lock (server.NewPlayers) server.NewPlayers.Remove("guest001"); }
+			finally
+			{
+				lock (server.NewPlayers) server.NewPlayers.Remove("guest001");
+				GameServer.Account.Forget(server, "guest001");
+			}
 			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
 			Assert.Equal(1, name.ReadShort());
 			name.ReadString();
@@ -181,38 +185,42 @@ namespace Game.Tests
 			lock (server.MayRename) server.MayRename.Add("guest001");
 			try { Harness.StartToLobby(); }
 			finally { lock (server.MayRename) server.MayRename.Remove("guest001"); }
-			cs_lobby_main lobby = cs_lobby_main.getInstance;
-			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.CanRename), "rename allowed");
-			int mark = Harness.Mark();
+			try
+			{
+				cs_lobby_main lobby = cs_lobby_main.getInstance;
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.CanRename), "rename allowed");
+				int mark = Harness.Mark();
 
-			Harness.Click(Child(lobby.getNguiTopBar, "button_face"));
-			cs_ngui_player_info info = lobby.getNguiPlayerInfo;
-			Assert.True(Harness.Until(() => info.visible && Child(info, "object_profile").activeSelf), "own profile");
-			UILabel profileName = Child(info, "object_profile/label_name").GetComponent<UILabel>();
-			GameObject renameButton = Child(info, "object_profile/button_rename");
-			Assert.Equal("guest001", profileName.text);
-			Assert.True(renameButton.activeSelf);
-			Harness.Click(renameButton);
-			Assert.True(Harness.Until(() => lobby.getNguiRename.visible), "rename window");
-			EngineHost.RunFrames(2);
-			// The offered random name may be longer than the 12 letters allowed: the user types one.
-			GameObject nameInput = Child(lobby.getNguiRename, "label_name");
-			nameInput.GetComponent<UIInput>().value = "Tester";
-			UICamera.Notify(nameInput, "OnSubmit", null);
-			Harness.Click(Child(lobby.getNguiRename, "panel_face/button_reroll"));
-			Harness.Click(Child(lobby.getNguiRename, "button_ok"));
+				Harness.Click(Child(lobby.getNguiTopBar, "button_face"));
+				cs_ngui_player_info info = lobby.getNguiPlayerInfo;
+				Assert.True(Harness.Until(() => info.visible && Child(info, "object_profile").activeSelf), "own profile");
+				UILabel profileName = Child(info, "object_profile/label_name").GetComponent<UILabel>();
+				GameObject renameButton = Child(info, "object_profile/button_rename");
+				Assert.Equal("guest001", profileName.text);
+				Assert.True(renameButton.activeSelf);
+				Harness.Click(renameButton);
+				Assert.True(Harness.Until(() => lobby.getNguiRename.visible), "rename window");
+				EngineHost.RunFrames(2);
+				// The offered random name may be longer than the 12 letters allowed: the user types one.
+				GameObject nameInput = Child(lobby.getNguiRename, "label_name");
+				nameInput.GetComponent<UIInput>().value = "Tester";
+				UICamera.Notify(nameInput, "OnSubmit", null);
+				Harness.Click(Child(lobby.getNguiRename, "panel_face/button_reroll"));
+				Harness.Click(Child(lobby.getNguiRename, "button_ok"));
 
-			Assert.Equal("Tester", cs_player_self_data.getInstance.full_show_info.nickname);
-			Assert.Equal("Tester", profileName.text);
-			Assert.False(lobby.getNguiRename.visible);
-			Assert.False(cs_player_self_data.getInstance.CanRename);
-			Assert.True(Harness.Until(() => Harness.Sent(CMD_CLIENT_ACTION, mark).Any(r => r.ReadShort() == 43)), "picture sent");
-			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
-			Assert.Equal(2, name.ReadShort());
-			name.ReadString();
-			Assert.Equal("Tester", name.Strings()[0]);
-			GameServer.Request image = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == 43);
-			Assert.Equal(cs_player_self_data.getInstance.full_show_info.profileImage, image.ReadInt());
+				Assert.Equal("Tester", cs_player_self_data.getInstance.full_show_info.nickname);
+				Assert.Equal("Tester", profileName.text);
+				Assert.False(lobby.getNguiRename.visible);
+				Assert.False(cs_player_self_data.getInstance.CanRename);
+				Assert.True(Harness.Until(() => Harness.Sent(CMD_CLIENT_ACTION, mark).Any(r => r.ReadShort() == 43)), "picture sent");
+				GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
+				Assert.Equal(2, name.ReadShort());
+				name.ReadString();
+				Assert.Equal("Tester", name.Strings()[0]);
+				GameServer.Request image = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == 43);
+				Assert.Equal(cs_player_self_data.getInstance.full_show_info.profileImage, image.ReadInt());
+			}
+			finally { GameServer.Account.Forget(server, "guest001"); }
 		}
 
 		// Job: Bind guest account to Facebook

@@ -93,5 +93,36 @@ namespace Game.Tests
 			create.ReadInt();
 			Assert.Equal(new[] { "com.lorvonia.bunnyonline_coinbank_1" }, create.Strings());
 		}
+
+		// Job: VIP limited-time offer
+		[Fact]
+		public void VipLimitedTimeOffer()
+		{
+			int start = RewardsTests.InLobby();
+			// the lobby's offer icon (activity.xml's timed offer) asks the sale; its VIP data answers
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.count == 1), "sale data");
+			Assert.Equal(new[] { (GameServer.TimedOffer.SALE_STREAK_ID, -1) }, RewardsTests.Actions(GameServer.TimedOffer.ACT_CHECK_ACCUMULATED_COIN, start));
+			GameObject icon = GameObject.Find("UILayer_Root").GetComponentsInChildren<Transform>(true)
+				.First(t => t.name == "button_table" && t.Find("sprite01").GetComponent<UISprite>().spriteName == "activity_3_01").gameObject;
+			Harness.Click(icon);
+			cs_ngui_activity_timed_offer offer = cs_lobby_main.getInstance.getNguiActivityTimedOffer;
+			Assert.True(Harness.Until(() => offer.visible && RewardsTests.Ui(offer, "content_panel").activeSelf), "offer shown");
+			EngineHost.RunFrames(1);
+			Assert.True(cs_player_self_data.getInstance.eventActive, "sale on");
+			Assert.Equal(new[] { GameServer.TimedOffer.OFFER_SEC }, cs_player_self_data.getInstance.leftTime);
+
+			// the panel's show/hide animation as its prefab has it: played by the window (showMsg/hideMsg), not on start
+			offer.panelGameObj.GetComponent<FenmeRel_HOTweenAnimation>().startRun = false;
+			EngineHost.RunFrames(1);
+			int mark = Harness.Mark();
+			SocialWorld.ClickRow(RewardsTests.Ui(offer, "content_panel/page_1/button_go").transform);
+			// the offer closes and asks the store's offers
+			cs_ngui_InAppPurchase shop = cs_lobby_main.getInstance.getNguiInAppPurchase;
+			Transform list = null;
+			Assert.True(Harness.Until(() => (list = shop.panelGameObj.transform.Find("content/iap_content/Scroll_InAppPurchase/content")) != null
+				&& list.childCount == GameServer.Rewards.GENERAL_PRICES.Length), "offers shown");
+			Assert.Equal(new[] { (12, 0) }, RewardsTests.Actions(GameServer.Rewards.ACT_PAYMENT, mark));
+			Assert.False(offer.visible);
+		}
 	}
 }

@@ -180,6 +180,40 @@ namespace Game.Tests
 			SocialWorld.Click(SocialWorld.MessageButton("panel_message_friends_request", "button_no"));
 		}
 
+		// Job: Add friend (request / accept)
+		[Fact]
+		public void AddFriendSendsARequest()
+		{
+			SocialWorld.Lobby();
+			SocialWorld.OpenFriendsMenu();
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_add_friend");
+			SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/Input/label").GetComponent<UILabel>().text
+				= SocialData.Gid(SocialWorld.NewPal.AccId);
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/button_ok");
+			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "player found");
+			EngineHost.RunFrames(1);
+			int mark = Harness.Mark();
+			SocialWorld.Click(SocialWorld.MessageButton("panel_message_friends_request", "button_ok"));
+			string sent = cs_xml_data.getInstance.getStr(7017);
+			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains(sent)), "request sent");
+
+			// a friend-request gift (proto 598, reason 7) to the player's web UID (no account id: INDEPENDENT_FRIENDS is off)
+			GameServer.Request send = Assert.Single(Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark));
+			Assert.Equal(FriendReplies.GIFTCMD_GIFT_SEND, send.ReadShort());
+			Assert.Equal(FriendReplies.REASON_INVITE, send.ReadShort());
+			send.ReadShort();
+			Assert.Equal(598, send.ReadShort());
+			Assert.Equal(1, send.ReadShort());
+			send.ReadDouble();
+			send.ReadShort();
+			for (int i = 0; i < 400; i++) send.ReadByte();
+			Assert.Equal(1, send.ReadShort());
+			send.ReadShort();
+			send.ReadString();
+			Assert.Equal(new[] { "newpal" }, send.Strings());
+			Assert.Contains(SocialWorld.Data.GiftsOf(SocialWorld.NewPal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == 598);
+		}
+
 		// Job: Delete friend
 		[Fact]
 		public void DeleteFriend()
@@ -230,6 +264,78 @@ namespace Game.Tests
 			Assert.Empty(SocialWorld.Data.GiftsOf(SocialWorld.Me));
 			// the gift's row loses its take button once the gift is taken
 			Assert.False(row.Find("button").gameObject.activeSelf);
+		}
+
+		// Job: Blackjack emotions
+		[Fact]
+		public void BlackjackEmotionShowsAtTheSeat()
+		{
+			CardGames.Join(cs_blackjack_control.GAME_ID, "_InGameBlackjack");
+			cs_blackjack_main bj = null;
+			Assert.True(Harness.Until(() => (bj = cs_blackjack_main.getInstance) != null && bj.getIsSelfSeat(0)), "seated");
+			SocialWorld.Click(bj._cs_ngui_blackjack_bgInfo, "btn_emotion");
+			Assert.True(SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "tween").activeSelf, "emotion list open");
+			int mark = Harness.Mark();
+			// the list's fourth emotion button ("<x>_emotion_<type>"), its clicks forwarded to the panel
+			SocialWorld.ClickRow(SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "tween/btn_emotion_3").transform);
+			GameObject shown = SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "ani_emotion/motion0/motion4_1");
+			Assert.True(Harness.Until(() => shown.activeSelf), "emotion shown at the seat");
+
+			Assert.Equal(new[] { (4, 0) }, RewardsTests.Actions(TableSocial.ACT_PLAY_EMOTION, mark));
+		}
+
+		// Job: Share to Facebook (screenshots/feeds)
+		[Fact]
+		public void ShareBingoWinToFacebook()
+		{
+			GameServer.Server server = Harness.Server;
+			Facebook.Unity.FB.StandInUserId = cs_setting_file.getString("facebook_user_id");
+			Facebook.Unity.FB.StandInToken = cs_setting_file.getString("facebook_token");
+			try
+			{
+				Harness.StartToLogin();
+				Harness.Click("button_facebook");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+				Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.canPostImage()), "sharing ready");
+				// a bingo win: the first room, one card, a called line daubed, bingo called
+				cs_lobby_main.getInstance.getNguiSelectTable.ShowBingoLobby(BingoTests.BINGO_GAME);
+				EngineHost.RunFrames(10);
+				Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_1"));
+				Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
+				EngineHost.RunFrames(20);
+				Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
+				cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
+				Assert.True(Harness.Until(() => bingo.PlayCards.Count == 1), "card dealt");
+				cs_bingo_card_data card = bingo.PlayCards[0];
+				int[] line = null;
+				Assert.True(Harness.Until(() =>
+				{
+					System.Threading.Thread.Sleep(5);
+					line = Enumerable.Range(0, bingo.maxLine).Select(l => cs_xml_data.getInstance.getBingoLines(l))
+						.FirstOrDefault(cells => cells.All(i => card.bingoCard[i].number == 0 || bingo.CheckAnswer(card.bingoCard[i].number)));
+					return line != null;
+				}, 12000), "a line of the card called");
+				Transform card0 = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoinGame, "panel_bingo_match/card/content/Card0").transform;
+				foreach (int i in line.Where(i => card.bingoCard[i].number != 0))
+					Harness.Click(card0.Find("Block" + i).gameObject);
+				EngineHost.RunFrames(30);
+				Harness.Click(card0.Find("button_bingo_click").gameObject);
+				GameObject share = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoResult, "content/goodResult/button_share");
+				Assert.True(Harness.Until(() => share.activeInHierarchy), "win shown with its share button");
+
+				int mark = Harness.Mark();
+				Harness.Click(share);
+				// the share is told to the server (95: Facebook post, 2), the screenshot goes to Facebook; back to the cards
+				Assert.True(Harness.Until(() => RewardsTests.Actions((int)CSPCodec.ACTION_FACEBOOK_TEXT_, mark).Length > 0), "share told");
+				Assert.Equal(new[] { (2, 0) }, RewardsTests.Actions((int)CSPCodec.ACTION_FACEBOOK_TEXT_, mark));
+				Assert.Equal(0, bingo.CurPage);
+			}
+			finally
+			{
+				Facebook.Unity.FB.StandInUserId = null;
+				Facebook.Unity.FB.StandInToken = null;
+				Facebook.Unity.FB.LogOut();
+			}
 		}
 
 		// Job: Send gift

@@ -8,8 +8,8 @@ namespace GameServer
 	/// <summary>
 	/// A new player (Server.NewPlayers) is asked for a name and sent to the new-player start at its
 	/// first login; a player with a rename (Server.MayRename) is told so at login; the names and
-	/// pictures players pick (string action 1/2, client action 43) are kept and shown in the profile
-	/// the client asks for (client action 90); a bind token is handed out for the Facebook bind (and
+	/// pictures players pick (string action 1/2, client action 43) are kept for the profile
+	/// (PlayerReplies); a bind token is handed out for the Facebook bind (and
 	/// checked by the login web service); with Server.MoveAcrossServers a join into a game moves the
 	/// player to the other of the two game server ports with a fresh auth code.
 	/// </summary>
@@ -19,7 +19,6 @@ namespace GameServer
 		public const int CMD_STRING_ACTION = 23;
 		public const int CMD_GET_BIND_TOKEN = 29;
 		// Server messages (ProtocolRecv)
-		public const int PRT_REQUEST_PLAYERINFO = 16;
 		public const int PRT_GET_BIND_TOKEN = 39;
 		// REQUIRE codes (src/DefReqType.cs): need a nickname, the proc to enter first, may rename
 		public const int REQ_NEED_NICKNAME = 3;
@@ -30,10 +29,8 @@ namespace GameServer
 		// String action types (cs_main.onRequire CMD_NICKNAME, cs_lobby_main.RenamePostProcess)
 		public const int STR_NICKNAME = 1;
 		public const int STR_RENAME = 2;
-		// Client actions: the profile picture (RenamePostProcess), view a player (src/OWN_EVENT.cs)
+		// Client actions: the profile picture (RenamePostProcess)
 		public const int ACT_PROFILE_IMAGE = 43;
-		public const int ACT_VIEW_PLAYER_INFO = 90;
-		public const int VIEW_PROFILE = 1;
 
 		/// <summary>What an account picked: its nickname and profile picture; the bind token handed out.</summary>
 		private sealed class Picked
@@ -84,7 +81,6 @@ namespace GameServer
 			server.Commands[CMD_STRING_ACTION] = OnStringAction;
 			server.Commands[CMD_GET_BIND_TOKEN] = OnGetBindToken;
 			server.ClientActions[ACT_PROFILE_IMAGE] = (s, a, b) => { lock (_picked) Of(s.Server, s.Account).ProfileImage = a; };
-			server.ClientActions[ACT_VIEW_PLAYER_INFO] = OnViewPlayerInfo;
 
 			ActionHandler join = server.ClientActions[Act.JoinGameByArea];
 			server.ClientActions[Act.JoinGameByArea] = (s, a, b) =>
@@ -132,47 +128,22 @@ namespace GameServer
 			}
 		}
 
-		// a = account id, b = 1 (profile): the player's full show info, web UID and nickname
-		private static void OnViewPlayerInfo(Session s, int a, int b)
+		/// <summary>Forgets what an account picked (a test's own changes put back).</summary>
+		public static void Forget(Server server, string account)
 		{
-			if (b != VIEW_PROFILE)
-				return;
-			Player p = SocialData.Of(s.Server).Find((uint)a);
-			if (p == null)
-			{
-				s.Server.Log("player info: no player " + a);
-				return;
-			}
-			string nickname;
-			int image;
+			Dictionary<string, Picked> all = _picked.GetValue(server, _ => new Dictionary<string, Picked>());
+			lock (all) all.Remove(account);
+		}
+
+		/// <summary>The nickname and profile picture an account picked (its account name and 0 until it picks).</summary>
+		public static void PickedBy(Server server, string account, out string nickname, out int image)
+		{
 			lock (_picked)
 			{
-				Picked picked = Of(s.Server, p.Account);
+				Picked picked = Of(server, account);
 				nickname = picked.Nickname;
 				image = picked.ProfileImage;
 			}
-			byte[] uid = Encoding.UTF8.GetBytes(p.Account);
-			byte[] nick = Encoding.UTF8.GetBytes(nickname);
-			Reply m = new Reply(PRT_REQUEST_PLAYERINFO)
-				.Byte(0)                // state
-				.UInt(p.AccId)
-				.Short(p.WebType)
-				.Short(uid.Length)
-				.Short(nick.Length)
-				.Int(0).Int(0)          // points, points bonus
-				.Double(0)              // main exp
-				.Short(1)               // main level
-				.Short(0)               // main title
-				.UInt(0)                // flag
-				.Double(p.Money)        // money
-				.Double(0)              // chips
-				.UInt(0)                // achievement points
-				.Double(p.Money)        // max have money
-				.Double(0);             // once win money
-			for (int i = 0; i < 2 + 5 + 3; i++) m.Short(0);   // tournament best, special, recent
-			for (int i = 0; i < 10; i++) m.Double(0);         // week win
-			m.Byte(0).Byte(image);                             // fan page, profile image
-			s.Send(m.Bytes(uid).Bytes(nick));
 		}
 
 		/// <summary>

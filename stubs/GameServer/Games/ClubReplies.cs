@@ -189,7 +189,7 @@ namespace GameServer
 		/// <summary>
 		/// i32 count (0 or 1), then i32 own class, u32 reputation, the club, u32 club table, i32
 		/// table bet, u8 table count, i32 next table time, 5 × (u32 account, u16 length + name,
-		/// i32 profile image, i32 login type, u16 length + UID): no club table.
+		/// i32 profile image, i32 login type, u16 length + UID): the club table and who sits there.
 		/// </summary>
 		public static void SendSelfClub(Session s)
 		{
@@ -203,9 +203,15 @@ namespace GameServer
 			}
 			lock (d)
 			{
-				ClubInfo(m.Int(1).Int(c.Members[s.AccId]).UInt(0), c).UInt(0).Int(0).Byte(0).Int(0);
+				ClubInfo(m.Int(1).Int(c.Members[s.AccId]).UInt(0), c).UInt(c.Table).Int(c.TableBet).Byte(c.TableSeats.Count).Int(0);
 				for (int i = 0; i < TABLE_SLOTS; i++)
-					m.UInt(0).ShortString(string.Empty).Int(0).Int(0).ShortString(string.Empty);
+				{
+					Player p = i < c.TableSeats.Count ? d.Find(c.TableSeats[i]) : null;
+					if (p == null)
+						m.UInt(0).ShortString(string.Empty).Int(0).Int(0).ShortString(string.Empty);
+					else
+						m.UInt(p.AccId).ShortString(p.Account).Int(0).Int(p.WebType).ShortString(p.Account);
+				}
 			}
 			s.Send(m);
 		}

@@ -30,9 +30,12 @@ namespace GameServer
 			Rewards.Register(server);
 			BingoTournament.Register(server);
 			Gm.Register(server);
+			LuckyStar.Register(server);
+			TimedOffer.Register(server);
 			Social.Register(server);
 			Visit.Register(server);
 			Account.Register(server);
+			PlayerReplies.Register(server);
 		}
 
 		/// <summary>Registers a handler of packet 18 for (game, sub command).</summary>

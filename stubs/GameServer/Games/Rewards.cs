@@ -34,7 +34,6 @@ namespace GameServer
 		public const int PRT_UPDATE_DATA = 20;
 		public const int PRT_GET_COINS_TO_WIN_BACK = 53;
 		public const int PRT_PROMOEVENT_ACCU_INFO = 67;
-		public const int PRT_REQUEST_PLAYERINFO = 16;
 		public const int PRT_ST_EVENT_DATA = 77;
 		public const int PRT_ITEMCARD_LIST = 249;
 		public const int PRT_LUCKY_BOX_INFO = 253;
@@ -56,7 +55,6 @@ namespace GameServer
 		public const int PROMO_SUPPLY = 2;           // ActivityDef.CLIENT_ACTION_CONTENT_KIND.SCRATCH_SUPPLY
 		public const int REQ_PROMOEVENT_ACCU = 20;   // DefReqType.REQ_TYPE_PROMOEVENT_ACCU (main the item, sub the coins)
 		public const int ACT_ITEM_CARD = 91;         // OWN_EVENT.AVATAR_VIEW_ITEMCARD
-		public const int ACT_VIEW_INFO = 90;         // OWN_EVENT.AVATAR_VIEW_OTHER_INFO (the bag is a tab of the own profile)
 
 		// Charge kinds (src/Def.cs ChargeType) and the player's data update kinds (GameConfig.DATA_CHANGE_*).
 		public const int CHARGE_RESTORE_COIN = 0;
@@ -170,8 +168,6 @@ namespace GameServer
 					SendLuckyBox(s);
 			};
 			// The own profile, unless the players' replies answer it already.
-			if (!server.ClientActions.ContainsKey(ACT_VIEW_INFO))
-				server.ClientActions[ACT_VIEW_INFO] = OnViewOwnInfo;
 
 			server.ClientActions[ACT_COLLECT_DAY_REWARD] = OnCollectDayReward;
 			server.ClientActions[ACT_PAYMENT] = (s, a, b) => SendPayment(s, PAY_GENERAL, GROUP_GENERAL, GENERAL_PRICES);
@@ -303,25 +299,6 @@ namespace GameServer
 			s.SendRequire(REQ_FREE_MONEY, 1, st.TurntableAward);
 			st.TurntableAward = 0;
 			SendMoney(s, st);
-		}
-
-		/// <summary>
-		/// a own acc id, b 1: REQUEST_PLAYERINFO, the full show info as in SELF (state, acc id,
-		/// web type, UID and nickname lengths, points, exp, level, title, flag, money, chips,
-		/// achievement points, highest money, highest win, 10 achievement shorts, 10 week wins,
-		/// fan page, profile image), then the UID and nickname.
-		/// </summary>
-		private static void OnViewOwnInfo(Session s, int a, int b)
-		{
-			if ((uint)a != s.AccId || b != 1)
-				return;
-			byte[] uid = Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
-			Reply m = new Reply(PRT_REQUEST_PLAYERINFO).Byte(0).UInt(s.AccId).Short(s.WebType).Short(uid.Length).Short(uid.Length)
-				.Int(0).Int(0).Double(0).Short(1).Short(0).UInt(0)
-				.Double(LoginHandlers.START_MONEY).Double(0).UInt(0).Double(LoginHandlers.START_MONEY).Double(0);
-			for (int i = 0; i < 10; i++) m.Short(0);
-			for (int i = 0; i < 10; i++) m.Double(0);
-			s.Send(m.Byte(0).Byte(0).Bytes(uid).Bytes(uid));
 		}
 
 		/// <summary>

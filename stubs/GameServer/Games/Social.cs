@@ -85,6 +85,7 @@ namespace GameServer
 
 			FriendReplies.Register(server);
 			ClubReplies.Register(server);
+			TableSocial.Register(server);
 
 			// Client actions net's handlers don't already answer.
 			AddAction(server, ACT_GET_NEWS_LIST, News.OnGetList);

@@ -46,6 +46,10 @@ namespace GameServer
 		public uint FlagColor;
 		public readonly Dictionary<uint, int> Members = new Dictionary<uint, int>();
 		public readonly List<uint> Applicants = new List<uint>();
+		/// <summary>The club table (0 = none), its bet id and the players seated at it.</summary>
+		public uint Table;
+		public int TableBet;
+		public readonly List<uint> TableSeats = new List<uint>();
 	}
 
 	/// <summary>
