@@ -48,12 +48,7 @@ namespace Game.Tests
 				Harness.StartToLobby();
 				Assert.Equal("TW", cs_player_self_data.getInstance.Iso3166Code);
 				// the announcements follow the day reward's collect
-				cs_ngui_day_reward reward = cs_lobby_main.getInstance.getNguiDayReward;
-				Assert.True(Harness.Until(() => reward.visible), "day reward window");
-				EngineHost.RunFrames(1);
-				for (int i = 0; i < 4; i++)
-					RewardsTests.Press(RewardsTests.Ui(reward, "level_1/button_item_" + i));
-				Assert.True(Harness.Until(() => RewardsTests.Ui(reward, "level_2").activeSelf), "day reward totals");
+				cs_ngui_day_reward reward = RewardsTests.DayRewardTotals();
 				Harness.Click(RewardsTests.Ui(reward, "level_2/button_x"));
 				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
 				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetNguiMessageObj() is cs_ngui_message_activities), "announcement shown");

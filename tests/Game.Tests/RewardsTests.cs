@@ -37,6 +37,18 @@ namespace Game.Tests
 			UICamera.Notify(go, "OnPress", false);
 		}
 
+		/// <summary>The day reward window as it opens at the lobby, its four cards turned to show the totals.</summary>
+		internal static cs_ngui_day_reward DayRewardTotals()
+		{
+			cs_ngui_day_reward window = cs_lobby_main.getInstance.getNguiDayReward;
+			Assert.True(Harness.Until(() => window.visible), "day reward window");
+			EngineHost.RunFrames(1);
+			for (int i = 0; i < 4; i++)
+				Press(Ui(window, "level_1/button_item_" + i));
+			Assert.True(Harness.Until(() => Ui(window, "level_2").activeSelf), "totals shown");
+			return window;
+		}
+
 		/// <summary>Starts the program afresh and runs it to the lobby; returns the mark before the start.</summary>
 		internal static int InLobby()
 		{
@@ -99,12 +111,7 @@ namespace Game.Tests
 		public void FacebookLikeBonus()
 		{
 			InLobby();
-			cs_ngui_day_reward window = cs_lobby_main.getInstance.getNguiDayReward;
-			Assert.True(Harness.Until(() => window.visible), "day reward window");
-			EngineHost.RunFrames(1);
-			for (int i = 0; i < 4; i++)
-				Press(Ui(window, "level_1/button_item_" + i));
-			Assert.True(Harness.Until(() => Ui(window, "level_2").activeSelf), "totals shown");
+			cs_ngui_day_reward window = DayRewardTotals();
 			GameObject like = Ui(window, "level_2/button_like");
 			Assert.True(like.activeSelf);
 
@@ -295,12 +302,7 @@ namespace Game.Tests
 			{
 				InLobby();
 				// The launch URL is read once the day's reward is taken.
-				cs_ngui_day_reward window = cs_lobby_main.getInstance.getNguiDayReward;
-				Assert.True(Harness.Until(() => window.visible), "day reward window");
-				EngineHost.RunFrames(1);
-				for (int i = 0; i < 4; i++)
-					Press(Ui(window, "level_1/button_item_" + i));
-				Assert.True(Harness.Until(() => Ui(window, "level_2").activeSelf), "totals shown");
+				cs_ngui_day_reward window = DayRewardTotals();
 				double before = cs_player_self_data.getInstance.full_show_info.money;
 				int mark = Harness.Mark();
 				Harness.Click(Ui(window, "level_2/button_x"));

@@ -30,12 +30,7 @@ namespace Game.Tests
 		public void LuckyPayOffer()
 		{
 			RewardsTests.InLobby();
-			cs_ngui_day_reward window = cs_lobby_main.getInstance.getNguiDayReward;
-			Assert.True(Harness.Until(() => window.visible), "day reward window");
-			EngineHost.RunFrames(1);
-			for (int i = 0; i < 4; i++)
-				RewardsTests.Press(RewardsTests.Ui(window, "level_1/button_item_" + i));
-			Assert.True(Harness.Until(() => RewardsTests.Ui(window, "level_2").activeSelf), "totals shown");
+			cs_ngui_day_reward window = RewardsTests.DayRewardTotals();
 			int mark = Harness.Mark();
 			Harness.Click(RewardsTests.Ui(window, "level_2/button_x"));
 			// The day's collect asks for the offer; its countdown shows on the top bar's clock.
