@@ -266,6 +266,43 @@ namespace Game.Tests
 			Assert.Equal(1, cs_main.getInstance.getCC.myClub.club_table_count);
 		}
 
+		// Job: Club table (create/join/kick)
+		[Fact]
+		public void KickFromAndJoinClubTable()
+		{
+			Club club = null;
+			Start(d =>
+			{
+				club = MyClub(d, "SeatedClub", SocialWorld.Pal, SocialWorld.Pal2);
+				club.Table = 4242;
+				club.TableBet = 7;
+				club.TableSeats.AddRange(new[] { SocialWorld.Pal.AccId, SocialWorld.Pal2.AccId });
+			});
+			OpenClub();
+			Click("panel_club_info_main/tabs/tab_room_off");
+			const string ROOM = "panel_club_info_main/obj_room/room_member/list_club_member_";
+			Assert.Equal("pal002", Label(ROOM + "1/obj_info/label_name"));
+			Assert.True(Obj(ROOM + "1/obj_options/button_delete").activeSelf, "the leader may kick");
+			int mark = Harness.Mark();
+			Click(ROOM + "0/obj_options/button_delete");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.club_table_count == 1), "kicked");
+			EngineHost.RunFrames(5);
+
+			Assert.Equal(new[] { ((int)SocialWorld.Pal.AccId, 0) }, RewardsTests.Actions(TableSocial.ACT_CLUB_TABLE_KICK, mark));
+			Assert.Equal(new[] { SocialWorld.Pal2.AccId }, club.TableSeats);
+			Assert.Equal("pal002", Label(ROOM + "0/obj_info/label_name"));
+			Assert.False(Obj(ROOM + "1").activeSelf, "the kicked player's row is gone");
+
+			// the leader takes a free seat at the club's table through the room's join button
+			mark = Harness.Mark();
+			Click("panel_club_info_main/obj_room/button_room_join");
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameClassic", 6000), "table's game joined, now " + Harness.Scene);
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.club_table_count == 2), "seated");
+			(int group, int table) = Assert.Single(RewardsTests.Actions(TableSocial.ACT_CLUB_TABLE_JOIN, mark));
+			Assert.Equal((14, 7, 4242), (group >> 16, group & 0xFF, table));
+			Assert.Equal(new[] { SocialWorld.Pal2.AccId, SocialWorld.Me }, club.TableSeats);
+		}
+
 		// Job: Approve applicants
 		[Fact]
 		public void ApproveApplicant()

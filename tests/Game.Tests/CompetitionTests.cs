@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,46 @@ namespace Game.Tests
 				&& RewardsTests.Text(lobby, "panel_tournamentdetail/group_player/label_tournament_player_name") == "guest001"), "area detail");
 			Assert.Contains((1, 1), RewardsTests.Actions(41, mark));
 			Assert.Equal("NO. 1", RewardsTests.Text(lobby, "panel_tournamentdetail/group_player/label_tournament_player_ranking"));
+		}
+
+		// Job: Play tournament round / lucky star
+		[Fact]
+		public void TournamentRoundRanksTheSpin()
+		{
+			Harness.StartToLobby();
+			// slot 1 (game 3, bet 1) is a machine of tournament 1 (slots.xml)
+			Harness.JoinGame(3, 1, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			cs_ngui_tournament_inGame panel = cs_slot_main.getInstance.getNguiTournamentInGame;
+			Assert.NotNull(panel);
+			Transform[] rows = Rows(panel, "panel_rank"), prizes = Rows(panel, "panel_allPrizes");
+			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
+			uint me = Harness.Server.AccountId("guest001");
+			int before = round.Entries.TryGetValue(me, out GameServer.Tournament.Entry was) ? was.Spins : 0;
+			int mark = Harness.Mark();
+			Harness.Click(Slot.SpinButton);
+			GameServer.Tournament.Entry entry = null;
+			string spins = cs_xml_data.getInstance.getStr(475) + ":{0} / " + GameServer.Tournament.ROUND_SPINS;
+			Assert.True(Harness.Until(() => round.Entries.TryGetValue(me, out entry) && entry.Spins == before + 1
+				&& rows[0].Find("label_spin").GetComponent<UILabel>().text == string.Format(spins, entry.Spins)), "rank panel updated");
+
+			GameServer.Request spin = Harness.Sent(18, mark).Single(r => r.ReadByte() == 3 && r.ReadShort() == GameServer.Slots.CMD_SPIN_FAST);
+			int lines = spin.ReadByte();
+			double stake = (double)spin.ReadUInt() * lines * spin.ReadByte();
+			Assert.True(entry.Score >= stake);
+			// the player's row: rank 1 (the first place's star), its score as the client keeps the ranking
+			Assert.Equal(entry.Score, cs_main.getInstance.getTournamentData.tournamentRankInfo.Last().Score);
+			Assert.True(rows[0].Find("rank/Sprite").gameObject.activeSelf, "first place's star");
+			Assert.Equal("1280X800_tournament_other_n01", rows[0].Find("rank/Sprite").GetComponent<UISprite>().spriteName);
+			// the first place's prize: the pool (every stake of the round) times its share (tournamentprize.xml 100000 / 10000)
+			Assert.Equal(GMethod.conversionCash(round.Pool * 10, 1), prizes[0].Find("Label_prize").GetComponent<UILabel>().text);
+		}
+
+		/// <summary>The rows the tournament panel made under the list of its rank or prize part.</summary>
+		static Transform[] Rows(cs_ngui_tournament_inGame panel, string part)
+		{
+			Transform list = panel.panelGo.GetComponentsInChildren<Transform>(true).First(t => t.name == "list_anchor" && t.parent.name == part);
+			return list.Cast<Transform>().Where(t => t.name.EndsWith("(Clone)")).ToArray();
 		}
 
 		// Job: Play tournament round / lucky star

@@ -267,6 +267,7 @@ namespace GameServer
 			st.Money += st.LastWin;
 			s.Send(m);
 			SendMoney(s, st);
+			Tournament.OnSpin(s, (double)st.Bet * st.Line * st.Mul);
 		}
 
 		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 value.</summary>

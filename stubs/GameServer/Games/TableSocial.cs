@@ -10,6 +10,7 @@ namespace GameServer
 		// Client action types (src/ClientGameAction.cs, src/DefClientAction.cs)
 		public const int ACT_PLAY_EMOTION = 73;
 		public const int ACT_CLUB_TABLE_JOIN = 96;
+		public const int ACT_CLUB_TABLE_KICK = 97;
 
 		/// <summary>REQUIRE code of an emotion played (DefReqType.REQ_TYPE_EMOTION).</summary>
 		public const int REQ_EMOTION = 2;
@@ -19,6 +20,7 @@ namespace GameServer
 			// a = the emotion item; the player is the only one at the table.
 			server.ClientActions[ACT_PLAY_EMOTION] = (s, a, b) => s.SendRequire(REQ_EMOTION, (int)s.NetId, a);
 			server.ClientActions[ACT_CLUB_TABLE_JOIN] = OnClubTableJoin;
+			server.ClientActions[ACT_CLUB_TABLE_KICK] = OnClubTableKick;
 		}
 
 		/// <summary>
@@ -50,6 +52,18 @@ namespace GameServer
 				}
 			}
 			LobbyHandlers.ChangeTable(s, a >> 16, a & 0xFFFF);
+			ClubReplies.SendSelfClub(s);
+		}
+
+		/// <summary>a = the account kicked, b = its seat: the president takes it off the club table; the club's info tells the table.</summary>
+		private static void OnClubTableKick(Session s, int a, int b)
+		{
+			SocialData d = SocialData.Of(s.Server);
+			Club c = d.ClubOf(s.AccId);
+			if (c == null || c.President != s.AccId)
+				return;
+			lock (d)
+				c.TableSeats.Remove((uint)a);
 			ClubReplies.SendSelfClub(s);
 		}
 	}

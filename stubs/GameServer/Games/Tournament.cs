@@ -1,0 +1,138 @@
+// Stand-in for the game server: the tournament round played at a tournament machine.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Xml;
+
+namespace GameServer
+{
+	/// <summary>
+	/// A spin at a tournament machine (data/patch slots.xml: tournament_machine 1, its
+	/// tournament_id) counts in that tournament's round: the stake is the player's score and goes
+	/// into the round's prize pool. After the spin the server tells the player the round
+	/// (TOURNAMENT_INFO), its ranking (TOURNAMENT_RANK) and the player's own place (TOURNAMENT_SELF).
+	/// </summary>
+	public static class Tournament
+	{
+		// Replies (src/ProtocolController.cs ProtocolRecv)
+		public const int PRT_TOURNAMENT_RANK = 80;
+		public const int PRT_TOURNAMENT_SELF = 81;
+		public const int PRT_TOURNAMENT_INFO = 82;
+
+		/// <summary>The spins a player has in a round.</summary>
+		public const int ROUND_SPINS = 100;
+		/// <summary>Ranking rows a TOURNAMENT_RANK carries (the panel's five, then the player's own).</summary>
+		public const int RANK_ROWS = 5;
+		public const int PERSON = 1;
+		public const int NAME_SIZE = 33;
+
+		/// <summary>One player's part in a round.</summary>
+		public sealed class Entry
+		{
+			public uint AccId;
+			public string Name;
+			public double Score;
+			public int Spins;
+		}
+
+		/// <summary>A tournament's round: its pool and who has played.</summary>
+		public sealed class Round
+		{
+			public double Pool;
+			public readonly Dictionary<uint, Entry> Entries = new Dictionary<uint, Entry>();
+		}
+
+		private sealed class Data
+		{
+			public Dictionary<int, int> MachineOfBet;
+			public readonly Dictionary<int, Round> Rounds = new Dictionary<int, Round>();
+		}
+
+		private static readonly ConditionalWeakTable<Server, Data> _all = new ConditionalWeakTable<Server, Data>();
+
+		/// <summary>The round of a tournament on this server (made when first asked).</summary>
+		public static Round RoundOf(Server server, int tournament)
+		{
+			Data d = _all.GetValue(server, _ => new Data());
+			lock (d)
+			{
+				Round r;
+				if (!d.Rounds.TryGetValue(tournament, out r))
+					d.Rounds[tournament] = r = new Round();
+				return r;
+			}
+		}
+
+		/// <summary>The tournament of the session's machine (its table's bet), 0 when it is no tournament machine.</summary>
+		private static int TournamentOf(Session s)
+		{
+			Data d = _all.GetValue(s.Server, _ => new Data());
+			lock (d)
+			{
+				if (d.MachineOfBet == null)
+				{
+					d.MachineOfBet = new Dictionary<int, int>();
+					XmlDocument doc = new XmlDocument { XmlResolver = null };
+					doc.Load(Path.Combine(s.Server.DataDir, "patch", "casino", "common/setting/slots.xml"));
+					foreach (XmlElement row in doc.SelectNodes("/root/slot"))
+						if (row.GetAttribute("tournament_machine") == "1")
+							d.MachineOfBet[int.Parse(row.GetAttribute("bet"))] = int.Parse(row.GetAttribute("tournament_id"));
+				}
+				int t;
+				return d.MachineOfBet.TryGetValue(s.PlayAreaId & 0xFF, out t) ? t : 0;
+			}
+		}
+
+		/// <summary>
+		/// After a spin of the given stake: at a tournament machine, the stake counts; then
+		/// TOURNAMENT_INFO (u16 tournament, u64 pool, i32 seconds left, f64 event time, u8 1 = the
+		/// leader is a person: u32 id, 33-byte name, u8 icon type, u16 icon URL length), TOURNAMENT_RANK
+		/// (u16 tournament, u8 rows, each f64 score, i32 rank, i32 used and total spins, u8 1 person as
+		/// above; the player's own row last) and TOURNAMENT_SELF (f64 score, i32 used and total spins,
+		/// f64 ranked score (the panel's club score: a player's own outside a club), i32 rank, i32
+		/// spins left, u8 doubler, u8 lucky star).
+		/// </summary>
+		public static void OnSpin(Session s, double stake)
+		{
+			int t = TournamentOf(s);
+			if (t == 0)
+				return;
+			Round round = RoundOf(s.Server, t);
+			Entry me;
+			Entry[] ranked;
+			lock (round)
+			{
+				if (!round.Entries.TryGetValue(s.AccId, out me))
+					round.Entries[s.AccId] = me = new Entry { AccId = s.AccId, Name = s.Account ?? string.Empty };
+				me.Score += stake;
+				me.Spins++;
+				round.Pool += stake;
+				ranked = round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
+			}
+			int rank = System.Array.IndexOf(ranked, me) + 1;
+
+			s.Send(Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(System.BitConverter.GetBytes((long)round.Pool))
+				.Int(Rewards.TOURNAMENT_SEC).Double(0).Byte(PERSON), ranked[0]));
+
+			List<Entry> rows = ranked.Take(RANK_ROWS).Where(e => e != me).ToList();
+			rows.Add(me);
+			Reply list = new Reply(PRT_TOURNAMENT_RANK).Short(t).Byte(rows.Count);
+			foreach (Entry e in rows)
+				Person(list.Double(e.Score).Int(System.Array.IndexOf(ranked, e) + 1).Int(e.Spins).Int(ROUND_SPINS).Byte(PERSON), e);
+			s.Send(list);
+
+			s.Send(new Reply(PRT_TOURNAMENT_SELF).Double(me.Score).Int(me.Spins).Int(ROUND_SPINS).Double(me.Score)
+				.Int(rank).Int(ROUND_SPINS - me.Spins).Byte(0).Byte(0));
+		}
+
+		private static Reply Person(Reply m, Entry e)
+		{
+			byte[] name = Encoding.UTF8.GetBytes(e.Name);
+			byte[] fixedName = new byte[NAME_SIZE];
+			System.Array.Copy(name, fixedName, System.Math.Min(name.Length, NAME_SIZE - 1));
+			return m.UInt(e.AccId).Bytes(fixedName).Byte(0).Short(0);
+		}
+	}
+}
