@@ -27,7 +27,7 @@ public static class GameConfig
 	public const bool VIPSLOTS_OPEN = true;
 	public const bool AUTO_STYLE_ALL_CHANGE = false;
 	public const bool BETA_TESTACH_OPEN = false;
-	public const bool INDEPENDENT_FRIENDS = false;
+	public const bool INDEPENDENT_FRIENDS = true;
 	public const bool MULTI_LANG_LOAD_BONUSGAME = false;
 	public const bool SPEED_DRAG_MODE = false;
 	public static bool FACEBOOK_PUBLISH = true;

@@ -74,13 +74,19 @@ namespace Start
 
 		/// <summary>
 		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when the
-		/// scene is built: "path [Component field=value ...] [+child ...]", where "+name_#N" stands for name_1 .. name_N.
+		/// scene is built: "path [Component field=value ...] [+child ...] [!child ...]", where "+name_#N" stands for name_1 .. name_N
+		/// and "!child" ("!" the prefab itself) holds no children but those it has.
 		/// </summary>
 		static readonly string[] SLOT_PREFABS =
 		{
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_fortune cs_slot_manager_fortune _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_line_25 +line_#25",
+			"plate84/freeSpinGame cs_ScatterGameFortune",
+			// the lucky box window's show/hide animation is played by the window (showMsg/hideMsg), not on start
+			"_prefab/ngui/activity/luckyBox/panel_activity_luckybox FenmeRel_HOTweenAnimation startRun=False",
+			// the info frame's and buttons' parts are all the prefab has of them: the custom buttons and texts are looked for until one is missing
+			"plate1/bonusGame cs_BonusGame7Bar +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text ! !NGUI_Info",
 		};
 
 		static readonly Dictionary<string, string[]> PREFAB_VALUES = new Dictionary<string, string[]>
@@ -132,7 +138,9 @@ namespace Start
 					foreach (string part in parts.Skip(1))
 					{
 						int eq = part.IndexOf('=');
-						if (part.StartsWith("+"))
+						if (part.StartsWith("!"))
+							EngineHost.Close(part.Length == 1 ? prefab : prefab.transform.Find(part.Substring(1)).gameObject);
+						else if (part.StartsWith("+"))
 						{
 							int n = part.IndexOf('#') < 0 ? 0 : int.Parse(part.Substring(part.IndexOf('#') + 1));
 							for (int i = n == 0 ? 0 : 1; i <= n; i++)

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool m_active = true;
 		internal string m_tag = "Untagged";
 		internal bool m_placeholder;   // stands for something the project doesn't ship: Find and GetComponent make what is asked
+		internal bool m_closed;        // a placeholder that holds only the children it has: Find makes no more under it
 		internal bool m_asset;         // a loaded asset (prefab), not in the scene: no life cycle until instantiated
 		internal bool m_keepOnLoad;
 

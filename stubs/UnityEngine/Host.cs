@@ -29,6 +29,8 @@ namespace UnityEngine
 			return false;
 		}
 		public static Object LoadPlaceholder(string path, Type type) { return Placeholders.Load(path, type); }
+		// The placeholder holds only the children it has (a shipped object's known parts): Find makes no more under it.
+		public static void Close(GameObject placeholder) { placeholder.m_closed = true; }
 		public static void Reset() { Runtime.Reset(); }
 	}
 
@@ -466,7 +468,8 @@ namespace UnityEngine
 		internal static Object Load(string path, Type type)
 		{
 			if (type == null) type = typeof(GameObject);
-			string key = type.FullName + "|" + path;
+			// Object and GameObject ask for the same prefab (Resources.Load(path), LoadAsset(name)).
+			string key = (type == typeof(Object) ? typeof(GameObject) : type).FullName + "|" + path;
 			Object found;
 			if (s_loaded.TryGetValue(key, out found) && found != null) return found;
 			string name = path ?? "";

@@ -25,6 +25,23 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 
+		// Calls the named method on every MonoBehaviour of this object (as the engine sends its messages, e.g. OnTriggerEnter).
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+		public void SendMessage(string methodName, object value)
+		{
+			bool received = false;
+			foreach (Component c in m_gameObject.m_components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb == null || mb.m_destroyed) continue;
+				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1) ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
+				if (m == null) continue;
+				received = true;
+				Runtime.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
+			}
+			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
 		// Calls the named method on every MonoBehaviour of this object and of each of its parents.
 		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null); }
 		public void SendMessageUpwards(string methodName, object value)

@@ -128,6 +128,7 @@ namespace UnityEngine
 			go.m_tag = src.m_tag;
 			go.layer = src.layer;
 			go.m_placeholder = src.m_placeholder;
+			go.m_closed = src.m_closed;
 			Runtime.Register(go);
 			map[src] = go;
 			map[src.transform] = go.transform;

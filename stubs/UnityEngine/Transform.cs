@@ -83,7 +83,7 @@ namespace UnityEngine
 					}
 				if (next == null)
 				{
-					if (!t.gameObject.IsPlaceholder) return null;
+					if (!t.gameObject.IsPlaceholder || t.gameObject.m_closed) return null;
 					next = Placeholders.MakeChild(t.gameObject, part).transform;
 				}
 				t = next;

@@ -378,6 +378,94 @@ namespace Game.Tests
 		}
 	}
 
+	public class HorseRaceTests : IClassFixture<HorseBetFixture>
+	{
+		/// <summary>
+		/// What the racecourse prefab (scene_c01 of the horse racing plate, not shipped) holds, put on its blank
+		/// placeholder: the RacingMgr with its track (two baits ahead), its six riders, the horses' lead markers
+		/// (RabbitCtrl, the markers standing at the first bait) and the camera (CameraEvent, which starts the race,
+		/// and CameraFlash); and the settle screen prefab's payout counter on its label, counting up from 0.
+		/// </summary>
+		static void Racecourse()
+		{
+			Transform course = ((GameObject)EngineHost.LoadPlaceholder("platehorseracing/scene_c01", typeof(GameObject))).transform;
+			RacingMgr mgr = course.gameObject.AddComponent<RacingMgr>();
+			Transform road = course.Find("road"), horses = course.Find("horses");
+			RabbitCtrl rabbit = course.Find("rabbit").gameObject.AddComponent<RabbitCtrl>();
+			rabbit.racingMgr = mgr;
+			for (int i = 0; i < 2; i++)
+				road.Find("bait_" + i).localPosition = new Vector3(0, 0, 10 * (i + 1));
+			for (int i = 1; i <= 6; i++)
+			{
+				horses.Find("rider_0" + i).localPosition = new Vector3(i, 0, 0);
+				rabbit.transform.Find("rabbit_" + i).localPosition = new Vector3(i, 0, 0);
+			}
+			rabbit.curBaitForRabbit = road.Find("bait_0").gameObject.AddComponent<Bait>();
+			GameObject camera = course.Find("camera").gameObject;
+			mgr._camEvent = camera.AddComponent<CameraEvent>();
+			mgr._camEvent.mgr = mgr;
+			camera.AddComponent<CameraFlash>();
+			foreach (var (field, value) in new (string, object)[] { ("_roadMain", road), ("_horseMain", horses), ("_rabbitCtrl", rabbit) })
+				typeof(RacingMgr).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(mgr, value);
+			UILabel payout = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameHorseRacing/panel_settle", typeof(GameObject)))
+				.transform.Find("Group_TotalWin/Label_TotalWin").gameObject.AddComponent<UILabel>();
+			payout.text = "0";
+			payout.gameObject.AddComponent<cs_scroll_value>()._targetLable = payout;
+		}
+
+		// Job: Horse racing: watch race & settle
+		[Fact]
+		public void RaceRunsToTheSettleScreenAndBackToBetting()
+		{
+			// a stake on each horse, so one of them wins
+			cs_ngui_horseracing_bet bet = cs_horsebet_main.getInstance.getPanelbet;
+			UILabel total = OtherGames.Find(bet, "group_bottom/group_bet/Label_TotalBet").GetComponent<UILabel>();
+			int stake = Game.Core.Common.SingletonBase<Game.Gamble.GambleData>.Instance.GetBetValue();
+			for (int i = 1; i <= 6; i++)
+			{
+				Harness.Click(OtherGames.Find(bet, "group_allbet/Btn_Bet_" + i));
+				Assert.True(Harness.Until(() => total.text == GMethod.conversionCashPoint(i * stake), 3000), "bet " + i);
+			}
+			Racecourse();
+
+			// the server runs the race: finish order, the horses' gaps, the payout, player state 3, the betting clock
+			var (order, payout) = GameServer.HorseRacing.StartRace(Harness.Server);
+			RacingMgr mgr = null;
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseRacing"
+				&& (mgr = UnityEngine.Object.FindObjectOfType<RacingMgr>()) != null && mgr._horses.Count == 6, 3000), "race running, now " + Harness.Scene);
+			Assert.Equal(order, mgr.ranking);
+			Assert.Equal(10 * GameServer.HorseRacing.RACING_PACKETS, Game.Core.Data.DataContainerManager.Instance.GetDataContainer<Game.Racing.RacingData>().GetDiffZDataSize());
+
+			// the engine's trigger messages: the leader through the replay line, each horse over the finish line in
+			// the order its gaps give, then in the replay the first two over the line again
+			Collider replayLine = new GameObject("_ReplayLine").AddComponent<BoxCollider>();
+			Collider line = new GameObject("_Line").AddComponent<BoxCollider>();
+			Func<int, HorseHeadTrigger> head = h => mgr._horses[h].GetComponentInChildren<HorseHeadTrigger>();
+			head(order[0]).SendMessage("OnTriggerEnter", replayLine);
+			foreach (int h in order)
+				head(h).SendMessage("OnTriggerEnter", line);
+			Assert.True(Harness.Until(() => Time.timeScale < 1f, 1000), "replay");
+			head(order[0]).SendMessage("OnTriggerEnter", line);
+			head(order[1]).SendMessage("OnTriggerEnter", line);
+
+			// the settle screen: the payout for the stake on the winner; the race's rank board in the server's order
+			cs_ngui_horseracing_settle settle = cs_horseracing_main.getInstance.getPanelsettle;
+			Assert.True(Harness.Until(() => settle.visible, 1000), "settled");
+			UILabel win = OtherGames.Find(settle, "Group_TotalWin/Label_TotalWin").GetComponent<UILabel>();
+			Assert.NotEqual(0, payout);
+			Assert.True(Harness.Until(() => win.text == GMethod.conversionCashPoint(payout, 3, ","), 300), "payout shown: " + win.text);
+			Assert.Equal(order.Select(h => "hourse_number_" + h), Enumerable.Range(1, 6).Select(i =>
+				OtherGames.Find(cs_horseracing_main.getInstance.getPanelracing, "Group_TopRight/Group_Ranking/Group_Number/Sprite_Num" + i).GetComponent<UISprite>().spriteName));
+
+			// the end button: client action 60; the server's answer (the table open) takes the player back to betting
+			int mark = Harness.Mark();
+			Harness.Click(OtherGames.Find(settle, "ForegroundPanel/Btn_End"));
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet" && cs_horsebet_main.getInstance != null, 3000), "back to betting, now " + Harness.Scene);
+			Assert.Equal((0, 0), Assert.Single(RewardsTests.Actions(GameServer.HorseRacing.ACT_SETTLE_END, mark)));
+			Assert.Equal(GameServer.HorseRacing.TABLE, cs_main.getInstance.getCsHorseRacing.tableType);
+		}
+	}
+
 	/// <summary>Group I: the GM tools.</summary>
 	public class GmTests
 	{

@@ -13,7 +13,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The rules the jobs rest on that sit below the screens: reconnect, the agent's heartbeat and time-out, card
-	/// codes of blackjack and 5-poker, horse-bet odds, bingo lines, scratch areas and the slots' VIP reel change.
+	/// codes of blackjack and 5-poker, horse-bet odds, bingo lines, scratch areas, and the slots' VIP reel change, prize
+	/// cells and reward tiers.
 	/// </summary>
 	public class RuleTests
 	{
@@ -395,6 +396,112 @@ namespace Game.Tests
 				"3,4,5,6,7,8,9,10,11", "" }, covered);
 			Assert.False(SlotsVIPReelChange.Contain(SlotsVIPReelChange.Reel234, SlotsVIPReelChange.Reel23));
 			Assert.Equal(0, SlotsVIPReelChange.GetSingleReelIndex(3));
+		}
+
+		/// <summary>
+		/// Slot 1 from a one-row slots file (25 lines, big win from 10× the stake, silver from 20×), the table at its
+		/// bet, and a board as the slot scene builds one: 5 reels of 3 cells and a hidden one (reel r at x = 10·r,
+		/// row w at y = w + 1), its prize layer on a child, and the prize images the scene's prefabs hold, made here
+		/// by name: prize0-2 and the board's own prize8 under prize_object, the generic prize3-6 under
+		/// prize_generic_object.
+		/// </summary>
+		static cs_slot_manager SlotBoard()
+		{
+			EngineHost.Reset();
+			cs_main.Create();
+			cs_xml_data data = new cs_xml_data();
+			data.initXMLData();
+			data.loadSlot("<root><ALIAS slots=\"slot\"/><slot id=\"1\" bet=\"1\" order=\"1\" symbol=\"10\" reel=\"5\" row=\"3\" " +
+				"line=\"25\" bigwin_mul_copper=\"10\" bigwin_mul_silver=\"20\"/></root>");
+			cs_player_self_data.getInstance.table_Info.play_area_id = 1; // the low byte is the bet id
+			cs_main.getInstance.getCsGc.setMachineConfig();
+			GameObject images = new GameObject("prize_object"), generic = new GameObject("prize_generic_object");
+			foreach (int n in new[] { 0, 1, 2, 8 }) new GameObject("prize" + n).transform.parent = images.transform;
+			for (int n = 3; n < 7; n++) new GameObject("prize" + n).transform.parent = generic.transform;
+			cs_slot_manager slot = new GameObject("slot").AddComponent<cs_slot_manager>();
+			new GameObject("slot_prize_manager").AddComponent<cs_slot_prize_manager>().transform.parent = slot.transform;
+			slot._width = 5; slot._height = 4; slot.OP_X = 0; slot.OFF_X = 10; slot.OP_Y = 0; slot.OFF_Y = 1;
+			slot.bindSlotPrizeManager();
+			slot.bindLineLayer("_prefab/sm2/inGame/line_25");
+			GameObject plate = new GameObject("plate");
+			plate.AddComponent<PackedSprite>();
+			int[] start = new int[15];
+			Array.Fill(start, 1);
+			slot.initPlate(plate, start);
+			EngineHost.RunFrames(1); // the prize layer's Start takes up the images
+			return slot;
+		}
+
+		[Fact]
+		public void SlotPrizeLayersLightWinningCellsWithBoardBonusOrScatterImages()
+		{
+			cs_slot_prize_manager prizes = SlotBoard().transform.Find("slot_prize_manager").GetComponent<cs_slot_prize_manager>();
+			// The layers one result adds, each "cell:image" per lit cell, the cell read back from its place (3·reel + row).
+			Func<cs_slots_result_data, int, string> layers = (r, seat) =>
+			{
+				int before = prizes.transform.childCount;
+				prizes.registerPrizeLayer(r, seat);
+				var shown = new List<string>();
+				for (int i = before; i < prizes.transform.childCount; i++)
+				{
+					var cells = new List<string>();
+					foreach (Transform c in prizes.transform.GetChild(i))
+						cells.Add((int)(c.localPosition.x / 10 * 3 + c.localPosition.y - 1) + ":" + c.name.Replace("(Clone)", ""));
+					shown.Add(string.Join(",", cells));
+				}
+				return string.Join("|", shown);
+			};
+			// Lines light the board's symbol (1-based) at each cell: 1 → prize0, 2 → prize1, 8 → the board's own prize8,
+			// 5 (no own image) → a generic one picked by nowRandom. A VIP reel change of reel 2 hides cells 3-5 on the
+			// player's own seat only.
+			var lines = new cs_slots_result_data { win_line_number = 2, source_symbol_types = new[] { 1, 3, 8, 1, 5, 8, 2, 4, 5, 7, 6, 9, 10, 3, 4 },
+				win_line_datas = new[] { new SlotsWinLineData { win_line_id = 1, win_symbol = 1, win_symbol_number = 3, win_locIDs = new[] { 0, 3, 6 } },
+					new SlotsWinLineData { win_line_id = 2, win_symbol = 8, win_symbol_number = 3, win_locIDs = new[] { 2, 5, 8 } } },
+				vipAnim = 1, vipPacketType = VIPPacketType.VIP_PACKET_TYPE_REEL_CHANGE, reelChangeInfo = new SlotsVIPReelChangeInfo { reels = SlotsVIPReelChange.Reel2 } };
+			cs_player_self_data.getInstance.SeatID = 0;
+			string own = layers(lines, 0);
+			Assert.Equal("0:prize0,6:prize1|2:prize8,8:prize" + (3 + prizes.nowRandom % 4), own);
+			string other = layers(lines, 1);
+			Assert.Equal("0:prize0,3:prize0,6:prize1|2:prize8,5:prize8,8:prize" + (3 + prizes.nowRandom % 4), other);
+			// A bonus (image 2) goes before a scatter (image 1), and either before the lines, in one layer.
+			lines.bonus = lines.scatter = true;
+			lines.win_bonus_data = new SlotsWinBonusData { loc = new[] { 1, 7, 13 } };
+			lines.win_scatter_data = new SlotsWinScatterData { loc = new[] { 0, 14 } };
+			Assert.Equal("1:prize2,7:prize2,13:prize2", layers(lines, 0));
+			lines.bonus = false;
+			Assert.Equal("0:prize1,14:prize1", layers(lines, 0));
+			Assert.Equal("", layers(new cs_slots_result_data(), 0));
+		}
+
+		[Fact]
+		public void SlotRewardTierFollowsWinOverBetTimesLinesTimesMultiple()
+		{
+			cs_slot_manager slot = SlotBoard();
+			int[] board = new int[15];
+			Array.Fill(board, 1);
+			// A spin's reward show, asked as the spin's end asks it. DefSlot (internal): REWARD_BIGWIN 1100, its
+			// COPPER 1101 and SILVER 1102; REWARD_PLATE_SCATTER 800, REWARD_PLATE_BONUS 900.
+			Func<cs_slots_result_data, int, object[], int> reward = (r, type, args) =>
+			{
+				r.source_symbol_types = board;
+				slot.runSlot(r, false);
+				return slot.getSlotRewardNumber(type, args);
+			};
+			// Stake 100 × 25 lines × 2 = 5000: copper from 50000, silver from 100000; below, no tier and no big win.
+			Func<double, int, int> tier = (win, mul) =>
+				reward(new cs_slots_result_data { play_bet = 100, play_line = 25, play_mul = mul, win_line_value = win }, 1100, null);
+			Assert.Equal(1100, tier(49999, 2));
+			Assert.False(slot.isBigWin());
+			Assert.Equal(1101, tier(50000, 2));
+			Assert.True(slot.isBigWin());
+			Assert.Equal(1101, tier(99999, 2));
+			Assert.Equal(1102, tier(100000, 2));
+			Assert.Equal(1102, tier(50000, 1));
+			// Scatter: 800 + its cells; bonus: 900 + the symbol count given, the bare 900 without one.
+			var scatter = new cs_slots_result_data { scatter = true, win_scatter_data = new SlotsWinScatterData { loc = new[] { 0, 4, 8, 12 } } };
+			Assert.Equal(804, reward(scatter, 800, null));
+			Assert.Equal(903, slot.getSlotRewardNumber(900, 3));
+			Assert.Equal(900, slot.getSlotRewardNumber(900));
 		}
 	}
 }

@@ -184,6 +184,38 @@ namespace Game.Tests
 			Assert.Equal(1, pick.ReadInt());        // the angel
 			Assert.Equal(money - stake + 10000, cs_player_self_data.getInstance.full_show_info.money);
 		}
+
+		// Job: Slot bonus mini-game (about 60 themes)
+		// (slot 1's bonus game prefab holds cs_BonusGame7Bar, the start's prefab values)
+		[Fact]
+		public void BonusGameOpensPlaysOutAndCollectsItsPrize()
+		{
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int stake = Slot.Number("menu_info/label_total_num");
+			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome { Bonus = true, BonusWin = 5000 };
+
+			Harness.Click(Slot.SpinButton);
+			GameObject info = null;
+			Assert.True(Harness.Until(() => (info = GameObject.Find("panel_bonusGame_info(Clone)")) != null && info.activeInHierarchy), "the bonus game's start screen");
+			GameObject button = info.transform.Find("ButtonAnchor/Button").gameObject;
+			Harness.Until(() => false, 60);     // the screen's drop-in (0.75 s)
+			Harness.Click(button);              // start
+			// the board's touch box: the prefab holds a cs_TouchBox on it, put on the blank placeholder here
+			GameObject box = Object.FindObjectOfType<cs_BonusGame7Bar>().transform.Find("Middle/TouchBox").gameObject;
+			box.AddComponent<cs_TouchBox>();
+			box.transform.SendMessage("OnMouseDown");     // the user's touch, as the engine delivers it
+			Assert.True(Harness.Until(() => Sent(mark).Count(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_BONUS_COLLECT) == 1 && info.activeInHierarchy, 6000), "the light runs, the prize is collected");
+
+			double prize = Sent(mark).Single(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_BONUS_COLLECT).ReadDouble();
+			Assert.True(prize > 0 && prize <= 5000, "prize " + prize);
+			UILabel result = info.GetComponentsInChildren<UILabel>(true).First(l => l.name == "NumLabel");
+			Assert.EndsWith(" x 100 = " + prize.ToString("#,0"), result.text);
+			Harness.Until(() => false, 60);
+			Harness.Click(button);              // close
+			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy && !info.activeInHierarchy), "back at the machine");
+			Assert.Equal(money - stake + prize, cs_player_self_data.getInstance.full_show_info.money);
+		}
 	}
 
 	/// <summary>Group H: sitting down at a slot machine, from the lobby.</summary>
@@ -220,6 +252,9 @@ namespace Game.Tests
 		public FortuneSlotSession()
 		{
 			Harness.StartToLobby();
+			// The shipped free-spin pick game (plate84/freeSpinGame) holds its picks: its blank placeholder gets three.
+			((GameObject)EngineHost.LoadPlaceholder("plate84/freeSpinGame", typeof(GameObject))).GetComponent<cs_ScatterGameFortune>().ScatterGameResultData = new[]
+				{ new ScatterGameResult { spinTimes = 3, multiplier = 1 }, new ScatterGameResult { spinTimes = 2, multiplier = 3 }, new ScatterGameResult { spinTimes = 4, multiplier = 2 } };
 			Harness.JoinGame(3, 84, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 		}
@@ -251,6 +286,36 @@ namespace Game.Tests
 			Assert.True(paytable != null && paytable.activeInHierarchy, "Fortune paytable");
 			Assert.NotNull(paytable.transform.Find("content/page_rule"));                       // with the machine's rule page
 			Harness.Click(paytable.transform.Find("button_close").gameObject);
+		}
+
+		// Job: Slot free spins (scatter pick game)
+		[Fact]
+		public void ScatterOpensThePickGameWhosePickPlaysTheFreeSpins()
+		{
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome { Scatter = true };
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => GameObject.Find("freeSpinGame(Clone)") != null), "pick game");
+			GameObject pick = GameObject.Find("freeSpinGame(Clone)").transform.Find("Middle/ButtonMain/Button1/ClickButton1").gameObject;
+			pick.GetComponent<cs_TouchBox>();      // the shipped button holds a cs_TouchBox: the placeholder's GetComponent puts one on
+			Slots.Next = new Slots.Outcome { Win = 3000 };  // the first free spin wins
+			Harness.Until(() => false, 5);         // the pick game's entry is over, picks are taken
+			pick.transform.SendMessage("OnMouseDown");           // the user presses the second button
+			Assert.True(Harness.Until(() => GameObject.Find("panelFreeSpinEnd(Clone)") != null, 6000), "free spins' end");
+
+			Request result = Harness.Sent(18, mark).Single(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_SELECT_FREE_SPIN);
+			Assert.Equal(2, result.ReadByte());     // the pick's spins
+			Assert.Equal(3, result.ReadByte());     // and multiplier
+			Assert.Equal(2, Harness.Sent(18, mark).Count(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_FINISH_FREE_SPIN));
+			Transform end = GameObject.Find("panelFreeSpinEnd(Clone)").transform;
+			Assert.Equal("3", end.Find("label_num").GetComponent<UILabel>().text);
+			Assert.Equal("3,000", end.Find("label_win").GetComponent<UILabel>().text);
+			Assert.Equal(money - 2500 + 3000, cs_player_self_data.getInstance.full_show_info.money);
+			Harness.Until(() => false, 60);         // the screen drops in
+			Harness.Click(end.Find("button_enter").gameObject);
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "idle again");
 		}
 	}
 

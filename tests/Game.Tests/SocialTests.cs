@@ -197,7 +197,7 @@ namespace Game.Tests
 			string sent = cs_xml_data.getInstance.getStr(7017);
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains(sent)), "request sent");
 
-			// a friend-request gift (proto 598, reason 7) to the player's web UID (no account id: INDEPENDENT_FRIENDS is off)
+			// a friend-request gift (proto 598, reason 7) to the player's web UID and account id (INDEPENDENT_FRIENDS)
 			GameServer.Request send = Assert.Single(Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark));
 			Assert.Equal(FriendReplies.GIFTCMD_GIFT_SEND, send.ReadShort());
 			Assert.Equal(FriendReplies.REASON_INVITE, send.ReadShort());
@@ -210,8 +210,35 @@ namespace Game.Tests
 			Assert.Equal(1, send.ReadShort());
 			send.ReadShort();
 			send.ReadString();
+			Assert.Equal(SocialWorld.NewPal.AccId, send.ReadUInt());
 			Assert.Equal(new[] { "newpal" }, send.Strings());
 			Assert.Contains(SocialWorld.Data.GiftsOf(SocialWorld.NewPal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == 598);
+		}
+
+		// Job: Add friend (request / accept)
+		[Fact]
+		public void AcceptFriendRequest()
+		{
+			SocialWorld.Lobby();
+			// newpal's friend request (proto 598, reason 7) waits in the player's gift box
+			Gift request = SocialWorld.Data.Give(SocialWorld.NewPal.AccId, SocialWorld.Me, FriendReplies.REASON_INVITE, 0, 598, 1);
+			SocialWorld.OpenFriendsMenu();
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_friend_request");
+			const string LIST = "object_tween_friends_menu/object_friend_request/scroll_view_request/content";
+			Assert.True(Harness.Until(() => SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_yes", "newpal") != null), "request listed");
+			int mark = Harness.Mark();
+			SocialWorld.ClickRow(SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_yes", "newpal").Find("button_yes"));
+			uint newpal = SocialWorld.NewPal.AccId;
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.getGameSocialUserDataByAccID(newpal) != null), "friend added");
+
+			GameServer.Request handle = Assert.Single(Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark));
+			Assert.Equal(FriendReplies.GIFTCMD_HANDLE_GIFT, handle.ReadShort());
+			Assert.Equal(request.Id, handle.ReadDouble());
+			Assert.Equal(FriendReplies.GIFTHANDLE_ACCEPT, handle.ReadShort());
+			Assert.Equal(FriendReplies.REASON_INVITE, handle.ReadShort());
+			Assert.Contains(newpal, cs_main.getInstance.getCsGs.getFriendRoster());
+			Assert.Equal("newpal", cs_main.getInstance.getCsGs.getGameSocialUserDataByAccID(newpal).getName());
+			Assert.Null(SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_yes", "newpal"));
 		}
 
 		// Job: Delete friend

@@ -210,7 +210,7 @@ namespace GameServer
 
 		/// <summary>
 		/// u8 first page, u16 count, each: f64 gift, u32 sender, u16 reason, shop, proto, count,
-		/// u64 coins, u16 message length + message.
+		/// u64 coins, the sender's name, web type and UID (fixed fields), u16 message length + message.
 		/// </summary>
 		private static void OnQueryGift(Session s, SocialData d)
 		{
@@ -218,8 +218,8 @@ namespace GameServer
 			lock (d) gifts = new List<Gift>(d.GiftsOf(s.AccId));
 			Reply m = Gift(GIFTPRT_QUERY_GIFT).Byte(1).Short(gifts.Count);
 			foreach (Gift g in gifts)
-				m.Double(g.Id).UInt(g.Sender).Short(g.ReasonParam).Short(g.ShopId).Short(g.Proto).Short(g.Count)
-					.Bytes(System.BitConverter.GetBytes((ulong)g.AddMoney)).ShortString(string.Empty);
+				Sender(m.Double(g.Id).UInt(g.Sender).Short(g.ReasonParam).Short(g.ShopId).Short(g.Proto).Short(g.Count)
+					.Bytes(System.BitConverter.GetBytes((ulong)g.AddMoney)), d.Find(g.Sender)).ShortString(string.Empty);
 			s.Send(m);
 		}
 
@@ -255,12 +255,9 @@ namespace GameServer
 			if (accept && reason != REASON_INVITE)
 				s.Send(Gift(GIFTPRT_ACCEPT_GIFT_INFO).Double(g.Id).Int(g.Proto)
 					.Bytes(System.BitConverter.GetBytes((ulong)g.Count)).Byte(1));
-			Reply m = Gift(GIFTPRT_HANDLE_GIFT).Short(GIFT_RESULT_OK).Short(handle).Double(id)
+			Reply m = Sender(Gift(GIFTPRT_HANDLE_GIFT).Short(GIFT_RESULT_OK).Short(handle).Double(id)
 				.Double(g.Id).UInt(g.Sender).Short(g.ReasonParam).Short(g.ShopId).Short(g.Proto).Short(g.Count)
-				.Bytes(System.BitConverter.GetBytes((ulong)g.AddMoney))
-				.Bytes(Fixed(sender != null ? sender.Account : string.Empty, NAME_FIELD))
-				.Short(sender != null ? sender.WebType : 0)
-				.Bytes(Fixed(sender != null ? sender.Account : string.Empty, UID_FIELD));
+				.Bytes(System.BitConverter.GetBytes((ulong)g.AddMoney)), sender);
 			if (reason == REASON_INVITE)
 				m.Short(0);
 			s.Send(m);
@@ -273,9 +270,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// i16 reason, shop, proto, count, f64, i16, 400 bytes, i16 recipients, each i16 web type
-		/// and str web UID → each known recipient gets the gift; u16 result, u16 reason, shop,
-		/// proto, count.
+		/// i16 reason, shop, proto, count, f64, i16, 400 bytes, i16 recipients, each i16 web type,
+		/// str web UID and u32 account id → each known recipient (by account id, else by web UID)
+		/// gets the gift; u16 result, u16 reason, shop, proto, count.
 		/// </summary>
 		private static void OnSendGift(Session s, SocialData d, Request r)
 		{
@@ -288,22 +285,33 @@ namespace GameServer
 			for (int i = 0; i < 400; i++)
 				r.ReadByte();
 			int n = r.ReadShort();
+			uint[] accs = new uint[n];
 			for (int i = 0; i < n; i++)
 			{
 				r.ReadShort();
 				r.ReadString();
+				accs[i] = r.ReadUInt();
 			}
-			foreach (string uid in r.Strings())
+			string[] uids = r.Strings();
+			for (int i = 0; i < uids.Length; i++)
 			{
-				Player to = null;
+				Player to = i < n ? d.Find(accs[i]) : null;
 				lock (d)
 					foreach (Player p in d.Players.Values)
-						if (p.Account == uid)
+						if (to == null && p.Account == uids[i])
 							to = p;
 				if (to != null)
 					d.Give(s.AccId, to.AccId, reason, shop, proto, count);
 			}
 			s.Send(Gift(GIFTPRT_GIFT_SEND).Short(GIFT_RESULT_OK).Short(reason).Short(shop).Short(proto).Short(count));
+		}
+
+		/// <summary>A gift record's sender fields: name, web type and web UID (fixed fields; empty for an unknown sender).</summary>
+		private static Reply Sender(Reply m, Player sender)
+		{
+			return m.Bytes(Fixed(sender != null ? sender.Account : string.Empty, NAME_FIELD))
+				.Short(sender != null ? sender.WebType : 0)
+				.Bytes(Fixed(sender != null ? sender.Account : string.Empty, UID_FIELD));
 		}
 
 		/// <summary>A zero-padded fixed-size text field.</summary>

@@ -1,11 +1,20 @@
-// Stand-in for the game server: horse racing bet replies.
+// Stand-in for the game server: horse racing bet replies and the race.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace GameServer
 {
 	/// <summary>
 	/// Horse racing bets: the client's "ready" client action (CliProtocol.BC_HORSEACE_READY) is
 	/// answered by START_HORSE_RACING (betting open), the race's six horses and their odds (seeded
 	/// random); a bet slip (GambleBase.SendBetData, raw command 74) is accepted and sent back as
-	/// BET_DATA (cs_main.OnBetData).
+	/// BET_DATA (cs_main.OnBetData). The race (StartRace, on a test's call as the server's clock would):
+	/// the finish order and race type (GAMBLE_JP_AND_RANK), the rows of the horses' gaps (SET_RACING_DATA,
+	/// SET_RACING_FINAL_DATA), the slip's payout for that order (WIN_MONEY), then player state 3 (the race
+	/// runs) and the betting clock run out (NOW_GAMBLE_LAST_TIME), whose tick finds the state and loads the
+	/// race. The settle screen's end (client action 60) is answered by IS_OPEN_HORSE_BET with the table type,
+	/// which takes the player back to betting.
 	/// </summary>
 	public static class HorseRacing
 	{
@@ -16,8 +25,37 @@ namespace GameServer
 		// Replies (ProtocolRecv)
 		public const int PRT_PLAYER_CAN_START = 131;
 		public const int PRT_GAMBLE_HORSEID = 132;
+		public const int PRT_NOW_GAMBLE_LAST_TIME = 133;
 		public const int PRT_PLAYER_GAMBLE_ODDS = 136;
 		public const int PRT_WHR_CALL_BACK_BET_DATA = 137;
+		public const int PRT_PLAYER_GAMBLE_JP_RANK = 138;
+		public const int PRT_WILL_WIN_MONEY = 139;
+		public const int PRT_RACING_END_DATAS = 140;
+		public const int PRT_RACING_PROCESS_DATAS = 143;
+
+		// REQUIRE codes (DefReqType)
+		public const int REQ_PLAYER_STATE = 34;           // CMD_MAIN.CMD_NOW_PLAYER_STATE
+		public const int REQ_WHR_IS_ENABLE = 38;          // CMD_MAIN.CMD_IS_OPEN_HORSE_BET: the table type (0 = to the lobby)
+		public const int ACT_SETTLE_SHOT = 59;            // the settle screen's shot buttons shown (no answer)
+		public const int ACT_SETTLE_END = 60;             // the settle screen's end: back to betting
+
+		/// <summary>The one horse racing table's type (nonzero: betting open).</summary>
+		public const int TABLE = 1;
+		/// <summary>Player state of a running race (cs_ngui_horseracing_bet: 3 loads the race scene).</summary>
+		public const int RACING = 3;
+		/// <summary>The betting time in seconds (NOW_GAMBLE_LAST_TIME: u8 passed, u8 all), all passed when the race starts.</summary>
+		public const int BET_TIME = 30;
+		/// <summary>The stake of one bet (GambleDefine.STAKE_VALUE_5000, the client's stake unless told another).</summary>
+		public const int STAKE = 5000;
+		/// <summary>SET_RACING_DATA packets (ten rows of six gaps each) and the gaps' range (as cs_horsebet_main's test data).</summary>
+		public const int RACING_PACKETS = 2, GAP_MIN = 10, GAP_MAX = 45;
+
+		/// <summary>A connection's race: the odds it was offered, the slip's bets (number → count).</summary>
+		public sealed class Race
+		{
+			public int[] Odds = new int[ODDS];
+			public readonly Dictionary<int, int> Bets = new Dictionary<int, int>();
+		}
 
 		/// <summary>START_HORSE_RACING ready 1: betting is open (0 sends the player back to the lobby).</summary>
 		public const int READY = 1;
@@ -32,6 +70,67 @@ namespace GameServer
 		{
 			server.Commands[CMD_PLAYER_WHR_ADD_BET] = OnAddBet;
 			server.ClientActions[ACT_HORSERACE_READY] = OnReady;
+			server.ClientActions[ACT_SETTLE_SHOT] = (s, a, b) => { };
+			server.ClientActions[ACT_SETTLE_END] = (s, a, b) => s.SendRequire(REQ_WHR_IS_ENABLE, TABLE, 0);
+		}
+
+		/// <summary>
+		/// Runs the race of every player logged in: a seeded random finish order; the payout is the slip's
+		/// stakes on the winner and on the first two (a pair "ab" is horses a and b) at their odds. Returns the
+		/// last player's order and payout.
+		/// </summary>
+		public static (int[] order, long payout) StartRace(Server server)
+		{
+			(int[], long) last = (null, 0);
+			foreach (Session s in server.LoggedIn())
+			{
+				Race race = GameHandlers.State<Race>(s);
+				int[] order = GameHandlers.Shuffled(s, HORSES).Select(i => i + 1).ToArray();
+				Reply rank = new Reply(PRT_PLAYER_GAMBLE_JP_RANK);
+				foreach (int horse in order)
+					rank.Byte(horse);
+				s.Send(rank.Byte(0));                          // race type 0: a plain race (GambleData.RacingType.Normal)
+				for (int item = 1; item <= RACING_PACKETS; item++)
+				{
+					Reply rows = new Reply(PRT_RACING_PROCESS_DATAS).Byte(item);
+					for (int i = 0; i < 10 * HORSES; i++)
+						rows.Byte(GameHandlers.Next(s, GAP_MIN, GAP_MAX + 1));
+					s.Send(rows);
+				}
+				// the final gaps, horses 1..6: the further ahead, the better placed
+				Reply final = new Reply(PRT_RACING_END_DATAS);
+				for (int horse = 1; horse <= HORSES; horse++)
+					final.Byte(GAP_MAX - 5 * Array.IndexOf(order, horse));
+				s.Send(final);
+				long payout = 0;
+				lock (race)
+					foreach (KeyValuePair<int, int> bet in race.Bets)
+					{
+						int key = OddsIndex(bet.Key, order);
+						if (key >= 0)
+							payout += (long)bet.Value * STAKE * race.Odds[key] / 100;
+					}
+				s.Send(new Reply(PRT_WILL_WIN_MONEY).Bytes(BitConverter.GetBytes(payout)).Bytes(BitConverter.GetBytes(0L))
+					.Bytes(BitConverter.GetBytes(0L)).Int(0));
+				s.SendRequire(REQ_PLAYER_STATE, RACING, 0);
+				s.Send(new Reply(PRT_NOW_GAMBLE_LAST_TIME).Byte(BET_TIME).Byte(BET_TIME));
+				last = (order, payout);
+			}
+			return last;
+		}
+
+		/// <summary>The odds slot (cs_main.OnGambleOdds' order: singles 1..6, pairs 1|2..5|6) of a winning bet, else -1.</summary>
+		private static int OddsIndex(int number, int[] order)
+		{
+			if (number < 10)
+				return number == order[0] ? number - 1 : -1;
+			int a = Math.Min(order[0], order[1]), b = Math.Max(order[0], order[1]);
+			if (number != a * 10 + b)
+				return -1;
+			int index = HORSES;
+			for (int i = 1; i < a; i++)
+				index += HORSES - i;
+			return index + b - a - 1;
 		}
 
 		// → u8 ready; 6 × u16 horse id; 21 × u16 odds
@@ -42,9 +141,14 @@ namespace GameServer
 			foreach (int id in GameHandlers.Shuffled(s, HORSE_IDS).GetRange(0, HORSES))
 				horses.Short(id + 1);
 			s.Send(horses);
+			Race race = GameHandlers.State<Race>(s);
 			Reply odds = new Reply(PRT_PLAYER_GAMBLE_ODDS);
-			for (int i = 0; i < ODDS; i++)
-				odds.Short(GameHandlers.Next(s, ODDS_MIN, ODDS_MAX + 1));
+			lock (race)
+			{
+				race.Bets.Clear();
+				for (int i = 0; i < ODDS; i++)
+					odds.Short(race.Odds[i] = GameHandlers.Next(s, ODDS_MIN, ODDS_MAX + 1));
+			}
 			s.Send(odds);
 		}
 
@@ -64,6 +168,10 @@ namespace GameServer
 				nums[i] = r.ReadByte();
 			for (int i = 0; i < n; i++)
 				counts[i] = r.ReadByte();
+			Race race = GameHandlers.State<Race>(s);
+			lock (race)
+				for (int i = 0; i < n; i++)
+					race.Bets[nums[i]] = (race.Bets.TryGetValue(nums[i], out int had) ? had : 0) + counts[i];
 			Reply m = new Reply(PRT_WHR_CALL_BACK_BET_DATA).Byte(total).Byte(n);
 			foreach (int num in nums)
 				m.Byte(num);

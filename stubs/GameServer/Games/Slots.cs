@@ -54,6 +54,8 @@ namespace GameServer
 		{
 			public double Win;
 			public bool Bonus;
+			/// <summary>The bonus game's prize, sent with the bonus game.</summary>
+			public double BonusWin;
 			public bool Scatter;
 		}
 
@@ -106,6 +108,7 @@ namespace GameServer
 			public double FreeTotal;
 			public double Money = LoginHandlers.START_MONEY;
 			public bool PendingBonus;
+			public double BonusWin;
 			public bool PendingScatter;
 			public bool BonusOpen;
 			public bool InFreeSpins;
@@ -287,7 +290,7 @@ namespace GameServer
 			{
 				st.PendingBonus = false;
 				st.BonusOpen = true;
-				s.Send(GameHandlers.Ctrl(game, PRT_BONUS_GAME).Byte(st.Seat).UInt(st.Bet).Byte(st.Mul).Double(st.LastWin).Byte(1).Int(0).Int(0));
+				s.Send(GameHandlers.Ctrl(game, PRT_BONUS_GAME).Byte(st.Seat).UInt(st.Bet).Byte(st.Mul).Double(st.BonusWin).Byte(1).Int(0).Int(0));
 			}
 			else if (st.PendingScatter)
 			{
@@ -315,6 +318,7 @@ namespace GameServer
 			Next = null;
 			st.LastWin = o.Win;
 			st.PendingBonus = o.Bonus;
+			st.BonusWin = o.BonusWin;
 			st.PendingScatter = o.Scatter;
 			m.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
 			LastBoard = AddSymbols(s, m, game);
