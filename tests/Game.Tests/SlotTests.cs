@@ -216,6 +216,34 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy && !info.activeInHierarchy), "back at the machine");
 			Assert.Equal(money - stake + prize, cs_player_self_data.getInstance.full_show_info.money);
 		}
+
+		// Job: Level-up / big-win popups & share
+		[Fact]
+		public void BigLineWinShowsTheBigWinPopupCountingUpTheWin()
+		{
+			// The machine's (unshipped) bundled popup prefab (AssetInfo getPanelMessageBigWin): its win counter's text
+			// starts at 0, which the count reads back each step; put on the blank placeholder here.
+			cs_main.getInstance.PanelMessageBigWin.transform.Find("label_coin").GetComponent<cs_scroll_value>()._targetLable.text = "0";
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			Slots.Next = new Slots.Outcome { Win = 50000 };     // 20 times the 2,500 stake: slot 1's silver tier
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.SMALL_WIN), "big-win popup");
+			cs_ngui_message_big_win popup = Assert.IsType<cs_ngui_message_big_win>(messages.GetNguiMessageObj());
+			Transform panel = popup.panelGameObj.transform;
+			UILabel coin = panel.Find("label_coin").GetComponent<cs_scroll_value>()._targetLable;
+			GameObject enter = panel.Find("button_enter").gameObject;
+			Assert.False(enter.activeInHierarchy);
+			Assert.True(Harness.Until(() => enter.activeInHierarchy), "the count is over, the buttons show");
+			Assert.Equal("50,000", coin.text);
+
+			// a guest has no Facebook to share to: the share button closes the popup and asks for the next state
+			int mark = Harness.Mark();
+			Harness.Click(enter);
+			Assert.True(Harness.Until(() => popup.beDestroyed || !messages.isWorkMsg()), "popup closed");
+			Assert.True(Harness.Until(() => Idle(mark)), "idle again");
+			Assert.Single(Actions(DefNextState, mark));
+		}
 	}
 
 	/// <summary>Group H: sitting down at a slot machine, from the lobby.</summary>
