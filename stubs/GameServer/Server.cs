@@ -42,6 +42,9 @@ namespace GameServer
 		/// <summary>Coins the next logins may win back (0: none); set by tests.</summary>
 		public double CoinsToWinBack;
 
+		/// <summary>The money rebound event is on for the next lobby entries (off: none); set by tests.</summary>
+		public bool MoneyRebound;
+
 		public int TcpPort { get; private set; }
 		/// <summary>A second game server port on 127.0.0.1 with the same replies (the server a player is moved to).</summary>
 		public int OtherTcpPort { get; private set; }

@@ -293,6 +293,45 @@ namespace Game.Tests
 			Assert.Equal((0, 0), Actions((int)enumNetClientAction.LuckyBox, mark)[0]);
 		}
 
+		// Job: Money rebound / investment
+		[Fact]
+		public void MoneyRebound()
+		{
+			Harness.StartToLogin();
+			// The window's prefab as shipped (not in the project): its content waits off screen at y 800 for the show
+			// animation, which the window plays itself (showMsg), not on start.
+			GameObject prefab = (GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound", typeof(GameObject));
+			prefab.transform.Find("content").localPosition = new Vector3(0, 800, 0);
+			prefab.GetComponent<FenmeRel_HOTweenAnimation>().startRun = false;
+			cs_ngui_activity_money_rebound window = null;
+			Harness.Server.MoneyRebound = true;
+			try
+			{
+				Harness.Click("button_guest");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null
+					&& (window = cs_lobby_main.getInstance.getNguiActivityMoneyRebound) != null && window.visible, 6000), "rebound shown");
+			}
+			finally { Harness.Server.MoneyRebound = false; }
+			Assert.True(window.IsOpen);
+			// investmentreward.xml group 1: goals 1 and 2, 1 paid; still open after the 3 seconds of its show mask
+			EngineHost.RunFrames(250);
+			Assert.True(window.visible);
+			Assert.Equal("1/2", Text(window, "content/info/label_bar_info"));
+			Transform rows = Ui(window, "content/content/Scroll_panel/anchor").transform;
+			GameObject take = rows.GetChild(0).Find("button_accept").gameObject;
+			Assert.True(take.GetComponent<UIButton>().isEnabled);
+			Assert.False(rows.GetChild(1).Find("button_accept").GetComponent<UIButton>().isEnabled);
+
+			int mark = Harness.Mark();
+			double before = cs_player_self_data.getInstance.full_show_info.money;
+			Harness.Click(take);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 10000), "reward paid");
+			Assert.Equal(new[] { (1, 0) }, Actions(GameServer.Rewards.ACT_MONEY_REBOUND, mark));
+			Assert.True(Harness.Until(() => take.transform.Find("background").GetComponent<UISprite>().spriteName == "button_profile_unselected3"), "row taken");
+			Assert.False(take.GetComponent<UIButton>().isEnabled);
+			Assert.True(window.visible);
+		}
+
 		// Job: Deep-link URL bonus
 		[Fact]
 		public void DeepLinkUrlBonus()

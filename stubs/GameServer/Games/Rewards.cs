@@ -10,7 +10,7 @@ namespace GameServer
 	/// tournament lobby's data (client action 41), the daily login's switch (with the activities'
 	/// info) and the daily rank board; coins to win back, the lucky wheel, the lucky box's
 	/// progress, the weekly icons promotion, the item card bag (and the own profile it is a tab
-	/// of), the deep link bonus.
+	/// of), the deep link bonus, the money rebound.
 	/// </summary>
 	public static class Rewards
 	{
@@ -38,6 +38,7 @@ namespace GameServer
 		public const int PRT_ITEMCARD_LIST = 249;
 		public const int PRT_LUCKY_BOX_INFO = 253;
 		public const int PRT_ITEMCARD_INFO = 250;
+		public const int PRT_MONEY_REBOUND_INFO = 146;
 
 		// Client action types (src/NetAction.cs, src/cs_InAppPurchase_manager.cs, src/cs_ngui_tournament_lobby.cs)
 		public const int ACT_COLLECT_DAY_REWARD = 2;
@@ -55,6 +56,8 @@ namespace GameServer
 		public const int PROMO_SUPPLY = 2;           // ActivityDef.CLIENT_ACTION_CONTENT_KIND.SCRATCH_SUPPLY
 		public const int REQ_PROMOEVENT_ACCU = 20;   // DefReqType.REQ_TYPE_PROMOEVENT_ACCU (main the item, sub the coins)
 		public const int ACT_ITEM_CARD = 91;         // OWN_EVENT.AVATAR_VIEW_ITEMCARD
+		public const int ACT_MONEY_REBOUND = 64;     // cs_ngui_activity_money_rebound (a = the row's bit)
+		public const int REQ_MONEYREBOUND_ENABLE = 47;   // DefReqType.REQ_TYPE_MONEYREBOUND_ENABLE (main 1 = on)
 
 		// Charge kinds (src/Def.cs ChargeType) and the player's data update kinds (GameConfig.DATA_CHANGE_*).
 		public const int CHARGE_RESTORE_COIN = 0;
@@ -86,6 +89,14 @@ namespace GameServer
 		public const long LUCKY_BOX_POINTS = 1500;
 		public const int LUCKY_BOX_BIG_WINS = 0;
 		public const int LUCKY_BOX_SEC = 3600;
+
+		// The money rebound (activity_list.xml row 6, investmentreward.xml group 1): each row's goal
+		// (cash paid) and reward, the cash the player has paid, the event's time left.
+		public const int REBOUND_GROUP = 1;
+		public static readonly int[] REBOUND_GOALS = { 1, 2 };
+		public static readonly int[] REBOUND_REWARDS = { 10000, 20000 };
+		public const int REBOUND_PAID = 1;
+		public const int REBOUND_SEC = 3600;
 
 		// The item card bag: one card (itemcard.xml row 1), its id, and its time left.
 		public const int ITEM_CARD_ID = 7001;
@@ -139,6 +150,7 @@ namespace GameServer
 			public int CardInUse;
 			public int TurntableAward;
 			public int Spins;
+			public int ReboundTaken;
 			public double Money = LoginHandlers.START_MONEY;
 			public readonly System.Collections.Generic.HashSet<int> PromoTaken = new System.Collections.Generic.HashSet<int>();
 			public readonly System.Collections.Generic.HashSet<string> UrlBonuses = new System.Collections.Generic.HashSet<string>();
@@ -158,6 +170,7 @@ namespace GameServer
 			};
 			server.ClientActions[ACT_CHARGE] = OnCharge;
 			server.ClientActions[ACT_ITEM_CARD] = OnItemCard;
+			server.ClientActions[ACT_MONEY_REBOUND] = OnRebound;
 			server.ClientActions[ACT_CHARGEACTIVE_COINS_GETDATA] = OnTurntableData;
 			server.ClientActions[ACT_TURNTABLE] = OnTurntableSpin;
 			server.ClientActions[ACT_PROMO] = OnPromo;
@@ -189,6 +202,12 @@ namespace GameServer
 					st.WinBackOffered = true;
 					st.WinBack = server.CoinsToWinBack;
 					s.Send(new Reply(PRT_GET_COINS_TO_WIN_BACK).Double(st.WinBack));
+				}
+				// The money rebound, when on (Server.MoneyRebound): its switch, then its window.
+				if (server.MoneyRebound)
+				{
+					s.SendRequire(REQ_MONEYREBOUND_ENABLE, 1, 0);
+					SendRebound(s, st);
 				}
 			};
 			server.Commands[CMD_DAILY_BOARD_GET_INFO] = OnDailyBoard;
@@ -256,6 +275,33 @@ namespace GameServer
 				return;
 			st.Money += URL_BONUS_COINS;
 			SendMoney(s, st);
+		}
+
+		/// <summary>
+		/// MONEY_REBOUND_INFO: u8 1 = show, i32 group, u32 cash paid, u32 seconds left, u32 the rows'
+		/// states, two bits each from row 0 up, as the window shows them (1 goal not reached, 2 to
+		/// take, 3 taken).
+		/// </summary>
+		private static void SendRebound(Session s, State st)
+		{
+			uint states = 0;
+			for (int i = REBOUND_GOALS.Length - 1; i >= 0; i--)
+				states = states << 2 | (uint)((st.ReboundTaken & 1 << i) != 0 ? 3 : REBOUND_PAID >= REBOUND_GOALS[i] ? 2 : 1);
+			s.Send(new Reply(PRT_MONEY_REBOUND_INFO).Byte(1).Int(REBOUND_GROUP).UInt(REBOUND_PAID).UInt(REBOUND_SEC).UInt(states));
+		}
+
+		/// <summary>a row i's bit (2^i): a reached goal's reward is paid once (then the money and the rows).</summary>
+		private static void OnRebound(Session s, int a, int b)
+		{
+			State st = GameHandlers.State<State>(s);
+			for (int i = 0; i < REBOUND_GOALS.Length; i++)
+				if (a == 1 << i && REBOUND_PAID >= REBOUND_GOALS[i] && (st.ReboundTaken & a) == 0)
+				{
+					st.ReboundTaken |= a;
+					st.Money += REBOUND_REWARDS[i];
+					SendMoney(s, st);
+					SendRebound(s, st);
+				}
 		}
 
 		/// <summary>LUCKY_BOX_INFO: i32 box level, u64 points, u8 big wins, u32 seconds left.</summary>
