@@ -5,7 +5,7 @@ namespace cs_user
 	/// </summary>
 	public enum ActiveType
 	{
-		FreetoPay = 0,		// 免費轉盤 + 付費轉盤
-		VIP = 1,			// 回鍋玩家轉盤
+		FreetoPay = 1,		// 免費轉盤 + 付費轉盤 (the free wheel's reward row)
+		VIP = 2,			// 回鍋玩家轉盤
 	}
 }

@@ -92,7 +92,24 @@ namespace Game.Tests
 			lock (Server.Received) return Server.Received.Skip(mark).Where(r => r.Cmd == cmd).Select(r => new GameServer.Request(r.Payload)).ToArray();
 		}
 
-		public static int Mark() { lock (Server.Received) return Server.Received.Count; }
+		/// <summary>
+		/// The count of requests the server has received, once what the client sent so far has arrived (the client
+		/// sends at once; the server reads on its own threads): the count must hold still for 30 ms.
+		/// </summary>
+		public static int Mark()
+		{
+			int count = -1;
+			for (int i = 0; i < 20; i++)
+			{
+				int now;
+				lock (Server.Received) now = Server.Received.Count;
+				if (now == count)
+					break;
+				count = now;
+				System.Threading.Thread.Sleep(30);
+			}
+			return count;
+		}
 
 		static Dictionary<FieldInfo, object> s_pristine;
 

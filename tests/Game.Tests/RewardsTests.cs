@@ -146,7 +146,9 @@ namespace Game.Tests
 				&& Text(window, "Panel_Message/Reward/label2-1") != "", 3000), "reward shown");
 			Assert.Contains((1, 0), Actions(98, mark));
 			Assert.Contains((2, 0), Actions(98, mark));
-			Assert.StartsWith("Coins", Text(window, "Panel_Message/Reward/label2-1"));
+			// the reward is the slot's the wheel stopped on (slot i at i * 45 degrees)
+			int stop = Mathf.RoundToInt(Ui(window, "panel_circle/turn_circle_obj").transform.eulerAngles.z / 45f) % 8;
+			Assert.Equal("Coins" + slots[stop], Text(window, "Panel_Message/Reward/label2-1"));
 		}
 
 		// Job: Timed "collect bonus" coins

@@ -114,7 +114,8 @@ namespace Game.Tests
 			int mark = Harness.Mark();
 			SocialWorld.Click(chat, "panel_chat_main/chat_main/panel_input/button_enter");
 			Assert.True(Harness.Until(() => Harness.Sent(Social.CMD_CHANNEL_SAY, mark).Length > 0), "said");
-			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_N.GetChatBuf.Count > 0), "chat received");
+			// the channel's rules line (a system line) may come first: wait for the players' line
+			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_N.GetChatBuf.Any(c => !c.IsSystem)), "chat received");
 
 			GameServer.Request say = Assert.Single(Harness.Sent(Social.CMD_CHANNEL_SAY, mark));
 			say.ReadByte();

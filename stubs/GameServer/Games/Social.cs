@@ -179,11 +179,11 @@ namespace GameServer
 				default:
 					return;
 			}
-			// u8 ack, u32 seconds left today, u8 day of the cycle (0 = the first), u8 kind (0 = free
+			// u8 ack, u32 seconds left today, u8 day of the cycle (0 = the first), u8 kind (1 = free
 			// then pay wheel), u8 progress (0 = not spun, 2 = pay wheel not paid), u8 fixed, free
 			// wheel and pay wheel reward counts, u32 pay wheel price code; then each reward: u8
 			// type (wheelreward.xml Type), u32 value, u32 record. Every reward is coins.
-			Reply m = new Reply(PRT_DAY_LOGIN_INFO).Byte(0).UInt(DAY_SEC).Byte(0).Byte(0)
+			Reply m = new Reply(PRT_DAY_LOGIN_INFO).Byte(0).UInt(DAY_SEC).Byte(0).Byte(1)
 				.Byte(st.Spun ? DAILYLOGIN_NOT_PAID : DAILYLOGIN_NOT_SPUN)
 				.Byte(DAILY_FIXED_REWARD.Length).Byte(WHEEL_SLOTS).Byte(WHEEL_SLOTS).UInt(0);
 			foreach (int coins in DAILY_FIXED_REWARD)
