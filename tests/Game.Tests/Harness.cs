@@ -45,6 +45,9 @@ namespace Game.Tests
 		public static void StartToLogin()
 		{
 			GameServer.Server server = Server;
+			// the last run's leftovers are finalized first (its timers stop by id, its sockets close), as a new process has none
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			EngineHost.Reset();
 			ResetGameStatics();
 			Start.SceneTable.Register();
