@@ -16,7 +16,7 @@ public static class DefLobbyEvt
 	public const int OPEN_BINGOLOBBY = 1029;
 	public const int OpenSlotLobby = 1030;
 	public const int OpenCircleSlotsLobby = 1031;
-	public const int OPEN_VIPLOBBY = 1032;
-	public const int OPENSLOTLOBBY = 1033;
+	public const int OPEN_VIPLOBBY = OPEN_HOUSELOBBY;	// the lobby reads it as OPEN_HOUSELOBBY (VIP room)
+	public const int OPENSLOTLOBBY = BACK_OPEN_SLOTLOBBY;	// the lobby reads it as BACK_OPEN_SLOTLOBBY (back from the VIP room)
 	public const int OpenRoom = 1034;
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public enum LobbyTableMsgCode
 {
-	ON_VIP_LEVELUP = 1036,
+	ON_VIP_LEVELUP = CommonNotify.UNLOCKED_LEVEL_OBSV_E,	// the VIP lobby unlocks the machine (bet id) on it
 	ON_CUR_GAME_CONFIG_CLOSE_FOR_NEW_GAME_OPEN = 1037,
 	ON_CUR_GAME_CONFIG_CLOSE = 1038,
 }

@@ -53,6 +53,24 @@ namespace Game.Tests
 			Assert.Equal(1, area & 0xFF);
 		}
 	
+		// Job: Pick a slot machine and join
+		[Fact]
+		public void VipRoomTileOpensTheVipRoom()
+		{
+			Harness.StartToLobby();
+			cs_ngui_select_table lobby = cs_lobby_main.getInstance.getNguiSelectTable;
+			GameObject vip = RewardsTests.Ui(lobby, "sub_menu/button_vip"), club = RewardsTests.Ui(lobby, "sub_menu/button_club");
+			Assert.False(vip.activeSelf);
+
+			// lobby.xml's third tile: the "viproom" game house
+			Harness.Click(lobby.btn_lobby[3].getBtn);
+
+			Assert.True(vip.activeSelf, "VIP room's button shown");
+			Assert.False(club.activeSelf);
+			Assert.True(RewardsTests.Ui(lobby, "title(sprite)").activeSelf);
+			Assert.False(RewardsTests.Ui(lobby, "panel_drag").activeSelf);     // the house grid replaces the table pages
+		}
+
 		// Job: Pick a card table (BJ/roulette)
 		[Fact]
 		public void PickRouletteRoomJoinsTheRouletteTable()
