@@ -227,6 +227,8 @@ namespace Game.Tests
 		[Fact]
 		public void BindFacebookLinksTheGuestToTheFacebookUser()
 		{
+			// the server first: it points cs_setting_file at the settings the Facebook account is read from
+			GameServer.Server server = Harness.Server;
 			Facebook.Unity.FB.StandInUserId = cs_setting_file.getString("facebook_user_id");
 			Facebook.Unity.FB.StandInToken = cs_setting_file.getString("facebook_token");
 			Harness.StartToLobby();
