@@ -29,17 +29,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
-			bool received = false;
-			foreach (Component c in m_gameObject.m_components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null || mb.m_destroyed) continue;
-				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1) ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
-				if (m == null) continue;
-				received = true;
-				Runtime.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			}
-			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			if (!Deliver(m_gameObject, methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		// Calls the named method on every MonoBehaviour of this object and of each of its parents.
@@ -48,16 +38,24 @@ namespace UnityEngine
 		{
 			bool received = false;
 			for (Transform t = transform; t != null; t = t.m_parent)
-				foreach (Component c in t.gameObject.m_components.ToArray())
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.m_destroyed) continue;
-					MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1) ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
-					if (m == null) continue;
-					received = true;
-					Runtime.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
-				}
+				received |= Deliver(t.gameObject, methodName, value);
 			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		// The named method called on each live MonoBehaviour of the object that has it; whether any had it.
+		static bool Deliver(GameObject go, string methodName, object value)
+		{
+			bool received = false;
+			foreach (Component c in go.m_components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb == null || mb.m_destroyed) continue;
+				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1) ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
+				if (m == null) continue;
+				received = true;
+				Runtime.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
+			}
+			return received;
 		}
 	}
 

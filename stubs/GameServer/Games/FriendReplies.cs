@@ -296,10 +296,11 @@ namespace GameServer
 			for (int i = 0; i < uids.Length; i++)
 			{
 				Player to = i < n ? d.Find(accs[i]) : null;
-				lock (d)
-					foreach (Player p in d.Players.Values)
-						if (to == null && p.Account == uids[i])
-							to = p;
+				if (to == null)
+					lock (d)
+						foreach (Player p in d.Players.Values)
+							if (p.Account == uids[i])
+								to = p;
 				if (to != null)
 					d.Give(s.AccId, to.AccId, reason, shop, proto, count);
 			}

@@ -265,12 +265,13 @@ namespace GameServer
 			r.ReadByte();
 			bool fast = fastCmd && r.ReadByte() != 0;
 			Reply m = GameHandlers.Ctrl(game, fast ? PRT_SPIN_FAST : PRT_SPIN).Byte(st.Seat);
-			st.Money -= (double)st.Bet * st.Line * st.Mul;
+			double stake = (double)st.Bet * st.Line * st.Mul;
+			st.Money -= stake;
 			AddSpinResult(s, m, game, st);
 			st.Money += st.LastWin;
 			s.Send(m);
 			SendMoney(s, st);
-			Tournament.OnSpin(s, (double)st.Bet * st.Line * st.Mul);
+			Tournament.OnSpin(s, stake);
 		}
 
 		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 value.</summary>
