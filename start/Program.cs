@@ -52,10 +52,13 @@ namespace Start
 
 		/// <summary>
 		/// The objects each scene holds that the game's code finds by name: blank placeholders, as the art is not shipped.
-		/// "field=path" also puts the object into the main's array field of that name, in the order given.
+		/// "field=path" also puts the object into the main's field of that name (an array field in the order given).
+		/// What follows the path is set on the object as in PREFABS.
 		/// </summary>
 		static readonly Dictionary<string, string[]> SCENE_OBJECTS = new Dictionary<string, string[]>
 		{
+			// the splash's full-screen mask and its three images
+			{ FIRST_SCENE, new[] { "mask=splash_mask UISprite", "splashes=splash_1", "splashes=splash_2", "splashes=splash_3" } },
 			{ "_Lobby", new[] { "lobby_theme_obj" } },
 			{ "_InGame", SLOT_SEATS },
 			{ "_InGameMatch3", SLOT_SEATS },
@@ -73,11 +76,14 @@ namespace Start
 		};
 
 		/// <summary>
-		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when the
-		/// scene is built: "path [Component field=value ...] [+child ...] [!child ...]", where "+name_#N" stands for name_1 .. name_N
-		/// and "!child" ("!" the prefab itself) holds no children but those it has.
+		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when a
+		/// scene is built: "prefab[:child/path] [Component] [name=value ...] [+child ...] [!child ...]". A Component part
+		/// finds or adds that component; "name=value" sets its field or property, or, before any Component part, the
+		/// object's own (active, localPosition); a value of a UnityEngine.Object type is a path under the prefab ("." the
+		/// prefab itself), a Vector3 "x,y,z". "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself)
+		/// holds no children but those it has.
 		/// </summary>
-		static readonly string[] SLOT_PREFABS =
+		static readonly string[] PREFABS =
 		{
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_fortune cs_slot_manager_fortune _width=5 _height=4",
@@ -87,11 +93,6 @@ namespace Start
 			"_prefab/ngui/activity/luckyBox/panel_activity_luckybox FenmeRel_HOTweenAnimation startRun=False",
 			// the info frame's and buttons' parts are all the prefab has of them: the custom buttons and texts are looked for until one is missing
 			"plate1/bonusGame cs_BonusGame7Bar +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text ! !NGUI_Info",
-		};
-
-		static readonly Dictionary<string, string[]> PREFAB_VALUES = new Dictionary<string, string[]>
-		{
-			{ "_InGame", SLOT_PREFABS },
 		};
 
 		public static void Register()
@@ -110,8 +111,9 @@ namespace Start
 			if (SCENE_OBJECTS.TryGetValue(scene, out objects))
 				foreach (string entry in objects)
 				{
-					int eq = entry.IndexOf('=');
-					string path = entry.Substring(eq + 1);
+					string[] parts = entry.Split(' ');
+					int eq = parts[0].IndexOf('=');
+					string path = parts[0].Substring(eq + 1);
 					Transform parent = null;
 					foreach (string name in path.Split('/'))
 					{
@@ -126,35 +128,17 @@ namespace Start
 						}
 						parent = found;
 					}
+					Apply(parent.gameObject, parent.root.gameObject, parts);
 					if (eq > 0)
-						bound.Add((entry.Substring(0, eq), parent.gameObject));
+						bound.Add((parts[0].Substring(0, eq), parent.gameObject));
 				}
-			if (PREFAB_VALUES.TryGetValue(scene, out objects))
-				foreach (string entry in objects)
-				{
-					string[] parts = entry.Split(' ');
-					GameObject prefab = (GameObject)EngineHost.LoadPlaceholder(parts[0], typeof(UnityEngine.Object));
-					Component c = null;
-					foreach (string part in parts.Skip(1))
-					{
-						int eq = part.IndexOf('=');
-						if (part.StartsWith("!"))
-							EngineHost.Close(part.Length == 1 ? prefab : prefab.transform.Find(part.Substring(1)).gameObject);
-						else if (part.StartsWith("+"))
-						{
-							int n = part.IndexOf('#') < 0 ? 0 : int.Parse(part.Substring(part.IndexOf('#') + 1));
-							for (int i = n == 0 ? 0 : 1; i <= n; i++)
-								prefab.transform.Find(n == 0 ? part.Substring(1) : part.Substring(1, part.IndexOf('#') - 1) + i);
-						}
-						else if (eq < 0)
-							c = prefab.GetComponent(typeof(cs_slot_main).Assembly.GetType(part));
-						else
-						{
-							System.Reflection.FieldInfo f = c.GetType().GetField(part.Substring(0, eq));
-							f.SetValue(c, Convert.ChangeType(part.Substring(eq + 1), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-						}
-					}
-				}
+			foreach (string entry in PREFABS)
+			{
+				string[] parts = entry.Split(' ');
+				string[] path = parts[0].Split(':');
+				GameObject prefab = (GameObject)EngineHost.LoadPlaceholder(path[0], typeof(UnityEngine.Object));
+				Apply(path.Length > 1 ? prefab.transform.Find(path[1]).gameObject : prefab, prefab, parts);
+			}
 			GameObject go = new GameObject(scene);
 			foreach (Type main in mains)
 			{
@@ -163,9 +147,72 @@ namespace Start
 				{
 					System.Reflection.FieldInfo f = main.GetField(g.Key);
 					if (f != null)
-						f.SetValue(c, g.Select(b => b.go).ToArray());
+						f.SetValue(c, f.FieldType.IsArray ? Values(f.FieldType.GetElementType(), g.Select(b => b.go).ToArray())
+							: Value(f.FieldType, g.First().go));
 				}
 			}
+		}
+
+		// Sets the parts of an entry (after its path) on the object; paths in values are found under root.
+		static void Apply(GameObject target, GameObject root, string[] parts)
+		{
+			Component c = null;
+			foreach (string part in parts.Skip(1))
+			{
+				int eq = part.IndexOf('=');
+				if (part.StartsWith("!"))
+					EngineHost.Close(part.Length == 1 ? target : target.transform.Find(part.Substring(1)).gameObject);
+				else if (part.StartsWith("+"))
+				{
+					int n = part.IndexOf('#') < 0 ? 0 : int.Parse(part.Substring(part.IndexOf('#') + 1));
+					for (int i = n == 0 ? 0 : 1; i <= n; i++)
+						target.transform.Find(n == 0 ? part.Substring(1) : part.Substring(1, part.IndexOf('#') - 1) + i);
+				}
+				else if (eq < 0)
+				{
+					Type type = typeof(cs_slot_main).Assembly.GetType(part) ?? typeof(UIWidget).Assembly.GetType(part) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + part);
+					c = target.GetComponent(type) ?? target.AddComponent(type);
+				}
+				else
+				{
+					string name = part.Substring(0, eq), text = part.Substring(eq + 1);
+					object on = c != null ? c : name == "active" ? (object)target : target.transform;
+					if (name == "active")
+					{
+						target.SetActive(bool.Parse(text));
+						continue;
+					}
+					System.Reflection.FieldInfo f = on.GetType().GetField(name);
+					System.Reflection.PropertyInfo p = f == null ? on.GetType().GetProperty(name) : null;
+					Type type = f != null ? f.FieldType : p.PropertyType;
+					object value;
+					if (type == typeof(Vector3))
+					{
+						float[] xyz = text.Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+						value = new Vector3(xyz[0], xyz[1], xyz[2]);
+					}
+					else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+						value = Value(type, text == "." ? root : root.transform.Find(text).gameObject);
+					else if (type.IsEnum)
+						value = Enum.Parse(type, text);
+					else
+						value = Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+					if (f != null) f.SetValue(on, value); else p.SetValue(on, value);
+				}
+			}
+		}
+
+		// An object as a value of the given type: the object itself, or its component of that type.
+		static object Value(Type type, GameObject go)
+		{
+			return type == typeof(GameObject) ? (object)go : go.GetComponent(type) ?? go.AddComponent(type);
+		}
+
+		static Array Values(Type type, GameObject[] gos)
+		{
+			Array a = Array.CreateInstance(type, gos.Length);
+			for (int i = 0; i < gos.Length; i++) a.SetValue(Value(type, gos[i]), i);
+			return a;
 		}
 
 		static void UiRoot(string root, string camera, string anchor)
@@ -212,7 +259,7 @@ namespace Start
 					scene = SceneManager.GetActiveScene().name;
 					Console.WriteLine("[frame " + EngineHost.FrameCount + "] scene " + scene);
 				}
-				GameObject button = pressed ? null : GameObject.Find("button_" + login);
+				GameObject button = pressed ? null : GameObject.Find(login == "external" ? "button_ex_login" : "button_" + login);
 				if (button != null)
 				{
 					pressed = true;
