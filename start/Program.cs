@@ -83,6 +83,8 @@ namespace Start
 		/// prefab itself), a Vector3 "x,y,z". "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself)
 		/// holds no children but those it has.
 		/// </summary>
+		const string BIG_WIN = "/panelMessageBigWin:label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
+
 		static readonly string[] PREFABS =
 		{
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
@@ -93,6 +95,34 @@ namespace Start
 			"_prefab/ngui/activity/luckyBox/panel_activity_luckybox FenmeRel_HOTweenAnimation startRun=False",
 			// the info frame's and buttons' parts are all the prefab has of them: the custom buttons and texts are looked for until one is missing
 			"plate1/bonusGame cs_BonusGame7Bar +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text ! !NGUI_Info",
+			// lobby, top bar and windows
+			// the top bar's counters count on from their label's text; the lottery's jackpot sign shows only in the lottery
+			"_prefab/ngui/share/panel_top_bar:label_gold_num UILabel text=0 cs_scroll_value _targetLable=label_gold_num",
+			"_prefab/ngui/share/panel_top_bar:label_jp_num UILabel text=0 cs_scroll_value _targetLable=label_jp_num",
+			"_prefab/ngui/share/panel_top_bar:jp_lottery active=False",
+			"_prefab/ngui/share/panel_top_bar:jp_text_lottery active=False",
+			// the big-win popup's coin counter, in the message prefab and in each machine's bundle
+			"_prefab/ngui/message/panel_message_big_win:label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin",
+			"plate1" + BIG_WIN, "plate2" + BIG_WIN, "plate7" + BIG_WIN, "plate25" + BIG_WIN, "plate33" + BIG_WIN, "plate58" + BIG_WIN,
+			"plate64" + BIG_WIN, "plate71" + BIG_WIN, "plate73" + BIG_WIN, "plate79" + BIG_WIN, "plate82" + BIG_WIN, "plate83" + BIG_WIN,
+			"plate84" + BIG_WIN, "plate85" + BIG_WIN, "plate86" + BIG_WIN, "plate87" + BIG_WIN, "plate88" + BIG_WIN, "plate89" + BIG_WIN,
+			"plate90" + BIG_WIN, "platefivepoker" + BIG_WIN,
+			// windows that play their show/hide animation themselves (GMethod.showMsg/hideMsg), not on start
+			"_prefab/ngui/share/panel_InAppPurchase FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/activity/panel_activity FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/activity/panel_activity_timed_offer FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/activity/panel_activity_turntable FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/activity/panel_activity_coinbank_limit FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound FenmeRel_HOTweenAnimation startRun=False",
+			// the money rebound's content waits off screen for the window's slide-in
+			"_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound:content localPosition=0,800,0",
+			// the blackjack emotion list's buttons, "<x>_emotion_<type>" for the eight emotions
+			"_prefab/ngui/inGameBlackJack/panel_emotion +tween/btn_emotion_0 +tween/btn_emotion_#7",
+			// the club list's and invitation list's row buttons, which the club window looks for when clicked
+			"_prefab/ngui/club/list_club_info +button_join",
+			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
+			// the club's applicant list lays out its rows in its clip region, one under another
+			"_prefab/ngui/club/panel_club:panel_club_requests/obj_content/obj_scroll_view UIPanel clipping=SoftClip UjScrollView movement=Vertical",
 		};
 
 		public static void Register()

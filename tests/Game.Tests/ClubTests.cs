@@ -44,17 +44,10 @@ namespace Game.Tests
 
 		static void Click(string path) { Harness.Click(Obj(path)); EngineHost.RunFrames(2); }
 
-		/// <summary>
-		/// A click on a button of a row the screen made from an unshipped prefab. Such a prefab
-		/// carries a forwarder of its NGUI events to the screen's panel with its object fields unset
-		/// (this object, the nearest panel); the blank copy's forwarder has them filled with blanks.
-		/// </summary>
+		/// <summary>A click on a button of a row the screen made (the button must be there).</summary>
 		static void ClickRow(Transform t)
 		{
 			Assert.True(t != null, "row button");
-			FenmeRel_ForwardEvents fwd = t.GetComponent<FenmeRel_ForwardEvents>() ?? t.gameObject.AddComponent<FenmeRel_ForwardEvents>();
-			fwd.panelGameobj = null;
-			fwd.fromGameObj = null;
 			Harness.Click(t.gameObject);
 			EngineHost.RunFrames(2);
 		}
@@ -314,13 +307,11 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 			Assert.Equal("1", Label("panel_club_info_main/tabs/tab_invitation_off/label_notification_num"));
 			Click("panel_club_info_main/obj_invitation/obj_review_requests/button_review");
-			// The review list's accept button as FillRequestInfo sets it up (the scroll view lays out
-			// no rows without the prefab's clip region).
-			List_club_request_handler accept = Obj("panel_club_requests/obj_content/obj_scroll_view").AddComponent<List_club_request_handler>();
-			accept.accID = SocialWorld.Pal2.AccId;
-			accept.option = 1;
+			Transform list = Obj("panel_club_requests/obj_content/obj_scroll_view").transform;
+			Transform row = null;
+			Assert.True(Harness.Until(() => (row = list.Cast<Transform>().FirstOrDefault(r => r.gameObject.activeSelf && r.Find("obj_info/label_name").GetComponent<UILabel>().text == "pal002")) != null), "applicant listed");
 			int mark = Harness.Mark();
-			Harness.Click(accept.gameObject);
+			ClickRow(row.Find("button_accept"));
 			Assert.True(Harness.Until(() => World.FindClub(cs_main.getInstance.getCC.myClub.club_id).Members.ContainsKey(SocialWorld.Pal2.AccId)), "applicant joined");
 
 			GameServer.Request review = Assert.Single(Harness.Sent(ClubReplies.CMD_MODIFY_APPLY_PLAYER, mark));

@@ -216,12 +216,8 @@ namespace Game.Tests
 		{
 			int mark = Harness.Mark();
 			Harness.StartToLobby();
-			// The (unshipped) top bar prefab: the counter's text the scroll counts up from, and the lottery
-			// jackpot sign off (on, the counter shows the lottery's jackpot instead).
 			Transform bar = cs_lobby_main.getInstance.getNguiTopBar.panelGameObj.transform;
 			UILabel jp = bar.Find("label_jp_num").GetComponent<cs_scroll_value>()._targetLable;
-			jp.text = "0";
-			bar.Find("jp_lottery").gameObject.SetActive(false);
 			double shown = 0;
 			Assert.True(Harness.Until(() => double.TryParse(jp.text.Replace(",", ""), out shown) && shown >= GameServer.LobbyHandlers.JACKPOT_BASE), "jackpot shown, now " + jp.text);
 			Assert.InRange(shown, GameServer.LobbyHandlers.JACKPOT_BASE, GameServer.LobbyHandlers.JACKPOT_BASE + 100000);

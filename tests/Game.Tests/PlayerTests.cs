@@ -210,6 +210,7 @@ namespace Game.Tests
 				Transform list = null;
 				Assert.True(Harness.Until(() => (list = shop.panelGameObj.transform.Find("content/iap_content/Scroll_InAppPurchase/content")) != null
 					&& list.childCount == 7), "offers shown");
+				EngineHost.RunFrames(1);     // the offers on screen
 				int mark = Harness.Mark();
 				SocialWorld.ClickRow(list.GetChild(0).Find("button"));     // 6,500,000 coins for 6500: VIP 4 (vipfactor.xml 5000)
 

@@ -300,11 +300,6 @@ namespace Game.Tests
 		public void MoneyRebound()
 		{
 			Harness.StartToLogin();
-			// The window's prefab as shipped (not in the project): its content waits off screen at y 800 for the show
-			// animation, which the window plays itself (showMsg), not on start.
-			GameObject prefab = (GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound", typeof(GameObject));
-			prefab.transform.Find("content").localPosition = new Vector3(0, 800, 0);
-			prefab.GetComponent<FenmeRel_HOTweenAnimation>().startRun = false;
 			cs_ngui_activity_money_rebound window = null;
 			Harness.Server.MoneyRebound = true;
 			try

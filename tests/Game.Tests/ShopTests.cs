@@ -106,9 +106,6 @@ namespace Game.Tests
 			Assert.True(cs_player_self_data.getInstance.eventActive, "sale on");
 			Assert.Equal(new[] { GameServer.TimedOffer.OFFER_SEC }, cs_player_self_data.getInstance.leftTime);
 
-			// the panel's show/hide animation as its prefab has it: played by the window (showMsg/hideMsg), not on start
-			offer.panelGameObj.GetComponent<FenmeRel_HOTweenAnimation>().startRun = false;
-			EngineHost.RunFrames(1);
 			int mark = Harness.Mark();
 			SocialWorld.ClickRow(RewardsTests.Ui(offer, "content_panel/page_1/button_go").transform);
 			// the offer closes and asks the store's offers

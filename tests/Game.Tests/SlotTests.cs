@@ -221,9 +221,6 @@ namespace Game.Tests
 		[Fact]
 		public void BigLineWinShowsTheBigWinPopupCountingUpTheWin()
 		{
-			// The machine's (unshipped) bundled popup prefab (AssetInfo getPanelMessageBigWin): its win counter's text
-			// starts at 0, which the count reads back each step; put on the blank placeholder here.
-			cs_main.getInstance.PanelMessageBigWin.transform.Find("label_coin").GetComponent<cs_scroll_value>()._targetLable.text = "0";
 			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
 			Slots.Next = new Slots.Outcome { Win = 50000 };     // 20 times the 2,500 stake: slot 1's silver tier
 

@@ -44,17 +44,10 @@ namespace Game.Tests
 
 		public static void Click(GameObject go) { Harness.Click(go); EngineHost.RunFrames(2); }
 
-		/// <summary>
-		/// A click on a button of a row a screen made from an unshipped prefab. Such a prefab
-		/// carries a forwarder of its NGUI events to the screen's panel with its object fields unset
-		/// (this object, the nearest panel); the blank copy's forwarder has them filled with blanks.
-		/// </summary>
+		/// <summary>A click on a button of a row the screen made (the button must be there).</summary>
 		public static void ClickRow(Transform t)
 		{
 			Assert.True(t != null, "row button");
-			FenmeRel_ForwardEvents fwd = t.GetComponent<FenmeRel_ForwardEvents>() ?? t.gameObject.AddComponent<FenmeRel_ForwardEvents>();
-			fwd.panelGameobj = null;
-			fwd.fromGameObj = null;
 			Harness.Click(t.gameObject);
 			EngineHost.RunFrames(2);
 		}
