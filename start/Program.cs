@@ -75,6 +75,9 @@ namespace Start
 			{ "_InGameHorseRacing", new[] { "ScriptCtrlMain", "CameraMove", "rider_04", "rider_07", "HorseTrigger_1", "HorseTrigger_2", "HorseTrigger_3", "HorseTrigger_4", "HorseTrigger_5", "HorseTrigger_6", "HorseTrigger_7", "DistanceMain/Distance_1", "DistanceMain/Distance_2", "DistanceMain/Distance_3", "DistanceMain/Distance_4", "DistanceMain/Distance_5", "DistanceMain/Distance_6" } },
 		};
 
+		// the big-win popup's coin counter in each machine's bundle (PREFABS)
+		const string BIG_WIN = "/panelMessageBigWin:label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
+
 		/// <summary>
 		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when a
 		/// scene is built: "prefab[:child/path] [Component] [name=value ...] [+child ...] [!child ...]". A Component part
@@ -83,8 +86,6 @@ namespace Start
 		/// prefab itself), a Vector3 "x,y,z". "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself)
 		/// holds no children but those it has.
 		/// </summary>
-		const string BIG_WIN = "/panelMessageBigWin:label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
-
 		static readonly string[] PREFABS =
 		{
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
