@@ -58,10 +58,7 @@ namespace Game.Tests
 			cs_mario_control control = cs_main.getInstance.getCsMc;
 			Transform menu = GameObject.Find(UI_ANCHOR + "panel_mario_menu(Clone)").transform;
 			GameObject spin = menu.Find("menu_button_3/button_spin").gameObject;
-			// the prefab's gamble button carries a UIButton, so the menu disables it rather than hiding it:
-			// the blank gets its UIButton and is shown again as the prefab's would be
 			UIButton gamble = menu.Find("menu_button_1/button_gamble").GetComponent<UIButton>();
-			gamble.gameObject.SetActive(true);
 
 			// the gamble follows a win: spin until the light stops on a staked lamp (most are)
 			for (int i = 0; i < 10; i++)
@@ -137,6 +134,28 @@ namespace Game.Tests
 			Assert.Equal(8, stop.ReadByte());
 			Assert.Equal(6, stop.ReadShort());
 			Assert.Equal(1, stop.ReadInt());
+		}
+
+		// Job: Nine-square (fruit/Sherlock) slot, stop reels, fever
+		[Theory]
+		[InlineData(33, 8)]
+		[InlineData(85, 19)]     // Sherlock plays as game 19
+		public void NineSquareSpinEndsWhenTheNineCellsLandAndASecondSpinFollows(int bet, int game)
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(8, bet, "_InGameNineSquare");
+			GameObject spinButton = Screen("panel_nineSquare_menu", "menu_button_4/button_spin");
+			int first = Harness.Mark();
+
+			for (int spin = 1; spin <= 2; spin++)
+			{
+				int mark = Harness.Mark();
+				Harness.Click(spinButton);
+				// each cell's landing reaches its own seat's manager: the last one sends the spin's end (action 4)
+				Assert.True(Harness.Until(() => Harness.Sent(18, mark).Any(r => r.ReadByte() == game && r.ReadShort() == 1 && r.ReadShort() == 4)
+					&& spinButton.activeInHierarchy, 3000), "spin " + spin + " ended");
+			}
+			Assert.Equal(2, Harness.Sent(18, first).Count(r => r.ReadByte() == game && r.ReadShort() == 2));
 		}
 
 		// Job: Pachislot: spin, hold reels, movie mode

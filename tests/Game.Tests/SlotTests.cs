@@ -186,7 +186,6 @@ namespace Game.Tests
 		}
 
 		// Job: Slot bonus mini-game (about 60 themes)
-		// (slot 1's bonus game prefab holds cs_BonusGame7Bar, the start's prefab values)
 		[Fact]
 		public void BonusGameOpensPlaysOutAndCollectsItsPrize()
 		{
@@ -201,10 +200,8 @@ namespace Game.Tests
 			GameObject button = info.transform.Find("ButtonAnchor/Button").gameObject;
 			Harness.Until(() => false, 60);     // the screen's drop-in (0.75 s)
 			Harness.Click(button);              // start
-			// the board's touch box: the prefab holds a cs_TouchBox on it, put on the blank placeholder here
 			GameObject box = Object.FindObjectOfType<cs_BonusGame7Bar>().transform.Find("Middle/TouchBox").gameObject;
-			box.AddComponent<cs_TouchBox>();
-			box.transform.SendMessage("OnMouseDown");     // the user's touch, as the engine delivers it
+			box.transform.SendMessage("OnMouseDown");     // the user's touch on the board, as the engine delivers it
 			Assert.True(Harness.Until(() => Sent(mark).Count(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_BONUS_COLLECT) == 1 && info.activeInHierarchy, 6000), "the light runs, the prize is collected");
 
 			double prize = Sent(mark).Single(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_BONUS_COLLECT).ReadDouble();
@@ -280,9 +277,6 @@ namespace Game.Tests
 		public FortuneSlotSession()
 		{
 			Harness.StartToLobby();
-			// The shipped free-spin pick game (plate84/freeSpinGame) holds its picks: its blank placeholder gets three.
-			((GameObject)EngineHost.LoadPlaceholder("plate84/freeSpinGame", typeof(GameObject))).GetComponent<cs_ScatterGameFortune>().ScatterGameResultData = new[]
-				{ new ScatterGameResult { spinTimes = 3, multiplier = 1 }, new ScatterGameResult { spinTimes = 2, multiplier = 3 }, new ScatterGameResult { spinTimes = 4, multiplier = 2 } };
 			Harness.JoinGame(3, 84, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 		}
@@ -327,7 +321,6 @@ namespace Game.Tests
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => GameObject.Find("freeSpinGame(Clone)") != null), "pick game");
 			GameObject pick = GameObject.Find("freeSpinGame(Clone)").transform.Find("Middle/ButtonMain/Button1/ClickButton1").gameObject;
-			pick.GetComponent<cs_TouchBox>();      // the shipped button holds a cs_TouchBox: the placeholder's GetComponent puts one on
 			Slots.Next = new Slots.Outcome { Win = 3000 };  // the first free spin wins
 			Harness.Until(() => false, 5);         // the pick game's entry is over, picks are taken
 			pick.transform.SendMessage("OnMouseDown");           // the user presses the second button
@@ -344,6 +337,34 @@ namespace Game.Tests
 			Harness.Until(() => false, 60);         // the screen drops in
 			Harness.Click(end.Find("button_enter").gameObject);
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "idle again");
+		}
+	}
+
+	/// <summary>Group H: the special slot variants with their own reel layouts.</summary>
+	public class SlotKindTests
+	{
+		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
+		[Theory(Skip = "the server stand-in draws 15 symbols; Medusa's and Italian Cuisine's boards have 20")]
+		[InlineData(79, typeof(cs_slot_manager_medusa))]
+		[InlineData(71, typeof(cs_slot_manager_italiancuisine))]
+		public void MedusaAndItalianCuisineSpinOnTheirOwnReels(int bet, System.Type manager)
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(3, bet, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			Assert.IsType(manager, GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>());
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int stake = Slot.Number("menu_info/label_total_num");
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
+
+			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
+			Assert.Equal(3, spin.ReadByte());
+			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Assert.Equal(money - stake, cs_player_self_data.getInstance.full_show_info.money);
 		}
 	}
 
