@@ -106,6 +106,8 @@ namespace Start
 			// a nine-square plate turns one level under the plate prefab's root, whose parent is its manager
 			"plate33/plate:plate cs_nineSquare_plate",
 			"plate85/plate:plate cs_nineSquare_plate",
+			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
+			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
 			// Little Mary: the win counter starts at 0; the gamble button is a UIButton, which the menu disables rather than hides
 			"_prefab/ngui/inGameMario/panel_mario_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
 			"_prefab/ngui/inGameMario/panel_mario_menu:menu_button_1/button_gamble UIButton",

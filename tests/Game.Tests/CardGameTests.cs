@@ -48,7 +48,8 @@ namespace Game.Tests
 			for (int i = 0; i < 3 && Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN; i++)
 			{
 				EngineHost.RunFrames(300);
-				Harness.Click("Button_Start");
+				if (Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN)     // a hand without a win has ended by itself
+					Harness.Click("Button_Start");
 				Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 			}
 			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.BETORSTART && Main.IsProcessAni), "bet step, now " + Main.m_GameState);
@@ -58,7 +59,6 @@ namespace Game.Tests
 		/// <summary>Starts a hand and deals it as it stands; answers the cards dealt.</summary>
 		static int[] PlayHand()
 		{
-			Main.IsPrecess = true;
 			Harness.Click("Button_Start");
 			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.PEEPORDEAL), "hand begun");
 			Harness.Until(() => Main.IsProcessAni && Main.TotalTurn > 0, 600);
@@ -78,7 +78,6 @@ namespace Game.Tests
 			int bet = cs_main.getInstance.getCs5Poker.BetData.BetNow;
 			int mark = Harness.Mark();
 
-			Main.IsPrecess = true;
 			Harness.Click("Button_Start");
 			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.PEEPORDEAL), "hand begun");
 			Assert.Equal((uint)bet, Assert.Single(CardGames.GameSent(9, 4, mark)).ReadUInt());
@@ -113,6 +112,21 @@ namespace Game.Tests
 			Assert.Equal(rank != GameServer.FivePoker.NO_HAND && rank != GameServer.FivePoker.ROYAL_FLUSH, Main.isReward);
 			ToBetStep();
 			Assert.Equal(before - bet + bet * GameServer.FivePoker.PAYS[rank], CardGames.Money);
+		}
+
+		// Job: 5-card video poker hand
+		[Fact]
+		public void FivePokerNextHandStartsOnceTheBetTitleHasPlayed()
+		{
+			int mark = Harness.Mark();
+
+			for (int hand = 1; hand <= 2; hand++)
+			{
+				ToBetStep();
+				PlayHand();
+			}
+
+			Assert.Equal(2, CardGames.GameSent(9, 4, mark).Length);
 		}
 
 		// Job: 5-poker gamble & bonus

@@ -271,6 +271,34 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>Group H: the special slot variants with their own reel layouts.</summary>
+	public class SlotKindTests
+	{
+		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
+		[Theory(Skip = "the server stand-in draws 15 symbols; Medusa's and Italian Cuisine's boards have 20")]
+		[InlineData(79, typeof(cs_slot_manager_medusa))]
+		[InlineData(71, typeof(cs_slot_manager_italiancuisine))]
+		public void MedusaAndItalianCuisineSpinOnTheirOwnReels(int bet, System.Type manager)
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(3, bet, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			Assert.IsType(manager, GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>());
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			int stake = Slot.Number("menu_info/label_total_num");
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
+
+			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
+			Assert.Equal(3, spin.ReadByte());
+			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Assert.Equal(money - stake, cs_player_self_data.getInstance.full_show_info.money);
+		}
+	}
+
 	/// <summary>The Fortune machine (slot 84) at the slot table, joined once.</summary>
 	public sealed class FortuneSlotSession
 	{
@@ -337,34 +365,6 @@ namespace Game.Tests
 			Harness.Until(() => false, 60);         // the screen drops in
 			Harness.Click(end.Find("button_enter").gameObject);
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "idle again");
-		}
-	}
-
-	/// <summary>Group H: the special slot variants with their own reel layouts.</summary>
-	public class SlotKindTests
-	{
-		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
-		[Theory(Skip = "the server stand-in draws 15 symbols; Medusa's and Italian Cuisine's boards have 20")]
-		[InlineData(79, typeof(cs_slot_manager_medusa))]
-		[InlineData(71, typeof(cs_slot_manager_italiancuisine))]
-		public void MedusaAndItalianCuisineSpinOnTheirOwnReels(int bet, System.Type manager)
-		{
-			Harness.StartToLobby();
-			Harness.JoinGame(3, bet, "_InGame");
-			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
-			Assert.IsType(manager, GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>());
-			double money = cs_player_self_data.getInstance.full_show_info.money;
-			int stake = Slot.Number("menu_info/label_total_num");
-			int mark = Harness.Mark();
-
-			Harness.Click(Slot.SpinButton);
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
-				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
-
-			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
-			Assert.Equal(3, spin.ReadByte());
-			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
-			Assert.Equal(money - stake, cs_player_self_data.getInstance.full_show_info.money);
 		}
 	}
 
