@@ -73,6 +73,9 @@ namespace Start
 			{ "_InGameBingo", new[] { "bingo_main_game" } },
 			{ "_InGameLottery", new[] { "lottery_main_game" } },
 			{ "_InGameHorseRacing", new[] { "ScriptCtrlMain", "CameraMove", "rider_04", "rider_07", "HorseTrigger_1", "HorseTrigger_2", "HorseTrigger_3", "HorseTrigger_4", "HorseTrigger_5", "HorseTrigger_6", "HorseTrigger_7", "DistanceMain/Distance_1", "DistanceMain/Distance_2", "DistanceMain/Distance_3", "DistanceMain/Distance_4", "DistanceMain/Distance_5", "DistanceMain/Distance_6" } },
+			// scratch, bingo and horse racing
+			// the scratch scene's fog-of-war camera, which draws the scratched-off mask from its two mask sprites
+			{ "_InGameScratch", new[] { "FogOfWarCamera tag=FogOfWarTag Camera", "FogOfWarCamera/mask SpriteRenderer", "FogOfWarCamera/maskf SpriteRenderer" } },
 		};
 
 		/// <summary>
@@ -93,6 +96,30 @@ namespace Start
 			"_prefab/ngui/activity/luckyBox/panel_activity_luckybox FenmeRel_HOTweenAnimation startRun=False",
 			// the info frame's and buttons' parts are all the prefab has of them: the custom buttons and texts are looked for until one is missing
 			"plate1/bonusGame cs_BonusGame7Bar +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text ! !NGUI_Info",
+			// scratch, bingo and horse racing
+			// a scratch card's image and its material (which draws it through the fog-of-war mask), in both bet layouts
+			"_prefab/ngui/inGameScratch/panel_scratch_ingame:type_normal/scratch_anchor/scratch/main/card_Texture UITexture mainTexture=Texture2D material=Material",
+			"_prefab/ngui/inGameScratch/panel_scratch_ingame:type_tournament/scratch_anchor/scratch/main/card_Texture UITexture mainTexture=Texture2D material=Material",
+			// a bingo card's freeze: the implode and the explode animations
+			"_prefab/ngui/inGameBingo/sprite_mask:BadResult/sprite_background UISpriteAnimation UISpriteAnimation",
+			// the horse bet screen's quick bet button (its click is read by name) and the ticket numbers' tweens
+			"_prefab/ngui/inGameHorseRacing/panel_bet +group_bottom/btn_fastbet",
+			"_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_1 TweenScale", "_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_2 TweenScale",
+			"_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_3 TweenScale", "_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_4 TweenScale",
+			"_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_5 TweenScale", "_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_6 TweenScale",
+			// the racecourse: the race's manager with its track, horses, lead markers and camera; the track's two baits
+			// ahead, the six riders and their markers side by side, the markers' root at the first bait
+			"platehorseracing/scene_c01 RacingMgr _roadMain=road _horseMain=horses _rabbitCtrl=rabbit _camEvent=camera",
+			"platehorseracing/scene_c01:road/bait_0 localPosition=0,0,10 Bait", "platehorseracing/scene_c01:road/bait_1 localPosition=0,0,20",
+			"platehorseracing/scene_c01:rabbit RabbitCtrl racingMgr=. curBaitForRabbit=road/bait_0",
+			"platehorseracing/scene_c01:horses/rider_01 localPosition=1,0,0", "platehorseracing/scene_c01:horses/rider_02 localPosition=2,0,0", "platehorseracing/scene_c01:horses/rider_03 localPosition=3,0,0",
+			"platehorseracing/scene_c01:horses/rider_04 localPosition=4,0,0", "platehorseracing/scene_c01:horses/rider_05 localPosition=5,0,0", "platehorseracing/scene_c01:horses/rider_06 localPosition=6,0,0",
+			"platehorseracing/scene_c01:rabbit/rabbit_1 localPosition=1,0,0", "platehorseracing/scene_c01:rabbit/rabbit_2 localPosition=2,0,0", "platehorseracing/scene_c01:rabbit/rabbit_3 localPosition=3,0,0",
+			"platehorseracing/scene_c01:rabbit/rabbit_4 localPosition=4,0,0", "platehorseracing/scene_c01:rabbit/rabbit_5 localPosition=5,0,0", "platehorseracing/scene_c01:rabbit/rabbit_6 localPosition=6,0,0",
+			// the camera that starts the race when its opening ends, and its flash
+			"platehorseracing/scene_c01:camera CameraEvent mgr=. CameraFlash",
+			// the settle screen's payout counter, counting up from 0
+			"_prefab/ngui/inGameHorseRacing/panel_settle:Group_TotalWin/Label_TotalWin UILabel text=0 cs_scroll_value _targetLable=Group_TotalWin/Label_TotalWin",
 		};
 
 		public static void Register()
@@ -157,6 +184,7 @@ namespace Start
 		static void Apply(GameObject target, GameObject root, string[] parts)
 		{
 			Component c = null;
+			List<string> kinds = new List<string>();
 			foreach (string part in parts.Skip(1))
 			{
 				int eq = part.IndexOf('=');
@@ -171,7 +199,11 @@ namespace Start
 				else if (eq < 0)
 				{
 					Type type = typeof(cs_slot_main).Assembly.GetType(part) ?? typeof(UIWidget).Assembly.GetType(part) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + part);
-					c = target.GetComponent(type) ?? target.AddComponent(type);
+					// a kind named again in one entry is the object's next component of that kind
+					Component[] have = target.GetComponents<Component>().Where(type.IsInstanceOfType).ToArray();
+					int k = kinds.Count(kind => kind == part);
+					kinds.Add(part);
+					c = k < have.Length ? have[k] : target.AddComponent(type);
 				}
 				else
 				{
@@ -182,7 +214,8 @@ namespace Start
 						target.SetActive(bool.Parse(text));
 						continue;
 					}
-					System.Reflection.FieldInfo f = on.GetType().GetField(name);
+					// a serialized field may be private
+					System.Reflection.FieldInfo f = on.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
 					System.Reflection.PropertyInfo p = f == null ? on.GetType().GetProperty(name) : null;
 					Type type = f != null ? f.FieldType : p.PropertyType;
 					object value;
@@ -191,13 +224,21 @@ namespace Start
 						float[] xyz = text.Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 						value = new Vector3(xyz[0], xyz[1], xyz[2]);
 					}
+					// an asset (a texture, a material): a blank one of the type the value names, e.g. "Texture2D"
+					else if (typeof(UnityEngine.Object).IsAssignableFrom(type) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+						value = EngineHost.LoadPlaceholder(text, typeof(GameObject).Assembly.GetType("UnityEngine." + text));
 					else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
 						value = Value(type, text == "." ? root : root.transform.Find(text).gameObject);
 					else if (type.IsEnum)
 						value = Enum.Parse(type, text);
 					else
 						value = Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+					object old = f != null ? f.GetValue(on) : null;
 					if (f != null) f.SetValue(on, value); else p.SetValue(on, value);
+					// the blank the scene filled the field with when the component was added goes
+					GameObject blank = old is Component ? ((Component)old).gameObject : old as GameObject;
+					if (blank != null && blank != value && blank.name == name && blank.transform.parent == target.transform)
+						UnityEngine.Object.DestroyImmediate(blank);
 				}
 			}
 		}

@@ -322,12 +322,6 @@ namespace Game.Tests
 			Harness.Server.StartMoney = MONEY;
 			try { Harness.StartToLobby(); }
 			finally { Harness.Server.StartMoney = GameServer.LoginHandlers.START_MONEY; }
-			// the bet screen's prefab holds the quick bet button (its click is read by name, nothing binds it) and
-			// the six ticket numbers' tweens (played when the tenth ticket is bought)
-			Transform prefab = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameHorseRacing/panel_bet", typeof(GameObject))).transform;
-			prefab.Find("group_bottom/btn_fastbet");
-			for (int i = 1; i <= 6; i++)
-				prefab.Find("Group_ticket_panel/group_ticket/sprite_number_" + i).gameObject.AddComponent<TweenScale>();
 			// the lobby's horse racing button (cs_ngui_select_table): the bet scene by its loader
 			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.HORSE_RACE;
 			cs_main.getInstance.getPM.next_scene = "_InGameHorseBet";
@@ -380,39 +374,6 @@ namespace Game.Tests
 
 	public class HorseRaceTests : IClassFixture<HorseBetFixture>
 	{
-		/// <summary>
-		/// What the racecourse prefab (scene_c01 of the horse racing plate, not shipped) holds, put on its blank
-		/// placeholder: the RacingMgr with its track (two baits ahead), its six riders, the horses' lead markers
-		/// (RabbitCtrl, the markers standing at the first bait) and the camera (CameraEvent, which starts the race,
-		/// and CameraFlash); and the settle screen prefab's payout counter on its label, counting up from 0.
-		/// </summary>
-		static void Racecourse()
-		{
-			Transform course = ((GameObject)EngineHost.LoadPlaceholder("platehorseracing/scene_c01", typeof(GameObject))).transform;
-			RacingMgr mgr = course.gameObject.AddComponent<RacingMgr>();
-			Transform road = course.Find("road"), horses = course.Find("horses");
-			RabbitCtrl rabbit = course.Find("rabbit").gameObject.AddComponent<RabbitCtrl>();
-			rabbit.racingMgr = mgr;
-			for (int i = 0; i < 2; i++)
-				road.Find("bait_" + i).localPosition = new Vector3(0, 0, 10 * (i + 1));
-			for (int i = 1; i <= 6; i++)
-			{
-				horses.Find("rider_0" + i).localPosition = new Vector3(i, 0, 0);
-				rabbit.transform.Find("rabbit_" + i).localPosition = new Vector3(i, 0, 0);
-			}
-			rabbit.curBaitForRabbit = road.Find("bait_0").gameObject.AddComponent<Bait>();
-			GameObject camera = course.Find("camera").gameObject;
-			mgr._camEvent = camera.AddComponent<CameraEvent>();
-			mgr._camEvent.mgr = mgr;
-			camera.AddComponent<CameraFlash>();
-			foreach (var (field, value) in new (string, object)[] { ("_roadMain", road), ("_horseMain", horses), ("_rabbitCtrl", rabbit) })
-				typeof(RacingMgr).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(mgr, value);
-			UILabel payout = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameHorseRacing/panel_settle", typeof(GameObject)))
-				.transform.Find("Group_TotalWin/Label_TotalWin").gameObject.AddComponent<UILabel>();
-			payout.text = "0";
-			payout.gameObject.AddComponent<cs_scroll_value>()._targetLable = payout;
-		}
-
 		// Job: Horse racing: watch race & settle
 		[Fact]
 		public void RaceRunsToTheSettleScreenAndBackToBetting()
@@ -426,7 +387,6 @@ namespace Game.Tests
 				Harness.Click(OtherGames.Find(bet, "group_allbet/Btn_Bet_" + i));
 				Assert.True(Harness.Until(() => total.text == GMethod.conversionCashPoint(i * stake), 3000), "bet " + i);
 			}
-			Racecourse();
 
 			// the server runs the race: finish order, the horses' gaps, the payout, player state 3, the betting clock
 			var (order, payout) = GameServer.HorseRacing.StartRace(Harness.Server);
@@ -503,28 +463,12 @@ namespace Game.Tests
 		public void PickBuyScratchAndClaimACard()
 		{
 			Harness.StartToLobby();
-			// the art the card and the scene hold (not shipped): the card's texture and material in the in-game
-			// panel's prefab (the first card's bet layout, scratch.xml layout_type 1), the scene's fog-of-war
-			// camera with its two mask sprites (the scratched-off mask)
-			Transform ingame = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameScratch/panel_scratch_ingame", typeof(GameObject))).transform;
-			UITexture art = ingame.Find(LAYOUT + "scratch_anchor/scratch/main/card_Texture").gameObject.AddComponent<UITexture>();
-			art.mainTexture = new Texture2D(800, 400);
-			art.material = new Material((Shader)null);
 			// the lobby's scratch button (cs_ngui_select_table): the card list asked, the scratch scene loaded
 			cs_net_sender.getInstance.sendAskGetScratchAllInfo();
 			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.SCRATCH;
 			cs_main.getInstance.getPM.next_scene = "_InGameScratch";
 			cs_main.getInstance.getPM.runScene("loadScene");
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameScratch" && cs_scratch_main.getInstance != null, 6000), "scratch, now " + Harness.Scene);
-			GameObject fog = new GameObject("FogOfWarCamera");
-			fog.tag = "FogOfWarTag";
-			fog.AddComponent<Camera>();
-			foreach (string mask in new[] { "mask", "maskf" })
-			{
-				GameObject sprite = new GameObject(mask);
-				sprite.transform.parent = fog.transform;
-				sprite.AddComponent<SpriteRenderer>();
-			}
 			EngineHost.RunFrames(20);
 
 			// pick the first card: its bundle is downloaded, then the card joined and shown
