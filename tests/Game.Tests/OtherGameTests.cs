@@ -262,6 +262,29 @@ namespace Game.Tests
 		}
 	}
 
+	public class BingoFreezeTests : IClassFixture<BingoRoundFixture>
+	{
+		// Job: Bingo: daub numbers & call bingo (a wrong daub freezes the card for ten seconds)
+		[Fact]
+		public void WrongDaubFreezesTheCardUntilItThaws()
+		{
+			cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
+			cs_bingo_card_data card = bingo.PlayCards[0];
+			Transform card0 = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoinGame, "panel_bingo_match/card/content/Card0").transform;
+			GameObject mask = card0.Find("sprite_mask").gameObject, bad = card0.Find("sprite_mask/BadResult").gameObject;
+			// once the calling has begun, a number not called yet: the server freezes the card
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(5); return Enumerable.Range(1, 75).Any(bingo.CheckAnswer); }, 2000), "calling");
+			int cell = Enumerable.Range(0, GameServer.Bingo.CELLS).First(i => card.bingoCard[i].number != 0 && !bingo.CheckAnswer(card.bingoCard[i].number));
+			float daubed = Time.time;
+			Harness.Click(card0.Find("Block" + cell).gameObject);
+			Assert.True(Harness.Until(() => bad.activeInHierarchy, 300), "frozen");
+			// the freeze's implode and explode play and the card thaws ten seconds on
+			Assert.True(Harness.Until(() => !mask.activeSelf, 1000), "thawed");
+			Assert.InRange(Time.time - daubed, 9.5f, 10.5f);
+			Assert.False(bad.activeSelf);
+		}
+	}
+
 	public class BingoShopTests : IClassFixture<BingoRoomFixture>
 	{
 		// Job: Bingo items / shop
