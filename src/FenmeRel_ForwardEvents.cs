@@ -6,8 +6,9 @@ using UnityEngine;
 /// </summary>
 public class FenmeRel_ForwardEvents : MonoBehaviour
 {
-	public GameObject panelGameobj;
-	public GameObject fromGameObj;
+	// Both may be left unset: then the nearest panel above, and this object.
+	[System.ComponentModel.DefaultValue(null)] public GameObject panelGameobj;
+	[System.ComponentModel.DefaultValue(null)] public GameObject fromGameObj;
 	public bool onClick = true;
 	public bool onPress = true;
 

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's interactive controls (UIWidgetContainer, UIButtonColor, UIButton, UIToggle, UIProgressBar, UISlider, UIScrollBar, UIInput, UIPopupList): values kept and read back.
+// Stand-in for NGUI's interactive controls (UIWidgetContainer, UIButtonColor, UIButton, UIToggle, UIProgressBar, UISlider, UIScrollBar, UIInput, UIPopupList): values kept and read back; a toggle flips on
+// click, an input shows its value in its label.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -68,11 +69,35 @@ public class UIButton : UIButtonColor
 	}
 }
 
+// A click flips the toggle; in a group (group != 0) turning one on turns the others of the group off, and the one on
+// stays on unless the group may have none on.
 public class UIToggle : UIWidgetContainer
 {
+	static readonly List<UIToggle> list = new List<UIToggle>();
+
+	public int group = 0;
+	public bool optionCanBeNone = false;
+
 	[SerializeField] bool mValue;
 
-	public bool value { get { return mValue; } set { mValue = value; } }
+	public bool value
+	{
+		get { return mValue; }
+		set { if (group == 0 || value || optionCanBeNone) Set(value); }
+	}
+
+	void OnEnable() { list.Add(this); }
+	void OnDisable() { list.Remove(this); }
+	void OnClick() { if (enabled) value = !value; }
+
+	void Set(bool state)
+	{
+		if (mValue == state) return;
+		if (group != 0 && state)
+			foreach (UIToggle t in list.ToArray())
+				if (t != this && t.group == group) t.Set(false);
+		mValue = state;
+	}
 }
 
 public class UIProgressBar : UIWidgetContainer
@@ -98,13 +123,49 @@ public class UIScrollBar : UISlider
 	public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }
 
+// What is typed shows in the input's label (unset, the label under the input), and the default text while nothing is:
+// the label's first text, as NGUI takes it.
 public class UIInput : MonoBehaviour
 {
+	public UILabel label;
+	public int characterLimit = 0;
+
 	[SerializeField] string mValue = "";
 	[SerializeField] string mDefaultText = "";
+	[SerializeField] bool mDoInit = true;
 
-	public string value { get { return mValue; } set { mValue = value ?? ""; } }
-	public string defaultText { get { return mDefaultText; } set { mDefaultText = value ?? ""; } }
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			string v = value ?? "";
+			if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
+			Init();
+			mValue = v;
+			UpdateLabel();
+		}
+	}
+
+	public string defaultText { get { Init(); return mDefaultText; } set { Init(); mDefaultText = value ?? ""; UpdateLabel(); } }
+
+	void Init()
+	{
+		if (!mDoInit) return;
+		if (label == null)
+		{
+			UILabel[] labels = GetComponentsInChildren<UILabel>(true);
+			if (labels.Length > 0) label = labels[0];
+		}
+		if (label == null) return;
+		mDoInit = false;
+		if (mDefaultText.Length == 0) mDefaultText = label.text;
+	}
+
+	void UpdateLabel()
+	{
+		if (label != null) label.text = mValue.Length > 0 ? mValue : mDefaultText;
+	}
 }
 
 public class UIPopupList : UIWidgetContainer

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenColor, UIPlayTween): values interpolated frame by frame over real time; a one-shot tween disables itself at its end and runs onFinished.
+// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenColor, UIPlayTween): values interpolated frame by frame over real time; a one-shot tween disables itself at its end, runs onFinished
+// and sends callWhenFinished to its eventReceiver.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ public abstract class UITweener : MonoBehaviour
 	public bool steeperCurves = false;
 	public int tweenGroup = 0;
 	public GameObject eventReceiver;
+	public string callWhenFinished;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted;
@@ -64,6 +66,8 @@ public abstract class UITweener : MonoBehaviour
 			Sample(mFactor, true);
 			enabled = false;
 			EventDelegate.Execute(onFinished);
+			// NGUI's older finish message: the named method on the receiver's scripts, if they have it
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) Component.Deliver(eventReceiver, callWhenFinished, this);
 		}
 		else Sample(mFactor, false);
 	}
@@ -118,6 +122,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.duration = duration;
 		comp.style = Style.Once;
 		comp.eventReceiver = null;
+		comp.callWhenFinished = null;
 		comp.enabled = true;
 		return comp;
 	}

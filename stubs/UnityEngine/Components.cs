@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine built-in components and assets: Camera, Animation, Animator, AudioSource, ParticleSystem,
-// Renderer, Material, Shader, Texture, Collider, Rigidbody, GUITexture, GUIText. Nothing is drawn or simulated; they keep
+// Renderer, Material, Shader, Texture, Collider, Rigidbody, GUITexture, GUIText. Nothing is drawn or simulated but trigger contacts; they keep
 // their values, and playing things run on game time (blank clips have no length).
 using System.Collections;
 using System.Collections.Generic;
@@ -258,9 +258,48 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
+		static readonly List<Collider> s_all = new List<Collider>();
+		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+		Bounds? m_last;
+
+		public Collider() { s_all.Add(this); }
+
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		// The physics step, no more of it than triggers: a trigger collider whose bounds (swept from where they were
+		// at the last step) come to overlap another collider's, one of the two objects with a Rigidbody, sends
+		// OnTriggerEnter to the scripts of both objects, once until they part.
+		internal static void Step()
+		{
+			s_all.RemoveAll(c => c.m_destroyed || c.m_gameObject == null || c.m_gameObject.m_destroyed);
+			List<Collider> live = s_all.FindAll(c => c.enabled && !c.m_gameObject.m_asset && c.m_gameObject.activeInHierarchy);
+			Dictionary<Collider, Bounds> swept = new Dictionary<Collider, Bounds>();
+			foreach (Collider c in live)
+			{
+				Bounds b = c.bounds, now = b;
+				if (c.m_last.HasValue) { b.Encapsulate(c.m_last.Value.min); b.Encapsulate(c.m_last.Value.max); }
+				c.m_last = now;
+				swept[c] = b;
+			}
+			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+			foreach (Collider t in live)
+			{
+				if (!t.isTrigger) continue;
+				foreach (Collider o in live)
+				{
+					if (o == t || o.m_gameObject == t.m_gameObject || (o.isTrigger && o.m_id < t.m_id)) continue;
+					if (t.m_gameObject.FindComponent(typeof(Rigidbody)) == null && o.m_gameObject.FindComponent(typeof(Rigidbody)) == null) continue;
+					if (!swept[t].Intersects(swept[o])) continue;
+					touching.Add((t, o));
+					if (s_touching.Contains((t, o))) continue;
+					Deliver(t.m_gameObject, "OnTriggerEnter", o);
+					Deliver(o.m_gameObject, "OnTriggerEnter", t);
+				}
+			}
+			s_touching = touching;
+		}
 	}
 
 	public class BoxCollider : Collider
@@ -272,7 +311,17 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
+		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+				return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
+			}
+		}
 	}
 
 	public class CharacterController : Collider { }

@@ -374,6 +374,7 @@ namespace UnityEngine
 			if (Time.timeScale > 0f)
 			{
 				Each("FixedUpdate", true);
+				Collider.Step();
 				s_inFixed = true;
 				Resume(WAIT_FIXED);
 				s_inFixed = false;
@@ -525,7 +526,8 @@ namespace UnityEngine
 		}
 
 		// Null serialized fields of the game's own component types get blanks: a placeholder child for an object
-		// reference, an empty array or list for a collection.
+		// reference, an empty array or list for a collection. A field declared to default to null ([DefaultValue(null)],
+		// one a prefab may leave unset) stays null.
 		internal static void Fill(Component c)
 		{
 			if (s_depth > 3) return;
@@ -535,6 +537,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in Cloner.SerializedFields(c.GetType(), false))
 				{
 					if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.GetValue(c) != null) continue;
+					System.ComponentModel.DefaultValueAttribute unset = (System.ComponentModel.DefaultValueAttribute)Attribute.GetCustomAttribute(f, typeof(System.ComponentModel.DefaultValueAttribute));
+					if (unset != null && unset.Value == null) continue;
 					Type ft = f.FieldType;
 					if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));

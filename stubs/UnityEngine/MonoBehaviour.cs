@@ -43,7 +43,7 @@ namespace UnityEngine
 		}
 
 		// The named method called on each live MonoBehaviour of the object that has it; whether any had it.
-		static bool Deliver(GameObject go, string methodName, object value)
+		internal static bool Deliver(GameObject go, string methodName, object value)
 		{
 			bool received = false;
 			foreach (Component c in go.m_components.ToArray())

@@ -1,21 +1,7 @@
-// Stand-in for the WebGL native input field plugin (WebGLNativeInputField): a component that keeps its text and length limit.
+// Stand-in for the WebGL native input field plugin (WebGLNativeInputField): an NGUI input (UIInput) whose text, cut to
+// its length limit, shows in its label.
 using UnityEngine;
 
-public class WebGLNativeInputField : MonoBehaviour
+public class WebGLNativeInputField : UIInput
 {
-	public int characterLimit;
-
-	[SerializeField] string m_Text = "";
-
-	// Text longer than the limit (when one is set) is cut to it.
-	public string value
-	{
-		get { return m_Text; }
-		set
-		{
-			string v = value ?? "";
-			if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
-			m_Text = v;
-		}
-	}
 }

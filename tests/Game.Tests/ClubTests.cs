@@ -45,16 +45,11 @@ namespace Game.Tests
 		static void Click(string path) { Harness.Click(Obj(path)); EngineHost.RunFrames(2); }
 
 		/// <summary>
-		/// A click on a button of a row the screen made from an unshipped prefab. Such a prefab
-		/// carries a forwarder of its NGUI events to the screen's panel with its object fields unset
-		/// (this object, the nearest panel); the blank copy's forwarder has them filled with blanks.
+		/// A click on a button of a row the screen made from a prefab.
 		/// </summary>
 		static void ClickRow(Transform t)
 		{
 			Assert.True(t != null, "row button");
-			FenmeRel_ForwardEvents fwd = t.GetComponent<FenmeRel_ForwardEvents>() ?? t.gameObject.AddComponent<FenmeRel_ForwardEvents>();
-			fwd.panelGameobj = null;
-			fwd.fromGameObj = null;
 			Harness.Click(t.gameObject);
 			EngineHost.RunFrames(2);
 		}
@@ -93,8 +88,8 @@ namespace Game.Tests
 			Start();
 			OpenClub();
 			Click("panel_club_find_main/button_create");
-			Obj("panel_club_create/obj_name/input_name/label_name").GetComponent<UILabel>().text = "LuckyStars";
-			Obj("panel_club_create/obj_desc/input_desc/label_desc").GetComponent<UILabel>().text = "Spin together";
+			Harness.TypeInto(Obj("panel_club_create/obj_name/input_name"), "LuckyStars");
+			Harness.TypeInto(Obj("panel_club_create/obj_desc/input_desc"), "Spin together");
 			int mark = Harness.Mark();
 			Click("panel_club_create/button_ok");
 			Click("panel_club_message/button_ok");

@@ -89,6 +89,12 @@ namespace Game.Tests
 			UICamera.Notify(go, "OnClick", null);
 		}
 
+		/// <summary>The user's typing into the named input: NGUI's UIInput takes the text as its value.</summary>
+		public static void TypeInto(GameObject input, string text)
+		{
+			input.GetComponent<UIInput>().value = text;
+		}
+
 		/// <summary>Requests received by the server since the mark, with the given command id, each read from its start.</summary>
 		public static GameServer.Request[] Sent(int cmd, int mark = 0)
 		{

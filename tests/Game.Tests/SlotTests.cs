@@ -347,6 +347,30 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>Group H: the machines whose loading asks their bundle for the VIP show.</summary>
+	public class VipShowSlotTests
+	{
+		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
+		[Theory]
+		[InlineData(13, 87, "_InGamePaylineMag")]   // PaylineMag
+		[InlineData(3, 82, "_InGame")]              // Poseidon
+		public void MachineWithAVipShowSpins(int game, int bet, string scene)
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(game, bet, scene);
+			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy), "spin button");
+			int mark = Harness.Mark();
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
+
+			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
+			Assert.Equal(game, spin.ReadByte());
+			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+		}
+	}
+
 	/// <summary>The classic machine (game 14, slot 7: 3 reels, 5 lines, coins), joined once.</summary>
 	public sealed class ClassicSlotSession
 	{

@@ -45,16 +45,11 @@ namespace Game.Tests
 		public static void Click(GameObject go) { Harness.Click(go); EngineHost.RunFrames(2); }
 
 		/// <summary>
-		/// A click on a button of a row a screen made from an unshipped prefab. Such a prefab
-		/// carries a forwarder of its NGUI events to the screen's panel with its object fields unset
-		/// (this object, the nearest panel); the blank copy's forwarder has them filled with blanks.
+		/// A click on a button of a row a screen made from a prefab.
 		/// </summary>
 		public static void ClickRow(Transform t)
 		{
 			Assert.True(t != null, "row button");
-			FenmeRel_ForwardEvents fwd = t.GetComponent<FenmeRel_ForwardEvents>() ?? t.gameObject.AddComponent<FenmeRel_ForwardEvents>();
-			fwd.panelGameobj = null;
-			fwd.fromGameObj = null;
 			Harness.Click(t.gameObject);
 			EngineHost.RunFrames(2);
 		}
@@ -149,7 +144,7 @@ namespace Game.Tests
 			SocialWorld.OpenFriendsMenu();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_add_friend");
 			string gid = SocialData.Gid(SocialWorld.NewPal.AccId);
-			SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/Input/label").GetComponent<UILabel>().text = gid;
+			Harness.TypeInto(SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/Input"), gid);
 			int mark = Harness.Mark();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/button_ok");
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "search result shown");
