@@ -383,8 +383,9 @@ namespace Game.Tests
 		/// <summary>
 		/// What the racecourse prefab (scene_c01 of the horse racing plate, not shipped) holds, put on its blank
 		/// placeholder: the RacingMgr with its track (two baits ahead), its six riders, the horses' lead markers
-		/// (RabbitCtrl, the markers standing at the first bait) and the camera (CameraEvent, which starts the race,
-		/// and CameraFlash); and the settle screen prefab's payout counter on its label, counting up from 0.
+		/// (RabbitCtrl, the markers standing at the first bait), the replay line and the finish line across the track
+		/// (trigger colliders the horses' heads meet) and the camera (CameraEvent, which starts the race, and
+		/// CameraFlash); and the settle screen prefab's payout counter on its label, counting up from 0.
 		/// </summary>
 		static void Racecourse()
 		{
@@ -401,6 +402,13 @@ namespace Game.Tests
 				rabbit.transform.Find("rabbit_" + i).localPosition = new Vector3(i, 0, 0);
 			}
 			rabbit.curBaitForRabbit = road.Find("bait_0").gameObject.AddComponent<Bait>();
+			foreach (var (name, z) in new[] { ("_ReplayLine", 17f), ("_Line", 21f) })
+			{
+				BoxCollider line = course.Find(name).gameObject.AddComponent<BoxCollider>();
+				line.isTrigger = true;
+				line.size = new Vector3(100f, 100f, 0.2f);
+				line.transform.localPosition = new Vector3(0f, 0f, z);
+			}
 			GameObject camera = course.Find("camera").gameObject;
 			mgr._camEvent = camera.AddComponent<CameraEvent>();
 			mgr._camEvent.mgr = mgr;
@@ -436,17 +444,8 @@ namespace Game.Tests
 			Assert.Equal(order, mgr.ranking);
 			Assert.Equal(10 * GameServer.HorseRacing.RACING_PACKETS, Game.Core.Data.DataContainerManager.Instance.GetDataContainer<Game.Racing.RacingData>().GetDiffZDataSize());
 
-			// the engine's trigger messages: the leader through the replay line, each horse over the finish line in
-			// the order its gaps give, then in the replay the first two over the line again
-			Collider replayLine = new GameObject("_ReplayLine").AddComponent<BoxCollider>();
-			Collider line = new GameObject("_Line").AddComponent<BoxCollider>();
-			Func<int, HorseHeadTrigger> head = h => mgr._horses[h].GetComponentInChildren<HorseHeadTrigger>();
-			head(order[0]).SendMessage("OnTriggerEnter", replayLine);
-			foreach (int h in order)
-				head(h).SendMessage("OnTriggerEnter", line);
-			Assert.True(Harness.Until(() => Time.timeScale < 1f, 1000), "replay");
-			head(order[0]).SendMessage("OnTriggerEnter", line);
-			head(order[1]).SendMessage("OnTriggerEnter", line);
+			// the horses' head triggers meet the replay line, then the finish line; in the replay the line again
+			Assert.True(Harness.Until(() => Time.timeScale < 1f, 3000), "replay");
 
 			// the settle screen: the payout for the stake on the winner; the race's rank board in the server's order
 			cs_ngui_horseracing_settle settle = cs_horseracing_main.getInstance.getPanelsettle;
