@@ -165,6 +165,9 @@ namespace Start
 			"platehorseracing/scene_c01:horses/rider_04 localPosition=4,0,0", "platehorseracing/scene_c01:horses/rider_05 localPosition=5,0,0", "platehorseracing/scene_c01:horses/rider_06 localPosition=6,0,0",
 			"platehorseracing/scene_c01:rabbit/rabbit_1 localPosition=1,0,0", "platehorseracing/scene_c01:rabbit/rabbit_2 localPosition=2,0,0", "platehorseracing/scene_c01:rabbit/rabbit_3 localPosition=3,0,0",
 			"platehorseracing/scene_c01:rabbit/rabbit_4 localPosition=4,0,0", "platehorseracing/scene_c01:rabbit/rabbit_5 localPosition=5,0,0", "platehorseracing/scene_c01:rabbit/rabbit_6 localPosition=6,0,0",
+			// the replay line and the finish line across the track, which the horses' heads meet
+			"platehorseracing/scene_c01:_ReplayLine localPosition=0,0,17 BoxCollider isTrigger=True size=100,100,0.2",
+			"platehorseracing/scene_c01:_Line localPosition=0,0,21 BoxCollider isTrigger=True size=100,100,0.2",
 			// the camera that starts the race when its opening ends, and its flash
 			"platehorseracing/scene_c01:camera CameraEvent mgr=. CameraFlash",
 			// the settle screen's payout counter, counting up from 0

@@ -419,17 +419,8 @@ namespace Game.Tests
 			Assert.Equal(order, mgr.ranking);
 			Assert.Equal(10 * GameServer.HorseRacing.RACING_PACKETS, Game.Core.Data.DataContainerManager.Instance.GetDataContainer<Game.Racing.RacingData>().GetDiffZDataSize());
 
-			// the engine's trigger messages: the leader through the replay line, each horse over the finish line in
-			// the order its gaps give, then in the replay the first two over the line again
-			Collider replayLine = new GameObject("_ReplayLine").AddComponent<BoxCollider>();
-			Collider line = new GameObject("_Line").AddComponent<BoxCollider>();
-			Func<int, HorseHeadTrigger> head = h => mgr._horses[h].GetComponentInChildren<HorseHeadTrigger>();
-			head(order[0]).SendMessage("OnTriggerEnter", replayLine);
-			foreach (int h in order)
-				head(h).SendMessage("OnTriggerEnter", line);
-			Assert.True(Harness.Until(() => Time.timeScale < 1f, 1000), "replay");
-			head(order[0]).SendMessage("OnTriggerEnter", line);
-			head(order[1]).SendMessage("OnTriggerEnter", line);
+			// the horses' head triggers meet the replay line, then the finish line; in the replay the line again
+			Assert.True(Harness.Until(() => Time.timeScale < 1f, 3000), "replay");
 
 			// the settle screen: the payout for the stake on the winner; the race's rank board in the server's order
 			cs_ngui_horseracing_settle settle = cs_horseracing_main.getInstance.getPanelsettle;
