@@ -15,6 +15,7 @@ namespace GameServer
 		// classic (nine-square and Sherlock: NineSquare.cs).
 		public static readonly int[] GAMES = { 3, 10, 13, 17, 14 };
 		public const int CLASSIC = 14;
+		public const int DIAMOND_STARDUST = 17;    // a 4×4 board
 		public const int NINE_SQUARE = 8;
 		public const int SHERLOCK = 19;
 
@@ -138,7 +139,7 @@ namespace GameServer
 
 		private static bool IsNineSquare(int game) { return game == NINE_SQUARE || game == SHERLOCK; }
 
-		private static int SymbolCount(int game) { return game == CLASSIC || IsNineSquare(game) ? 9 : 15; }
+		private static int SymbolCount(int game) { return game == CLASSIC || IsNineSquare(game) ? 9 : game == DIAMOND_STARDUST ? 16 : 15; }
 
 		private static int SymbolKinds(int game) { return game == CLASSIC || IsNineSquare(game) ? 7 : 10; }
 
