@@ -217,6 +217,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => GameObject.Find("btn_deal_bet") != null), "bet on the table");
 			Harness.Click("btn_deal_bet");
 			Assert.True(Harness.Until(() => GameObject.Find("btn_stand") != null), "the seat's turn");
+			ScoresShowTheNewHand();
 			double staked = CardGames.Money;
 			int mark = Harness.Mark();
 
@@ -239,6 +240,25 @@ namespace Game.Tests
 			Assert.Equal(last, rebet.ReadDouble());
 			Assert.Equal(last, rebet.ReadDouble());
 			Assert.True(Harness.Until(() => GameObject.Find("btn_stand") != null), "dealt again");
+			ScoresShowTheNewHand();
+		}
+
+		/// <summary>The dealt cards land: the scores are the new hand's own, the seat's two cards and the banker's face-up card.</summary>
+		static void ScoresShowTheNewHand()
+		{
+			System.Collections.Generic.List<int>[] hands = GameServer.Blackjack.LastHands;
+			Assert.True(Harness.Until(() => ScoreLabel("poker_0") == ScoreText(hands[0]) && ScoreLabel("Banker") == ScoreText(hands[5].Take(1))),
+				ScoreLabel("poker_0") + " for " + ScoreText(hands[0]) + ", banker " + ScoreLabel("Banker") + " for " + ScoreText(hands[5].Take(1)));
+		}
+
+		static string ScoreLabel(string pile) { return GameObject.Find("poker").transform.Find(pile + "/chipsNum_1/label").GetComponent<UILabel>().text; }
+
+		/// <summary>A hand's score as the table shows it: the hard total, with an ace also the soft one below 21, 21 alone.</summary>
+		static string ScoreText(System.Collections.Generic.IEnumerable<int> cards)
+		{
+			int[] values = cards.Select(c => System.Math.Min((c - 1) % 13 + 1, 10)).ToArray();
+			int hard = values.Sum(), soft = hard + 10;
+			return hard == 21 || values.Contains(1) && soft == 21 ? "21" : values.Contains(1) && soft < 21 ? hard + "/" + soft : hard.ToString();
 		}
 	}
 

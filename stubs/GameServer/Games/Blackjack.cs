@@ -78,6 +78,9 @@ namespace GameServer
 		public const int TEMPO_SEC = 15;
 		public const double MIN_BET = 100, MAX_BET = 10000, MIN_BUYIN = 1000, MAX_BUYIN = 100000;
 
+		/// <summary>The hands of the last deal (by seat, the banker's at 5), as drawn so far.</summary>
+		public static List<int>[] LastHands;
+
 		private sealed class State
 		{
 			public double[] Bet = new double[SEATS];
@@ -232,6 +235,7 @@ namespace GameServer
 			st.Deck = GameHandlers.Shuffled(s, 52);
 			for (int i = 0; i <= SEATS; i++)
 				st.Hand[i] = new List<int>();
+			LastHands = st.Hand;
 			for (int round = 0; round < 2; round++)
 				for (int i = 0; i <= SEATS; i++)
 					if (i == BANKER || st.Bet[i] > 0)
@@ -355,6 +359,7 @@ namespace GameServer
 				st.AnyPair[i] = 0;
 			}
 			SendMoney(s, st);
+			s.Send(Update(UPD_CLEAR_SEAT, 0, 0));     // the round's cards and scores leave the table (the client clears every seat)
 			s.Send(Update(UPD_M_WAIT_BET, MODE_SET_SEAT, 0));
 		}
 
