@@ -390,6 +390,43 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>Group H: machines with their own reel managers (the prefab's), each joined afresh.</summary>
+	public class OwnReelMachineTests
+	{
+		/// <summary>Joins the machine, clicks its spin button twice: each spin is sent, shown, and the next state asked for.</summary>
+		static void SpinsTwice(int game, int bet, string scene, string menu, string spin)
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(game, bet, scene);
+			GameObject button = null;
+			Assert.True(Harness.Until(() => GameObject.Find(menu) != null && (button = GameObject.Find(menu).transform.Find(spin).gameObject).activeInHierarchy), "spin button");
+			for (int i = 0; i < 2; i++)
+			{
+				int mark = Harness.Mark();
+				Harness.Click(button);
+				Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+					&& button.activeInHierarchy), "spin " + (i + 1) + ", then idle");
+				Assert.Single(Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Where(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_SPIN_FAST));
+			}
+		}
+
+		// Job: Classic slots
+		[Fact]
+		public void DiamondClassicSpinsTwice()
+		{
+			SpinsTwice(14, 83, "_InGameClassic", "panel_classic_menu_diamond(Clone)", "menu_button_3/button_spin");
+		}
+
+		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
+		[Theory]
+		[InlineData(10, 86, "_InGameMatch3", "panel_slot_menu(Clone)", "menu_button_3/button_spin")]
+		[InlineData(17, 88, "_InGameDiamondStardust", "panel_nineSquare_menu(Clone)", "menu_button_4/button_spin")]
+		public void Match3AndDiamondStardustSpinTwice(int game, int bet, string scene, string menu, string spin)
+		{
+			SpinsTwice(game, bet, scene, menu, spin);
+		}
+	}
+
 	/// <summary>What the slot screen shows, found as the user sees it.</summary>
 	public static class Slot
 	{
