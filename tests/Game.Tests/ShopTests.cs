@@ -23,6 +23,21 @@ namespace Game.Tests
 			Assert.Equal(new[] { (12, 0) }, RewardsTests.Actions(37, mark));
 			Transform first = list.GetChild(0);
 			Assert.Equal("6,500,000", first.Find("label_detailed").GetComponent<UILabel>().text);
+
+			// the window stays after its show animation; its first pack's buy ends unpaid
+			EngineHost.RunFrames(100);
+			mark = Harness.Mark();
+			Harness.Click(first.Find("button").gameObject);
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+			Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark));
+			Assert.Null(cs_main.getInstance.getCsIAP.BuyingPurchase);
+
+			// closed and opened again, the offers show once more
+			Harness.Click(RewardsTests.Ui(shop, "content/button_x"));
+			Assert.True(Harness.Until(() => !shop.visible), "shop closed");
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_inAppPurchase"));
+			Assert.True(Harness.Until(() => shop.visible && list.childCount == 7 && list.GetChild(0) != first), "offers shown again");
 		}
 
 		// Job: Lucky-pay / first-pay offers
