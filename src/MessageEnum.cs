@@ -21,6 +21,7 @@ public static class MessageEnum
 	public const int ACTIVITIE_BRIDGE_MSG = 79;
 	public const int ACTIVITIE_MSG = 80;
 	public const int LUCKYPAY_MSG = 81;
+	public const int FIRSTPAY_MSG = 82;
 	public const int FIRST_PAY_BILLING = 83;
 	public const int ID_MSG = 84;
 	public const int RANK_BONUS_INFO_MSG = 85;

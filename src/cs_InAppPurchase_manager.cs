@@ -589,6 +589,10 @@ public class cs_InAppPurchase_manager : UnityEngine.MonoBehaviour
 
 	public void requestFirstPayment()
 	{
+		if (checkPaymentSupport())
+		{
+			cs_net_sender.getInstance.sendClientAction(23u, 11, 0);
+		}
 	}
 
 	/// <summary>
@@ -1080,7 +1084,22 @@ public class cs_InAppPurchase_manager : UnityEngine.MonoBehaviour
 			break;
 		}
 		case 3:
+		{
+			cs_main.getInstance.getNguiLoadPage.hideLoadPage();
+			int[] coins = new int[_itemFirstID_list.Length];
+			string[] prices = new string[_itemFirstID_list.Length];
+			for (int n = 0; n < _itemFirstID_list.Length; n++)
+			{
+				coins[n] = getItemData(_itemFirstID_list[n]).nTotalBuyCount;
+				prices[n] = getPurchaseData(_itemFirstID_list[n]).price;
+			}
+			System.Collections.ArrayList arrayList2 = new System.Collections.ArrayList();
+			arrayList2.Add(coins);
+			arrayList2.Add(prices);
+			arrayList2.Add((int)getItemData(_itemFirstID_list[0]).dwRemainSec);
+			cs_main.getInstance.getCsMM.addMessage(MessageEnum.FIRSTPAY_MSG, arrayList2);
 			break;
+		}
 		case 2:
 			cs_main.getInstance.getNguiLoadPage.hideLoadPage();
 			for (int i = 0; i < _itemLuckyID_list.Length; i++)

@@ -375,6 +375,10 @@ public class cs_g_message_manager : MonoBehaviour {
               (int)info.text[3], (string)info.text[4]), info.isLoginBefore, info.type);
         _message_obj.CsNguiMessage.create("panel_message_luckypay", true);
         break;
+      case MessageEnum.FIRSTPAY_MSG:
+        _message_obj = new MessageObj(new cs_ngui_message_firstpay((int[])info.text[0], (string[])info.text[1], (int)info.text[2]), info.isLoginBefore, info.type);
+        _message_obj.CsNguiMessage.create("panel_message_firstpay", true);
+        break;
       // No panel is made here, so _message_obj stays null and the next addMessage or clearMessage
       // moves the queue on.
       case MessageEnum.REPORT_BUG_MSG:
@@ -466,6 +470,7 @@ public class cs_g_message_manager : MonoBehaviour {
       // next addMessage or clearMessage calls showMessage again.
       default:
         Debug.LogError("未知的Type id " + info.id);
+        showMessage();
         break;
     }
   }

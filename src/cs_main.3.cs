@@ -200,6 +200,8 @@ public partial class cs_main : cs_proc_base {
                 TcpNet.cs_net_agent.getInstance.disconnect(false);
                 break;
             case CMD_MAIN.CMD_PAY_TOTAL:             // 14
+                getCsIAP.updateFirstPayState(1, main_ID, sub_ID);
+                break;
             case CMD_MAIN.CMD_PAY_SELF:             // 15
                 if (GameConfig.DEBUG)
                     Debug.Log("儲值活動:累積儲值");
@@ -286,6 +288,8 @@ public partial class cs_main : cs_proc_base {
 						ArrayList lobbyDate31 = new ArrayList ();
 						lobbyDate31.Add (main_ID+2);
 						CommonSubject.Instance.SubjectNotify (CommonEvent.LOBBYBUTTONSTATE,lobbyDate31);
+						} else {
+						CommonSubject.Instance.SubjectNotify (main_ID == 0 ? CommonSubject.NotifyKind_SaveDailyBankData : CommonSubject.NotifyKind_SaveLevelBankData, new ArrayList { sub_ID });
 						}
 						break;
             case CMD_MAIN.CMD_CLOSE_GATHERINFOTMATION:

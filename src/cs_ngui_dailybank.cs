@@ -79,10 +79,12 @@ public class cs_ngui_dailybank : cs_ngui_base
 
 		switch (notify_kind)
 		{
-			// args[0]: the seconds the offer has left.
+			// The bank's state (SERVER_FNCCTRL_GET_OPENBANK_DATA's answer), args[0]: the seconds the offer has
+			// left; the bank's payment list is asked, whose answer opens the window.
 			case CommonSubject.NotifyKind_SaveDailyBankData:
 				_remain_sec = (int)args[0];
 				showRemainTime();
+				cs_main.getInstance.getCsIAP.requestDailyBankPayment();
 				break;
 			// args[0]: the store price of the bank.
 			case CommonSubject.NotifyKind_ShowDailyBank:

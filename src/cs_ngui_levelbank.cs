@@ -57,8 +57,12 @@ public class cs_ngui_levelbank : cs_ngui_base
 		if (suject.getSubjectKind() != SubjectKind.COMMON)
 			return;
 
+		// The bank is open (SERVER_FNCCTRL_GET_OPENBANK_DATA's answer): its payment list is asked, whose answer
+		// opens the window.
+		if (notify_kind == CommonSubject.NotifyKind_SaveLevelBankData)
+			cs_main.getInstance.getCsIAP.requestLevelBankPayment();
 		// args[0]: the store price of the bank.
-		if (notify_kind == CommonSubject.NotifyKind_ShowLevelBank)
+		else if (notify_kind == CommonSubject.NotifyKind_ShowLevelBank)
 		{
 			_lab_price.text = (string)args[0];
 			visible = true;

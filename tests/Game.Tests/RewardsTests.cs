@@ -74,7 +74,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The user's click on a lobby activity button (act_ID, cs_ngui_select_table).</summary>
-		static void ClickActivity(int id)
+		internal static void ClickActivity(int id)
 		{
 			GameObject act = GameObject.Find("act_" + id);
 			Assert.True(act != null, "act_" + id);

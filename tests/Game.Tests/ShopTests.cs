@@ -73,6 +73,58 @@ namespace Game.Tests
 			Assert.Null(cs_main.getInstance.getCsIAP.BuyingPurchase);
 		}
 
+		// Job: Lucky-pay / first-pay offers
+		[Fact]
+		public void FirstPayOfferAtLevel15()
+		{
+			try
+			{
+				GameServer.PlayerReplies.Of(Harness.Server).Clear();
+				GameServer.PlayerReplies.Of(Harness.Server).PlayRecords = true;
+				Harness.StartToLobby();
+				Harness.JoinGame(3, 1, "_InGame");
+				Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+				// spins until the level-up popup of level 15 (level.xml), each earlier popup closed
+				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+				cs_ngui_base popup = null;
+				for (int spin = 0; popup == null && spin < 20; spin++)
+				{
+					Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !messages.isWorkMsg()), "ready to spin");
+					Harness.Click(Slot.SpinButton);
+					if (Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.LEVELUP, 600))
+					{
+						EngineHost.RunFrames(1);
+						if (cs_player_self_data.getInstance.full_show_info.main_level == 15)
+							popup = messages.GetNguiMessageObj();
+						else
+							Harness.Click(RewardsTests.Ui(messages.GetNguiMessageObj(), "tween/anchor/button_x"));
+					}
+				}
+				Assert.NotNull(popup);
+				int mark = Harness.Mark();
+				Harness.Click(RewardsTests.Ui(popup, "tween/anchor/button_x"));
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.FIRSTPAY_MSG), "first-pay offer");
+				Assert.Equal(new[] { (GameServer.PayOffers.PAY_EVENT_FIRST, 0) }, RewardsTests.Actions(GameServer.PayOffers.ACT_PAY_EVENT, mark));
+				cs_ngui_base offer = messages.GetNguiMessageObj();
+				EngineHost.RunFrames(1);
+
+				mark = Harness.Mark();
+				Harness.Click(RewardsTests.Ui(offer, "content/button_buy"));
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+				GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
+				create.ReadString();
+				Assert.Equal(cs_purchase_def.FIRST_ID[0], create.ReadShort());
+				Assert.Equal(3u, create.ReadUInt());
+				Assert.Equal(cs_purchase_def.FIRST_TOTAL_COINS[0], create.ReadInt());
+				Assert.Equal(new[] { "com.lorvonia.bunnyonline.coin_first2.99" }, create.Strings());
+				Assert.Null(cs_main.getInstance.getCsIAP.BuyingPurchase);
+			}
+			finally
+			{
+				GameServer.PlayerReplies.Of(Harness.Server).Clear();
+			}
+		}
+
 		// Job: Break piggy bank (coin bank)
 		[Fact]
 		public void BreakCoinBank()
@@ -102,6 +154,45 @@ namespace Game.Tests
 			Assert.Equal(249u, create.ReadUInt());
 			create.ReadInt();
 			Assert.Equal(new[] { "com.lorvonia.bunnyonline_coinbank_1" }, create.Strings());
+		}
+
+		// Job: Daily bank / level bank (fund)
+		[Fact]
+		public void DailyAndLevelBanksOpenWithTheServersPriceAndEndUnpaid()
+		{
+			RewardsTests.InLobby();
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			cs_ngui_base[] banks = { cs_lobby_main.getInstance.getNguiDailyBank, cs_lobby_main.getInstance.getNguiLevelBank };
+			int[] acts = { DefBillboard.ACTIVITY_DAILY_BANK, DefBillboard.LEVEL_BANK };
+			int[][] prices = { GameServer.PayOffers.DAILYBANK_PRICES, GameServer.PayOffers.LEVELBANK_PRICES };
+			string[] products = { "com.lorvonia.bunnyonline_dailybank_1", "com.lorvonia.bunnyonline_levelbank_1" };
+			for (int bank = 0; bank < 2; bank++)
+			{
+				Assert.True(Harness.Until(() => !messages.isWorkMsg()), "no message");
+				int mark = Harness.Mark();
+				RewardsTests.ClickActivity(acts[bank]);
+				cs_ngui_base window = banks[bank];
+				Assert.True(Harness.Until(() => window.visible), "bank " + bank + " shown");
+				Assert.Equal(new[] { (bank, 0) }, RewardsTests.Actions(GameServer.PayOffers.ACT_GET_OPENBANK_DATA, mark));
+				Assert.Equal(new[] { (bank, 0) }, RewardsTests.Actions(GameServer.PayOffers.ACT_BANK_PAYMENT, mark));
+				if (bank == 0)
+					Assert.Equal(GMethod.getTimeFromSecWithDay(GameServer.Rewards.OFFER_SEC), RewardsTests.Text(window, "content/label_time"));
+				EngineHost.RunFrames(1);
+
+				mark = Harness.Mark();
+				Harness.Click(RewardsTests.Ui(window, "content/button_buy"));
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+				Assert.False(window.visible);
+				GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
+				create.ReadString();
+				create.ReadShort();
+				Assert.Equal((uint)prices[bank][0], create.ReadUInt());
+				create.ReadInt();
+				Assert.Equal(new[] { products[bank] }, create.Strings());
+				cs_ngui_base failed = messages.GetNguiMessageObj();
+				EngineHost.RunFrames(1);
+				Harness.Click(RewardsTests.Ui(failed, "button_ok"));
+			}
 		}
 
 		// Job: VIP limited-time offer

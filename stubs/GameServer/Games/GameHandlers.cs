@@ -36,6 +36,7 @@ namespace GameServer
 			Visit.Register(server);
 			Account.Register(server);
 			PlayerReplies.Register(server);
+			PayOffers.Register(server);
 		}
 
 		/// <summary>Registers a handler of packet 18 for (game, sub command).</summary>
