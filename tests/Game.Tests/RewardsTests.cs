@@ -274,6 +274,19 @@ namespace Game.Tests
 			float stop = Ui(window, "content_panel/page_2/panel_circle/turn_circle_obj").transform.eulerAngles.z % 360f;
 			int slot = System.Array.FindIndex(cs_activity_turntable_event.AWARD_BONUS_ANGLE, x => System.Math.Abs(x - stop) < 0.5f);
 			Assert.Equal(GMethod.conversionCash(won, 0), Text(window, "content_panel/page_2/panel_circle/turn_circle_obj/label_score_" + slot));
+
+			// opened again after the day's spin: the wheel shows with its go button off
+			GameObject ok = Message("panel_message_TOTO1_OK");
+			EngineHost.RunFrames(1);
+			Harness.Click(ok.transform.Find("button_ok").gameObject);
+			Assert.True(Harness.Until(() => !window.visible && Message("panel_message_TOTO1_OK") == null), "wheel closed");
+			mark = Harness.Mark();
+			Harness.Click(ActivityButton(cs_main.getInstance.getCsActivityManager.GetActivityTurntableIcon));
+			Assert.True(Harness.Until(() => window.visible && Ui(window, "content_panel/page_1").activeInHierarchy), "wheel opened again");
+			Assert.Equal(new[] { (GameServer.Rewards.TURNTABLE_ACTIVITY, 0) }, Actions((int)DefFncCtrl.SERVER_FNCCTRL_CHARGEACTIVE_COINS_GETDATA, mark));
+			Assert.True(Harness.Until(() => !Ui(window, "content_panel/page_1/button_go").GetComponent<BoxCollider>().enabled), "go off");
+			EngineHost.RunFrames(100);
+			Assert.Equal("_Lobby", Harness.Scene);
 		}
 
 		// Job: Lucky box (treasure chest)
@@ -381,6 +394,12 @@ namespace Game.Tests
 			Assert.Contains((0, 1), Actions((int)ActivityDef.CLIENT_ACTION_KIND.SCRATCH, start));
 			Assert.Equal(new[] { ((int)ActivityDef.CLIENT_ACTION_CONTENT_KIND.SCRATCH_SUPPLY, GameServer.Rewards.PROMO_DONE) },
 				Actions((int)ActivityDef.CLIENT_ACTION_KIND.SCRATCH, mark));
+
+			// the window stays with its page, its time counting down, until it is closed
+			EngineHost.RunFrames(200);
+			Assert.NotEqual("QUEST ENDED", Text(window, "content_panel/page_1/obj_dl_atlas/bottomLayer/remain_time"));
+			Harness.Click(Ui(window, "content_panel/button_cancal"));
+			Assert.True(Harness.Until(() => !window.visible), "promotion closed");
 		}
 }
 }
