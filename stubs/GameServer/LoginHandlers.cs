@@ -11,7 +11,7 @@ namespace GameServer
 	/// </summary>
 	public static class LoginHandlers
 	{
-		/// <summary>The starting money of every account.</summary>
+		/// <summary>The starting money of an account when the settings give none (start_money).</summary>
 		public const double START_MONEY = 1000000;
 
 		public static void Register(Server server)
@@ -97,7 +97,10 @@ namespace GameServer
 		public static void SendSelf(Session s)
 		{
 			byte[] uid = System.Text.Encoding.UTF8.GetBytes(s.Account);
-			byte[] nick = System.Text.Encoding.UTF8.GetBytes(s.Account);
+			string nickname;
+			int image;
+			Account.PickedBy(s.Server, s.Account, out nickname, out image);
+			byte[] nick = System.Text.Encoding.UTF8.GetBytes(nickname);
 			Reply m = new Reply(Msg.Self).UInt(s.NetId);
 			m.Byte(0)                 // state
 				.UInt(s.AccId)
@@ -105,18 +108,18 @@ namespace GameServer
 				.Short(uid.Length)
 				.Short(nick.Length)
 				.Int(0).Int(0)        // points, points bonus
-				.Double(0)            // main exp
-				.Short(1)             // main level
+				.Double(PlayerReplies.Exp(s))     // main exp
+				.Short(PlayerReplies.Level(s))    // main level
 				.Short(0)             // main title
 				.UInt(0)              // flag
-				.Double(s.Server.StartMoney)  // money
+				.Double(Coins.Of(s))  // money
 				.Double(0)            // chips
 				.UInt(0)              // achievement points
-				.Double(s.Server.StartMoney)  // max have money
+				.Double(Coins.Of(s))  // max have money
 				.Double(0);           // once win money
 			for (int i = 0; i < 2 + 5 + 3; i++) m.Short(0);   // tournament best, special, recent
 			for (int i = 0; i < 10; i++) m.Double(0);         // week win
-			m.Byte(0).Byte(0);                                 // fan page, profile image
+			m.Byte(0).Byte(image);                             // fan page, profile image
 			for (int i = 0; i < 20; i++) m.Short(0);          // doll data
 			m.Byte(s.GameId).Short(s.PlayAreaId).Double(0)    // game, play area, total got
 				.Byte(PlayerReplies.VipLevel(s)).Double(PlayerReplies.TotalPay(s))   // vip level, total pay

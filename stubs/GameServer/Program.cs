@@ -10,6 +10,7 @@ namespace GameServer
 	/// dotnet run --project stubs/GameServer [--tcp-port N] [--http-port N] [--data DIR] [--settings FILE]
 	/// Ports and data folder default to the settings file (settings.json, looked for upward from
 	/// the working folder): game_server_port, web_port, data_dir (relative to the settings file).
+	/// The same file's other entries say what accounts may and have (Server.Setting).
 	/// </summary>
 	public static class Program
 	{
@@ -50,6 +51,7 @@ namespace GameServer
 			}
 
 			Server server = new Server();
+			server.SettingsFile = settings == null ? null : Path.GetFullPath(settings);
 			server.Start(tcpPort, httpPort, dataDir);
 			using (ManualResetEvent stop = new ManualResetEvent(false))
 			{

@@ -1,9 +1,11 @@
 // Stand-in for the game server (TCP) and for the login web service and the patch server (HTTP), on 127.0.0.1 only.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Text.Json;
 using System.Threading;
 
 namespace GameServer
@@ -29,34 +31,19 @@ namespace GameServer
 
 		/// <summary>Log lines go here (the console by default).</summary>
 		public Action<string> Log = Console.WriteLine;
-		/// <summary>Every player's tournament lucky star state (DefTournamentData: 0 closed, 2 counting down); set by tests.</summary>
-		public int LuckyStarState;
 		/// <summary>Seeded random for everything the server draws.</summary>
 		public readonly Random Random;
-		/// <summary>The money an account logs in with (SELF); a test may set it for its own boot and put it back.</summary>
-		public double StartMoney = LoginHandlers.START_MONEY;
-
-		/// <summary>Test control: this many next slot-table joins find all five seats taken (a full table).</summary>
-		public int FullTables;
-
-		/// <summary>Coins the next logins may win back (0: none); set by tests.</summary>
-		public double CoinsToWinBack;
-
-		/// <summary>The money rebound event is on for the next lobby entries (off: none); set by tests.</summary>
-		public bool MoneyRebound;
+		/// <summary>
+		/// The settings file (settings.json, the one the game reads) whose entries say what the
+		/// accounts may and have: read afresh at each use; none: no entries.
+		/// </summary>
+		public string SettingsFile;
 
 		public int TcpPort { get; private set; }
 		/// <summary>A second game server port on 127.0.0.1 with the same replies (the server a player is moved to).</summary>
 		public int OtherTcpPort { get; private set; }
 		public int HttpPort { get; private set; }
 		public string DataDir { get; private set; }
-
-		/// <summary>Set by a test: accounts whose next login is their first (asked for a name, sent to the new-player start).</summary>
-		public readonly HashSet<string> NewPlayers = new HashSet<string>();
-		/// <summary>Set by a test: accounts told at login that they may pick a new name (one rename).</summary>
-		public readonly HashSet<string> MayRename = new HashSet<string>();
-		/// <summary>Set by a test: a join into a game moves the player to the other game server port.</summary>
-		public bool MoveAcrossServers;
 
 		private TcpListener _listener;
 		private TcpListener _otherListener;
@@ -150,6 +137,48 @@ namespace GameServer
 					_accIds[account] = id;
 				}
 				return id;
+			}
+		}
+
+		/// <summary>A settings file entry (Undefined when there is none).</summary>
+		public JsonElement Setting(string key)
+		{
+			string file = SettingsFile;
+			if (string.IsNullOrEmpty(file) || !File.Exists(file))
+				return default(JsonElement);
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+			{
+				JsonElement e;
+				return doc.RootElement.TryGetProperty(key, out e) ? e.Clone() : default(JsonElement);
+			}
+		}
+
+		/// <summary>Whether the settings entry key (a list of accounts) names the account.</summary>
+		public bool Listed(string key, string account)
+		{
+			JsonElement e = Setting(key);
+			if (e.ValueKind != JsonValueKind.Array)
+				return false;
+			foreach (JsonElement a in e.EnumerateArray())
+				if (a.ValueKind == JsonValueKind.String && a.GetString() == account)
+					return true;
+			return false;
+		}
+
+		/// <summary>The account's value in the settings entry key (an object by account), else none.</summary>
+		public JsonElement ForAccount(string key, string account)
+		{
+			JsonElement e = Setting(key), v;
+			return e.ValueKind == JsonValueKind.Object && account != null && e.TryGetProperty(account, out v) ? v : default(JsonElement);
+		}
+
+		/// <summary>The money an account starts with: the settings' start_money, else START_MONEY.</summary>
+		public double StartMoney
+		{
+			get
+			{
+				JsonElement e = Setting("start_money");
+				return e.ValueKind == JsonValueKind.Number ? e.GetDouble() : LoginHandlers.START_MONEY;
 			}
 		}
 

@@ -125,7 +125,7 @@ namespace Game.Tests
 			Assert.Equal(2, spin.ReadShort());
 			int lines = spin.ReadByte();
 			uint bet = spin.ReadUInt();
-			Assert.Equal(cs_main.getInstance.getCsNSc.getMachineConfig.bet_buffer[0], bet);
+			Assert.Contains(bet, cs_main.getInstance.getCsNSc.getMachineConfig.bet_buffer);
 			// the reply's board of nine cells, for the bet and lines sent
 			cs_slots_result_data result = cs_main.getInstance.getCsNSc.getResultData[0];
 			Assert.Equal(bet, result.play_bet);

@@ -30,7 +30,10 @@ namespace Game.Tests
 		[Fact]
 		public void TournamentRoundRanksTheSpin()
 		{
-			Harness.StartToLobby();
+			// as club001 (top level: no level-up popup over the spin)
+			Harness.UseAccount("club001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			// slot 1 (game 3, bet 1) is a machine of tournament 1 (slots.xml)
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
@@ -38,9 +41,10 @@ namespace Game.Tests
 			Assert.NotNull(panel);
 			Transform[] rows = Rows(panel, "panel_rank"), prizes = Rows(panel, "panel_allPrizes");
 			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
-			uint me = Harness.Server.AccountId("guest001");
+			uint me = Harness.Server.AccountId("club001");
 			int before = round.Entries.TryGetValue(me, out GameServer.Tournament.Entry was) ? was.Spins : 0;
 			int mark = Harness.Mark();
+			GameServer.Slots.Next = new GameServer.Slots.Outcome();   // no win
 			Harness.Click(Slot.SpinButton);
 			GameServer.Tournament.Entry entry = null;
 			string spins = cs_xml_data.getInstance.getStr(475) + ":{0} / " + GameServer.Tournament.ROUND_SPINS;
@@ -70,32 +74,32 @@ namespace Game.Tests
 		[Fact]
 		public void LuckyStarFromTheTopBar()
 		{
-			GameServer.Server server = Harness.Server;
-			server.LuckyStarState = GameServer.LuckyStar.STATE_COUNTING;
-			try
-			{
-				int start = RewardsTests.InLobby();
-				// the lobby asks the star's state, then (counting down) its info; the top bar's level icon turns into the star
-				cs_ngui_top_bar bar = cs_lobby_main.getInstance.getNguiTopBar;
-				GameObject time = RewardsTests.Ui(bar, "label_luckystar_time");
-				Assert.True(Harness.Until(() => time.activeSelf && RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, start).Length == 2), "lucky star icon");
-				Assert.Equal(new[] { (1, 0), (0, 0) }, RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, start));
+			// a spin at a tournament machine (slot 1 of tournament 1) opens the star; back in the lobby
+			Harness.StartToLobby();
+			Harness.JoinGame(3, 1, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			GameServer.Slots.Next = new GameServer.Slots.Outcome();   // no win
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "spun");
+			int start = Harness.Mark();
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
+			// the lobby asks the star's state, then (counting down) its info; the top bar's level icon turns into the star
+			cs_ngui_top_bar bar = cs_lobby_main.getInstance.getNguiTopBar;
+			GameObject time = RewardsTests.Ui(bar, "label_luckystar_time");
+			Assert.True(Harness.Until(() => time.activeSelf && RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, start).Length == 2), "lucky star icon");
+			Assert.Equal(new[] { (1, 0), (0, 0) }, RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, start));
 
-				int mark = Harness.Mark();
-				Harness.Click(RewardsTests.Ui(bar, "button_level"));
-				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
-				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 102), "lucky star message");
-				EngineHost.RunFrames(1);
+			int mark = Harness.Mark();
+			Harness.Click(RewardsTests.Ui(bar, "button_level"));
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 102), "lucky star message");
+			EngineHost.RunFrames(1);
 
-				Assert.Equal(new[] { (0, 0) }, RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, mark));
-				cs_ngui_base lucky = messages.GetNguiMessageObj();
-				Assert.True(RewardsTests.Ui(lucky, "Label_ready").activeSelf, "the star's bonus counting down");
-				Assert.Equal("x" + cs_xml_data.getInstance.getTournamentLuckystarRate(), RewardsTests.Text(lucky, "Label_star_rate"));
-			}
-			finally
-			{
-				server.LuckyStarState = GameServer.LuckyStar.STATE_CLOSED;
-			}
+			Assert.Equal(new[] { (0, 0) }, RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, mark));
+			cs_ngui_base lucky = messages.GetNguiMessageObj();
+			Assert.True(RewardsTests.Ui(lucky, "Label_ready").activeSelf, "the star's bonus counting down");
+			Assert.Equal("x" + cs_xml_data.getInstance.getTournamentLuckystarRate(), RewardsTests.Text(lucky, "Label_star_rate"));
 		}
 	}
 }

@@ -36,9 +36,21 @@ namespace Game.Tests
 					File.WriteAllText(settings, File.ReadAllText(Path.Combine(root, cs_setting_file.FILE_NAME))
 						.Replace(":17480/", ":" + s_server.HttpPort + "/"));
 					cs_setting_file.path = settings;
+					s_server.SettingsFile = settings;
 				}
 				return s_server;
 			}
+		}
+
+		/// <summary>
+		/// The account the guest route logs in as from the next start: settings.json's console_account, as a user
+		/// sets it to try an account the settings name (guest001 as shipped).
+		/// </summary>
+		public static void UseAccount(string account)
+		{
+			string settings = Server.SettingsFile;
+			File.WriteAllText(settings, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(settings),
+				"\"console_account\":\\s*\"[^\"]*\"", "\"console_account\": \"" + account + "\""));
 		}
 
 		/// <summary>Starts the program afresh and runs it to the login screen.</summary>

@@ -174,14 +174,15 @@ namespace Game.Tests
 		[Fact]
 		public void FullSlotTableTriesAnotherRoomAndSits()
 		{
-			Harness.StartToLobby();
-			Harness.Server.FullTables = 1;
+			// settings.json names crowd001 an account that finds its first table full; the user logs in as it
+			Harness.UseAccount("crowd001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			int mark = Harness.Mark();
 
 			Harness.JoinGame(3, 1, "_InGame");
 
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGc.isSitDown, 3000), "seated");
-			Assert.Equal(0, Harness.Server.FullTables);
 			int[] other = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark).Select(r => new[] { r.ReadShort(), r.ReadInt() }), a => a[0] == GameServer.Act.JoinOtherGame);
 			Assert.Equal(51, other[1]);
 			Assert.False(cs_main.getInstance.getCsGc.isChangeRoom);

@@ -316,12 +316,11 @@ namespace Game.Tests
 		/// <summary>The stake a quick bet takes, and the 1,000,000 the bet screen keeps back (checkMoneyIsCanBuy).</summary>
 		public const double MONEY = 2000000;
 
-		/// <summary>Logged in with MONEY coins (the stand-in's start money, put back after the login), in the horse bet scene.</summary>
+		/// <summary>Logged in (settings.json's start money is over MONEY), in the horse bet scene.</summary>
 		public HorseBetFixture()
 		{
-			Harness.Server.StartMoney = MONEY;
-			try { Harness.StartToLobby(); }
-			finally { Harness.Server.StartMoney = GameServer.LoginHandlers.START_MONEY; }
+			Harness.StartToLobby();
+			Assert.True(cs_player_self_data.getInstance.full_show_info.money >= MONEY);
 			// the bet screen's prefab holds the quick bet button (its click is read by name, nothing binds it) and
 			// the six ticket numbers' tweens (played when the tenth ticket is bought)
 			Transform prefab = ((GameObject)EngineHost.LoadPlaceholder("_prefab/ngui/inGameHorseRacing/panel_bet", typeof(GameObject))).transform;
@@ -473,9 +472,11 @@ namespace Game.Tests
 		[Fact]
 		public void GmConsoleSendsStringCommandAndPrintsTheAnswer()
 		{
-			// a GM in the lobby: the server opens the GM controller (cs_ngui_gm_publish)
-			Harness.StartToLobby();
-			GameServer.Gm.OpenController(Harness.Server);
+			// a GM in the lobby (settings.json names gm001 a GM; the user logs in as it): the server opens the GM
+			// controller (cs_ngui_gm_publish)
+			Harness.UseAccount("gm001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			GameObject console = null;
 			Assert.True(Harness.Until(() => (console = GameObject.Find("panel_publish_log_menu(Clone)")) != null
 				&& console.transform.Find("GM_cmd").gameObject.activeSelf, 3000), "GM console open");

@@ -21,7 +21,6 @@ namespace Game.Tests
 		static void SlotWithPlayRecords()
 		{
 			PlayerReplies.Of(Harness.Server).Clear();
-			PlayerReplies.Of(Harness.Server).PlayRecords = true;
 			Harness.StartToLobby();
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
@@ -41,8 +40,9 @@ namespace Game.Tests
 		[Fact]
 		public void NewSlotAnnouncementForTheCountryJoinsTheAdvertisedSlot()
 		{
+			// settings.json gives taiwan001 the country TW (announce.xml: new_slot_luckyseven, loc TW, game 3, slot 2)
 			PlayerReplies.Of(Harness.Server).Clear();
-			PlayerReplies.Of(Harness.Server).Country = "TW";    // announce.xml: new_slot_luckyseven, loc TW, game 3, slot 2
+			Harness.UseAccount("taiwan001");
 			try
 			{
 				Harness.StartToLobby();
@@ -66,6 +66,7 @@ namespace Game.Tests
 			}
 			finally
 			{
+				Harness.UseAccount("guest001");
 				PlayerReplies.Of(Harness.Server).Clear();
 			}
 		}
@@ -79,8 +80,9 @@ namespace Game.Tests
 			int mark = Harness.Mark();
 			OpenOwnProfile();
 			Assert.Equal(new[] { ((int)Me, 1) }, RewardsTests.Actions(PlayerReplies.ACT_VIEW_OTHER_INFO, mark));
-			Assert.Equal("1,000,000", RewardsTests.Text(Info, "object_profile/label_coin"));
-			Assert.Equal("1,000,000", RewardsTests.Text(Info, "object_profile/label_highest_coins_num"));
+			string coins = GMethod.conversionCashPoint(GameServer.Coins.Of(Harness.Server, "guest001"), 3, ",");
+			Assert.Equal(coins, RewardsTests.Text(Info, "object_profile/label_coin"));
+			Assert.Equal(coins, RewardsTests.Text(Info, "object_profile/label_highest_coins_num"));
 			Assert.False(RewardsTests.Ui(Info, "object_profile/button_add_friend").activeSelf);
 			Harness.Click(RewardsTests.Ui(Info, "button_back"));
 
@@ -205,6 +207,7 @@ namespace Game.Tests
 			{
 				Harness.StartToLobby();
 				Assert.Equal(1, cs_player_self_data.getInstance.vip_level);
+				double money = cs_player_self_data.getInstance.full_show_info.money;
 				Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_inAppPurchase"));
 				cs_ngui_InAppPurchase shop = cs_lobby_main.getInstance.getNguiInAppPurchase;
 				Transform list = null;
@@ -218,7 +221,7 @@ namespace Game.Tests
 				Assert.Single(Harness.Sent(PlayerReplies.CMD_MDP_FINISH, mark));
 				Assert.Equal(4, cs_player_self_data.getInstance.vip_level);
 				Assert.Equal(6500, cs_player_self_data.getInstance.total_pay);
-				Assert.Equal(7500000, cs_player_self_data.getInstance.full_show_info.money);
+				Assert.Equal(money + 6500000, cs_player_self_data.getInstance.full_show_info.money);
 				cs_ngui_base popup = messages.GetNguiMessageObj();
 				Assert.Equal("vip_icon_19", RewardsTests.Ui(popup, "sprite_vipIcon").GetComponent<UISprite>().spriteName);
 				// the VIP page shows the new level
@@ -233,6 +236,7 @@ namespace Game.Tests
 			{
 				Prime31.GoogleIAB.StandInAnswerPaid = false;
 				PlayerReplies.Of(Harness.Server).Clear();
+				GameServer.Coins.Forget(Harness.Server, "guest001");
 			}
 		}
 

@@ -204,14 +204,15 @@ namespace Game.Tests
 		[Fact]
 		public void CoinsToWinBack()
 		{
+			// settings.json gives loser001 25,000 coins to win back; the user logs in as it
 			GameObject panel = null;
-			Harness.Server.CoinsToWinBack = 25000;
+			Harness.UseAccount("loser001");
 			try
 			{
 				InLobby();
 				Assert.True(Harness.Until(() => (panel = Message("panel_message_CoinsToWinBack")) != null), "win back offer");
 			}
-			finally { Harness.Server.CoinsToWinBack = 0; }
+			finally { Harness.UseAccount("guest001"); }
 			Assert.Equal("25,000", panel.transform.Find("label_num").GetComponent<UILabel>().text);
 
 			int mark = Harness.Mark();
@@ -299,6 +300,8 @@ namespace Game.Tests
 		[Fact]
 		public void MoneyRebound()
 		{
+			// settings.json has the money rebound on for rebound001; the user logs in as it
+			Harness.UseAccount("rebound001");
 			Harness.StartToLogin();
 			// The window's prefab as shipped (not in the project): its content waits off screen at y 800 for the show
 			// animation, which the window plays itself (showMsg), not on start.
@@ -306,14 +309,13 @@ namespace Game.Tests
 			prefab.transform.Find("content").localPosition = new Vector3(0, 800, 0);
 			prefab.GetComponent<FenmeRel_HOTweenAnimation>().startRun = false;
 			cs_ngui_activity_money_rebound window = null;
-			Harness.Server.MoneyRebound = true;
 			try
 			{
 				Harness.Click("button_guest");
 				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null
 					&& (window = cs_lobby_main.getInstance.getNguiActivityMoneyRebound) != null && window.visible, 6000), "rebound shown");
 			}
-			finally { Harness.Server.MoneyRebound = false; }
+			finally { Harness.UseAccount("guest001"); }
 			Assert.True(window.IsOpen);
 			// investmentreward.xml group 1: goals 1 and 2, 1 paid; still open after the 3 seconds of its show mask
 			EngineHost.RunFrames(250);

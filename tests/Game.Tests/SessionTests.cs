@@ -48,7 +48,7 @@ namespace Game.Tests
 			Assert.Equal("_Lobby", Harness.Scene);
 			Assert.Equal(Harness.Server.AccountId("guest001"), cs_player_self_data.getInstance.full_show_info.accID);
 			Assert.Equal("guest001", cs_player_self_data.getInstance.full_show_info.nickname);
-			Assert.Equal(GameServer.LoginHandlers.START_MONEY, cs_player_self_data.getInstance.full_show_info.money);
+			Assert.Equal(GameServer.Coins.Of(Harness.Server, "guest001"), cs_player_self_data.getInstance.full_show_info.money);
 		}
 
 		// Job: Log in with Facebook
@@ -149,8 +149,9 @@ namespace Game.Tests
 		[Fact]
 		public void FirstLoginGivesTheDefaultNameAndStartsInTheFirstSlot()
 		{
+			// settings.json names newbie001 a new account; the user logs in as it
 			GameServer.Server server = Harness.Server;
-			lock (server.NewPlayers) server.NewPlayers.Add("guest001");
+			Harness.UseAccount("newbie001");
 			int mark = Harness.Mark();
 			try
 			{
@@ -162,8 +163,8 @@ namespace Game.Tests
 			}
 			finally
 			{
-				lock (server.NewPlayers) server.NewPlayers.Remove("guest001");
-				GameServer.Account.Forget(server, "guest001");
+				Harness.UseAccount("guest001");
+				GameServer.Account.Forget(server, "newbie001");
 			}
 			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
 			Assert.Equal(1, name.ReadShort());
@@ -182,9 +183,10 @@ namespace Game.Tests
 		public void RenameFromOwnProfileSendsTheNameAndPicture()
 		{
 			GameServer.Server server = Harness.Server;
-			lock (server.MayRename) server.MayRename.Add("guest001");
+			// settings.json names rename001 an account that may rename; the user logs in as it
+			Harness.UseAccount("rename001");
 			try { Harness.StartToLobby(); }
-			finally { lock (server.MayRename) server.MayRename.Remove("guest001"); }
+			finally { Harness.UseAccount("guest001"); }
 			try
 			{
 				cs_lobby_main lobby = cs_lobby_main.getInstance;
@@ -196,7 +198,7 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => info.visible && Child(info, "object_profile").activeSelf), "own profile");
 				UILabel profileName = Child(info, "object_profile/label_name").GetComponent<UILabel>();
 				GameObject renameButton = Child(info, "object_profile/button_rename");
-				Assert.Equal("guest001", profileName.text);
+				Assert.Equal("rename001", profileName.text);
 				Assert.True(renameButton.activeSelf);
 				Harness.Click(renameButton);
 				Assert.True(Harness.Until(() => lobby.getNguiRename.visible), "rename window");
@@ -220,7 +222,7 @@ namespace Game.Tests
 				GameServer.Request image = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == 43);
 				Assert.Equal(cs_player_self_data.getInstance.full_show_info.profileImage, image.ReadInt());
 			}
-			finally { GameServer.Account.Forget(server, "guest001"); }
+			finally { GameServer.Account.Forget(server, "rename001"); }
 		}
 
 		// Job: Bind guest account to Facebook
@@ -248,28 +250,26 @@ namespace Game.Tests
 		[Fact]
 		public void JoinOnAnotherServerMovesTheConnectionThere()
 		{
+			// settings.json puts mover001's games on the other server; the user logs in as it
 			GameServer.Server server = Harness.Server;
-			Harness.StartToLobby();
+			Harness.UseAccount("mover001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
 			Assert.True(Harness.Until(() => !tile.isLock), "machine open");
 			Harness.Click(tile.getBtnDownload);
 			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
 			int mark = Harness.Mark();
-			server.MoveAcrossServers = true;
-			try
-			{
-				Harness.Click(tile.getBtn);
+			Harness.Click(tile.getBtn);
 
-				Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
-			}
-			finally { server.MoveAcrossServers = false; }
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
 			GameServer.Request login = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
 			Assert.Equal(1, login.ReadShort());
-			Assert.Equal("guest001", LoginStrings(login)[0]);
+			Assert.Equal("mover001", LoginStrings(login)[0]);
 			Assert.Single(Harness.Sent(CMD_START_PLAYING, mark));
 			var sessions = (System.Collections.Generic.List<GameServer.Session>)typeof(GameServer.Server)
 				.GetField("_sessions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server);
-			lock (sessions) Assert.Contains(sessions, s => s.Port == server.OtherTcpPort && s.LoggedIn && s.Account == "guest001");
+			lock (sessions) Assert.Contains(sessions, s => s.Port == server.OtherTcpPort && s.LoggedIn && s.Account == "mover001");
 			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
 		}
 	}

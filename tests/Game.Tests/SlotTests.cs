@@ -10,7 +10,10 @@ namespace Game.Tests
 	{
 		public SlotSession()
 		{
-			Harness.StartToLobby();
+			// as club001, whom settings.json starts at the top level (15): no level-up popup comes between the spins
+			Harness.UseAccount("club001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 		}
@@ -56,6 +59,7 @@ namespace Game.Tests
 			int lines = int.Parse(Slot.Label("menu_info/label_line_num"));
 			int bet = Slot.Number("menu_info/label_bet_num");
 			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome();   // no win
 
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => Idle(mark)), "spin, then idle");
@@ -75,6 +79,7 @@ namespace Game.Tests
 		{
 			bool fast = cs_main.getInstance.getCsGc.isFastSpin;
 			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome();   // no win
 
 			Harness.Click(Slot.Button("menu_button_1/button_fastspin"));
 			Harness.Click(Slot.SpinButton);
@@ -93,12 +98,15 @@ namespace Game.Tests
 		{
 			int mark = Harness.Mark();
 
+			// each spin loses (the server's next outcome fixed again as each is drawn)
+			System.Func<bool> losing = () => (Slots.Next = Slots.Next ?? new Slots.Outcome()) != null;
 			Harness.Click(Slot.Button("menu_button_2/button_auto"));
-			Assert.True(Harness.Until(() => Spins(mark).Length >= 3), "three spins without a click");
+			Assert.True(Harness.Until(() => losing() && Spins(mark).Length >= 3), "three spins without a click");
 			Harness.Click(Slot.Button("menu_button_2/button_auto"));
 			int spins = Spins(mark).Length;
-			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "idle again");
-			Harness.Until(() => false, 200);
+			Assert.True(Harness.Until(() => losing() && Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "idle again");
+			Harness.Until(() => !losing(), 200);
+			Slots.Next = null;
 
 			Request[] auto = Spins(mark);
 			Assert.True(auto.Length <= spins + 1, "stopped");
@@ -119,6 +127,7 @@ namespace Game.Tests
 			Harness.Click(Slot.Button("menu_button_1/right_button_line"));
 			int bet = Slot.Number("menu_info/label_bet_num");
 			int lines = int.Parse(Slot.Label("menu_info/label_line_num"));
+			Slots.Next = new Slots.Outcome();   // no win
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => Idle(mark)), "spin, then idle");
 
@@ -279,7 +288,10 @@ namespace Game.Tests
 	{
 		public FortuneSlotSession()
 		{
-			Harness.StartToLobby();
+			// as club001 (top level: no level-up popup between the spins)
+			Harness.UseAccount("club001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			// The shipped free-spin pick game (plate84/freeSpinGame) holds its picks: its blank placeholder gets three.
 			((GameObject)EngineHost.LoadPlaceholder("plate84/freeSpinGame", typeof(GameObject))).GetComponent<cs_ScatterGameFortune>().ScatterGameResultData = new[]
 				{ new ScatterGameResult { spinTimes = 3, multiplier = 1 }, new ScatterGameResult { spinTimes = 2, multiplier = 3 }, new ScatterGameResult { spinTimes = 4, multiplier = 2 } };
@@ -297,6 +309,7 @@ namespace Game.Tests
 		{
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome();   // no win
 
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
@@ -331,7 +344,9 @@ namespace Game.Tests
 			Slots.Next = new Slots.Outcome { Win = 3000 };  // the first free spin wins
 			Harness.Until(() => false, 5);         // the pick game's entry is over, picks are taken
 			pick.transform.SendMessage("OnMouseDown");           // the user presses the second button
-			Assert.True(Harness.Until(() => GameObject.Find("panelFreeSpinEnd(Clone)") != null, 6000), "free spins' end");
+			// the next free spins lose (the server's next outcome fixed again as each is drawn)
+			Assert.True(Harness.Until(() => (Slots.Next = Slots.Next ?? new Slots.Outcome()) != null && GameObject.Find("panelFreeSpinEnd(Clone)") != null, 6000), "free spins' end");
+			Slots.Next = null;
 
 			Request result = Harness.Sent(18, mark).Single(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_SELECT_FREE_SPIN);
 			Assert.Equal(2, result.ReadByte());     // the pick's spins
@@ -352,7 +367,10 @@ namespace Game.Tests
 	{
 		public ClassicSlotSession()
 		{
-			Harness.StartToLobby();
+			// as club001 (top level: no level-up popup between the spins)
+			Harness.UseAccount("club001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			Harness.JoinGame(14, 7, "_InGameClassic");
 			Assert.True(Harness.Until(() => ClassicSpin.activeInHierarchy), "spin button");
 		}
@@ -371,6 +389,7 @@ namespace Game.Tests
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			int total = int.Parse(menu.Find("menu_info/label_total_num").GetComponent<UILabel>().text.Replace(",", ""));
 			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome();   // no win
 
 			Harness.Click(ClassicSlotSession.ClassicSpin);
 			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 14 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)

@@ -6,12 +6,14 @@ using System.Text;
 namespace GameServer
 {
 	/// <summary>
-	/// A new player (Server.NewPlayers) is asked for a name and sent to the new-player start at its
-	/// first login; a player with a rename (Server.MayRename) is told so at login; the names and
+	/// A new player (settings: new_players) is asked for a name and sent to the new-player start at
+	/// its logins until it picks one; a player with a rename (settings: may_rename) is told so at its
+	/// logins until it renames; the names and
 	/// pictures players pick (string action 1/2, client action 43) are kept for the profile
 	/// (PlayerReplies); a bind token is handed out for the Facebook bind (and
-	/// checked by the login web service); with Server.MoveAcrossServers a join into a game moves the
-	/// player to the other of the two game server ports with a fresh auth code.
+	/// checked by the login web service); the games of a player on another server (settings:
+	/// other_server) are there: a join into a game moves the player to the other game server port
+	/// with a fresh auth code.
 	/// </summary>
 	public static class Account
 	{
@@ -36,6 +38,9 @@ namespace GameServer
 		private sealed class Picked
 		{
 			public string Nickname;
+			/// <summary>Whether the account has picked its first name and used its rename.</summary>
+			public bool Named;
+			public bool Renamed;
 			public int ProfileImage;
 			public long BindToken;
 		}
@@ -66,8 +71,12 @@ namespace GameServer
 				if (s.LoggedIn)
 				{
 					bool first, rename;
-					lock (server.NewPlayers) first = server.NewPlayers.Remove(s.Account);
-					lock (server.MayRename) rename = server.MayRename.Contains(s.Account);
+					lock (_picked)
+					{
+						Picked p = Of(server, s.Account);
+						first = !p.Named && server.Listed("new_players", s.Account);
+						rename = !p.Renamed && server.Listed("may_rename", s.Account);
+					}
 					if (first)
 					{
 						s.SendRequire(REQ_NEED_NICKNAME, 0, 0);
@@ -85,7 +94,7 @@ namespace GameServer
 			ActionHandler join = server.ClientActions[Act.JoinGameByArea];
 			server.ClientActions[Act.JoinGameByArea] = (s, a, b) =>
 			{
-				if (server.MoveAcrossServers && (a >> 16) != 0)
+				if ((a >> 16) != 0 && s.Port == server.TcpPort && server.Listed("other_server", s.Account))
 					MoveToOtherServer(s, a >> 16, a & 0xFFFF);
 				else
 					join(s, a, b);
@@ -100,9 +109,14 @@ namespace GameServer
 			string text = r.Strings()[0];
 			if (!s.LoggedIn || (type != STR_NICKNAME && type != STR_RENAME))
 				return;
-			lock (_picked) Of(s.Server, s.Account).Nickname = text;
-			if (type == STR_RENAME)
-				lock (s.Server.MayRename) s.Server.MayRename.Remove(s.Account);
+			lock (_picked)
+			{
+				Picked p = Of(s.Server, s.Account);
+				p.Nickname = text;
+				p.Named = true;
+				if (type == STR_RENAME)
+					p.Renamed = true;
+			}
 		}
 
 		// u8 ack (0 = ok), i64 token

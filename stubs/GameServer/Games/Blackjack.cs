@@ -87,7 +87,6 @@ namespace GameServer
 			public int Turn = -1;
 			public bool Joined;
 			public bool[] Seated = new bool[SEATS];
-			public double Money = LoginHandlers.START_MONEY;
 		}
 
 		public static void Register(Server server)
@@ -105,12 +104,6 @@ namespace GameServer
 		private static Reply UpdateDf(int type, int seat, int pile, double value)
 		{
 			return GameHandlers.Ctrl(GAME, PRT_UPDATE_DF).Short(type).Short(seat).Short(pile).Double(value);
-		}
-
-		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 money.</summary>
-		private static void SendMoney(Session s, State st)
-		{
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
 		}
 
 		// i16 type, i32 a, i32 b
@@ -148,18 +141,18 @@ namespace GameServer
 					if (a >= 0 && a < SEATS && b > 0)
 					{
 						st.Bet[a] += b;
-						st.Money -= b;
+						Coins.Add(s, -b);
 						s.Send(UpdateDf(DF_TABLE_BET, a, PILE_MAIN, st.Bet[a]));
-						SendMoney(s, st);
+						Coins.Send(s);
 					}
 					break;
 				case ACT_BET_ANYPAIR:
 					if (a >= 0 && a < SEATS && b > 0)
 					{
 						st.AnyPair[a] += b;
-						st.Money -= b;
+						Coins.Add(s, -b);
 						s.Send(UpdateDf(DF_TABLE_BET, a, PILE_ANY_PAIR, st.AnyPair[a]));
-						SendMoney(s, st);
+						Coins.Send(s);
 					}
 					break;
 				case ACT_CLEAR_ALL_BET:
@@ -167,11 +160,11 @@ namespace GameServer
 					{
 						if (st.Bet[i] > 0 || st.AnyPair[i] > 0)
 							s.Send(Update(UPD_CLEAR_SEAT, i, 0));
-						st.Money += st.Bet[i] + st.AnyPair[i];
+						Coins.Add(s, st.Bet[i] + st.AnyPair[i]);
 						st.Bet[i] = 0;
 						st.AnyPair[i] = 0;
 					}
-					SendMoney(s, st);
+					Coins.Send(s);
 					break;
 				case ACT_READY_TO_DEAL:
 					Deal(s, st);
@@ -297,7 +290,7 @@ namespace GameServer
 			}
 			else if (act == ACT_DOUBLE)
 			{
-				st.Money -= st.Bet[seat];
+				Coins.Add(s, -st.Bet[seat]);
 				st.Bet[seat] *= 2;
 				s.Send(UpdateDf(DF_DOUBLE, seat, 0, st.Bet[seat] / 2));
 				DealTo(s, st, seat);
@@ -350,11 +343,11 @@ namespace GameServer
 					result = DF_RESULT_LOSE; paid = 0;
 				}
 				s.Send(UpdateDf(result, i, 0, paid));
-				st.Money += paid;
+				Coins.Add(s, paid);
 				st.Bet[i] = 0;
 				st.AnyPair[i] = 0;
 			}
-			SendMoney(s, st);
+			Coins.Send(s);
 			s.Send(Update(UPD_M_WAIT_BET, MODE_SET_SEAT, 0));
 		}
 
@@ -374,10 +367,10 @@ namespace GameServer
 			for (int i = 0; i < SEATS; i++)
 				if (st.Bet[i] > 0 || st.AnyPair[i] > 0)
 				{
-					st.Money -= st.Bet[i] + st.AnyPair[i];
+					Coins.Add(s, -(st.Bet[i] + st.AnyPair[i]));
 					s.Send(GameHandlers.Ctrl(GAME, PRT_REBET).Short(i).Byte(1).Double(st.Bet[i]).Double(st.AnyPair[i]));
 				}
-			SendMoney(s, st);
+			Coins.Send(s);
 			if (withDeal != 0)
 				Deal(s, st);
 		}

@@ -81,7 +81,6 @@ namespace GameServer
 			public int Peeks;
 			public double Win;
 			public double Bank;
-			public double Money = LoginHandlers.START_MONEY;
 		}
 
 		public static void Register(Server server)
@@ -129,9 +128,9 @@ namespace GameServer
 		{
 			State st = GameHandlers.State<State>(s);
 			st.Bet = r.ReadUInt();
-			st.Money -= st.Bet;
+			Coins.Add(s, -st.Bet);
 			st.Win = 0;
-			SendMoney(s, st);
+			Coins.Send(s);
 			st.Deck = GameHandlers.Shuffled(s, 52);
 			for (int i = 0; i < 5; i++)
 			{
@@ -198,12 +197,6 @@ namespace GameServer
 			return NO_HAND;
 		}
 
-		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 money.</summary>
-		private static void SendMoney(Session s, State st)
-		{
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
-		}
-
 		private static Reply Cards(int sub, Session s, State st)
 		{
 			Reply m = GameHandlers.Ctrl(GAME, sub).UInt(s.NetId);
@@ -267,9 +260,9 @@ namespace GameServer
 		{
 			if (st.Win <= 0)
 				return;
-			st.Money += st.Win;
+			Coins.Add(s, st.Win);
 			st.Win = 0;
-			SendMoney(s, st);
+			Coins.Send(s);
 		}
 
 		private static void SendDisplayEnd(Session s, int type)

@@ -4,8 +4,8 @@ using System.Text;
 namespace GameServer
 {
 	/// <summary>
-	/// The server side opens a GM's controller (OpenController, on a test's call: REQUIRE
-	/// OPEN_GM_CONTROLLER, cs_main opens cs_ngui_gm_publish); a string command (CMD_STRCMD,
+	/// The server opens a GM's controller (REQUIRE OPEN_GM_CONTROLLER, cs_main opens
+	/// cs_ngui_gm_publish) when a GM account (settings: gm_accounts) enters the lobby; a string command (CMD_STRCMD,
 	/// cs_net_sender.sendStrCommand) is answered by GM_DEBUG_INFO with the command done.
 	/// </summary>
 	public static class Gm
@@ -18,13 +18,13 @@ namespace GameServer
 		public static void Register(Server server)
 		{
 			server.Commands[CMD_STRCMD] = OnStrCommand;
-		}
-
-		/// <summary>Opens the GM controller of every player logged in.</summary>
-		public static void OpenController(Server server)
-		{
-			foreach (Session s in server.LoggedIn())
-				s.SendRequire(REQ_OPEN_GM_CONTROLLER, 0, 0);
+			ActionHandler activities = server.ClientActions[Rewards.ACT_ACTIVITY_INFO];
+			server.ClientActions[Rewards.ACT_ACTIVITY_INFO] = (s, a, b) =>
+			{
+				activities(s, a, b);
+				if (s.GameId == 0 && s.Server.Listed("gm_accounts", s.Account))
+					s.SendRequire(REQ_OPEN_GM_CONTROLLER, 0, 0);
+			};
 		}
 
 		// string command → u16 length, text

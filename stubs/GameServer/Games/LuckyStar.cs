@@ -3,8 +3,9 @@ namespace GameServer
 {
 	/// <summary>
 	/// The lucky star (client action 61): a = 1 asks its state (REQUIRE TLUCKYSTAR_NOTIFY: the
-	/// state), a = 0 its info (TLUCKYSTAR_INFO: u8 state, u32 seconds its bonus has left). The
-	/// state is Server.LuckyStarState (closed unless a test sets it).
+	/// state), a = 0 its info (TLUCKYSTAR_INFO: u8 state, u32 seconds its bonus has left). The star
+	/// opens at the session's first tournament spin (Open) and its bonus counts down LUCKY_STAR_SEC,
+	/// then it is closed.
 	/// </summary>
 	public static class LuckyStar
 	{
@@ -22,15 +23,31 @@ namespace GameServer
 		public const int STATE_COUNTING = 2;
 		public const int LUCKY_STAR_SEC = 600;
 
+		/// <summary>When the session's star opened (null: not yet).</summary>
+		private sealed class State
+		{
+			public System.DateTime? Opened;
+		}
+
+		/// <summary>A tournament spin: the session's star opens, once.</summary>
+		public static void Open(Session s)
+		{
+			State st = GameHandlers.State<State>(s);
+			if (st.Opened == null)
+				st.Opened = System.DateTime.UtcNow;
+		}
+
 		public static void Register(Server server)
 		{
 			server.ClientActions[ACT_LUCKY_STAR] = (s, a, b) =>
 			{
-				int state = s.Server.LuckyStarState;
+				System.DateTime? opened = GameHandlers.State<State>(s).Opened;
+				int left = opened == null ? 0 : LUCKY_STAR_SEC - (int)(System.DateTime.UtcNow - opened.Value).TotalSeconds;
+				int state = left > 0 ? STATE_COUNTING : STATE_CLOSED;
 				if (a == LUCKY_STAR_STATE)
 					s.SendRequire(REQ_TLUCKYSTAR_NOTIFY, state, 0);
 				else if (a == LUCKY_STAR_INFO)
-					s.Send(new Reply(PRT_TLUCKYSTAR_INFO).Byte(state).UInt(state == STATE_CLOSED ? 0u : LUCKY_STAR_SEC));
+					s.Send(new Reply(PRT_TLUCKYSTAR_INFO).Byte(state).UInt((uint)System.Math.Max(left, 0)));
 			};
 		}
 	}

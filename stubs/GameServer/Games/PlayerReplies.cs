@@ -68,17 +68,15 @@ namespace GameServer
 		/// <summary>What the server keeps of the players for these replies.</summary>
 		public sealed class Data
 		{
-			/// <summary>The country (ISO 3166 code) told at login; none when null.</summary>
-			public string Country;
 			/// <summary>The achievements each account has finished.</summary>
 			public readonly Dictionary<uint, HashSet<int>> Achievements = new Dictionary<uint, HashSet<int>>();
 			public readonly Dictionary<uint, byte[]> Flags = new Dictionary<uint, byte[]>();
 			/// <summary>
 			/// Whether the server keeps play records: a slot spin adds its stake to the player's
 			/// experience (levels by level.xml) and counts toward the spin achievements
-			/// (achievement.xml). Off unless a test turns it on.
+			/// (achievement.xml). On.
 			/// </summary>
-			public bool PlayRecords;
+			public bool PlayRecords = true;
 			public readonly Dictionary<uint, double> Exp = new Dictionary<uint, double>();
 			public readonly Dictionary<uint, int> Spins = new Dictionary<uint, int>();
 			/// <summary>The price of each account's open order, what it has paid in all, and the coins bought.</summary>
@@ -90,10 +88,9 @@ namespace GameServer
 			{
 				lock (this)
 				{
-					Country = null;
 					Achievements.Clear();
 					Flags.Clear();
-					PlayRecords = false;
+					PlayRecords = true;
 					Exp.Clear();
 					Spins.Clear();
 					Orders.Clear();
@@ -116,11 +113,10 @@ namespace GameServer
 				if (!s.LoggedIn)
 					return;
 				SendFlags(s);
-				string country;
-				Data d = Of(s.Server);
-				lock (d) country = d.Country;
-				if (country != null)
-					s.Send(new Reply(PRT_LOGIN_EXTRA_INFO).ShortString(country));
+				// the country (ISO 3166 code) the settings give the account (country by account), if any
+				System.Text.Json.JsonElement country = s.Server.ForAccount("country", s.Account);
+				if (country.ValueKind == System.Text.Json.JsonValueKind.String)
+					s.Send(new Reply(PRT_LOGIN_EXTRA_INFO).ShortString(country.GetString()));
 			};
 			server.ClientActions[ACT_VIEW_OTHER_INFO] = OnViewInfo;
 			server.ClientActions[ACT_RANK] = OnRank;
@@ -137,23 +133,6 @@ namespace GameServer
 				create(s, r);
 			};
 			server.Commands[CMD_MDP_FINISH] = OnMdpFinish;
-			foreach (int game in Slots.GAMES)
-				foreach (int sub in new[] { Slots.CMD_SPIN, Slots.CMD_SPIN_FAST })
-				{
-					int key = Server.GameKey(game, sub);
-					Handler spin = server.GameCommands[key];
-					server.GameCommands[key] = (s, r) =>
-					{
-						Request copy = new Request(r.Payload);
-						copy.ReadByte();
-						copy.ReadShort();
-						spin(s, r);
-						int lines = copy.ReadByte();
-						uint bet = copy.ReadUInt();
-						int mul = copy.ReadByte();
-						OnSpinPlayed(s, (double)lines * bet * mul);
-					};
-				}
 			server.ClientActions[ACT_AUTO_SKIP] = (s, a, b) =>
 			{
 				Data d = Of(s.Server);
@@ -236,16 +215,15 @@ namespace GameServer
 		/// REQUIRE LEVEL_UP before the experience's UPDATE_DATA), and a spin achievement whose count
 		/// is reached is finished (UPDATE_DATA FINISH_ACHIEVEMENT, value3 1 = newly done).
 		/// </summary>
-		private static void OnSpinPlayed(Session s, double stake)
+		public static void OnSpinPlayed(Session s, double stake)
 		{
 			Data d = Of(s.Server);
-			double oldExp, exp;
+			double oldExp = Exp(s), exp;
 			int spins;
 			lock (d)
 			{
 				if (!d.PlayRecords)
 					return;
-				d.Exp.TryGetValue(s.AccId, out oldExp);
 				d.Exp[s.AccId] = exp = oldExp + stake;
 				d.Spins.TryGetValue(s.AccId, out spins);
 				d.Spins[s.AccId] = ++spins;
@@ -297,16 +275,43 @@ namespace GameServer
 				d.Paid.TryGetValue(s.AccId, out paid);
 				d.Paid[s.AccId] = paid + price;
 				d.Bought.TryGetValue(s.AccId, out bought);
-				d.Bought[s.AccId] = coins = bought + (double)price * Rewards.COINS_PER_PRICE;
+				coins = (double)price * Rewards.COINS_PER_PRICE;
+				d.Bought[s.AccId] = bought + coins;
 				vip = VipLevel(s);
 			}
 			s.Send(new Reply(PRT_MDP_FINISH).Byte(MDP_OK));
 			if (vip > oldVip)
 				LoginHandlers.SendSelf(s);
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(LoginHandlers.START_MONEY + coins));
+			Coins.Pay(s, coins);
 			if (vip > oldVip)
 				s.Send(new Reply(PRT_VIP_LEVEL_UP));
 		}
+
+		/// <summary>
+		/// The player's experience: an account starts at the exp of its level in the settings'
+		/// start_level (by account; level 1 when none).
+		/// </summary>
+		public static double Exp(Session s)
+		{
+			Data d = Of(s.Server);
+			lock (d)
+			{
+				double exp;
+				if (!d.Exp.TryGetValue(s.AccId, out exp))
+				{
+					System.Text.Json.JsonElement start = s.Server.ForAccount("start_level", s.Account);
+					if (start.ValueKind == System.Text.Json.JsonValueKind.Number)
+						foreach (XmlElement row in Rows(s.Server, "common/setting/level.xml", "level"))
+							if (row.GetAttribute("id") == start.GetInt32().ToString())
+								exp = double.Parse(row.GetAttribute("exp")) * 100;
+					d.Exp[s.AccId] = exp;
+				}
+				return exp;
+			}
+		}
+
+		/// <summary>The player's level (by its experience).</summary>
+		public static int Level(Session s) { return LevelOf(s.Server, Exp(s)); }
 
 		public static double TotalPay(Session s)
 		{
@@ -370,7 +375,7 @@ namespace GameServer
 			if (acc == s.AccId)
 			{
 				account = s.Account;
-				money = LoginHandlers.START_MONEY;
+				money = Coins.Of(s);
 			}
 			else
 			{
@@ -404,7 +409,7 @@ namespace GameServer
 			HashSet<int> done = DoneOf(s, acc);
 			Reply m = new Reply(PRT_REQUEST_PLAYERINFO)
 				.Byte(0).UInt(acc).Short(0).Short(uid.Length).Short(nick.Length)
-				.Int(0).Int(0).Double(0).Short(1).Short(0).UInt(0)
+				.Int(0).Int(0).Double(acc == s.AccId ? Exp(s) : 0).Short(acc == s.AccId ? Level(s) : 1).Short(0).UInt(0)
 				.Double(money).Double(0).UInt(AchievementPoints(s, done)).Double(money).Double(0);
 			for (int i = 0; i < 2 + 5; i++) m.Short(0);         // tournament best, special
 			List<int> recent = new List<int>(done);

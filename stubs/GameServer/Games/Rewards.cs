@@ -151,7 +151,6 @@ namespace GameServer
 			public int TurntableAward;
 			public int Spins;
 			public int ReboundTaken;
-			public double Money = LoginHandlers.START_MONEY;
 			public readonly System.Collections.Generic.HashSet<int> PromoTaken = new System.Collections.Generic.HashSet<int>();
 			public readonly System.Collections.Generic.HashSet<string> UrlBonuses = new System.Collections.Generic.HashSet<string>();
 		}
@@ -195,16 +194,17 @@ namespace GameServer
 				// In a game, the lucky box's progress.
 				if (s.GameId != 0)
 					SendLuckyBox(s);
-				// Coins lost that the player may win back (Server.CoinsToWinBack): offered once a session.
+				// Coins lost that the player may win back (settings: coins_to_win_back by account): offered once a session.
 				State st = GameHandlers.State<State>(s);
-				if (server.CoinsToWinBack > 0 && !st.WinBackOffered)
+				System.Text.Json.JsonElement winBack = server.ForAccount("coins_to_win_back", s.Account);
+				if (winBack.ValueKind == System.Text.Json.JsonValueKind.Number && winBack.GetDouble() > 0 && !st.WinBackOffered)
 				{
 					st.WinBackOffered = true;
-					st.WinBack = server.CoinsToWinBack;
+					st.WinBack = winBack.GetDouble();
 					s.Send(new Reply(PRT_GET_COINS_TO_WIN_BACK).Double(st.WinBack));
 				}
-				// The money rebound, when on (Server.MoneyRebound): its switch, then its window.
-				if (server.MoneyRebound)
+				// The money rebound, on for the accounts the settings name (money_rebound): its switch, then its window.
+				if (server.Listed("money_rebound", s.Account))
 				{
 					s.SendRequire(REQ_MONEYREBOUND_ENABLE, 1, 0);
 					SendRebound(s, st);
@@ -223,14 +223,9 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (a != CHARGE_RESTORE_COIN || st.WinBack <= 0)
 				return;
-			st.Money += st.WinBack;
+			Coins.Add(s, st.WinBack);
 			st.WinBack = 0;
-			SendMoney(s, st);
-		}
-
-		private static void SendMoney(Session s, State st)
-		{
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
+			Coins.Send(s);
 		}
 
 		/// <summary>
@@ -260,9 +255,9 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (a != PROMO_SUPPLY || b != PROMO_DONE || !st.PromoTaken.Add(b))
 				return;
-			st.Money += PROMO_REWARD;
+			Coins.Add(s, PROMO_REWARD);
 			s.SendRequire(REQ_PROMOEVENT_ACCU, b, PROMO_REWARD);
-			SendMoney(s, st);
+			Coins.Send(s);
 		}
 
 		/// <summary>str bonus (a deep link's "bs"): each string's coins once (then the money).</summary>
@@ -273,8 +268,8 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (string.IsNullOrEmpty(bonus) || !st.UrlBonuses.Add(bonus))
 				return;
-			st.Money += URL_BONUS_COINS;
-			SendMoney(s, st);
+			Coins.Add(s, URL_BONUS_COINS);
+			Coins.Send(s);
 		}
 
 		/// <summary>
@@ -298,8 +293,8 @@ namespace GameServer
 				if (a == 1 << i && REBOUND_PAID >= REBOUND_GOALS[i] && (st.ReboundTaken & a) == 0)
 				{
 					st.ReboundTaken |= a;
-					st.Money += REBOUND_REWARDS[i];
-					SendMoney(s, st);
+					Coins.Add(s, REBOUND_REWARDS[i]);
+					Coins.Send(s);
 					SendRebound(s, st);
 				}
 		}
@@ -341,10 +336,10 @@ namespace GameServer
 				return;
 			}
 			st.Spins++;
-			st.Money += st.TurntableAward;
+			Coins.Add(s, st.TurntableAward);
 			s.SendRequire(REQ_FREE_MONEY, 1, st.TurntableAward);
 			st.TurntableAward = 0;
-			SendMoney(s, st);
+			Coins.Send(s);
 		}
 
 		/// <summary>

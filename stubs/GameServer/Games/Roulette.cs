@@ -61,7 +61,6 @@ namespace GameServer
 			public List<KeyValuePair<int, uint>> Bets = new List<KeyValuePair<int, uint>>();
 			public List<KeyValuePair<int, uint>> LastBets = new List<KeyValuePair<int, uint>>();
 			public List<int> History = new List<int>();
-			public double Money = LoginHandlers.START_MONEY;
 		}
 
 		public static void Register(Server server)
@@ -76,12 +75,6 @@ namespace GameServer
 		private static Reply BetClock()
 		{
 			return GameHandlers.Ctrl(GAME, PRT_BET_CLOCK).Int(BET_SEC);
-		}
-
-		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 money.</summary>
-		private static void SendMoney(Session s, State st)
-		{
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
 		}
 
 		/// <summary>The straight-up bet area of a number (DefRouletteArea: 0 at 1, 00 at 2, 1..36 at 3..38).</summary>
@@ -119,10 +112,10 @@ namespace GameServer
 					break;
 				case ACT_CLEAR_BET:
 					foreach (KeyValuePair<int, uint> bet in st.Bets)
-						st.Money += bet.Value;
+						Coins.Add(s, bet.Value);
 					st.Bets.Clear();
 					s.Send(Require(REQ_CLEAR_BET, st.Place, 0));
-					SendMoney(s, st);
+					Coins.Send(s);
 					break;
 				case ACT_FINISH_BET:
 					Spin(s, st);
@@ -136,11 +129,11 @@ namespace GameServer
 					Reply m = GameHandlers.Ctrl(GAME, PRT_REBET).Byte(st.Place).Byte(0).Int(st.Bets.Count);
 					foreach (KeyValuePair<int, uint> bet in st.Bets)
 					{
-						st.Money -= bet.Value;
+						Coins.Add(s, -bet.Value);
 						m.Byte(bet.Key).UInt(bet.Value);
 					}
 					s.Send(m);
-					SendMoney(s, st);
+					Coins.Send(s);
 					break;
 				}
 			}
@@ -173,9 +166,9 @@ namespace GameServer
 			int area = r.ReadByte();
 			uint value = r.ReadUInt();
 			st.Bets.Add(new KeyValuePair<int, uint>(area, value));
-			st.Money -= value;
+			Coins.Add(s, -value);
 			s.Send(GameHandlers.Ctrl(GAME, PRT_CONFIRM_BET).Byte(st.Place).Byte(area).UInt(value).Byte(1));
-			SendMoney(s, st);
+			Coins.Send(s);
 		}
 
 		/// <summary>
@@ -189,7 +182,7 @@ namespace GameServer
 			foreach (KeyValuePair<int, uint> bet in st.Bets)
 				if (bet.Key == StraightUpArea(number))
 					income += bet.Value * 36.0;
-			st.Money += income;
+			Coins.Add(s, income);
 			st.History.Add(number);
 			st.LastBets = new List<KeyValuePair<int, uint>>(st.Bets);
 			st.Bets.Clear();
@@ -200,7 +193,7 @@ namespace GameServer
 				m.Byte(i).Double(i == st.Place ? income : 0);
 			m.Int(1).Byte(StraightUpArea(number));
 			s.Send(m);
-			SendMoney(s, st);
+			Coins.Send(s);
 		}
 
 		// 6 × u32, u8 rebet possible

@@ -3,9 +3,9 @@ namespace GameServer
 {
 	/// <summary>
 	/// The slot family of packet 18 (cs_net_sender_slots → cs_game_control, cs_classic_control,
-	/// cs_nineSquare_control): join, sit down, spin and fast spin with reels drawn by the seeded
-	/// random and no line won (unless Next says otherwise), the stake and win settled on the
-	/// player's money, the next state (bonus game, free-spin game, gamble decision or idle),
+	/// cs_nineSquare_control): join, sit down, spin and fast spin with reels, a line win, a bonus
+	/// game and a free-spin game drawn by the seeded random at plain rates (or as Next says), the
+	/// stake taken from the player's coins (a stake over them refused) and the win paid, the next state (bonus game, free-spin game, gamble decision or idle),
 	/// gamble, bonus collect/leave, the free spins a free-spin game asks for, and the nine-square
 	/// stop column.
 	/// </summary>
@@ -59,11 +59,15 @@ namespace GameServer
 			public bool Scatter;
 		}
 
-		/// <summary>
-		/// The outcome the next spin draws (one spin, then back to the plain draw of reels with no
-		/// win): the server's stand-in for its reel strips, set by whoever runs it.
-		/// </summary>
+		/// <summary>The outcome the next spin draws (one spin, then back to the seeded draw); set by a test.</summary>
 		public static Outcome Next;
+
+		/// <summary>The plain rates of the seeded draw: one spin in WIN_ODDS wins, one in BONUS_ODDS and one in SCATTER_ODDS brings the game.</summary>
+		public const int WIN_ODDS = 4;
+		public const int BONUS_ODDS = 15;
+		public const int SCATTER_ODDS = 15;
+		/// <summary>A line win pays the stake times one of these (25: a big win).</summary>
+		public static readonly int[] WIN_TIMES = { 2, 2, 3, 5, 5, 10, 25 };
 
 		/// <summary>Whether the next gamble wins (one gamble; the seeded draw decides otherwise).</summary>
 		public static bool? NextGambleWins;
@@ -106,12 +110,12 @@ namespace GameServer
 			public int FreeLeft;
 			public int FreeMultiple = 1;
 			public double FreeTotal;
-			public double Money = LoginHandlers.START_MONEY;
 			public bool PendingBonus;
 			public double BonusWin;
 			public bool PendingScatter;
 			public bool BonusOpen;
 			public bool InFreeSpins;
+			public bool FoundFull;
 		}
 
 		public static void Register(Server server)
@@ -189,11 +193,11 @@ namespace GameServer
 				{
 					bool win = NextGambleWins ?? GameHandlers.Next(s, 0, 2) == 1;
 					NextGambleWins = null;
-					st.Money -= st.GambleBank;
+					Coins.Add(s, -st.GambleBank);
 					st.GambleBank = win ? st.GambleBank * 2 : 0;
-					st.Money += st.GambleBank;
+					Coins.Add(s, st.GambleBank);
 					s.Send(GameHandlers.Ctrl(game, PRT_GAMBLE).Byte(st.Seat).Byte(win ? 1 : 0).Byte(0).Double(st.GambleBank));
-					SendMoney(s, st);
+					Coins.Send(s);
 					break;
 				}
 				case ACT_COLLECT_GAMBLE_BANK:
@@ -217,20 +221,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free; all taken
-		/// while Server.FullTables counts down), the bets, u8 machine count (one a seat), per machine
+		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free; all taken at
+		/// the first join of a session of an account the settings name in full_tables), the bets, u8 machine count (one a seat), per machine
 		/// u8 layout size + symbols; nine-square then adds per machine u8 star, u8 bell.
 		/// </summary>
 		private static void SendJoin(Session s, int game)
 		{
 			Reply m = GameHandlers.Ctrl(game, PRT_JOIN_GAME_RESPONSE).Byte(BETS.Length).Byte(BETS.Length);
-			bool full;
-			lock (s.Server)
-			{
-				full = s.Server.FullTables > 0;
-				if (full)
-					s.Server.FullTables--;
-			}
+			State st = GameHandlers.State<State>(s);
+			bool full = !st.FoundFull && s.Server.Listed("full_tables", s.Account);
+			st.FoundFull = true;
 			for (int i = 0; i < 5; i++)
 				m.UInt(full ? s.Server.NewNetId() : 0);
 			foreach (uint bet in BETS)
@@ -244,14 +244,39 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		private static int[] AddSymbols(Session s, Reply m, int game)
+		/// <summary>u8 count, the symbols; a winning board shows one symbol on line 1 (plates 0, 3, 6).</summary>
+		private static int[] AddSymbols(Session s, Reply m, int game, bool lineWon = false)
 		{
 			int n = SymbolCount(game);
 			int[] board = new int[n];
-			m.Byte(n);
 			for (int i = 0; i < n; i++)
-				m.Byte(board[i] = GameHandlers.Next(s, 1, SymbolKinds(game) + 1));
+				board[i] = GameHandlers.Next(s, 1, SymbolKinds(game) + 1);
+			if (lineWon)
+				board[3] = board[6] = board[0];
+			m.Byte(n);
+			foreach (int symbol in board)
+				m.Byte(symbol);
 			return board;
+		}
+
+		/// <summary>
+		/// The seeded draw of a spin: a line win, a bonus game (its prize) and a free-spin game, each at
+		/// its plain rate (a free spin draws only a line win).
+		/// </summary>
+		private static Outcome Draw(Session s, double stake, bool games)
+		{
+			Outcome o = new Outcome();
+			if (GameHandlers.Next(s, 0, WIN_ODDS) == 0)
+				o.Win = stake * WIN_TIMES[GameHandlers.Next(s, 0, WIN_TIMES.Length)];
+			if (!games)
+				return o;
+			if (GameHandlers.Next(s, 0, BONUS_ODDS) == 0)
+			{
+				o.Bonus = true;
+				o.BonusWin = stake * GameHandlers.Next(s, 2, 11);
+			}
+			o.Scatter = GameHandlers.Next(s, 0, SCATTER_ODDS) == 0;
+			return o;
 		}
 
 		// u8 lines, u32 bet, u8 bet multiple, u8 auto [, u8 fast]: the fast-spin command carries
@@ -266,18 +291,19 @@ namespace GameServer
 			bool fast = fastCmd && r.ReadByte() != 0;
 			Reply m = GameHandlers.Ctrl(game, fast ? PRT_SPIN_FAST : PRT_SPIN).Byte(st.Seat);
 			double stake = (double)st.Bet * st.Line * st.Mul;
-			st.Money -= stake;
-			AddSpinResult(s, m, game, st);
-			st.Money += st.LastWin;
+			// a stake over the player's coins is refused: no spin, the player stays idle with the coins it has
+			if (!Coins.Take(s, stake))
+			{
+				Coins.Send(s);
+				SendIdle(s, game, st);
+				return;
+			}
+			AddSpinResult(s, m, game, st, stake);
+			Coins.Add(s, st.LastWin);
 			s.Send(m);
-			SendMoney(s, st);
+			Coins.Send(s);
 			Tournament.OnSpin(s, stake);
-		}
-
-		/// <summary>UPDATE_DATA: u32 net id, u32 account, u16 type, i32, i32, f64 value.</summary>
-		private static void SendMoney(Session s, State st)
-		{
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(st.Money));
+			PlayerReplies.OnSpinPlayed(s, stake);
 		}
 
 		/// <summary>
@@ -313,16 +339,16 @@ namespace GameServer
 		/// f64 line win, u8 special event, u8 bonus, u8 scatter, u8 win lines, u32 VIP show,
 		/// u8 amount pay count, u8 show types, then the game's own tail.
 		/// </summary>
-		private static void AddSpinResult(Session s, Reply m, int game, State st)
+		private static void AddSpinResult(Session s, Reply m, int game, State st, double stake)
 		{
-			Outcome o = Next ?? new Outcome();
+			Outcome o = Next ?? Draw(s, stake, !st.InFreeSpins);
 			Next = null;
 			st.LastWin = o.Win;
 			st.PendingBonus = o.Bonus;
 			st.BonusWin = o.BonusWin;
 			st.PendingScatter = o.Scatter;
 			m.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
-			LastBoard = AddSymbols(s, m, game);
+			LastBoard = AddSymbols(s, m, game, o.Win > 0);
 			// A win is paid on line 1 by the symbols of the first three reels' top row (plates 0, 3, 6).
 			m.Double(st.LastWin).Byte(0).Byte(o.Bonus ? 1 : 0).Byte(o.Scatter ? 1 : 0).Byte(o.Win > 0 ? 1 : 0);
 			if (o.Win > 0)
@@ -351,18 +377,17 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		// f64 win money: the bonus game's win is paid once (collect, or leave without collecting);
-		// the bonus is over and the client asks for the next state
+		// f64 win money: the bonus game's prize (the server's, sent with the bonus game) is paid once
+		// (collect, or leave without collecting); the bonus is over and the client asks for the next state
 		private static void OnBonusEnd(Session s, Request r, int game)
 		{
-			double win = r.ReadDouble();
+			r.ReadDouble();
 			State st = GameHandlers.State<State>(s);
 			if (!st.BonusOpen)
 				return;
 			st.BonusOpen = false;
 			st.LastWin = 0;
-			st.Money += win;
-			SendMoney(s, st);
+			Coins.Pay(s, st.BonusWin);
 			s.Send(Require(game, REQ_BONUS_END, 0, 0));
 		}
 
@@ -390,11 +415,11 @@ namespace GameServer
 		{
 			st.FreeLeft--;
 			Reply m = GameHandlers.Ctrl(game, PRT_FREE_SPIN).Byte(st.Seat).Int(st.FreeLeft).Byte(st.FreeMultiple);
-			AddSpinResult(s, m, game, st);
+			AddSpinResult(s, m, game, st, (double)st.Bet * st.Line * st.Mul);
 			st.FreeTotal += st.LastWin;
-			st.Money += st.LastWin;
+			Coins.Add(s, st.LastWin);
 			s.Send(m);
-			SendMoney(s, st);
+			Coins.Send(s);
 		}
 	}
 }

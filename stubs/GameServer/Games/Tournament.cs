@@ -99,6 +99,7 @@ namespace GameServer
 			int t = TournamentOf(s);
 			if (t == 0)
 				return;
+			LuckyStar.Open(s);
 			Round round = RoundOf(s.Server, t);
 			Entry me;
 			Entry[] ranked;
