@@ -427,11 +427,20 @@ namespace Game.Tests
 			}
 			Racecourse();
 
-			// the server runs the race: finish order, the horses' gaps, the payout, player state 3, the betting clock
-			var (order, payout) = GameServer.HorseRacing.StartRace(Harness.Server);
+			// the betting time runs out on the server's clock, which runs the race: finish order, the horses' gaps,
+			// the payout, player state 3, the betting clock
 			RacingMgr mgr = null;
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseRacing"
-				&& (mgr = UnityEngine.Object.FindObjectOfType<RacingMgr>()) != null && mgr._horses.Count == 6, 3000), "race running, now " + Harness.Scene);
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!(Harness.Scene == "_InGameHorseRacing" && (mgr = UnityEngine.Object.FindObjectOfType<RacingMgr>()) != null && mgr._horses.Count == 6)
+				&& clock.Elapsed.TotalSeconds < GameServer.HorseRacing.BET_TIME + 10)
+			{
+				EngineHost.RunFrames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(mgr != null && mgr._horses.Count == 6, "race running, now " + Harness.Scene);
+			GameServer.HorseRacing.Race race = GameServer.GameHandlers.State<GameServer.HorseRacing.Race>(Harness.Server.LoggedIn().OrderBy(s => s.NetId).Last());
+			int[] order = race.Order;
+			long payout = race.Payout;
 			Assert.Equal(order, mgr.ranking);
 			Assert.Equal(10 * GameServer.HorseRacing.RACING_PACKETS, Game.Core.Data.DataContainerManager.Instance.GetDataContainer<Game.Racing.RacingData>().GetDiffZDataSize());
 

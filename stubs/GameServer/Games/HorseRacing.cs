@@ -8,10 +8,10 @@ namespace GameServer
 	/// <summary>
 	/// Horse racing bets: the client's "ready" client action (CliProtocol.BC_HORSEACE_READY) is
 	/// answered by START_HORSE_RACING (betting open), the race's six horses and their odds (seeded
-	/// random); a bet slip (GambleBase.SendBetData, raw command 74) is accepted and sent back as
-	/// BET_DATA (cs_main.OnBetData). The race (StartRace, on a test's call as the server's clock would):
-	/// the finish order and race type (GAMBLE_JP_AND_RANK), the rows of the horses' gaps (SET_RACING_DATA,
-	/// SET_RACING_FINAL_DATA), the slip's payout for that order (WIN_MONEY), then player state 3 (the race
+	/// random) and the betting clock starts; a bet slip (GambleBase.SendBetData, raw command 74) is
+	/// accepted, its stakes taken from the coins, and sent back as BET_DATA (cs_main.OnBetData). When the
+	/// betting time (BET_TIME seconds) is over, the race: the finish order and race type (GAMBLE_JP_AND_RANK), the rows of the horses' gaps (SET_RACING_DATA,
+	/// SET_RACING_FINAL_DATA), the slip's payout for that order (WIN_MONEY, paid), then player state 3 (the race
 	/// runs) and the betting clock run out (NOW_GAMBLE_LAST_TIME), whose tick finds the state and loads the
 	/// race. The settle screen's end (client action 60) is answered by IS_OPEN_HORSE_BET with the table type,
 	/// which takes the player back to betting.
@@ -44,17 +44,23 @@ namespace GameServer
 		/// <summary>Player state of a running race (cs_ngui_horseracing_bet: 3 loads the race scene).</summary>
 		public const int RACING = 3;
 		/// <summary>The betting time in seconds (NOW_GAMBLE_LAST_TIME: u8 passed, u8 all), all passed when the race starts.</summary>
-		public const int BET_TIME = 30;
+		public const int BET_TIME = 15;
 		/// <summary>The stake of one bet (GambleDefine.STAKE_VALUE_5000, the client's stake unless told another).</summary>
 		public const int STAKE = 5000;
 		/// <summary>SET_RACING_DATA packets (ten rows of six gaps each) and the gaps' range (as cs_horsebet_main's test data).</summary>
 		public const int RACING_PACKETS = 2, GAP_MIN = 10, GAP_MAX = 45;
 
-		/// <summary>A connection's race: the odds it was offered, the slip's bets (number → count).</summary>
+		/// <summary>
+		/// A connection's race: the odds it was offered, the slip's bets (number → count), the betting
+		/// clock, and once run the finish order and the payout.
+		/// </summary>
 		public sealed class Race
 		{
 			public int[] Odds = new int[ODDS];
 			public readonly Dictionary<int, int> Bets = new Dictionary<int, int>();
+			public System.Threading.Timer Clock;
+			public int[] Order;
+			public long Payout;
 		}
 
 		/// <summary>START_HORSE_RACING ready 1: betting is open (0 sends the player back to the lobby).</summary>
@@ -75,14 +81,13 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Runs the race of every player logged in: a seeded random finish order; the payout is the slip's
-		/// stakes on the winner and on the first two (a pair "ab" is horses a and b) at their odds. Returns the
-		/// last player's order and payout.
+		/// The race at the end of the session's betting time: a seeded random finish order; the payout is
+		/// the slip's stakes on the winner and on the first two (a pair "ab" is horses a and b) at their odds.
 		/// </summary>
-		public static (int[] order, long payout) StartRace(Server server)
+		private static void RunRace(Session s)
 		{
-			(int[], long) last = (null, 0);
-			foreach (Session s in server.LoggedIn())
+			if (!s.LoggedIn)
+				return;
 			{
 				Race race = GameHandlers.State<Race>(s);
 				int[] order = GameHandlers.Shuffled(s, HORSES).Select(i => i + 1).ToArray();
@@ -112,11 +117,15 @@ namespace GameServer
 					}
 				s.Send(new Reply(PRT_WILL_WIN_MONEY).Bytes(BitConverter.GetBytes(payout)).Bytes(BitConverter.GetBytes(0L))
 					.Bytes(BitConverter.GetBytes(0L)).Int(0));
+				Coins.Pay(s, payout);
+				lock (race)
+				{
+					race.Order = order;
+					race.Payout = payout;
+				}
 				s.SendRequire(REQ_PLAYER_STATE, RACING, 0);
 				s.Send(new Reply(PRT_NOW_GAMBLE_LAST_TIME).Byte(BET_TIME).Byte(BET_TIME));
-				last = (order, payout);
 			}
-			return last;
 		}
 
 		/// <summary>The odds slot (cs_main.OnGambleOdds' order: singles 1..6, pairs 1|2..5|6) of a winning bet, else -1.</summary>
@@ -145,6 +154,10 @@ namespace GameServer
 			Reply odds = new Reply(PRT_PLAYER_GAMBLE_ODDS);
 			lock (race)
 			{
+				race.Clock?.Dispose();
+				race.Clock = new System.Threading.Timer(_ => RunRace(s), null, BET_TIME * 1000, System.Threading.Timeout.Infinite);
+				race.Order = null;
+				race.Payout = 0;
 				race.Bets.Clear();
 				for (int i = 0; i < ODDS; i++)
 					odds.Short(race.Odds[i] = GameHandlers.Next(s, ODDS_MIN, ODDS_MAX + 1));
@@ -172,6 +185,7 @@ namespace GameServer
 			lock (race)
 				for (int i = 0; i < n; i++)
 					race.Bets[nums[i]] = (race.Bets.TryGetValue(nums[i], out int had) ? had : 0) + counts[i];
+			Coins.Pay(s, -(double)STAKE * counts.Sum());
 			Reply m = new Reply(PRT_WHR_CALL_BACK_BET_DATA).Byte(total).Byte(n);
 			foreach (int num in nums)
 				m.Byte(num);
