@@ -339,12 +339,11 @@ namespace Game.Tests
 		/// <summary>The stake a quick bet takes, and the 1,000,000 the bet screen keeps back (checkMoneyIsCanBuy).</summary>
 		public const double MONEY = 2000000;
 
-		/// <summary>Logged in with MONEY coins (the stand-in's start money, put back after the login), in the horse bet scene.</summary>
+		/// <summary>Logged in (settings.json's start money is over MONEY), in the horse bet scene.</summary>
 		public HorseBetFixture()
 		{
-			Harness.Server.StartMoney = MONEY;
-			try { Harness.StartToLobby(); }
-			finally { Harness.Server.StartMoney = GameServer.LoginHandlers.START_MONEY; }
+			Harness.StartToLobby();
+			Assert.True(cs_player_self_data.getInstance.full_show_info.money >= MONEY);
 			// the lobby's horse racing button (cs_ngui_select_table): the bet scene by its loader
 			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.HORSE_RACE;
 			cs_main.getInstance.getPM.next_scene = "_InGameHorseBet";
@@ -411,11 +410,20 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => total.text == GMethod.conversionCashPoint(i * stake), 3000), "bet " + i);
 			}
 
-			// the server runs the race: finish order, the horses' gaps, the payout, player state 3, the betting clock
-			var (order, payout) = GameServer.HorseRacing.StartRace(Harness.Server);
+			// the betting time runs out on the server's clock, which runs the race: finish order, the horses' gaps,
+			// the payout, player state 3, the betting clock
 			RacingMgr mgr = null;
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseRacing"
-				&& (mgr = UnityEngine.Object.FindObjectOfType<RacingMgr>()) != null && mgr._horses.Count == 6, 3000), "race running, now " + Harness.Scene);
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!(Harness.Scene == "_InGameHorseRacing" && (mgr = UnityEngine.Object.FindObjectOfType<RacingMgr>()) != null && mgr._horses.Count == 6)
+				&& clock.Elapsed.TotalSeconds < GameServer.HorseRacing.BET_TIME + 10)
+			{
+				EngineHost.RunFrames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(mgr != null && mgr._horses.Count == 6, "race running, now " + Harness.Scene);
+			GameServer.HorseRacing.Race race = GameServer.GameHandlers.State<GameServer.HorseRacing.Race>(Harness.Server.LoggedIn().OrderBy(s => s.NetId).Last());
+			int[] order = race.Order;
+			long payout = race.Payout;
 			Assert.Equal(order, mgr.ranking);
 			Assert.Equal(10 * GameServer.HorseRacing.RACING_PACKETS, Game.Core.Data.DataContainerManager.Instance.GetDataContainer<Game.Racing.RacingData>().GetDiffZDataSize());
 
@@ -447,9 +455,11 @@ namespace Game.Tests
 		[Fact]
 		public void GmConsoleSendsStringCommandAndPrintsTheAnswer()
 		{
-			// a GM in the lobby: the server opens the GM controller (cs_ngui_gm_publish)
-			Harness.StartToLobby();
-			GameServer.Gm.OpenController(Harness.Server);
+			// a GM in the lobby (settings.json names gm001 a GM; the user logs in as it): the server opens the GM
+			// controller (cs_ngui_gm_publish)
+			Harness.UseAccount("gm001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
 			GameObject console = null;
 			Assert.True(Harness.Until(() => (console = GameObject.Find("panel_publish_log_menu(Clone)")) != null
 				&& console.transform.Find("GM_cmd").gameObject.activeSelf, 3000), "GM console open");
