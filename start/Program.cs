@@ -75,8 +75,9 @@ namespace Start
 			{ "_InGameHorseRacing", new[] { "ScriptCtrlMain", "CameraMove", "rider_04", "rider_07", "HorseTrigger_1", "HorseTrigger_2", "HorseTrigger_3", "HorseTrigger_4", "HorseTrigger_5", "HorseTrigger_6", "HorseTrigger_7", "DistanceMain/Distance_1", "DistanceMain/Distance_2", "DistanceMain/Distance_3", "DistanceMain/Distance_4", "DistanceMain/Distance_5", "DistanceMain/Distance_6" } },
 		};
 
-		// the big-win popup's coin counter in each machine's bundle (PREFABS)
-		const string BIG_WIN = "/panelMessageBigWin:label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
+		// the win popups' coin counters (PREFABS): it counts on from its label's text
+		const string COIN = ":label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
+		const string BIG_WIN = "/panelMessageBigWin" + COIN, MEGA_WIN = "/panelMessageMegaWin" + COIN, JACKPOT = "/panelMessageJackPot" + COIN;
 
 		/// <summary>
 		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when a
@@ -102,12 +103,17 @@ namespace Start
 			"_prefab/ngui/share/panel_top_bar:label_jp_num UILabel text=0 cs_scroll_value _targetLable=label_jp_num",
 			"_prefab/ngui/share/panel_top_bar:jp_lottery active=False",
 			"_prefab/ngui/share/panel_top_bar:jp_text_lottery active=False",
-			// the big-win popup's coin counter, in the message prefab and in each machine's bundle
-			"_prefab/ngui/message/panel_message_big_win:label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin",
-			"plate1" + BIG_WIN, "plate2" + BIG_WIN, "plate7" + BIG_WIN, "plate25" + BIG_WIN, "plate33" + BIG_WIN, "plate58" + BIG_WIN,
-			"plate64" + BIG_WIN, "plate71" + BIG_WIN, "plate73" + BIG_WIN, "plate79" + BIG_WIN, "plate82" + BIG_WIN, "plate83" + BIG_WIN,
-			"plate84" + BIG_WIN, "plate85" + BIG_WIN, "plate86" + BIG_WIN, "plate87" + BIG_WIN, "plate88" + BIG_WIN, "plate89" + BIG_WIN,
-			"plate90" + BIG_WIN, "platefivepoker" + BIG_WIN,
+			// the win popups' coin counters, in the message prefabs and in each machine's bundle
+			"_prefab/ngui/message/panel_message_big_win" + COIN, "_prefab/ngui/message/panel_message_mega_win" + COIN, "_prefab/ngui/message/panel_message_jackpot" + COIN,
+			"plate1" + BIG_WIN, "plate2" + BIG_WIN, "plate7" + BIG_WIN, "plate25" + BIG_WIN, "plate33" + BIG_WIN, "plate58" + BIG_WIN, "plate64" + BIG_WIN,
+			"plate71" + BIG_WIN, "plate73" + BIG_WIN, "plate79" + BIG_WIN, "plate82" + BIG_WIN, "plate83" + BIG_WIN, "plate84" + BIG_WIN, "plate85" + BIG_WIN,
+			"plate86" + BIG_WIN, "plate87" + BIG_WIN, "plate88" + BIG_WIN, "plate89" + BIG_WIN, "plate90" + BIG_WIN, "platefivepoker" + BIG_WIN,
+			"plate1" + MEGA_WIN, "plate2" + MEGA_WIN, "plate7" + MEGA_WIN, "plate25" + MEGA_WIN, "plate33" + MEGA_WIN, "plate58" + MEGA_WIN, "plate64" + MEGA_WIN,
+			"plate71" + MEGA_WIN, "plate73" + MEGA_WIN, "plate79" + MEGA_WIN, "plate82" + MEGA_WIN, "plate83" + MEGA_WIN, "plate84" + MEGA_WIN, "plate85" + MEGA_WIN,
+			"plate86" + MEGA_WIN, "plate87" + MEGA_WIN, "plate88" + MEGA_WIN, "plate89" + MEGA_WIN, "plate90" + MEGA_WIN, "platefivepoker" + MEGA_WIN,
+			"plate1" + JACKPOT, "plate2" + JACKPOT, "plate7" + JACKPOT, "plate25" + JACKPOT, "plate33" + JACKPOT, "plate58" + JACKPOT, "plate64" + JACKPOT,
+			"plate71" + JACKPOT, "plate73" + JACKPOT, "plate79" + JACKPOT, "plate82" + JACKPOT, "plate83" + JACKPOT, "plate84" + JACKPOT, "plate85" + JACKPOT,
+			"plate86" + JACKPOT, "plate87" + JACKPOT, "plate88" + JACKPOT, "plate89" + JACKPOT, "plate90" + JACKPOT, "platefivepoker" + JACKPOT,
 			// windows that play their show/hide animation themselves (GMethod.showMsg/hideMsg), not on start
 			"_prefab/ngui/share/panel_InAppPurchase FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/panel_activity FenmeRel_HOTweenAnimation startRun=False",
