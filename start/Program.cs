@@ -108,7 +108,7 @@ namespace Start
 			"_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_3 TweenScale", "_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_4 TweenScale",
 			"_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_5 TweenScale", "_prefab/ngui/inGameHorseRacing/panel_bet:Group_ticket_panel/group_ticket/sprite_number_6 TweenScale",
 			// the racecourse: the race's manager with its track, horses, lead markers and camera; the track's two baits
-			// ahead, the six riders and their markers side by side, the markers' root at the first bait
+			// ahead, the six riders and their markers side by side, the markers heading for the first bait
 			"platehorseracing/scene_c01 RacingMgr _roadMain=road _horseMain=horses _rabbitCtrl=rabbit _camEvent=camera",
 			"platehorseracing/scene_c01:road/bait_0 localPosition=0,0,10 Bait", "platehorseracing/scene_c01:road/bait_1 localPosition=0,0,20",
 			"platehorseracing/scene_c01:rabbit RabbitCtrl racingMgr=. curBaitForRabbit=road/bait_0",
