@@ -161,6 +161,7 @@ namespace Game.Tests
 				Assert.Equal(stake, cs_player_self_data.getInstance.full_show_info.main_exp);
 				cs_ngui_base popup = messages.GetNguiMessageObj();
 				Assert.Equal(cs_xml_data.getInstance.getLevelData(level).getReward.ToString(), RewardsTests.Text(popup, "tween/anchor/label_coin_num"));
+				Assert.Matches("\\b" + level + "\\b", RewardsTests.Text(popup, "tween/anchor/label_level"));   // the new level, in the start's text
 
 				// a guest has no Facebook to share to: the share button just closes the popup
 				EngineHost.RunFrames(1);
