@@ -88,29 +88,30 @@ namespace Start
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_fortune cs_slot_manager_fortune _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_line_25 +line_#25",
+			"plate84/freeSpinGame cs_ScatterGameFortune",
 			// the lucky box window's show/hide animation is played by the window (showMsg/hideMsg), not on start
 			"_prefab/ngui/activity/luckyBox/panel_activity_luckybox FenmeRel_HOTweenAnimation startRun=False",
-			// slot games
 			// the info frame's and buttons' parts are all the prefab has of them: the custom buttons and texts are looked for until one is missing
 			"plate1/bonusGame cs_BonusGame7Bar +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text ! !NGUI_Info",
-			// the free-spin pick game's three picks (spins and multiplier), each button touched through its cs_TouchBox
+			// slot games
+			// slot 1's bonus board is touched through its touch box
+			"plate1/bonusGame:Middle/TouchBox cs_TouchBox",
+			// slot 84's free-spin pick game: its three picks (spins and multiplier), each button touched through its touch box
 			"plate84/freeSpinGame cs_ScatterGameFortune ScatterGameResultData=spinTimes:3,multiplier:1;spinTimes:2,multiplier:3;spinTimes:4,multiplier:2",
 			"plate84/freeSpinGame:Middle/ButtonMain/Button0/ClickButton0 cs_TouchBox",
 			"plate84/freeSpinGame:Middle/ButtonMain/Button1/ClickButton1 cs_TouchBox",
 			"plate84/freeSpinGame:Middle/ButtonMain/Button2/ClickButton2 cs_TouchBox",
-			// slot 1's bonus board is touched through its touch box
-			"plate1/bonusGame:Middle/TouchBox cs_TouchBox",
 			// the Medusa and Italian Cuisine machines' own reel managers
 			"_prefab/sm2/inGame/panel_slot_kind_medusa cs_slot_manager_medusa _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_italian cs_slot_manager_italiancuisine _width=5 _height=7",
-			// a nine-square plate turns one level under the plate prefab's root, whose parent is its manager
+			// a nine-square cell turns one level under the plate prefab's root, so its manager is its plate's parent
 			"plate33/plate:plate cs_nineSquare_plate",
 			"plate85/plate:plate cs_nineSquare_plate",
-			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
-			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
-			// Little Mary: the win counter starts at 0; the gamble button is a UIButton, which the menu disables rather than hides
+			// Little Mary: the win counter counts on from its label's text; the gamble button is a UIButton, which the menu disables rather than hides
 			"_prefab/ngui/inGameMario/panel_mario_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
 			"_prefab/ngui/inGameMario/panel_mario_menu:menu_button_1/button_gamble UIButton",
+			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
+			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
 		};
 
 		public static void Register()
@@ -195,6 +196,8 @@ namespace Start
 				{
 					string name = part.Substring(0, eq), text = part.Substring(eq + 1);
 					object on = c != null ? c : name == "active" ? (object)target : target.transform;
+					if (SetItems(on, name, text))
+						continue;
 					if (name == "active")
 					{
 						target.SetActive(bool.Parse(text));
@@ -213,20 +216,6 @@ namespace Start
 						value = Value(type, text == "." ? root : root.transform.Find(text).gameObject);
 					else if (type.IsEnum)
 						value = Enum.Parse(type, text);
-					else if (type.IsArray)
-					{
-						// plain serializable items, "a:1,b:2;a:3,b:4"
-						string[] items = text.Split(';');
-						Array a = Array.CreateInstance(type.GetElementType(), items.Length);
-						for (int i = 0; i < items.Length; i++)
-						{
-							object item = Activator.CreateInstance(type.GetElementType());
-							foreach (string[] fv in items[i].Split(',').Select(v => v.Split(':')))
-								item.GetType().GetField(fv[0]).SetValue(item, Convert.ChangeType(fv[1], item.GetType().GetField(fv[0]).FieldType, System.Globalization.CultureInfo.InvariantCulture));
-							a.SetValue(item, i);
-						}
-						value = a;
-					}
 					else
 						value = Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 					if (f != null) f.SetValue(on, value); else p.SetValue(on, value);
@@ -245,6 +234,25 @@ namespace Start
 			Array a = Array.CreateInstance(type, gos.Length);
 			for (int i = 0; i < gos.Length; i++) a.SetValue(Value(type, gos[i]), i);
 			return a;
+		}
+
+		// An array field of plain serializable items set from "a:1,b:2;a:3,b:4"; whether the field is one.
+		static bool SetItems(object on, string name, string text)
+		{
+			System.Reflection.FieldInfo f = on.GetType().GetField(name);
+			if (f == null || !f.FieldType.IsArray || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType()))
+				return false;
+			string[] items = text.Split(';');
+			Array a = Array.CreateInstance(f.FieldType.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++)
+			{
+				object item = Activator.CreateInstance(f.FieldType.GetElementType());
+				foreach (string[] fv in items[i].Split(',').Select(v => v.Split(':')))
+					item.GetType().GetField(fv[0]).SetValue(item, Convert.ChangeType(fv[1], item.GetType().GetField(fv[0]).FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				a.SetValue(item, i);
+			}
+			f.SetValue(on, a);
+			return true;
 		}
 
 		static void UiRoot(string root, string camera, string anchor)

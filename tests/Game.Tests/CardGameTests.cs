@@ -45,6 +45,8 @@ namespace Game.Tests
 		/// <summary>Back at the bet step: a hand left at its result is taken (the start button ends it).</summary>
 		static void ToBetStep()
 		{
+			// a hand just dealt comes to its result first
+			Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.BETORSTART || Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 			for (int i = 0; i < 3 && Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN; i++)
 			{
 				EngineHost.RunFrames(300);
