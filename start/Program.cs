@@ -95,11 +95,34 @@ namespace Start
 			"_prefab/sm2/inGame/panel_slot_kind_0 cs_slot_manager _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_fortune cs_slot_manager_fortune _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_line_25 +line_#25",
+			"plate84/freeSpinGame cs_ScatterGameFortune",
 			// the lucky box window's show/hide animation is played by the window (showMsg/hideMsg), not on start
 			"_prefab/ngui/activity/luckyBox/panel_activity_luckybox FenmeRel_HOTweenAnimation startRun=False",
-			// slot games
 			// the info frame's and buttons' parts are all the prefab has of them: the custom buttons and texts are looked for until one is missing
 			"plate1/bonusGame cs_BonusGame7Bar +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text ! !NGUI_Info",
+			// slot games
+			// slot 1's bonus board is touched through its touch box
+			"plate1/bonusGame:Middle/TouchBox cs_TouchBox",
+			// slot 84's free-spin pick game: its three picks (spins and multiplier), each button touched through its touch box
+			"plate84/freeSpinGame cs_ScatterGameFortune ScatterGameResultData=spinTimes:3,multiplier:1;spinTimes:2,multiplier:3;spinTimes:4,multiplier:2",
+			"plate84/freeSpinGame:Middle/ButtonMain/Button0/ClickButton0 cs_TouchBox",
+			"plate84/freeSpinGame:Middle/ButtonMain/Button1/ClickButton1 cs_TouchBox",
+			"plate84/freeSpinGame:Middle/ButtonMain/Button2/ClickButton2 cs_TouchBox",
+			// the Medusa and Italian Cuisine machines' own reel managers
+			"_prefab/sm2/inGame/panel_slot_kind_medusa cs_slot_manager_medusa _width=5 _height=4",
+			"_prefab/sm2/inGame/panel_slot_kind_italian cs_slot_manager_italiancuisine _width=5 _height=7",
+			// a nine-square cell turns one level under the plate prefab's root, so its manager is its plate's parent
+			"plate33/plate:plate cs_nineSquare_plate",
+			"plate85/plate:plate cs_nineSquare_plate",
+			// Little Mary: the win counter counts on from its label's text; the gamble button is a UIButton, which the menu disables rather than hides
+			"_prefab/ngui/inGameMario/panel_mario_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
+			"_prefab/ngui/inGameMario/panel_mario_menu:menu_button_1/button_gamble UIButton",
+			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
+			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
+			// the diamond classic, Match3 and DiamondStardust machines' own reel managers
+			"_prefab/sm2/inGame/panel_slot_kind_3 cs_classic_manager_diamond _width=3 _height=3",
+			"_prefab/sm2/inGame/panel_slot_kind_2 cs_slot_manager_match3 _width=5 _height=4",
+			"_prefab/sm2/inGame/panel_slot_kind_diamondstardust cs_slot_manager_diamondstardust _width=4 _height=5",
 			// lobby, top bar and windows
 			// the top bar's counters count on from their label's text; the lottery's jackpot sign shows only in the lottery
 			"_prefab/ngui/share/panel_top_bar:label_gold_num UILabel text=0 cs_scroll_value _targetLable=label_gold_num",
@@ -133,24 +156,6 @@ namespace Start
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
 			// the club's applicant list lays out its rows in its clip region, one under another
 			"_prefab/ngui/club/panel_club:panel_club_requests/obj_content/obj_scroll_view UIPanel clipping=SoftClip UjScrollView movement=Vertical",
-			// the free-spin pick game's three picks (spins and multiplier), each button touched through its cs_TouchBox
-			"plate84/freeSpinGame cs_ScatterGameFortune ScatterGameResultData=spinTimes:3,multiplier:1;spinTimes:2,multiplier:3;spinTimes:4,multiplier:2",
-			"plate84/freeSpinGame:Middle/ButtonMain/Button0/ClickButton0 cs_TouchBox",
-			"plate84/freeSpinGame:Middle/ButtonMain/Button1/ClickButton1 cs_TouchBox",
-			"plate84/freeSpinGame:Middle/ButtonMain/Button2/ClickButton2 cs_TouchBox",
-			// slot 1's bonus board is touched through its touch box
-			"plate1/bonusGame:Middle/TouchBox cs_TouchBox",
-			// the Medusa and Italian Cuisine machines' own reel managers
-			"_prefab/sm2/inGame/panel_slot_kind_medusa cs_slot_manager_medusa _width=5 _height=4",
-			"_prefab/sm2/inGame/panel_slot_kind_italian cs_slot_manager_italiancuisine _width=5 _height=7",
-			// a nine-square plate turns one level under the plate prefab's root, whose parent is its manager
-			"plate33/plate:plate cs_nineSquare_plate",
-			"plate85/plate:plate cs_nineSquare_plate",
-			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
-			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
-			// Little Mary: the win counter starts at 0; the gamble button is a UIButton, which the menu disables rather than hides
-			"_prefab/ngui/inGameMario/panel_mario_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
-			"_prefab/ngui/inGameMario/panel_mario_menu:menu_button_1/button_gamble UIButton",
 			// scratch, bingo and horse racing
 			// a scratch card's image and its material (which draws it through the fog-of-war mask), in both bet layouts
 			"_prefab/ngui/inGameScratch/panel_scratch_ingame:type_normal/scratch_anchor/scratch/main/card_Texture UITexture mainTexture=Texture2D material=Material",
@@ -182,6 +187,8 @@ namespace Start
 
 		public static void Register()
 		{
+			// NGUI's localization file, of which the game's own code asks the level-up popup's line
+			Localization.Set("English", new Dictionary<string, string> { { "263", "Level {0}" } });
 			EngineHost.RegisterScene(FIRST_SCENE, () => Build(FIRST_SCENE, SPLASH));
 			foreach (var (scene, main) in SCENES)
 				EngineHost.RegisterScene(scene, () => Build(scene, main));

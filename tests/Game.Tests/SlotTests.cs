@@ -281,7 +281,7 @@ namespace Game.Tests
 	public class SlotKindTests
 	{
 		// Job: Special slot variants (Match3, PaylineMag, DiamondStardust/Match4, Fortune, Medusa, Poseidon, ItalianCuisine, VIP slots)
-		[Theory(Skip = "the server stand-in draws 15 symbols; Medusa's and Italian Cuisine's boards have 20")]
+		[Theory]
 		[InlineData(79, typeof(cs_slot_manager_medusa))]
 		[InlineData(71, typeof(cs_slot_manager_italiancuisine))]
 		public void MedusaAndItalianCuisineSpinOnTheirOwnReels(int bet, System.Type manager)

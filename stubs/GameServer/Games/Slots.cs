@@ -143,7 +143,12 @@ namespace GameServer
 
 		private static bool IsNineSquare(int game) { return game == NINE_SQUARE || game == SHERLOCK; }
 
-		private static int SymbolCount(int game) { return game == CLASSIC || IsNineSquare(game) ? 9 : game == DIAMOND_STARDUST ? 16 : 15; }
+		// Medusa (79) and Italian Cuisine (71) deal 20 start symbols
+		private static int SymbolCount(Session s, int game)
+		{
+			int bet = s.PlayAreaId & 0xFF;
+			return game == CLASSIC || IsNineSquare(game) ? 9 : game == DIAMOND_STARDUST ? 16 : bet == 71 || bet == 79 ? 20 : 15;
+		}
 
 		private static int SymbolKinds(int game) { return game == CLASSIC || IsNineSquare(game) ? 7 : 10; }
 
@@ -248,7 +253,7 @@ namespace GameServer
 		/// <summary>u8 count, the symbols; a winning board shows one symbol on line 1 (plates 0, 3, 6).</summary>
 		private static int[] AddSymbols(Session s, Reply m, int game, bool lineWon = false)
 		{
-			int n = SymbolCount(game);
+			int n = SymbolCount(s, game);
 			int[] board = new int[n];
 			for (int i = 0; i < n; i++)
 				board[i] = GameHandlers.Next(s, 1, SymbolKinds(game) + 1);
