@@ -163,7 +163,9 @@ namespace Game.Tests
 			Harness.Click(button);
 			Assert.True(Harness.Until(() => !button.GetComponent<UIButton>().isEnabled), "bonus taken");
 			Assert.Equal(new[] { (0, 0) }, Actions(83, mark));
-			Assert.Matches(@"^(04:00:00|03:59:\d\d)$", button.transform.Find("Label_time").GetComponent<UILabel>().text);
+			// the time left comes in the server's second reply
+			UILabel time = button.transform.Find("Label_time").GetComponent<UILabel>();
+			Assert.True(Harness.Until(() => System.Text.RegularExpressions.Regex.IsMatch(time.text, @"^(04:00:00|03:59:\d\d)$"), 300), "time left: " + time.text);
 		}
 
 		// Job: Daily quests
@@ -193,8 +195,8 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => window.visible), "daily rank window");
 			GameServer.Request ask = new GameServer.Request(Assert.Single(Harness.Sent(CMD_DAILY_BOARD_GET_INFO, mark)).Payload);
 			Assert.Equal(new[] { 1, 0, 1, 50 }, new[] { ask.ReadByte(), ask.ReadByte(), ask.ReadShort(), ask.ReadShort() });
+			Assert.True(Harness.Until(() => Text(window, "content/prize/label_prize") == "1-10  100,000\n", 300), "prize list");
 			Assert.Equal("1", Text(window, "content/self/label_rank"));
-			Assert.Equal("1-10  100,000\n", Text(window, "content/prize/label_prize"));
 			Assert.True(Harness.Until(() => Ui(window, "content/Scroll_panel/anchor").transform.childCount == 1), "board row");
 			Transform row = Ui(window, "content/Scroll_panel/anchor").transform.GetChild(0);
 			Assert.Equal("guest001", row.Find("label_name").GetComponent<UILabel>().text);
