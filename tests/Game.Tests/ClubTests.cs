@@ -45,11 +45,13 @@ namespace Game.Tests
 		static void Click(string path) { Harness.Click(Obj(path)); EngineHost.RunFrames(2); }
 
 		/// <summary>
-		/// A click on a button of a row the screen made from a prefab.
+		/// A click on a button of a row the screen made from a prefab, once a frame has shown it (a part of an
+		/// unshipped prefab is made when first looked for, and gets its panel's forwarder in that frame).
 		/// </summary>
 		static void ClickRow(Transform t)
 		{
 			Assert.True(t != null, "row button");
+			EngineHost.RunFrames(1);
 			Harness.Click(t.gameObject);
 			EngineHost.RunFrames(2);
 		}
@@ -192,6 +194,24 @@ namespace Game.Tests
 			Assert.True(money > 0);
 			Assert.Equal(money, cs_main.getInstance.getCC.myClub.property_money);
 			Assert.StartsWith(GMethod.conversionCash(money), Label("panel_club_info_main/obj_info/obj_table/obj_money/label_money_num"));
+		}
+
+		// Job: Manage: roles, donate, level up, join rules, notice
+		[Fact]
+		public void JoinRuleChangesByItsToggle()
+		{
+			Club mine = null;
+			Start(d => mine = MyClub(d, "RuleClub"));     // joined at once
+			OpenClub();
+			Click("panel_club_info_main/obj_info/button_config");
+			int mark = Harness.Mark();
+			Click("panel_club_config/obj_options/checkbox_review");
+			Click("panel_club_config/button_ok");
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_CLUB_APPLY_SETTING, mark).Length > 0), "rule sent");
+			EngineHost.RunFrames(10);
+
+			Assert.Equal(ClubReplies.APPLY_MANUAL, Assert.Single(Harness.Sent(ClubReplies.CMD_CLUB_APPLY_SETTING, mark)).ReadByte());
+			lock (World) Assert.Equal(ClubReplies.APPLY_MANUAL, mine.Apply);
 		}
 
 		// Job: Club ranking & rank reward

@@ -45,11 +45,13 @@ namespace Game.Tests
 		public static void Click(GameObject go) { Harness.Click(go); EngineHost.RunFrames(2); }
 
 		/// <summary>
-		/// A click on a button of a row a screen made from a prefab.
+		/// A click on a button of a row a screen made from a prefab, once a frame has shown it (a part of an
+		/// unshipped prefab is made when first looked for, and gets its panel's forwarder in that frame).
 		/// </summary>
 		public static void ClickRow(Transform t)
 		{
 			Assert.True(t != null, "row button");
+			EngineHost.RunFrames(1);
 			Harness.Click(t.gameObject);
 			EngineHost.RunFrames(2);
 		}
