@@ -273,8 +273,14 @@ namespace UnityEngine
 		// OnTriggerEnter to the scripts of both objects, once until they part.
 		internal static void Step()
 		{
-			s_all.RemoveAll(c => c.m_destroyed || c.m_gameObject == null || c.m_gameObject.m_destroyed);
-			List<Collider> live = s_all.FindAll(c => c.enabled && !c.m_gameObject.m_asset && c.m_gameObject.activeInHierarchy);
+			s_all.RemoveAll(c => c.m_destroyed || c.m_gameObject == null || c.m_gameObject.m_destroyed || c.m_gameObject.m_asset);
+			List<Collider> live = s_all.FindAll(c => c.enabled && c.m_gameObject.activeInHierarchy);
+			if (!live.Exists(c => c.isTrigger))
+			{
+				foreach (Collider c in live) c.m_last = null;
+				s_touching.Clear();
+				return;
+			}
 			Dictionary<Collider, Bounds> swept = new Dictionary<Collider, Bounds>();
 			foreach (Collider c in live)
 			{
