@@ -1287,7 +1287,8 @@ public class cs_load_main : cs_proc_base {
 
             // 只有老虎機 / 其他遊戲不載入xml所設定的動畫, 遊戲本身已有動畫
             if (isNeedAnimation) {
-              if (cs_xml_data.getInstance.isVipSlot(id) > 0 || cs_xml_data.getInstance.isChangeShowSlot(id)) {
+              // PaylineMag's machine binds vipAnim whatever its flags (cs_slot_main.loadPatchData).
+              if (cs_xml_data.getInstance.isVipSlot(id) > 0 || cs_xml_data.getInstance.isChangeShowSlot(id) || cs_player_self_data.getInstance.table_Info.game_id == DefGameID.GAME_ID_PAYLINE_MAG) {
                 vipAnim = (GameObject)asset.LoadAsset("vipAnim");
                 //loading ui first
                 yield return vipAnim;
