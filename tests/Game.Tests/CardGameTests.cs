@@ -47,7 +47,9 @@ namespace Game.Tests
 		{
 			for (int i = 0; i < 3 && Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN; i++)
 			{
-				EngineHost.RunFrames(300);
+				// a hand without a win ends by itself
+				if (Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300))
+					break;
 				Harness.Click("Button_Start");
 				Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 			}
