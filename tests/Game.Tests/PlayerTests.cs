@@ -112,6 +112,9 @@ namespace Game.Tests
 			Transform button = list.GetComponentsInChildren<UILabel>().First(l => l.text == "Achievement 1").transform.parent;
 			Assert.True(cs_player_self_data.getInstance.achievement_info.isFinishAchievement(1));
 			Assert.Equal(Color.white, button.Find("icon").GetComponent<UISprite>().color);
+			// the second kind's button (main type 7, cs_achievement_def.ACHI_UI_DISPLAY_ORDER) shows that kind's achievements
+			Harness.Click(RewardsTests.Ui(Info, "object_achievements/scroll_view_kind_btn/UIGrid").transform.GetChild(1).gameObject);
+			Assert.True(Harness.Until(() => list.GetComponentsInChildren<UILabel>().Any(l => l.text == "Achievement 3")), "second kind shown");
 		}
 
 		// Job: Achievements & share
