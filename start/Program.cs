@@ -119,10 +119,12 @@ namespace Start
 			"_prefab/ngui/inGameMario/panel_mario_menu:menu_button_1/button_gamble UIButton",
 			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
 			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
-			// the diamond classic, Match3 and DiamondStardust machines' own reel managers
+			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
 			"_prefab/sm2/inGame/panel_slot_kind_3 cs_classic_manager_diamond _width=3 _height=3",
 			"_prefab/sm2/inGame/panel_slot_kind_2 cs_slot_manager_match3 _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_diamondstardust cs_slot_manager_diamondstardust _width=4 _height=5",
+			"_prefab/sm2/inGame/panel_slot_kind_paylinemag cs_slot_manager_paylinemag _width=5 _height=4",
+			"_prefab/sm2/inGame/panel_slot_kind_poseidon cs_slot_manager_poseidon _width=5 _height=4",
 			// lobby, top bar and windows
 			// the top bar's counters count on from their label's text; the lottery's jackpot sign shows only in the lottery
 			"_prefab/ngui/share/panel_top_bar:label_gold_num UILabel text=0 cs_scroll_value _targetLable=label_gold_num",
@@ -154,6 +156,10 @@ namespace Start
 			// the club list's and invitation list's row buttons, which the club window looks for when clicked
 			"_prefab/ngui/club/list_club_info +button_join",
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
+			// the club's join rules, one of them on at a time
+			"_prefab/ngui/club/panel_club:panel_club_config/obj_options/checkbox_closed UIToggle group=1",
+			"_prefab/ngui/club/panel_club:panel_club_config/obj_options/checkbox_review UIToggle group=1",
+			"_prefab/ngui/club/panel_club:panel_club_config/obj_options/checkbox_auto UIToggle group=1",
 			// the club's applicant list lays out its rows in its clip region, one under another
 			"_prefab/ngui/club/panel_club:panel_club_requests/obj_content/obj_scroll_view UIPanel clipping=SoftClip UjScrollView movement=Vertical",
 			// scratch, bingo and horse racing

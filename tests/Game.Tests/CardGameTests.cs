@@ -49,9 +49,10 @@ namespace Game.Tests
 			Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.BETORSTART || Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 			for (int i = 0; i < 3 && Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN; i++)
 			{
-				EngineHost.RunFrames(300);
-				if (Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN)     // a hand without a win has ended by itself
-					Harness.Click("Button_Start");
+				// a hand without a win ends by itself
+				if (Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300))
+					break;
+				Harness.Click("Button_Start");
 				Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 			}
 			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.BETORSTART && Main.IsProcessAni), "bet step, now " + Main.m_GameState);

@@ -143,11 +143,11 @@ namespace GameServer
 
 		private static bool IsNineSquare(int game) { return game == NINE_SQUARE || game == SHERLOCK; }
 
-		// Medusa (79) and Italian Cuisine (71) deal 20 start symbols
+		// Medusa (79) and Italian Cuisine (71) deal 20 start symbols, Poseidon (82) 18
 		private static int SymbolCount(Session s, int game)
 		{
 			int bet = s.PlayAreaId & 0xFF;
-			return game == CLASSIC || IsNineSquare(game) ? 9 : game == DIAMOND_STARDUST ? 16 : bet == 71 || bet == 79 ? 20 : 15;
+			return game == CLASSIC || IsNineSquare(game) ? 9 : game == DIAMOND_STARDUST ? 16 : bet == 71 || bet == 79 ? 20 : bet == 82 ? 18 : 15;
 		}
 
 		private static int SymbolKinds(int game) { return game == CLASSIC || IsNineSquare(game) ? 7 : 10; }
