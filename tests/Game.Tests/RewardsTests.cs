@@ -306,6 +306,18 @@ namespace Game.Tests
 			mark = Harness.Mark();
 			Assert.True(Harness.Until(() => Actions((int)enumNetClientAction.LuckyBox, mark).Length > 0), "progress asked");
 			Assert.Equal((0, 0), Actions((int)enumNetClientAction.LuckyBox, mark)[0]);
+
+			// each page (box level 1 to 4) shows its box and its keys' drops (luckybox.xml)
+			EngineHost.RunFrames(1);
+			Transform firstKey = Ui(box, "content/content/anchor").transform.GetChild(0);
+			foreach (int page in new[] { 2, 3, 4, 1 })
+			{
+				Harness.Click(Ui(box, "content/button_boxLV" + page));
+				EngineHost.RunFrames(1);
+				Assert.Equal(Vector3.zero, Ui(box, "content/button_boxLV" + page + "/Background").transform.localPosition);
+				Assert.Equal(GMethod.conversionCashPoint(cs_xml_data.getInstance.getLuckyBox(page).getCount(0)), firstKey.Find("label_info").GetComponent<UILabel>().text);
+			}
+			Assert.Equal("500/1000", Text(box, "content/info/notMaxPage/label_bar_info"));
 		}
 
 		// Job: Money rebound / investment
