@@ -1749,6 +1749,9 @@ public sealed class cs_ngui_player_info : cs_ngui_base
             stopTimer();
             cs_net_sender.getInstance.sendRankActType(0, _nRankType);
             _nRankType = -1;
+            // a rank still loading stops loading with it
+            start_loading_rank_delay = false;
+            cs_main.getInstance.getNguiLoadPage.hideLoadPage();
         }
     }
 

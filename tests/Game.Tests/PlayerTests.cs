@@ -193,6 +193,16 @@ namespace Game.Tests
 			cs_rank_payer_info me = ranks.getDataPersonal(cs_rank_def.kind_personal_this)._info.Single(r => r._nAccID == Me);
 			Assert.Equal(ranks.RankThisWeek, me._nRank);
 			Assert.Subset(new System.Collections.Generic.HashSet<string> { "guest001", "pal001", "pal002", "newpal" }, names().ToHashSet());
+
+			// another tab, and back before it has loaded: the screen and its loading close
+			EngineHost.RunFrames(1);
+			Harness.Click(RewardsTests.Ui(Info, "object_rank/button_last_week"));
+			cs_ngui_load_page loading = cs_main.getInstance.getNguiLoadPage;
+			Assert.True(loading.visible);
+			Harness.Click(RewardsTests.Ui(Info, "button_back"));
+			EngineHost.RunFrames(100);
+			Assert.False(Info.visible);
+			Assert.False(loading.visible);
 		}
 
 		// Job: VIP info / VIP level-up
