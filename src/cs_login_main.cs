@@ -66,6 +66,10 @@ public class cs_login_main : cs_proc_base
 
         if (Input.GetKeyDown(KeyCode.F8))
         {
+            if (_cs_ngui_gm == null) {
+                _cs_ngui_gm = new cs_ngui_gm();
+                _cs_ngui_gm.create("panel_GM_menu", true);
+            }
         }
     }
 
@@ -134,6 +138,7 @@ public class cs_login_main : cs_proc_base
         cs_main.getInstance.getNguiLoadPage.hideLoadPage();
     }
     private cs_ngui_login_menu _cs_ngui_login_menu;
+    private cs_ngui_gm _cs_ngui_gm;
 
     private const int delayTick = 25;
 

@@ -492,6 +492,32 @@ namespace Game.Tests
 			Assert.Equal(new[] { "addmoney 500" }, cmd.Strings());
 			Assert.StartsWith("exec > addmoney 500\n", log.text);
 		}
+
+		// Job: Dev login: pick server/account (GM)
+		[Fact]
+		public void F8OnTheLoginScreenOpensTheGmPanelWhoseDevLoginGoesToTheSettingsServer()
+		{
+			Harness.StartToLogin();
+			int mark = Harness.Mark();
+			Input.PressKey(KeyCode.F8);
+			GameObject gm = null;
+			Assert.True(Harness.Until(() => (gm = GameObject.Find("panel_GM_menu(Clone)")) != null), "GM panel");
+			// once: F8 again makes no second panel
+			Input.PressKey(KeyCode.F8);
+			EngineHost.RunFrames(2);
+			Assert.Single(GameObject.Find("MessageBox_Root").GetComponentsInChildren<Transform>(true).Where(t => t.name == "panel_GM_menu(Clone)"));
+
+			Harness.Click(gm.transform.Find("button_open").gameObject);
+			GameObject login = gm.transform.Find("GM_login/account/button_go").gameObject;
+			Assert.True(login.activeInHierarchy);
+			EngineHost.RunFrames(1);
+			Harness.Click(login);
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+			// the console account of settings.json, on the server of settings.json
+			Assert.Single(Harness.Sent(2, mark));
+			Assert.Equal(Harness.Server.AccountId("guest001"), cs_player_self_data.getInstance.full_show_info.accID);
+			Assert.Null(cs_ngui_gm.GM_GAME_SERVER_IP);
+		}
 	}
 
 	public class ScratchTests
