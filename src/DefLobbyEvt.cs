@@ -10,12 +10,12 @@ public static class DefLobbyEvt
 	public const int CheckOpenGameButton = LobbyTableSubject.NotifyKind_SetTableComingSoon;
 	public const int ACTIVITY_ON = 1024;
 	public const int OPEN_SLOTLOBBY = 1025;
-	public const int BACK_OPEN_SLOTLOBBY = 1026;
+	public const int BACK_OPEN_SLOTLOBBY = LobbyTableSubject.NotifyKind_BackLobby1;	// the top bar's back to the lobby (last_house 0)
 	public const int OPEN_HOUSELOBBY = 1027;
 	public const int TIME_TICK = 1028;
 	public const int OPEN_BINGOLOBBY = 1029;
-	public const int OpenSlotLobby = 1030;
-	public const int OpenCircleSlotsLobby = 1031;
+	public const int OpenSlotLobby = LobbyTableSubject.NotifyKind_Slot;	// the slot room's panel (cs_ngui_select_table_slot) shows on it too
+	public const int OpenCircleSlotsLobby = LobbyTableSubject.NotifyKind_Mario;	// likewise the Little Mary room's (cs_ngui_select_table_mario)
 	public const int OPEN_VIPLOBBY = OPEN_HOUSELOBBY;	// the lobby reads it as OPEN_HOUSELOBBY (VIP room)
 	public const int OPENSLOTLOBBY = BACK_OPEN_SLOTLOBBY;	// the lobby reads it as BACK_OPEN_SLOTLOBBY (back from the VIP room)
 	public const int OpenRoom = 1034;

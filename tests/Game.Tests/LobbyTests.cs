@@ -71,6 +71,27 @@ namespace Game.Tests
 			Assert.False(RewardsTests.Ui(lobby, "panel_drag").activeSelf);     // the house grid replaces the table pages
 		}
 
+		// Job: Pick a slot machine and join
+		[Fact]
+		public void SlotsHouseTileShowsTheSlotRoomAndBackBringsTheTilesBack()
+		{
+			Harness.StartToLobby();
+			cs_ngui_select_table lobby = cs_lobby_main.getInstance.getNguiSelectTable;
+			cs_ngui_select_table_slot room = cs_lobby_main.getInstance.getNguiSelectTableSlot;
+			Assert.False(room.panelGameObj.activeSelf);
+
+			// lobby.xml's first tile: the "slots" game house
+			Harness.Click(lobby.btn_lobby[1].getBtn);
+			Assert.True(room.panelGameObj.activeSelf, "slot room shown");
+			Assert.False(RewardsTests.Ui(lobby, "panel_drag").activeSelf);
+			Assert.NotEmpty(room.panelGameObj.GetComponentsInChildren<Transform>().Where(t => t.name == "button_table"));
+
+			EngineHost.RunFrames(1);
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.False(room.panelGameObj.activeSelf);
+			Assert.True(RewardsTests.Ui(lobby, "panel_drag").activeSelf, "tiles back");
+		}
+
 		// Job: Pick a card table (BJ/roulette)
 		[Fact]
 		public void PickRouletteRoomJoinsTheRouletteTable()
