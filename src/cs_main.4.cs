@@ -957,6 +957,9 @@ public partial class cs_main : cs_proc_base
 			play_bet_id = cs_xml_data.getInstance.getBetID((int)EnumGameBaseBetID.BET_BASE_BINGO);
 		}
 
+		if(area_id == DefGameID.HORSERACING)
+			play_bet_id = DefBetID.HORSE_RACING_ID;
+
 		if(area_id == DefGameID.MATCH4)
 		{
 			if (GameConfig.DEBUG)

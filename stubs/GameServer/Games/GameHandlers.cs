@@ -37,6 +37,7 @@ namespace GameServer
 			Account.Register(server);
 			PlayerReplies.Register(server);
 			PayOffers.Register(server);
+			HorseTable.Register(server);
 		}
 
 		/// <summary>Registers a handler of packet 18 for (game, sub command).</summary>
