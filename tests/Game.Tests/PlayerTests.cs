@@ -152,7 +152,7 @@ namespace Game.Tests
 				Harness.Click(Slot.SpinButton);
 				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
 				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.LEVELUP), "level-up popup");
-				// the spin's stake is the experience won (level.xml: 1000 for level 2)
+				// the spin's stake is the experience won (level.xml: 500 for level 2, exp in hundreds)
 				Request spin = Harness.Sent(18, mark).Select(r => new Request(r.Payload)).First(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_SPIN_FAST);
 				double stake = (double)spin.ReadByte() * spin.ReadUInt() * spin.ReadByte();
 				int level = cs_xml_data.getInstance.getLevelByExp(stake);
