@@ -71,6 +71,27 @@ namespace Game.Tests
 			Assert.False(RewardsTests.Ui(lobby, "panel_drag").activeSelf);     // the house grid replaces the table pages
 		}
 
+		// Job: Pick a slot machine and join
+		[Fact]
+		public void SlotsHouseTileShowsTheSlotRoomAndBackBringsTheTilesBack()
+		{
+			Harness.StartToLobby();
+			cs_ngui_select_table lobby = cs_lobby_main.getInstance.getNguiSelectTable;
+			cs_ngui_select_table_slot room = cs_lobby_main.getInstance.getNguiSelectTableSlot;
+			Assert.False(room.panelGameObj.activeSelf);
+
+			// lobby.xml's first tile: the "slots" game house
+			Harness.Click(lobby.btn_lobby[1].getBtn);
+			Assert.True(room.panelGameObj.activeSelf, "slot room shown");
+			Assert.False(RewardsTests.Ui(lobby, "panel_drag").activeSelf);
+			Assert.NotEmpty(room.panelGameObj.GetComponentsInChildren<Transform>().Where(t => t.name == "button_table"));
+
+			EngineHost.RunFrames(1);
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.False(room.panelGameObj.activeSelf);
+			Assert.True(RewardsTests.Ui(lobby, "panel_drag").activeSelf, "tiles back");
+		}
+
 		// Job: Pick a card table (BJ/roulette)
 		[Fact]
 		public void PickRouletteRoomJoinsTheRouletteTable()
@@ -139,6 +160,22 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_GET_BINGO_INFO, mark).Any(r => r.ReadByte() == GameServer.Bingo.REQ_LOBBY_INFO)), "lobby info asked");
 			UILabel state = rooms.panelGameObj.transform.Find("button_bet_1/Label_Limit_time").GetComponent<UILabel>();
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.Group_Info.Count == GameServer.Bingo.ROOMS && state.text != ""), "rooms listed");
+		}
+
+		// Job: Open lottery / scratch / horse / bingo lobby
+		[Fact]
+		public void HorseRacingTileOpensTheHorseBetGame()
+		{
+			Harness.StartToLobby();
+			// lobby.xml's twelfth tile: horse racing, opened by the server's horse racing table
+			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[12];
+			Assert.True(Harness.Until(() => !tile.isLock), "horse tile open");
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "horse racing downloaded");
+			EngineHost.RunFrames(1);
+			Harness.Click(tile.getBtn);
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet", 6000), "horse bet, now " + Harness.Scene);
+			Assert.Equal(DefGameType.HORSE_RACE, (int)cs_player_self_data.getInstance.table_Info.game_id);
 		}
 
 		// Job: "Happy Pai Gow" button
