@@ -77,19 +77,21 @@ namespace Game.Tests
 		[Fact]
 		public void FirstPayOfferAtLevel15()
 		{
+			// settings.json starts climber001 at level 14
+			Harness.UseAccount("climber001");
 			try
 			{
 				GameServer.PlayerReplies.Of(Harness.Server).Clear();
-				GameServer.PlayerReplies.Of(Harness.Server).PlayRecords = true;
 				Harness.StartToLobby();
 				Harness.JoinGame(3, 1, "_InGame");
 				Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
-				// spins until the level-up popup of level 15 (level.xml), each earlier popup closed
+				// spins until the level-up popup of level 15 (level.xml)
 				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
 				cs_ngui_base popup = null;
 				for (int spin = 0; popup == null && spin < 20; spin++)
 				{
 					Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !messages.isWorkMsg()), "ready to spin");
+					GameServer.Slots.Next = new GameServer.Slots.Outcome();   // no win
 					Harness.Click(Slot.SpinButton);
 					if (Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.LEVELUP, 600))
 					{
@@ -121,6 +123,7 @@ namespace Game.Tests
 			}
 			finally
 			{
+				Harness.UseAccount("guest001");
 				GameServer.PlayerReplies.Of(Harness.Server).Clear();
 			}
 		}
