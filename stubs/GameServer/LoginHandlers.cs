@@ -50,8 +50,10 @@ namespace GameServer
 		{
 			if (!s.Server.CheckAuthCode(account, auth))
 			{
+				// an auth code the server does not know (another server's, or one from before a restart):
+				// ack 2, a wrong token, sends the client to a fresh web login
 				s.Server.Log("login refused: " + account);
-				s.SendRequire(Req.LoginAck, 1, 0);
+				s.SendRequire(Req.LoginAck, 2, 0);
 				return;
 			}
 			s.Account = account;

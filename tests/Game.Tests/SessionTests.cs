@@ -101,7 +101,8 @@ namespace Game.Tests
 			{
 				Harness.Click("button_guest");
 
-				Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2003"), 3000), "login fail message, now " + MessageText());
+				// a wrong token: ack 2, message 2004
+				Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2004"), 3000), "login fail message, now " + MessageText());
 			}
 			finally { server.Commands[CMD_LOGIN_FROM] = login; }
 			Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
@@ -164,7 +165,6 @@ namespace Game.Tests
 			finally
 			{
 				Harness.UseAccount("guest001");
-				GameServer.Account.Forget(server, "newbie001");
 			}
 			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
 			Assert.Equal(1, name.ReadShort());
@@ -176,6 +176,16 @@ namespace Game.Tests
 			Assert.Equal(cs_xml_data.getInstance.getBetID(7), area & 0xFF);
 			Assert.Equal((int)cs_player_self_data.getInstance.table_Info.game_id, area >> 16);
 			Assert.False(cs_main.getInstance.isNewChar);
+
+			// the next login keeps the picked name and goes to the lobby
+			Harness.UseAccount("newbie001");
+			try { Harness.StartToLobby(); }
+			finally
+			{
+				Harness.UseAccount("guest001");
+				GameServer.Account.Forget(server, "newbie001");
+			}
+			Assert.Equal("Guest", cs_player_self_data.getInstance.full_show_info.nickname);
 		}
 
 		// Job: Rename / choose avatar

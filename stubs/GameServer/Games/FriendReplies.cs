@@ -14,6 +14,7 @@ namespace GameServer
 		// Commands (src/ProtocolController.cs ProtocolSend)
 		public const int CMD_SOCIAL_READY = 20;
 		public const int CMD_GIFT_HEAD = 26;
+		public const int CMD_FRIEND_SYNC_ADD = 38;        // the Facebook friends' UIDs, sent at each login
 		public const int CMD_FRIEND_SHARE_ACCID = 39;
 		public const int CMD_FRIENDS_DEL = 46;
 		public const int CMD_GET_GID = 47;
@@ -59,6 +60,9 @@ namespace GameServer
 
 		public static void Register(Server server)
 		{
+			// The Facebook friends' sync (u8 flags, u16 count, i16 web type, the UIDs): taken, no answer
+			// (the stand-in's friends are its own).
+			server.Commands[CMD_FRIEND_SYNC_ADD] = (s, r) => { };
 			// The gift shop is listed with the login data (before the lobby builds its gift window).
 			Handler login = server.Commands[Cmd.StartPlaying];
 			server.Commands[Cmd.StartPlaying] = (s, r) =>
