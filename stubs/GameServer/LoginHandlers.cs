@@ -121,7 +121,7 @@ namespace GameServer
 				.Double(0);           // once win money
 			for (int i = 0; i < 2 + 5 + 3; i++) m.Short(0);   // tournament best, special, recent
 			for (int i = 0; i < 10; i++) m.Double(0);         // week win
-			m.Byte(0).Byte(image);                             // fan page, profile image
+			m.Byte(Account.Liked(s.Server, s.Account) ? 1 : 0).Byte(image);   // fan page, profile image
 			for (int i = 0; i < 20; i++) m.Short(0);          // doll data
 			m.Byte(s.GameId).Short(s.PlayAreaId).Double(0)    // game, play area, total got
 				.Byte(PlayerReplies.VipLevel(s)).Double(PlayerReplies.TotalPay(s))   // vip level, total pay

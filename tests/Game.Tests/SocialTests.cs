@@ -273,12 +273,17 @@ namespace Game.Tests
 		public void AcceptGift()
 		{
 			SocialWorld.Lobby();
+			// two gifts from pal001: three Lucky Coins (item.xml 4: a cash gift of 2,000 coins each), then one
 			Gift gift = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, 4, 3);
+			Gift other = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, 4, 1);
+			double money = cs_player_self_data.getInstance.full_show_info.money;
 			cs_ngui_gift screen = cs_lobby_main.getInstance.getNguiGift;
 			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_giveGift");
 			SocialWorld.Click(screen, "tween/anchor/obj_main/button_receive");
 			const string LIST = "tween/anchor/obj_receive/scroll_view_gift/content";
 			Assert.True(Harness.Until(() => SocialWorld.Row(screen, LIST, "button", "pal001") != null), "gift listed");
+			EngineHost.RunFrames(5);
+			Assert.Equal(2, SocialWorld.Obj(screen, LIST).transform.Cast<Transform>().Count(t => t.name.EndsWith("(Clone)") && t.Find("button") != null));
 			int mark = Harness.Mark();
 			Transform row = SocialWorld.Row(screen, LIST, "button", "pal001");
 			SocialWorld.ClickRow(row.Find("button"));
@@ -289,7 +294,8 @@ namespace Game.Tests
 			Assert.Equal(FriendReplies.GIFTCMD_HANDLE_GIFT, handle.ReadShort());
 			Assert.Equal(gift.Id, handle.ReadDouble());
 			Assert.Equal(FriendReplies.GIFTHANDLE_ACCEPT, handle.ReadShort());
-			Assert.Empty(SocialWorld.Data.GiftsOf(SocialWorld.Me));
+			Assert.Equal(new[] { other }, SocialWorld.Data.GiftsOf(SocialWorld.Me));
+			Assert.Equal(money + 3 * 2000, cs_player_self_data.getInstance.full_show_info.money);
 			// the gift's row loses its take button once the gift is taken
 			Assert.False(row.Find("button").gameObject.activeSelf);
 		}

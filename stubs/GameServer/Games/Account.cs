@@ -33,6 +33,8 @@ namespace GameServer
 		public const int STR_RENAME = 2;
 		// Client actions: the profile picture (RenamePostProcess)
 		public const int ACT_PROFILE_IMAGE = 43;
+		// Client action: the Facebook fan page liked (NetAction.ClickFbLike, a = 1)
+		public const int ACT_FB_LIKE = 3;
 
 		/// <summary>What an account picked: its nickname and profile picture; the bind token handed out.</summary>
 		private sealed class Picked
@@ -41,6 +43,8 @@ namespace GameServer
 			/// <summary>Whether the account has picked its first name and used its rename.</summary>
 			public bool Named;
 			public bool Renamed;
+			/// <summary>Whether the account liked the fan page (SELF's fan page flag).</summary>
+			public bool Liked;
 			public int ProfileImage;
 			public long BindToken;
 		}
@@ -90,6 +94,7 @@ namespace GameServer
 			server.Commands[CMD_STRING_ACTION] = OnStringAction;
 			server.Commands[CMD_GET_BIND_TOKEN] = OnGetBindToken;
 			server.ClientActions[ACT_PROFILE_IMAGE] = (s, a, b) => { lock (_picked) Of(s.Server, s.Account).ProfileImage = a; };
+			server.ClientActions[ACT_FB_LIKE] = (s, a, b) => { lock (_picked) Of(s.Server, s.Account).Liked = a == 1; };
 
 			ActionHandler join = server.ClientActions[Act.JoinGameByArea];
 			server.ClientActions[Act.JoinGameByArea] = (s, a, b) =>
@@ -147,6 +152,12 @@ namespace GameServer
 		{
 			Dictionary<string, Picked> all = _picked.GetValue(server, _ => new Dictionary<string, Picked>());
 			lock (all) all.Remove(account);
+		}
+
+		/// <summary>Whether the account liked the fan page.</summary>
+		public static bool Liked(Server server, string account)
+		{
+			lock (_picked) return Of(server, account).Liked;
 		}
 
 		/// <summary>The nickname and profile picture an account picked (its account name and 0 until it picks).</summary>

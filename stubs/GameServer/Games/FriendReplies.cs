@@ -265,6 +265,12 @@ namespace GameServer
 			if (reason == REASON_INVITE)
 				m.Short(0);
 			s.Send(m);
+			if (accept && reason != REASON_INVITE)
+			{
+				double coins = g.AddMoney + g.Count * CashGiftCoins(s.Server, g.Proto);
+				if (coins > 0)
+					Coins.Pay(s, coins);
+			}
 			if (accept && reason == REASON_INVITE)
 			{
 				d.MakeFriends(s.AccId, g.Sender);
@@ -309,6 +315,15 @@ namespace GameServer
 					d.Give(s.AccId, to.AccId, reason, shop, proto, count);
 			}
 			s.Send(Gift(GIFTPRT_GIFT_SEND).Short(GIFT_RESULT_OK).Short(reason).Short(shop).Short(proto).Short(count));
+		}
+
+		/// <summary>The coins one of a cash gift item brings (item.xml type 300: param1), else 0.</summary>
+		private static double CashGiftCoins(Server server, int proto)
+		{
+			foreach (System.Xml.XmlElement item in PlayerReplies.Rows(server, "us/setting/item.xml", "item"))
+				if (item.GetAttribute("id") == proto.ToString() && item.GetAttribute("type") == "300")
+					return double.Parse(item.GetAttribute("param1"));
+			return 0;
 		}
 
 		/// <summary>A gift record's sender fields: name, web type and web UID (fixed fields; empty for an unknown sender).</summary>

@@ -343,7 +343,7 @@ namespace GameServer
 		}
 
 		/// <summary>The records of one of the patch server's data files (casino/PATH).</summary>
-		private static XmlNodeList Rows(Server server, string path, string record)
+		internal static XmlNodeList Rows(Server server, string path, string record)
 		{
 			XmlDocument doc = new XmlDocument { XmlResolver = null };
 			doc.Load(Path.Combine(server.DataDir, "patch", "casino", path));

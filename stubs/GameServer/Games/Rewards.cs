@@ -144,6 +144,7 @@ namespace GameServer
 		private sealed class State
 		{
 			public bool DayRewardCounted;
+			public bool DayRewardPaid;
 			public int Trades;
 			public double WinBack;
 			public bool WinBackOffered;
@@ -393,6 +394,10 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (st.DayRewardCounted)
 			{
+				// the collect: the day's total paid, once
+				if (!st.DayRewardPaid)
+					Coins.Pay(s, DAY_BONUS_BASE);
+				st.DayRewardPaid = true;
 				s.Send(new Reply(PRT_GET_DAY_REWARD));
 				return;
 			}

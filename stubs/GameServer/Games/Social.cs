@@ -92,8 +92,9 @@ namespace GameServer
 			AddAction(server, ACT_DAILY_QUEST_DATA, OnDailyQuests);
 			AddAction(server, ACT_PLAY_BONUS_GET, (s, a, b) =>
 			{
-				// u32 timed coins, u32 VIP coins, u32 bonus part; then the wait until the next one
+				// u32 timed coins, u32 VIP coins, u32 bonus part; the coins paid; then the wait until the next one
 				s.Send(new Reply(PRT_GET_TIME_REWARD).UInt(TIME_REWARD_COINS).UInt(0).UInt(0));
+				Coins.Pay(s, TIME_REWARD_COINS);
 				s.Send(new Reply(PRT_TIME_REWARD_REMAIN_TIME).Int(TIME_REWARD_SEC));
 			});
 			AddAction(server, ACT_DAILY_LOGIN, OnDailyLogin);
@@ -168,6 +169,9 @@ namespace GameServer
 					s.SendRequire(REQ_DAY_LOGIN_WHEEL_RESULT, st.Slot, 0);
 					return;
 				case DAILYLOGIN_SPIN_END:
+					// the day's fixed coins and the wheel slot's, paid once
+					if (!st.Spun)
+						Coins.Pay(s, DAILY_FIXED_REWARD[0] + (st.Slot + 1) * WHEEL_COINS);
 					st.Spun = true;
 					s.SendRequire(REQ_DAY_LOGIN_REWARD, st.Slot, 0);
 					return;
