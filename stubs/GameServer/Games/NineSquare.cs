@@ -3,9 +3,10 @@ namespace GameServer
 {
 	/// <summary>
 	/// The nine-square machines of packet 18 (cs_net_sender_slots → cs_nineSquare_control): join with a
-	/// start layout for each of the five seats, sit down, spin and fast spin with a 3×3 board drawn by
-	/// the seeded random and no line won, the stop of a column, the fever counts and the idle that
-	/// lets the next spin go.
+	/// start layout for each of the five seats, sit down, spin and fast spin with a 3×3 board and a line
+	/// win drawn by the seeded random (or as Slots.Next says), the stake taken from the coins (a stake
+	/// over them refused) and the win paid, the fever counts (a star or a bell a spin may bring), the
+	/// stop of a column, the stop of the spin and the idle that lets the next spin go.
 	/// </summary>
 	public static class NineSquare
 	{
@@ -14,6 +15,12 @@ namespace GameServer
 		public const int SEATS = 5;
 		public const int CELLS = 9;
 		public const int SYMBOL_KINDS = 7;
+
+		/// <summary>A spin brings a star (a bell) to the fever counts one time in FEVER_ODDS.</summary>
+		public const int FEVER_ODDS = 4;
+		// ACT_STOP_SPIN (DefSlot.SLOTS_ACT_TYPE_STOP_SPIN) is answered by REQUIRE STOP_SPIN (the spin done at once, percent 100).
+		public const int ACT_STOP_SPIN = 11;
+		public const int REQ_STOP_SPIN = 6;
 
 		// Commands, replies, actions and bets are the slot family's (Slots).
 		private sealed class State
@@ -66,6 +73,9 @@ namespace GameServer
 				case Slots.ACT_REQUEST_NEXT_STATE:
 					s.Send(GameHandlers.Ctrl(game, Slots.PRT_IDLE).Byte(st.Seat).Byte(st.Star).Byte(st.Bell));
 					break;
+				case ACT_STOP_SPIN:
+					s.Send(Require(game, REQ_STOP_SPIN, 100, 0));
+					break;
 				case Slots.ACT_UPDATE_TRIGGER_SYMBOL_COUNT:
 					// u8 seat, u8 bell, u8 star
 					s.Send(GameHandlers.Ctrl(game, Slots.PRT_UPDATE_FEVER).Byte(st.Seat).Byte(st.Bell).Byte(st.Star));
@@ -97,11 +107,18 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		private static void AddBoard(Session s, Reply m)
+		/// <summary>u8 cells, the symbols; a winning board shows one symbol on line 1 (cells 0, 3, 6).</summary>
+		private static int[] AddBoard(Session s, Reply m, bool lineWon = false)
 		{
-			m.Byte(CELLS);
+			int[] board = new int[CELLS];
 			for (int i = 0; i < CELLS; i++)
-				m.Byte(GameHandlers.Next(s, 1, SYMBOL_KINDS + 1));
+				board[i] = GameHandlers.Next(s, 1, SYMBOL_KINDS + 1);
+			if (lineWon)
+				board[3] = board[6] = board[0];
+			m.Byte(CELLS);
+			foreach (int symbol in board)
+				m.Byte(symbol);
+			return board;
 		}
 
 		/// <summary>
@@ -115,12 +132,32 @@ namespace GameServer
 			st.Line = r.ReadByte();
 			st.Bet = r.ReadUInt();
 			st.Mul = r.ReadByte();
+			double stake = (double)st.Bet * st.Line * st.Mul;
+			if (!Coins.Take(s, stake))
+			{
+				Coins.Send(s);
+				s.Send(GameHandlers.Ctrl(game, Slots.PRT_IDLE).Byte(st.Seat).Byte(st.Star).Byte(st.Bell));
+				return;
+			}
+			Slots.Outcome o = Slots.Next;
+			Slots.Next = null;
+			double win = o != null ? o.Win : GameHandlers.Next(s, 0, Slots.WIN_ODDS) == 0 ? stake * Slots.WIN_TIMES[GameHandlers.Next(s, 0, Slots.WIN_TIMES.Length)] : 0;
+			if (GameHandlers.Next(s, 0, FEVER_ODDS) == 0)
+				st.Star++;
+			if (GameHandlers.Next(s, 0, FEVER_ODDS) == 0)
+				st.Bell++;
 			Reply m = GameHandlers.Ctrl(game, fast ? Slots.PRT_SPIN_FAST : Slots.PRT_SPIN).Byte(st.Seat)
 				.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
-			AddBoard(s, m);
-			m.Double(0).Byte(0).Byte(0).Byte(0).Byte(0).UInt(0).Byte(0).Byte(0);
+			int[] board = AddBoard(s, m, win > 0);
+			m.Double(win).Byte(0).Byte(0).Byte(0).Byte(win > 0 ? 1 : 0);
+			if (win > 0)
+				m.Byte(1).Byte(board[0]).Byte(3).Byte(0).Byte(3).Byte(6);   // line 1, its symbol, cells 0, 3, 6
+			m.UInt(0).Byte(0).Byte(0);
 			m.Byte(0).Byte(0).Byte(st.Star).Byte(st.Bell);
 			s.Send(m);
+			Coins.Pay(s, win);
+			// the fever counts: u8 seat, u8 bell, u8 star
+			s.Send(GameHandlers.Ctrl(game, Slots.PRT_UPDATE_FEVER).Byte(st.Seat).Byte(st.Bell).Byte(st.Star));
 		}
 
 		// i32 column → u8 seat, i32 column

@@ -352,7 +352,7 @@ namespace GameServer
 			// A win is paid on line 1 by the symbols of the first three reels' top row (plates 0, 3, 6).
 			m.Double(st.LastWin).Byte(0).Byte(o.Bonus ? 1 : 0).Byte(o.Scatter ? 1 : 0).Byte(o.Win > 0 ? 1 : 0);
 			if (o.Win > 0)
-				m.Byte(1).Byte(1).Byte(3).Byte(0).Byte(3).Byte(6);
+				m.Byte(1).Byte(LastBoard[0]).Byte(3).Byte(0).Byte(3).Byte(6);    // line 1, its symbol, plates 0, 3, 6
 			// u8 level, u8 count, the plates showing the symbol
 			if (o.Bonus)
 				m.Byte(1).Byte(3).Byte(1).Byte(4).Byte(7);
