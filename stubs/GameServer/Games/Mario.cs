@@ -3,9 +3,10 @@ namespace GameServer
 {
 	/// <summary>
 	/// Little Mary (cs_net_sender_mario → cs_mario_control): table info, sit down, a spin whose
-	/// light stops on a seeded random lamp, paid at the light's end (the stake on the lamp's icon
+	/// light stops on a seeded random lamp (its stakes, the bet times the nine stakes, taken from the
+	/// coins; a stake over them refused), paid at the light's end (the stake on the lamp's icon
 	/// times its odds times the bet; icons past the nine stakes pay nothing), and the gamble
-	/// open/select/get/end on that win.
+	/// open/select/get/end on that win (the win staked again, the bank paid).
 	/// </summary>
 	public static class Mario
 	{
@@ -102,8 +103,16 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			uint bet = r.ReadUInt();
 			int[] stakes = new int[9];
+			int staked = 0;
 			for (int i = 0; i < 9; i++)
-				stakes[i] = r.ReadByte();
+				staked += stakes[i] = r.ReadByte();
+			if (!Coins.Take(s, (double)bet * staked))
+			{
+				st.Win = 0;
+				Coins.Send(s);
+				s.Send(GameHandlers.Ctrl(GAME, PRT_STATE_WAIT));
+				return;
+			}
 			int lamp = GameHandlers.Next(s, 0, LAMPS), icon = lamp % ODDS;
 			st.Win = icon < stakes.Length ? (double)bet * stakes[icon] * (icon + 1) * 2 : 0;
 			Reply m = GameHandlers.Ctrl(GAME, PRT_SPIN_NOTHING)
@@ -122,13 +131,17 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			st.Bank = st.Win;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(st.Win).Byte(0));
-			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_END).Byte(st.Win > 0 ? 1 : 0).Byte(0));
+			Coins.Pay(s, st.Win);
+			st.Win = 0;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_END).Byte(st.Bank > 0 ? 1 : 0).Byte(0));
 		}
 
 		// → f64 the win the gamble stakes
 		private static void OnGambleOpen(Session s, Request r)
 		{
-			s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_OPEN).Double(GameHandlers.State<State>(s).Bank));
+			State st = GameHandlers.State<State>(s);
+			Coins.Pay(s, -st.Bank);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_GAMBLE_OPEN).Double(st.Bank));
 		}
 
 		// u8 item, f64 money (the client sends 0) → u8 result code (2 lost, 3 won), f64 the bank
@@ -148,6 +161,7 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			r.ReadDouble();
 			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(st.Bank).Byte(0));
+			Coins.Pay(s, st.Bank);
 			st.Bank = 0;
 		}
 	}
