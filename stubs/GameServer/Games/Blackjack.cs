@@ -5,9 +5,10 @@ namespace GameServer
 {
 	/// <summary>
 	/// Blackjack (cs_net_sender_blackjack → cs_blackjack_control): the table info, bets on the
-	/// seats (main and any pair), clear, deal from a seeded shuffled deck, hit/stand/double (split,
-	/// surrender and insurance stand), the banker drawing to 17, each hand settled against the
-	/// banker's, and the rebet.
+	/// seats (main and any pair), clear, deal from a seeded shuffled deck, insurance offered when the
+	/// banker shows an ace (half the bet, paid 2:1 on the banker's blackjack), hit/stand/double and,
+	/// on the first two cards, surrender (half the bet back; split stands), the banker drawing to 17,
+	/// each hand settled against the banker's, and the rebet.
 	/// </summary>
 	public static class Blackjack
 	{
@@ -26,6 +27,7 @@ namespace GameServer
 		public const int PRT_REBET = 6;
 		public const int PRT_BANKER_INFO = 7;
 		public const int PRT_START_PLAY = 9;
+		public const int PRT_BUY_INSURANCE = 8;   // i32 seconds, 5 × u8 offered, 5 × f64 bets
 
 		// Action types of CMD_ACTION (src/ActTypeBlackjack.cs)
 		public const int ACT_TRY_SITDOWN = 1;
@@ -41,6 +43,7 @@ namespace GameServer
 		public const int ACT_HIT = 1;
 		public const int ACT_STAND = 2;
 		public const int ACT_DOUBLE = 4;
+		public const int ACT_SURRENDER = 5;
 
 		// PRT_UPDATE types (cs_blackjack_control.onNetServerType)
 		public const int UPD_SHOW_CARD = 1;
@@ -58,6 +61,10 @@ namespace GameServer
 		public const int DF_RESULT_PUSH = 5;
 		public const int DF_RESULT_BUST = 6;
 		public const int DF_RESULT_LOSE = 7;
+		public const int DF_INSURE = 2;
+		public const int DF_RESULT_SURRENDER = 8;
+		public const int PILE_INSURE = 5;         // BlackjackDef.PILE_TAG_ID_INSURE
+		public const int INSURE_SEC = 5;
 		public const int DF_RESULT_BLACKJACK = 9;
 		public const int DF_DOUBLE = 12;
 
@@ -75,6 +82,8 @@ namespace GameServer
 		public const int TOKEN_ID_FACT = 7;      // BlackjackDef.MAX_TAG_PILE_NUM
 		// Buttons of PANEL_ENABLE (cs_ngui_blackjack_game.setAvalibleBtns): stand 2, hit 4, double 16.
 		public const int PANEL_STAND_HIT_DOUBLE = 2 | 4 | 16;
+		// surrender 32: on the first two cards
+		public const int PANEL_SURRENDER = 32;
 		public const int TEMPO_SEC = 15;
 		public const double MIN_BET = 100, MAX_BET = 10000, MIN_BUYIN = 1000, MAX_BUYIN = 100000;
 
@@ -87,6 +96,9 @@ namespace GameServer
 			public int Turn = -1;
 			public bool Joined;
 			public bool[] Seated = new bool[SEATS];
+			public double[] Insure = new double[SEATS];
+			/// <summary>The seats still to answer the insurance offer.</summary>
+			public readonly HashSet<int> Insuring = new HashSet<int>();
 		}
 
 		public static void Register(Server server)
@@ -173,7 +185,25 @@ namespace GameServer
 					OnResponse(s, st, a / 2, b);
 					break;
 				case ACT_RE_INSURE:
-					s.Send(Update(UPD_CLOSE_INSURE_MSG, 0, 0));
+					// a = the seat (-1 every seat offered), b = 1 buys: half the seat's bet
+					foreach (int seat in new List<int>(st.Insuring))
+					{
+						if (a >= 0 && seat != a)
+							continue;
+						st.Insuring.Remove(seat);
+						if (b == 1)
+						{
+							st.Insure[seat] = st.Bet[seat] / 2;
+							Coins.Add(s, -st.Insure[seat]);
+							s.Send(UpdateDf(DF_INSURE, seat, PILE_INSURE, st.Insure[seat]));
+							Coins.Send(s);
+						}
+					}
+					if (st.Insuring.Count == 0 && st.Turn == -1)
+					{
+						s.Send(Update(UPD_CLOSE_INSURE_MSG, 0, 0));
+						NextTurn(s, st);
+					}
 					break;
 			}
 		}
@@ -248,7 +278,31 @@ namespace GameServer
 				m.Double(i < SEATS ? st.AnyPair[i] : 0);
 			s.Send(m);
 			st.Turn = -1;
-			NextTurn(s, st);
+			// the banker shows an ace: each seat with a bet is offered insurance first
+			st.Insuring.Clear();
+			for (int i = 0; i < SEATS; i++)
+			{
+				st.Insure[i] = 0;
+				if (st.Bet[i] > 0 && (st.Hand[BANKER][0] - 1) % 13 == 0)
+					st.Insuring.Add(i);
+			}
+			if (st.Insuring.Count == 0)
+			{
+				NextTurn(s, st);
+				return;
+			}
+			Reply offer = GameHandlers.Ctrl(GAME, PRT_BUY_INSURANCE).Int(INSURE_SEC);
+			for (int i = 0; i < SEATS; i++)
+				offer.Byte(st.Insuring.Contains(i) ? 1 : 0);
+			for (int i = 0; i < SEATS; i++)
+				offer.Double(st.Insuring.Contains(i) ? st.Bet[i] / 2 : 0);
+			s.Send(offer);
+		}
+
+		/// <summary>The buttons of a seat's turn: stand, hit, double, and on the first two cards surrender.</summary>
+		private static int Panel(State st, int seat)
+		{
+			return PANEL_STAND_HIT_DOUBLE | (st.Hand[seat].Count == 2 ? PANEL_SURRENDER : 0);
 		}
 
 		/// <summary>Gives the next seat with a bet its panel, or plays the banker when none is left.</summary>
@@ -259,7 +313,7 @@ namespace GameServer
 				if (st.Hand[i] != null && st.Hand[i].Count > 0)
 				{
 					st.Turn = i;
-					s.Send(Update(UPD_PANEL_ENABLE, i * TOKEN_ID_FACT, PANEL_STAND_HIT_DOUBLE));
+					s.Send(Update(UPD_PANEL_ENABLE, i * TOKEN_ID_FACT, Panel(st, i)));
 					return;
 				}
 			}
@@ -288,6 +342,16 @@ namespace GameServer
 				else
 					s.Send(Update(UPD_PANEL_ENABLE, seat * TOKEN_ID_FACT, PANEL_STAND_HIT_DOUBLE));
 			}
+			else if (act == ACT_SURRENDER && st.Hand[seat].Count == 2)
+			{
+				// half the bet back; the hand is out of the round
+				double back = st.Bet[seat] / 2;
+				s.Send(UpdateDf(DF_RESULT_SURRENDER, seat, 0, back));
+				Coins.Pay(s, back);
+				st.Bet[seat] = 0;
+				st.Hand[seat].Clear();
+				NextTurn(s, st);
+			}
 			else if (act == ACT_DOUBLE)
 			{
 				Coins.Add(s, -st.Bet[seat]);
@@ -314,6 +378,13 @@ namespace GameServer
 				DealTo(s, st, BANKER);
 			int bank = Score(banker);
 			s.Send(Update(UPD_BANKER_DONE, bank, 0));
+			// insurance pays 2:1 on the banker's blackjack
+			for (int i = 0; i < SEATS; i++)
+			{
+				if (st.Insure[i] > 0 && bank == 21 && banker.Count == 2)
+					Coins.Add(s, st.Insure[i] * 3);
+				st.Insure[i] = 0;
+			}
 			for (int i = 0; i < SEATS; i++)
 			{
 				if (st.Hand[i] == null || st.Hand[i].Count == 0)
