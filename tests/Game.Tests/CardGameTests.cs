@@ -101,6 +101,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(200);
 
 			int[] cards = null;
+			GameServer.FivePoker.NextBonus = false;    // no bonus game after this hand
 			Harness.Click("Button_Start");
 			Assert.True(Harness.Until(() => (cards = Main.cardData.ToArray()).All(c => c != 0)), "cards dealt");
 			Assert.Equal(changed, Assert.Single(CardGames.GameSent(9, 7, mark)).ReadByte());
@@ -124,6 +125,7 @@ namespace Game.Tests
 			int[] cards = null;
 			for (int i = 0; i < 40 && !Main.isReward; i++)
 			{
+				GameServer.FivePoker.NextBonus = false;    // no bonus game after the hand
 				cards = PlayHand();
 				Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 				if (!Main.isReward)

@@ -6,7 +6,9 @@ namespace GameServer
 	/// <summary>
 	/// 5-card poker (cs_net_sender_5Poker → cs_5Poker_control): table info, sit down, a hand
 	/// dealt face down from a seeded shuffled deck, peek/change/deal turning its cards, the hand
-	/// ranked and paid by the stand-in's pay table at the display end, and the gamble and bonus answers.
+	/// ranked and paid by the stand-in's pay table at the display end, and the gamble; a ranked hand
+	/// brings the bonus game one time in BONUS_ODDS (the seeded draw, or NextBonus), which pays the
+	/// bet times its drawn multiple with the hand's win at its collect.
 	/// </summary>
 	public static class FivePoker
 	{
@@ -71,6 +73,11 @@ namespace GameServer
 
 		public const int PEEKS = 3;
 		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
+		public const int BONUS_ODDS = 10;
+		public const int BONUS_MULTIPLE_MIN = 10, BONUS_MULTIPLE_MAX = 90;
+
+		/// <summary>Whether the next ranked hand brings the bonus game (one hand; the seeded draw decides otherwise).</summary>
+		public static bool? NextBonus;
 
 		private sealed class State
 		{
@@ -78,6 +85,7 @@ namespace GameServer
 			public List<int> Deck = new List<int>();
 			public int[] Hand = new int[5];
 			public bool[] Shown = new bool[5];
+			public int BonusMultiple;
 			public int Peeks;
 			public double Win;
 			public double Bank;
@@ -94,7 +102,15 @@ namespace GameServer
 			GameHandlers.On(server, GAME, CMD_REQ_DEAL, OnDeal);
 			GameHandlers.On(server, GAME, CMD_IND_DISPLAY_END, OnDisplayEnd);
 			GameHandlers.On(server, GAME, CMD_REQ_BONUS_OPEN, OnBonusOpen);
-			GameHandlers.On(server, GAME, CMD_IND_BONUS_COLLECT, (s, r) => SendDisplayEnd(s, DISPLAY_END_BONUS));
+			GameHandlers.On(server, GAME, CMD_IND_BONUS_COLLECT, (s, r) =>
+			{
+				// the bonus and the hand's win paid
+				State st = GameHandlers.State<State>(s);
+				st.Win += (double)st.Bet * st.BonusMultiple;
+				st.BonusMultiple = 0;
+				Collect(s, st);
+				SendDisplayEnd(s, DISPLAY_END_BONUS);
+			});
 			GameHandlers.On(server, GAME, CMD_REQ_GAMBLE_OPEN, OnGambleOpen);
 			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_SELECT, OnGambleSelect);
 			GameHandlers.On(server, GAME, CMD_IND_GAMBLE_GET, (s, r) => { Collect(s, GameHandlers.State<State>(s)); SendDisplayEnd(s, DISPLAY_END_NORMAL); });
@@ -242,8 +258,11 @@ namespace GameServer
 				st.Shown[i] = true;
 			int rank = Rank(st.Hand);
 			st.Win = (double)st.Bet * PAYS[rank];
+			bool bonus = rank < NO_HAND && (NextBonus ?? GameHandlers.Next(s, 0, BONUS_ODDS) == 0);
+			NextBonus = null;
+			st.BonusMultiple = bonus ? GameHandlers.Next(s, BONUS_MULTIPLE_MIN, BONUS_MULTIPLE_MAX + 1) : 0;
 			s.Send(Cards(PRT_RES_DEAL, s, st));
-			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(rank).Byte(rank).Byte(0).Double(st.Win));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(rank).Byte(rank).Byte(bonus ? 1 : 0).Double(st.Win));
 		}
 
 		// u8 display type → u32 net id, u8 display type
@@ -270,11 +289,11 @@ namespace GameServer
 			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_END).UInt(s.NetId).Byte(type));
 		}
 
-		// → u32 bet, u32 multiple (0: nothing won), u8 story, i32, i32
+		// → u32 bet, u32 multiple (the bonus won: bet × multiple), u8 story, i32, i32
 		private static void OnBonusOpen(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
-			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BONUS_OPEN).UInt(st.Bet).UInt(0).Byte(0).Int(0).Int(0));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BONUS_OPEN).UInt(st.Bet).UInt((uint)st.BonusMultiple).Byte(0).Int(0).Int(0));
 		}
 
 		// → f64 the most the gamble can win
