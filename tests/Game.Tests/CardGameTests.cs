@@ -43,7 +43,7 @@ namespace Game.Tests
 		static GameObject Card(int i) { return GameObject.Find(MENU + "Parent_0/Card_" + i); }
 
 		/// <summary>Back at the bet step: a hand left at its result is taken (the start button ends it).</summary>
-		static void ToBetStep()
+		internal static void ToBetStep()
 		{
 			for (int i = 0; i < 3 && Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN; i++)
 			{
@@ -56,7 +56,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Starts a hand and deals it as it stands; answers the cards dealt.</summary>
-		static int[] PlayHand()
+		internal static int[] PlayHand()
 		{
 			Main.IsPrecess = true;
 			Harness.Click("Button_Start");
@@ -159,6 +159,29 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => CardGames.GameSent(9, 12, mark).Length == 1), "collected");
 				Assert.True(Harness.Until(() => CardGames.Money == before + win * 2), "doubled win paid");
 			}
+		}
+	}
+
+	/// <summary>The 5-poker bonus game, at a table of its own (the bonus plays on past the test).</summary>
+	public class CardGameFivePokerBonusTests : IClassFixture<CardGameFivePokerFixture>
+	{
+		// Job: 5-poker gamble & bonus
+		[Fact]
+		public void FivePokerRankedHandMayBringTheBonusGame()
+		{
+			CardGameFivePokerTests.ToBetStep();
+			// hands are played until one ranks; the server's next draw brings the bonus with it
+			for (int i = 0; i < 40 && !cs_main.getInstance.getCs5Poker.isInBonus; i++)
+			{
+				GameServer.FivePoker.NextBonus = true;
+				CardGameFivePokerTests.PlayHand();
+				Harness.Until(() => cs_5Poker_main.getInstance.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
+				if (!cs_main.getInstance.getCs5Poker.isInBonus)
+					CardGameFivePokerTests.ToBetStep();
+			}
+			GameServer.FivePoker.NextBonus = null;
+			Assert.True(cs_main.getInstance.getCs5Poker.isInBonus, "the bonus game");
+			Assert.Equal(1, cs_5Poker_main.getInstance.gameEndType);
 		}
 	}
 
