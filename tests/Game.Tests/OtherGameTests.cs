@@ -252,8 +252,11 @@ namespace Game.Tests
 			Assert.True(bad == null || !bad.gameObject.activeInHierarchy, "not frozen");
 
 			// call bingo: the line is claimed; the server ranks it and, the player's one card won, the result page shows
+			// and the room's prize is paid (bingo_info.xml room 1: slot_money 5000)
+			double money = cs_player_self_data.getInstance.full_show_info.money;
 			Harness.Click(Card0.Find("button_bingo_click").gameObject);
 			Assert.True(Harness.Until(() => bingo.CurPage == 2, 3000), "result page");
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money + 5000, 300), "prize paid");
 			GameServer.Request claim = Assert.Single(Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_BINGO, mark));
 			Assert.Equal(1, claim.ReadByte());
 			Assert.Equal(card.cardID, claim.ReadDouble());

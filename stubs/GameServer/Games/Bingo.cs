@@ -6,9 +6,10 @@ namespace GameServer
 {
 	/// <summary>
 	/// Bingo (cs_net_sender_bingo, raw commands 58-66 → cs_main bingo handlers): the lobby's
-	/// rooms, a room's info, cards bought and cancelled, the numbers called from a seeded
-	/// shuffled 1..75 every few seconds, a daubed number answered, a bingo ranked with no prize,
-	/// the item lists, buy and use, and the exit.
+	/// rooms, a room's info, cards bought (the room's bet a card, from bingo_info.xml) and cancelled
+	/// (paid back), the numbers called from a seeded shuffled 1..75 every few seconds, a daubed
+	/// number answered, a bingo ranked first and paid the room's prize (slot_money), the item lists,
+	/// buy (the package's price, bingo_item_pack.xml) and use, and the exit.
 	/// </summary>
 	public static class Bingo
 	{
@@ -70,13 +71,21 @@ namespace GameServer
 			public List<int> Balls = new List<int>();
 			public Timer Caller;
 			public long NextCardId = 1;
+			public double Staked;
 		}
 
 		public static void Register(Server server)
 		{
 			server.Commands[CMD_GET_BINGO_INFO] = OnRequest;
 			server.Commands[CMD_BINGO_BUY_CARD] = OnBuy;
-			server.Commands[CMD_BINGO_CANCEL_CARD] = (s, r) => { StopCalls(GameHandlers.State<State>(s)); s.Send(new Reply(PRT_BINGO_CANCEL_CARD).Byte(0)); };
+			server.Commands[CMD_BINGO_CANCEL_CARD] = (s, r) =>
+			{
+				State st = GameHandlers.State<State>(s);
+				StopCalls(st);
+				s.Send(new Reply(PRT_BINGO_CANCEL_CARD).Byte(0));
+				Coins.Pay(s, st.Staked);
+				st.Staked = 0;
+			};
 			server.Commands[CMD_BINGO_HIT_NUMBER] = OnHitNumber;
 			server.Commands[CMD_BINGO_HIT_BINGO] = OnHitBingo;
 			server.Commands[CMD_GET_BINGO_ITEM_INFO] = OnItemInfo;
@@ -118,7 +127,15 @@ namespace GameServer
 			r.ReadByte();
 			st.Room = r.ReadByte();
 			int count = r.ReadByte();
+			double stake = Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "bet") * count;
+			if (!Coins.Take(s, stake))
+			{
+				Coins.Send(s);
+				return;
+			}
+			st.Staked = stake;
 			s.Send(new Reply(PRT_BINGO_BUY_CARD).Byte(0));
+			Coins.Send(s);
 
 			StopCalls(st);
 			st.Cards.Clear();
@@ -206,9 +223,10 @@ namespace GameServer
 
 		/// <summary>
 		/// u8 room, f64 card id, u8 line. Line 0 (no line on the card) is a bad bingo: answered as a daub
-		/// that freezes the card. Else PLAYER_RANK as cs_ngui_bingo_inGame reads it (i32 rank 1,
-		/// i32 places left 0, u32 account, web UID[33], u8 face, name[129], i64 prize, i64 next rank's prize) and CARD_RESULT (f64 card id, f64 prize 0,
-		/// i32 rank 1: cs_ngui_bingo_inGame shows it on the card); the round ends.
+		/// that freezes the card. Else PLAYER_RANK in cs_main.onBingoPlayerRank's order, holding what
+		/// cs_ngui_bingo_inGame reads from it (i32 rank 1, i32 places left 0, u64 prize, u64 next rank's
+		/// prize, u32 account, nickname[33], u8 face, web UID[129]) and CARD_RESULT (u64 card id, u64 prize,
+		/// i32 rank 1: cs_ngui_bingo_inGame shows it on the card); the prize is paid and the round ends.
 		/// </summary>
 		private static void OnHitBingo(Session s, Request r)
 		{
@@ -222,14 +240,17 @@ namespace GameServer
 				return;
 			}
 			StopCalls(st);
+			st.Staked = 0;
+			double prize = Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "slot_money");
 			byte[] nick = new byte[NICKNAME_BYTES];
 			byte[] uid = new byte[WEB_UID_BYTES];
 			byte[] name = System.Text.Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
 			System.Array.Copy(name, nick, System.Math.Min(name.Length, NICKNAME_BYTES - 1));
 			System.Array.Copy(name, uid, System.Math.Min(name.Length, WEB_UID_BYTES - 1));
-			s.Send(new Reply(PRT_BINGO_PLAYER_RANK).Int(RANK).Int(0).UInt((uint)s.AccId).Bytes(nick).Byte(0).Bytes(uid)
-				.Bytes(new byte[8]).Bytes(new byte[8]));
-			s.Send(new Reply(PRT_BINGO_CARD_RESULT).Bytes(System.BitConverter.GetBytes((long)card)).Bytes(new byte[8]).Int(RANK));
+			s.Send(new Reply(PRT_BINGO_PLAYER_RANK).Int(RANK).Int(0).Bytes(System.BitConverter.GetBytes((long)prize)).Bytes(new byte[8])
+				.UInt((uint)s.AccId).Bytes(nick).Byte(0).Bytes(uid));
+			s.Send(new Reply(PRT_BINGO_CARD_RESULT).Bytes(System.BitConverter.GetBytes((long)card)).Bytes(System.BitConverter.GetBytes((long)prize)).Int(RANK));
+			Coins.Pay(s, prize);
 		}
 
 		// → u8 item kinds, u8 packages, the kinds' counts held, the packages' cool-down seconds (none)
@@ -253,6 +274,13 @@ namespace GameServer
 		{
 			State st = GameHandlers.State<State>(s);
 			int package = r.ReadByte();
+			int count = System.Math.Max(1, (int)r.ReadByte());
+			if (!Coins.Take(s, Setting(s.Server, "common/setting/bingo_item_pack.xml", package, "price") * count))
+			{
+				Coins.Send(s);
+				return;
+			}
+			Coins.Send(s);
 			int[] got = new int[BUY_ITEMS];
 			int items = package >= 1 && package <= PACKAGES ? PACKAGE_ITEMS[package - 1] : 0;
 			for (int i = 0; i < items; i++)
@@ -266,6 +294,17 @@ namespace GameServer
 					m.Int(got[i]);
 				}
 			s.Send(m);
+		}
+
+		/// <summary>A number of a bingo data file's row (by id), 0 when none.</summary>
+		private static double Setting(Server server, string path, int id, string attribute)
+		{
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument { XmlResolver = null };
+			doc.Load(System.IO.Path.Combine(server.DataDir, "patch", "casino", path));
+			foreach (System.Xml.XmlElement row in doc.SelectNodes("/data/row"))
+				if (row.GetAttribute("id") == id.ToString())
+					return double.Parse(row.GetAttribute(attribute));
+			return 0;
 		}
 
 		// u8 room, u8 item: 0 → NEXT_ITEM (u8 index); else USE_ITEM (u8 rounds 0)
