@@ -17,7 +17,7 @@ namespace Game.Tests
 			Harness.StartToLobby();
 		}
 
-		/// <summary>The lobby afresh with the server keeping play records, then the slot of game 3, bet 1.</summary>
+		/// <summary>The lobby afresh with the play records cleared, then the slot of game 3, bet 1.</summary>
 		static void SlotWithPlayRecords()
 		{
 			PlayerReplies.Of(Harness.Server).Clear();

@@ -12,7 +12,7 @@ namespace GameServer
 	/// profile page (client action 90), the saved auto-skip flags (client action 42, answered and
 	/// sent after the login by PLAYER_FLAGS_INFO_UPDATE), and the country of the login (LOGIN_EXTRA_INFO)
 	/// when one is set, the ranking (client action 10), the end of a paid order (MDP_FINISH: coins
-	/// and VIP level), and, when the play records are kept, the experience and the spin achievements
+	/// and VIP level), and the play records: the experience and the spin achievements
 	/// a slot spin brings.
 	/// </summary>
 	public static class PlayerReplies
@@ -71,12 +71,6 @@ namespace GameServer
 			/// <summary>The achievements each account has finished.</summary>
 			public readonly Dictionary<uint, HashSet<int>> Achievements = new Dictionary<uint, HashSet<int>>();
 			public readonly Dictionary<uint, byte[]> Flags = new Dictionary<uint, byte[]>();
-			/// <summary>
-			/// Whether the server keeps play records: a slot spin adds its stake to the player's
-			/// experience (levels by level.xml) and counts toward the spin achievements
-			/// (achievement.xml). On.
-			/// </summary>
-			public bool PlayRecords = true;
 			public readonly Dictionary<uint, double> Exp = new Dictionary<uint, double>();
 			public readonly Dictionary<uint, int> Spins = new Dictionary<uint, int>();
 			/// <summary>The price of each account's open order, what it has paid in all, and the coins bought.</summary>
@@ -90,7 +84,6 @@ namespace GameServer
 				{
 					Achievements.Clear();
 					Flags.Clear();
-					PlayRecords = true;
 					Exp.Clear();
 					Spins.Clear();
 					Orders.Clear();
@@ -211,7 +204,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// With play records kept: the stake is added to the experience (a new level is told by
+		/// The play records: the stake is added to the experience (a new level is told by
 		/// REQUIRE LEVEL_UP before the experience's UPDATE_DATA), and a spin achievement whose count
 		/// is reached is finished (UPDATE_DATA FINISH_ACHIEVEMENT, value3 1 = newly done).
 		/// </summary>
@@ -222,8 +215,6 @@ namespace GameServer
 			int spins;
 			lock (d)
 			{
-				if (!d.PlayRecords)
-					return;
 				d.Exp[s.AccId] = exp = oldExp + stake;
 				d.Spins.TryGetValue(s.AccId, out spins);
 				d.Spins[s.AccId] = ++spins;
