@@ -146,6 +146,32 @@ namespace Game.Tests
 			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
 		}
 
+		// Job: Auto-reconnect / resume last table
+		[Fact]
+		public void AfterTheServerRestartsTheUnknownCodeSendsTheClientToAFreshLogin()
+		{
+			Harness.StartToLobby();
+			GameServer.Server server = Harness.Server;
+			int tcp = server.TcpPort, http = server.HttpPort;
+			// the server restarts on its ports: the auth code the client holds is unknown to it
+			server.Stop();
+			GameServer.Server restarted = new GameServer.Server { Log = _ => { }, SettingsFile = server.SettingsFile };
+			try
+			{
+				restarted.Start(tcp, http, server.DataDir);
+				// the quick reconnect's login is answered ack 2 (a wrong token): a fresh web login, then the game server's
+				System.Func<GameServer.Request[]> logins = () => { lock (restarted.Received) return restarted.Received.Where(r => r.Cmd == CMD_LOGIN_FROM).ToArray(); };
+				Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(2); return logins().Length >= 2 && restarted.LoggedIn().Length == 1; }, 6000), "logged in again");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null && TcpNet.cs_net_agent.getInstance.isConnected(), 6000), "lobby, now " + Harness.Scene);
+				Assert.Equal("guest001", Assert.Single(restarted.LoggedIn()).Account);
+			}
+			finally
+			{
+				restarted.Stop();
+				server.Start(tcp, http, server.DataDir);
+			}
+		}
+
 		// Job: First-time character / name
 		[Fact]
 		public void FirstLoginGivesTheDefaultNameAndStartsInTheFirstSlot()
