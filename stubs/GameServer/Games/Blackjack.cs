@@ -7,8 +7,9 @@ namespace GameServer
 	/// Blackjack (cs_net_sender_blackjack → cs_blackjack_control): the table info, bets on the
 	/// seats (main and any pair), clear, deal from a seeded shuffled deck, insurance offered when the
 	/// banker shows an ace (half the bet, paid 2:1 on the banker's blackjack), hit/stand/double and,
-	/// on the first two cards, surrender (half the bet back; split stands), the banker drawing to 17,
-	/// each hand settled against the banker's, and the rebet.
+	/// on the first two cards, surrender (half the bet back) and, on a pair, split (a second bet; each
+	/// card a pile of its own, played in turn), the banker drawing to 17, each hand settled against
+	/// the banker's, and the rebet.
 	/// </summary>
 	public static class Blackjack
 	{
@@ -44,6 +45,11 @@ namespace GameServer
 		public const int ACT_STAND = 2;
 		public const int ACT_DOUBLE = 4;
 		public const int ACT_SURRENDER = 5;
+		public const int ACT_SPLIT = 3;
+		// UPDATE SPLIT: a = seat, b = the piles' new cards (first * 100 + second)
+		public const int UPD_SPLIT = 10;
+		// The split pile's tag in a panel's token (cs_blackjack_main.pileTagID2PileID: tag 2 is pile 1)
+		public const int PILE_TAG_SPLIT = 2;
 
 		// PRT_UPDATE types (cs_blackjack_control.onNetServerType)
 		public const int UPD_SHOW_CARD = 1;
@@ -82,8 +88,9 @@ namespace GameServer
 		public const int TOKEN_ID_FACT = 7;      // BlackjackDef.MAX_TAG_PILE_NUM
 		// Buttons of PANEL_ENABLE (cs_ngui_blackjack_game.setAvalibleBtns): stand 2, hit 4, double 16.
 		public const int PANEL_STAND_HIT_DOUBLE = 2 | 4 | 16;
-		// surrender 32: on the first two cards
+		// surrender 32: on the first two cards; split 8: on a pair
 		public const int PANEL_SURRENDER = 32;
+		public const int PANEL_SPLIT = 8;
 		public const int TEMPO_SEC = 15;
 		public const double MIN_BET = 100, MAX_BET = 10000, MIN_BUYIN = 1000, MAX_BUYIN = 100000;
 
@@ -97,8 +104,13 @@ namespace GameServer
 			public bool Joined;
 			public bool[] Seated = new bool[SEATS];
 			public double[] Insure = new double[SEATS];
-			/// <summary>The seats still to answer the insurance offer.</summary>
+			/// <summary>A split seat's second pile and its bet; the pile in play (0 or 1).</summary>
+			public List<int>[] Split = new List<int>[SEATS];
+			public double[] SplitBet = new double[SEATS];
+			public int Pile;
+			/// <summary>The seats still to answer the insurance offer, and its clock (INSURE_SEC: unanswered, none bought).</summary>
 			public readonly HashSet<int> Insuring = new HashSet<int>();
+			public System.Threading.Timer InsureClock;
 		}
 
 		public static void Register(Server server)
@@ -185,26 +197,36 @@ namespace GameServer
 					OnResponse(s, st, a / 2, b);
 					break;
 				case ACT_RE_INSURE:
-					// a = the seat (-1 every seat offered), b = 1 buys: half the seat's bet
-					foreach (int seat in new List<int>(st.Insuring))
-					{
-						if (a >= 0 && seat != a)
-							continue;
-						st.Insuring.Remove(seat);
-						if (b == 1)
-						{
-							st.Insure[seat] = st.Bet[seat] / 2;
-							Coins.Add(s, -st.Insure[seat]);
-							s.Send(UpdateDf(DF_INSURE, seat, PILE_INSURE, st.Insure[seat]));
-							Coins.Send(s);
-						}
-					}
-					if (st.Insuring.Count == 0 && st.Turn == -1)
-					{
-						s.Send(Update(UPD_CLOSE_INSURE_MSG, 0, 0));
-						NextTurn(s, st);
-					}
+					OnInsure(s, st, a, b);
 					break;
+			}
+		}
+
+		/// <summary>An insurance answer: a = the seat (-1 every seat offered), b = 1 buys (half the seat's bet).</summary>
+		private static void OnInsure(Session s, State st, int a, int b)
+		{
+			lock (st)
+			{
+				foreach (int seat in new List<int>(st.Insuring))
+				{
+					if (a >= 0 && seat != a)
+						continue;
+					st.Insuring.Remove(seat);
+					if (b == 1)
+					{
+						st.Insure[seat] = st.Bet[seat] / 2;
+						Coins.Add(s, -st.Insure[seat]);
+						s.Send(UpdateDf(DF_INSURE, seat, PILE_INSURE, st.Insure[seat]));
+						Coins.Send(s);
+					}
+				}
+				if (st.Insuring.Count == 0 && st.Turn == -1)
+				{
+					st.InsureClock?.Dispose();
+					st.InsureClock = null;
+					s.Send(Update(UPD_CLOSE_INSURE_MSG, 0, 0));
+					NextTurn(s, st);
+				}
 			}
 		}
 
@@ -282,6 +304,8 @@ namespace GameServer
 			st.Insuring.Clear();
 			for (int i = 0; i < SEATS; i++)
 			{
+				st.Split[i] = null;
+				st.SplitBet[i] = 0;
 				st.Insure[i] = 0;
 				if (st.Bet[i] > 0 && (st.Hand[BANKER][0] - 1) % 13 == 0)
 					st.Insuring.Add(i);
@@ -297,12 +321,47 @@ namespace GameServer
 			for (int i = 0; i < SEATS; i++)
 				offer.Double(st.Insuring.Contains(i) ? st.Bet[i] / 2 : 0);
 			s.Send(offer);
+			st.InsureClock?.Dispose();
+			st.InsureClock = new System.Threading.Timer(_ => OnInsure(s, st, -1, 0), null, INSURE_SEC * 1000, System.Threading.Timeout.Infinite);
 		}
 
-		/// <summary>The buttons of a seat's turn: stand, hit, double, and on the first two cards surrender.</summary>
+		/// <summary>The pile in play of a seat.</summary>
+		private static List<int> PileOf(State st, int seat)
+		{
+			return st.Pile == 1 ? st.Split[seat] : st.Hand[seat];
+		}
+
+		/// <summary>
+		/// The buttons of a seat's turn: stand, hit, double; on the first two cards (not split)
+		/// surrender, and split when they are a pair.
+		/// </summary>
 		private static int Panel(State st, int seat)
 		{
-			return PANEL_STAND_HIT_DOUBLE | (st.Hand[seat].Count == 2 ? PANEL_SURRENDER : 0);
+			List<int> hand = st.Hand[seat];
+			if (st.Split[seat] != null)
+				return PANEL_STAND_HIT_DOUBLE & ~16;    // a split pile: stand, hit
+			if (hand.Count != 2)
+				return PANEL_STAND_HIT_DOUBLE;
+			bool pair = (hand[0] - 1) % 13 == (hand[1] - 1) % 13;
+			return PANEL_STAND_HIT_DOUBLE | PANEL_SURRENDER | (pair ? PANEL_SPLIT : 0);
+		}
+
+		/// <summary>The panel of the seat's pile in play (token: seat × TOKEN_ID_FACT + the pile's tag).</summary>
+		private static void SendPanel(Session s, State st, int seat)
+		{
+			s.Send(Update(UPD_PANEL_ENABLE, seat * TOKEN_ID_FACT + (st.Pile == 1 ? PILE_TAG_SPLIT : 0), Panel(st, seat)));
+		}
+
+		/// <summary>The seat's pile in play is done: its split pile next, else the next seat.</summary>
+		private static void EndPile(Session s, State st, int seat)
+		{
+			if (st.Pile == 0 && st.Split[seat] != null)
+			{
+				st.Pile = 1;
+				SendPanel(s, st, seat);
+			}
+			else
+				NextTurn(s, st);
 		}
 
 		/// <summary>Gives the next seat with a bet its panel, or plays the banker when none is left.</summary>
@@ -313,7 +372,8 @@ namespace GameServer
 				if (st.Hand[i] != null && st.Hand[i].Count > 0)
 				{
 					st.Turn = i;
-					s.Send(Update(UPD_PANEL_ENABLE, i * TOKEN_ID_FACT, Panel(st, i)));
+					st.Pile = 0;
+					SendPanel(s, st, i);
 					return;
 				}
 			}
@@ -322,11 +382,13 @@ namespace GameServer
 			PlayBanker(s, st);
 		}
 
+		/// <summary>DEAL_CARD: i16 seat, i16 card, u8 pile (the banker's and an unsplit seat's: 0).</summary>
 		private static void DealTo(Session s, State st, int seat)
 		{
 			int card = Draw(st);
-			st.Hand[seat].Add(card);
-			s.Send(GameHandlers.Ctrl(GAME, PRT_DEAL_CARD).Short(seat).Short(card).Byte(0));
+			int pile = seat < SEATS && st.Turn == seat ? st.Pile : 0;
+			(pile == 1 ? st.Split[seat] : st.Hand[seat]).Add(card);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_DEAL_CARD).Short(seat).Short(card).Byte(pile));
 		}
 
 		// a = token / 2 (seat), b = the action
@@ -337,12 +399,26 @@ namespace GameServer
 			if (act == ACT_HIT)
 			{
 				DealTo(s, st, seat);
-				if (Score(st.Hand[seat]) >= 21)
-					NextTurn(s, st);
+				if (Score(PileOf(st, seat)) >= 21)
+					EndPile(s, st, seat);
 				else
-					s.Send(Update(UPD_PANEL_ENABLE, seat * TOKEN_ID_FACT, PANEL_STAND_HIT_DOUBLE));
+					SendPanel(s, st, seat);
 			}
-			else if (act == ACT_SURRENDER && st.Hand[seat].Count == 2)
+			else if (act == ACT_SPLIT && (Panel(st, seat) & PANEL_SPLIT) != 0)
+			{
+				// a second bet; each card a pile, each dealt a new card
+				st.SplitBet[seat] = st.Bet[seat];
+				Coins.Pay(s, -st.SplitBet[seat]);
+				st.Split[seat] = new List<int> { st.Hand[seat][1] };
+				st.Hand[seat].RemoveAt(1);
+				int first = Draw(st), second = Draw(st);
+				st.Hand[seat].Add(first);
+				st.Split[seat].Add(second);
+				s.Send(Update(UPD_SPLIT, seat, first * 100 + second));
+				st.Pile = 0;
+				SendPanel(s, st, seat);
+			}
+			else if (act == ACT_SURRENDER && (Panel(st, seat) & PANEL_SURRENDER) != 0)
 			{
 				// half the bet back; the hand is out of the round
 				double back = st.Bet[seat] / 2;
@@ -358,11 +434,11 @@ namespace GameServer
 				st.Bet[seat] *= 2;
 				s.Send(UpdateDf(DF_DOUBLE, seat, 0, st.Bet[seat] / 2));
 				DealTo(s, st, seat);
-				NextTurn(s, st);
+				EndPile(s, st, seat);
 			}
 			else
 			{
-				NextTurn(s, st);
+				EndPile(s, st, seat);
 			}
 		}
 
@@ -385,19 +461,22 @@ namespace GameServer
 					Coins.Add(s, st.Insure[i] * 3);
 				st.Insure[i] = 0;
 			}
-			for (int i = 0; i < SEATS; i++)
+			for (int p = 0; p < SEATS * 2; p++)
 			{
-				if (st.Hand[i] == null || st.Hand[i].Count == 0)
+				// each seat's hand, then the split piles (their results under the split pile's tag)
+				int i = p % SEATS;
+				List<int> hand = p < SEATS ? st.Hand[i] : st.Split[i];
+				if (hand == null || hand.Count == 0)
 					continue;
-				int score = Score(st.Hand[i]);
-				double bet = st.Bet[i];
+				int score = Score(hand);
+				double bet = p < SEATS ? st.Bet[i] : st.SplitBet[i];
 				int result;
 				double paid;
 				if (score > 21)
 				{
 					result = DF_RESULT_BUST; paid = 0;
 				}
-				else if (score == 21 && st.Hand[i].Count == 2)
+				else if (score == 21 && hand.Count == 2 && st.Split[i] == null)
 				{
 					result = DF_RESULT_BLACKJACK; paid = bet * 2.5;
 				}
@@ -413,10 +492,15 @@ namespace GameServer
 				{
 					result = DF_RESULT_LOSE; paid = 0;
 				}
-				s.Send(UpdateDf(result, i, 0, paid));
+				s.Send(UpdateDf(result, i, p < SEATS ? 0 : PILE_TAG_SPLIT, paid));
 				Coins.Add(s, paid);
+			}
+			for (int i = 0; i < SEATS; i++)
+			{
 				st.Bet[i] = 0;
 				st.AnyPair[i] = 0;
+				st.Split[i] = null;
+				st.SplitBet[i] = 0;
 			}
 			Coins.Send(s);
 			s.Send(Update(UPD_M_WAIT_BET, MODE_SET_SEAT, 0));
