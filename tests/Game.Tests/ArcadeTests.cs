@@ -111,6 +111,7 @@ namespace Game.Tests
 			GameObject spinButton = Screen("panel_nineSquare_menu", "menu_button_4/button_spin");
 			Assert.True(spinButton.activeSelf, "spin usable after the sit-down");
 			int mark = Harness.Mark();
+			GameServer.Slots.Next = new GameServer.Slots.Outcome { Win = 1000 };   // the spin wins a line
 
 			Harness.Click(spinButton);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsNSc.getResultData[0] != null, 3000), "spin result");
@@ -131,6 +132,8 @@ namespace Game.Tests
 			Assert.Equal(bet, result.play_bet);
 			Assert.Equal(lines, result.play_line);
 			Assert.Equal(9, result.source_symbol_types.Length);
+			Assert.Equal(1000, result.win_line_value);
+			Assert.Equal(new[] { 0, 3, 6 }, Assert.Single(result.win_line_datas).win_locIDs);
 			Assert.All(result.source_symbol_types, symbol => Assert.InRange(symbol, 1, 7));
 			// sendStopColumn: game 8, sub 6, i32 column (hold 1 stops the first)
 			GameServer.Request stop = Harness.Sent(18, mark)[1];
