@@ -88,6 +88,21 @@ namespace Game.Tests
 
 		// Job: Create club
 		[Fact]
+		public void ClubButtonOpensTheClubsForALevel15Player()
+		{
+			// settings.json starts club001 at level 15, the level the lobby's club button asks; the user logs in as it
+			Harness.UseAccount("club001");
+			try { Harness.StartToLobby(); }
+			finally { Harness.UseAccount("guest001"); }
+			Assert.Equal(15, (int)cs_player_self_data.getInstance.full_show_info.main_level);
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.isSystemOpen), "club system open");
+
+			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_club");
+			Assert.True(Harness.Until(() => Screen != null && Screen.visible && Obj("panel_club_find_main").activeInHierarchy), "the clubs");
+		}
+
+		// Job: Create club
+		[Fact]
 		public void CreateClub()
 		{
 			Start();
