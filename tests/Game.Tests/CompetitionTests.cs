@@ -30,7 +30,13 @@ namespace Game.Tests
 		[Fact]
 		public void TournamentRoundRanksTheSpin()
 		{
-			// as club001 (top level: no level-up popup over the spin)
+			// a fresh round of tournament 1; as club001 (top level: no level-up popup over the spin)
+			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
+			lock (round)
+			{
+				round.Entries.Clear();
+				round.Pool = 0;
+			}
 			Harness.UseAccount("club001");
 			try { Harness.StartToLobby(); }
 			finally { Harness.UseAccount("guest001"); }
@@ -40,7 +46,6 @@ namespace Game.Tests
 			cs_ngui_tournament_inGame panel = cs_slot_main.getInstance.getNguiTournamentInGame;
 			Assert.NotNull(panel);
 			Transform[] rows = Rows(panel, "panel_rank"), prizes = Rows(panel, "panel_allPrizes");
-			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
 			uint me = Harness.Server.AccountId("club001");
 			int before = round.Entries.TryGetValue(me, out GameServer.Tournament.Entry was) ? was.Spins : 0;
 			int mark = Harness.Mark();
