@@ -43,7 +43,7 @@ namespace Game.Tests
 		static GameObject Card(int i) { return GameObject.Find(MENU + "Parent_0/Card_" + i); }
 
 		/// <summary>Back at the bet step: a hand left at its result is taken (the start button ends it).</summary>
-		static void ToBetStep()
+		internal static void ToBetStep()
 		{
 			// a hand just dealt comes to its result first
 			Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.BETORSTART || Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
@@ -60,7 +60,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Starts a hand and deals it as it stands; answers the cards dealt.</summary>
-		static int[] PlayHand()
+		internal static int[] PlayHand()
 		{
 			Harness.Click("Button_Start");
 			Assert.True(Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.PEEPORDEAL), "hand begun");
@@ -103,6 +103,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(200);
 
 			int[] cards = null;
+			GameServer.FivePoker.NextBonus = false;    // no bonus game after this hand
 			Harness.Click("Button_Start");
 			Assert.True(Harness.Until(() => (cards = Main.cardData.ToArray()).All(c => c != 0)), "cards dealt");
 			Assert.Equal(changed, Assert.Single(CardGames.GameSent(9, 7, mark)).ReadByte());
@@ -141,6 +142,7 @@ namespace Game.Tests
 			int[] cards = null;
 			for (int i = 0; i < 40 && !Main.isReward; i++)
 			{
+				GameServer.FivePoker.NextBonus = false;    // no bonus game after the hand
 				cards = PlayHand();
 				Harness.Until(() => Main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 				if (!Main.isReward)
@@ -174,6 +176,29 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => CardGames.GameSent(9, 12, mark).Length == 1), "collected");
 				Assert.True(Harness.Until(() => CardGames.Money == before + win * 2), "doubled win paid");
 			}
+		}
+	}
+
+	/// <summary>The 5-poker bonus game, at a table of its own (the bonus plays on past the test).</summary>
+	public class CardGameFivePokerBonusTests : IClassFixture<CardGameFivePokerFixture>
+	{
+		// Job: 5-poker gamble & bonus
+		[Fact]
+		public void FivePokerRankedHandMayBringTheBonusGame()
+		{
+			CardGameFivePokerTests.ToBetStep();
+			// hands are played until one ranks; the server's next draw brings the bonus with it
+			for (int i = 0; i < 40 && !cs_main.getInstance.getCs5Poker.isInBonus; i++)
+			{
+				GameServer.FivePoker.NextBonus = true;
+				CardGameFivePokerTests.PlayHand();
+				Harness.Until(() => cs_5Poker_main.getInstance.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
+				if (!cs_main.getInstance.getCs5Poker.isInBonus)
+					CardGameFivePokerTests.ToBetStep();
+			}
+			GameServer.FivePoker.NextBonus = null;
+			Assert.True(cs_main.getInstance.getCs5Poker.isInBonus, "the bonus game");
+			Assert.Equal(1, cs_5Poker_main.getInstance.gameEndType);
 		}
 	}
 

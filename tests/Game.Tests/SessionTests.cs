@@ -101,7 +101,8 @@ namespace Game.Tests
 			{
 				Harness.Click("button_guest");
 
-				Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2003"), 3000), "login fail message, now " + MessageText());
+				// a wrong token: ack 2, message 2004
+				Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2004"), 3000), "login fail message, now " + MessageText());
 			}
 			finally { server.Commands[CMD_LOGIN_FROM] = login; }
 			Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
@@ -145,6 +146,32 @@ namespace Game.Tests
 			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
 		}
 
+		// Job: Auto-reconnect / resume last table
+		[Fact]
+		public void AfterTheServerRestartsTheUnknownCodeSendsTheClientToAFreshLogin()
+		{
+			Harness.StartToLobby();
+			GameServer.Server server = Harness.Server;
+			int tcp = server.TcpPort, http = server.HttpPort;
+			// the server restarts on its ports: the auth code the client holds is unknown to it
+			server.Stop();
+			GameServer.Server restarted = new GameServer.Server { Log = _ => { }, SettingsFile = server.SettingsFile };
+			try
+			{
+				restarted.Start(tcp, http, server.DataDir);
+				// the quick reconnect's login is answered ack 2 (a wrong token): a fresh web login, then the game server's
+				System.Func<GameServer.Request[]> logins = () => { lock (restarted.Received) return restarted.Received.Where(r => r.Cmd == CMD_LOGIN_FROM).ToArray(); };
+				Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(2); return logins().Length >= 2 && restarted.LoggedIn().Length == 1; }, 6000), "logged in again");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null && TcpNet.cs_net_agent.getInstance.isConnected(), 6000), "lobby, now " + Harness.Scene);
+				Assert.Equal("guest001", Assert.Single(restarted.LoggedIn()).Account);
+			}
+			finally
+			{
+				restarted.Stop();
+				server.Start(tcp, http, server.DataDir);
+			}
+		}
+
 		// Job: First-time character / name
 		[Fact]
 		public void FirstLoginGivesTheDefaultNameAndStartsInTheFirstSlot()
@@ -164,7 +191,6 @@ namespace Game.Tests
 			finally
 			{
 				Harness.UseAccount("guest001");
-				GameServer.Account.Forget(server, "newbie001");
 			}
 			GameServer.Request name = Assert.Single(Harness.Sent(CMD_STRING_ACTION, mark));
 			Assert.Equal(1, name.ReadShort());
@@ -176,6 +202,16 @@ namespace Game.Tests
 			Assert.Equal(cs_xml_data.getInstance.getBetID(7), area & 0xFF);
 			Assert.Equal((int)cs_player_self_data.getInstance.table_Info.game_id, area >> 16);
 			Assert.False(cs_main.getInstance.isNewChar);
+
+			// the next login keeps the picked name and goes to the lobby
+			Harness.UseAccount("newbie001");
+			try { Harness.StartToLobby(); }
+			finally
+			{
+				Harness.UseAccount("guest001");
+				GameServer.Account.Forget(server, "newbie001");
+			}
+			Assert.Equal("Guest", cs_player_self_data.getInstance.full_show_info.nickname);
 		}
 
 		// Job: Rename / choose avatar

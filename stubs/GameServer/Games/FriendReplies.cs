@@ -14,6 +14,7 @@ namespace GameServer
 		// Commands (src/ProtocolController.cs ProtocolSend)
 		public const int CMD_SOCIAL_READY = 20;
 		public const int CMD_GIFT_HEAD = 26;
+		public const int CMD_FRIEND_SYNC_ADD = 38;        // the Facebook friends' UIDs, sent at each login
 		public const int CMD_FRIEND_SHARE_ACCID = 39;
 		public const int CMD_FRIENDS_DEL = 46;
 		public const int CMD_GET_GID = 47;
@@ -59,6 +60,9 @@ namespace GameServer
 
 		public static void Register(Server server)
 		{
+			// The Facebook friends' sync (u8 flags, u16 count, i16 web type, the UIDs): taken, no answer
+			// (the stand-in's friends are its own).
+			server.Commands[CMD_FRIEND_SYNC_ADD] = (s, r) => { };
 			// The gift shop is listed with the login data (before the lobby builds its gift window).
 			Handler login = server.Commands[Cmd.StartPlaying];
 			server.Commands[Cmd.StartPlaying] = (s, r) =>
@@ -261,6 +265,12 @@ namespace GameServer
 			if (reason == REASON_INVITE)
 				m.Short(0);
 			s.Send(m);
+			if (accept && reason != REASON_INVITE)
+			{
+				double coins = g.AddMoney + g.Count * CashGiftCoins(s.Server, g.Proto);
+				if (coins > 0)
+					Coins.Pay(s, coins);
+			}
 			if (accept && reason == REASON_INVITE)
 			{
 				d.MakeFriends(s.AccId, g.Sender);
@@ -305,6 +315,15 @@ namespace GameServer
 					d.Give(s.AccId, to.AccId, reason, shop, proto, count);
 			}
 			s.Send(Gift(GIFTPRT_GIFT_SEND).Short(GIFT_RESULT_OK).Short(reason).Short(shop).Short(proto).Short(count));
+		}
+
+		/// <summary>The coins one of a cash gift item brings (item.xml type 300: param1), else 0.</summary>
+		private static double CashGiftCoins(Server server, int proto)
+		{
+			foreach (System.Xml.XmlElement item in PlayerReplies.Rows(server, "us/setting/item.xml", "item"))
+				if (item.GetAttribute("id") == proto.ToString() && item.GetAttribute("type") == "300")
+					return double.Parse(item.GetAttribute("param1"));
+			return 0;
 		}
 
 		/// <summary>A gift record's sender fields: name, web type and web UID (fixed fields; empty for an unknown sender).</summary>
