@@ -88,9 +88,7 @@ namespace Game.Tests
 		public void ClubButtonOpensTheClubsForALevel15Player()
 		{
 			// settings.json starts club001 at level 15, the level the lobby's club button asks; the user logs in as it
-			Harness.UseAccount("club001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("club001");
 			Assert.Equal(15, (int)cs_player_self_data.getInstance.full_show_info.main_level);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.isSystemOpen), "club system open");
 

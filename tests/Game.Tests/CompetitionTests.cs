@@ -37,9 +37,7 @@ namespace Game.Tests
 				round.Entries.Clear();
 				round.Pool = 0;
 			}
-			Harness.UseAccount("club001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("club001");
 			// slot 1 (game 3, bet 1) is a machine of tournament 1 (slots.xml)
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");

@@ -53,6 +53,14 @@ namespace Game.Tests
 				"\"console_account\":\\s*\"[^\"]*\"", "\"console_account\": \"" + account + "\""));
 		}
 
+		/// <summary>Starts the program, logs in as the given account of settings.json and runs it to the lobby.</summary>
+		public static void StartToLobbyAs(string account)
+		{
+			UseAccount(account);
+			try { StartToLobby(); }
+			finally { UseAccount("guest001"); }
+		}
+
 		/// <summary>Starts the program afresh and runs it to the login screen.</summary>
 		public static void StartToLogin()
 		{

@@ -212,9 +212,7 @@ namespace Game.Tests
 		public void FullSlotTableTriesAnotherRoomAndSits()
 		{
 			// settings.json names crowd001 an account that finds its first table full; the user logs in as it
-			Harness.UseAccount("crowd001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("crowd001");
 			int mark = Harness.Mark();
 
 			Harness.JoinGame(3, 1, "_InGame");

@@ -460,9 +460,7 @@ namespace Game.Tests
 		{
 			// a GM in the lobby (settings.json names gm001 a GM; the user logs in as it): the server opens the GM
 			// controller (cs_ngui_gm_publish)
-			Harness.UseAccount("gm001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("gm001");
 			GameObject console = null;
 			Assert.True(Harness.Until(() => (console = GameObject.Find("panel_publish_log_menu(Clone)")) != null
 				&& console.transform.Find("GM_cmd").gameObject.activeSelf, 3000), "GM console open");

@@ -220,9 +220,7 @@ namespace Game.Tests
 		{
 			GameServer.Server server = Harness.Server;
 			// settings.json names rename001 an account that may rename; the user logs in as it
-			Harness.UseAccount("rename001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("rename001");
 			try
 			{
 				cs_lobby_main lobby = cs_lobby_main.getInstance;
@@ -288,9 +286,7 @@ namespace Game.Tests
 		{
 			// settings.json puts mover001's games on the other server; the user logs in as it
 			GameServer.Server server = Harness.Server;
-			Harness.UseAccount("mover001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("mover001");
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
 			Assert.True(Harness.Until(() => !tile.isLock), "machine open");
 			Harness.Click(tile.getBtnDownload);

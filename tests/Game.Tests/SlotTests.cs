@@ -11,9 +11,7 @@ namespace Game.Tests
 		public SlotSession()
 		{
 			// as club001, whom settings.json starts at the top level (15): no level-up popup comes between the spins
-			Harness.UseAccount("club001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 		}
@@ -286,7 +284,7 @@ namespace Game.Tests
 		[InlineData(71, typeof(cs_slot_manager_italiancuisine))]
 		public void MedusaAndItalianCuisineSpinOnTheirOwnReels(int bet, System.Type manager)
 		{
-			Harness.StartToLobby();
+			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(3, bet, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 			Assert.IsType(manager, GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>());
@@ -294,6 +292,7 @@ namespace Game.Tests
 			int stake = Slot.Number("menu_info/label_total_num");
 			int mark = Harness.Mark();
 
+			Slots.Next = new Slots.Outcome();   // no win
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
 				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
@@ -311,9 +310,7 @@ namespace Game.Tests
 		public FortuneSlotSession()
 		{
 			// as club001 (top level: no level-up popup between the spins)
-			Harness.UseAccount("club001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(3, 84, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 		}
@@ -389,11 +386,12 @@ namespace Game.Tests
 		[InlineData(3, 82, "_InGame")]              // Poseidon
 		public void MachineWithAVipShowSpins(int game, int bet, string scene)
 		{
-			Harness.StartToLobby();
+			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(game, bet, scene);
 			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy), "spin button");
 			int mark = Harness.Mark();
 
+			Slots.Next = new Slots.Outcome();   // no win
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
 				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
@@ -410,9 +408,7 @@ namespace Game.Tests
 		public ClassicSlotSession()
 		{
 			// as club001 (top level: no level-up popup between the spins)
-			Harness.UseAccount("club001");
-			try { Harness.StartToLobby(); }
-			finally { Harness.UseAccount("guest001"); }
+			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(14, 7, "_InGameClassic");
 			Assert.True(Harness.Until(() => ClassicSpin.activeInHierarchy), "spin button");
 		}
@@ -457,13 +453,14 @@ namespace Game.Tests
 		/// <summary>Joins the machine, clicks its spin button twice: each spin is sent, shown, and the next state asked for.</summary>
 		static void SpinsTwice(int game, int bet, string scene, string menu, string spin)
 		{
-			Harness.StartToLobby();
+			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(game, bet, scene);
 			GameObject button = null;
 			Assert.True(Harness.Until(() => GameObject.Find(menu) != null && (button = GameObject.Find(menu).transform.Find(spin).gameObject).activeInHierarchy), "spin button");
 			for (int i = 0; i < 2; i++)
 			{
 				int mark = Harness.Mark();
+				Slots.Next = new Slots.Outcome();   // no win
 				Harness.Click(button);
 				Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
 					&& button.activeInHierarchy), "spin " + (i + 1) + ", then idle");
