@@ -156,6 +156,8 @@ namespace Start
 			// the club list's and invitation list's row buttons, which the club window looks for when clicked
 			"_prefab/ngui/club/list_club_info +button_join",
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
+			// the GM console's command line: the GM types into it
+			"_prefab/ngui/GM_Publish/panel_publish_log_menu:GM_cmd/cmd UIInput label=GM_cmd/cmd/Label_cmd",
 			// the club's join rules, one of them on at a time
 			"_prefab/ngui/club/panel_club:panel_club_config/obj_options/checkbox_closed UIToggle group=1",
 			"_prefab/ngui/club/panel_club:panel_club_config/obj_options/checkbox_review UIToggle group=1",

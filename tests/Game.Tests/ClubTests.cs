@@ -103,8 +103,8 @@ namespace Game.Tests
 			Start();
 			OpenClub();
 			Click("panel_club_find_main/button_create");
-			Obj("panel_club_create/obj_name/input_name/label_name").GetComponent<UILabel>().text = "LuckyStars";
-			Obj("panel_club_create/obj_desc/input_desc/label_desc").GetComponent<UILabel>().text = "Spin together";
+			Harness.TypeInto(Obj("panel_club_create/obj_name/input_name"), "LuckyStars");
+			Harness.TypeInto(Obj("panel_club_create/obj_desc/input_desc"), "Spin together");
 			int mark = Harness.Mark();
 			Click("panel_club_create/button_ok");
 			Click("panel_club_message/button_ok");

@@ -468,7 +468,7 @@ namespace Game.Tests
 
 			// the GM types a command and enters it
 			int mark = Harness.Mark();
-			console.transform.Find("GM_cmd/cmd/Label_cmd").GetComponent<UILabel>().text = "/addmoney 500";
+			Harness.TypeInto(console.transform.Find("GM_cmd/cmd").gameObject, "/addmoney 500");
 			Harness.Click(console.transform.Find("GM_cmd/button_cmd").gameObject);
 			UILabel log = console.transform.Find("GM_publishLog/obj_scroll_view/data_content").GetComponent<UILabel>();
 			Assert.True(Harness.Until(() => log.text.Contains(GameServer.Gm.DONE + "addmoney 500"), 3000), "answer printed");

@@ -146,7 +146,7 @@ namespace Game.Tests
 			SocialWorld.OpenFriendsMenu();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_add_friend");
 			string gid = SocialData.Gid(SocialWorld.NewPal.AccId);
-			SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/Input/label").GetComponent<UILabel>().text = gid;
+			Harness.TypeInto(SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/Input"), gid);
 			int mark = Harness.Mark();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/button_ok");
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "search result shown");
