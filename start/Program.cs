@@ -324,7 +324,7 @@ namespace Start
 					if (f != null) f.SetValue(on, value); else p.SetValue(on, value);
 					// the blank the scene filled the field with when the component was added goes
 					GameObject blank = old is Component ? ((Component)old).gameObject : old as GameObject;
-					if (blank != null && blank != value && blank.name == name && blank.transform.parent == target.transform)
+					if (blank != null && (object)blank != value && blank.name == name && blank.transform.parent == target.transform)
 						UnityEngine.Object.DestroyImmediate(blank);
 				}
 			}

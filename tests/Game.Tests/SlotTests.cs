@@ -290,16 +290,8 @@ namespace Game.Tests
 			Assert.IsType(manager, GameObject.Find("slot_game_0").GetComponentInChildren<cs_slot_manager>());
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			int stake = Slot.Number("menu_info/label_total_num");
-			int mark = Harness.Mark();
 
-			Slots.Next = new Slots.Outcome();   // no win
-			Harness.Click(Slot.SpinButton);
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
-				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
-
-			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
-			Assert.Equal(3, spin.ReadByte());
-			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Slot.LosingSpin(3, Slot.SpinButton);
 			Assert.Equal(money - stake, cs_player_self_data.getInstance.full_show_info.money);
 		}
 	}
@@ -324,16 +316,8 @@ namespace Game.Tests
 		public void FortuneMachineSpinsOnItsOwnReelsAndPaytable()
 		{
 			double money = cs_player_self_data.getInstance.full_show_info.money;
-			int mark = Harness.Mark();
-			Slots.Next = new Slots.Outcome();   // no win
 
-			Harness.Click(Slot.SpinButton);
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 3 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
-				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
-
-			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
-			Assert.Equal(3, spin.ReadByte());
-			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Request spin = Slot.LosingSpin(3, Slot.SpinButton);
 			Assert.Equal(25, spin.ReadByte());
 			Assert.Equal(Slots.LastBoard.Select(s => s - 1), Slot.Plates().Take(15));
 			Assert.Equal(money - 2500, cs_player_self_data.getInstance.full_show_info.money);
@@ -389,16 +373,8 @@ namespace Game.Tests
 			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(game, bet, scene);
 			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy), "spin button");
-			int mark = Harness.Mark();
 
-			Slots.Next = new Slots.Outcome();   // no win
-			Harness.Click(Slot.SpinButton);
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
-				&& Slot.SpinButton.activeInHierarchy), "spin, then idle");
-
-			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
-			Assert.Equal(game, spin.ReadByte());
-			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Slot.LosingSpin(game, Slot.SpinButton);
 		}
 	}
 
@@ -426,16 +402,8 @@ namespace Game.Tests
 			Transform menu = GameObject.Find("panel_classic_menu(Clone)").transform;
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			int total = int.Parse(menu.Find("menu_info/label_total_num").GetComponent<UILabel>().text.Replace(",", ""));
-			int mark = Harness.Mark();
-			Slots.Next = new Slots.Outcome();   // no win
 
-			Harness.Click(ClassicSlotSession.ClassicSpin);
-			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == 14 && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
-				&& ClassicSlotSession.ClassicSpin.activeInHierarchy), "spin, then idle");
-
-			Request spin = new Request(Harness.Sent(18, mark)[0].Payload);
-			Assert.Equal(14, spin.ReadByte());
-			Assert.Equal(Slots.CMD_SPIN_FAST, spin.ReadShort());
+			Request spin = Slot.LosingSpin(14, ClassicSlotSession.ClassicSpin);
 			int lines = spin.ReadByte(), bet = (int)spin.ReadUInt(), coins = spin.ReadByte();
 			Assert.Equal(menu.Find("menu_info/label_line_num").GetComponent<UILabel>().text, lines.ToString());
 			Assert.Equal(menu.Find("menu_info/label_coin_num").GetComponent<UILabel>().text, coins.ToString());
@@ -458,14 +426,7 @@ namespace Game.Tests
 			GameObject button = null;
 			Assert.True(Harness.Until(() => GameObject.Find(menu) != null && (button = GameObject.Find(menu).transform.Find(spin).gameObject).activeInHierarchy), "spin button");
 			for (int i = 0; i < 2; i++)
-			{
-				int mark = Harness.Mark();
-				Slots.Next = new Slots.Outcome();   // no win
-				Harness.Click(button);
-				Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
-					&& button.activeInHierarchy), "spin " + (i + 1) + ", then idle");
-				Assert.Single(Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Where(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_SPIN_FAST));
-			}
+				Slot.LosingSpin(game, button);
 		}
 
 		// Job: Classic slots
@@ -498,6 +459,24 @@ namespace Game.Tests
 
 		/// <summary>A money label's number ("2,500" is 2500).</summary>
 		public static int Number(string path) { return int.Parse(Label(path).Replace(",", "")); }
+
+		/// <summary>
+		/// The user's spin of the machine's button on a losing draw, run until the next state is asked for and the
+		/// button shows again; the spin request, read past its game and command (checked).
+		/// </summary>
+		public static Request LosingSpin(int game, GameObject button)
+		{
+			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome();   // no win
+			Harness.Click(button);
+			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Any(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_ACTION && r.ReadShort() == Slots.ACT_REQUEST_NEXT_STATE)
+				&& button.activeInHierarchy), "spin, then idle");
+			Request spin = Assert.Single(Harness.Sent(18, mark).Select(r => new Request(r.Payload)).Where(r => r.ReadByte() == game && r.ReadShort() == Slots.CMD_SPIN_FAST));
+			spin = new Request(spin.Payload);
+			spin.ReadByte();
+			spin.ReadShort();
+			return spin;
+		}
 
 		/// <summary>The symbol each of the player's plates shows (0-based frame of its "slot" animation), by plate id.</summary>
 		public static int[] Plates()
