@@ -9,6 +9,18 @@ namespace Game.Tests
 	{
 		const int CMD_MDP_CREATE = 41;
 
+		/// <summary>The user's buy click: the order is created (its request, read past the receipt string) and billing's failure shown.</summary>
+		static GameServer.Request BuyEndsUnpaid(GameObject button)
+		{
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			int mark = Harness.Mark();
+			Harness.Click(button);
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+			GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
+			create.ReadString();
+			return create;
+		}
+
 		// Job: Buy coins (shop)
 		[Fact]
 		public void BuyCoins()
@@ -61,11 +73,7 @@ namespace Game.Tests
 			cs_ngui_base offer = messages.GetNguiMessageObj();
 			EngineHost.RunFrames(1);
 
-			mark = Harness.Mark();
-			Harness.Click(RewardsTests.Ui(offer, "content/button_buy"));
-			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
-			GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
-			create.ReadString();
+			GameServer.Request create = BuyEndsUnpaid(RewardsTests.Ui(offer, "content/button_buy"));
 			Assert.Equal(1, create.ReadShort());
 			Assert.Equal(179u, create.ReadUInt());
 			Assert.Equal(179000, create.ReadInt());
@@ -110,11 +118,7 @@ namespace Game.Tests
 				cs_ngui_base offer = messages.GetNguiMessageObj();
 				EngineHost.RunFrames(1);
 
-				mark = Harness.Mark();
-				Harness.Click(RewardsTests.Ui(offer, "content/button_buy"));
-				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
-				GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
-				create.ReadString();
+				GameServer.Request create = BuyEndsUnpaid(RewardsTests.Ui(offer, "content/button_buy"));
 				Assert.Equal(cs_purchase_def.FIRST_ID[0], create.ReadShort());
 				Assert.Equal(3u, create.ReadUInt());
 				Assert.Equal(cs_purchase_def.FIRST_TOTAL_COINS[0], create.ReadInt());
@@ -148,11 +152,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 0), "break asked");
 			cs_ngui_base ask = messages.GetNguiMessageObj();
 			EngineHost.RunFrames(1);
-			mark = Harness.Mark();
-			Harness.Click(RewardsTests.Ui(ask, "button_ok"));
-			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
-			GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
-			create.ReadString();
+			GameServer.Request create = BuyEndsUnpaid(RewardsTests.Ui(ask, "button_ok"));
 			Assert.Equal(1, create.ReadShort());
 			Assert.Equal(249u, create.ReadUInt());
 			create.ReadInt();
@@ -182,12 +182,8 @@ namespace Game.Tests
 					Assert.Equal(GMethod.getTimeFromSecWithDay(GameServer.Rewards.OFFER_SEC), RewardsTests.Text(window, "content/label_time"));
 				EngineHost.RunFrames(1);
 
-				mark = Harness.Mark();
-				Harness.Click(RewardsTests.Ui(window, "content/button_buy"));
-				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == 1), "purchase failed");
+				GameServer.Request create = BuyEndsUnpaid(RewardsTests.Ui(window, "content/button_buy"));
 				Assert.False(window.visible);
-				GameServer.Request create = new GameServer.Request(Assert.Single(Harness.Sent(CMD_MDP_CREATE, mark)).Payload);
-				create.ReadString();
 				create.ReadShort();
 				Assert.Equal((uint)prices[bank][0], create.ReadUInt());
 				create.ReadInt();
