@@ -466,8 +466,7 @@ public class cs_g_message_manager : MonoBehaviour {
           info.isLoginBefore, info.type);
         _message_obj.CsNguiMessage.create("panel_message_ItemCardAlert", true);
         break;
-      // An unknown id is logged and discarded; no pop-up is shown, and the queue waits until the
-      // next addMessage or clearMessage calls showMessage again.
+      // An unknown id is logged and discarded; no pop-up is shown, and the queue moves on to the next.
       default:
         Debug.LogError("未知的Type id " + info.id);
         showMessage();
