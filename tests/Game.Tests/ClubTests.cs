@@ -11,15 +11,15 @@ namespace Game.Tests
 	{
 		static SocialData World { get { return SocialWorld.Data; } }
 
-		/// <summary>The shared lobby with no club in the world, then the given setup.</summary>
+		/// <summary>club001 (settings.json starts it at level 15, the level the lobby's club button asks).</summary>
+		static uint Me { get { return Harness.Server.AccountId("club001"); } }
+
+		/// <summary>The shared lobby with no club in the world, then the given setup, logged in as club001.</summary>
 		static void Start(System.Action<SocialData> setup = null)
 		{
-			SocialWorld.Lobby();
-			lock (World) World.Clubs.Clear();
-			if (setup != null) setup(World);
-			// the client learns its club (none, or the one set up) the game's own way
-			cs_net_sender.getInstance.sendGetSelfClubInfo();
-			bool mine = World.ClubOf(SocialWorld.Me) != null;
+			// the client learns its club (none, or the one set up) the game's own way: it asks at login
+			SocialWorld.Lobby("club001", setup);
+			bool mine = World.ClubOf(Me) != null;
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub == mine), "own club known");
 			EngineHost.RunFrames(5);
 		}
@@ -59,7 +59,7 @@ namespace Game.Tests
 		/// <summary>The player's own club, with the given members (account, class).</summary>
 		static Club MyClub(SocialData d, string title, params Player[] members)
 		{
-			Club c = d.NewClub(SocialWorld.Me);
+			Club c = d.NewClub(Me);
 			c.Title = title;
 			foreach (Player p in members) c.Members[p.AccId] = ClubReplies.MEMBER;
 			return c;
@@ -67,11 +67,11 @@ namespace Game.Tests
 
 		static string Label(string path) { return Obj(path).GetComponent<UILabel>().text; }
 
-		/// <summary>The notice the lobby's club button sends (cs_ngui_select_table; the button itself asks level 15, the guest is level 1).</summary>
+		/// <summary>The lobby's club button (cs_ngui_select_table; it asks level 15).</summary>
 		static void OpenClub()
 		{
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.isSystemOpen), "club system open");
-			ClubSubject.Instance.SubjectNotify(DefClubEvt.ACTION_LIST, null);
+			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_club");
 			EngineHost.RunFrames(5);
 		}
 
@@ -177,7 +177,7 @@ namespace Game.Tests
 			Start(d =>
 			{
 				Club c = OthersClub(d, "pres003", "LeaveMe", ClubReplies.APPLY_AUTO);
-				c.Members[SocialWorld.Me] = ClubReplies.MEMBER;
+				c.Members[Me] = ClubReplies.MEMBER;
 			});
 			OpenClub();
 			Click("panel_club_info_main/obj_info/button_config");
@@ -187,8 +187,8 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => !cs_main.getInstance.getCC.hasClub), "left the club");
 
 			GameServer.Request quit = Assert.Single(Harness.Sent(ClubReplies.CMD_QUIT_CLUB, mark));
-			Assert.Equal(SocialWorld.Me, quit.ReadUInt());
-			Assert.Null(World.ClubOf(SocialWorld.Me));
+			Assert.Equal(Me, quit.ReadUInt());
+			Assert.Null(World.ClubOf(Me));
 		}
 
 		// Job: Manage: roles, donate, level up, join rules, notice
@@ -254,7 +254,7 @@ namespace Game.Tests
 			Start(d =>
 			{
 				id = OthersClub(d, "pres005", "InviteClub", ClubReplies.APPLY_MANUAL).Id;
-				d.InvitationsOf(SocialWorld.Me).Add(id);
+				d.InvitationsOf(Me).Add(id);
 			});
 			OpenClub();
 			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_GET_CLUB_INVITATIONS).Length > 0));
@@ -288,9 +288,9 @@ namespace Game.Tests
 			// a new table (0) of the selected slot (7, classic: game 14, bet 7)
 			(int group, int table) = Assert.Single(RewardsTests.Actions(TableSocial.ACT_CLUB_TABLE_JOIN, mark));
 			Assert.Equal((14, 7, 0), (group >> 16, group & 0xFF, table));
-			Club club = World.ClubOf(SocialWorld.Me);
+			Club club = World.ClubOf(Me);
 			Assert.Equal(club.Table, cs_main.getInstance.getCC.myClub.club_table);
-			Assert.Equal(new[] { SocialWorld.Me }, club.TableSeats);
+			Assert.Equal(new[] { Me }, club.TableSeats);
 			Assert.Equal(1, cs_main.getInstance.getCC.myClub.club_table_count);
 		}
 
@@ -328,7 +328,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.club_table_count == 2), "seated");
 			(int group, int table) = Assert.Single(RewardsTests.Actions(TableSocial.ACT_CLUB_TABLE_JOIN, mark));
 			Assert.Equal((14, 7, 4242), (group >> 16, group & 0xFF, table));
-			Assert.Equal(new[] { SocialWorld.Pal2.AccId, SocialWorld.Me }, club.TableSeats);
+			Assert.Equal(new[] { SocialWorld.Pal2.AccId, Me }, club.TableSeats);
 		}
 
 		// Job: Approve applicants

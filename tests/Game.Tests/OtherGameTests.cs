@@ -347,10 +347,13 @@ namespace Game.Tests
 		{
 			Harness.StartToLobby();
 			Assert.True(cs_player_self_data.getInstance.full_show_info.money >= MONEY);
-			// the lobby's horse racing button (cs_ngui_select_table): the bet scene by its loader
-			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.HORSE_RACE;
-			cs_main.getInstance.getPM.next_scene = "_InGameHorseBet";
-			cs_main.getInstance.getPM.runScene("loadHorseBetWithAssetbundle");
+			// the lobby's horse racing tile (lobby.xml's twelfth), downloaded, then clicked: the bet scene by its loader
+			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[12];
+			Assert.True(Harness.Until(() => !tile.isLock), "horse tile open");
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "horse racing downloaded");
+			EngineHost.RunFrames(1);
+			Harness.Click(tile.getBtn);
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet" && cs_horsebet_main.getInstance != null
 				&& cs_player_self_data.getInstance.playerState == 1, 6000), "horse bet open, now " + Harness.Scene);
 			EngineHost.RunFrames(20);
@@ -514,11 +517,8 @@ namespace Game.Tests
 		public void PickBuyScratchAndClaimACard()
 		{
 			Harness.StartToLobby();
-			// the lobby's scratch button (cs_ngui_select_table): the card list asked, the scratch scene loaded
-			cs_net_sender.getInstance.sendAskGetScratchAllInfo();
-			cs_player_self_data.getInstance.table_Info.game_id = DefGameType.SCRATCH;
-			cs_main.getInstance.getPM.next_scene = "_InGameScratch";
-			cs_main.getInstance.getPM.runScene("loadScene");
+			// the lobby's scratch tile (lobby.xml's eleventh; cs_ngui_select_table): the card list asked, the scratch scene loaded
+			Harness.Click(cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[11].getBtn);
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameScratch" && cs_scratch_main.getInstance != null, 6000), "scratch, now " + Harness.Scene);
 			EngineHost.RunFrames(20);
 

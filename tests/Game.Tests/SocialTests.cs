@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The one lobby session the social and club tests share, and the server's social world it
-	/// starts with: guest001's friends pal001 and pal002 (told by the login's friend roster), and
+	/// starts with: the account's (guest001's) friends pal001 and pal002 (told by the login's friend roster), and
 	/// newpal, a player who is not yet a friend.
 	/// </summary>
 	internal static class SocialWorld
@@ -21,14 +21,18 @@ namespace Game.Tests
 		public static Player NewPal { get { return Data.AddPlayer("newpal"); } }
 
 
-		/// <summary>The lobby, started afresh with the world above, so that one test's leftovers reach no other.</summary>
-		public static void Lobby()
+		/// <summary>
+		/// The lobby, started afresh with the world above (then the given setup) and logged in as the account
+		/// (the friends are its), so that one test's leftovers reach no other.
+		/// </summary>
+		public static void Lobby(string account = "guest001", System.Action<SocialData> setup = null)
 		{
 			Data.Clear();
-			Data.MakeFriends(Harness.Server.AccountId("guest001"), Pal.AccId);
-			Data.MakeFriends(Harness.Server.AccountId("guest001"), Pal2.AccId);
+			Data.MakeFriends(Harness.Server.AccountId(account), Pal.AccId);
+			Data.MakeFriends(Harness.Server.AccountId(account), Pal2.AccId);
 			Data.AddPlayer("newpal");
-			Harness.StartToLobby();
+			if (setup != null) setup(Data);
+			Harness.StartToLobbyAs(account);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.isAvaliable()), "social ready");
 			EngineHost.RunFrames(20);
 		}
