@@ -327,9 +327,9 @@ public class cs_pachi_plate_check {
 
 	public void setPlateData(int _arrow, int _index, string _value) {
 		int value = int.Parse (_value);
-		// Cell number is _arrow*3 + (3 - _index), so _arrow 0..2 with _index 1..3 fills cells
-		// 1..9; e.g. _arrow 1, _index 1 gives 3+2 = 5, the centre. Slot 0 of now_platedata is
-		// never written this way.
+		// Cell number is _arrow*3 + (3 - _index), so _arrow 0..2 with _index 0..2 (0 bottom, 2 top)
+		// fills cells 1..9; e.g. _arrow 1, _index 1 gives 3+2 = 5, the centre. Slot 0 of
+		// now_platedata is never written this way.
 		int index = (_arrow * 3) + (3 - _index);
 		now_platedata [index] = value;
 	}

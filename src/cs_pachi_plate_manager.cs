@@ -62,7 +62,8 @@ public class cs_pachi_plate_manager
 	}
 
 	/// <summary>
-	/// Reads the reel strips of the current theme: the symbols of each roller in symbol position order.
+	/// Reads the reel strips of the current theme (the table's slot): the symbols of each roller in
+	/// symbol position order.
 	/// </summary>
 	public void sortData()
 	{
@@ -71,6 +72,8 @@ public class cs_pachi_plate_manager
 			_strip[i].Clear();
 			_offset[i] = 0;
 		}
+		int betID = (int)cs_player_self_data.getInstance.table_Info.getBetID();
+		cs_xml_data.getInstance.setPachiSlotSymbolSetting(cs_xml_data.getInstance.getSlotID(betID));
 		List<cs_pachislot_symbol_data_xml> data = cs_xml_data.getInstance.getPachiSlotSymbolData();
 		if (data == null)
 		{
@@ -364,7 +367,8 @@ public class cs_pachi_plate_manager
 	}
 
 	/// <summary>
-	/// The row (plate_id 3 top .. 1 bottom) where the reel shows the symbol, -1 if it is not in view.
+	/// Where the reel shows the symbol, as a row index (0 bottom .. 2 top: plate_id - 1, as
+	/// cs_pachi_plate_check.setPlateData and the main's isBingoIndex take it), -1 if it is not in view.
 	/// </summary>
 	public int checkBingoPlate(int arrow, string icon)
 	{
@@ -372,7 +376,7 @@ public class cs_pachi_plate_manager
 		{
 			if (turnIconID(arrow, row) == icon)
 			{
-				return row;
+				return row - 1;
 			}
 		}
 		return -1;

@@ -174,15 +174,8 @@ namespace Game.Tests
 			Assert.False(GameObject.Find(MACHINE + "Button_1").GetComponent<BoxCollider>().enabled, "no hold before a spin");
 			int mark = Harness.Mark();
 
-			Harness.Click(spinButton);
 			// each hold stops its reel; the next one is usable once the stop has played
-			for (int i = 1; i <= 3; i++)
-			{
-				GameObject hold = GameObject.Find(MACHINE + "Button_" + i);
-				Assert.True(Harness.Until(() => hold.GetComponent<BoxCollider>().enabled, 3000), "hold " + i);
-				UICamera.Notify(hold, "OnPress", true);
-				UICamera.Notify(hold, "OnPress", false);
-			}
+			PachislotSpin(MACHINE);
 			Assert.True(Harness.Until(() => Harness.Sent(18, mark).Length >= 2 && spinCollider.enabled, 3000), "finish and idle");
 
 			// sendSpin: game 12, sub 2, u32 bet, u8 auto
@@ -196,6 +189,63 @@ namespace Game.Tests
 			Assert.Equal(12, finish.ReadByte());
 			Assert.Equal(1, finish.ReadShort());
 			Assert.Equal(4, finish.ReadShort());
+		}
+
+		/// <summary>A spin of the pachislot from its spin button through its three holds, each stopped once usable.</summary>
+		static void PachislotSpin(string machine)
+		{
+			Harness.Click(GameObject.Find(machine + "Button_spin"));
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject hold = GameObject.Find(machine + "Button_" + i);
+				Assert.True(Harness.Until(() => hold.GetComponent<BoxCollider>().enabled, 3000), "hold " + i);
+				UICamera.Notify(hold, "OnPress", true);
+				UICamera.Notify(hold, "OnPress", false);
+			}
+		}
+
+		// Job: Pachislot: spin, hold reels, movie mode
+		[Fact]
+		public void PachislotPrizeIsShownAndPaidAndTheMovieModePlaysBackToPlay()
+		{
+			Harness.StartToLobbyAs("club001");
+			Harness.JoinGame(12, 64, "_InGamePachiSlot");
+			const string MACHINE = UI_ANCHOR + "ui(Clone)/Machine_Base/";
+			BoxCollider spinCollider = GameObject.Find(MACHINE + "Button_spin").GetComponent<BoxCollider>();
+			double coins = Coins.Of(Harness.Server, "club001");
+			int mark = Harness.Mark();
+			Pachislot.Next = new Pachislot.Outcome { Prize = 3 };   // reward 3's line lands: 10 times the stake
+
+			PachislotSpin(MACHINE);
+			// the prize's billing counts up to the prize, and the coins have it
+			GameObject billing = null;
+			Assert.True(Harness.Until(() => (billing = GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor/panel_message_billing(Clone)")) != null, 3000), "billing");
+			GameServer.Request spin = Harness.Sent(18, mark)[0];
+			Assert.Equal(12, spin.ReadByte());
+			Assert.Equal(2, spin.ReadShort());
+			uint bet = spin.ReadUInt();
+			double won = bet * 10;
+			cs_pachislot_score_texture total = billing.transform.Find("Billing_Plane/Base/Money").GetComponent<cs_pachislot_score_texture>();
+			Assert.True(Harness.Until(() => total.scrollValue == won, 600), "billing total");
+			Assert.Equal(coins - bet + won, Coins.Of(Harness.Server, "club001"));
+			Assert.Equal(coins - bet + won, cs_player_self_data.getInstance.full_show_info.money);
+			// the win is on the machine's game money (its digit sprites, "c" the thousands mark), and the billing closes once shown
+			string shown = string.Concat(Enumerable.Range(0, 11).Select(i => GameObject.Find(UI_ANCHOR + "ui(Clone)/Left_Backplane/GameMoney/Number/" + i).GetComponent<UISprite>())
+				.Where(sp => sp.enabled).Select(sp => sp.spriteName.Substring("number_".Length)));
+			Assert.Equal(won.ToString(), shown.Replace("c", ""));
+			GameObject close = billing.transform.Find("button_x").gameObject;
+			Assert.True(Harness.Until(() => close.activeInHierarchy && spinCollider.enabled, 600), "billing shown");
+			Harness.Click(close);
+			Assert.True(Harness.Until(() => billing == null, 300), "billing closed");
+
+			// the movie mode: the machine's movies play through (the movie stand-in reports each finished) before play goes on
+			MMT.MobileMovieTexture movie = cs_pachiSlot_main.getInstance._pachi_movie_manager.m_movieTexture;
+			Pachislot.Next = new Pachislot.Outcome { Movie = true };
+			PachislotSpin(MACHINE);
+			Assert.EndsWith("/xiyu_movie_n", movie.Path);
+			Assert.True(Harness.Until(() => spinCollider.enabled, 3000), "back to play");
+			Assert.EndsWith("/xiyu_standby_p", movie.Path);
+			Assert.Equal(coins - 2 * bet + won, Coins.Of(Harness.Server, "club001"));
 		}
 	}
 }

@@ -3,8 +3,11 @@ namespace GameServer
 {
 	/// <summary>
 	/// Pachislot (cs_net_sender_pachiSlot → cs_pachiSlot_control): table info, sit down, a spin
-	/// that plays the plain state with no prize, the spin finish and the idle that lets the next
-	/// spin go.
+	/// whose stake is taken from the player's coins (a stake over them refused) and which draws by
+	/// the seeded random at plain rates (or as Next says) a plain spin, a prize (its reward line
+	/// lands, paid at the spin's finish and shown in the billing) or the movie mode (a movie flow
+	/// whose movies play through before play goes on), the spin finish and the idle that lets the
+	/// next spin go.
 	/// </summary>
 	public static class Pachislot
 	{
@@ -31,14 +34,42 @@ namespace GameServer
 
 		public const int REQ_SITDOWN = 1;
 		public const int REQ_STANDUP = 2;
-		/// <summary>The plain state of a spin (cs_pachiSlot_control: 1 normal).</summary>
+		/// <summary>The machine's phase a spin plays in (DefPachiSlotServerState: 1 normal).</summary>
 		public const int STATE_NORMAL = 1;
+		/// <summary>The spin's result (cs_pachiSlot_main isBingo, sent plus one): 0 no line, 2 the reward line lands.</summary>
+		public const int RESULT_NONE = 0;
+		public const int RESULT_WIN = 2;
+		/// <summary>
+		/// The movie flows of data/patch pachislot_gameflow.xml, by theme (slot 64 rows 1-3, slot 73 rows 4-6):
+		/// the plain flow, the prize flow (sp_event 1: the billing at its end) and the movie mode.
+		/// </summary>
+		public const int FLOW_PLAIN = 1;
+		public const int FLOW_PRIZE = 2;
+		public const int FLOW_MOVIE = 3;
+		/// <summary>A prize pays the stake times its reward's times (pachislot_reward.xml normal_mul of rewards 1-3).</summary>
+		public static readonly int[] PRIZE_TIMES = { 100, 50, 10 };
 		public static readonly uint[] BETS = { 1, 2, 3 };
+
+		/// <summary>What a spin draws: a prize (the reward 1-3 whose line lands; 0 none) or the movie mode.</summary>
+		public sealed class Outcome
+		{
+			public int Prize;
+			public bool Movie;
+		}
+
+		/// <summary>The outcome the next spin draws (one spin, then back to the seeded draw); set by a test.</summary>
+		public static Outcome Next;
+
+		/// <summary>The plain rates of the seeded draw: one spin in PRIZE_ODDS wins a prize, one in MOVIE_ODDS plays the movie mode.</summary>
+		public const int PRIZE_ODDS = 6;
+		public const int MOVIE_ODDS = 6;
 
 		private sealed class State
 		{
 			public int Seat;
 			public uint Bet = 1;
+			/// <summary>The last spin's prize, paid at its finish.</summary>
+			public double Win;
 		}
 
 		public static void Register(Server server)
@@ -82,11 +113,20 @@ namespace GameServer
 					s.Send(Require(REQ_STANDUP, (int)s.NetId, st.Seat));
 					break;
 				case ACT_FINISH_SPIN:
-					// u8 seat, u8 show event, u16 multiple, u16 lines, u16 bet level, u16 time index
-					s.Send(GameHandlers.Ctrl(GAME, PRT_FINISH_SPIN).Byte(st.Seat).Byte(0)
-						.Short(0).Short(1).Short((int)st.Bet).Short(0));
+				{
+					// u8 seat, u8 show event (1: a prize), u16 games, u16 bonus count, u16 super bonus count,
+					// u16 time index, with a prize f64 its total; the prize is paid
+					Reply m = GameHandlers.Ctrl(GAME, PRT_FINISH_SPIN).Byte(st.Seat).Byte(st.Win > 0 ? 1 : 0)
+						.Short(0).Short(st.Win > 0 ? 1 : 0).Short(0).Short(0);
+					if (st.Win > 0)
+						m.Double(st.Win);
+					s.Send(m);
+					if (st.Win > 0)
+						Coins.Pay(s, st.Win);
+					st.Win = 0;
 					SendIdle(s, st);
 					break;
+				}
 				case ACT_REQUEST_NEXT_STATE:
 					SendIdle(s, st);
 					break;
@@ -100,16 +140,42 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u32 bet, u8 auto → u8 seat, u32 game id, u8 lines, u8 bet level, u8 state count,
-		/// per state (u8 state, f64 money, i32 next index), u8 card.
+		/// u32 bet, u8 auto → u8 seat, u32 game id, u8 phase, u8 result + 1, u8 state count, per state
+		/// (u8 reward icon, f64 win, i32 movie flow), u8 bonus reward (0: none). A stake over the
+		/// player's coins is refused: the coins are told again and no spin comes.
 		/// </summary>
 		private static void OnSpin(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
 			st.Bet = r.ReadUInt();
-			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN).Byte(st.Seat).UInt(GAME).Byte(1).Byte((int)st.Bet)
-				.Byte(1).Byte(STATE_NORMAL).Double(0).Int(STATE_NORMAL + 1)
-				.Byte(GameHandlers.Next(s, 0, 5)));
+			if (!Coins.Take(s, st.Bet))
+			{
+				Coins.Send(s);
+				return;
+			}
+			Outcome o = Next ?? Draw(s);
+			Next = null;
+			// the reward a spin plays for: with a prize the one that lands, else one its reels come near
+			int icon = o.Prize > 0 ? o.Prize : GameHandlers.Next(s, 1, PRIZE_TIMES.Length + 1);
+			st.Win = o.Prize > 0 ? (double)st.Bet * PRIZE_TIMES[o.Prize - 1] : 0;
+			int flow = o.Prize > 0 ? FLOW_PRIZE : o.Movie ? FLOW_MOVIE : FLOW_PLAIN;
+			// slot 73's flows follow slot 64's
+			if (s.PlayAreaId == 73)
+				flow += FLOW_MOVIE;
+			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN).Byte(st.Seat).UInt(GAME).Byte(STATE_NORMAL)
+				.Byte((o.Prize > 0 ? RESULT_WIN : RESULT_NONE) + 1)
+				.Byte(1).Byte(icon).Double(st.Win).Int(flow)
+				.Byte(0));
+		}
+
+		private static Outcome Draw(Session s)
+		{
+			Outcome o = new Outcome();
+			if (GameHandlers.Next(s, 0, PRIZE_ODDS) == 0)
+				o.Prize = GameHandlers.Next(s, 1, PRIZE_TIMES.Length + 1);
+			else
+				o.Movie = GameHandlers.Next(s, 0, MOVIE_ODDS) == 0;
+			return o;
 		}
 	}
 }
