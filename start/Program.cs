@@ -85,10 +85,11 @@ namespace Start
 		/// <summary>
 		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when a
 		/// scene is built: "prefab[:child/path] [Component] [name=value ...] [+child ...] [!child ...]". A Component part
-		/// finds or adds that component; "name=value" sets its field or property, or, before any Component part, the
-		/// object's own (active, localPosition); a value of a UnityEngine.Object type is a path under the prefab ("." the
-		/// prefab itself), a Vector3 "x,y,z", an array of plain items "a:1,b:2;a:3,b:4". "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself)
-		/// holds no children but those it has.
+		/// finds or adds that component (named twice, its second one); "name=value" sets its field (private too) or
+		/// property, or, before any Component part, the object's own (active, localPosition, tag); a value of a
+		/// GameObject or Component type is a path under the prefab ("." the prefab itself), of another asset type a blank
+		/// asset of the type named ("Texture2D"), a Vector3 "x,y,z", an array of plain items "a:1,b:2;a:3,b:4".
+		/// "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself) holds no children but those it has.
 		/// </summary>
 		static readonly string[] PREFABS =
 		{
@@ -281,12 +282,12 @@ namespace Start
 				else
 				{
 					string name = part.Substring(0, eq), text = part.Substring(eq + 1);
-					object on = c != null ? c : name == "active" ? (object)target : target.transform;
 					if (name == "active")
 					{
 						target.SetActive(bool.Parse(text));
 						continue;
 					}
+					object on = c != null ? c : (object)target.transform;
 					// a serialized field may be private
 					System.Reflection.FieldInfo f = on.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
 					System.Reflection.PropertyInfo p = f == null ? on.GetType().GetProperty(name) : null;
