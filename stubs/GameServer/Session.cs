@@ -105,6 +105,8 @@ namespace GameServer
 			}
 			finally
 			{
+				// a closed session's clocks (the horse race's) run no more rounds
+				LoggedIn = false;
 				Close();
 				Server.Remove(this);
 			}

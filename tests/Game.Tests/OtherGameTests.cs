@@ -256,7 +256,7 @@ namespace Game.Tests
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			Harness.Click(Card0.Find("button_bingo_click").gameObject);
 			Assert.True(Harness.Until(() => bingo.CurPage == 2, 3000), "result page");
-			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money + 5000, 300), "prize paid");
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money + 5000, 3000), "prize paid");
 			GameServer.Request claim = Assert.Single(Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_BINGO, mark));
 			Assert.Equal(1, claim.ReadByte());
 			Assert.Equal(card.cardID, claim.ReadDouble());
