@@ -167,15 +167,23 @@ namespace Game.Tests
 		public void HorseRacingTileOpensTheHorseBetGame()
 		{
 			Harness.StartToLobby();
-			// lobby.xml's twelfth tile: horse racing, opened by the server's horse racing table
+			OpenHorseTile();
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet", 6000), "horse bet, now " + Harness.Scene);
+			Assert.Equal(DefGameType.HORSE_RACE, (int)cs_player_self_data.getInstance.table_Info.game_id);
+		}
+
+		/// <summary>
+		/// The lobby's horse racing tile (lobby.xml's twelfth, opened by the server's horse racing table), downloaded,
+		/// then clicked.
+		/// </summary>
+		public static void OpenHorseTile()
+		{
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[12];
 			Assert.True(Harness.Until(() => !tile.isLock), "horse tile open");
 			Harness.Click(tile.getBtnDownload);
 			Assert.True(Harness.Until(() => tile.isDownload, 3000), "horse racing downloaded");
 			EngineHost.RunFrames(1);
 			Harness.Click(tile.getBtn);
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet", 6000), "horse bet, now " + Harness.Scene);
-			Assert.Equal(DefGameType.HORSE_RACE, (int)cs_player_self_data.getInstance.table_Info.game_id);
 		}
 
 		// Job: "Happy Pai Gow" button

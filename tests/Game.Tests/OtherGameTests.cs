@@ -347,13 +347,8 @@ namespace Game.Tests
 		{
 			Harness.StartToLobby();
 			Assert.True(cs_player_self_data.getInstance.full_show_info.money >= MONEY);
-			// the lobby's horse racing tile (lobby.xml's twelfth), downloaded, then clicked: the bet scene by its loader
-			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[12];
-			Assert.True(Harness.Until(() => !tile.isLock), "horse tile open");
-			Harness.Click(tile.getBtnDownload);
-			Assert.True(Harness.Until(() => tile.isDownload, 3000), "horse racing downloaded");
-			EngineHost.RunFrames(1);
-			Harness.Click(tile.getBtn);
+			// the lobby's horse racing tile: the bet scene by its loader
+			LobbyTests.OpenHorseTile();
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet" && cs_horsebet_main.getInstance != null
 				&& cs_player_self_data.getInstance.playerState == 1, 6000), "horse bet open, now " + Harness.Scene);
 			EngineHost.RunFrames(20);
