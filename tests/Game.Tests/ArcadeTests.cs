@@ -172,7 +172,9 @@ namespace Game.Tests
 			GameObject spinButton = GameObject.Find(MACHINE + "Button_spin");
 			BoxCollider spinCollider = spinButton.GetComponent<BoxCollider>();
 			Assert.False(GameObject.Find(MACHINE + "Button_1").GetComponent<BoxCollider>().enabled, "no hold before a spin");
+			double coins = cs_player_self_data.getInstance.full_show_info.money;
 			int mark = Harness.Mark();
+			Pachislot.Next = new Pachislot.Outcome();   // a plain spin
 
 			// each hold stops its reel; the next one is usable once the stop has played
 			PachislotSpin(MACHINE);
@@ -182,8 +184,11 @@ namespace Game.Tests
 			GameServer.Request spin = Harness.Sent(18, mark)[0];
 			Assert.Equal(12, spin.ReadByte());
 			Assert.Equal(2, spin.ReadShort());
-			Assert.True(spin.ReadUInt() > 0);
+			uint bet = spin.ReadUInt();
+			Assert.True(bet > 0);
 			Assert.Equal(0, spin.ReadByte());
+			// the stake is taken and the coins told
+			Assert.Equal(coins - bet, cs_player_self_data.getInstance.full_show_info.money);
 			// the three stopped reels go out as the finish-spin action (sub 1, i16 type 4, i32 plate key)
 			GameServer.Request finish = Harness.Sent(18, mark)[1];
 			Assert.Equal(12, finish.ReadByte());
@@ -205,11 +210,13 @@ namespace Game.Tests
 		}
 
 		// Job: Pachislot: spin, hold reels, movie mode
-		[Fact]
-		public void PachislotPrizeIsShownAndPaidAndTheMovieModePlaysBackToPlay()
+		[Theory]
+		[InlineData(64, "xiyu")]
+		[InlineData(73, "pili")]     // slot 73 plays its own movie flows (pachislot_gameflow.xml rows 4-6)
+		public void PachislotPrizeIsShownAndPaidAndTheMovieModePlaysBackToPlay(int slot, string movies)
 		{
 			Harness.StartToLobbyAs("club001");
-			Harness.JoinGame(12, 64, "_InGamePachiSlot");
+			Harness.JoinGame(12, slot, "_InGamePachiSlot");
 			const string MACHINE = UI_ANCHOR + "ui(Clone)/Machine_Base/";
 			BoxCollider spinCollider = GameObject.Find(MACHINE + "Button_spin").GetComponent<BoxCollider>();
 			double coins = Coins.Of(Harness.Server, "club001");
@@ -242,9 +249,9 @@ namespace Game.Tests
 			MMT.MobileMovieTexture movie = cs_pachiSlot_main.getInstance._pachi_movie_manager.m_movieTexture;
 			Pachislot.Next = new Pachislot.Outcome { Movie = true };
 			PachislotSpin(MACHINE);
-			Assert.EndsWith("/xiyu_movie_n", movie.Path);
+			Assert.EndsWith("/" + movies + "_movie_n", movie.Path);
 			Assert.True(Harness.Until(() => spinCollider.enabled, 3000), "back to play");
-			Assert.EndsWith("/xiyu_standby_p", movie.Path);
+			Assert.EndsWith("/" + movies + "_standby_p", movie.Path);
 			Assert.Equal(coins - 2 * bet + won, Coins.Of(Harness.Server, "club001"));
 		}
 	}

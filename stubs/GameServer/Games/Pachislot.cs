@@ -3,7 +3,7 @@ namespace GameServer
 {
 	/// <summary>
 	/// Pachislot (cs_net_sender_pachiSlot → cs_pachiSlot_control): table info, sit down, a spin
-	/// whose stake is taken from the player's coins (a stake over them refused) and which draws by
+	/// whose stake is taken from the player's coins and told (a stake over them refused) and which draws by
 	/// the seeded random at plain rates (or as Next says) a plain spin, a prize (its reward line
 	/// lands, paid at the spin's finish and shown in the billing) or the movie mode (a movie flow
 	/// whose movies play through before play goes on), the spin finish and the idle that lets the
@@ -133,10 +133,16 @@ namespace GameServer
 			}
 		}
 
-		// u8 seat, u8 cast type, u8 remove, i32 action done
+		// u8 seat, u8 cast type, u8 remove, i32 movie flow (the machine's plain one, its standby at the start)
 		private static void SendIdle(Session s, State st)
 		{
-			s.Send(GameHandlers.Ctrl(GAME, PRT_IDLE).Byte(st.Seat).Byte(0).Byte(0).Int(1));
+			s.Send(GameHandlers.Ctrl(GAME, PRT_IDLE).Byte(st.Seat).Byte(0).Byte(0).Int(Flow(s, FLOW_PLAIN)));
+		}
+
+		/// <summary>The machine's own row of a movie flow: slot 73's flows follow slot 64's (the play area's low byte is the slot).</summary>
+		private static int Flow(Session s, int flow)
+		{
+			return (s.PlayAreaId & 0xFF) == 73 ? flow + FLOW_MOVIE : flow;
 		}
 
 		/// <summary>
@@ -153,15 +159,13 @@ namespace GameServer
 				Coins.Send(s);
 				return;
 			}
+			Coins.Send(s);
 			Outcome o = Next ?? Draw(s);
 			Next = null;
 			// the reward a spin plays for: with a prize the one that lands, else one its reels come near
 			int icon = o.Prize > 0 ? o.Prize : GameHandlers.Next(s, 1, PRIZE_TIMES.Length + 1);
 			st.Win = o.Prize > 0 ? (double)st.Bet * PRIZE_TIMES[o.Prize - 1] : 0;
-			int flow = o.Prize > 0 ? FLOW_PRIZE : o.Movie ? FLOW_MOVIE : FLOW_PLAIN;
-			// slot 73's flows follow slot 64's
-			if (s.PlayAreaId == 73)
-				flow += FLOW_MOVIE;
+			int flow = Flow(s, o.Prize > 0 ? FLOW_PRIZE : o.Movie ? FLOW_MOVIE : FLOW_PLAIN);
 			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN).Byte(st.Seat).UInt(GAME).Byte(STATE_NORMAL)
 				.Byte((o.Prize > 0 ? RESULT_WIN : RESULT_NONE) + 1)
 				.Byte(1).Byte(icon).Double(st.Win).Int(flow)
