@@ -143,22 +143,31 @@ namespace Game.Tests
 		[Theory]
 		[InlineData(33, 8)]
 		[InlineData(85, 19)]     // Sherlock plays as game 19
-		public void NineSquareSpinEndsWhenTheNineCellsLandAndASecondSpinFollows(int bet, int game)
+		public void NineSquareSpinEndsWhenTheNineCellsLandAndTheFifthBellStartsTheFever(int bet, int game)
 		{
 			Harness.StartToLobby();
 			Harness.JoinGame(8, bet, "_InGameNineSquare");
 			GameObject spinButton = Screen("panel_nineSquare_menu", "menu_button_4/button_spin");
+			// the fever's show (the machine's fever piece in the fever panel)
+			GameObject fever = cs_nineSquare_main.getInstance.getNguiNineSquareFeverGet.panelGameObj.GetComponentsInChildren<cs_ns_fever_base>(true)[0].gameObject;
 			int first = Harness.Mark();
 
-			for (int spin = 1; spin <= 2; spin++)
+			// each spin brings a bell; the fifth bell starts the fever, and the next spin follows once its show has asked for the next state (9)
+			for (int spin = 1; spin <= NineSquare.FEVER_COUNT + 1; spin++)
 			{
 				int mark = Harness.Mark();
+				Slots.Next = new Slots.Outcome { Bonus = true };
 				Harness.Click(spinButton);
+				if (spin == NineSquare.FEVER_COUNT)
+					Assert.True(Harness.Until(() => fever.activeSelf, 3000), "fever");
 				// each cell's landing reaches its own seat's manager: the last one sends the spin's end (action 4)
 				Assert.True(Harness.Until(() => Harness.Sent(18, mark).Any(r => r.ReadByte() == game && r.ReadShort() == 1 && r.ReadShort() == 4)
 					&& spinButton.activeInHierarchy, 3000), "spin " + spin + " ended");
+				Assert.Equal(spin == NineSquare.FEVER_COUNT, Harness.Sent(18, mark).Any(r => r.ReadByte() == game && r.ReadShort() == 1 && r.ReadShort() == 9));
 			}
-			Assert.Equal(2, Harness.Sent(18, first).Count(r => r.ReadByte() == game && r.ReadShort() == 2));
+			Assert.Equal(NineSquare.FEVER_COUNT + 1, Harness.Sent(18, first).Count(r => r.ReadByte() == game && r.ReadShort() == 2));
+			Assert.False(fever.activeSelf);
+			Assert.Equal(1, cs_main.getInstance.getCsNSc.getResultData[0].bellCount);   // counted again from the fever
 		}
 
 		// Job: Pachislot: spin, hold reels, movie mode

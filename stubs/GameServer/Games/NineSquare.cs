@@ -5,8 +5,8 @@ namespace GameServer
 	/// The nine-square machines of packet 18 (cs_net_sender_slots → cs_nineSquare_control): join with a
 	/// start layout for each of the five seats, sit down, spin and fast spin with a 3×3 board and a line
 	/// win drawn by the seeded random (or as Slots.Next says), the stake taken from the coins (a stake
-	/// over them refused) and the win paid, the fever counts (a star or a bell a spin may bring), the
-	/// stop of a column, the stop of the spin and the idle that lets the next spin go.
+	/// over them refused) and the win paid, the fever counts (a star or a bell a spin may bring, the
+	/// fifth the fever), the stop of a column, the stop of the spin and the idle that lets the next spin go.
 	/// </summary>
 	public static class NineSquare
 	{
@@ -16,8 +16,12 @@ namespace GameServer
 		public const int CELLS = 9;
 		public const int SYMBOL_KINDS = 7;
 
-		/// <summary>A spin brings a star (a bell) to the fever counts one time in FEVER_ODDS.</summary>
+		/// <summary>
+		/// A spin brings a star (a bell) to the fever counts one time in FEVER_ODDS (or as Slots.Next's
+		/// Scatter (Bonus) says); the FEVER_COUNT-th starts the fever (the client's: cs_nineSquare_manager.stop).
+		/// </summary>
 		public const int FEVER_ODDS = 4;
+		public const int FEVER_COUNT = 5;
 		// ACT_STOP_SPIN (DefSlot.SLOTS_ACT_TYPE_STOP_SPIN) is answered by REQUIRE STOP_SPIN (the spin done at once, percent 100).
 		public const int ACT_STOP_SPIN = 11;
 		public const int REQ_STOP_SPIN = 6;
@@ -31,6 +35,7 @@ namespace GameServer
 			public int Mul = 1;
 			public int Star;
 			public int Bell;
+			public bool Fever;
 		}
 
 		public static void Register(Server server)
@@ -71,6 +76,10 @@ namespace GameServer
 					break;
 				case Slots.ACT_FINISH_SPIN:
 				case Slots.ACT_REQUEST_NEXT_STATE:
+					// after a spin that starts the fever, play goes on once the fever's show asks for the next state
+					if (st.Fever && type == Slots.ACT_FINISH_SPIN)
+						break;
+					st.Fever = false;
 					s.Send(GameHandlers.Ctrl(game, Slots.PRT_IDLE).Byte(st.Seat).Byte(st.Star).Byte(st.Bell));
 					break;
 				case ACT_STOP_SPIN:
@@ -123,7 +132,8 @@ namespace GameServer
 
 		/// <summary>
 		/// u8 lines, u32 bet, u8 bet multiple, u8 auto → u8 seat, u32 bet, u8 lines, u8 multiple, the
-		/// board, f64 line win, u8 special event, u8 bonus, u8 scatter, u8 win lines, u32 VIP show,
+		/// board, f64 line win, u8 special event, u8 bonus, u8 scatter, u8 win lines (the lines), with a
+		/// bonus and with a scatter each u8 level, u8 cells (the cells), u32 VIP show,
 		/// u8 amount pay count, u8 show types, u8 overall type, u8 rabbit reel, u8 star, u8 bell.
 		/// </summary>
 		private static void OnSpin(Session s, Request r, int game, bool fast)
@@ -142,22 +152,33 @@ namespace GameServer
 			Slots.Outcome o = Slots.Next;
 			Slots.Next = null;
 			double win = o != null ? o.Win : GameHandlers.Next(s, 0, Slots.WIN_ODDS) == 0 ? stake * Slots.WIN_TIMES[GameHandlers.Next(s, 0, Slots.WIN_TIMES.Length)] : 0;
-			if (GameHandlers.Next(s, 0, FEVER_ODDS) == 0)
+			if (o != null ? o.Scatter : GameHandlers.Next(s, 0, FEVER_ODDS) == 0)
 				st.Star++;
-			if (GameHandlers.Next(s, 0, FEVER_ODDS) == 0)
+			if (o != null ? o.Bonus : GameHandlers.Next(s, 0, FEVER_ODDS) == 0)
 				st.Bell++;
+			// the fifth bell (bonus) or star (scatter) starts the fever, and its count starts again
+			bool bonus = st.Bell == FEVER_COUNT, scatter = st.Star == FEVER_COUNT;
+			st.Fever = bonus || scatter;
 			Reply m = GameHandlers.Ctrl(game, fast ? Slots.PRT_SPIN_FAST : Slots.PRT_SPIN).Byte(st.Seat)
 				.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
 			int[] board = AddBoard(s, m, win > 0);
-			m.Double(win).Byte(0).Byte(0).Byte(0).Byte(win > 0 ? 1 : 0);
+			m.Double(win).Byte(0).Byte(bonus ? 1 : 0).Byte(scatter ? 1 : 0).Byte(win > 0 ? 1 : 0);
 			if (win > 0)
 				m.Byte(1).Byte(board[0]).Byte(3).Byte(0).Byte(3).Byte(6);   // line 1, its symbol, cells 0, 3, 6
+			if (bonus)
+				m.Byte(1).Byte(0);   // u8 level, u8 cells (none)
+			if (scatter)
+				m.Byte(1).Byte(0);
 			m.UInt(0).Byte(0).Byte(0);
 			m.Byte(0).Byte(0).Byte(st.Star).Byte(st.Bell);
 			s.Send(m);
 			Coins.Pay(s, win);
 			// the fever counts: u8 seat, u8 bell, u8 star
 			s.Send(GameHandlers.Ctrl(game, Slots.PRT_UPDATE_FEVER).Byte(st.Seat).Byte(st.Bell).Byte(st.Star));
+			if (bonus)
+				st.Bell = 0;
+			if (scatter)
+				st.Star = 0;
 		}
 
 		// i32 column → u8 seat, i32 column
