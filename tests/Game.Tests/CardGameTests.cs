@@ -325,21 +325,25 @@ namespace Game.Tests
 			double before = CardGames.Money;
 			int mark = Harness.Mark();
 
-			// a straight-up bet on 1 (area 3), then the spin
-			Harness.Click("UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/background(Clone)/Btn/_3");
-			GameServer.Request bet = null;
-			Assert.True(Harness.Until(() => (bet = CardGames.GameSent(5, 3, mark).SingleOrDefault()) != null), "bet sent");
-			Assert.Equal(3, bet.ReadByte());
-			uint value = bet.ReadUInt();
-			Assert.True(Harness.Until(() => CardGames.Money == before - value), "bet taken");
+			// a straight-up bet on 1 (area 3) and a chip on the first dozen (area 149), then the spin, fixed on 3
+			const string AREAS = "UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/background(Clone)/Btn/_";
+			Harness.Click(AREAS + 3);
+			Harness.Click(AREAS + 149);
+			GameServer.Request[] bets = null;
+			Assert.True(Harness.Until(() => (bets = CardGames.GameSent(5, 3, mark)).Length == 2), "bets sent");
+			Assert.Equal(new[] { 3, 149 }, bets.Select(b => b.ReadByte()).ToArray());
+			uint value = bets[0].ReadUInt();
+			Assert.Equal(value, bets[1].ReadUInt());
+			Assert.True(Harness.Until(() => CardGames.Money == before - 2 * value), "bets taken");
+			GameServer.Roulette.Next = 3;
 
 			Harness.Click("Btn_Spin");
 			Assert.True(Harness.Until(() => !control.History.SequenceEqual(history)), "wheel stopped");
 			GameServer.Request spin = CardGames.GameSent(5, 2, mark).First();
 			Assert.Equal(GameServer.Roulette.ACT_FINISH_BET, spin.ReadShort());
-			int number = control.History.Last();
-			Assert.Equal(history.Skip(1).Concat(new[] { number }), control.History);
-			Assert.True(Harness.Until(() => CardGames.Money == before - value + (number == 1 ? value * 36.0 : 0)), "settled");
+			Assert.Equal(history.Skip(1).Concat(new[] { 3 }), control.History);
+			// the number loses, the dozen pays 2 to 1 and the stake back
+			Assert.True(Harness.Until(() => CardGames.Money == before - 2 * value + 3 * value), "settled");
 		}
 	}
 }

@@ -1,11 +1,13 @@
 // Stand-in for the game server: roulette replies.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
 	/// <summary>
 	/// Roulette (cs_net_sender_roulette → cs_roulette_control): join the table, sit down, bets
-	/// confirmed, the spin drawn by the seeded random (a straight-up bet on the number pays 36 times),
+	/// confirmed, the spin drawn by the seeded random (or as Next says; each area covering the number
+	/// pays by its ratio, the stake back),
 	/// clear, rebet and the next round.
 	/// </summary>
 	public static class Roulette
@@ -52,6 +54,7 @@ namespace GameServer
 		public const int SEATS = 6;
 		public const int VIEWER = 6;
 		public const int NUMBERS = 37;
+		public const int AREAS = 157;
 		public const int HISTORY = 10;           // cs_ngui_roulette_menu.HISTORY_NUM
 		public const double MAX_BET = 10000, MIN_BET = 10, MAX_BUYIN = 100000, MIN_BUYIN = 1000, BASE_CHIP = 10;
 
@@ -81,6 +84,42 @@ namespace GameServer
 		private static int StraightUpArea(int number)
 		{
 			return number == 0 ? 1 : number == 37 ? 2 : number + 2;
+		}
+
+		/// <summary>The number the next spin draws (one spin, then back to the seeded draw); set by a test.</summary>
+		public static int? Next;
+
+		public static readonly int[] RED = { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 };
+
+		/// <summary>
+		/// Whether a bet area covers a number's straight-up area (light), as the client lights the areas
+		/// (cs_ngui_roulette_menu.initBackground): splits, streets, corners, six-lines, 0-00-1-2-3 (145),
+		/// columns, dozens, odd, even, red, black, 1-18, 19-36.
+		/// </summary>
+		private static bool Covers(int area, int light)
+		{
+			int n = light - 2, k;
+			if (area <= 38) return light == area;
+			if (area == 39) return light <= 2;
+			if (area <= 72) return light == area - 37 || light == area - 34;
+			if (area <= 96) { k = (area - 73) / 2 * 3 + 3 + (area + 1) % 2; return light == k || light == k + 1; }
+			if (area <= 99) return new[] { new[] { 1, 3, 4 }, new[] { 1, 2, 4 }, new[] { 2, 4, 5 } }[area - 97].Contains(light);
+			if (area <= 111) { k = (area - 100) * 3 + 3; return light >= k && light <= k + 2; }
+			if (area <= 133) { k = (area - 112) / 2 * 3 + 3 + area % 2; return light == k || light == k + 1 || light == k + 3 || light == k + 4; }
+			if (area <= 144) { k = (area - 134) * 3 + 3; return light >= k && light <= k + 5; }
+			if (area == 145) return light <= 5;
+			if (n < 1) return false;
+			if (area <= 148) return n % 3 == (area - 145) % 3;
+			if (area <= 151) return (n - 1) / 12 == area - 149;
+			if (area <= 153) return n % 2 == (area - 151) % 2;
+			if (area <= 155) return RED.Contains(n) == (area == 154);
+			return n <= 18 == (area == 156);
+		}
+
+		/// <summary>What a winning area pays on each coin staked, its stake back included (GetWinRatio + 1).</summary>
+		private static int Pays(int area)
+		{
+			return 1 + (area <= 38 ? 35 : area <= 96 ? 17 : area <= 111 ? 11 : area <= 133 ? 8 : area <= 144 ? 5 : area == 145 ? 6 : area <= 151 ? 2 : 1);
 		}
 
 		private static Reply Require(int code, int a, int b)
@@ -177,11 +216,12 @@ namespace GameServer
 		/// </summary>
 		private static void Spin(Session s, State st)
 		{
-			int number = GameHandlers.Next(s, 0, NUMBERS);
+			int number = Next ?? GameHandlers.Next(s, 0, NUMBERS);
+			Next = null;
 			double income = 0;
 			foreach (KeyValuePair<int, uint> bet in st.Bets)
-				if (bet.Key == StraightUpArea(number))
-					income += bet.Value * 36.0;
+				if (Covers(bet.Key, StraightUpArea(number)))
+					income += (double)bet.Value * Pays(bet.Key);
 			Coins.Add(s, income);
 			st.History.Add(number);
 			st.LastBets = new List<KeyValuePair<int, uint>>(st.Bets);
@@ -191,7 +231,10 @@ namespace GameServer
 			Reply m = GameHandlers.Ctrl(GAME, PRT_RESULT).Int(number);
 			for (int i = 0; i < SEATS; i++)
 				m.Byte(i).Double(i == st.Place ? income : 0);
-			m.Int(1).Byte(StraightUpArea(number));
+			List<int> won = Enumerable.Range(1, AREAS).Where(a => Covers(a, StraightUpArea(number))).ToList();
+			m.Int(won.Count);
+			foreach (int area in won)
+				m.Byte(area);
 			s.Send(m);
 			Coins.Send(s);
 		}
