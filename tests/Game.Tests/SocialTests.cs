@@ -222,8 +222,10 @@ namespace Game.Tests
 		public void AcceptFriendRequest()
 		{
 			SocialWorld.Lobby();
-			// newpal's friend request (proto 598, reason 7) waits in the player's gift box
+			// newpal's friend request (proto 598, reason 7) waits in the player's gift box; newpal sits at roulette
 			Gift request = SocialWorld.Data.Give(SocialWorld.NewPal.AccId, SocialWorld.Me, FriendReplies.REASON_INVITE, 0, 598, 1);
+			SocialWorld.NewPal.GameId = 5;
+			SocialWorld.NewPal.PlayAreaId = 0x1001;
 			SocialWorld.OpenFriendsMenu();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_friend_request");
 			const string LIST = "object_tween_friends_menu/object_friend_request/scroll_view_request/content";
@@ -241,6 +243,13 @@ namespace Game.Tests
 			Assert.Contains(newpal, cs_main.getInstance.getCsGs.getFriendRoster());
 			Assert.Equal("newpal", cs_main.getInstance.getCsGs.getGameSocialUserDataByAccID(newpal).getName());
 			Assert.Null(SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_yes", "newpal"));
+
+			// the new friend's table is told with the friendship: the SNS bar's join visits it
+			Transform page = SocialWorld.Obj(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/panel_friend/sns_page_0").transform;
+			System.Func<Transform> join = () => page.Cast<Transform>().Where(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("newpal")).Select(r => r.Find("button_join")).FirstOrDefault();
+			Assert.True(Harness.Until(() => join() != null && join().GetComponent<UIButton>().isEnabled), "new friend at a table");
+			SocialWorld.ClickRow(join());
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameRoulette", 6000), "roulette scene, now " + Harness.Scene);
 		}
 
 		// Job: Delete friend

@@ -232,7 +232,8 @@ namespace GameServer
 		/// gift (f64, u32 sender, u16 reason, shop, proto, count, u64 coins, the sender's name and
 		/// web type and UID in fixed fields) and, for a friend request, u16 response 0. An accepted
 		/// gift is told first by ACCEPT_GIFT_INFO (f64 gift, i32 proto, u64 count, u8 good); an
-		/// accepted friend request makes both friends (FRIEND_SYNC and the sender's FRIEND_SHARE follow).
+		/// accepted friend request makes both friends (FRIEND_SYNC, the sender's FRIEND_SHARE and its place,
+		/// FRIEND_ONLINE_UPDATE, follow).
 		/// </summary>
 		private static void OnHandleGift(Session s, SocialData d, Request r)
 		{
@@ -276,6 +277,7 @@ namespace GameServer
 				d.MakeFriends(s.AccId, g.Sender);
 				s.Send(new Reply(PRT_FRIEND_SYNC).Byte(SYNC_BE_FRIEND).UInt(1).UInt(g.Sender));
 				s.Send(d.PlayerInfo(new Reply(PRT_FRIEND_SHARE), sender, false));
+				s.Send(d.OnlineBlock(new Reply(PRT_FRIEND_ONLINE_UPDATE).Short(1).UInt(g.Sender), sender));
 			}
 		}
 
