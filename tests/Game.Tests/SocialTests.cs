@@ -283,9 +283,9 @@ namespace Game.Tests
 		public void AcceptGift()
 		{
 			SocialWorld.Lobby();
-			// two gifts from pal001: three Lucky Coins (item.xml 4: a cash gift of 2,000 coins each), then one
-			Gift gift = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, 4, 3);
-			Gift other = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, 4, 1);
+			// two gifts from pal001 of the gift shop's first and last gifts: three Lucky Coins (item.xml 4: a cash gift of 2,000 coins each), then one
+			Gift gift = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, FriendReplies.GIFT_ITEMS.First(), 3);
+			Gift other = SocialWorld.Data.Give(SocialWorld.Pal.AccId, SocialWorld.Me, 1, 0, FriendReplies.GIFT_ITEMS.Last(), 1);
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			cs_ngui_gift screen = cs_lobby_main.getInstance.getNguiGift;
 			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_giveGift");
@@ -293,9 +293,10 @@ namespace Game.Tests
 			const string LIST = "tween/anchor/obj_receive/scroll_view_gift/content";
 			Assert.True(Harness.Until(() => SocialWorld.Row(screen, LIST, "button", "pal001") != null), "gift listed");
 			EngineHost.RunFrames(5);
-			Assert.Equal(2, SocialWorld.Obj(screen, LIST).transform.Cast<Transform>().Count(t => t.name.EndsWith("(Clone)") && t.Find("button") != null));
+			Transform[] rows = SocialWorld.Obj(screen, LIST).transform.Cast<Transform>().Where(t => t.name.EndsWith("(Clone)") && t.Find("button") != null).ToArray();
+			Assert.Equal(2, rows.Length);
 			int mark = Harness.Mark();
-			Transform row = SocialWorld.Row(screen, LIST, "button", "pal001");
+			Transform row = rows[0];
 			SocialWorld.ClickRow(row.Find("button"));
 			Assert.True(Harness.Until(() => Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark).Length > 0), "accepted");
 			EngineHost.RunFrames(20);
@@ -306,8 +307,11 @@ namespace Game.Tests
 			Assert.Equal(FriendReplies.GIFTHANDLE_ACCEPT, handle.ReadShort());
 			Assert.Equal(new[] { other }, SocialWorld.Data.GiftsOf(SocialWorld.Me));
 			Assert.Equal(money + 3 * 2000, cs_player_self_data.getInstance.full_show_info.money);
-			// the gift's row loses its take button once the gift is taken
+			// the gift's row loses its take button once the gift is taken; the other one pays too
 			Assert.False(row.Find("button").gameObject.activeSelf);
+			SocialWorld.ClickRow(rows[1].Find("button"));
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money + 4 * 2000), "both paid");
+			Assert.Empty(SocialWorld.Data.GiftsOf(SocialWorld.Me));
 		}
 
 		// Job: Blackjack emotions

@@ -90,9 +90,12 @@ namespace GameServer
 			server.Commands[CMD_FRIENDS_DEL] = OnDelFriend;
 		}
 
-		/// <summary>The gift shop (cs_shop_item_container's kind 2): the cash gifts of item.xml, shop id = item id.</summary>
+		/// <summary>
+		/// The gift shop (cs_shop_item_container's kind 2): the cash gifts of item.xml a receiver's gift list
+		/// takes (cs_gift_system.onSvrPrt_QueryGiftResult drops cash gifts below 4, so not item 1), shop id = item id.
+		/// </summary>
 		public const int SHOP_GIFT = 2;
-		public static readonly int[] GIFT_ITEMS = { 1, 4 };
+		public static readonly int[] GIFT_ITEMS = { 4 };
 
 		/// <summary>SHOP_ITEM_INFO: u16 shops, each u8 kind, u8 pages, each u16 items, each i32 shop id, i32 item.</summary>
 		public static void SendShop(Session s)
