@@ -256,10 +256,10 @@ namespace Game.Tests
 
 		// Job: See jackpots
 		[Fact]
-		public void LobbyJackpotCounterShowsTheServersJackpot()
+		public void JackpotCounterShowsTheServersJackpotInTheLobbyAndMovesWithTheSpinsInAGame()
 		{
 			int mark = Harness.Mark();
-			Harness.StartToLobby();
+			Harness.StartToLobbyAs("club001");   // at the top level: no level-up popup between the spins
 			Transform bar = cs_lobby_main.getInstance.getNguiTopBar.panelGameObj.transform;
 			UILabel jp = bar.Find("label_jp_num").GetComponent<cs_scroll_value>()._targetLable;
 			double shown = 0;
@@ -269,6 +269,23 @@ namespace Game.Tests
 			GameServer.Request ask = Harness.Sent(CMD_JACKPOT_INFO, mark).First();
 			Assert.Equal(3, ask.ReadByte());
 			Assert.Equal(cs_player_self_data.getInstance.GET_LOCALE_TEMPO(), ask.ReadByte());
+
+			// in a game the jackpot moves: each spin feeds it a share of its stake, told to the table
+			Harness.JoinGame(3, 1, "_InGame");
+			jp = cs_slot_main.getInstance.getNguiTopBar.panelGameObj.transform.Find("label_jp_num").GetComponent<cs_scroll_value>()._targetLable;
+			double[] seen = new double[2];
+			GameServer.Request spin = null;
+			for (int i = 0; i < 2; i++)
+			{
+				Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+				spin = Slot.LosingSpin(3, Slot.SpinButton);
+				EngineHost.RunFrames(300);
+				seen[i] = double.Parse(jp.text.Replace(",", ""));
+			}
+			double stake = spin.ReadByte() * (double)spin.ReadUInt() * spin.ReadByte();
+			Assert.True(seen[0] >= GameServer.LobbyHandlers.JACKPOT_BASE, "in-game jackpot " + seen[0]);
+			// (the counter shows whole coins)
+			Assert.InRange(seen[1] - seen[0], stake * GameServer.GameHandlers.JACKPOT_SHARE - 1, stake * GameServer.GameHandlers.JACKPOT_SHARE + 1);
 		}
 
 		// Job: Read news
