@@ -272,8 +272,8 @@ public class cs_ngui_nineSquare_menu : cs_ngui_base
 				}
 				break;
 
-			case (int)gameStateKind.STATE_GET_WIN:
-				// The win of this seat's spin (seat, win, ...).
+			case NotifyEvent.HANG_SEAT_SLOT_STOP:
+				// The win of this seat's spin (seat, win, bells, stars), sent as its nine cells land.
 				if ((int)args[0] == selfSeat)
 				{
 					setWinNum((double)args[1]);

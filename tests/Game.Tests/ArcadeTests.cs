@@ -137,6 +137,9 @@ namespace Game.Tests
 			Assert.Equal(8, stop.ReadByte());
 			Assert.Equal(6, stop.ReadShort());
 			Assert.Equal(1, stop.ReadInt());
+			// the nine cells land: the menu shows the spin's win
+			UILabel win = Screen("panel_nineSquare_menu", "menu_info/label_win_num").GetComponent<UILabel>();
+			Assert.True(Harness.Until(() => win.text == "1,000", 3000), "win shown: " + win.text);
 		}
 
 		// Job: Nine-square (fruit/Sherlock) slot, stop reels, fever
