@@ -88,7 +88,7 @@ namespace Start
 		/// finds or adds that component (named twice, its second one); "name=value" sets its field (private too) or
 		/// property, or, before any Component part, the object's own (active, localPosition, tag); a value of a
 		/// GameObject or Component type is a path under the prefab ("." the prefab itself), of another asset type a blank
-		/// asset of the type named ("Texture2D"), a Vector3 "x,y,z", an array of plain items "a:1,b:2;a:3,b:4".
+		/// asset of the type named ("Texture2D"), a Vector3 "x,y,z" (a Vector4 "x,y,z,w"), an array of plain items "a:1,b:2;a:3,b:4".
 		/// "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself) holds no children but those it has.
 		/// </summary>
 		static readonly string[] PREFABS =
@@ -165,6 +165,10 @@ namespace Start
 			"_prefab/ngui/club/panel_club:panel_club_config/obj_options/checkbox_auto UIToggle group=1",
 			// the club's applicant list lays out its rows in its clip region, one under another
 			"_prefab/ngui/club/panel_club:panel_club_requests/obj_content/obj_scroll_view UIPanel clipping=SoftClip UjScrollView movement=Vertical",
+			// the club's machine change lists its hot, slot and VIP machines one under another, three rows in its clip region
+			"_prefab/ngui/club/panel_club_room:obj_table_hot/obj_scroll_view UIPanel clipping=SoftClip baseClipRegion=0,0,200,400 UjScrollView movement=Vertical",
+			"_prefab/ngui/club/panel_club_room:obj_table_slot/obj_scroll_view UIPanel clipping=SoftClip baseClipRegion=0,0,200,400 UjScrollView movement=Vertical",
+			"_prefab/ngui/club/panel_club_room:obj_table_vip/obj_scroll_view UIPanel clipping=SoftClip baseClipRegion=0,0,200,400 UjScrollView movement=Vertical",
 			// scratch, bingo and horse racing
 			// a scratch card's image and its material (which draws it through the fog-of-war mask), in both bet layouts
 			"_prefab/ngui/inGameScratch/panel_scratch_ingame:type_normal/scratch_anchor/scratch/main/card_Texture UITexture mainTexture=Texture2D material=Material",
@@ -293,10 +297,10 @@ namespace Start
 					System.Reflection.PropertyInfo p = f == null ? on.GetType().GetProperty(name) : null;
 					Type type = f != null ? f.FieldType : p.PropertyType;
 					object value;
-					if (type == typeof(Vector3))
+					if (type == typeof(Vector3) || type == typeof(Vector4))
 					{
 						float[] xyz = text.Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-						value = new Vector3(xyz[0], xyz[1], xyz[2]);
+						value = type == typeof(Vector3) ? (object)new Vector3(xyz[0], xyz[1], xyz[2]) : new Vector4(xyz[0], xyz[1], xyz[2], xyz[3]);
 					}
 					// an asset (a texture, a material): a blank one of the type the value names, e.g. "Texture2D"
 					else if (typeof(UnityEngine.Object).IsAssignableFrom(type) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))

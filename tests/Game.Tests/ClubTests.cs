@@ -294,6 +294,23 @@ namespace Game.Tests
 			Assert.Equal(1, cs_main.getInstance.getCC.myClub.club_table_count);
 		}
 
+		// Job: VIP info / VIP level-up
+		[Fact]
+		public void VipLockedMachineInTheMachineChangeOpensTheVipPage()
+		{
+			Start(d => MyClub(d, "VipClub"));
+			OpenClub();
+			Click("panel_club_info_main/tabs/tab_room_off");
+			Click("panel_club_info_main/obj_room/button_room_change");
+			cs_ngui_club_change change = Screen.getNguiSelectTable;
+			SocialWorld.Click(change, "button_vip");
+			// slots.xml: slot 89 asks VIP 1, slot 90 VIP 2; club001 is VIP 1, so the second row is locked
+			Transform row = change.panelGameObj.transform.Find("obj_table_vip/obj_scroll_view/svi01");
+			Assert.True(row.gameObject.activeSelf && row.Find("obj_lock").gameObject.activeSelf, "slot 90 listed, locked");
+			ClickRow(row.Find("button"));
+			Assert.True(cs_lobby_main.getInstance.getNguiVipInfo.visible, "VIP page");
+		}
+
 		// Job: Club table (create/join/kick)
 		[Fact]
 		public void KickFromAndJoinClubTable()
