@@ -200,8 +200,6 @@ namespace Start
 
 		public static void Register()
 		{
-			// NGUI's localization file, of which the game's own code asks the level-up popup's line
-			Localization.Set("English", new Dictionary<string, string> { { "263", "Level {0}" } });
 			EngineHost.RegisterScene(FIRST_SCENE, () => Build(FIRST_SCENE, SPLASH));
 			foreach (var (scene, main) in SCENES)
 				EngineHost.RegisterScene(scene, () => Build(scene, main));

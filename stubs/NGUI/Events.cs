@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input side (UICamera, UIEventListener, UILocalize, UIPlaySound, Localization, RealTime): the touch state callers read, event delegates fired by the OnClick/OnPress/OnDrag... messages sent to an object, localized text looked up by key.
+// Stand-in for NGUI's input side (UICamera, UIEventListener, UILocalize, UIPlaySound, Localization, RealTime): the touch state callers read, event delegates fired by the OnClick/OnPress/OnDrag... messages sent to an object, localized text looked up by key in the Resources' "Localization" CSV.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -113,10 +113,12 @@ public class UIPlaySound : MonoBehaviour
 	public float pitch = 1f;
 }
 
-// Localized strings by key for the current language. Until a language's strings are set, a key stands for itself.
+// Localized strings by key for the current language, read as NGUI reads them on first use: the text asset
+// "Localization" of the build's Resources, a CSV whose first row names the languages ("KEY,English") and each further row
+// gives a key and its text in each language (the last column may hold commas). A key it lacks stands for itself.
 public static class Localization
 {
-	static readonly Dictionary<string, Dictionary<string, string>> s_languages = new Dictionary<string, Dictionary<string, string>>();
+	static Dictionary<string, Dictionary<string, string>> s_languages;
 	static string s_language = "English";
 
 	public static string language
@@ -125,21 +127,31 @@ public static class Localization
 		set { s_language = value ?? "English"; }
 	}
 
-	// Gives the strings of one language (key to text).
-	public static void Set(string languageName, Dictionary<string, string> dictionary)
-	{
-		s_languages[languageName] = dictionary;
-	}
-
 	public static string Get(string key) { return Get(key, true); }
 
 	public static string Get(string key, bool warnIfMissing)
 	{
 		if (string.IsNullOrEmpty(key)) return null;
+		if (s_languages == null) Load();
 		Dictionary<string, string> dict;
 		string val;
-		if (s_languages.TryGetValue(s_language, out dict) && dict != null && dict.TryGetValue(key, out val)) return val;
+		if (s_languages.TryGetValue(s_language, out dict) && dict.TryGetValue(key, out val)) return val;
 		return key;
+	}
+
+	static void Load()
+	{
+		s_languages = new Dictionary<string, Dictionary<string, string>>();
+		TextAsset asset = Resources.Load<TextAsset>("Localization");
+		if (asset == null) return;
+		string[] lines = asset.text.Replace("\r", "").Split('\n');
+		string[] header = lines[0].Split(',');
+		for (int i = 1; i < header.Length; i++) s_languages[header[i]] = new Dictionary<string, string>();
+		for (int l = 1; l < lines.Length; l++)
+		{
+			string[] cells = lines[l].Split(new[] { ',' }, header.Length);
+			for (int i = 1; i < cells.Length; i++) s_languages[header[i]][cells[0]] = cells[i];
+		}
 	}
 }
 

@@ -325,8 +325,13 @@ namespace Game.Tests
 			double before = CardGames.Money;
 			int mark = Harness.Mark();
 
-			// a straight-up bet on 1 (area 3), then the spin
-			Harness.Click("UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/background(Clone)/Btn/_3");
+			// a straight-up bet on 1 (area 3): the touch shows the area's odds, then the spin
+			const string MENU = "UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/";
+			GameObject area = GameObject.Find(MENU + "background(Clone)/Btn/_3");
+			UICamera.Notify(area, "OnPress", true);
+			Assert.Equal("35", GameObject.Find(MENU + "_Odds_dlg/Odds_dlg/payoutNum").GetComponent<UILabel>().text);
+			UICamera.Notify(area, "OnPress", false);
+			Harness.Click(area);
 			GameServer.Request bet = null;
 			Assert.True(Harness.Until(() => (bet = CardGames.GameSent(5, 3, mark).SingleOrDefault()) != null), "bet sent");
 			Assert.Equal(3, bet.ReadByte());

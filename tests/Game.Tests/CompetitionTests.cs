@@ -60,6 +60,7 @@ namespace Game.Tests
 			Assert.True(entry.Score >= stake);
 			// the player's row: rank 1 (the first place's star), its score as the client keeps the ranking
 			Assert.Equal(entry.Score, cs_main.getInstance.getTournamentData.tournamentRankInfo.Last().Score);
+			Assert.Equal(GMethod.conversionCash(entry.Score, 1), rows[0].Find("label_score").GetComponent<UILabel>().text);
 			Assert.True(rows[0].Find("rank/Sprite").gameObject.activeSelf, "first place's star");
 			Assert.Equal("1280X800_tournament_other_n01", rows[0].Find("rank/Sprite").GetComponent<UISprite>().spriteName);
 			// the first place's prize: the pool (every stake of the round) times its share (tournamentprize.xml 100000 / 10000)

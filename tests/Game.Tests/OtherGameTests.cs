@@ -262,6 +262,7 @@ namespace Game.Tests
 			Assert.Equal(card.cardID, claim.ReadDouble());
 			Assert.Equal(cs_xml_data.getInstance.getBingoLineID(line), claim.ReadByte());
 			Assert.True(cs_bingo_main.getInstance.getNguiBingoResult.visible);
+			Assert.Equal(GMethod.conversionCash(5000, 2), OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoResult, "content/goodResult/label_gold").GetComponent<UILabel>().text);
 		}
 	}
 
@@ -297,6 +298,7 @@ namespace Game.Tests
 			cs_bingo_shop_open();
 			cs_ngui_bingo_shop shop = cs_bingo_main.getInstance.getNguiBingoShop;
 			int mark = Harness.Mark();
+			Assert.Equal("5", OtherGames.Find(shop, "content/Package_1/button_buy/label_items").GetComponent<UILabel>().text);   // bingo_item_pack.xml
 			Harness.Click(OtherGames.Find(shop, "content/Package_1/button_buy"));
 			// the package's items fly into the shop, each kind with its count
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BUY_BINGO_ITEM, mark).Length == 1, 3000), "buy sent");
