@@ -132,6 +132,18 @@ namespace Game.Tests
 			Assert.Equal(ClubClass.MEMBER, cs_main.getInstance.getCC.myClub._class);
 		}
 
+		// Job: Join club (apply / quick join / random)
+		[Fact]
+		public void QuickJoinWithNoOpenClubSaysSo()
+		{
+			Start(d => OthersClub(d, "pres003", "ByRequest", ClubReplies.APPLY_MANUAL));
+			OpenClub();
+			Click("panel_club_find_main/button_auto_join");
+			// the answer's "club does not exist" is the client's message 7392
+			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains(cs_xml_data.getInstance.getStr(7392))), "no-club message");
+			Assert.False(cs_main.getInstance.getCC.hasClub);
+		}
+
 		// Job: Search club by ID
 		[Fact]
 		public void SearchClubById()

@@ -85,8 +85,8 @@ namespace GameServer
 		/// <summary>An application taken (onApplyClubForClubJoin); refused.</summary>
 		public const int APPLY_TAKEN = 1;
 		public const int APPLY_REFUSED = 2;
-		/// <summary>Add-member failure: no club to join.</summary>
-		public const int ADD_NO_CLUB = 2;
+		/// <summary>Add-member failure: no club to join (the client's "club does not exist", message 7392).</summary>
+		public const int ADD_NO_CLUB = 1;
 		/// <summary>CreateClub failure: already in a club.</summary>
 		public const int CREATE_IN_CLUB = 2;
 		/// <summary>The table slots a SELF_CLUB_INFO record always carries.</summary>
