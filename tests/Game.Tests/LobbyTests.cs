@@ -69,6 +69,12 @@ namespace Game.Tests
 			Assert.False(club.activeSelf);
 			Assert.True(RewardsTests.Ui(lobby, "title(sprite)").activeSelf);
 			Assert.False(RewardsTests.Ui(lobby, "panel_drag").activeSelf);     // the house grid replaces the table pages
+
+			// the top bar's back leads to the lobby's tiles
+			EngineHost.RunFrames(1);
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.False(vip.activeSelf);
+			Assert.True(RewardsTests.Ui(lobby, "panel_drag").activeSelf, "tiles back");
 		}
 
 		// Job: Pick a slot machine and join
@@ -139,6 +145,23 @@ namespace Game.Tests
 			Assert.Equal(0, (int)cs_player_self_data.getInstance.table_Info.game_id);
 		}
 
+		// Job: Leave game → lobby
+		[Fact]
+		public void LeavingBlackjackLandsInItsRoomListWhoseBackShowsTheTiles()
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(cs_blackjack_control.GAME_ID, 1, "_InGameBlackjack");
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;
+			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf), "room list");
+			EngineHost.RunFrames(1);
+
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.False(rooms.panelGameObj.activeSelf);
+			Assert.True(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiSelectTable, "panel_drag").activeInHierarchy, "tiles back");
+		}
+
 		// Job: Open lottery / scratch / horse / bingo lobby
 		[Fact]
 		public void BingoButtonOpensTheBingoLobbyWithItsRooms()
@@ -160,6 +183,11 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_GET_BINGO_INFO, mark).Any(r => r.ReadByte() == GameServer.Bingo.REQ_LOBBY_INFO)), "lobby info asked");
 			UILabel state = rooms.panelGameObj.transform.Find("button_bet_1/Label_Limit_time").GetComponent<UILabel>();
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.Group_Info.Count == GameServer.Bingo.ROOMS && state.text != ""), "rooms listed");
+
+			// the top bar's back leads to the lobby's tiles
+			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.False(rooms.panelGameObj.activeSelf);
+			Assert.True(lobby.panelGameObj.activeSelf, "tiles back");
 		}
 
 		// Job: Open lottery / scratch / horse / bingo lobby
