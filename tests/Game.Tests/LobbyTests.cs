@@ -200,6 +200,24 @@ namespace Game.Tests
 			Assert.Equal(DefGameType.HORSE_RACE, (int)cs_player_self_data.getInstance.table_Info.game_id);
 		}
 
+		// Job: Leave game → lobby
+		[Fact]
+		public void BackInTheHorseBetSceneLeavesForTheLobbysTiles()
+		{
+			Harness.StartToLobby();
+			OpenHorseTile();
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameHorseBet" && cs_horsebet_main.getInstance != null, 6000), "horse bet, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+			int mark = Harness.Mark();
+
+			// the top bar's back: the horse table is left (client action 58, the table type) and the lobby loaded
+			Harness.Click(RewardsTests.Ui(cs_horsebet_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+			Assert.Single(RewardsTests.Actions(58, mark));
+			EngineHost.RunFrames(20);
+			Assert.True(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiSelectTable, "panel_drag").activeInHierarchy, "tiles");
+		}
+
 		/// <summary>
 		/// The lobby's horse racing tile (lobby.xml's twelfth, opened by the server's horse racing table), downloaded,
 		/// then clicked.
