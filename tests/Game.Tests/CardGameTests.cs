@@ -325,9 +325,15 @@ namespace Game.Tests
 			double before = CardGames.Money;
 			int mark = Harness.Mark();
 
-			// a straight-up bet on 1 (area 3) and a chip on the first dozen (area 149), then the spin, fixed on 3
-			const string AREAS = "UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/background(Clone)/Btn/_";
-			Harness.Click(AREAS + 3);
+			// a straight-up bet on 1 (area 3): the touch shows the area's odds; a chip on the first dozen (area 149);
+			// then the spin, fixed on 3
+			const string MENU = "UILayer_Root/UILayer_Camera/UILayer_Anchor/panel_roulette_menu(Clone)/";
+			const string AREAS = MENU + "background(Clone)/Btn/_";
+			GameObject area = GameObject.Find(AREAS + 3);
+			UICamera.Notify(area, "OnPress", true);
+			Assert.Equal("35", GameObject.Find(MENU + "_Odds_dlg/Odds_dlg/payoutNum").GetComponent<UILabel>().text);
+			UICamera.Notify(area, "OnPress", false);
+			Harness.Click(area);
 			Harness.Click(AREAS + 149);
 			GameServer.Request[] bets = null;
 			Assert.True(Harness.Until(() => (bets = CardGames.GameSent(5, 3, mark)).Length == 2), "bets sent");

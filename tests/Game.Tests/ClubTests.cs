@@ -132,6 +132,18 @@ namespace Game.Tests
 			Assert.Equal(ClubClass.MEMBER, cs_main.getInstance.getCC.myClub._class);
 		}
 
+		// Job: Join club (apply / quick join / random)
+		[Fact]
+		public void QuickJoinWithNoOpenClubSaysSo()
+		{
+			Start(d => OthersClub(d, "pres003", "ByRequest", ClubReplies.APPLY_MANUAL));
+			OpenClub();
+			Click("panel_club_find_main/button_auto_join");
+			// the answer's "club does not exist" is the client's message 7392
+			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains(cs_xml_data.getInstance.getStr(7392))), "no-club message");
+			Assert.False(cs_main.getInstance.getCC.hasClub);
+		}
+
 		// Job: Search club by ID
 		[Fact]
 		public void SearchClubById()
@@ -292,6 +304,23 @@ namespace Game.Tests
 			Assert.Equal(club.Table, cs_main.getInstance.getCC.myClub.club_table);
 			Assert.Equal(new[] { Me }, club.TableSeats);
 			Assert.Equal(1, cs_main.getInstance.getCC.myClub.club_table_count);
+		}
+
+		// Job: VIP info / VIP level-up
+		[Fact]
+		public void VipLockedMachineInTheMachineChangeOpensTheVipPage()
+		{
+			Start(d => MyClub(d, "VipClub"));
+			OpenClub();
+			Click("panel_club_info_main/tabs/tab_room_off");
+			Click("panel_club_info_main/obj_room/button_room_change");
+			cs_ngui_club_change change = Screen.getNguiSelectTable;
+			SocialWorld.Click(change, "button_vip");
+			// slots.xml: slot 89 asks VIP 1, slot 90 VIP 2; club001 is VIP 1, so the second row is locked
+			Transform row = change.panelGameObj.transform.Find("obj_table_vip/obj_scroll_view/svi01");
+			Assert.True(row.gameObject.activeSelf && row.Find("obj_lock").gameObject.activeSelf, "slot 90 listed, locked");
+			ClickRow(row.Find("button"));
+			Assert.True(cs_lobby_main.getInstance.getNguiVipInfo.visible, "VIP page");
 		}
 
 		// Job: Club table (create/join/kick)
