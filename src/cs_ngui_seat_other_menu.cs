@@ -66,7 +66,8 @@ public abstract class cs_ngui_seat_other_menu : cs_ngui_base
 				}
 			}
 		}
-		else if (suject.getSubjectKind() == SubjectKind.PLAYER_INFO)
+		else if (suject.getSubjectKind() == SubjectKind.PLAYER_INFO
+			&& (notify_kind == PlayInfoSubject.NotifyKind_SetMainLevel || notify_kind == PlayInfoSubject.NotifyKind_SetMoney))
 		{
 			uint net_id = (uint)args[0];
 			if (net_id == cs_player_self_data.getInstance.net_id)
