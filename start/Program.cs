@@ -120,6 +120,39 @@ namespace Start
 			"_prefab/ngui/inGameMario/panel_mario_menu:menu_button_1/button_gamble UIButton",
 			// 5-poker: the bet-or-start title's tween, when it has run, opens the next hand's input (cs_5Poker_main.resetProcess)
 			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Bulletin_BetorStart TweenPosition callWhenFinished=resetProcess",
+			// the win counters of the machines' menus, the gambles' bank and double, 5-poker's win and the blackjack seats'
+			// money count on from their label's text
+			"_prefab/ngui/inGame/panel_slot_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
+			"_prefab/ngui/inGameClassic/panel_classic_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
+			"_prefab/ngui/inGameClassic/panel_classic_menu_diamond:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
+			"_prefab/ngui/inGameNineSquare/panel_nineSquare_menu:menu_info/label_win_num UILabel text=0 cs_scroll_value _targetLable=menu_info/label_win_num",
+			"_prefab/ngui/inGame/gamble/panel_slot_gamble:label_bank UILabel text=0 cs_scroll_value _targetLable=label_bank",
+			"_prefab/ngui/inGame/gamble/panel_slot_gamble:label_double UILabel text=0 cs_scroll_value _targetLable=label_double",
+			"_prefab/ngui/inGame5Poker/gamble/panel_5Poker_gamble:label_bank UILabel text=0 cs_scroll_value _targetLable=label_bank",
+			"_prefab/ngui/inGame5Poker/gamble/panel_5Poker_gamble:label_double UILabel text=0 cs_scroll_value _targetLable=label_double",
+			"_prefab/ngui/inGame5Poker/panel_5Poker_menu:Title_win_num UILabel text=0 cs_scroll_value _targetLable=Title_win_num",
+			"_prefab/ngui/inGameBlackJack/panel_blackjack_game:info/info_0/Label_money UILabel text=0 cs_scroll_value _targetLable=info/info_0/Label_money",
+			"_prefab/ngui/inGameBlackJack/panel_blackjack_game:info/info_1/Label_money UILabel text=0 cs_scroll_value _targetLable=info/info_1/Label_money",
+			"_prefab/ngui/inGameBlackJack/panel_blackjack_game:info/info_2/Label_money UILabel text=0 cs_scroll_value _targetLable=info/info_2/Label_money",
+			"_prefab/ngui/inGameBlackJack/panel_blackjack_game:info/info_3/Label_money UILabel text=0 cs_scroll_value _targetLable=info/info_3/Label_money",
+			"_prefab/ngui/inGameBlackJack/panel_blackjack_game:info/info_4/Label_money UILabel text=0 cs_scroll_value _targetLable=info/info_4/Label_money",
+			// Little Mary's nine stake buttons are UIButtons, which the menu disables rather than hides
+			"_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_0 UIButton", "_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_1 UIButton",
+			"_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_2 UIButton", "_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_3 UIButton",
+			"_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_4 UIButton", "_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_5 UIButton",
+			"_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_6 UIButton", "_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_7 UIButton",
+			"_prefab/ngui/inGameMario/panel_mario_menu:mario_info/button_8 UIButton",
+			// 5-poker's bonus: the three-of-a-kind banner, when it has run, shows the bonus banner in a bonus
+			// (cs_5Poker_main.callBackForThree), which, when it has run, opens the bonus game (callBackForBonusgame)
+			"_prefab/ngui/inGame5Poker/reward/Award_3ofakind TweenPosition callWhenFinished=callBackForThree",
+			"_prefab/ngui/inGame5Poker/reward/Award_bonusgame TweenPosition callWhenFinished=callBackForBonusgame",
+			// 5-poker's bonus game: its board's parts (the base's info frame and buttons, the dice, the board, the
+			// cards); its roll button sends TouchAction; its score counts on from its label's text
+			"platefivepoker/bonusGame cs_BonusGame5Poker +Foreground +Middle +Background +Score +NGUI_Btn_Start_Bg +NGUI_Btn_Close_Bg +NGUI_Btn_Share_Bg +NGUI_Info/Start_Text +NGUI_Info/Close_Text +vpk_bonus_bg +vpk_bonus_animate +Dice_1 +DiceShadow_1 +Dice_2 +DiceShadow_2 +TopMark ! !NGUI_Info",
+			"platefivepoker/bonusGame:vpk_bonus_bg/vpk_btn_bonus BoxCollider UIButtonMessage target=. functionName=TouchAction",
+			"platefivepoker/bonusGame:vpk_bonus_bg/bonus_score_num UILabel text=0 cs_scroll_value _targetLable=vpk_bonus_bg/bonus_score_num",
+			// pachislot: the mark over the locked bet button, whose click offers to open the bet
+			"plate64/ui +Mark_Button_bet",
 			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
 			"_prefab/sm2/inGame/panel_slot_kind_3 cs_classic_manager_diamond _width=3 _height=3",
 			"_prefab/sm2/inGame/panel_slot_kind_2 cs_slot_manager_match3 _width=5 _height=4",

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input side (UICamera, UIEventListener, UILocalize, UIPlaySound, Localization, RealTime): the touch state callers read, event delegates fired by the OnClick/OnPress/OnDrag... messages sent to an object, localized text looked up by key.
+// Stand-in for NGUI's input side (UICamera, UIEventListener, UIButtonMessage, UILocalize, UIPlaySound, Localization, RealTime): the touch state callers read, event delegates fired by the OnClick/OnPress/OnDrag... messages sent to an object, localized text looked up by key.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -75,6 +75,19 @@ public class UIEventListener : MonoBehaviour
 	{
 		UIEventListener found = Existing.Get<UIEventListener>(go);
 		return found != null ? found : go.AddComponent<UIEventListener>();
+	}
+}
+
+// A click on its object sends the named message, with the object, to the target (unset, its own object).
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (enabled && !string.IsNullOrEmpty(functionName))
+			Component.Deliver(target != null ? target : gameObject, functionName, gameObject);
 	}
 }
 

@@ -50,7 +50,10 @@ namespace UnityEngine
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.m_destroyed) continue;
-				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1) ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
+				// a method of one parameter takes the value when it fits it, else one of none is called
+				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1);
+				if (m != null && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) m = null;
+				m = m ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
 				if (m == null) continue;
 				received = true;
 				Runtime.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);

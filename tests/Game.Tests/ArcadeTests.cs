@@ -96,6 +96,29 @@ namespace Game.Tests
 		}
 
 
+		// Job: Little Mary (Mario) spin
+		[Fact]
+		public void MarioStakeButtonRaisesItsStakeWhichTheSpinCarries()
+		{
+			Harness.StartToLobby();
+			Harness.JoinGame(7, 1, "_InGameMario");
+			cs_mario_control control = cs_main.getInstance.getCsMc;
+			int id = cs_mario_main.getInstance.getNguiMarioMenu.UI_TO_STAKE[0];
+			GameObject button = Screen("panel_mario_menu", "mario_info/button_0");
+			int stake = control.BetData.GetBetValue(id);
+
+			RewardsTests.Press(button);
+			Assert.Equal(stake + 1, control.BetData.GetBetValue(id));
+			Assert.Equal((stake + 1).ToString(), button.transform.Find("Label").GetComponent<UILabel>().text);
+			int mark = Harness.Mark();
+			Harness.Click(Screen("panel_mario_menu", "menu_button_3/button_spin"));
+			Request spin = null;
+			Assert.True(Harness.Until(() => (spin = Harness.Sent(18, mark).FirstOrDefault(r => r.ReadByte() == 7 && r.ReadShort() == 4)) != null), "spin");
+			// SendSpin: game 7, sub 4, u32 bet, the nine stakes
+			spin.ReadUInt();
+			Assert.Equal(stake + 1, Enumerable.Range(0, 9).Select(i => spin.ReadByte()).ToArray()[id]);
+		}
+
 		/// <summary>A money label's number ("2,500" is 2500; not yet shown is 0).</summary>
 		static double Number(UILabel label) { double n; return double.TryParse(label.text.Replace(",", ""), out n) ? n : 0; }
 
@@ -189,6 +212,28 @@ namespace Game.Tests
 			Assert.Equal(12, finish.ReadByte());
 			Assert.Equal(1, finish.ReadShort());
 			Assert.Equal(4, finish.ReadShort());
+		}
+
+		// Job: Pachislot: spin, hold reels, movie mode
+		[Fact]
+		public void PachislotBetIsUnlockedByTheMarkOverItsButtonAndChanges()
+		{
+			Harness.StartToLobbyAs("club001");
+			Harness.JoinGame(12, 64, "_InGamePachiSlot");
+			GameObject bet = GameObject.Find(UI_ANCHOR + "ui(Clone)/Button_bet");
+			cs_mario_bet_data data = cs_main.getInstance.getCsPachiSlot.BetData;
+			Assert.False(bet.GetComponent<BoxCollider>().enabled, "the bet locked");
+
+			// the mark over the locked button asks whether to change the bet; yes unlocks it
+			Harness.Click(GameObject.Find(UI_ANCHOR + "ui(Clone)/Mark_Button_bet"));
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetNguiMessageObj() != null), "the question");
+			EngineHost.RunFrames(10);
+			Harness.Click(messages.GetNguiMessageObj().panelGameObj.transform.Find("button_ok").gameObject);
+			Assert.True(Harness.Until(() => bet.GetComponent<BoxCollider>().enabled), "the bet unlocked");
+			int before = data.BetNow;
+			Harness.Click(bet);
+			Assert.NotEqual(before, data.BetNow);
 		}
 
 		/// <summary>A spin of the pachislot from its spin button through its three holds, each stopped once usable.</summary>

@@ -152,6 +152,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(400);
 			double before = CardGames.Money;
 			double win = cs_main.getInstance.getCs5Poker.BetData.BetNow * GameServer.FivePoker.PAYS[GameServer.FivePoker.Rank(cards)];
+			Assert.Equal(GMethod.conversionCashPoint(win, 3, ","), GameObject.Find(MENU + "Title_win_num").GetComponent<UILabel>().text);    // the win shown
 			int mark = Harness.Mark();
 
 			Harness.Click(MENU + "Button_AI");
@@ -179,26 +180,57 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>The 5-poker bonus game, at a table of its own (the bonus plays on past the test).</summary>
+	/// <summary>The 5-poker bonus game, at a table of its own.</summary>
 	public class CardGameFivePokerBonusTests : IClassFixture<CardGameFivePokerFixture>
 	{
 		// Job: 5-poker gamble & bonus
 		[Fact]
-		public void FivePokerRankedHandMayBringTheBonusGame()
+		public void FivePokerBonusGamePlaysToItsPayAndTheTableGoesOn()
 		{
+			cs_5Poker_main main = cs_5Poker_main.getInstance;
 			CardGameFivePokerTests.ToBetStep();
+			int bet = cs_main.getInstance.getCs5Poker.BetData.BetNow;
+			double before = CardGames.Money;
+			int[] cards = null;
 			// hands are played until one ranks; the server's next draw brings the bonus with it
 			for (int i = 0; i < 40 && !cs_main.getInstance.getCs5Poker.isInBonus; i++)
 			{
+				before = CardGames.Money;
 				GameServer.FivePoker.NextBonus = true;
-				CardGameFivePokerTests.PlayHand();
-				Harness.Until(() => cs_5Poker_main.getInstance.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
+				cards = CardGameFivePokerTests.PlayHand();
+				Harness.Until(() => main.m_GameState == cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 				if (!cs_main.getInstance.getCs5Poker.isInBonus)
 					CardGameFivePokerTests.ToBetStep();
 			}
 			GameServer.FivePoker.NextBonus = null;
 			Assert.True(cs_main.getInstance.getCs5Poker.isInBonus, "the bonus game");
-			Assert.Equal(1, cs_5Poker_main.getInstance.gameEndType);
+			int mark = Harness.Mark();
+
+			// the banners play, the bonus opens on its start screen
+			GameObject info = null;
+			Assert.True(Harness.Until(() => CardGames.GameSent(9, 8, mark).Length == 1 && (info = GameObject.Find("panel_bonusGame_info(Clone)")) != null && info.activeInHierarchy), "the bonus game's start screen");
+			Assert.Equal(3, CardGames.GameSent(9, 13, mark).Single().ReadByte());     // the hand's show ended first
+			GameObject button = info.transform.Find("ButtonAnchor/Button").gameObject;
+			Harness.Until(() => false, 60);     // the screen's drop-in
+			Harness.Click(button);              // start
+			// each roll the button offers, until the dice are spent and the end screen shows
+			BoxCollider roll = Object.FindObjectOfType<cs_BonusGame5Poker>().transform.Find("vpk_bonus_bg/vpk_btn_bonus").GetComponent<BoxCollider>();
+			int rolls;
+			for (rolls = 0; rolls < 8 && Harness.Until(() => roll.enabled || info.activeInHierarchy, 3000) && !info.activeInHierarchy; rolls++)
+				Harness.Click(roll.gameObject);
+			Assert.True(info.activeInHierarchy && rolls >= 2, "the end screen, after " + rolls + " rolls");
+			Harness.Until(() => false, 60);
+			Harness.Click(button);              // close: the bonus collected
+
+			Assert.True(Harness.Until(() => main.m_GameState == cs_5Poker_main.gameState.BETORSTART && !cs_main.getInstance.getCs5Poker.isInBonus && !info.activeInHierarchy), "back at the table");
+			double prize = Assert.Single(CardGames.GameSent(9, 9, mark)).ReadDouble();
+			Assert.True(prize >= bet * GameServer.FivePoker.BONUS_MULTIPLE_MIN && prize <= bet * GameServer.FivePoker.BONUS_MULTIPLE_MAX, "prize " + prize);
+			Assert.EndsWith(" x " + bet + " = " + prize.ToString("#,0"), info.GetComponentsInChildren<UILabel>(true).First(l => l.name == "NumLabel").text);
+			Assert.True(Harness.Until(() => CardGames.Money == before - bet + bet * GameServer.FivePoker.PAYS[GameServer.FivePoker.Rank(cards)] + prize), "the hand's win and the bonus paid");
+			// the table goes on
+			CardGameFivePokerTests.ToBetStep();
+			GameServer.FivePoker.NextBonus = false;
+			CardGameFivePokerTests.PlayHand();
 		}
 	}
 

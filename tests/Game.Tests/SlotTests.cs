@@ -115,6 +115,19 @@ namespace Game.Tests
 			}
 		}
 
+		// Job: Spin a slot machine (incl. fast spin, auto spin)
+		[Fact]
+		public void LineWinCountsUpInTheWinLabelAndTheMachineSpinsOn()
+		{
+			int mark = Harness.Mark();
+			Slots.Next = new Slots.Outcome { Win = 5000 };  // twice the 2,500 stake: below the big-win tiers
+
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => Idle(mark) && !cs_main.getInstance.getCsGc.isSpin), "win, then idle");
+			Assert.True(Harness.Until(() => Slot.Label("menu_info/label_win_num") == "5,000"), "the win counted up");
+			Slot.LosingSpin(GAME, Slot.SpinButton);
+		}
+
 		// Job: Change bet / lines / max
 		[Fact]
 		public void BetAndLineButtonsSetTheStakeTheSpinCarries()

@@ -8,7 +8,8 @@ namespace GameServer
 	/// dealt face down from a seeded shuffled deck, peek/change/deal turning its cards, the hand
 	/// ranked and paid by the stand-in's pay table at the display end, and the gamble; a ranked hand
 	/// brings the bonus game one time in BONUS_ODDS (the seeded draw, or NextBonus), which pays the
-	/// bet times its drawn multiple with the hand's win at its collect.
+	/// bet times its drawn multiple (in tens, as the board lays it out) with the hand's win at its
+	/// collect; its board (the play: 2 to 6 dice, and its fortune cards) is drawn at its open.
 	/// </summary>
 	public static class FivePoker
 	{
@@ -75,6 +76,8 @@ namespace GameServer
 		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
 		public const int BONUS_ODDS = 10;
 		public const int BONUS_MULTIPLE_MIN = 10, BONUS_MULTIPLE_MAX = 90;
+		/// <summary>The bonus board's plays (cs_BonusReward5Poker.initGameRule: play 1..5 rolls 2..6 dice).</summary>
+		public const int BONUS_PLAYS = 5;
 
 		/// <summary>Whether the next ranked hand brings the bonus game (one hand; the seeded draw decides otherwise).</summary>
 		public static bool? NextBonus;
@@ -260,7 +263,7 @@ namespace GameServer
 			st.Win = (double)st.Bet * PAYS[rank];
 			bool bonus = rank < NO_HAND && (NextBonus ?? GameHandlers.Next(s, 0, BONUS_ODDS) == 0);
 			NextBonus = null;
-			st.BonusMultiple = bonus ? GameHandlers.Next(s, BONUS_MULTIPLE_MIN, BONUS_MULTIPLE_MAX + 1) : 0;
+			st.BonusMultiple = bonus ? GameHandlers.Next(s, BONUS_MULTIPLE_MIN / 10, BONUS_MULTIPLE_MAX / 10 + 1) * 10 : 0;
 			s.Send(Cards(PRT_RES_DEAL, s, st));
 			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(rank).Byte(rank).Byte(bonus ? 1 : 0).Double(st.Win));
 		}
@@ -289,11 +292,15 @@ namespace GameServer
 			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_END).UInt(s.NetId).Byte(type));
 		}
 
-		// → u32 bet, u32 multiple (the bonus won: bet × multiple), u8 story, i32, i32
+		/// <summary>
+		/// → u32 bet, u32 multiple (the bonus won: bet × multiple), u8 play (1..5), i32 fortune cards
+		/// (at most play − 1: as many as the play's dice beside its change dice hold), i32 0.
+		/// </summary>
 		private static void OnBonusOpen(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
-			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BONUS_OPEN).UInt(st.Bet).UInt((uint)st.BonusMultiple).Byte(0).Int(0).Int(0));
+			int play = GameHandlers.Next(s, 1, BONUS_PLAYS + 1);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BONUS_OPEN).UInt(st.Bet).UInt((uint)st.BonusMultiple).Byte(play).Int(GameHandlers.Next(s, 0, play)).Int(0));
 		}
 
 		// → f64 the most the gamble can win
