@@ -71,7 +71,12 @@ namespace GameServer
 			s.Server.Log(string.Format("{0} -> game {1}, play area 0x{2:X}", s.Account, game, playArea));
 		}
 
-		// u8 enable, u8 game, u8 area, u8 tempo, u8 bet: one table of the game is listed
+		/// <summary>
+		/// u8 enable, u8 game, u8 area, u8 tempo, u8 bet: a table of each machine of slots.xml whose
+		/// game is the one asked (by its mac_type as DefGameID.GetGameID reads it; sherlock, which the
+		/// lobby never asks, with nine-square's), at the machine's bet (mario's less 200); a game with
+		/// no machine (the card games) one table at the bet asked.
+		/// </summary>
 		private static void OnGotoLobby(Session s, Request r)
 		{
 			int enable = r.ReadByte();
@@ -81,7 +86,47 @@ namespace GameServer
 			int bet = r.ReadByte();
 			if (enable == 0)
 				return;
-			int playIds = (1 << 12) | ((tempo & 0xF) << 8) | (bet == 0 ? 1 : bet);
+			bool listed = false;
+			foreach (System.Xml.XmlElement m in PlayerReplies.Rows(s.Server, "common/setting/slots.xml", "slot"))
+			{
+				int machineGame = GameOfMachine(int.Parse(m.GetAttribute("mac_type")));
+				if (machineGame != game && !(machineGame == GAME_SHERLOCK && game == GAME_NINESQUARE))
+					continue;
+				int machineBet = int.Parse(m.GetAttribute("bet"));
+				SendTable(s, machineGame, tempo, machineGame == GAME_MARIO ? machineBet - MARIO_BET_BASE : machineBet);
+				listed = true;
+			}
+			if (!listed)
+				SendTable(s, game, tempo, bet == 0 ? 1 : bet);
+		}
+
+		public const int GAME_SLOT = 3, GAME_MARIO = 7, GAME_NINESQUARE = 8, GAME_MATCH3 = 10, GAME_PACHISLOT = 12,
+			GAME_PAYLINEMAG = 13, GAME_CLASSIC = 14, GAME_MATCH4 = 17, GAME_SHERLOCK = 19;
+		/// <summary>Mario's bet ids in slots.xml are its table's bet plus 200 (cs_main.onUpdateGameTableList).</summary>
+		public const int MARIO_BET_BASE = 200;
+
+		/// <summary>The game of a slots.xml mac_type (DefSlotXmlMachineType → DefGameID, as DefGameID.GetGameID).</summary>
+		public static int GameOfMachine(int macType)
+		{
+			switch (macType)
+			{
+				case 3: return GAME_MARIO;
+				case 4: return GAME_NINESQUARE;
+				case 15: return GAME_SHERLOCK;
+				case 5: return GAME_MATCH3;
+				case 6: return GAME_PACHISLOT;
+				case 2:
+				case 11: return GAME_CLASSIC;
+				case 7: return GAME_PAYLINEMAG;
+				case 9: return GAME_MATCH4;
+				default: return GAME_SLOT;
+			}
+		}
+
+		// UPDATE_GAMETABLELIST: one table of the game at the bet
+		private static void SendTable(Session s, int game, int tempo, int bet)
+		{
+			int playIds = (1 << 12) | ((tempo & 0xF) << 8) | bet;
 			s.Send(new Reply(Msg.UpdateGameTableList)
 				.Byte(1)            // status
 				.Byte(0).Byte(0).Byte(0).Byte(0)

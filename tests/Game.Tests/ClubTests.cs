@@ -106,10 +106,13 @@ namespace Game.Tests
 			Harness.TypeInto(Obj("panel_club_create/obj_name/input_name"), "LuckyStars");
 			Harness.TypeInto(Obj("panel_club_create/obj_desc/input_desc"), "Spin together");
 			int mark = Harness.Mark();
+			double before = cs_player_self_data.getInstance.full_show_info.money;
 			Click("panel_club_create/button_ok");
 			Click("panel_club_message/button_ok");
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub), "club created");
 			EngineHost.RunFrames(10);
+			// the club costs clubsetting.xml's CREATE_COST
+			Assert.Equal(before - cs_xml_data.getInstance.getClubSetting(ClubSetting.CREATE_COST), cs_player_self_data.getInstance.full_show_info.money);
 
 			GameServer.Request create = Assert.Single(Harness.Sent(ClubReplies.CMD_CREATE_CLUB, mark));
 			Assert.Equal("LuckyStars", ShortText(create));
@@ -195,18 +198,35 @@ namespace Game.Tests
 		[Fact]
 		public void DonateToClub()
 		{
-			Start(d => MyClub(d, "RichClub"));
+			// the club's money just short of level 2's cost (clubsetting.xml UPGRADE_COST2)
+			double cost2 = cs_xml_data.getInstance.getClubSetting(ClubSetting.UPGRADE_COST2), start = cost2 - 1;
+			Club mine = null;
+			Start(d => (mine = MyClub(d, "RichClub")).Money = start);
 			OpenClub();
 			Click("panel_club_info_main/obj_info/obj_table/obj_money/button_donate");
 			int mark = Harness.Mark();
+			double before = cs_player_self_data.getInstance.full_show_info.money;
 			Click("panel_club_donate/button_donate");
-			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.property_money > 0), "donated");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.property_money > start), "donated");
 			EngineHost.RunFrames(5);
 
 			double money = Assert.Single(Harness.Sent(ClubReplies.CMD_CLUB_DONATE, mark)).ReadDouble();
 			Assert.True(money > 0);
-			Assert.Equal(money, cs_main.getInstance.getCC.myClub.property_money);
-			Assert.StartsWith(GMethod.conversionCash(money), Label("panel_club_info_main/obj_info/obj_table/obj_money/label_money_num"));
+			Assert.Equal(start + money, cs_main.getInstance.getCC.myClub.property_money);
+			Assert.StartsWith(GMethod.conversionCash(start + money), Label("panel_club_info_main/obj_info/obj_table/obj_money/label_money_num"));
+			Assert.Equal(before - money, cs_player_self_data.getInstance.full_show_info.money);
+
+			// the level-up takes level 2's cost from the club's money
+			Click("panel_club_info_main/obj_info/button_upgrade");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub.level == 2), "level 2");
+			Assert.Equal(start + money - cost2, cs_main.getInstance.getCC.myClub.property_money);
+			// level 3's cost is more than the club has left: refused
+			mark = Harness.Mark();
+			Click("panel_club_info_main/obj_info/button_upgrade");
+			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_CLUB_LEVEL_UP, mark).Length > 0), "level-up asked");
+			EngineHost.RunFrames(5);
+			Assert.Equal(2, cs_main.getInstance.getCC.myClub.level);
+			lock (World) Assert.Equal(2, mine.Level);
 		}
 
 		// Job: Manage: roles, donate, level up, join rules, notice
@@ -244,6 +264,18 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { 0, 1, 2 }, Harness.Sent(ClubReplies.CMD_GET_CLUB_LADDER, mark).Select(r => r.ReadShort()).OrderBy(t => t).ToArray());
 			Assert.Contains("TopClub", Screen.panelGameObj.transform.Find("panel_club_info_main/obj_leaderboard").GetComponentsInChildren<UILabel>(true).Select(l => l.text));
+
+			// the club ranks second: clubrankreward.xml's row of ranks 1-3 gives its reward, taken by the wheel
+			double before = cs_player_self_data.getInstance.full_show_info.money;
+			Click("panel_club_info_main/obj_leaderboard/obj_catagory/button_get_reward");
+			Transform wheel = null;
+			Assert.True(Harness.Until(() => (wheel = GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor").transform.Cast<Transform>()
+				.FirstOrDefault(t => t.name.StartsWith("panel_message_get_rank_bonus") && t.gameObject.activeInHierarchy)) != null), "reward wheel");
+			EngineHost.RunFrames(1);
+			mark = Harness.Mark();
+			Harness.Click(wheel.Find("button_turn").gameObject);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 10000), "reward paid");
+			Assert.Single(Harness.Sent(ClubReplies.CMD_GET_CLUB_LADDER_REWARD, mark));
 		}
 
 		// Job: Invite / answer invitations

@@ -55,6 +55,35 @@ namespace Game.Tests
 	
 		// Job: Pick a slot machine and join
 		[Fact]
+		public void EachMachineOfTheDataIsListedAndOpensAtItsLevel()
+		{
+			Harness.StartToLobby();
+			cs_lobby_main lobby = cs_lobby_main.getInstance;
+			cs_ngui_select_table_base[] rooms = { lobby.getNguiSelectTable, lobby.getNguiSelectTableSlot, lobby.getNguiSelectTableMario, lobby.getNguiSelectTableVip };
+			// each machine of slots.xml has its tile listed; at level 1 those of level 1 open, the others stay locked
+			foreach (int slot in cs_xml_data.getInstance.XmlMachineList.Concat(cs_xml_data.getInstance.XmlVipMachineList))
+			{
+				cs_slots_data_xml data = cs_xml_data.getInstance.getSlotData(slot);
+				cs_table_info[] tiles = rooms.Where(r => r.btn_game.ContainsKey(data.getBet)).Select(r => r.btn_game[data.getBet]).ToArray();
+				Assert.True(tiles.Length > 0, "tile of slot " + slot);
+				Assert.All(tiles, t => Assert.False(t.isComingsoon, "slot " + slot + " listed"));
+				if (data.getVipLevel == 0)
+					Assert.All(tiles, t => Assert.Equal(data.getLevel > 1, t.isLock));
+			}
+
+			// lobby.xml's fifth tile: slot 2 (bet 2), joined at its bet
+			cs_table_info tile = lobby.getNguiSelectTable.btn_lobby[5];
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
+			int mark = Harness.Mark();
+			Harness.Click(tile.getBtn);
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 3000), "slot scene, now " + Harness.Scene);
+			int area = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == ACT_JOIN_GAME_BY_AREA).ReadInt();
+			Assert.Equal((3, 2), (area >> 16, area & 0xFF));
+		}
+
+		// Job: Pick a slot machine and join
+		[Fact]
 		public void VipRoomTileOpensTheVipRoom()
 		{
 			Harness.StartToLobby();
@@ -160,6 +189,12 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_GET_BINGO_INFO, mark).Any(r => r.ReadByte() == GameServer.Bingo.REQ_LOBBY_INFO)), "lobby info asked");
 			UILabel state = rooms.panelGameObj.transform.Find("button_bet_1/Label_Limit_time").GetComponent<UILabel>();
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.Group_Info.Count == GameServer.Bingo.ROOMS && state.text != ""), "rooms listed");
+			// each room open: "Starting", without the closed overlay
+			for (int i = 1; i <= GameServer.Bingo.ROOMS; i++)
+			{
+				Assert.Equal("Starting", rooms.panelGameObj.transform.Find("button_bet_" + i + "/Label_Limit_time").GetComponent<UILabel>().text);
+				Assert.False(rooms.panelGameObj.transform.Find("button_bet_" + i + "/closed").gameObject.activeSelf);
+			}
 		}
 
 		// Job: Open lottery / scratch / horse / bingo lobby

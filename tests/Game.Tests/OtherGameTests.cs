@@ -24,12 +24,16 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>The lobby's lottery button (cs_ngui_select_table): the lottery scene by its loader.</summary>
+		/// <summary>The lobby's lottery tile (lobby.xml's ninth, opened by the server's lottery info), downloaded, then clicked.</summary>
 		public static void OpenLottery()
 		{
 			PrefabTabs("_prefab/ngui/inGameLottery/panel_lottery_menu", 4);
-			cs_main.getInstance.getPM.next_scene = "_InGameLottery";
-			cs_main.getInstance.getPM.runScene("loadLotteryWithAssetbundle");
+			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[9];
+			Assert.True(Harness.Until(() => !tile.isLock && tile.getBtn.GetComponent<UIButton>().isEnabled), "lottery tile open");
+			Harness.Click(tile.getBtnDownload);
+			Assert.True(Harness.Until(() => tile.isDownload, 3000), "lottery downloaded");
+			EngineHost.RunFrames(1);
+			Harness.Click(tile.getBtn);
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameLottery" && cs_lottery_main.getInstance != null, 6000), "lottery, now " + Harness.Scene);
 			EngineHost.RunFrames(20);
 		}
@@ -528,7 +532,9 @@ namespace Game.Tests
 			EngineHost.RunFrames(10);
 			Assert.Equal(GameServer.Scratch.IDS[0], Assert.Single(Harness.Sent(GameServer.Scratch.CMD_SCRATCH_JOIN, mark)).ReadInt());
 
-			// claim: the card is bought, scratched off by itself and its prizes claimed; the first prize is shown
+			// claim: the card is bought at its price, scratched off by itself and its prizes claimed; the first prize is shown
+			GameServer.Scratch.Next = new[] { 2 };
+			double before = cs_player_self_data.getInstance.full_show_info.money;
 			Harness.Click(OtherGames.Find(menu, LAYOUT + "menu_button/button_claim"));
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsMM.isWorkMsg() && cs_main.getInstance.getCsMM.GetMsgType() == 67, 3000), "prize shown");
 			uint bet = cs_scratch_main.getInstance.getCurBet;
@@ -536,9 +542,11 @@ namespace Game.Tests
 			Assert.Equal((GameServer.Scratch.IDS[0], bet), (buy.ReadInt(), buy.ReadUInt()));
 			GameServer.Request paid = Assert.Single(Harness.Sent(GameServer.Scratch.CMD_SCRATCH_CLAIM, mark));
 			Assert.Equal((GameServer.Scratch.IDS[0], bet), (paid.ReadInt(), paid.ReadUInt()));
-			int[] prizes = cs_scratch_main.getInstance.getResultData.prizeType;
-			Assert.Equal(GameServer.Scratch.AREAS[0], prizes.Length);
-			Assert.Equal(prizes.Sum(type => (double)bet * type * GameServer.Scratch.PRIZE_STEP), paid.ReadDouble());
+			// one area of the three wins, the others lose; the card pays what its winning area shows
+			Assert.Equal(new[] { 2 }, cs_scratch_main.getInstance.getResultData.prizeType);
+			double prize = 2.0 * bet * GameServer.Scratch.PRIZE_STEP;
+			Assert.Equal(prize, paid.ReadDouble());
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before - bet + prize), "price taken, prize paid");
 		}
 	}
 }

@@ -136,9 +136,12 @@ namespace Game.Tests
 				Assert.Equal("itemicon_4", RewardsTests.Ui(hint, "posAnchor/achi/sprite_achi").GetComponent<UISprite>().spriteName);
 
 				int mark = Harness.Mark();
+				double before = Coins.Of(Harness.Server, "guest001");
 				Harness.Click(enter);
 				Assert.True(Harness.Until(() => RewardsTests.Actions(PlayerReplies.ACT_SHARE_ACHIEVEMENT, mark).Length > 0), "shared");
 				Assert.Equal(new[] { (4, 1) }, RewardsTests.Actions(PlayerReplies.ACT_SHARE_ACHIEVEMENT, mark));
+				// the claim pays achievement.xml's reward_money, 500
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 500), "reward paid");
 			}
 			finally
 			{

@@ -110,18 +110,33 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookLikeBonus()
 		{
-			InLobby();
-			cs_ngui_day_reward window = DayRewardTotals();
-			GameObject like = Ui(window, "level_2/button_like");
-			Assert.True(like.activeSelf);
+			try
+			{
+				InLobby();
+				cs_ngui_day_reward window = DayRewardTotals();
+				GameObject like = Ui(window, "level_2/button_like");
+				Assert.True(like.activeSelf);
 
-			int mark = Harness.Mark();
-			Press(like);
-			Assert.True(Harness.Until(() => Actions(3, mark).Length > 0), "like sent");
-			Assert.Equal(new[] { (1, 0) }, Actions(3, mark));
-			Assert.False(like.activeSelf);
-			Assert.True(cs_main.getInstance.getCsMM.isWorkMsg());
-			Assert.Equal((int)MessageListType.SYSTEM_FBLIKE, cs_main.getInstance.getCsMM.GetMsgType());
+				int mark = Harness.Mark();
+				Press(like);
+				Assert.True(Harness.Until(() => Actions(3, mark).Length > 0), "like sent");
+				Assert.Equal(new[] { (1, 0) }, Actions(3, mark));
+				Assert.False(like.activeSelf);
+				Assert.True(cs_main.getInstance.getCsMM.isWorkMsg());
+				Assert.Equal((int)MessageListType.SYSTEM_FBLIKE, cs_main.getInstance.getCsMM.GetMsgType());
+
+				// the collect pays the day's reward with the fan bonus
+				double before = cs_player_self_data.getInstance.full_show_info.money;
+				Harness.Click(Ui(window, "level_2/button_x"));
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + GameServer.Rewards.DAY_BONUS_BASE + GameServer.Rewards.FAN_BONUS), "like paid");
+
+				// the next login's day reward shows the fan bonus, and no like button
+				InLobby();
+				window = DayRewardTotals();
+				Assert.False(Ui(window, "level_2/button_like").activeSelf);
+				Assert.Equal("$ 1,000", Text(window, "level_2/Label_like_num"));
+			}
+			finally { GameServer.Account.Forget(Harness.Server, "guest001"); }
 		}
 
 		// Job: Daily login calendar / wheel
@@ -182,6 +197,27 @@ namespace Game.Tests
 			Assert.Equal("+5K", Text(window, "obj_quest_list/obj_scroll_view/grid/Quest_0/obj_info/label_coin"));
 			Assert.Equal("Big Winner", Text(window, "obj_quest_list/obj_scroll_view/grid/Quest_1/obj_info/label_name"));
 			Assert.Equal("+10K", Text(window, "obj_quest_list/obj_scroll_view/grid/Quest_1/obj_info/label_coin"));
+			Assert.False(Ui(window, "obj_quest_list/obj_scroll_view/grid/Quest_0/button_Award").activeSelf);
+
+			// three spins at a slot machine do "Spin 3 times"; back in the lobby its Award shows and pays
+			Harness.JoinGame(3, 1, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			for (int i = 0; i < 3; i++)
+				Slot.LosingSpin(3, Slot.SpinButton);
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+			ClickActivity(DefBillboard.ACTIVITY_DAILY_QURST);
+			window = cs_lobby_main.getInstance.getNguiDailyQuest;
+			Assert.True(Harness.Until(() => window.visible), "daily quest window again");
+			GameObject award = Ui(window, "obj_quest_list/obj_scroll_view/grid/Quest_0/button_Award");
+			Assert.True(award.activeSelf, "Award shows");
+			double before = cs_player_self_data.getInstance.full_show_info.money;
+			mark = Harness.Mark();
+			Harness.Click(award);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 5000), "award paid");
+			Assert.Equal(new[] { (1, 1) }, Actions(GameServer.Social.ACT_DAILY_QUEST_AWARD, mark));
+			Assert.True(Harness.Until(() => Ui(window, "obj_quest_list/obj_scroll_view/grid/Quest_0/obj_Awarded").activeSelf), "awarded");
 		}
 
 		// Job: Daily rank board

@@ -60,6 +60,8 @@ namespace GameServer
 		public const int NICKNAME_BYTES = 33, WEB_UID_BYTES = 129;
 		/// <summary>Room states: waiting for cards, playing.</summary>
 		public const int STATE_WAIT = 0, STATE_PLAY = 1;
+		/// <summary>A room's state in the lobby's list: open to join (eceBingoState.START, shown without the closed overlay).</summary>
+		public const int ROOM_OPEN = 1;
 
 		private sealed class State
 		{
@@ -105,7 +107,7 @@ namespace GameServer
 				// u8 rooms, per room (u8 id, i32 players, u8 state, u32 timer)
 				Reply m = new Reply(PRT_BINGO_LOBBY_INFO).Byte(ROOMS);
 				for (int i = 1; i <= ROOMS; i++)
-					m.Byte(i).Int(1).Byte(STATE_WAIT).UInt(0);
+					m.Byte(i).Int(1).Byte(ROOM_OPEN).UInt(0);
 				s.Send(m);
 			}
 			else

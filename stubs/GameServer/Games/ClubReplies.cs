@@ -9,7 +9,9 @@ namespace GameServer
 	/// The club, kept in SocialData: the system is open (told after the login data); clubs are
 	/// created, joined (at once when the club joins automatically, else by the president's
 	/// approval or by an invitation), shown, managed and left as the requests ask, and ranked by
-	/// their money. Every reply carries the success code 0 where cs_club_control reads one.
+	/// their money; creating one and donating take the player's coins, a level-up the club's money,
+	/// and a club ranked within clubrankreward.xml has its reward. Every reply carries the success
+	/// code 0 where cs_club_control reads one.
 	/// </summary>
 	public static class ClubReplies
 	{
@@ -87,13 +89,21 @@ namespace GameServer
 		public const int APPLY_REFUSED = 2;
 		/// <summary>Add-member failure: no club to join.</summary>
 		public const int ADD_NO_CLUB = 2;
-		/// <summary>CreateClub failure: already in a club.</summary>
+		/// <summary>CreateClub failure: already in a club; not enough money (cs_club_control's CreateClubResult).</summary>
 		public const int CREATE_IN_CLUB = 2;
+		public const int CREATE_NO_MONEY = 11;
+		/// <summary>ClubDonate failure: not enough money; LevelUpClub failure: not enough club money, the top level.</summary>
+		public const int DONATE_NO_MONEY = 3;
+		public const int LEVELUP_NO_MONEY = 3;
+		public const int LEVELUP_MAX = 4;
 		/// <summary>The table slots a SELF_CLUB_INFO record always carries.</summary>
 		public const int TABLE_SLOTS = 5;
 		/// <summary>sendModifyInvitation's answer: accepted.</summary>
 		public const int INVITE_ACCEPT = 1;
 		public const int APPLICANT_ACCEPT = 1;
+		/// <summary>HAVE_CLUB_LADDER_REWARD: a reward to collect; the rewards of a clubrankreward.xml row.</summary>
+		public const int HAVE_REWARD = 2;
+		public const int LADDER_REWARDS = 8;
 
 		public static void Register(Server server)
 		{
@@ -138,8 +148,7 @@ namespace GameServer
 			};
 			server.Commands[CMD_GET_CLUB_LADDER] = OnLadder;
 			server.Commands[CMD_HAVE_CLUB_LADDER_REWARD] = OnHaveReward;
-			// No ladder period has ended yet: nothing to collect.
-			server.Commands[CMD_GET_CLUB_LADDER_REWARD] = (s, r) => s.Send(new Reply(PRT_GET_CLUB_LADDER_REWARD).Double(0));
+			server.Commands[CMD_GET_CLUB_LADDER_REWARD] = OnGetReward;
 			server.Commands[CMD_GET_ONE_CLUB_RANK] = OnOneRank;
 		}
 
@@ -219,8 +228,9 @@ namespace GameServer
 		/// <summary>
 		/// Title, purpose, notice (u16 length + bytes each), i16 style, i16 pattern, u32 colour,
 		/// u8 apply → CREATE_CLUB_SUCCESS: u32 club, u16 length + title, u8 apply, u16 members,
-		/// u16 banner, u32 president, i32 level, u8 success; or CREATE_CLUB_FAILED (u8 0, i32
-		/// code) for a player already in a club.
+		/// u16 banner, u32 president, i32 level, u8 success, the club's price (clubsetting.xml
+		/// CREATE_COST) taken; or CREATE_CLUB_FAILED (u8 0, i32 code) for a player already in a club
+		/// or short of the price.
 		/// </summary>
 		private static void OnCreate(Session s, Request r)
 		{
@@ -230,11 +240,12 @@ namespace GameServer
 			int pattern = r.ReadShort();
 			uint color = r.ReadUInt();
 			int apply = r.ReadByte();
-			if (d.ClubOf(s.AccId) != null)
+			if (d.ClubOf(s.AccId) != null || !Coins.Take(s, Setting(s, "CREATE_COST")))
 			{
-				s.Send(new Reply(PRT_CREATE_CLUB_FAILED).Byte(0).Int(CREATE_IN_CLUB));
+				s.Send(new Reply(PRT_CREATE_CLUB_FAILED).Byte(0).Int(d.ClubOf(s.AccId) != null ? CREATE_IN_CLUB : CREATE_NO_MONEY));
 				return;
 			}
+			Coins.Send(s);
 			Club c = d.NewClub(s.AccId);
 			c.Title = title;
 			c.Purpose = purpose;
@@ -387,7 +398,7 @@ namespace GameServer
 			s.Send(new Reply(PRT_MODIFY_CLUB_CLASS).UInt(acc).Int(cls).Byte(OK));
 		}
 
-		// f64 money → u32 club, f64 donated, f64 club money, f64 today's total, u8 code
+		// f64 money → u32 club, f64 donated, f64 club money, f64 today's total, u8 code; the money taken from the player
 		private static void OnDonate(Session s, Request r)
 		{
 			SocialData d = D(s);
@@ -395,19 +406,44 @@ namespace GameServer
 			Club c = d.ClubOf(s.AccId);
 			if (c == null)
 				return;
+			if (!Coins.Take(s, money))
+			{
+				s.Send(new Reply(PRT_CLUB_DONATE).UInt(c.Id).Double(0).Double(c.Money).Double(0).Byte(DONATE_NO_MONEY));
+				return;
+			}
+			Coins.Send(s);
 			lock (d) c.Money += money;
 			s.Send(new Reply(PRT_CLUB_DONATE).UInt(c.Id).Double(money).Double(c.Money).Double(money).Byte(OK));
 		}
 
-		// → u32 club, i32 level, u64 money, u8 code
+		/// <summary>
+		/// → u32 club, i32 level, u64 money, u8 code: the next level's cost (clubsetting.xml
+		/// UPGRADE_COST2..) taken from the club's money; none past LEVEL_MAX or with too little money.
+		/// </summary>
 		private static void OnLevelUp(Session s, Request r)
 		{
 			SocialData d = D(s);
 			Club c = d.ClubOf(s.AccId);
 			if (c == null)
 				return;
-			lock (d) c.Level++;
-			s.Send(new Reply(PRT_CLUB_LEVEL_UP).UInt(c.Id).Int(c.Level).Bytes(System.BitConverter.GetBytes((ulong)c.Money)).Byte(OK));
+			double cost = Setting(s, "UPGRADE_COST" + (c.Level + 1));
+			int code = c.Level >= Setting(s, "LEVEL_MAX") ? LEVELUP_MAX : c.Money < cost ? LEVELUP_NO_MONEY : OK;
+			if (code == OK)
+				lock (d)
+				{
+					c.Money -= cost;
+					c.Level++;
+				}
+			s.Send(new Reply(PRT_CLUB_LEVEL_UP).UInt(c.Id).Int(c.Level).Bytes(System.BitConverter.GetBytes((ulong)c.Money)).Byte(code));
+		}
+
+		/// <summary>clubsetting.xml's value of the setting named (0 when none).</summary>
+		private static double Setting(Session s, string name)
+		{
+			foreach (System.Xml.XmlElement e in PlayerReplies.Rows(s.Server, "common/setting/clubsetting.xml", "setting"))
+				if (e.GetAttribute("setting_name") == name)
+					return double.Parse(e.GetAttribute("setting_value"));
+			return 0;
 		}
 
 		// u8 apply → u32 club, u8 apply, u8 code
@@ -540,11 +576,64 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		// → u16 type, u16 rank 0 (no reward), an empty entry
+		/// <summary>
+		/// → u16 2 (a reward to collect, cs_ngui_club's award button) or 0, u16 the reward (1.. of its
+		/// clubrankreward.xml row, drawn among the row's rewards), the club's entry: the stand-in's
+		/// ladder counts as the period ended, so the player's club ranked within a row has its reward,
+		/// once for the account.
+		/// </summary>
 		private static void OnHaveReward(Session s, Request r)
 		{
-			s.Send(Rank(new Reply(PRT_HAVE_CLUB_LADDER_REWARD).Short(0).Short(0), 0, new Club()));
+			LadderState st = GameHandlers.State<LadderState>(s);
+			int rank;
+			System.Xml.XmlElement row = RewardRow(s, out rank);
+			Club c = D(s).ClubOf(s.AccId);
+			if (row == null)
+			{
+				s.Send(Rank(new Reply(PRT_HAVE_CLUB_LADDER_REWARD).Short(0).Short(0), 0, new Club()));
+				return;
+			}
+			List<int> ids = Enumerable.Range(1, LADDER_REWARDS).Where(i => row.GetAttribute("reward" + i) != "0").ToList();
+			st.Reward = ids[GameHandlers.Next(s, 0, ids.Count)];
+			s.Send(Rank(new Reply(PRT_HAVE_CLUB_LADDER_REWARD).Short(HAVE_REWARD).Short(st.Reward), rank, c));
 		}
+
+		// → f64 the reward told by HAVE_CLUB_LADDER_REWARD, paid once
+		private static void OnGetReward(Session s, Request r)
+		{
+			LadderState st = GameHandlers.State<LadderState>(s);
+			int rank;
+			System.Xml.XmlElement row = RewardRow(s, out rank);
+			double coins = row == null || st.Reward == 0 ? 0 : double.Parse(row.GetAttribute("reward" + st.Reward));
+			if (coins > 0)
+				lock (_ladderPaid) _ladderPaid.GetValue(s.Server, _ => new HashSet<uint>()).Add(s.AccId);
+			s.Send(new Reply(PRT_GET_CLUB_LADDER_REWARD).Double(coins));
+			Coins.Pay(s, coins);
+		}
+
+		/// <summary>The clubrankreward.xml row of the player's club's rank, while the account has not collected it; null: none.</summary>
+		private static System.Xml.XmlElement RewardRow(Session s, out int rank)
+		{
+			Club c = D(s).ClubOf(s.AccId);
+			rank = Ranked(D(s)).IndexOf(c) + 1;
+			lock (_ladderPaid)
+				if (c == null || _ladderPaid.GetValue(s.Server, _ => new HashSet<uint>()).Contains(s.AccId))
+					return null;
+			foreach (System.Xml.XmlElement row in PlayerReplies.Rows(s.Server, "common/setting/clubrankreward.xml", "reward"))
+				if (int.Parse(row.GetAttribute("rank_start")) <= rank && rank <= int.Parse(row.GetAttribute("rank_end")))
+					return row;
+			return null;
+		}
+
+		/// <summary>The reward HAVE_CLUB_LADDER_REWARD told the connection.</summary>
+		private sealed class LadderState
+		{
+			public int Reward;
+		}
+
+		/// <summary>The accounts that collected their club's ladder reward.</summary>
+		private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Server, HashSet<uint>> _ladderPaid =
+			new System.Runtime.CompilerServices.ConditionalWeakTable<Server, HashSet<uint>>();
 
 		// u32 type, u32 club → u32 type, rank, -, -, u32 club, level, -, -
 		private static void OnOneRank(Session s, Request r)

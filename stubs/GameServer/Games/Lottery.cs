@@ -6,7 +6,9 @@ namespace GameServer
 	/// <summary>
 	/// Lottery (cs_lottery_main, raw commands 50/51/52/54/57 → cs_main lottery handlers): a ticket
 	/// or automatic tickets accepted and kept, the betting history of the tickets kept (not drawn
-	/// yet), the past results of a month (no draw is held) and the frequency chart (no draw yet).
+	/// yet), the past results of a month (no draw is held) and the frequency chart (no draw yet); with the
+	/// lobby's first table list (the slots', game 3) the lottery's info (open, the next draw a week away),
+	/// which opens the lobby's lottery tile.
 	/// </summary>
 	public static class Lottery
 	{
@@ -18,6 +20,7 @@ namespace GameServer
 		public const int CMD_REQUEST_AUTO_LOTTERY_BETTING = 57;
 
 		// Replies (ProtocolRecv)
+		public const int PRT_LOTTERY_INFO = 88;
 		public const int PRT_LOTTERY_BETTING_RESULT = 89;
 		public const int PRT_LOTTERY_AUTO_BETTING_RESULT = 92;
 		public const int PRT_LOTTERY_PAST_RESULTS = 95;
@@ -31,6 +34,9 @@ namespace GameServer
 		public const int TICKET_NUMBERS = 6;
 		/// <summary>The numbers a draw opens (the history's open numbers; 0 = not drawn yet).</summary>
 		public const int OPEN_NUMBERS = 6;
+		/// <summary>LOTTERY_INFO: the lottery open (DefServerOpen.SERVER_OPEN_OPEN), the seconds to the next draw.</summary>
+		public const int OPEN = 1;
+		public const int DRAW_SEC = 7 * 24 * 60 * 60;
 
 		private sealed class Ticket
 		{
@@ -51,6 +57,15 @@ namespace GameServer
 			server.Commands[CMD_GET_LOTTERY_BETTING_HISTORY] = OnHistory;
 			server.Commands[CMD_GET_LOTTERY_PAST_RESULTS] = OnPastResults;
 			server.Commands[CMD_GET_LOTTERY_FREQUENCY_CHART] = OnFrequencyChart;
+			// u8 state, i32 seconds to the draw, u64 jackpot, u64 donated
+			Handler tableList = server.Commands[Cmd.GotoLobby];
+			server.Commands[Cmd.GotoLobby] = (s, r) =>
+			{
+				Request copy = new Request(r.Payload);
+				tableList(s, r);
+				if (copy.ReadByte() == 1 && copy.ReadByte() == LobbyHandlers.GAME_SLOT)
+					s.Send(new Reply(PRT_LOTTERY_INFO).Byte(OPEN).Int(DRAW_SEC).Bytes(new byte[8]).Bytes(new byte[8]));
+			};
 		}
 
 		private static uint Now()

@@ -13,7 +13,8 @@ namespace GameServer
 	/// sent after the login by PLAYER_FLAGS_INFO_UPDATE), and the country of the login (LOGIN_EXTRA_INFO)
 	/// when one is set, the ranking (client action 10), the end of a paid order (MDP_FINISH: coins
 	/// and VIP level), and the play records: the experience and the spin achievements
-	/// a slot spin brings.
+	/// a slot spin brings; a finished achievement's reward (achievement.xml reward_money) is paid when
+	/// the hint's claim reports it (client action 11), once.
 	/// </summary>
 	public static class PlayerReplies
 	{
@@ -70,6 +71,8 @@ namespace GameServer
 		{
 			/// <summary>The achievements each account has finished.</summary>
 			public readonly Dictionary<uint, HashSet<int>> Achievements = new Dictionary<uint, HashSet<int>>();
+			/// <summary>The finished achievements whose reward each account has been paid.</summary>
+			public readonly Dictionary<uint, HashSet<int>> Rewarded = new Dictionary<uint, HashSet<int>>();
 			public readonly Dictionary<uint, byte[]> Flags = new Dictionary<uint, byte[]>();
 			public readonly Dictionary<uint, double> Exp = new Dictionary<uint, double>();
 			public readonly Dictionary<uint, int> Spins = new Dictionary<uint, int>();
@@ -83,6 +86,7 @@ namespace GameServer
 				lock (this)
 				{
 					Achievements.Clear();
+					Rewarded.Clear();
 					Flags.Clear();
 					Exp.Clear();
 					Spins.Clear();
@@ -113,6 +117,7 @@ namespace GameServer
 			};
 			server.ClientActions[ACT_VIEW_OTHER_INFO] = OnViewInfo;
 			server.ClientActions[ACT_RANK] = OnRank;
+			server.ClientActions[ACT_SHARE_ACHIEVEMENT] = OnAchievementClaimed;
 			Handler create = server.Commands[CMD_MDP_CREATE];
 			server.Commands[CMD_MDP_CREATE] = (s, r) =>
 			{
@@ -205,8 +210,9 @@ namespace GameServer
 
 		/// <summary>
 		/// The play records: the stake is added to the experience (a new level is told by
-		/// REQUIRE LEVEL_UP before the experience's UPDATE_DATA), and a spin achievement whose count
-		/// is reached is finished (UPDATE_DATA FINISH_ACHIEVEMENT, value3 1 = newly done).
+		/// REQUIRE LEVEL_UP before the experience's UPDATE_DATA), a spin achievement whose count
+		/// is reached is finished (UPDATE_DATA FINISH_ACHIEVEMENT, value3 1 = newly done), and the
+		/// spin counts for the daily quests.
 		/// </summary>
 		public static void OnSpinPlayed(Session s, double stake)
 		{
@@ -239,6 +245,29 @@ namespace GameServer
 				}
 				s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_FINISH_ACHIEVEMENT).Int(id).Int(0).Double(1));
 			}
+			Social.OnQuestSpin(s);
+		}
+
+		/// <summary>
+		/// The achievement hint's coins reached the top bar (a = the achievement): its reward_money
+		/// is paid once, when the account has finished it.
+		/// </summary>
+		private static void OnAchievementClaimed(Session s, int id, int share)
+		{
+			Data d = Of(s.Server);
+			lock (d)
+			{
+				HashSet<int> paid;
+				if (!DoneOf(s, s.AccId).Contains(id))
+					return;
+				if (!d.Rewarded.TryGetValue(s.AccId, out paid))
+					d.Rewarded[s.AccId] = paid = new HashSet<int>();
+				if (!paid.Add(id))
+					return;
+			}
+			foreach (XmlElement a in Rows(s.Server, "us/setting/achievement.xml", "achievement"))
+				if (a.GetAttribute("id") == id.ToString())
+					Coins.Pay(s, double.Parse(a.GetAttribute("reward_money")));
 		}
 
 		/// <summary>

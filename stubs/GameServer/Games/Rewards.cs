@@ -123,6 +123,8 @@ namespace GameServer
 		// The day reward: one day in a row, no friends or club; every base counted once.
 		public const int DAY_BONUS_BASE = 5000;
 		public static readonly int[] DAY_EXTRA_MULTIPLY = { 5, 4, 3, 2, 2, 1, 1, 1 };
+		/// <summary>The fan page's bonus on the day reward, for an account that liked the page.</summary>
+		public const int FAN_BONUS = 1000;
 
 		// The tournament lobby's three tournaments (tournamentdata.xml ids), their time left.
 		public const int TOURNAMENTS = 3;
@@ -394,9 +396,9 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (st.DayRewardCounted)
 			{
-				// the collect: the day's total paid, once
+				// the collect: the day's total paid, once, with the fan bonus once the page is liked
 				if (!st.DayRewardPaid)
-					Coins.Pay(s, DAY_BONUS_BASE);
+					Coins.Pay(s, DAY_BONUS_BASE + (Account.Liked(s.Server, s.Account) ? FAN_BONUS : 0));
 				st.DayRewardPaid = true;
 				s.Send(new Reply(PRT_GET_DAY_REWARD));
 				return;
@@ -407,10 +409,11 @@ namespace GameServer
 			// u8 fan bonus; u32 total with the fan bonus; i32 extras count, the extras.
 			const int days = 1;
 			uint total = DAY_BONUS_BASE * days;
+			bool liked = Account.Liked(s.Server, s.Account);
 			Reply m = new Reply(PRT_DAY_REWARD_RESULT).Byte(days).Byte(0).Byte(0).Byte(0).UInt(0)
 				.Byte(days).Byte(1).Byte(1).Byte(1)
 				.UInt(DAY_BONUS_BASE).UInt(0).UInt(0).UInt(0).UInt(0)
-				.UInt(total).Byte(0).UInt(total).Int(DAY_EXTRA_MULTIPLY.Length);
+				.UInt(total).Byte(liked ? 1 : 0).UInt(total + (liked ? FAN_BONUS : 0u)).Int(DAY_EXTRA_MULTIPLY.Length);
 			foreach (int x in DAY_EXTRA_MULTIPLY)
 				m.Int(x);
 			s.Send(m);

@@ -1,9 +1,12 @@
 // Stand-in for the game server: scratch card replies.
+using System.Collections.Generic;
+
 namespace GameServer
 {
 	/// <summary>
 	/// Scratch cards (cs_net_sender scratch senders, commands 68-73 and 142 → cs_scratch_control):
-	/// the cards on sale, join a card, a card's areas drawn by the seeded random, the claim, the
+	/// the cards on sale, join a card, a card bought at its bet (the price) with its winning areas
+	/// drawn by the seeded random (the others lose), the claim paying what the card shows, the
 	/// remaining counts and the leave.
 	/// </summary>
 	public static class Scratch
@@ -29,9 +32,18 @@ namespace GameServer
 		public static readonly int[] IDS = { 1, 2 };
 		public static readonly int[] AREAS = { 3, 6 };
 		public static readonly uint[] BETS = { 100, 500, 1000 };
-		/// <summary>Prize types a card area shows (1..PRIZE_TYPES), each paying its type × PRIZE_STEP × bet.</summary>
+		/// <summary>Prize types a winning card area shows (1..PRIZE_TYPES), each paying its type × PRIZE_STEP × bet.</summary>
 		public const int PRIZE_TYPES = 3;
 		public const int PRIZE_STEP = 5;
+
+		/// <summary>The next card's winning prize types, as a test may fix them (null: drawn).</summary>
+		public static int[] Next;
+
+		/// <summary>The prize of the card bought last, paid by its claim.</summary>
+		private sealed class State
+		{
+			public double Prize;
+		}
 
 		public static void Register(Server server)
 		{
@@ -82,26 +94,47 @@ namespace GameServer
 
 		/// <summary>
 		/// i32 id, u32 bet, u8 auto → i32 id, u32 bet, i32 owned, i32 cumulation, i32 free,
-		/// i32 areas, the areas' prize types.
+		/// i32 prizes, the winning areas' prize types (each area wins one type in PRIZE_TYPES + 1; the
+		/// areas past the prizes lose, cs_scratch_ctrl); the bet is taken (none bought when the coins are short).
 		/// </summary>
 		private static void OnResult(Session s, Request r)
 		{
 			int id = r.ReadInt();
 			uint bet = r.ReadUInt();
+			if (!Coins.Take(s, bet))
+				return;
+			Coins.Send(s);
 			int index = System.Array.IndexOf(IDS, id);
 			int areas = index >= 0 ? AREAS[index] : AREAS[0];
-			Reply m = new Reply(PRT_SCRATCH_RESULT).Int(id).UInt(bet).Int(0).Int(0).Int(0).Int(areas);
+			State st = GameHandlers.State<State>(s);
+			List<int> prizes = new List<int>();
 			for (int i = 0; i < areas; i++)
-				m.Int(GameHandlers.Next(s, 1, PRIZE_TYPES + 1));
+			{
+				int type = GameHandlers.Next(s, 0, PRIZE_TYPES + 1);
+				if (type > 0)
+					prizes.Add(type);
+			}
+			prizes = Next != null ? new List<int>(Next) : prizes;
+			Next = null;
+			st.Prize = 0;
+			Reply m = new Reply(PRT_SCRATCH_RESULT).Int(id).UInt(bet).Int(0).Int(0).Int(0).Int(prizes.Count);
+			foreach (int type in prizes)
+			{
+				st.Prize += (double)bet * type * PRIZE_STEP;
+				m.Int(type);
+			}
 			s.Send(m);
 		}
 
-		// i32 id, u32 bet, f64 coins → i32 id, u32 bet, i32 owned
+		// i32 id, u32 bet, f64 coins → i32 id, u32 bet, i32 owned; the card's prize paid once
 		private static void OnClaim(Session s, Request r)
 		{
 			int id = r.ReadInt();
 			uint bet = r.ReadUInt();
+			State st = GameHandlers.State<State>(s);
 			s.Send(new Reply(PRT_SCRATCH_CLAIM).Int(id).UInt(bet).Int(0));
+			Coins.Pay(s, st.Prize);
+			st.Prize = 0;
 		}
 	}
 }

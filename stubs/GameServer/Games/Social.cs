@@ -1,5 +1,6 @@
 // Stand-in for the game server: lobby and social replies.
 using System.Text;
+using System.Xml;
 
 namespace GameServer
 {
@@ -28,10 +29,12 @@ namespace GameServer
 		public const int PRT_CHANNEL_SILENTTIME = 204;
 		public const int PRT_DAY_LOGIN_INFO = 239;
 		public const int PRT_DAY_QUIZ_INFO = 241;
+		public const int PRT_DAY_QUIZ_UPDATE_PTR = 242;
 
 		// Client action types (src/NetAction.cs, src/DefFncCtrl.cs, src/cs_user/PROTOCOL.cs)
 		public const int ACT_GET_NEWS_LIST = 4;
 		public const int ACT_DAILY_QUEST_DATA = 81;
+		public const int ACT_DAILY_QUEST_AWARD = 51;    // cs_ngui_dailyquest's Award: a = 1, b = the save id
 		public const int ACT_PLAY_BONUS_GET = 83;
 		public const int ACT_DAILY_LOGIN = 98;
 		// DAILYLOGIN_ACTION: ask the info, spin the wheel
@@ -57,6 +60,12 @@ namespace GameServer
 		public const int WHEEL_SLOTS = 8;
 		/// <summary>The quests of the day (dayquizsetting.xml ids).</summary>
 		public static readonly int[] DAILY_QUESTS = { 1, 2 };
+		/// <summary>A quest's status: to do, done (its Award shows), awarded.</summary>
+		public const int QUEST_TO_DO = 0, QUEST_DONE = 1, QUEST_AWARDED = 2;
+		/// <summary>dayquizsetting.xml arg1 of a quest that counts spins (arg2 of them).</summary>
+		public const int QUEST_SPINS = 1;
+		/// <summary>REQUIRE code of an award taken (DefReqType.REQ_TYPE_DAY_QUIZ: the save id, the multiplier).</summary>
+		public const int REQ_DAY_QUIZ = 30;
 
 		/// <summary>Chat: the lobby channel type, a success ack (cs_chat_manager).</summary>
 		public const int CHAT_TYPE_LOBBY = 9;
@@ -90,6 +99,7 @@ namespace GameServer
 			// Client actions net's handlers don't already answer.
 			AddAction(server, ACT_GET_NEWS_LIST, News.OnGetList);
 			AddAction(server, ACT_DAILY_QUEST_DATA, OnDailyQuests);
+			AddAction(server, ACT_DAILY_QUEST_AWARD, OnQuestAward);
 			AddAction(server, ACT_PLAY_BONUS_GET, (s, a, b) =>
 			{
 				// u32 timed coins, u32 VIP coins, u32 bonus part; the coins paid; then the wait until the next one
@@ -142,16 +152,78 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The day's quests (dayquizsetting.xml ids), none done yet: u32 seconds left (the window
-		/// counts them down and closes at 0), u8 count,
-		/// each u8 save id (1..count), u16 quest id, u8 status (0 = to do), u8 theme, u16 value.
+		/// The day's quests (dayquizsetting.xml ids) as the player's play has done them: u32 seconds
+		/// left (the window counts them down and closes at 0), u8 count,
+		/// each u8 save id (1..count), u16 quest id, u8 status, u8 theme, u16 value.
 		/// </summary>
 		private static void OnDailyQuests(Session s, int a, int b)
 		{
+			QuestState st = GameHandlers.State<QuestState>(s);
 			Reply m = new Reply(PRT_DAY_QUIZ_INFO).UInt(DAY_SEC).Byte(DAILY_QUESTS.Length);
 			for (int i = 0; i < DAILY_QUESTS.Length; i++)
-				m.Byte(i + 1).Short(DAILY_QUESTS[i]).Byte(0).Byte(0).Short(0);
+				lock (st) m.Byte(i + 1).Short(DAILY_QUESTS[i]).Byte(st.Status[i]).Byte(0).Short(0);
 			s.Send(m);
+		}
+
+		/// <summary>
+		/// A slot spin played: a quest counting spins (dayquizsetting.xml arg1 QUEST_SPINS) is done
+		/// at its count (arg2), told by DAY_QUIZ_UPDATE_PTR (u8 save id, u16 quest id, u8 status).
+		/// </summary>
+		public static void OnQuestSpin(Session s)
+		{
+			QuestState st = GameHandlers.State<QuestState>(s);
+			int spins;
+			lock (st) spins = ++st.Spins;
+			for (int i = 0; i < DAILY_QUESTS.Length; i++)
+			{
+				XmlElement q = Quest(s, DAILY_QUESTS[i]);
+				if (q.GetAttribute("arg1") != QUEST_SPINS.ToString() || q.GetAttribute("arg2") != spins.ToString())
+					continue;
+				lock (st)
+				{
+					if (st.Status[i] != QUEST_TO_DO)
+						continue;
+					st.Status[i] = QUEST_DONE;
+				}
+				s.Send(new Reply(PRT_DAY_QUIZ_UPDATE_PTR).Byte(i + 1).Short(DAILY_QUESTS[i]).Byte(QUEST_DONE));
+			}
+		}
+
+		/// <summary>
+		/// The Award of a done quest (b = its save id): REQUIRE DAY_QUIZ (the save id, multiplier 1),
+		/// the quest's value paid, and the quest awarded.
+		/// </summary>
+		private static void OnQuestAward(Session s, int a, int b)
+		{
+			QuestState st = GameHandlers.State<QuestState>(s);
+			int i = b - 1;
+			if (i < 0 || i >= DAILY_QUESTS.Length)
+				return;
+			lock (st)
+			{
+				if (st.Status[i] != QUEST_DONE)
+					return;
+				st.Status[i] = QUEST_AWARDED;
+			}
+			s.SendRequire(REQ_DAY_QUIZ, b, 1);
+			Coins.Pay(s, double.Parse(Quest(s, DAILY_QUESTS[i]).GetAttribute("value")));
+			s.Send(new Reply(PRT_DAY_QUIZ_UPDATE_PTR).Byte(b).Short(DAILY_QUESTS[i]).Byte(QUEST_AWARDED));
+		}
+
+		/// <summary>The quest's row of dayquizsetting.xml.</summary>
+		private static XmlElement Quest(Session s, int id)
+		{
+			foreach (XmlElement q in PlayerReplies.Rows(s.Server, "common/setting/dayquizsetting.xml", "quest"))
+				if (q.GetAttribute("id") == id.ToString())
+					return q;
+			return null;
+		}
+
+		/// <summary>The day's quests of a connection: the spins played, each quest's status.</summary>
+		private sealed class QuestState
+		{
+			public int Spins;
+			public int[] Status = new int[DAILY_QUESTS.Length];
 		}
 
 		/// <summary>
