@@ -57,10 +57,12 @@ namespace Game.Tests
 		[Fact]
 		public void EachMachineOfTheDataIsListedAndOpensAtItsLevel()
 		{
+			GameServer.PlayerReplies.Of(Harness.Server).Clear();    // the guest's play records (its level) start afresh
 			Harness.StartToLobby();
 			cs_lobby_main lobby = cs_lobby_main.getInstance;
 			cs_ngui_select_table_base[] rooms = { lobby.getNguiSelectTable, lobby.getNguiSelectTableSlot, lobby.getNguiSelectTableMario, lobby.getNguiSelectTableVip };
-			// each machine of slots.xml has its tile listed; at level 1 those of level 1 open, the others stay locked
+			// each machine of slots.xml has its tile listed; those of the player's level or below open, the others stay locked
+			int level = (int)cs_player_self_data.getInstance.full_show_info.main_level;
 			foreach (int slot in cs_xml_data.getInstance.XmlMachineList.Concat(cs_xml_data.getInstance.XmlVipMachineList))
 			{
 				cs_slots_data_xml data = cs_xml_data.getInstance.getSlotData(slot);
@@ -68,7 +70,7 @@ namespace Game.Tests
 				Assert.True(tiles.Length > 0, "tile of slot " + slot);
 				Assert.All(tiles, t => Assert.False(t.isComingsoon, "slot " + slot + " listed"));
 				if (data.getVipLevel == 0)
-					Assert.All(tiles, t => Assert.Equal(data.getLevel > 1, t.isLock));
+					Assert.All(tiles, t => Assert.Equal(data.getLevel > level, t.isLock));
 			}
 
 			// lobby.xml's fifth tile: slot 2 (bet 2), joined at its bet
