@@ -50,10 +50,10 @@ namespace UnityEngine
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.m_destroyed) continue;
-				// a method of one parameter takes the value when it fits it, else one of none is called
-				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1);
-				if (m != null && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) m = null;
-				m = m ?? Runtime.FindMethod(mb.GetType(), methodName, 0);
+				// of a method of one parameter and one of none, the first takes the value when it fits it
+				MethodInfo m = Runtime.FindMethod(mb.GetType(), methodName, 1), none = Runtime.FindMethod(mb.GetType(), methodName, 0);
+				if (m != null && none != null && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) m = null;
+				m = m ?? none;
 				if (m == null) continue;
 				received = true;
 				Runtime.Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);

@@ -222,7 +222,8 @@ namespace Game.Tests
 			Harness.Until(() => false, 60);
 			Harness.Click(button);              // close: the bonus collected
 
-			Assert.True(Harness.Until(() => main.m_GameState == cs_5Poker_main.gameState.BETORSTART && !cs_main.getInstance.getCs5Poker.isInBonus && !info.activeInHierarchy), "back at the table");
+			Assert.True(Harness.Until(() => CardGames.GameSent(9, 9, mark).Length == 1 && main.m_GameState == cs_5Poker_main.gameState.BETORSTART
+				&& !cs_main.getInstance.getCs5Poker.isInBonus && !info.activeInHierarchy), "collected, back at the table");
 			double prize = Assert.Single(CardGames.GameSent(9, 9, mark)).ReadDouble();
 			Assert.True(prize >= bet * GameServer.FivePoker.BONUS_MULTIPLE_MIN && prize <= bet * GameServer.FivePoker.BONUS_MULTIPLE_MAX, "prize " + prize);
 			Assert.EndsWith(" x " + bet + " = " + prize.ToString("#,0"), info.GetComponentsInChildren<UILabel>(true).First(l => l.name == "NumLabel").text);

@@ -219,8 +219,9 @@ namespace Game.Tests
 
 			int mark = Harness.Mark();
 			double before = cs_player_self_data.getInstance.full_show_info.money;
+			EngineHost.RunFrames(10);
 			Harness.Click(panel.transform.Find("button_get_coins").gameObject);
-			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 25000), "coins back");
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 25000), "coins back: before " + before + " now " + cs_player_self_data.getInstance.full_show_info.money + " actions " + Actions((int)Def.ClientAction.CHARGE, mark).Length + " server " + GameServer.Coins.Of(Harness.Server, "loser001"));
 			Assert.Equal(new[] { (0, 0) }, Actions((int)Def.ClientAction.CHARGE, mark));
 			Assert.False(cs_main.getInstance.getCsMM.isWorkMsg());
 		}
