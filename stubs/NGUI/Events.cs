@@ -9,7 +9,7 @@ public class UICamera : MonoBehaviour
 		public Vector2 pos;
 	}
 
-	// The touch being handled, its id and camera: set by whoever sends the event.
+	// The touch being handled, its id and camera: set by whoever sends the event (Notify's touch comes through the UI's camera).
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static int currentTouchID = -1;
 	public static Camera currentCamera;
@@ -41,6 +41,8 @@ public class UICamera : MonoBehaviour
 		if (col != null && !col.enabled) return;
 		UIButton button = Existing.Get<UIButton>(go);
 		if (button != null && !button.isEnabled) return;
+		// the touch comes through the UI's camera
+		if (currentCamera == null) currentCamera = mainCamera ?? Camera.main;
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 		{
 			if (mb == null) continue;

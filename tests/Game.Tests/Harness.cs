@@ -49,8 +49,10 @@ namespace Game.Tests
 		public static void UseAccount(string account)
 		{
 			string settings = Server.SettingsFile;
-			File.WriteAllText(settings, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(settings),
+			// written aside and moved over, so the server, reading it on its own threads, never reads it half written
+			File.WriteAllText(settings + ".new", System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(settings),
 				"\"console_account\":\\s*\"[^\"]*\"", "\"console_account\": \"" + account + "\""));
+			File.Move(settings + ".new", settings, true);
 		}
 
 		/// <summary>Starts the program, logs in as the given account of settings.json and runs it to the lobby.</summary>
