@@ -32,8 +32,9 @@ namespace GameServer
 		public static readonly int[] IDS = { 1, 2 };
 		public static readonly int[] AREAS = { 3, 6 };
 		public static readonly uint[] BETS = { 100, 500, 1000 };
-		/// <summary>Prize types a winning card area shows (1..PRIZE_TYPES), each paying its type × PRIZE_STEP × bet.</summary>
-		public const int PRIZE_TYPES = 3;
+		/// <summary>Prize types a winning card area shows (1..PRIZE_TYPES), each paying its type × PRIZE_STEP × bet; as
+		/// many as the match card's five-cell area shows apart when it loses (cs_scratch_area_match_win draws them until they differ).</summary>
+		public const int PRIZE_TYPES = 5;
 		public const int PRIZE_STEP = 5;
 
 		/// <summary>The next card's winning prize types, as a test may fix them (null: drawn).</summary>
