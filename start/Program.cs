@@ -64,7 +64,8 @@ namespace Start
 			{ "_InGameMatch3", SLOT_SEATS },
 			{ "_InGamePaylineMag", SLOT_SEATS },
 			{ "_InGameDiamondStardust", SLOT_SEATS },
-			{ "_InGameClassic", SLOT_SEATS },
+			// the classic main makes its prize_object itself, of the machine's prize (cs_classic_main.cs:1051-1055)
+			{ "_InGameClassic", SLOT_SEATS.Where(o => o != "prize_object").ToArray() },
 			{ "_InGame5Poker", new[] { "_5Poker_game=" + SPRITE_LAYER + "slot_main_game/slot_game_0", "_5Poker_game=slot_other_game/slot_game_1", "_5Poker_game=slot_other_game/slot_game_2", "_5Poker_game=slot_other_game/slot_game_3", "_5Poker_game=slot_other_game/slot_game_4", "prize_object", "prize_generic_object", "prize_effect" } },
 			{ "_InGameNineSquare", new[] { "_nineSquare_game=" + SPRITE_LAYER + "nineSquare_main_game/slot_game_0", "_nineSquare_game=nineSquare_other_game/slot_game_1", "_nineSquare_game=nineSquare_other_game/slot_game_2", "_nineSquare_game=nineSquare_other_game/slot_game_3", "_nineSquare_game=nineSquare_other_game/slot_game_4", "prize_object", "prize_generic_object" } },
 			{ "_InGameMario", new[] { "_mario_game=mario_main_game/mario_game_0", "_mario_game=mario_other_game/mario_game_1", "_mario_game=mario_other_game/mario_game_2", "_mario_game=mario_other_game/mario_game_3", "_mario_game=mario_other_game/mario_game_4", "prize_object", "prize_generic_object" } },
@@ -153,6 +154,8 @@ namespace Start
 			"platefivepoker/bonusGame:vpk_bonus_bg/bonus_score_num UILabel text=0 cs_scroll_value _targetLable=vpk_bonus_bg/bonus_score_num",
 			// pachislot: the mark over the locked bet button, whose click offers to open the bet
 			"plate64/ui +Mark_Button_bet",
+			// the classic machines' prize plates, one for each of the layers a line win lays over the reels
+			"plate7/prize +prize0 +prize1 +prize2 !", "plate83/prize +prize0 +prize1 +prize2 !",
 			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
 			"_prefab/sm2/inGame/panel_slot_kind_3 cs_classic_manager_diamond _width=3 _height=3",
 			"_prefab/sm2/inGame/panel_slot_kind_2 cs_slot_manager_match3 _width=5 _height=4",

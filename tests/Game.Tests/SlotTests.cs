@@ -353,7 +353,7 @@ namespace Game.Tests
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => GameObject.Find("freeSpinGame(Clone)") != null), "pick game");
 			GameObject pick = GameObject.Find("freeSpinGame(Clone)").transform.Find("Middle/ButtonMain/Button1/ClickButton1").gameObject;
-			Slots.Next = new Slots.Outcome { Win = 3000 };  // the first free spin wins
+			Slots.Next = new Slots.Outcome { Win = 1000 };  // the first free spin wins, times the pick's multiplier
 			Harness.Until(() => false, 5);         // the pick game's entry is over, picks are taken
 			pick.transform.SendMessage("OnMouseDown");           // the user presses the second button
 			// the next free spins lose (the server's next outcome fixed again as each is drawn)
@@ -456,6 +456,84 @@ namespace Game.Tests
 		public void Match3AndDiamondStardustSpinTwice(int game, int bet, string scene, string menu, string spin)
 		{
 			SpinsTwice(game, bet, scene, menu, spin);
+		}
+	}
+
+	/// <summary>Group H: each machine of the lobby that the slot server draws for, played on as a user plays it.</summary>
+	public class SlotPlayOnTests
+	{
+		// Job: Slot bonus mini-game (about 60 themes)
+		// Job: Slot free spins (scatter pick game)
+		[Theory]
+		[InlineData(3, 1, "_InGame", null, 150)]      // until its bonus game
+		[InlineData(3, 84, "_InGame", null, 150)]     // until its pick game
+		[InlineData(3, 2, "_InGame", null, 10)]
+		[InlineData(3, 71, "_InGame", null, 10)]
+		[InlineData(3, 79, "_InGame", null, 10)]
+		[InlineData(3, 82, "_InGame", null, 10)]
+		[InlineData(3, 89, "_InGame", null, 10)]
+		[InlineData(3, 90, "_InGame", null, 10)]
+		[InlineData(14, 7, "_InGameClassic", "panel_classic_menu(Clone)", 10)]
+		[InlineData(14, 83, "_InGameClassic", "panel_classic_menu_diamond(Clone)", 10)]
+		[InlineData(10, 86, "_InGameMatch3", null, 10)]
+		[InlineData(13, 87, "_InGamePaylineMag", null, 10)]
+		[InlineData(17, 88, "_InGameDiamondStardust", "panel_nineSquare_menu(Clone)", 10)]
+		public void MachinePlaysOnThroughWhatItIsDrawn(int game, int bet, string scene, string menu, int spins)
+		{
+			Harness.StartToLobbyAs("club001");
+			Harness.JoinGame(game, bet, scene);
+			System.Func<GameObject> spin = () => menu == null ? cs_slot_main.getInstance.getNguiSlotMenu.panelGameObj.transform.Find("menu_button_3/button_spin").gameObject
+				: GameObject.Find(menu).transform.Find(game == 17 ? "menu_button_4/button_spin" : "menu_button_3/button_spin").gameObject;
+			System.Func<bool> idle = () => spin().activeInHierarchy && !(game == 14 ? cs_main.getInstance.getCsClassic.isSpin : cs_main.getInstance.getCsGc.isSpin);
+			Assert.True(Harness.Until(idle), "spin button");
+			int mark = Harness.Mark(), spun = 0, shown = 0;
+			bool drawn = false;
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			GameObject info = null, pick = null;
+			System.Func<bool> over = () => idle() && !messages.isWorkMsg() && !(info != null && info.activeInHierarchy) && !(pick != null && pick.activeInHierarchy);
+			for (int frame = 0; frame < 40000 && !(over() && (drawn || spun >= spins)); frame++)
+			{
+				Harness.Until(() => false, 1);
+				info = GameObject.Find("panel_bonusGame_info(Clone)");
+				pick = GameObject.Find("freeSpinGame(Clone)");
+				if (!over() && ++shown % 60 != 0)
+					continue;
+				if (messages.isWorkMsg())           // a popup: the user closes it (the rate-us question: no)
+					Harness.Click(messages.GetNguiMessageObj().panelGameObj.transform.Find(messages.GetMsgType() == 0 ? "button_no" : "button_enter").gameObject);
+				else if (info != null && info.activeInHierarchy && (!drawn || Sent(mark, game, Slots.CMD_BONUS_COLLECT).Length > 0))
+				{
+					Harness.Click(info.transform.Find("ButtonAnchor/Button").gameObject);    // start, and once collected close
+					if (!drawn)
+						Object.FindObjectOfType<cs_BonusGame7Bar>().transform.Find("Middle/TouchBox").SendMessage("OnMouseDown");
+					drawn = true;
+				}
+				else if (pick != null && pick.activeInHierarchy && !drawn)
+				{
+					drawn = true;
+					pick.transform.Find("Middle/ButtonMain/Button1/ClickButton1").SendMessage("OnMouseDown");
+				}
+				else if (over() && spun < spins && !drawn)
+				{
+					spun++;
+					Harness.Click(spin());
+					Assert.True(Harness.Until(() => !idle(), 300), "spin " + spun + " starts");
+				}
+			}
+			Assert.True(Harness.Until(over), "idle again after " + spun + " spins: spin " + spin().activeInHierarchy + " message " + (messages.isWorkMsg() ? messages.GetMsgType() : -1) + " info " + (info != null && info.activeInHierarchy) + " pick " + (pick != null && pick.activeInHierarchy));
+
+			Assert.Equal(bet == 1 || bet == 84, drawn);
+			if (bet == 1)
+				Assert.True(Sent(mark, game, Slots.CMD_BONUS_COLLECT).Single().ReadDouble() > 0, "the bonus's prize");
+			if (bet == 84)
+				Assert.Single(Sent(mark, game, Slots.CMD_SELECT_FREE_SPIN));
+			Assert.Equal(Coins.Of(Harness.Server, "club001"), cs_player_self_data.getInstance.full_show_info.money);
+			Slot.LosingSpin(game, spin());
+		}
+
+		/// <summary>The game's requests of one command since the mark, read past the game and command.</summary>
+		static Request[] Sent(int mark, int game, int cmd)
+		{
+			return Harness.Sent(18, mark).Where(r => r.ReadByte() == game && r.ReadShort() == cmd).ToArray();
 		}
 	}
 

@@ -172,8 +172,8 @@ namespace GameServer
 					s.Send(Require(game, REQ_PLAYER_STAND_UP, (int)s.NetId, st.Seat));
 					break;
 				case ACT_FINISH_SPIN:
-					// Slots ask for the next state (9) once the spin's show is over; nine-square
-					// goes on at once.
+					// Slots ask for the next state (9) once the spin's show is over, a free spin's too
+					// (after its finish, 5); nine-square goes on at once.
 					if (IsNineSquare(game))
 						SendIdle(s, game, st);
 					break;
@@ -181,16 +181,6 @@ namespace GameServer
 				case ACT_FINISH_BONUS_GAME:
 				case ACT_FINISH_FREE_BONUS_GAME:
 					SendNextState(s, game, st);
-					break;
-				case ACT_FINISH_FREE_SPIN:
-					if (st.FreeLeft > 0)
-						SendFreeSpin(s, game, st);
-					else
-					{
-						st.InFreeSpins = false;
-						st.LastWin = 0;
-						s.Send(GameHandlers.Ctrl(game, PRT_FREE_SPIN_END).Byte(st.Seat).Int(st.FreeMultiple).Double(st.FreeTotal));
-					}
 					break;
 				case ACT_ENTER_GAMBLE:
 					s.Send(GameHandlers.Ctrl(game, PRT_ENTER_GAMBLE).Byte(st.Seat).Double(st.GambleBank));
@@ -267,7 +257,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The seeded draw of a spin: a line win, a bonus game (its prize) and a free-spin game, each at
-		/// its plain rate (a free spin draws only a line win).
+		/// its plain rate where the machine's data give that game (a free spin draws only a line win).
 		/// </summary>
 		private static Outcome Draw(Session s, double stake, bool games)
 		{
@@ -276,13 +266,22 @@ namespace GameServer
 				o.Win = stake * WIN_TIMES[GameHandlers.Next(s, 0, WIN_TIMES.Length)];
 			if (!games)
 				return o;
-			if (GameHandlers.Next(s, 0, BONUS_ODDS) == 0)
+			if (Gives(s, "bonus") && GameHandlers.Next(s, 0, BONUS_ODDS) == 0)
 			{
 				o.Bonus = true;
 				o.BonusWin = stake * GameHandlers.Next(s, 2, 11);
 			}
-			o.Scatter = GameHandlers.Next(s, 0, SCATTER_ODDS) == 0;
+			o.Scatter = Gives(s, "scatter") && GameHandlers.Next(s, 0, SCATTER_ODDS) == 0;
 			return o;
+		}
+
+		/// <summary>Whether the machine's row of slots.xml (by its bet id) gives it the game ("bonus", "scatter").</summary>
+		private static bool Gives(Session s, string game)
+		{
+			foreach (System.Xml.XmlElement row in PlayerReplies.Rows(s.Server, "common/setting/slots.xml", "slot"))
+				if (row.GetAttribute("bet") == (s.PlayAreaId & 0xFF).ToString())
+					return row.GetAttribute(game) == "1";
+			return false;
 		}
 
 		// u8 lines, u32 bet, u8 bet multiple, u8 auto [, u8 fast]: the fast-spin command carries
@@ -313,13 +312,22 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// After a spin's show: the bonus game (u8 seat, u32 bet, u8 multiple, f64 win, u8 level,
+		/// After a spin's show: in a free-spin round its next free spin, or its end (u8 seat, i32 multiple,
+		/// f64 total win); the bonus game (u8 seat, u32 bet, u8 multiple, f64 win, u8 level,
 		/// i32 jackpot type, i32 jackpot bet), the free-spin game (u8 seat), the gamble decision
 		/// after a win (u8 seat), else idle.
 		/// </summary>
 		private static void SendNextState(Session s, int game, State st)
 		{
-			if (st.PendingBonus)
+			if (st.InFreeSpins && st.FreeLeft > 0)
+				SendFreeSpin(s, game, st);
+			else if (st.InFreeSpins)
+			{
+				st.InFreeSpins = false;
+				st.LastWin = 0;
+				s.Send(GameHandlers.Ctrl(game, PRT_FREE_SPIN_END).Byte(st.Seat).Int(st.FreeMultiple).Double(st.FreeTotal));
+			}
+			else if (st.PendingBonus)
 			{
 				st.PendingBonus = false;
 				st.BonusOpen = true;
@@ -349,7 +357,7 @@ namespace GameServer
 		{
 			Outcome o = Next ?? Draw(s, stake, !st.InFreeSpins);
 			Next = null;
-			st.LastWin = o.Win;
+			st.LastWin = o.Win * (st.InFreeSpins ? st.FreeMultiple : 1);     // a free spin's win times the pick's multiplier
 			st.PendingBonus = o.Bonus;
 			st.BonusWin = o.BonusWin;
 			st.PendingScatter = o.Scatter;
