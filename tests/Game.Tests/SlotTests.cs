@@ -500,13 +500,13 @@ namespace Game.Tests
 					continue;
 				if (messages.isWorkMsg())           // a popup: the user closes it (the rate-us question: no)
 					Harness.Click(messages.GetNguiMessageObj().panelGameObj.transform.Find(messages.GetMsgType() == 0 ? "button_no" : "button_enter").gameObject);
-				else if (info != null && info.activeInHierarchy && (!drawn || Sent(mark, game, Slots.CMD_BONUS_COLLECT).Length > 0))
+				else if (info != null && info.activeInHierarchy)
 				{
 					Harness.Click(info.transform.Find("ButtonAnchor/Button").gameObject);    // start, and once collected close
-					if (!drawn)
-						Object.FindObjectOfType<cs_BonusGame7Bar>().transform.Find("Middle/TouchBox").SendMessage("OnMouseDown");
 					drawn = true;
 				}
+				else if (drawn && bet == 1 && Sent(mark, game, Slots.CMD_BONUS_COLLECT).Length == 0)    // the board is touched until its light runs
+					Object.FindObjectOfType<cs_BonusGame7Bar>().transform.Find("Middle/TouchBox").SendMessage("OnMouseDown");
 				else if (pick != null && pick.activeInHierarchy && !drawn)
 				{
 					drawn = true;
