@@ -240,10 +240,9 @@ namespace GameServer
 			int pattern = r.ReadShort();
 			uint color = r.ReadUInt();
 			int apply = r.ReadByte();
-			bool inClub = d.ClubOf(s.AccId) != null;
-			if (inClub || !Coins.Take(s, Setting(s, "CREATE_COST")))
+			if (d.ClubOf(s.AccId) != null || !Coins.Take(s, Setting(s, "CREATE_COST")))
 			{
-				s.Send(new Reply(PRT_CREATE_CLUB_FAILED).Byte(0).Int(inClub ? CREATE_IN_CLUB : CREATE_NO_MONEY));
+				s.Send(new Reply(PRT_CREATE_CLUB_FAILED).Byte(0).Int(d.ClubOf(s.AccId) != null ? CREATE_IN_CLUB : CREATE_NO_MONEY));
 				return;
 			}
 			Coins.Send(s);

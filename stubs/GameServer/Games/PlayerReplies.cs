@@ -1,7 +1,6 @@
 // Stand-in for the game server: the player's own screens (profile, achievements, ranking, VIP, saved flags, login extras).
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Xml;
@@ -363,28 +362,13 @@ namespace GameServer
 			return level;
 		}
 
-		/// <summary>
-		/// The records of one of the patch server's data files (casino/PATH), read once a server: the spins
-		/// look them up each time, and the files don't change while it runs.
-		/// </summary>
-		internal static XmlElement[] Rows(Server server, string path, string record)
+		/// <summary>The records of one of the patch server's data files (casino/PATH).</summary>
+		internal static XmlNodeList Rows(Server server, string path, string record)
 		{
-			Dictionary<string, XmlElement[]> read = _rows.GetValue(server, _ => new Dictionary<string, XmlElement[]>());
-			lock (read)
-			{
-				XmlElement[] rows;
-				if (!read.TryGetValue(path + " " + record, out rows))
-				{
-					XmlDocument doc = new XmlDocument { XmlResolver = null };
-					doc.Load(Path.Combine(server.DataDir, "patch", "casino", path));
-					read[path + " " + record] = rows = doc.SelectNodes("/root/" + record).Cast<XmlElement>().ToArray();
-				}
-				return rows;
-			}
+			XmlDocument doc = new XmlDocument { XmlResolver = null };
+			doc.Load(Path.Combine(server.DataDir, "patch", "casino", path));
+			return doc.SelectNodes("/root/" + record);
 		}
-
-		private static readonly ConditionalWeakTable<Server, Dictionary<string, XmlElement[]>> _rows =
-			new ConditionalWeakTable<Server, Dictionary<string, XmlElement[]>>();
 
 		private static byte[] FlagsOf(Data d, uint acc)
 		{
