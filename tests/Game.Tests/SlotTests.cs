@@ -212,7 +212,7 @@ namespace Game.Tests
 			double money = cs_player_self_data.getInstance.full_show_info.money;
 			int stake = Slot.Number("menu_info/label_total_num");
 			int mark = Harness.Mark();
-			Slots.Next = new Slots.Outcome { Bonus = true, BonusWin = 5000 };
+			Slots.Next = new Slots.Outcome { Bonus = true, Story = 9 };     // story 9 lights the board's top score, 420 a line bet
 
 			Harness.Click(Slot.SpinButton);
 			GameObject info = null;
@@ -225,13 +225,14 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Sent(mark).Count(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_BONUS_COLLECT) == 1 && info.activeInHierarchy, 6000), "the light runs, the prize is collected");
 
 			double prize = Sent(mark).Single(r => r.ReadByte() == GAME && r.ReadShort() == Slots.CMD_BONUS_COLLECT).ReadDouble();
-			Assert.True(prize > 0 && prize <= 5000, "prize " + prize);
+			Assert.Equal(42000, prize);
 			UILabel result = info.GetComponentsInChildren<UILabel>(true).First(l => l.name == "NumLabel");
-			Assert.EndsWith(" x 100 = " + prize.ToString("#,0"), result.text);
+			Assert.EndsWith("420 x 100 = 42,000", result.text);
 			Harness.Until(() => false, 60);
 			Harness.Click(button);              // close
 			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy && !info.activeInHierarchy), "back at the machine");
-			Assert.Equal(money - stake + prize, cs_player_self_data.getInstance.full_show_info.money);
+			// the bonus came with its line's win (the smallest, twice the stake)
+			Assert.Equal(money - stake + 2 * stake + prize, cs_player_self_data.getInstance.full_show_info.money);
 		}
 
 		// Job: Level-up / big-win popups & share

@@ -55,8 +55,8 @@ namespace GameServer
 		{
 			public double Win;
 			public bool Bonus;
-			/// <summary>The bonus game's prize, sent with the bonus game.</summary>
-			public double BonusWin;
+			/// <summary>The bonus game's story (1..9), sent with the bonus game: the board's prize it lights.</summary>
+			public int Story;
 			public bool Scatter;
 		}
 
@@ -69,6 +69,8 @@ namespace GameServer
 		public const int SCATTER_ODDS = 15;
 		/// <summary>A line win pays the stake times one of these (25: a big win).</summary>
 		public static readonly int[] WIN_TIMES = { 2, 2, 3, 5, 5, 10, 25 };
+		/// <summary>Slot 1's bonus board scores (per line bet) when its message's two jackpot fields are 0 (src/cs_BonusReward7Bar.cs).</summary>
+		public const int BONUS_SCORE_MIN = 100, BONUS_SCORE_MAX = 500;
 
 		/// <summary>Whether the next gamble wins (one gamble; the seeded draw decides otherwise).</summary>
 		public static bool? NextGambleWins;
@@ -113,6 +115,7 @@ namespace GameServer
 			public double FreeTotal;
 			public bool PendingBonus;
 			public double BonusWin;
+			public int Story;
 			public bool PendingScatter;
 			public bool BonusOpen;
 			public bool InFreeSpins;
@@ -269,7 +272,7 @@ namespace GameServer
 			if (Gives(s, "bonus") && GameHandlers.Next(s, 0, BONUS_ODDS) == 0)
 			{
 				o.Bonus = true;
-				o.BonusWin = stake * GameHandlers.Next(s, 2, 11);
+				o.Story = GameHandlers.Next(s, 1, 10);
 			}
 			o.Scatter = Gives(s, "scatter") && GameHandlers.Next(s, 0, SCATTER_ODDS) == 0;
 			return o;
@@ -331,7 +334,7 @@ namespace GameServer
 			{
 				st.PendingBonus = false;
 				st.BonusOpen = true;
-				s.Send(GameHandlers.Ctrl(game, PRT_BONUS_GAME).Byte(st.Seat).UInt(st.Bet).Byte(st.Mul).Double(st.BonusWin).Byte(1).Int(0).Int(0));
+				s.Send(GameHandlers.Ctrl(game, PRT_BONUS_GAME).Byte(st.Seat).UInt(st.Bet).Byte(st.Mul).Double(st.BonusWin).Byte(st.Story).Int(0).Int(0));
 			}
 			else if (st.PendingScatter)
 			{
@@ -357,9 +360,13 @@ namespace GameServer
 		{
 			Outcome o = Next ?? Draw(s, stake, !st.InFreeSpins);
 			Next = null;
+			if (o.Bonus && o.Win == 0)
+				o.Win = stake * WIN_TIMES[0];     // the bonus comes with its line's win
 			st.LastWin = o.Win * (st.InFreeSpins ? st.FreeMultiple : 1);     // a free spin's win times the pick's multiplier
+			Social.OnQuestWin(s, st.LastWin);
 			st.PendingBonus = o.Bonus;
-			st.BonusWin = o.BonusWin;
+			st.Story = o.Story;
+			st.BonusWin = BonusScore(o.Story) * st.Bet;
 			st.PendingScatter = o.Scatter;
 			m.UInt(st.Bet).Byte(st.Line).Byte(st.Mul);
 			LastBoard = AddSymbols(s, m, game, o.Win > 0);
@@ -383,6 +390,16 @@ namespace GameServer
 				m.Byte(0).Byte(0).Byte(0).Byte(0);                  // overall type, rabbit reel, star, bell
 		}
 
+		/// <summary>
+		/// The board's score a story lights, per line bet, as the client counts it (cs_BonusReward7Bar:
+		/// story s is item 9 - s, item i scores min + (8 - i) tenths of the range; another story item 8).
+		/// </summary>
+		private static double BonusScore(int story)
+		{
+			int item = story >= 1 && story <= 9 ? 9 - story : 8;
+			return System.Math.Floor(BONUS_SCORE_MIN + (8 - item) * (BONUS_SCORE_MAX - BONUS_SCORE_MIN) / 10.0);
+		}
+
 		private static void SendIdle(Session s, int game, State st)
 		{
 			Reply m = GameHandlers.Ctrl(game, PRT_IDLE).Byte(st.Seat);
@@ -391,17 +408,19 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		// f64 win money: the bonus game's prize (the server's, sent with the bonus game) is paid once
+		// f64 win money: the prize collected, up to the story's prize sent with the bonus game, is paid once
 		// (collect, or leave without collecting); the bonus is over and the client asks for the next state
 		private static void OnBonusEnd(Session s, Request r, int game)
 		{
-			r.ReadDouble();
+			double won = r.ReadDouble();
 			State st = GameHandlers.State<State>(s);
 			if (!st.BonusOpen)
 				return;
 			st.BonusOpen = false;
 			st.LastWin = 0;
-			Coins.Pay(s, st.BonusWin);
+			won = System.Math.Min(won, st.BonusWin);
+			Coins.Pay(s, won);
+			Social.OnQuestWin(s, won);
 			s.Send(Require(game, REQ_BONUS_END, 0, 0));
 		}
 
