@@ -157,6 +157,8 @@ namespace Game.Tests
 			{
 				SlotWithPlayRecords();
 				int mark = Harness.Mark();
+				double money = cs_player_self_data.getInstance.full_show_info.money;
+				Slots.Next = new Slots.Outcome();   // no win
 				Harness.Click(Slot.SpinButton);
 				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
 				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.LEVELUP), "level-up popup");
@@ -168,7 +170,9 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.main_level == level), "new level");
 				Assert.Equal(stake, cs_player_self_data.getInstance.full_show_info.main_exp);
 				cs_ngui_base popup = messages.GetNguiMessageObj();
-				Assert.Equal(cs_xml_data.getInstance.getLevelData(level).getReward.ToString(), RewardsTests.Text(popup, "tween/anchor/label_coin_num"));
+				int reward = cs_xml_data.getInstance.getLevelData(level).getReward;
+				Assert.Equal(reward.ToString(), RewardsTests.Text(popup, "tween/anchor/label_coin_num"));
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money - stake + reward), "the reward paid");
 				Assert.Matches("\\b" + level + "\\b", RewardsTests.Text(popup, "tween/anchor/label_level"));   // the new level, in the start's text
 
 				// a guest has no Facebook to share to: the share button just closes the popup

@@ -210,7 +210,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The play records: the stake is added to the experience (a new level is told by
-		/// REQUIRE LEVEL_UP before the experience's UPDATE_DATA), a spin achievement whose count
+		/// REQUIRE LEVEL_UP and its reward paid before the experience's UPDATE_DATA), a spin achievement whose count
 		/// is reached is finished (UPDATE_DATA FINISH_ACHIEVEMENT, value3 1 = newly done), and the
 		/// spin counts for the daily quests.
 		/// </summary>
@@ -227,7 +227,12 @@ namespace GameServer
 			}
 			int level = LevelOf(s.Server, exp);
 			if (level > LevelOf(s.Server, oldExp))
+			{
 				s.SendRequire(REQ_LEVEL_UP, level, 0);
+				foreach (XmlElement row in Rows(s.Server, "common/setting/level.xml", "level"))
+					if (row.GetAttribute("id") == level.ToString())
+						Coins.Pay(s, double.Parse(row.GetAttribute("time_reward")));    // the popup's reward (cs_level_data_xml.getReward)
+			}
 			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MAIN_EXP).Int(0).Int(0).Double(exp));
 
 			foreach (XmlElement a in Rows(s.Server, "us/setting/achievement.xml", "achievement"))
