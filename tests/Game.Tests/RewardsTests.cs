@@ -98,10 +98,14 @@ namespace Game.Tests
 			Assert.Equal("x1", Text(window, "level_2/object_days/label_score"));
 			Assert.Equal("5K", Text(window, "level_2/object_days/label_info"));
 			Assert.Equal("$ 5,000", Text(window, "level_2/Label_today_num"));
+			Assert.Equal("$ 500", Text(window, "level_2/Label_vip_num"));       // VIP 1's tenth (vipfactor.xml)
+			Assert.Equal("$ 5,500", Text(window, "level_2/Label_total_num"));
 
 			int mark = Harness.Mark();
+			double before = cs_player_self_data.getInstance.full_show_info.money;
 			Harness.Click(Ui(window, "level_2/button_x"));
 			Assert.True(Harness.Until(() => Harness.Sent(CMD_GIFT, mark).Length > 0), "collected");
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 5500), "the total paid");
 			Assert.Equal(new[] { (0, 0) }, Actions(2, mark));
 			Assert.True(window.beDestroyed);
 		}
@@ -125,10 +129,10 @@ namespace Game.Tests
 				Assert.True(cs_main.getInstance.getCsMM.isWorkMsg());
 				Assert.Equal((int)MessageListType.SYSTEM_FBLIKE, cs_main.getInstance.getCsMM.GetMsgType());
 
-				// the collect pays the day's reward with the fan bonus
+				// the collect pays the day's reward with the fan bonus, and VIP 1's tenth of them
 				double before = cs_player_self_data.getInstance.full_show_info.money;
 				Harness.Click(Ui(window, "level_2/button_x"));
-				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + GameServer.Rewards.DAY_BONUS_BASE + GameServer.Rewards.FAN_BONUS), "like paid");
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + (GameServer.Rewards.DAY_BONUS_BASE + GameServer.Rewards.FAN_BONUS) * 1.1), "like paid");
 
 				// the next login's day reward shows the fan bonus, and no like button
 				InLobby();
@@ -218,6 +222,26 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 5000), "award paid");
 			Assert.Equal(new[] { (1, 1) }, Actions(GameServer.Social.ACT_DAILY_QUEST_AWARD, mark));
 			Assert.True(Harness.Until(() => Ui(window, "obj_quest_list/obj_scroll_view/grid/Quest_0/obj_Awarded").activeSelf), "awarded");
+
+			// winning 100,000 coins at a slot machine does "Big Winner"; its Award pays 10,000
+			Harness.JoinGame(3, 1, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button again");
+			before = cs_player_self_data.getInstance.full_show_info.money;
+			GameServer.Slots.Next = new GameServer.Slots.Outcome { Win = 100000 };
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money > before, 3000), "won");
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+			ClickActivity(DefBillboard.ACTIVITY_DAILY_QURST);
+			window = cs_lobby_main.getInstance.getNguiDailyQuest;
+			Assert.True(Harness.Until(() => window.visible), "daily quest window a third time");
+			Transform big = Ui(window, "obj_quest_list/obj_scroll_view/grid").GetComponentsInChildren<UILabel>(true).Single(l => l.name == "label_name" && l.text == "Big Winner").transform.parent.parent;
+			award = big.Find("button_Award").gameObject;
+			Assert.True(award.activeSelf, "Big Winner's Award shows");
+			before = cs_player_self_data.getInstance.full_show_info.money;
+			Harness.Click(award);
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + 10000), "Big Winner paid");
 		}
 
 		// Job: Daily rank board

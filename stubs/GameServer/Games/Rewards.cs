@@ -396,9 +396,13 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (st.DayRewardCounted)
 			{
-				// the collect: the day's total paid, once, with the fan bonus once the page is liked
+				// the collect: the day's total paid, once, with the fan bonus once the page is liked, and the
+				// VIP part the totals page adds (vipfactor.xml daily_reward_scale percent of the VIP level)
 				if (!st.DayRewardPaid)
-					Coins.Pay(s, DAY_BONUS_BASE + (Account.Liked(s.Server, s.Account) ? FAN_BONUS : 0));
+					foreach (System.Xml.XmlElement vip in PlayerReplies.Rows(s.Server, "common/setting/vipfactor.xml", "vip"))
+						if (vip.GetAttribute("id") == PlayerReplies.VipLevel(s).ToString())
+							Coins.Pay(s, (DAY_BONUS_BASE + (Account.Liked(s.Server, s.Account) ? FAN_BONUS : 0))
+								* (100 + double.Parse(vip.GetAttribute("daily_reward_scale"))) / 100);
 				st.DayRewardPaid = true;
 				s.Send(new Reply(PRT_GET_DAY_REWARD));
 				return;

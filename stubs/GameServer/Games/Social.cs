@@ -62,8 +62,8 @@ namespace GameServer
 		public static readonly int[] DAILY_QUESTS = { 1, 2 };
 		/// <summary>A quest's status: to do, done (its Award shows), awarded.</summary>
 		public const int QUEST_TO_DO = 0, QUEST_DONE = 1, QUEST_AWARDED = 2;
-		/// <summary>dayquizsetting.xml arg1 of a quest that counts spins (arg2 of them).</summary>
-		public const int QUEST_SPINS = 1;
+		/// <summary>dayquizsetting.xml arg1 of a quest that counts spins (arg2 of them), of one that counts the coins won (arg2 of them).</summary>
+		public const int QUEST_SPINS = 1, QUEST_WINS = 2;
 		/// <summary>REQUIRE code of an award taken (DefReqType.REQ_TYPE_DAY_QUIZ: the save id, the multiplier).</summary>
 		public const int REQ_DAY_QUIZ = 30;
 
@@ -165,19 +165,33 @@ namespace GameServer
 			s.Send(m);
 		}
 
+		/// <summary>A slot spin played: it counts for the quests counting spins.</summary>
+		public static void OnQuestSpin(Session s) { OnQuestCount(s, QUEST_SPINS, 1); }
+
+		/// <summary>Coins won at a slot machine: they count for the quests counting wins.</summary>
+		public static void OnQuestWin(Session s, double won)
+		{
+			if (won > 0)
+				OnQuestCount(s, QUEST_WINS, won);
+		}
+
 		/// <summary>
-		/// A slot spin played: a quest counting spins (dayquizsetting.xml arg1 QUEST_SPINS) is done
-		/// at its count (arg2), told by DAY_QUIZ_UPDATE_PTR (u8 save id, u16 quest id, u8 status).
+		/// A quest counting what the player does (dayquizsetting.xml arg1: QUEST_SPINS, QUEST_WINS)
+		/// is done once its count reaches arg2, told by DAY_QUIZ_UPDATE_PTR (u8 save id, u16 quest id, u8 status).
 		/// </summary>
-		public static void OnQuestSpin(Session s)
+		private static void OnQuestCount(Session s, int kind, double amount)
 		{
 			QuestState st = GameHandlers.State<QuestState>(s);
-			int spins;
-			lock (st) spins = ++st.Spins;
+			double count;
+			lock (st)
+			{
+				st.Counts.TryGetValue(kind, out count);
+				st.Counts[kind] = count += amount;
+			}
 			for (int i = 0; i < DAILY_QUESTS.Length; i++)
 			{
 				XmlElement q = Quest(s, DAILY_QUESTS[i]);
-				if (q.GetAttribute("arg1") != QUEST_SPINS.ToString() || q.GetAttribute("arg2") != spins.ToString())
+				if (q.GetAttribute("arg1") != kind.ToString() || count < double.Parse(q.GetAttribute("arg2")))
 					continue;
 				lock (st)
 				{
@@ -219,10 +233,10 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>The day's quests of a connection: the spins played, each quest's status.</summary>
+		/// <summary>The day's quests of a connection: the spins played and coins won (by arg1), each quest's status.</summary>
 		private sealed class QuestState
 		{
-			public int Spins;
+			public System.Collections.Generic.Dictionary<int, double> Counts = new System.Collections.Generic.Dictionary<int, double>();
 			public int[] Status = new int[DAILY_QUESTS.Length];
 		}
 
