@@ -416,6 +416,8 @@ namespace Game.Tests
 				Harness.Click(OtherGames.Find(bet, "group_allbet/Btn_Bet_" + i));
 				Assert.True(Harness.Until(() => total.text == GMethod.conversionCashPoint(i * stake), 3000), "bet " + i);
 			}
+			// each horse's ticket line: the stake times its odds as shown
+			double[] lines = Enumerable.Range(1, 6).Select(h => Game.Core.Common.SingletonBase<Game.Gamble.GambleData>.Instance.GetFirstWin(h)).ToArray();
 
 			// the betting time runs out on the server's clock, which runs the race: finish order, the horses' gaps,
 			// the payout, player state 3, the betting clock
@@ -442,6 +444,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => settle.visible, 1000), "settled");
 			UILabel win = OtherGames.Find(settle, "Group_TotalWin/Label_TotalWin").GetComponent<UILabel>();
 			Assert.NotEqual(0, payout);
+			Assert.Equal(lines[order[0] - 1], payout);     // the winner's ticket line is paid
 			Assert.True(Harness.Until(() => win.text == GMethod.conversionCashPoint(payout, 3, ","), 300), "payout shown: " + win.text);
 			Assert.Equal(order.Select(h => "hourse_number_" + h), Enumerable.Range(1, 6).Select(i =>
 				OtherGames.Find(cs_horseracing_main.getInstance.getPanelracing, "Group_TopRight/Group_Ranking/Group_Number/Sprite_Num" + i).GetComponent<UISprite>().spriteName));

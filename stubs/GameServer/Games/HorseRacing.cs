@@ -68,7 +68,7 @@ namespace GameServer
 		/// <summary>The horses of a race (cs_main.OnGambleHorseId), of the HORSE_IDS of data/patch horse_data.xml.</summary>
 		public const int HORSES = 6;
 		public const int HORSE_IDS = 8;
-		/// <summary>Odds of the six singles and fifteen pairs (cs_main.OnGambleOdds), in hundredths.</summary>
+		/// <summary>Odds of the six singles and fifteen pairs (cs_main.OnGambleOdds), in hundredths, drawn in tenths as the client shows them.</summary>
 		public const int ODDS = 21;
 		public const int ODDS_MIN = 150, ODDS_MAX = 2000;
 
@@ -160,7 +160,7 @@ namespace GameServer
 				race.Payout = 0;
 				race.Bets.Clear();
 				for (int i = 0; i < ODDS; i++)
-					odds.Short(race.Odds[i] = GameHandlers.Next(s, ODDS_MIN, ODDS_MAX + 1));
+					odds.Short(race.Odds[i] = GameHandlers.Next(s, ODDS_MIN / 10, ODDS_MAX / 10 + 1) * 10);
 			}
 			s.Send(odds);
 		}
