@@ -432,8 +432,8 @@ namespace Game.Tests
 				double before = cs_player_self_data.getInstance.full_show_info.money;
 				int mark = Harness.Mark();
 				Harness.Click(Ui(window, "level_2/button_x"));
-				// the day's reward and the link's bonus
-				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + GameServer.Rewards.DAY_BONUS_BASE + GameServer.Rewards.URL_BONUS_COINS), "bonus paid");
+				// the day's reward (with VIP 1's tenth) and the link's bonus
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + GameServer.Rewards.DAY_BONUS_BASE * 1.1 + GameServer.Rewards.URL_BONUS_COINS), "bonus paid");
 				GameServer.Request sent = Assert.Single(Harness.Sent(GameServer.Rewards.CMD_GET_URL_BONUS, mark));
 				sent.ReadString();
 				Assert.Equal(new[] { "WELCOME50" }, sent.Strings());
