@@ -316,7 +316,7 @@ namespace GameServer
 
 		/// <summary>
 		/// After a spin's show: in a free-spin round its next free spin, or its end (u8 seat, i32 multiple,
-		/// f64 total win); the bonus game (u8 seat, u32 bet, u8 multiple, f64 win, u8 level,
+		/// f64 total win); the bonus game (u8 seat, u32 bet, u8 multiple, f64 win, u8 story,
 		/// i32 jackpot type, i32 jackpot bet), the free-spin game (u8 seat), the gamble decision
 		/// after a win (u8 seat), else idle.
 		/// </summary>
