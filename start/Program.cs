@@ -89,7 +89,7 @@ namespace Start
 		/// finds or adds that component (named twice, its second one); "name=value" sets its field (private too) or
 		/// property, or, before any Component part, the object's own (active, localPosition, tag); a value of a
 		/// GameObject or Component type is a path under the prefab ("." the prefab itself), of another asset type a blank
-		/// asset of the type named ("Texture2D"), a Vector3 "x,y,z" (a Vector4 "x,y,z,w"), an array of plain items "a:1,b:2;a:3,b:4".
+		/// asset of the type named ("Texture2D"), a Vector3 "x,y,z" (a Vector4 "x,y,z,w"), an array of plain items "a:1,b:2;a:3,b:4" (an object item a path).
 		/// "+name_#N" stands for name_1 .. name_N, and "!child" ("!" the object itself) holds no children but those it has.
 		/// </summary>
 		static readonly string[] PREFABS =
@@ -205,6 +205,9 @@ namespace Start
 			"_prefab/ngui/club/panel_club_room:obj_table_hot/obj_scroll_view UIPanel clipping=SoftClip baseClipRegion=0,0,200,400 UjScrollView movement=Vertical",
 			"_prefab/ngui/club/panel_club_room:obj_table_slot/obj_scroll_view UIPanel clipping=SoftClip baseClipRegion=0,0,200,400 UjScrollView movement=Vertical",
 			"_prefab/ngui/club/panel_club_room:obj_table_vip/obj_scroll_view UIPanel clipping=SoftClip baseClipRegion=0,0,200,400 UjScrollView movement=Vertical",
+			// the lottery menu's tab bar: each tab one button (selected and deselected alike) and one page
+			"_prefab/ngui/inGameLottery/panel_lottery_menu UITagsCombo combo=SelectedBtn:tab0,DeselectBtn:tab0,Page:page0;SelectedBtn:tab1,DeselectBtn:tab1,Page:page1;"
+				+ "SelectedBtn:tab2,DeselectBtn:tab2,Page:page2;SelectedBtn:tab3,DeselectBtn:tab3,Page:page3",
 			// scratch, bingo and horse racing
 			// a scratch card's image and its material (which draws it through the fog-of-war mask), in both bet layouts
 			"_prefab/ngui/inGameScratch/panel_scratch_ingame:type_normal/scratch_anchor/scratch/main/card_Texture UITexture mainTexture=Texture2D material=Material",
@@ -351,8 +354,15 @@ namespace Start
 						for (int i = 0; i < items.Length; i++)
 						{
 							object item = Activator.CreateInstance(type.GetElementType());
+							// as serialized: an item's arrays empty, not null; its objects paths under the prefab
+							foreach (System.Reflection.FieldInfo af in item.GetType().GetFields().Where(x => x.FieldType.IsArray))
+								af.SetValue(item, Array.CreateInstance(af.FieldType.GetElementType(), 0));
 							foreach (string[] fv in items[i].Split(',').Select(v => v.Split(':')))
-								item.GetType().GetField(fv[0]).SetValue(item, Convert.ChangeType(fv[1], item.GetType().GetField(fv[0]).FieldType, System.Globalization.CultureInfo.InvariantCulture));
+							{
+								System.Reflection.FieldInfo itf = item.GetType().GetField(fv[0]);
+								itf.SetValue(item, typeof(UnityEngine.Object).IsAssignableFrom(itf.FieldType) ? Value(itf.FieldType, root.transform.Find(fv[1]).gameObject)
+									: Convert.ChangeType(fv[1], itf.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+							}
 							a.SetValue(item, i);
 						}
 						value = a;

@@ -8,26 +8,9 @@ namespace Game.Tests
 	/// <summary>Group H: the games the client opens itself (lottery, scratch cards, horse racing, bingo).</summary>
 	static class OtherGames
 	{
-		/// <summary>
-		/// The tab bar a screen's prefab holds (UITagsCombo.combo; the art is not shipped): each tab one button
-		/// (selected and deselected alike) and one page, children of the blank prefab the screen instantiates.
-		/// </summary>
-		public static void PrefabTabs(string prefab, int tabs)
-		{
-			GameObject p = (GameObject)EngineHost.LoadPlaceholder(prefab, typeof(GameObject));
-			UITagsCombo bar = p.GetComponent<UITagsCombo>();
-			bar.combo = new UITagsCombo.Combo[tabs];
-			for (int i = 0; i < tabs; i++)
-			{
-				GameObject tab = p.transform.Find("tab" + i).gameObject;
-				bar.combo[i] = new UITagsCombo.Combo { SelectedBtn = tab, DeselectBtn = tab, OtherSelected = new GameObject[0], OtherDeselect = new GameObject[0], Page = p.transform.Find("page" + i).gameObject };
-			}
-		}
-
 		/// <summary>The lobby's lottery tile (lobby.xml's ninth, opened by the server's lottery info), downloaded, then clicked.</summary>
 		public static void OpenLottery()
 		{
-			PrefabTabs("_prefab/ngui/inGameLottery/panel_lottery_menu", 4);
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[9];
 			Assert.True(Harness.Until(() => !tile.isLock && tile.getBtn.GetComponent<UIButton>().isEnabled), "lottery tile open");
 			Harness.Click(tile.getBtnDownload);
