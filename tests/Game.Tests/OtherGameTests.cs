@@ -41,6 +41,7 @@ namespace Game.Tests
 	public class LotteryTests : IClassFixture<LotteryFixture>
 	{
 		static cs_ngui_lottery_menu Menu { get { return cs_lottery_main.getInstance.getNguilotteryMenu; } }
+		static double Money { get { return cs_player_self_data.getInstance.full_show_info.money; } }
 
 		static void BuyTicket()
 		{
@@ -54,10 +55,12 @@ namespace Game.Tests
 		public void PickNumbersAndAutoBet()
 		{
 			int mark = Harness.Mark();
+			double coins = Money;
 			GameObject confirm = OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PickConfirm");
 			BuyTicket();
 			Assert.False(confirm.activeSelf);
 			Assert.True(Harness.Until(() => confirm.activeSelf, 3000), "ticket confirmed");
+			Assert.Equal(coins - 1000, Money);   // lotteryinfo.xml's ticket_pay
 
 			GameServer.Request ticket = Assert.Single(Harness.Sent(GameServer.Lottery.CMD_REQUEST_LOTTERY_BETTING, mark));
 			Assert.Equal((uint)cs_main.getInstance.getCsLo.GetTime(), ticket.ReadUInt());
@@ -76,15 +79,24 @@ namespace Game.Tests
 			Assert.Equal((uint)cs_main.getInstance.getCsLo.GetTime(), auto.ReadUInt());
 			Assert.Equal(10, auto.ReadInt());
 			Assert.True(OtherGames.Find(Menu, "panel_pick_dlg/Dlg_PickRepone").activeSelf);
+			Assert.Equal(coins - 11 * 1000, Money);
 		}
 
 		// Job: Lottery: history, past results, trend chart, draw show
 		[Fact]
 		public void HistoryPastResultsAndTrendChart()
 		{
+			GameServer.Lottery.NextNumbers = new[] { 6, 2, 3, 4, 5, 1 };   // the next draw opens the ticket's numbers
 			BuyTicket();
 			EngineHost.RunFrames(60);
 			Harness.Click(OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PickConfirm/Button_confirm"));
+
+			// the draw comes (settings.json's lottery_draw_sec), its numbers shown one by one, the ticket paid
+			double coins = Money;
+			GameObject last = OtherGames.Find(Menu, "Ani_drawingshow/show_ball06/Sprite (lot_dlg_ballnum02)");
+			Assert.True(Harness.Until(() => last.activeSelf, 100000), "the draw's sixth number");
+			Assert.Equal("lot_dlg_ballnum1", last.GetComponent<UISprite>().spriteName);
+			Assert.True(Harness.Until(() => Money >= coins + 10000 * 1000, 30000), "six matches paid");
 
 			// history tab: the tickets the server holds, newest first
 			int mark = Harness.Mark();
@@ -97,8 +109,9 @@ namespace Game.Tests
 			Assert.Equal(20, history.ReadByte());
 			Assert.False(nodata.activeSelf);
 			Assert.False(OtherGames.Find(Menu, "Page_History/loading").activeSelf);
+			Assert.Equal("10,000,000", OtherGames.Find(Menu, "Page_History/InnerPanel/Contents/RecordGroup_0/label_gold_num").GetComponent<UILabel>().text);
 
-			// past results tab: this month's draws (none held)
+			// past results tab: this month's draws, the draw's prizes
 			Harness.Click(OtherGames.Find(Menu, "tab2"));
 			GameObject pastNodata = OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/nodata");
 			GameObject pastLoading = OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/loading");
@@ -108,7 +121,9 @@ namespace Game.Tests
 			Assert.Equal(month.Year, past.ReadInt());
 			Assert.Equal(month.Month, past.ReadByte());
 			Assert.Equal(1, past.ReadByte());
-			Assert.True(pastNodata.activeSelf);
+			Assert.False(pastNodata.activeSelf);
+			Harness.Click(OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/Button_dayrecord0"));
+			Assert.True(long.Parse(OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PastResults/table_all/table_all_contents/table_01/Label_TotalPrize").GetComponent<UILabel>().text) >= 10000000);
 
 			// trend chart tab: the frequency chart of the draw on sale (no draw held: every number 0 times, the
 			// hot numbers the smallest)
