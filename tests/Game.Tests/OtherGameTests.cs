@@ -96,7 +96,12 @@ namespace Game.Tests
 			GameObject last = OtherGames.Find(Menu, "Ani_drawingshow/show_ball06/Sprite (lot_dlg_ballnum02)");
 			Assert.True(Harness.Until(() => last.activeSelf, 100000), "the draw's sixth number");
 			Assert.Equal("lot_dlg_ballnum1", last.GetComponent<UISprite>().spriteName);
-			Assert.True(Harness.Until(() => Money >= coins + 10000 * 1000, 30000), "six matches paid");
+			GameObject cheque = null;
+			Assert.True(Harness.Until(() => (cheque = GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor/panel_message_check(Clone)")) != null, 30000), "the prize's cheque");
+			// six matches: 10,000 ticket prices (and what other tickets of the draw won)
+			long prize = long.Parse(cheque.transform.Find("obj_panel/Label(Money)").GetComponent<UILabel>().text.Trim('$', ' ').Replace(",", ""));
+			Assert.True(prize >= 10000000, "prize " + prize);
+			Assert.Equal(coins + prize, Money);
 
 			// history tab: the tickets the server holds, newest first
 			int mark = Harness.Mark();

@@ -151,8 +151,8 @@ namespace GameServer
 		/// <summary>
 		/// The draw clock: at the draw's time the info drawing and the first number, then one number each
 		/// BALL_MS (u8 numbers drawn, the newest first), then the draw settled: the tickets of the draw paid,
-		/// FINAL_WINNING_INFO (u8 best matches, u8 numbers, the numbers), REWARD (u32 winning tickets, u64 prizes,
-		/// u8 0) and the next draw's info.
+		/// FINAL_WINNING_INFO (u8 best matches, u8 numbers, the numbers), when won the REWARD (the prize's cheque,
+		/// cs_ngui_message_check: u32 the draw's time, u64 the prizes, u8 best matches) and the next draw's info.
 		/// </summary>
 		private static void Tick(Session s, State st)
 		{
@@ -181,7 +181,7 @@ namespace GameServer
 					return;
 				}
 				long pay = TicketPay(s.Server), prizes = 0;
-				int won = 0, best = 0;
+				int best = 0;
 				foreach (Ticket t in st.Tickets.FindAll(t => t.Draw == d.Time))
 				{
 					int hit = System.Array.FindAll(t.Numbers, n => System.Array.IndexOf(d.Numbers, n) >= 0).Length;
@@ -194,7 +194,6 @@ namespace GameServer
 					}
 					d.Numbers.CopyTo(t.Open, 0);
 					prizes += t.Prize;
-					won += t.Prize > 0 ? 1 : 0;
 					best = System.Math.Max(best, hit);
 				}
 				d.Gold = prizes;
@@ -202,9 +201,11 @@ namespace GameServer
 				foreach (int n in d.Numbers)
 					fin.Byte(n);
 				s.Send(fin);
-				Coins.Add(s, prizes);
-				s.Send(new Reply(PRT_LOTTERY_REWARD).UInt((uint)won).Bytes(System.BitConverter.GetBytes(prizes)).Byte(0));
-				Coins.Send(s);
+				if (prizes > 0)
+				{
+					Coins.Pay(s, prizes);
+					s.Send(new Reply(PRT_LOTTERY_REWARD).UInt(d.Time).Bytes(System.BitConverter.GetBytes(prizes)).Byte(best));
+				}
 				st.Ball = 0;
 				st.Next += (uint)Interval(s.Server);
 				Info(s, OPEN, (int)(st.Next - Now()));
