@@ -130,8 +130,8 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/Button_dayrecord0"));
 			Assert.True(long.Parse(OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PastResults/table_all/table_all_contents/table_01/Label_TotalPrize").GetComponent<UILabel>().text) >= 10000000);
 
-			// trend chart tab: the frequency chart of the draw on sale (no draw held: every number 0 times, the
-			// hot numbers the smallest)
+			// trend chart tab: the frequency chart of the draw on sale (the stand-in counts no draw: every number 0
+			// times, the hot numbers the smallest)
 			long lottery = cs_main.getInstance.getCsLo._lTimeStamp;
 			Harness.Click(OtherGames.Find(Menu, "tab3"));
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark).Length == 1, 3000), "chart asked");
