@@ -8,26 +8,9 @@ namespace Game.Tests
 	/// <summary>Group H: the games the client opens itself (lottery, scratch cards, horse racing, bingo).</summary>
 	static class OtherGames
 	{
-		/// <summary>
-		/// The tab bar a screen's prefab holds (UITagsCombo.combo; the art is not shipped): each tab one button
-		/// (selected and deselected alike) and one page, children of the blank prefab the screen instantiates.
-		/// </summary>
-		public static void PrefabTabs(string prefab, int tabs)
-		{
-			GameObject p = (GameObject)EngineHost.LoadPlaceholder(prefab, typeof(GameObject));
-			UITagsCombo bar = p.GetComponent<UITagsCombo>();
-			bar.combo = new UITagsCombo.Combo[tabs];
-			for (int i = 0; i < tabs; i++)
-			{
-				GameObject tab = p.transform.Find("tab" + i).gameObject;
-				bar.combo[i] = new UITagsCombo.Combo { SelectedBtn = tab, DeselectBtn = tab, OtherSelected = new GameObject[0], OtherDeselect = new GameObject[0], Page = p.transform.Find("page" + i).gameObject };
-			}
-		}
-
 		/// <summary>The lobby's lottery tile (lobby.xml's ninth, opened by the server's lottery info), downloaded, then clicked.</summary>
 		public static void OpenLottery()
 		{
-			PrefabTabs("_prefab/ngui/inGameLottery/panel_lottery_menu", 4);
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[9];
 			Assert.True(Harness.Until(() => !tile.isLock && tile.getBtn.GetComponent<UIButton>().isEnabled), "lottery tile open");
 			Harness.Click(tile.getBtnDownload);
@@ -58,6 +41,7 @@ namespace Game.Tests
 	public class LotteryTests : IClassFixture<LotteryFixture>
 	{
 		static cs_ngui_lottery_menu Menu { get { return cs_lottery_main.getInstance.getNguilotteryMenu; } }
+		static double Money { get { return cs_player_self_data.getInstance.full_show_info.money; } }
 
 		static void BuyTicket()
 		{
@@ -71,10 +55,12 @@ namespace Game.Tests
 		public void PickNumbersAndAutoBet()
 		{
 			int mark = Harness.Mark();
+			double coins = Money;
 			GameObject confirm = OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PickConfirm");
 			BuyTicket();
 			Assert.False(confirm.activeSelf);
 			Assert.True(Harness.Until(() => confirm.activeSelf, 3000), "ticket confirmed");
+			Assert.Equal(coins - 1000, Money);   // lotteryinfo.xml's ticket_pay
 
 			GameServer.Request ticket = Assert.Single(Harness.Sent(GameServer.Lottery.CMD_REQUEST_LOTTERY_BETTING, mark));
 			Assert.Equal((uint)cs_main.getInstance.getCsLo.GetTime(), ticket.ReadUInt());
@@ -93,15 +79,29 @@ namespace Game.Tests
 			Assert.Equal((uint)cs_main.getInstance.getCsLo.GetTime(), auto.ReadUInt());
 			Assert.Equal(10, auto.ReadInt());
 			Assert.True(OtherGames.Find(Menu, "panel_pick_dlg/Dlg_PickRepone").activeSelf);
+			Assert.Equal(coins - 11 * 1000, Money);
 		}
 
 		// Job: Lottery: history, past results, trend chart, draw show
 		[Fact]
 		public void HistoryPastResultsAndTrendChart()
 		{
+			GameServer.Lottery.NextNumbers = new[] { 6, 2, 3, 4, 5, 1 };   // the next draw opens the ticket's numbers
 			BuyTicket();
 			EngineHost.RunFrames(60);
 			Harness.Click(OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PickConfirm/Button_confirm"));
+
+			// the draw comes (settings.json's lottery_draw_sec), its numbers shown one by one, the ticket paid
+			double coins = Money;
+			GameObject last = OtherGames.Find(Menu, "Ani_drawingshow/show_ball06/Sprite (lot_dlg_ballnum02)");
+			Assert.True(Harness.Until(() => last.activeSelf, 100000), "the draw's sixth number");
+			Assert.Equal("lot_dlg_ballnum1", last.GetComponent<UISprite>().spriteName);
+			GameObject cheque = null;
+			Assert.True(Harness.Until(() => (cheque = GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor/panel_message_check(Clone)")) != null, 30000), "the prize's cheque");
+			// six matches: 10,000 ticket prices (and what other tickets of the draw won)
+			long prize = long.Parse(cheque.transform.Find("obj_panel/Label(Money)").GetComponent<UILabel>().text.Trim('$', ' ').Replace(",", ""));
+			Assert.True(prize >= 10000000, "prize " + prize);
+			Assert.Equal(coins + prize, Money);
 
 			// history tab: the tickets the server holds, newest first
 			int mark = Harness.Mark();
@@ -114,8 +114,9 @@ namespace Game.Tests
 			Assert.Equal(20, history.ReadByte());
 			Assert.False(nodata.activeSelf);
 			Assert.False(OtherGames.Find(Menu, "Page_History/loading").activeSelf);
+			Assert.Equal("10,000,000", OtherGames.Find(Menu, "Page_History/InnerPanel/Contents/RecordGroup_0/label_gold_num").GetComponent<UILabel>().text);
 
-			// past results tab: this month's draws (none held)
+			// past results tab: this month's draws, the draw's prizes
 			Harness.Click(OtherGames.Find(Menu, "tab2"));
 			GameObject pastNodata = OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/nodata");
 			GameObject pastLoading = OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/loading");
@@ -125,10 +126,12 @@ namespace Game.Tests
 			Assert.Equal(month.Year, past.ReadInt());
 			Assert.Equal(month.Month, past.ReadByte());
 			Assert.Equal(1, past.ReadByte());
-			Assert.True(pastNodata.activeSelf);
+			Assert.False(pastNodata.activeSelf);
+			Harness.Click(OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/Button_dayrecord0"));
+			Assert.True(long.Parse(OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PastResults/table_all/table_all_contents/table_01/Label_TotalPrize").GetComponent<UILabel>().text) >= 10000000);
 
-			// trend chart tab: the frequency chart of the draw on sale (no draw held: every number 0 times, the
-			// hot numbers the smallest)
+			// trend chart tab: the frequency chart of the draw on sale (the stand-in counts no draw: every number 0
+			// times, the hot numbers the smallest)
 			long lottery = cs_main.getInstance.getCsLo._lTimeStamp;
 			Harness.Click(OtherGames.Find(Menu, "tab3"));
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark).Length == 1, 3000), "chart asked");
