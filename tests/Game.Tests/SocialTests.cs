@@ -194,8 +194,13 @@ namespace Game.Tests
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/button_ok");
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "player found");
 			EngineHost.RunFrames(1);
+			// the player's last login: the server's time of its logout, in local time
+			GameObject ok = SocialWorld.MessageButton("panel_message_friends_request", "button_ok");
+			Assert.Equal(new System.DateTime(1970, 1, 1).AddSeconds(SocialWorld.NewPal.LogoutTime).ToLocalTime().ToString("dd MM yyyy HH:mm"),
+				ok.transform.parent.Find("label_last_login_time_value").GetComponent<UILabel>().text);
+			Assert.True(SocialWorld.NewPal.LogoutTime > 0);
 			int mark = Harness.Mark();
-			SocialWorld.Click(SocialWorld.MessageButton("panel_message_friends_request", "button_ok"));
+			SocialWorld.Click(ok);
 			string sent = cs_xml_data.getInstance.getStr(7017);
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains(sent)), "request sent");
 
@@ -222,9 +227,9 @@ namespace Game.Tests
 		public void AcceptFriendRequest()
 		{
 			SocialWorld.Lobby();
-			// newpal's friend request (proto 598, reason 7) waits in the player's gift box; newpal sits at roulette
+			// newpal's friend request (proto 598, reason 7) waits in the player's gift box; newpal sits at slot bet 1
 			Gift request = SocialWorld.Data.Give(SocialWorld.NewPal.AccId, SocialWorld.Me, FriendReplies.REASON_INVITE, 0, 598, 1);
-			SocialWorld.NewPal.GameId = 5;
+			SocialWorld.NewPal.GameId = 3;
 			SocialWorld.NewPal.PlayAreaId = 0x1001;
 			SocialWorld.OpenFriendsMenu();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_friend_request");
@@ -249,7 +254,8 @@ namespace Game.Tests
 			System.Func<Transform> join = () => page.Cast<Transform>().Where(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("newpal")).Select(r => r.Find("button_join")).FirstOrDefault();
 			Assert.True(Harness.Until(() => join() != null && join().GetComponent<UIButton>().isEnabled), "new friend at a table");
 			SocialWorld.ClickRow(join());
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGameRoulette", 6000), "roulette scene, now " + Harness.Scene);
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
+			Assert.Equal(3001u, cs_player_self_data.getInstance.table_Info.game_table_id);
 		}
 
 		// Job: Delete friend

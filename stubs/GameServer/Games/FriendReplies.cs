@@ -7,7 +7,7 @@ namespace GameServer
 	/// <summary>
 	/// Friends (roster, share data, online update, recommended player, GID, search, delete) and
 	/// gifts (command 26: query, handle, send), kept in SocialData: a gift sent goes into each
-	/// recipient's box; a friend request (reason 7) accepted makes both players friends.
+	/// recipient's box; a friend request (reason 7) accepted makes both players friends, each told.
 	/// </summary>
 	public static class FriendReplies
 	{
@@ -236,7 +236,7 @@ namespace GameServer
 		/// web type and UID in fixed fields) and, for a friend request, u16 response 0. An accepted
 		/// gift is told first by ACCEPT_GIFT_INFO (f64 gift, i32 proto, u64 count, u8 good); an
 		/// accepted friend request makes both friends (FRIEND_SYNC, the sender's FRIEND_SHARE and its place,
-		/// FRIEND_ONLINE_UPDATE, follow).
+		/// FRIEND_ONLINE_UPDATE, follow; the sender, when online, is told of the player the same way).
 		/// </summary>
 		private static void OnHandleGift(Session s, SocialData d, Request r)
 		{
@@ -278,10 +278,21 @@ namespace GameServer
 			if (accept && reason == REASON_INVITE)
 			{
 				d.MakeFriends(s.AccId, g.Sender);
-				s.Send(new Reply(PRT_FRIEND_SYNC).Byte(SYNC_BE_FRIEND).UInt(1).UInt(g.Sender));
-				s.Send(d.PlayerInfo(new Reply(PRT_FRIEND_SHARE), sender, false));
-				s.Send(d.OnlineBlock(new Reply(PRT_FRIEND_ONLINE_UPDATE).Short(1).UInt(g.Sender), sender));
+				TellFriend(s, d, g.Sender);
+				Session requester;
+				lock (d) d.Online.TryGetValue(g.Sender, out requester);
+				if (requester != null && requester.LoggedIn && requester.AccId == g.Sender)
+					TellFriend(requester, d, s.AccId);
 			}
+		}
+
+		/// <summary>A new friend told to a player: FRIEND_SYNC, its FRIEND_SHARE and its place (FRIEND_ONLINE_UPDATE).</summary>
+		private static void TellFriend(Session s, SocialData d, uint acc)
+		{
+			Player friend = d.Find(acc);
+			s.Send(new Reply(PRT_FRIEND_SYNC).Byte(SYNC_BE_FRIEND).UInt(1).UInt(acc));
+			s.Send(d.PlayerInfo(new Reply(PRT_FRIEND_SHARE), friend, false));
+			s.Send(d.OnlineBlock(new Reply(PRT_FRIEND_ONLINE_UPDATE).Short(1).UInt(acc), friend));
 		}
 
 		/// <summary>

@@ -311,20 +311,22 @@ namespace GameServer
 		/// The player's experience: an account starts at the exp of its level in the settings'
 		/// start_level (by account; level 1 when none).
 		/// </summary>
-		public static double Exp(Session s)
+		public static double Exp(Session s) { return Exp(s.Server, s.AccId, s.Account); }
+
+		public static double Exp(Server server, uint acc, string account)
 		{
-			Data d = Of(s.Server);
+			Data d = Of(server);
 			lock (d)
 			{
 				double exp;
-				if (!d.Exp.TryGetValue(s.AccId, out exp))
+				if (!d.Exp.TryGetValue(acc, out exp))
 				{
-					System.Text.Json.JsonElement start = s.Server.ForAccount("start_level", s.Account);
+					System.Text.Json.JsonElement start = server.ForAccount("start_level", account);
 					if (start.ValueKind == System.Text.Json.JsonValueKind.Number)
-						foreach (XmlElement row in Rows(s.Server, "common/setting/level.xml", "level"))
+						foreach (XmlElement row in Rows(server, "common/setting/level.xml", "level"))
 							if (row.GetAttribute("id") == start.GetInt32().ToString())
 								exp = double.Parse(row.GetAttribute("exp")) * 100;
-					d.Exp[s.AccId] = exp;
+					d.Exp[acc] = exp;
 				}
 				return exp;
 			}

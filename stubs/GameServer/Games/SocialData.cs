@@ -12,6 +12,8 @@ namespace GameServer
 		public string Account;
 		public int WebType;
 		public double Money = LoginHandlers.START_MONEY;
+		/// <summary>The player's last logout (Unix seconds): the last time the server saw it.</summary>
+		public double LogoutTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		/// <summary>The table a player without a connection sits at (set by a test): game 0 = none, play area.</summary>
 		public int GameId;
 		public int PlayAreaId;
@@ -111,6 +113,7 @@ namespace GameServer
 			lock (this)
 			{
 				Player p = AddPlayer(s.Account, s.WebType);
+				p.LogoutTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 				Online[s.AccId] = s;
 				return p;
 			}
@@ -255,15 +258,16 @@ namespace GameServer
 		/// <summary>
 		/// A player's shown info (cs_friend_share_data, as cs_main.onFriendShareData and
 		/// cs_club_control.readPlayerInfo read it): u16 login type, i16 web UID length, u32
-		/// account, i16 nickname length, f64 experience, f64 money, u32 achievement points, f64
-		/// logout time, f64, u8 profile image, 20 × u16, u8, 10 × (u16, u8, u16, f64), [the online
+		/// account, i16 nickname length, f64 experience (the account's), f64 money, u32 achievement points, f64
+		/// logout time (Unix seconds), f64, u8 profile image, 20 × u16, u8, 10 × (u16, u8, u16, f64), [the online
 		/// block], the web UID, the nickname. A null player gives an empty record (account 0).
 		/// </summary>
 		public Reply PlayerInfo(Reply m, Player p, bool online)
 		{
 			byte[] name = Encoding.UTF8.GetBytes(p != null ? p.Account : string.Empty);
 			m.Short(p != null ? p.WebType : 0).Short(name.Length).UInt(p != null ? p.AccId : 0).Short(name.Length)
-				.Double(0).Double(p != null ? p.Money : 0).UInt(0).Double(0).Double(0).Byte(0);
+				.Double(p != null ? PlayerReplies.Exp(Server, p.AccId, p.Account) : 0).Double(p != null ? p.Money : 0).UInt(0)
+				.Double(p != null ? p.LogoutTime : 0).Double(0).Byte(0);
 			for (int i = 0; i < 20; i++)
 				m.Short(0);
 			m.Byte(0);
@@ -275,8 +279,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Where a player plays: u32 table (uint.MaxValue when not online), u8 game, u8 area,
-		/// u8 tempo, u8 bet, u8 bet min, u16 bet max, u8 bet base.
+		/// Where a player plays: u32 table (uint.MaxValue when not online), u8 game, u8 area (the
+		/// play area's high byte), u8 tempo, u8 bet (its low byte), u8 bet min, u16 bet max, u8 bet base.
 		/// </summary>
 		public Reply OnlineBlock(Reply m, Player p)
 		{
@@ -284,10 +288,10 @@ namespace GameServer
 			lock (this)
 				if (p != null) Online.TryGetValue(p.AccId, out s);
 			if (s == null && p != null && p.GameId != 0)
-				return m.UInt((uint)(p.GameId * 1000 + (p.PlayAreaId & 0xFF))).Byte(p.GameId).Byte(p.PlayAreaId).Byte(0).Byte(0).Byte(0).Short(0).Byte(0);
+				return m.UInt((uint)(p.GameId * 1000 + (p.PlayAreaId & 0xFF))).Byte(p.GameId).Byte(p.PlayAreaId >> 8).Byte(0).Byte(p.PlayAreaId & 0xFF).Byte(0).Short(0).Byte(0);
 			if (s == null)
 				return m.UInt(uint.MaxValue).Byte(0).Byte(0).Byte(0).Byte(0).Byte(0).Short(0).Byte(0);
-			return m.UInt(s.GameTableId).Byte(s.GameId).Byte(s.PlayAreaId).Byte(0).Byte(0).Byte(0).Short(0).Byte(0);
+			return m.UInt(s.GameTableId).Byte(s.GameId).Byte(s.PlayAreaId >> 8).Byte(0).Byte(s.PlayAreaId & 0xFF).Byte(0).Short(0).Byte(0);
 		}
 	}
 }
