@@ -294,12 +294,27 @@ namespace Game.Tests
 		[Fact]
 		public void AcceptClubInvitation()
 		{
+			// pres005, at club001's level by its play records, leads InviteClub and invites club001 (settings.json: level 15) by its ID
 			uint id = 0;
-			Start(d =>
+			uint pres = Harness.Server.AccountId("pres005");
+			lock (PlayerReplies.Of(Harness.Server)) PlayerReplies.Of(Harness.Server).Exp[pres] = PlayerReplies.Exp(Harness.Server, Me, "club001");
+			SocialWorld.Lobby("pres005", d =>
 			{
 				id = OthersClub(d, "pres005", "InviteClub", ClubReplies.APPLY_MANUAL).Id;
-				d.InvitationsOf(Me).Add(id);
+				d.AddPlayer("club001");
 			});
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.hasClub), "own club known");
+			OpenClub();
+			Click("panel_club_info_main/tabs/tab_invitation_off");
+			Harness.TypeInto(Obj("panel_club_info_main/obj_invitation/obj_send/obj_enter_id/input_id"), SocialData.Gid(Me));
+			Click("panel_club_info_main/obj_invitation/obj_send/obj_enter_id/button_ok");
+			Assert.True(Harness.Until(() => Obj("panel_club_invite").activeInHierarchy), "club001 found");
+			Click("panel_club_invite/button_ok");
+			Assert.True(Harness.Until(() => World.InvitationsOf(Me).Contains(id)), "club001 invited");
+
+			// club001 logs in and answers the invitation
+			Harness.StartToLobbyAs("club001");
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsGs.isAvaliable()), "social ready");
 			OpenClub();
 			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_GET_CLUB_INVITATIONS).Length > 0));
 			EngineHost.RunFrames(10);
@@ -390,6 +405,35 @@ namespace Game.Tests
 			(int group, int table) = Assert.Single(RewardsTests.Actions(TableSocial.ACT_CLUB_TABLE_JOIN, mark));
 			Assert.Equal((14, 7, 4242), (group >> 16, group & 0xFF, table));
 			Assert.Equal(new[] { SocialWorld.Pal2.AccId, Me }, club.TableSeats);
+		}
+
+		// Job: Leave / kick / dismiss
+		[Fact]
+		public void KickLowersTheMemberCountAndMakeLeaderLeavesOneLeader()
+		{
+			Club mine = null;
+			Start(d => mine = MyClub(d, "HandOverClub", SocialWorld.Pal, SocialWorld.Pal2));
+			OpenClub();
+			const string COUNT = "panel_club_info_main/obj_info/obj_table/obj_members/label_members_text";
+			Assert.StartsWith("3 /", Label(COUNT));
+			Click("panel_club_info_main/tabs/tab_member_off");
+			Transform grid = Obj("panel_club_info_main/obj_members/obj_content/obj_scroll_view/grid").transform;
+			System.Func<string, Transform> row = name => grid.Cast<Transform>().FirstOrDefault(r => r.Find("obj_info/label_name").GetComponent<UILabel>().text == name);
+			Assert.True(Harness.Until(() => row("pal001") != null && row("pal002") != null), "members listed");
+
+			// the leader kicks pal002: the info counts two
+			ClickRow(row("pal002"));
+			ClickRow(row("pal002").Find("obj_options/obj_common_opt/button_kick"));
+			Click("panel_club_message/button_ok");
+			Assert.True(Harness.Until(() => Label(COUNT).StartsWith("2 /")), "count after the kick, now " + Label(COUNT));
+
+			// the leader makes pal001 leader (button_vice): pal001 is the one leader, the old leader a member
+			ClickRow(row("pal001"));
+			ClickRow(row("pal001").Find("obj_options/obj_common_opt/button_promote"));
+			ClickRow(row("pal001").Find("obj_options/obj_promote_sub/button_vice"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCC.myClub._class == ClubReplies.MEMBER), "stepped down");
+			lock (World) Assert.Equal(new[] { SocialWorld.Pal.AccId }, mine.Members.Where(m => m.Value == ClubReplies.LEADER).Select(m => m.Key));
+			Assert.Equal(SocialWorld.Pal.AccId, mine.President);
 		}
 
 		// Job: Approve applicants

@@ -365,7 +365,7 @@ namespace GameServer
 			SendAdded(s, c, s.AccId, OK);
 		}
 
-		// u32 account (self: leave; another: kick) → u32 club, u32 account, i32, u8 success, u8 code
+		// u32 account (self: leave; another: kick) → u32 club, u32 account, i32, u8 success, u8 code; after a kick the club's new info
 		private static void OnQuit(Session s, Request r)
 		{
 			SocialData d = D(s);
@@ -374,6 +374,8 @@ namespace GameServer
 			if (c != null)
 				lock (d) c.Members.Remove(acc);
 			s.Send(new Reply(PRT_QUIT_CLUB).UInt(c != null ? c.Id : 0).UInt(acc).Int(0).Byte(1).Byte(OK));
+			if (acc != s.AccId)
+				SendSelfClub(s);
 		}
 
 		// → u32 club, u16 length + title, u8 code; the club is gone
@@ -386,7 +388,7 @@ namespace GameServer
 			s.Send(new Reply(PRT_DISMISS_CLUB).UInt(c != null ? c.Id : 0).ShortString(c != null ? c.Title : string.Empty).Byte(OK));
 		}
 
-		// u32 account, i32 class → u32 account, i32 class, u8 code
+		// u32 account, i32 class → u32 account, i32 class, u8 code; a new leader's old class goes to the leader who made it
 		private static void OnModifyClass(Session s, Request r)
 		{
 			SocialData d = D(s);
@@ -394,7 +396,16 @@ namespace GameServer
 			int cls = r.ReadInt();
 			Club c = d.ClubOf(s.AccId);
 			if (c != null)
-				lock (d) if (c.Members.ContainsKey(acc)) c.Members[acc] = cls;
+				lock (d)
+					if (c.Members.ContainsKey(acc))
+					{
+						if (cls == LEADER && c.Members[s.AccId] == LEADER)
+						{
+							c.Members[s.AccId] = c.Members[acc];
+							c.President = acc;
+						}
+						c.Members[acc] = cls;
+					}
 			s.Send(new Reply(PRT_MODIFY_CLUB_CLASS).UInt(acc).Int(cls).Byte(OK));
 		}
 
