@@ -89,6 +89,25 @@ namespace Game.Tests
 			return null;
 		}
 
+		/// <summary>
+		/// Another player at its own connection (plain frames of the client's layout): logs in as the account with an
+		/// auth code the server issues, sends the request (command and fixed fields) and runs the program until done.
+		/// </summary>
+		public static bool OtherPlayerSends(string account, int cmd, byte[] fields, System.Func<bool> done)
+		{
+			byte[] acc = System.Text.Encoding.UTF8.GetBytes(account), code = System.Text.Encoding.UTF8.GetBytes(Harness.Server.IssueAuthCode(account));
+			// LoginFrom: i16 web type 1, the UID, version and auth code (string fields 0-2), u8, u8, 3 × i32, i16; the strings
+			byte[] login = new byte[] { Cmd.LoginFrom, 0, 3, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }.Concat(new byte[16])
+				.Concat(System.BitConverter.GetBytes((short)(acc.Length + 1))).Concat(System.BitConverter.GetBytes((short)1))
+				.Concat(System.BitConverter.GetBytes((short)(code.Length + 1))).Concat(acc).Concat(new byte[2]).Concat(code).Concat(new byte[1]).ToArray();
+			using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", Harness.Server.TcpPort))
+			{
+				foreach (byte[] payload in new[] { login, new byte[] { (byte)cmd, (byte)(cmd >> 8), 0 }.Concat(fields).ToArray() })
+					c.GetStream().Write(Frame.Encode(payload, false));
+				return Harness.Until(done);
+			}
+		}
+
 		public static cs_ngui_friends_menu FriendsMenu { get { return cs_lobby_main.getInstance.getNguiFriendsMenu; } }
 
 		/// <summary>The friends menu, opened by the SNS bar's friends-menu button.</summary>
@@ -219,7 +238,14 @@ namespace Game.Tests
 			send.ReadString();
 			Assert.Equal(SocialWorld.NewPal.AccId, send.ReadUInt());
 			Assert.Equal(new[] { "newpal" }, send.Strings());
-			Assert.Contains(SocialWorld.Data.GiftsOf(SocialWorld.NewPal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == 598);
+			Gift request = Assert.Single(SocialWorld.Data.GiftsOf(SocialWorld.NewPal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == 598);
+
+			// newpal accepts at its own connection: the player, online, has the new friend at once
+			byte[] accept = System.BitConverter.GetBytes((short)FriendReplies.GIFTCMD_HANDLE_GIFT).Concat(System.BitConverter.GetBytes(request.Id))
+				.Concat(System.BitConverter.GetBytes((short)FriendReplies.GIFTHANDLE_ACCEPT)).Concat(System.BitConverter.GetBytes((short)FriendReplies.REASON_INVITE)).ToArray();
+			Assert.True(SocialWorld.OtherPlayerSends("newpal", FriendReplies.CMD_GIFT_HEAD, accept,
+				() => cs_main.getInstance.getCsGs.getFriendRoster().Contains(SocialWorld.NewPal.AccId)), "the new friend told");
+			Assert.Equal("newpal", cs_main.getInstance.getCsGs.getGameSocialUserDataByAccID(SocialWorld.NewPal.AccId).getName());
 		}
 
 		// Job: Add friend (request / accept)
