@@ -89,6 +89,25 @@ namespace Game.Tests
 			return null;
 		}
 
+		/// <summary>
+		/// Another player at its own connection (plain frames of the client's layout): logs in as the account with an
+		/// auth code the server issues, sends the request (command and fixed fields) and runs the program until done.
+		/// </summary>
+		public static bool OtherPlayerSends(string account, int cmd, byte[] fields, System.Func<bool> done)
+		{
+			byte[] acc = System.Text.Encoding.UTF8.GetBytes(account), code = System.Text.Encoding.UTF8.GetBytes(Harness.Server.IssueAuthCode(account));
+			// LoginFrom: i16 web type 1, the UID, version and auth code (string fields 0-2), u8, u8, 3 × i32, i16; the strings
+			byte[] login = new byte[] { Cmd.LoginFrom, 0, 3, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }.Concat(new byte[16])
+				.Concat(System.BitConverter.GetBytes((short)(acc.Length + 1))).Concat(System.BitConverter.GetBytes((short)1))
+				.Concat(System.BitConverter.GetBytes((short)(code.Length + 1))).Concat(acc).Concat(new byte[2]).Concat(code).Concat(new byte[1]).ToArray();
+			using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", Harness.Server.TcpPort))
+			{
+				foreach (byte[] payload in new[] { login, new byte[] { (byte)cmd, (byte)(cmd >> 8), 0 }.Concat(fields).ToArray() })
+					c.GetStream().Write(Frame.Encode(payload, false));
+				return Harness.Until(done);
+			}
+		}
+
 		public static cs_ngui_friends_menu FriendsMenu { get { return cs_lobby_main.getInstance.getNguiFriendsMenu; } }
 
 		/// <summary>The friends menu, opened by the SNS bar's friends-menu button.</summary>
@@ -194,8 +213,13 @@ namespace Game.Tests
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_search_friend/button_ok");
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains("newpal")), "player found");
 			EngineHost.RunFrames(1);
+			// the player's last login: the server's time of its logout, in local time
+			GameObject ok = SocialWorld.MessageButton("panel_message_friends_request", "button_ok");
+			Assert.Equal(new System.DateTime(1970, 1, 1).AddSeconds(SocialWorld.NewPal.LogoutTime).ToLocalTime().ToString("dd MM yyyy HH:mm"),
+				ok.transform.parent.Find("label_last_login_time_value").GetComponent<UILabel>().text);
+			Assert.True(SocialWorld.NewPal.LogoutTime > 0);
 			int mark = Harness.Mark();
-			SocialWorld.Click(SocialWorld.MessageButton("panel_message_friends_request", "button_ok"));
+			SocialWorld.Click(ok);
 			string sent = cs_xml_data.getInstance.getStr(7017);
 			Assert.True(Harness.Until(() => SocialWorld.ShownTexts().Contains(sent)), "request sent");
 
@@ -214,7 +238,14 @@ namespace Game.Tests
 			send.ReadString();
 			Assert.Equal(SocialWorld.NewPal.AccId, send.ReadUInt());
 			Assert.Equal(new[] { "newpal" }, send.Strings());
-			Assert.Contains(SocialWorld.Data.GiftsOf(SocialWorld.NewPal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == 598);
+			Gift request = Assert.Single(SocialWorld.Data.GiftsOf(SocialWorld.NewPal.AccId), g => g.Sender == SocialWorld.Me && g.Proto == 598);
+
+			// newpal accepts at its own connection: the player, online, has the new friend at once
+			byte[] accept = System.BitConverter.GetBytes((short)FriendReplies.GIFTCMD_HANDLE_GIFT).Concat(System.BitConverter.GetBytes(request.Id))
+				.Concat(System.BitConverter.GetBytes((short)FriendReplies.GIFTHANDLE_ACCEPT)).Concat(System.BitConverter.GetBytes((short)FriendReplies.REASON_INVITE)).ToArray();
+			Assert.True(SocialWorld.OtherPlayerSends("newpal", FriendReplies.CMD_GIFT_HEAD, accept,
+				() => cs_main.getInstance.getCsGs.getFriendRoster().Contains(SocialWorld.NewPal.AccId)), "the new friend told");
+			Assert.Equal("newpal", cs_main.getInstance.getCsGs.getGameSocialUserDataByAccID(SocialWorld.NewPal.AccId).getName());
 		}
 
 		// Job: Add friend (request / accept)
@@ -222,9 +253,9 @@ namespace Game.Tests
 		public void AcceptFriendRequest()
 		{
 			SocialWorld.Lobby();
-			// newpal's friend request (proto 598, reason 7) waits in the player's gift box; newpal sits at roulette
+			// newpal's friend request (proto 598, reason 7) waits in the player's gift box; newpal sits at slot bet 1
 			Gift request = SocialWorld.Data.Give(SocialWorld.NewPal.AccId, SocialWorld.Me, FriendReplies.REASON_INVITE, 0, 598, 1);
-			SocialWorld.NewPal.GameId = 5;
+			SocialWorld.NewPal.GameId = 3;
 			SocialWorld.NewPal.PlayAreaId = 0x1001;
 			SocialWorld.OpenFriendsMenu();
 			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_friend_request");
@@ -249,7 +280,8 @@ namespace Game.Tests
 			System.Func<Transform> join = () => page.Cast<Transform>().Where(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("newpal")).Select(r => r.Find("button_join")).FirstOrDefault();
 			Assert.True(Harness.Until(() => join() != null && join().GetComponent<UIButton>().isEnabled), "new friend at a table");
 			SocialWorld.ClickRow(join());
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGameRoulette", 6000), "roulette scene, now " + Harness.Scene);
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
+			Assert.Equal(3001u, cs_player_self_data.getInstance.table_Info.game_table_id);
 		}
 
 		// Job: Delete friend
