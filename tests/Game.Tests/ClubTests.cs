@@ -294,10 +294,8 @@ namespace Game.Tests
 		[Fact]
 		public void AcceptClubInvitation()
 		{
-			// pres005, at club001's level by its play records, leads InviteClub and invites club001 (settings.json: level 15) by its ID
+			// pres005 (settings.json: level 15) leads InviteClub and invites club001 (level 15) by its ID
 			uint id = 0;
-			uint pres = Harness.Server.AccountId("pres005");
-			lock (PlayerReplies.Of(Harness.Server)) PlayerReplies.Of(Harness.Server).Exp[pres] = PlayerReplies.Exp(Harness.Server, Me, "club001");
 			SocialWorld.Lobby("pres005", d =>
 			{
 				id = OthersClub(d, "pres005", "InviteClub", ClubReplies.APPLY_MANUAL).Id;
