@@ -289,7 +289,8 @@ public class cs_mario_manager : cs_mario_manager_base
 
 	override public void playMarioAnim(string anim)
     {
-        if (isPlayer())
+        // a Little Mary 2 seat has no character (only type 1 makes one, cs_mario_main.loadPatchData)
+        if (isPlayer() && getCsMarioCharCtrl() != null)
         {
             getCsMarioCharCtrl().PlayMarioAnim(anim);
         }
@@ -297,7 +298,8 @@ public class cs_mario_manager : cs_mario_manager_base
 
 	override public void playEffectAnim(string anim)
     {
-        if (isPlayer())
+        // a Little Mary 2 seat has no character (only type 1 makes one, cs_mario_main.loadPatchData)
+        if (isPlayer() && getCsMarioCharCtrl() != null)
         {
             getCsMarioCharCtrl().PlayEffectAnim(anim);
         }

@@ -170,13 +170,13 @@ namespace Start
 			"_prefab/ngui/share/panel_top_bar:jp_text_lottery active=False",
 			// the win popups' coin counters, in the message prefabs and in each machine's bundle
 			"_prefab/ngui/message/panel_message_big_win" + COIN, "_prefab/ngui/message/panel_message_mega_win" + COIN, "_prefab/ngui/message/panel_message_jackpot" + COIN,
-			"plate1" + BIG_WIN, "plate2" + BIG_WIN, "plate7" + BIG_WIN, "plate25" + BIG_WIN, "plate33" + BIG_WIN, "plate58" + BIG_WIN, "plate64" + BIG_WIN,
+			"plate1" + BIG_WIN, "plate2" + BIG_WIN, "plate7" + BIG_WIN, "plate21" + BIG_WIN, "plate33" + BIG_WIN, "plate58" + BIG_WIN, "plate64" + BIG_WIN,
 			"plate71" + BIG_WIN, "plate73" + BIG_WIN, "plate79" + BIG_WIN, "plate82" + BIG_WIN, "plate83" + BIG_WIN, "plate84" + BIG_WIN, "plate85" + BIG_WIN,
 			"plate86" + BIG_WIN, "plate87" + BIG_WIN, "plate88" + BIG_WIN, "plate89" + BIG_WIN, "plate90" + BIG_WIN, "platefivepoker" + BIG_WIN,
-			"plate1" + MEGA_WIN, "plate2" + MEGA_WIN, "plate7" + MEGA_WIN, "plate25" + MEGA_WIN, "plate33" + MEGA_WIN, "plate58" + MEGA_WIN, "plate64" + MEGA_WIN,
+			"plate1" + MEGA_WIN, "plate2" + MEGA_WIN, "plate7" + MEGA_WIN, "plate21" + MEGA_WIN, "plate33" + MEGA_WIN, "plate58" + MEGA_WIN, "plate64" + MEGA_WIN,
 			"plate71" + MEGA_WIN, "plate73" + MEGA_WIN, "plate79" + MEGA_WIN, "plate82" + MEGA_WIN, "plate83" + MEGA_WIN, "plate84" + MEGA_WIN, "plate85" + MEGA_WIN,
 			"plate86" + MEGA_WIN, "plate87" + MEGA_WIN, "plate88" + MEGA_WIN, "plate89" + MEGA_WIN, "plate90" + MEGA_WIN, "platefivepoker" + MEGA_WIN,
-			"plate1" + JACKPOT, "plate2" + JACKPOT, "plate7" + JACKPOT, "plate25" + JACKPOT, "plate33" + JACKPOT, "plate58" + JACKPOT, "plate64" + JACKPOT,
+			"plate1" + JACKPOT, "plate2" + JACKPOT, "plate7" + JACKPOT, "plate21" + JACKPOT, "plate33" + JACKPOT, "plate58" + JACKPOT, "plate64" + JACKPOT,
 			"plate71" + JACKPOT, "plate73" + JACKPOT, "plate79" + JACKPOT, "plate82" + JACKPOT, "plate83" + JACKPOT, "plate84" + JACKPOT, "plate85" + JACKPOT,
 			"plate86" + JACKPOT, "plate87" + JACKPOT, "plate88" + JACKPOT, "plate89" + JACKPOT, "plate90" + JACKPOT, "platefivepoker" + JACKPOT,
 			// windows that play their show/hide animation themselves (GMethod.showMsg/hideMsg), not on start

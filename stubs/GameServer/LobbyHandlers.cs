@@ -17,7 +17,9 @@ namespace GameServer
 			server.Commands[Cmd.GameCtrlHead] = OnGameCtrlHead;
 
 			// a = area group: game << 16 | type << 12 | country << 8 | bet; b = table id (0 = any)
-			server.ClientActions[Act.JoinGameByArea] = (s, a, b) => ChangeTable(s, a >> 16, a & 0xFFFF);
+			// Mario's tiles ask at their slots.xml bet (201...), answered less 200, which the client adds (cs_main.onChangeGameTable)
+			server.ClientActions[Act.JoinGameByArea] = (s, a, b) => ChangeTable(s, a >> 16,
+				(a >> 16) == GAME_MARIO && (a & 0xFF) > MARIO_BET_BASE ? (a & 0xFFFF) - MARIO_BET_BASE : a & 0xFFFF);
 			server.ClientActions[Act.JoinOtherGame] = (s, a, b) => ChangeTable(s, s.GameId, s.PlayAreaId);
 			// (3, 0) asks to leave: answered by LEAVE_GAME_RESPONSE; (3, 1) leaves for the lobby.
 			server.ClientActions[Act.LeaveGame] = (s, a, b) =>

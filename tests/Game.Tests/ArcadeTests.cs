@@ -119,6 +119,35 @@ namespace Game.Tests
 			Assert.Equal(stake + 1, Enumerable.Range(0, 9).Select(i => spin.ReadByte()).ToArray()[id]);
 		}
 
+		// Job: Little Mary (Mario) spin
+		[Fact]
+		public void EachCircleSlotsTileOpensItsMachineWhichSpins()
+		{
+			Harness.StartToLobbyAs("club001");     // level 15: both machines open
+			// lobby.xml's second tile: the "circleslots" game house
+			Harness.Click(cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[2].getBtn);
+			Assert.Equal(new[] { 201, 202 }, cs_lobby_main.getInstance.getNguiSelectTableMario.mario_bet_id);
+			foreach (int bet in new[] { 201, 202 })
+			{
+				cs_ngui_select_table_mario room = cs_lobby_main.getInstance.getNguiSelectTableMario;
+				Assert.True(Harness.Until(() => room.panelGameObj.activeSelf), "circle-slots room");
+				cs_table_info tile = room.btn_game[bet];
+				EngineHost.RunFrames(1);
+				Harness.Click(tile.getBtnDownload);
+				Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
+				Harness.Click(tile.getBtn);
+				Assert.True(Harness.Until(() => Harness.Scene == "_InGameMario", 6000), "Mario scene, now " + Harness.Scene);
+				EngineHost.RunFrames(20);
+				Assert.Equal(bet, (int)cs_player_self_data.getInstance.table_Info.getBetID());
+				int mark = Harness.Mark();
+				Harness.Click(cs_mario_main.getInstance.getNguiMarioMenu.panelGameObj.transform.Find("menu_button_3/button_spin").gameObject);
+				Assert.True(Harness.Until(() => Harness.Sent(18, mark).Any(r => r.ReadByte() == 7 && r.ReadShort() == 5)), "spin and its end");
+				// back: the circle-slots room again
+				Harness.Click("button_back");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+			}
+		}
+
 		/// <summary>A money label's number ("2,500" is 2500; not yet shown is 0).</summary>
 		static double Number(UILabel label) { double n; return double.TryParse(label.text.Replace(",", ""), out n) ? n : 0; }
 
