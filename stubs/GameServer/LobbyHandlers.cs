@@ -76,8 +76,8 @@ namespace GameServer
 		/// <summary>
 		/// u8 enable, u8 game, u8 area, u8 tempo, u8 bet: a table of each machine of slots.xml whose
 		/// game is the one asked (by its mac_type as DefGameID.GetGameID reads it; sherlock, which the
-		/// lobby never asks, with nine-square's), at the machine's bet (mario's less 200); a game with
-		/// no machine (the card games) one table at the bet asked.
+		/// lobby never asks, with nine-square's), at the machine's bet (mario's less 200); a card game one
+		/// table a room (below); another game one table at the bet asked.
 		/// </summary>
 		private static void OnGotoLobby(Session s, Request r)
 		{
@@ -98,9 +98,20 @@ namespace GameServer
 				SendTable(s, machineGame, tempo, machineGame == GAME_MARIO ? machineBet - MARIO_BET_BASE : machineBet);
 				listed = true;
 			}
-			if (!listed)
+			// a card game's rooms: one for each of its level.xml entries (the room's limit: its maximum bet), as many
+			// as the client's room list shows (Level_List); a game with none one table at the bet asked
+			if (listed)
+				return;
+			int room = 0;
+			foreach (System.Xml.XmlElement l in PlayerReplies.Rows(s.Server, "common/setting/level.xml", "level"))
+				for (int j = 1; j <= 4; j++)
+					if (int.Parse(l.GetAttribute("game" + j)) == game && room < CARD_ROOMS)
+						SendTable(s, game, tempo, ++room, int.Parse(l.GetAttribute("limit" + j)));
+			if (room == 0)
 				SendTable(s, game, tempo, bet == 0 ? 1 : bet);
 		}
+
+		public const int CARD_ROOMS = 4;
 
 		public const int GAME_SLOT = 3, GAME_MARIO = 7, GAME_NINESQUARE = 8, GAME_MATCH3 = 10, GAME_PACHISLOT = 12,
 			GAME_PAYLINEMAG = 13, GAME_CLASSIC = 14, GAME_MATCH4 = 17, GAME_SHERLOCK = 19;
@@ -125,9 +136,11 @@ namespace GameServer
 			}
 		}
 
-		// UPDATE_GAMETABLELIST: one table of the game at the bet
-		private static void SendTable(Session s, int game, int tempo, int bet)
+		// UPDATE_GAMETABLELIST: one table of the game at the bet; below its maximum bet (three digits and an
+		// exponent) bets from a hundredth, buy-ins of ten times the bets
+		private static void SendTable(Session s, int game, int tempo, int bet, int maxBet = 10000)
 		{
+			int exponent = maxBet.ToString().Length - 3, max = maxBet / (int)System.Math.Pow(10, exponent);
 			int playIds = (1 << 12) | ((tempo & 0xF) << 8) | bet;
 			s.Send(new Reply(Msg.UpdateGameTableList)
 				.Byte(1)            // status
@@ -137,11 +150,11 @@ namespace GameServer
 				.Byte(0)            // game mode
 				.Byte(game)         // area (the game)
 				.Short(playIds)
-				.Byte(1)            // minimum coin
-				.Short(100)         // tempo (maximum bet)
-				.Byte(2)            // exponent
-				.Byte(10)           // basic multiple (minimum buy-in)
-				.Short(1000)        // maximum buy-in
+				.Byte(max / 100)    // minimum coin
+				.Short(max)         // tempo (maximum bet)
+				.Byte(exponent)
+				.Byte(max / 10)     // basic multiple (minimum buy-in)
+				.Short(max * 10)    // maximum buy-in
 				.Byte(0));          // free time
 		}
 

@@ -23,13 +23,13 @@ namespace Game.Tests
 			int[][] asked = Harness.Sent(CMD_GOTO_LOBBY, mark).Select(r => new[] { r.ReadByte(), r.ReadByte() }).Take(11).ToArray();
 			Assert.Equal(new[] { 3, 10, 13, 7, 8, 5, 4, 9, 12, 14, 17 }, asked.Select(a => a[1]));
 			Assert.All(asked, a => Assert.Equal(1, a[0]));
-			// The server lists one table of each game: minimum coin 1, tempo 100, exponent 2, basic multiple 10,
-			// maximum buy-in 1000; the roulette's bet 1 limits are those scaled by 10^2.
+			// Roulette's first room at level.xml's limit 1000: minimum coin 1, tempo 100, basic multiple 10, maximum
+			// buy-in 1000, scaled by the exponent 1.
 			cs_roulette_game_info roulette = cs_main.getInstance.getCsRc._roulette_game_info[0];
-			Assert.Equal(100, roulette.dwMinBet);
-			Assert.Equal(10000, roulette.dwMaxBet);
-			Assert.Equal(1000, roulette.dwMinBuyIn);
-			Assert.Equal(100000, roulette.dwMaxBuyIn);
+			Assert.Equal(10, roulette.dwMinBet);
+			Assert.Equal(1000, roulette.dwMaxBet);
+			Assert.Equal(100, roulette.dwMinBuyIn);
+			Assert.Equal(10000, roulette.dwMaxBuyIn);
 		}
 
 		// Job: Pick a slot machine and join
@@ -133,7 +133,7 @@ namespace Game.Tests
 		[Fact]
 		public void PickRouletteRoomJoinsTheRouletteTable()
 		{
-			Harness.StartToLobby();
+			Harness.StartToLobbyAs("club001");     // level 15: every room open
 			// lobby.xml's sixth tile: roulette
 			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[6];
 			Assert.True(Harness.Until(() => !tile.isLock), "tile open");
@@ -143,15 +143,19 @@ namespace Game.Tests
 			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;
 			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf, 3000), "room list");
 			EngineHost.RunFrames(2);
+			// each room at its stakes: level.xml's roulette limits (1000, 3000, 4000, 5000) its maximum bets, from a hundredth
+			Assert.Equal(new[] { 1000, 3000, 4000, 5000 }.Select(b => GMethod.conversionCash(b / 100, 0) + " " + GMethod.conversionCash(b, 0)),
+				Enumerable.Range(0, 4).Select(i => rooms.min_bet[i].text + " " + rooms.max_bet[i].text));
 			int mark = Harness.Mark();
 
-			Harness.Click("Button_LobbyRoom1");
+			Harness.Click("Button_LobbyRoom4");
 
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameRoulette", 3000), "roulette scene, now " + Harness.Scene);
 			GameServer.Request join = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == ACT_JOIN_GAME_BY_AREA);
 			int area = join.ReadInt();
 			Assert.Equal(5, area >> 16);
-			Assert.Equal(1, area & 0xFF);
+			Assert.Equal(4, area & 0xFF);
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsRc.isSitDown), "seated");
 		}
 	
 		// Job: Leave game → lobby
@@ -181,12 +185,16 @@ namespace Game.Tests
 		public void LeavingBlackjackLandsInItsRoomListWhoseBackShowsTheTiles()
 		{
 			Harness.StartToLobby();
-			Harness.JoinGame(cs_blackjack_control.GAME_ID, 1, "_InGameBlackjack");
+			Harness.JoinGame(cs_blackjack_control.GAME_ID, 4, "_InGameBlackjack");     // its fourth room
+			Assert.True(Harness.Until(() => cs_blackjack_main.getInstance.getIsSelfSeat(0)), "seated");
 			Harness.Click("button_back");
 			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
 			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;
 			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf), "room list");
 			EngineHost.RunFrames(1);
+			// each room at its stakes: level.xml's blackjack limits (10000, 30000, 40000, 50000) its maximum bets, from a hundredth
+			Assert.Equal(new[] { 10000, 30000, 40000, 50000 }.Select(b => GMethod.conversionCash(b / 100, 0) + " " + GMethod.conversionCash(b, 0)),
+				Enumerable.Range(0, 4).Select(i => rooms.min_bet[i].text + " " + rooms.max_bet[i].text));
 
 			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
 			Assert.False(rooms.panelGameObj.activeSelf);
