@@ -103,15 +103,23 @@ namespace GameServer
 			if (listed)
 				return;
 			int room = 0;
-			foreach (System.Xml.XmlElement l in PlayerReplies.Rows(s.Server, "common/setting/level.xml", "level"))
-				for (int j = 1; j <= 4; j++)
-					if (int.Parse(l.GetAttribute("game" + j)) == game && room < CARD_ROOMS)
-						SendTable(s, game, tempo, ++room, int.Parse(l.GetAttribute("limit" + j)));
+			for (int max; room < CARD_ROOMS && (max = RoomMaxBet(s.Server, game, room + 1)) > 0; )
+				SendTable(s, game, tempo, ++room, max);
 			if (room == 0)
 				SendTable(s, game, tempo, bet == 0 ? 1 : bet);
 		}
 
 		public const int CARD_ROOMS = 4;
+
+		/// <summary>A card game's room's maximum bet: the limit of the game's room-th level.xml entry (0: none).</summary>
+		public static int RoomMaxBet(Server server, int game, int room)
+		{
+			foreach (System.Xml.XmlElement l in PlayerReplies.Rows(server, "common/setting/level.xml", "level"))
+				for (int j = 1; j <= 4; j++)
+					if (int.Parse(l.GetAttribute("game" + j)) == game && --room == 0)
+						return int.Parse(l.GetAttribute("limit" + j));
+			return 0;
+		}
 
 		public const int GAME_SLOT = 3, GAME_MARIO = 7, GAME_NINESQUARE = 8, GAME_MATCH3 = 10, GAME_PACHISLOT = 12,
 			GAME_PAYLINEMAG = 13, GAME_CLASSIC = 14, GAME_MATCH4 = 17, GAME_SHERLOCK = 19;

@@ -156,6 +156,8 @@ namespace Game.Tests
 			Assert.Equal(5, area >> 16);
 			Assert.Equal(4, area & 0xFF);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsRc.isSitDown), "seated");
+			// the table plays at room 4's stakes, as listed (the control keeps them in its _gameInfo)
+			Assert.Equal(5000, ((cs_roulette_game_info)typeof(cs_roulette_control).GetField("_gameInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cs_main.getInstance.getCsRc)).dwMaxBet);
 		}
 	
 		// Job: Leave game → lobby
@@ -187,6 +189,7 @@ namespace Game.Tests
 			Harness.StartToLobby();
 			Harness.JoinGame(cs_blackjack_control.GAME_ID, 4, "_InGameBlackjack");     // its fourth room
 			Assert.True(Harness.Until(() => cs_blackjack_main.getInstance.getIsSelfSeat(0)), "seated");
+			Assert.Equal(50000, cs_blackjack_main.getInstance.gameInfo.maxBet);     // the table plays at room 4's stakes, as listed
 			Harness.Click("button_back");
 			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
 			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;

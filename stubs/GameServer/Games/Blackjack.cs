@@ -92,7 +92,6 @@ namespace GameServer
 		public const int PANEL_SURRENDER = 32;
 		public const int PANEL_SPLIT = 8;
 		public const int TEMPO_SEC = 15;
-		public const double MIN_BET = 100, MAX_BET = 10000, MIN_BUYIN = 1000, MAX_BUYIN = 100000;
 
 		/// <summary>The hands of the last deal (by seat, the banker's at 5), as drawn so far.</summary>
 		public static List<int>[] LastHands;
@@ -242,7 +241,9 @@ namespace GameServer
 			Reply m = GameHandlers.Ctrl(GAME, PRT_BANKER_INFO).Byte(MODE_SET_SEAT).UInt(0);
 			for (int i = 0; i < CARDS; i++)
 				m.Short(-1);
-			m.Byte(1).Int(TEMPO_SEC).Double(MIN_BET).Double(MAX_BET).Double(MIN_BUYIN).Double(MAX_BUYIN);
+			// the room's stakes as the lobby lists them (LobbyHandlers.SendTable): bets from a hundredth, buy-ins ten times the bets
+			double max = LobbyHandlers.RoomMaxBet(s.Server, GAME, s.PlayAreaId & 0xFF);
+			m.Byte(1).Int(TEMPO_SEC).Double(max / 100).Double(max).Double(max / 10).Double(max * 10);
 			s.Send(m);
 		}
 

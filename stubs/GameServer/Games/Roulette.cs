@@ -56,7 +56,7 @@ namespace GameServer
 		public const int NUMBERS = 37;
 		public const int AREAS = 157;
 		public const int HISTORY = 10;           // cs_ngui_roulette_menu.HISTORY_NUM
-		public const double MAX_BET = 10000, MIN_BET = 10, MAX_BUYIN = 100000, MIN_BUYIN = 1000, BASE_CHIP = 10;
+		public const double BASE_CHIP = 10;
 
 		private sealed class State
 		{
@@ -188,8 +188,10 @@ namespace GameServer
 			// The table's past results (oldest first), as many as the screen shows.
 			while (st.History.Count < HISTORY)
 				st.History.Insert(0, GameHandlers.Next(s, 0, NUMBERS));
+			// the room's stakes as the lobby lists them (LobbyHandlers.SendTable): bets from a hundredth, buy-ins ten times the bets
+			double max = LobbyHandlers.RoomMaxBet(s.Server, GAME, s.PlayAreaId & 0xFF);
 			Reply m = GameHandlers.Ctrl(GAME, PRT_JOIN_GAME).Byte(VIEWER).Int(SERVER_STATE_IDLE).Byte(0).UInt(0).Byte(1)
-				.Double(MAX_BET).Double(MIN_BET).Double(MAX_BUYIN).Double(MIN_BUYIN).Double(BASE_CHIP);
+				.Double(max).Double(max / 100).Double(max * 10).Double(max / 10).Double(BASE_CHIP);
 			for (int i = 0; i < SEATS; i++)
 				m.UInt(0);
 			m.Int(st.History.Count);
