@@ -143,8 +143,8 @@ namespace Game.Tests
 			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;
 			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf, 3000), "room list");
 			EngineHost.RunFrames(2);
-			// each room at its stakes: level.xml's roulette limits (1000, 3000, 4000, 5000) its maximum bets, from a hundredth
-			Assert.Equal(new[] { 1000, 3000, 4000, 5000 }.Select(b => GMethod.conversionCash(b / 100, 0) + " " + GMethod.conversionCash(b, 0)),
+			// each room at its stakes: level.xml's roulette limits (1000, 10000, 100000, 1000000) its maximum bets, from a hundredth
+			Assert.Equal(new[] { 1000, 10000, 100000, 1000000 }.Select(b => GMethod.conversionCash(b / 100, 0) + " " + GMethod.conversionCash(b, 0)),
 				Enumerable.Range(0, 4).Select(i => rooms.min_bet[i].text + " " + rooms.max_bet[i].text));
 			int mark = Harness.Mark();
 
@@ -157,7 +157,7 @@ namespace Game.Tests
 			Assert.Equal(4, area & 0xFF);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCsRc.isSitDown), "seated");
 			// the table plays at room 4's stakes, as listed (the control keeps them in its _gameInfo)
-			Assert.Equal(5000, ((cs_roulette_game_info)typeof(cs_roulette_control).GetField("_gameInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cs_main.getInstance.getCsRc)).dwMaxBet);
+			Assert.Equal(1000000, ((cs_roulette_game_info)typeof(cs_roulette_control).GetField("_gameInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cs_main.getInstance.getCsRc)).dwMaxBet);
 		}
 	
 		// Job: Leave game → lobby
@@ -189,14 +189,14 @@ namespace Game.Tests
 			Harness.StartToLobby();
 			Harness.JoinGame(cs_blackjack_control.GAME_ID, 4, "_InGameBlackjack");     // its fourth room
 			Assert.True(Harness.Until(() => cs_blackjack_main.getInstance.getIsSelfSeat(0)), "seated");
-			Assert.Equal(50000, cs_blackjack_main.getInstance.gameInfo.maxBet);     // the table plays at room 4's stakes, as listed
+			Assert.Equal(10000000, cs_blackjack_main.getInstance.gameInfo.maxBet);     // the table plays at room 4's stakes, as listed
 			Harness.Click("button_back");
 			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
 			cs_ngui_select_table2 rooms = cs_lobby_main.getInstance.getNguiSelectTable2;
 			Assert.True(Harness.Until(() => rooms.panelGameObj.activeSelf), "room list");
 			EngineHost.RunFrames(1);
-			// each room at its stakes: level.xml's blackjack limits (10000, 30000, 40000, 50000) its maximum bets, from a hundredth
-			Assert.Equal(new[] { 10000, 30000, 40000, 50000 }.Select(b => GMethod.conversionCash(b / 100, 0) + " " + GMethod.conversionCash(b, 0)),
+			// each room at its stakes: level.xml's blackjack limits (10000, 100000, 1000000, 10000000) its maximum bets, from a hundredth
+			Assert.Equal(new[] { 10000, 100000, 1000000, 10000000 }.Select(b => GMethod.conversionCash(b / 100, 0) + " " + GMethod.conversionCash(b, 0)),
 				Enumerable.Range(0, 4).Select(i => rooms.min_bet[i].text + " " + rooms.max_bet[i].text));
 
 			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_back"));
