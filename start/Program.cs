@@ -153,7 +153,7 @@ namespace Start
 			"platefivepoker/bonusGame:vpk_bonus_bg/vpk_btn_bonus BoxCollider UIButtonMessage target=. functionName=TouchAction",
 			"platefivepoker/bonusGame:vpk_bonus_bg/bonus_score_num UILabel text=0 cs_scroll_value _targetLable=vpk_bonus_bg/bonus_score_num",
 			// pachislot: the mark over the locked bet button, whose click offers to open the bet
-			"plate64/ui +Mark_Button_bet",
+			"plate64/ui +Mark_Button_bet", "plate73/ui +Mark_Button_bet",
 			// the classic machines' prize plates, one for each of the layers a line win lays over the reels
 			"plate7/prize +prize0 +prize1 +prize2 !", "plate83/prize +prize0 +prize1 +prize2 !",
 			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
@@ -193,6 +193,8 @@ namespace Start
 			// the club list's and invitation list's row buttons, which the club window looks for when clicked
 			"_prefab/ngui/club/list_club_info +button_join",
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
+			// the chat view's scrolled panel starts where the view's clear() puts it back
+			"_prefab/ngui/lobby/panel_chatView:scroll_content localPosition=0,-55,0",
 			// the GM console's command line: the GM types into it
 			"_prefab/ngui/GM_Publish/panel_publish_log_menu:GM_cmd/cmd UIInput label=GM_cmd/cmd/Label_cmd",
 			// the club's join rules, one of them on at a time

@@ -232,11 +232,13 @@ namespace Game.Tests
 		}
 
 		// Job: Pachislot: spin, hold reels, movie mode
-		[Fact]
-		public void PachislotBetIsUnlockedByTheMarkOverItsButtonAndChanges()
+		[Theory]
+		[InlineData(64)]
+		[InlineData(73)]
+		public void PachislotBetIsUnlockedByTheMarkOverItsButtonAndChanges(int slot)
 		{
 			Harness.StartToLobbyAs("club001");
-			Harness.JoinGame(12, 64, "_InGamePachiSlot");
+			Harness.JoinGame(12, slot, "_InGamePachiSlot");
 			GameObject bet = GameObject.Find(UI_ANCHOR + "ui(Clone)/Button_bet");
 			cs_mario_bet_data data = cs_main.getInstance.getCsPachiSlot.BetData;
 			Assert.False(bet.GetComponent<BoxCollider>().enabled, "the bet locked");

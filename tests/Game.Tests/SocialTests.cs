@@ -111,12 +111,13 @@ namespace Game.Tests
 			cs_ngui_chat chat = cs_lobby_main.getInstance.getNguiChat;
 			// the lobby's chat button (select table menu)
 			SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_chat");
-			SocialWorld.Obj(chat, "panel_chat_main/chat_main/panel_input/Input").GetComponent<UIInput>().value = "hello table";
+			Harness.TypeInto(SocialWorld.Obj(chat, "panel_chat_main/chat_main/panel_input/Input"), "hello table");
 			int mark = Harness.Mark();
 			SocialWorld.Click(chat, "panel_chat_main/chat_main/panel_input/button_enter");
 			Assert.True(Harness.Until(() => Harness.Sent(Social.CMD_CHANNEL_SAY, mark).Length > 0), "said");
-			// the channel's rules line (a system line) may come first: wait for the players' line
-			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_N.GetChatBuf.Any(c => !c.IsSystem)), "chat received");
+			// the line shows in the lobby's chat view (the channel's rules line, a system line, may come first)
+			GameObject view = SocialWorld.Obj(chat, "panel_chat_main/chat_main/chatViewAnchor/chatView_Lobby");
+			Assert.True(Harness.Until(() => view.GetComponentsInChildren<UILabel>(false).Any(l => l.name == "Label_content" && l.text.Contains("hello table"))), "line shown");
 
 			GameServer.Request say = Assert.Single(Harness.Sent(Social.CMD_CHANNEL_SAY, mark));
 			say.ReadByte();
