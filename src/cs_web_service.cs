@@ -88,8 +88,8 @@ public class cs_web_service : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Asks the web service for the login of one route; on an answer with result 0 the patch URL is
-	/// set and the game server connected, otherwise the load page is taken down.
+	/// Asks the web service for the login of one route; on an answer with result 0 the patch URL and
+	/// the app URL are set and the game server connected, otherwise the load page is taken down.
 	/// </summary>
 	private IEnumerator requestLoginInfo(string route, string query, int web_type)
 	{
@@ -118,6 +118,7 @@ public class cs_web_service : MonoBehaviour
 		string uid = (string)answer["uid"];
 		string auth = (string)answer["auth"];
 		setPatchUrl((string)answer["patch_url"]);
+		cs_player_self_data.getInstance.AppUrl = (string)answer["app_url"];
 
 		cs_player_self_data.getInstance.WebType = web_type;
 		cs_player_self_data.getInstance.UID = uid;

@@ -11,8 +11,8 @@ namespace GameServer
 {
 	/// <summary>
 	/// GET /login?route=console|external&amp;account=A, ?route=facebook&amp;uid=U&amp;token=T: the login answer
-	/// {"result","ip","port","uid","auth","patch_url"}; ?route=bind&amp;uid=U&amp;token=T&amp;account=A&amp;bind_token=B (B the game server's bind token of A): {"result","uid"}; ?route=report|gather:
-	/// a small page. GET /patch/PATH: the file DataDir/patch/PATH.
+	/// {"result","ip","port","uid","auth","patch_url","app_url"}; ?route=bind&amp;uid=U&amp;token=T&amp;account=A&amp;bind_token=B (B the game server's bind token of A): {"result","uid"}; ?route=report|gather:
+	/// a small page. GET /patch/PATH: the file DataDir/patch/PATH. GET /app: the app's page, the link shares carry.
 	/// </summary>
 	public sealed class WebServer
 	{
@@ -75,6 +75,8 @@ namespace GameServer
 
 					if (path == "/login")
 						Login(stream, ParseQuery(query));
+					else if (path == "/app")
+						Respond(stream, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><body>app</body></html>"));
 					else if (path.StartsWith("/patch/"))
 						PatchFile(stream, path.Substring("/patch/".Length));
 					else
@@ -106,8 +108,8 @@ namespace GameServer
 			else if (route == "bind")
 				json = string.Format("{{\"result\":0,\"uid\":\"{0}\"}}", JsonEscape(account));
 			else
-				json = string.Format("{{\"result\":0,\"ip\":\"127.0.0.1\",\"port\":{0},\"uid\":\"{1}\",\"auth\":\"{2}\",\"patch_url\":\"{3}\"}}",
-					_server.TcpPort, JsonEscape(account), _server.IssueAuthCode(account), _server.PatchUrl);
+				json = string.Format("{{\"result\":0,\"ip\":\"127.0.0.1\",\"port\":{0},\"uid\":\"{1}\",\"auth\":\"{2}\",\"patch_url\":\"{3}\",\"app_url\":\"http://127.0.0.1:{4}/app\"}}",
+					_server.TcpPort, JsonEscape(account), _server.IssueAuthCode(account), _server.PatchUrl, _server.HttpPort);
 			_server.Log("web login " + route + ": " + (account ?? "(refused)"));
 			Respond(stream, 200, "application/json", Encoding.UTF8.GetBytes(json));
 		}

@@ -153,9 +153,16 @@ namespace Game.Tests
 		[Fact]
 		public void SpinPastALevelShowsTheLevelUpPopup()
 		{
+			PlayerReplies.Of(Harness.Server).Clear();
+			Facebook.Unity.FB.StandInUserId = cs_setting_file.getString("facebook_user_id");
+			Facebook.Unity.FB.StandInToken = cs_setting_file.getString("facebook_token");
 			try
 			{
-				SlotWithPlayRecords();
+				Harness.StartToLogin();
+				Harness.Click("button_facebook");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+				Harness.JoinGame(3, 1, "_InGame");
+				Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 				int mark = Harness.Mark();
 				Harness.Click(Slot.SpinButton);
 				cs_g_message_manager messages = cs_main.getInstance.getCsMM;
@@ -171,14 +178,17 @@ namespace Game.Tests
 				Assert.Equal(cs_xml_data.getInstance.getLevelData(level).getReward.ToString(), RewardsTests.Text(popup, "tween/anchor/label_coin_num"));
 				Assert.Matches("\\b" + level + "\\b", RewardsTests.Text(popup, "tween/anchor/label_level"));   // the new level, in the start's text
 
-				// a guest has no Facebook to share to: the share button just closes the popup
+				// the share posts the level's feed, linked to the login's app URL, then closes the popup
 				EngineHost.RunFrames(1);
 				Harness.Click(RewardsTests.Ui(popup, "tween/anchor/button_share"));
-				Assert.True(Harness.Until(() => popup.beDestroyed || !messages.isWorkMsg()), "popup closed");
+				Assert.True(Harness.Until(() => popup.beDestroyed || !messages.isWorkMsg()), "shared and closed");
 			}
 			finally
 			{
 				PlayerReplies.Of(Harness.Server).Clear();
+				Facebook.Unity.FB.StandInUserId = null;
+				Facebook.Unity.FB.StandInToken = null;
+				Facebook.Unity.FB.LogOut();
 			}
 		}
 
