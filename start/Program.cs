@@ -186,6 +186,7 @@ namespace Start
 			"_prefab/ngui/activity/panel_activity_turntable FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/panel_activity_coinbank_limit FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/message/panel_message_firstpay FenmeRel_HOTweenAnimation startRun=False",
 			// the money rebound's content waits off screen for the window's slide-in
 			"_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound:content localPosition=0,800,0",
 			// the blackjack emotion list's buttons, "<x>_emotion_<type>" for the eight emotions

@@ -124,6 +124,32 @@ namespace Game.Tests
 				Assert.Equal(cs_purchase_def.FIRST_TOTAL_COINS[0], create.ReadInt());
 				Assert.Equal(new[] { "com.lorvonia.bunnyonline.coin_first2.99" }, create.Strings());
 				Assert.Null(cs_main.getInstance.getCsIAP.BuyingPurchase);
+
+				// the offer again from the top bar's clock, closed by its cancel: the next win's popup shows, the machine
+				// spins on, and in the lobby the lucky star (open since the first spin at this tournament machine) opens
+				EngineHost.RunFrames(10);
+				Harness.Click(RewardsTests.Ui(messages.GetNguiMessageObj(), "button_ok"));
+				Harness.Click(RewardsTests.Ui(cs_slot_main.getInstance.getNguiTopBar, "button_clock"));
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.FIRSTPAY_MSG), "first-pay offer again");
+				EngineHost.RunFrames(1);
+				Harness.Click(RewardsTests.Ui(messages.GetNguiMessageObj(), "content/button_cancal"));
+				Assert.True(Harness.Until(() => !messages.isWorkMsg() && Slot.SpinButton.activeInHierarchy), "offer closed");
+				GameServer.Slots.Next = new GameServer.Slots.Outcome { Win = 50000 };
+				Harness.Click(Slot.SpinButton);
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.SMALL_WIN), "win popup");
+				GameObject enter = RewardsTests.Ui(messages.GetNguiMessageObj(), "button_enter");
+				Assert.True(Harness.Until(() => enter.activeInHierarchy), "win counted");
+				Harness.Click(enter);
+				// the rate-us question follows a big win
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.TOTO1_OK_CANCEL), "rate us");
+				EngineHost.RunFrames(10);
+				Harness.Click(RewardsTests.Ui(messages.GetNguiMessageObj(), "button_no"));
+				Slot.LosingSpin(3, Slot.SpinButton);
+				Harness.Click("button_back");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null
+					&& RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "label_luckystar_time").activeSelf), "lobby's lucky star icon");
+				Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiTopBar, "button_level"));
+				Assert.True(Harness.Until(() => messages.isWorkMsg() && messages.GetMsgType() == MessageEnum.MAIN_TOURNAMENT_LUCKY), "lucky star");
 			}
 			finally
 			{
