@@ -194,8 +194,8 @@ namespace Start
 			// the club list's and invitation list's row buttons, which the club window looks for when clicked
 			"_prefab/ngui/club/list_club_info +button_join",
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
-			// the chat view's scrolled panel starts where the view's clear() puts it back
-			"_prefab/ngui/lobby/panel_chatView:scroll_content localPosition=0,-55,0",
+			// the chat view's scrolled panel starts where the view's clear() puts it back; its scroll bar (the one shown is another)
+			"_prefab/ngui/lobby/panel_chatView:scroll_content localPosition=0,-55,0 UIScrollView verticalScrollBar=scroll_bar",
 			// the GM console's command line: the GM types into it
 			"_prefab/ngui/GM_Publish/panel_publish_log_menu:GM_cmd/cmd UIInput label=GM_cmd/cmd/Label_cmd",
 			// the club's join rules, one of them on at a time
