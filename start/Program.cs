@@ -153,7 +153,7 @@ namespace Start
 			"platefivepoker/bonusGame:vpk_bonus_bg/vpk_btn_bonus BoxCollider UIButtonMessage target=. functionName=TouchAction",
 			"platefivepoker/bonusGame:vpk_bonus_bg/bonus_score_num UILabel text=0 cs_scroll_value _targetLable=vpk_bonus_bg/bonus_score_num",
 			// pachislot: the mark over the locked bet button, whose click offers to open the bet
-			"plate64/ui +Mark_Button_bet",
+			"plate64/ui +Mark_Button_bet", "plate73/ui +Mark_Button_bet",
 			// the classic machines' prize plates, one for each of the layers a line win lays over the reels
 			"plate7/prize +prize0 +prize1 +prize2 !", "plate83/prize +prize0 +prize1 +prize2 !",
 			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
@@ -186,6 +186,7 @@ namespace Start
 			"_prefab/ngui/activity/panel_activity_turntable FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/panel_activity_coinbank_limit FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound FenmeRel_HOTweenAnimation startRun=False",
+			"_prefab/ngui/message/panel_message_firstpay FenmeRel_HOTweenAnimation startRun=False",
 			// the money rebound's content waits off screen for the window's slide-in
 			"_prefab/ngui/activity/moneyRebound/panel_activity_moneyRebound:content localPosition=0,800,0",
 			// the blackjack emotion list's buttons, "<x>_emotion_<type>" for the eight emotions
@@ -193,6 +194,8 @@ namespace Start
 			// the club list's and invitation list's row buttons, which the club window looks for when clicked
 			"_prefab/ngui/club/list_club_info +button_join",
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
+			// the chat view's scrolled panel starts where the view's clear() puts it back; its scroll bar (the one shown is another)
+			"_prefab/ngui/lobby/panel_chatView:scroll_content localPosition=0,-55,0 UIScrollView verticalScrollBar=scroll_bar",
 			// the GM console's command line: the GM types into it
 			"_prefab/ngui/GM_Publish/panel_publish_log_menu:GM_cmd/cmd UIInput label=GM_cmd/cmd/Label_cmd",
 			// the club's join rules, one of them on at a time

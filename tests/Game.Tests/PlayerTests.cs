@@ -153,9 +153,16 @@ namespace Game.Tests
 		[Fact]
 		public void SpinPastALevelShowsTheLevelUpPopup()
 		{
+			PlayerReplies.Of(Harness.Server).Clear();
+			Facebook.Unity.FB.StandInUserId = cs_setting_file.getString("facebook_user_id");
+			Facebook.Unity.FB.StandInToken = cs_setting_file.getString("facebook_token");
 			try
 			{
-				SlotWithPlayRecords();
+				Harness.StartToLogin();
+				Harness.Click("button_facebook");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+				Harness.JoinGame(3, 1, "_InGame");
+				Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 				int mark = Harness.Mark();
 				double money = cs_player_self_data.getInstance.full_show_info.money;
 				Slots.Next = new Slots.Outcome();   // no win
@@ -175,14 +182,17 @@ namespace Game.Tests
 				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money - stake + reward), "the reward paid");
 				Assert.Matches("\\b" + level + "\\b", RewardsTests.Text(popup, "tween/anchor/label_level"));   // the new level, in the start's text
 
-				// a guest has no Facebook to share to: the share button just closes the popup
+				// the share posts the level's feed, linked to the login's app URL, then closes the popup
 				EngineHost.RunFrames(1);
 				Harness.Click(RewardsTests.Ui(popup, "tween/anchor/button_share"));
-				Assert.True(Harness.Until(() => popup.beDestroyed || !messages.isWorkMsg()), "popup closed");
+				Assert.True(Harness.Until(() => popup.beDestroyed || !messages.isWorkMsg()), "shared and closed");
 			}
 			finally
 			{
 				PlayerReplies.Of(Harness.Server).Clear();
+				Facebook.Unity.FB.StandInUserId = null;
+				Facebook.Unity.FB.StandInToken = null;
+				Facebook.Unity.FB.LogOut();
 			}
 		}
 
