@@ -52,8 +52,6 @@ namespace Game.Tests
 				// a hand without a win ends by itself
 				if (Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300))
 					break;
-				// a gamble's screen closes before the table shows again
-				Harness.Until(() => GameObject.Find("Button_Start") != null, 3000);
 				Harness.Click("Button_Start");
 				Harness.Until(() => Main.m_GameState != cs_5Poker_main.gameState.GAMBLEORWIN, 300);
 			}
@@ -129,6 +127,7 @@ namespace Game.Tests
 			for (int hand = 1; hand <= 2; hand++)
 			{
 				ToBetStep();
+				GameServer.FivePoker.NextBonus = false;    // no bonus game after the hand
 				PlayHand();
 			}
 
