@@ -77,6 +77,9 @@ namespace Game.Tests
 		public void FivePokerHand()
 		{
 			ToBetStep();
+			// the bet steps through the table's bets, one a press
+			int[] bets = Enumerable.Range(0, 3).Select(_ => { Harness.Click("Button_Bet"); return cs_main.getInstance.getCs5Poker.BetData.BetNow; }).ToArray();
+			Assert.Equal(new[] { 100, 500, 1000 }, bets.OrderBy(b => b));
 			double before = CardGames.Money;
 			int bet = cs_main.getInstance.getCs5Poker.BetData.BetNow;
 			int mark = Harness.Mark();
@@ -227,7 +230,7 @@ namespace Game.Tests
 				&& !cs_main.getInstance.getCs5Poker.isInBonus && !info.activeInHierarchy), "collected, back at the table");
 			double prize = Assert.Single(CardGames.GameSent(9, 9, mark)).ReadDouble();
 			Assert.True(prize >= bet * GameServer.FivePoker.BONUS_MULTIPLE_MIN && prize <= bet * GameServer.FivePoker.BONUS_MULTIPLE_MAX, "prize " + prize);
-			Assert.EndsWith(" x " + bet + " = " + prize.ToString("#,0"), info.GetComponentsInChildren<UILabel>(true).First(l => l.name == "NumLabel").text);
+			Assert.EndsWith(" x " + bet.ToString("#,0") + " = " + prize.ToString("#,0"), info.GetComponentsInChildren<UILabel>(true).First(l => l.name == "NumLabel").text);
 			Assert.True(Harness.Until(() => CardGames.Money == before - bet + bet * GameServer.FivePoker.PAYS[GameServer.FivePoker.Rank(cards)] + prize), "the hand's win and the bonus paid");
 			// the table goes on
 			CardGameFivePokerTests.ToBetStep();

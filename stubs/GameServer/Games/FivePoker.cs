@@ -73,7 +73,8 @@ namespace GameServer
 		public const int GAMBLE_WON = 3;
 
 		public const int PEEKS = 3;
-		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
+		// The bets of betsetting.xml's 5-poker rows (the client plays only bets it has settings for).
+		public static readonly uint[] BETS = { 100, 500, 1000 };
 		public const int BONUS_ODDS = 10;
 		public const int BONUS_MULTIPLE_MIN = 10, BONUS_MULTIPLE_MAX = 90;
 		/// <summary>The bonus board's plays (cs_BonusReward5Poker.initGameRule: play 1..5 rolls 2..6 dice).</summary>
