@@ -106,6 +106,10 @@ namespace Game.Tests
 			int id = cs_mario_main.getInstance.getNguiMarioMenu.UI_TO_STAKE[0];
 			GameObject button = Screen("panel_mario_menu", "mario_info/button_0");
 			int stake = control.BetData.GetBetValue(id);
+			// the bet button steps through the table's bets (betsetting.xml's, as the server offers them)
+			Assert.Equal(100, control.BetData.BetNow);
+			Harness.Click(Screen("panel_mario_menu", "menu_button_1/button_bet"));
+			Assert.Equal(500, control.BetData.BetNow);
 
 			RewardsTests.Press(button);
 			Assert.Equal(stake + 1, control.BetData.GetBetValue(id));

@@ -38,7 +38,8 @@ namespace GameServer
 
 		public const int LAMPS = 24;
 		public const int ODDS = 11;
-		public static readonly uint[] BETS = { 1, 2, 5, 10, 20 };
+		// The bets of betsetting.xml's Little Mary rows (the client plays only bets it has settings for).
+		public static readonly uint[] BETS = { 100, 500, 1000 };
 
 		/// <summary>Whether the next gamble wins (one gamble; the seeded draw decides otherwise).</summary>
 		public static bool? NextGambleWins;
