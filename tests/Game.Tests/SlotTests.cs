@@ -14,6 +14,9 @@ namespace Game.Tests
 			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			// the table's first bet: the bet suggested at the join grows with the coins, which other tests' plays move
+			for (int i = 0; i < 3 && Slot.Number("menu_info/label_bet_num") != 100; i++)
+				Harness.Click(Slot.Button("menu_button_1/button_bet"));
 		}
 	}
 
