@@ -107,9 +107,9 @@ namespace Game.Tests
 			GameObject button = Screen("panel_mario_menu", "mario_info/button_0");
 			int stake = control.BetData.GetBetValue(id);
 			// the bet button steps through the table's bets (betsetting.xml's, as the server offers them)
-			Assert.Equal(100, control.BetData.BetNow);
+			int before = control.BetData.BetNow;
 			Harness.Click(Screen("panel_mario_menu", "menu_button_1/button_bet"));
-			Assert.Equal(500, control.BetData.BetNow);
+			Assert.Equal(new[] { 100, 500, 1000 }[(System.Array.IndexOf(new[] { 100, 500, 1000 }, before) + 1) % 3], control.BetData.BetNow);
 
 			RewardsTests.Press(button);
 			Assert.Equal(stake + 1, control.BetData.GetBetValue(id));

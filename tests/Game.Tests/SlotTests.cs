@@ -14,9 +14,7 @@ namespace Game.Tests
 			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(3, 1, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
-			// the table's first bet: the bet suggested at the join grows with the coins, which other tests' plays move
-			for (int i = 0; i < 3 && Slot.Number("menu_info/label_bet_num") != 100; i++)
-				Harness.Click(Slot.Button("menu_button_1/button_bet"));
+			Slot.FirstBet();
 		}
 	}
 
@@ -322,6 +320,7 @@ namespace Game.Tests
 			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(3, 84, "_InGame");
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			Slot.FirstBet();
 		}
 	}
 
@@ -551,6 +550,13 @@ namespace Game.Tests
 		public static GameObject Button(string path) { return Menu.transform.Find(path).gameObject; }
 
 		public static string Label(string path) { return Menu.transform.Find(path).GetComponent<UILabel>().text; }
+
+		/// <summary>The table's first bet, by the bet button: the bet suggested at the join grows with the coins, which other tests' plays move.</summary>
+		public static void FirstBet()
+		{
+			for (int i = 0; i < 3 && Number("menu_info/label_bet_num") != 100; i++)
+				Harness.Click(Button("menu_button_1/button_bet"));
+		}
 
 		/// <summary>A money label's number ("2,500" is 2500).</summary>
 		public static int Number(string path) { return int.Parse(Label(path).Replace(",", "")); }
