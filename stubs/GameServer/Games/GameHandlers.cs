@@ -1,14 +1,13 @@
 // Stand-in for the game server: the game replies, registered together, and what they share.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace GameServer
 {
 	/// <summary>
 	/// Registers every game's replies and gives them the GAME_CTRL_HEAD reply head, the seeded
-	/// random and a per-connection state of each game; tells the slot machines' jackpot after each spin.
+	/// random and a per-connection state of each game, and the slot machines' jackpot.
 	/// </summary>
 	public static class GameHandlers
 	{
@@ -39,27 +38,18 @@ namespace GameServer
 			PlayerReplies.Register(server);
 			PayOffers.Register(server);
 			HorseTable.Register(server);
-			// the slot machines' jackpot: each spin (u8 lines, u32 bet, u8 multiple) feeds it a share of
-			// its stake, and the player's table is told it after the spin (GAME_CTRL 12: f64 coins)
-			foreach (int game in Slots.GAMES.Concat(NineSquare.GAMES))
-				foreach (int sub in new[] { Slots.CMD_SPIN, Slots.CMD_SPIN_FAST })
-				{
-					int g = game;
-					Handler spin = server.GameCommands[Server.GameKey(g, sub)];
-					On(server, g, sub, (s, r) =>
-					{
-						Request q = new Request(r.Payload);
-						q.ReadByte();
-						q.ReadShort();
-						double stake = q.ReadByte() * (double)q.ReadUInt() * q.ReadByte();
-						bool taken = stake <= Coins.Of(s);   // a stake over the coins is refused
-						spin(s, r);
-						StrongBox<double> jackpot = _jackpots.GetValue(s.Server, k => new StrongBox<double>(LobbyHandlers.JACKPOT_BASE));
-						double coins;
-						lock (jackpot) coins = jackpot.Value += taken ? stake * JACKPOT_SHARE : 0;
-						s.Send(Ctrl(s.GameId != 0 ? s.GameId : g, PRT_JACKPOT).Double(coins));
-					});
-				}
+		}
+
+		/// <summary>
+		/// The slot machines' jackpot after a spin of the slot family or nine-square: the stake taken feeds it a
+		/// share (0 for a refused spin), and the player's table is told it (GAME_CTRL 12: f64 coins).
+		/// </summary>
+		public static void FeedJackpot(Session s, int game, double stake)
+		{
+			StrongBox<double> jackpot = _jackpots.GetValue(s.Server, k => new StrongBox<double>(LobbyHandlers.JACKPOT_BASE));
+			double coins;
+			lock (jackpot) coins = jackpot.Value += stake * JACKPOT_SHARE;
+			s.Send(Ctrl(game, PRT_JACKPOT).Double(coins));
 		}
 
 		/// <summary>GAME_CTRL of the slot family and nine-square: the jackpot's coins (cs_game_control.onSvr_updateJackpotCoins).</summary>

@@ -147,6 +147,7 @@ namespace GameServer
 			{
 				Coins.Send(s);
 				s.Send(GameHandlers.Ctrl(game, Slots.PRT_IDLE).Byte(st.Seat).Byte(st.Star).Byte(st.Bell));
+				GameHandlers.FeedJackpot(s, game, 0);
 				return;
 			}
 			Slots.Outcome o = Slots.Next;
@@ -179,6 +180,7 @@ namespace GameServer
 				st.Bell = 0;
 			if (scatter)
 				st.Star = 0;
+			GameHandlers.FeedJackpot(s, game, stake);
 		}
 
 		// i32 column → u8 seat, i32 column

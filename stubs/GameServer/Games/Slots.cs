@@ -304,6 +304,7 @@ namespace GameServer
 			{
 				Coins.Send(s);
 				SendIdle(s, game, st);
+				GameHandlers.FeedJackpot(s, game, 0);
 				return;
 			}
 			AddSpinResult(s, m, game, st, stake);
@@ -312,6 +313,7 @@ namespace GameServer
 			Coins.Send(s);
 			Tournament.OnSpin(s, stake);
 			PlayerReplies.OnSpinPlayed(s, stake);
+			GameHandlers.FeedJackpot(s, game, stake);
 		}
 
 		/// <summary>
