@@ -222,9 +222,9 @@ namespace GameServer
 		private static bool Buy(Session s, List<int[]> tickets)
 		{
 			State st = Lot(s);
-			long price = 0;
+			long pay = TicketPay(s.Server), price = 0;
 			foreach (int[] t in tickets)
-				price += Choose(t.Length, TICKET_NUMBERS) * TicketPay(s.Server);
+				price += Choose(t.Length, TICKET_NUMBERS) * pay;
 			if (!Coins.Take(s, price))
 				return false;
 			Coins.Send(s);

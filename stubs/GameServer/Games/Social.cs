@@ -188,10 +188,10 @@ namespace GameServer
 				st.Counts.TryGetValue(kind, out count);
 				st.Counts[kind] = count += amount;
 			}
-			for (int i = 0; i < DAILY_QUESTS.Length; i++)
+			foreach (XmlElement q in PlayerReplies.Rows(s.Server, "common/setting/dayquizsetting.xml", "quest"))
 			{
-				XmlElement q = Quest(s, DAILY_QUESTS[i]);
-				if (q.GetAttribute("arg1") != kind.ToString() || count < double.Parse(q.GetAttribute("arg2")))
+				int i = System.Array.IndexOf(DAILY_QUESTS, int.Parse(q.GetAttribute("id")));
+				if (i < 0 || q.GetAttribute("arg1") != kind.ToString() || count < double.Parse(q.GetAttribute("arg2")))
 					continue;
 				lock (st)
 				{
