@@ -187,6 +187,18 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => System.Text.RegularExpressions.Regex.IsMatch(time.text, @"^(04:00:00|03:59:\d\d)$"), 300), "time left: " + time.text);
 		}
 
+		/// <summary>The game's back button, then the lobby's daily quest window opened again.</summary>
+		static cs_ngui_dailyquest BackToTheLobbysQuests()
+		{
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+			ClickActivity(DefBillboard.ACTIVITY_DAILY_QURST);
+			cs_ngui_dailyquest window = cs_lobby_main.getInstance.getNguiDailyQuest;
+			Assert.True(Harness.Until(() => window.visible), "daily quest window again");
+			return window;
+		}
+
 		// Job: Daily quests
 		[Fact]
 		public void DailyQuests()
@@ -208,12 +220,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
 			for (int i = 0; i < 3; i++)
 				Slot.LosingSpin(3, Slot.SpinButton);
-			Harness.Click("button_back");
-			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
-			EngineHost.RunFrames(20);
-			ClickActivity(DefBillboard.ACTIVITY_DAILY_QURST);
-			window = cs_lobby_main.getInstance.getNguiDailyQuest;
-			Assert.True(Harness.Until(() => window.visible), "daily quest window again");
+			window = BackToTheLobbysQuests();
 			GameObject award = Ui(window, "obj_quest_list/obj_scroll_view/grid/Quest_0/button_Award");
 			Assert.True(award.activeSelf, "Award shows");
 			double before = cs_player_self_data.getInstance.full_show_info.money;
@@ -230,12 +237,7 @@ namespace Game.Tests
 			GameServer.Slots.Next = new GameServer.Slots.Outcome { Win = 100000 };
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money > before, 3000), "won");
-			Harness.Click("button_back");
-			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
-			EngineHost.RunFrames(20);
-			ClickActivity(DefBillboard.ACTIVITY_DAILY_QURST);
-			window = cs_lobby_main.getInstance.getNguiDailyQuest;
-			Assert.True(Harness.Until(() => window.visible), "daily quest window a third time");
+			window = BackToTheLobbysQuests();
 			Transform big = Ui(window, "obj_quest_list/obj_scroll_view/grid").GetComponentsInChildren<UILabel>(true).Single(l => l.name == "label_name" && l.text == "Big Winner").transform.parent.parent;
 			award = big.Find("button_Award").gameObject;
 			Assert.True(award.activeSelf, "Big Winner's Award shows");
