@@ -438,7 +438,9 @@ namespace Game.Tests
 		[Fact]
 		public void ApproveApplicant()
 		{
-			Start(d => MyClub(d, "ReviewClub").Applicants.Add(SocialWorld.Pal2.AccId));
+			// pres005 (settings.json: level 15) applies
+			uint pres = Harness.Server.AccountId("pres005");
+			Start(d => MyClub(d, "ReviewClub").Applicants.Add(d.AddPlayer("pres005").AccId));
 			OpenClub();
 			Click("panel_club_info_main/tabs/tab_invitation_off");
 			Assert.True(Harness.Until(() => Harness.Sent(ClubReplies.CMD_GET_APPLY_PLAYER_DATA).Length > 0), "applicants asked");
@@ -447,13 +449,14 @@ namespace Game.Tests
 			Click("panel_club_info_main/obj_invitation/obj_review_requests/button_review");
 			Transform list = Obj("panel_club_requests/obj_content/obj_scroll_view").transform;
 			Transform row = null;
-			Assert.True(Harness.Until(() => (row = list.Cast<Transform>().FirstOrDefault(r => r.gameObject.activeSelf && r.Find("obj_info/label_name").GetComponent<UILabel>().text == "pal002")) != null), "applicant listed");
+			Assert.True(Harness.Until(() => (row = list.Cast<Transform>().FirstOrDefault(r => r.gameObject.activeSelf && r.Find("obj_info/label_name").GetComponent<UILabel>().text == "pres005")) != null), "applicant listed");
+			Assert.Equal("15", row.Find("obj_info/obj_stat/label_level").GetComponent<UILabel>().text);
 			int mark = Harness.Mark();
 			ClickRow(row.Find("button_accept"));
-			Assert.True(Harness.Until(() => World.FindClub(cs_main.getInstance.getCC.myClub.club_id).Members.ContainsKey(SocialWorld.Pal2.AccId)), "applicant joined");
+			Assert.True(Harness.Until(() => World.FindClub(cs_main.getInstance.getCC.myClub.club_id).Members.ContainsKey(pres)), "applicant joined");
 
 			GameServer.Request review = Assert.Single(Harness.Sent(ClubReplies.CMD_MODIFY_APPLY_PLAYER, mark));
-			Assert.Equal(SocialWorld.Pal2.AccId, review.ReadUInt());
+			Assert.Equal(pres, review.ReadUInt());
 			Assert.Equal(1, review.ReadByte());
 		}
 	}

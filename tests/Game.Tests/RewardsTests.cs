@@ -129,10 +129,11 @@ namespace Game.Tests
 				Assert.True(cs_main.getInstance.getCsMM.isWorkMsg());
 				Assert.Equal((int)MessageListType.SYSTEM_FBLIKE, cs_main.getInstance.getCsMM.GetMsgType());
 
-				// the collect pays the day's reward with the fan bonus, and VIP 1's tenth of them
+				// the collect pays the total the page shows: the like pressed on it adds nothing this time
 				double before = cs_player_self_data.getInstance.full_show_info.money;
+				long total = long.Parse(Text(window, "level_2/Label_total_num").Trim('$', ' ').Replace(",", ""));
 				Harness.Click(Ui(window, "level_2/button_x"));
-				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + (GameServer.Rewards.DAY_BONUS_BASE + GameServer.Rewards.FAN_BONUS) * 1.1), "like paid");
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == before + total), "page's total paid");
 
 				// the next login's day reward shows the fan bonus, and no like button
 				InLobby();

@@ -326,7 +326,7 @@ namespace GameServer
 				if (p == null)
 					continue;
 				s.Send(new Reply(PRT_GET_APPLY_PLAYER_DATA).UInt(p.AccId).ShortString(p.Account).Short(p.WebType)
-					.ShortString(p.Account).Byte(0).Double(0).UInt(0).Double(p.Money));
+					.ShortString(p.Account).Byte(0).Double(PlayerReplies.Exp(s.Server, p.AccId, p.Account)).UInt(0).Double(p.Money));
 			}
 		}
 

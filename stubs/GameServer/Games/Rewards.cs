@@ -147,6 +147,7 @@ namespace GameServer
 		{
 			public bool DayRewardCounted;
 			public bool DayRewardPaid;
+			public bool DayRewardLiked;
 			public int Trades;
 			public double WinBack;
 			public bool WinBackOffered;
@@ -396,12 +397,12 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			if (st.DayRewardCounted)
 			{
-				// the collect: the day's total paid, once, with the fan bonus once the page is liked, and the
+				// the collect: the day's total paid, once, with the fan bonus where the result said liked, and the
 				// VIP part the totals page adds (vipfactor.xml daily_reward_scale percent of the VIP level)
 				if (!st.DayRewardPaid)
 					foreach (System.Xml.XmlElement vip in PlayerReplies.Rows(s.Server, "common/setting/vipfactor.xml", "vip"))
 						if (vip.GetAttribute("id") == PlayerReplies.VipLevel(s).ToString())
-							Coins.Pay(s, (DAY_BONUS_BASE + (Account.Liked(s.Server, s.Account) ? FAN_BONUS : 0))
+							Coins.Pay(s, (DAY_BONUS_BASE + (st.DayRewardLiked ? FAN_BONUS : 0))
 								* (100 + double.Parse(vip.GetAttribute("daily_reward_scale"))) / 100);
 				st.DayRewardPaid = true;
 				s.Send(new Reply(PRT_GET_DAY_REWARD));
@@ -413,7 +414,7 @@ namespace GameServer
 			// u8 fan bonus; u32 total with the fan bonus; i32 extras count, the extras.
 			const int days = 1;
 			uint total = DAY_BONUS_BASE * days;
-			bool liked = Account.Liked(s.Server, s.Account);
+			bool liked = st.DayRewardLiked = Account.Liked(s.Server, s.Account);
 			Reply m = new Reply(PRT_DAY_REWARD_RESULT).Byte(days).Byte(0).Byte(0).Byte(0).UInt(0)
 				.Byte(days).Byte(1).Byte(1).Byte(1)
 				.UInt(DAY_BONUS_BASE).UInt(0).UInt(0).UInt(0).UInt(0)
