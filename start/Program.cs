@@ -168,6 +168,13 @@ namespace Start
 			"_prefab/ngui/share/panel_top_bar:label_jp_num UILabel text=0 cs_scroll_value _targetLable=label_jp_num",
 			"_prefab/ngui/share/panel_top_bar:jp_lottery active=False",
 			"_prefab/ngui/share/panel_top_bar:jp_text_lottery active=False",
+			// the settings menu's buttons are off until the menu lists them (cs_ngui_top_bar.sortSubSet)
+			"_prefab/ngui/share/panel_top_bar:sub_menu_set/button_sound active=False", "_prefab/ngui/share/panel_top_bar:sub_menu_set/button_rateApp active=False",
+			"_prefab/ngui/share/panel_top_bar:sub_menu_set/button_user_id active=False", "_prefab/ngui/share/panel_top_bar:sub_menu_set/button_item active=False",
+			"_prefab/ngui/share/panel_top_bar:sub_menu_set/button_chat active=False", "_prefab/ngui/share/panel_top_bar:sub_menu_set/button_LogOut active=False",
+			"_prefab/ngui/share/panel_top_bar:sub_menu_set/button_BindFB active=False", "_prefab/ngui/share/panel_top_bar:sub_menu_set/button_full active=False",
+			"_prefab/ngui/share/panel_top_bar:sub_menu_set/button_contect active=False", "_prefab/ngui/share/panel_top_bar:sub_menu_set/button_goFlash active=False",
+			"_prefab/ngui/share/panel_top_bar:sub_menu_set/button_fanPage active=False", "_prefab/ngui/share/panel_top_bar:sub_menu_set/button_share active=False",
 			// the win popups' coin counters, in the message prefabs and in each machine's bundle
 			"_prefab/ngui/message/panel_message_big_win" + COIN, "_prefab/ngui/message/panel_message_mega_win" + COIN, "_prefab/ngui/message/panel_message_jackpot" + COIN,
 			"plate1" + BIG_WIN, "plate2" + BIG_WIN, "plate7" + BIG_WIN, "plate21" + BIG_WIN, "plate33" + BIG_WIN, "plate58" + BIG_WIN, "plate64" + BIG_WIN,

@@ -267,11 +267,20 @@ namespace Game.Tests
 			GameServer.Server server = Harness.Server;
 			Facebook.Unity.FB.StandInUserId = cs_setting_file.getString("facebook_user_id");
 			Facebook.Unity.FB.StandInToken = cs_setting_file.getString("facebook_token");
+			// a guest's settings menu offers no bind
 			Harness.StartToLobby();
-			Assert.Equal("guest001", cs_player_self_data.getInstance.UID);
+			Harness.Click(Child(cs_lobby_main.getInstance.getNguiTopBar, "button_set"));
+			Assert.False(Child(cs_lobby_main.getInstance.getNguiTopBar, "sub_menu_set/button_BindFB").activeInHierarchy);
+			// an external account's does
+			Harness.StartToLogin();
+			Harness.Click("button_ex_login");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+			Harness.Click(Child(cs_lobby_main.getInstance.getNguiTopBar, "button_set"));
+			GameObject bind = Child(cs_lobby_main.getInstance.getNguiTopBar, "sub_menu_set/Scroll_menu/content/button_BindFB");
+			Assert.True(bind.activeInHierarchy);
 			int mark = Harness.Mark();
 
-			Harness.Click(Child(cs_lobby_main.getInstance.getNguiTopBar, "sub_menu_set/button_BindFB"));
+			Harness.Click(bind);
 
 			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.UID == "100000000000001"), "bound, UID " + cs_player_self_data.getInstance.UID);
 			Assert.Single(Harness.Sent(CMD_GET_BIND_TOKEN, mark));
