@@ -244,7 +244,8 @@ namespace Game.Tests
 	{
 		public CardGameBlackjackFixture()
 		{
-			CardGames.Join(cs_blackjack_control.GAME_ID, "_InGameBlackjack");
+			Harness.StartToLobbyAs("club001");     // level 15: every room open, for a second table
+			Harness.JoinGame(cs_blackjack_control.GAME_ID, 1, "_InGameBlackjack");
 			Assert.True(Harness.Until(() => cs_blackjack_main.getInstance != null && cs_blackjack_main.getInstance.getIsSelfSeat(0)), "seated");
 		}
 	}
@@ -265,6 +266,20 @@ namespace Game.Tests
 		// Job: Blackjack: sit, bet, deal
 		[Fact]
 		public void BlackjackSitBetDeal()
+		{
+			BetAndDeal();
+
+			// leaving for the room list, a second table (room 2) seats and deals as the first does
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null && cs_lobby_main.getInstance.getNguiSelectTable2.panelGameObj.activeSelf, 6000), "room list, now " + Harness.Scene);
+			EngineHost.RunFrames(1);
+			Harness.Click("Button_LobbyRoom2");
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameBlackjack" && Main != null && Main.getIsSelfSeat(0), 6000), "seated at the second table, now " + Harness.Scene);
+			Assert.Equal(100000, Main.gameInfo.maxBet);
+			BetAndDeal();
+		}
+
+		static void BetAndDeal()
 		{
 			ToBets();
 			double before = CardGames.Money;

@@ -120,6 +120,9 @@ namespace GameServer
 			GameHandlers.On(server, GAME, CMD_ACTION, OnAction);
 			GameHandlers.On(server, GAME, CMD_REBET, OnRebet);
 			GameHandlers.On(server, GAME, CMD_GM_CARD, (s, r) => { });
+			// leaving the table: the next table starts anew (its info and seat as the first's)
+			ActionHandler leave = server.ClientActions[Act.LeaveGame];
+			server.ClientActions[Act.LeaveGame] = (s, a, b) => { GameHandlers.Forget<State>(s); leave(s, a, b); };
 		}
 
 		private static Reply Update(int type, int a, int b)
@@ -142,7 +145,7 @@ namespace GameServer
 			switch (type)
 			{
 				case ACT_TRY_SITDOWN:
-					// a = the seat: the table's info the first time, then the player in the seat.
+					// a = the seat: the table's info the first time at the table, then the player in the seat.
 					if (!st.Joined)
 						SendBankerInfo(s);
 					if (a >= 0 && a < SEATS)

@@ -109,5 +109,12 @@ namespace GameServer
 				return (T)state;
 			}
 		}
+
+		/// <summary>Drops the connection's state of one game: the next use makes it anew.</summary>
+		public static void Forget<T>(Session s)
+		{
+			Dictionary<Type, object> states = _states.GetValue(s, k => new Dictionary<Type, object>());
+			lock (states) states.Remove(typeof(T));
+		}
 	}
 }
