@@ -50,6 +50,14 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(Menu, "Page_BuyTickets/Button_submit"));
 		}
 
+		/// <summary>The numbers the draw show's balls show (two digits each), in their order.</summary>
+		static string Shown()
+		{
+			return string.Join(",", Enumerable.Range(1, 6).Select(i => OtherGames.Find(Menu, "Ani_drawingshow/show_ball0" + i).transform)
+				.Where(b => b.Find("Sprite (lot_show_ballbg)").gameObject.activeSelf)
+				.Select(b => b.Find("Sprite (lot_dlg_ballnum01)").GetComponent<UISprite>().spriteName.Substring(15) + b.Find("Sprite (lot_dlg_ballnum02)").GetComponent<UISprite>().spriteName.Substring(15)));
+		}
+
 		// Job: Lottery: pick numbers / auto-bet
 		[Fact]
 		public void PickNumbersAndAutoBet()
@@ -93,9 +101,7 @@ namespace Game.Tests
 
 			// the draw comes (settings.json's lottery_draw_sec), its numbers shown one by one, the ticket paid
 			double coins = Money;
-			GameObject last = OtherGames.Find(Menu, "Ani_drawingshow/show_ball06/Sprite (lot_dlg_ballnum02)");
-			Assert.True(Harness.Until(() => last.activeSelf, 100000), "the draw's sixth number");
-			Assert.Equal("lot_dlg_ballnum1", last.GetComponent<UISprite>().spriteName);
+			Assert.True(Harness.Until(() => Shown() == "06,02,03,04,05,01", 100000), "the draw's six numbers, shown " + Shown());
 			GameObject cheque = null;
 			Assert.True(Harness.Until(() => (cheque = GameObject.Find("MessageBox_Root/MessageBox_Camera/MessageBox_Anchor/panel_message_check(Clone)")) != null, 30000), "the prize's cheque");
 			// six matches: 10,000 ticket prices (and what other tickets of the draw won)
@@ -130,16 +136,25 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(Menu, "Page_PastResults/RightInnerPanel/Contents/Button_dayrecord0"));
 			Assert.True(long.Parse(OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PastResults/table_all/table_all_contents/table_01/Label_TotalPrize").GetComponent<UILabel>().text) >= 10000000);
 
-			// trend chart tab: the frequency chart of the draw on sale (the stand-in counts no draw: every number 0
-			// times, the hot numbers the smallest)
+			// two draws more (43 and 13 drawn twice), each showing its own numbers; once settled (the show
+			// closed) the trend chart tab counts the three draws, the hot numbers first
+			foreach (int[] numbers in new[] { new[] { 43, 13, 7, 21, 35, 49 }, new[] { 13, 43, 8, 9, 10, 11 } })
+			{
+				GameServer.Lottery.NextNumbers = numbers;
+				Assert.True(Harness.Until(() => Shown() == string.Join(",", numbers.Select(n => n.ToString("00"))), 100000), "the draw's numbers, shown " + Shown());
+			}
+			GameObject show = OtherGames.Find(Menu, "Ani_drawingshow");
+			Assert.True(Harness.Until(() => !show.activeSelf, 30000), "the draw settled");
 			long lottery = cs_main.getInstance.getCsLo._lTimeStamp;
 			Harness.Click(OtherGames.Find(Menu, "tab3"));
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark).Length == 1, 3000), "chart asked");
 			EngineHost.RunFrames(30);
 			Assert.Equal((uint)lottery, Harness.Sent(GameServer.Lottery.CMD_GET_LOTTERY_FREQUENCY_CHART, mark)[0].ReadUInt());
 			Assert.Equal(GameServer.Lottery.NUMBERS, cs_main.getInstance.getCsLo._nNumTimes.Length);
-			Assert.Equal("1,2,3,4,5", cs_main.getInstance.getCsLo.GetHotNumString());
-			Assert.Equal("1", OtherGames.Find(Menu, "page_FrequencyChart/InnerPanel/Contents/FrequencyChart_table/table_type1/num_ballnumber").GetComponent<UILabel>().text);
+			Assert.Equal("13,43,1,2,3", cs_main.getInstance.getCsLo.GetHotNumString());
+			string[] rows = Enumerable.Range(1, 3).Select(i => string.Join(" ", new[] { "num_ballnumber", "num_frequency", "num_chosenby" }.Select(l =>
+				OtherGames.Find(Menu, "page_FrequencyChart/InnerPanel/Contents/FrequencyChart_table/table_type" + i + "/" + l).GetComponent<UILabel>().text))).ToArray();
+			Assert.Equal(new[] { "13 2 66%", "43 2 66%", "1 1 33%" }, rows);
 		}
 	}
 

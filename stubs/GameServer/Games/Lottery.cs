@@ -10,11 +10,11 @@ namespace GameServer
 	/// or automatic tickets accepted, their price (lotteryinfo.xml's ticket_pay a six-number combination)
 	/// taken from the coins, and kept; the betting history of the tickets kept (the drawn numbers and the
 	/// prize once drawn), the past results of a month (the connection's draws, their winners and prizes)
-	/// and the frequency chart (no draw counted); with the lobby's first table list (the slots', game 3)
-	/// the lottery's info (open, the seconds to the next draw), which opens the lobby's lottery tile.
-	/// From the connection's first lottery request a draw every settings.json lottery_draw_sec: the info
-	/// drawing, the six numbers (seeded random, or NextNumbers) one by one, the final winning info, the
-	/// tickets paid (PAYS), the reward and the info of the next draw.
+	/// and the frequency chart (the settled draws, each number's count); with the lobby's first table list
+	/// (the slots', game 3) the lottery's info (open, the seconds to the next draw), which opens the lobby's
+	/// lottery tile. From the connection's first lottery request a draw every settings.json lottery_draw_sec:
+	/// the info coming one BALL_MS ahead, the info drawing, the six numbers (seeded random, or NextNumbers)
+	/// one by one, the final winning info, the tickets paid (PAYS), the reward and the info of the next draw.
 	/// </summary>
 	public static class Lottery
 	{
@@ -43,8 +43,8 @@ namespace GameServer
 		public const int TICKET_NUMBERS = 6;
 		/// <summary>The numbers a draw opens (the history's open numbers; 0 = not drawn yet).</summary>
 		public const int OPEN_NUMBERS = 6;
-		/// <summary>LOTTERY_INFO: the lottery open (DefServerOpen.SERVER_OPEN_OPEN), the seconds to the next draw; 3 drawing (the menu's draw show).</summary>
-		public const int OPEN = 1, DRAWING = 3;
+		/// <summary>LOTTERY_INFO: the lottery open (DefServerOpen.SERVER_OPEN_OPEN), the seconds to the next draw; 2 the draw coming (the menu clears the last draw's show), its seconds; 3 drawing (the menu's draw show).</summary>
+		public const int OPEN = 1, COMING = 2, DRAWING = 3;
 		/// <summary>The seconds between draws without a settings.json lottery_draw_sec.</summary>
 		public const int DRAW_SEC = 7 * 24 * 60 * 60;
 		/// <summary>A drawn number every BALL_MS; the draw is settled one BALL_MS after the last.</summary>
@@ -80,6 +80,7 @@ namespace GameServer
 			/// <summary>The next (or running) draw's time and its numbers drawn so far.</summary>
 			public uint Next;
 			public int Ball;
+			public bool Coming;
 		}
 
 		public static void Register(Server server)
@@ -142,17 +143,18 @@ namespace GameServer
 				{
 					int sec = Interval(s.Server);
 					st.Next = Now() + (uint)sec;
-					st.Clock = new Timer(_ => Tick(s, st), null, sec * 1000L, Timeout.Infinite);
+					st.Clock = new Timer(_ => Tick(s, st), null, sec * 1000L - BALL_MS, Timeout.Infinite);
 					Info(s, OPEN, sec);
 				}
 			return st;
 		}
 
 		/// <summary>
-		/// The draw clock: at the draw's time the info drawing and the first number, then one number each
-		/// BALL_MS (u8 numbers drawn, the newest first), then the draw settled: the tickets of the draw paid,
-		/// FINAL_WINNING_INFO (u8 best matches, u8 numbers, the numbers), when won the REWARD (the prize's cheque,
-		/// cs_ngui_message_check: u32 the draw's time, u64 the prizes, u8 best matches) and the next draw's info.
+		/// The draw clock: one BALL_MS before the draw's time the info coming, at it the info drawing and the
+		/// first number, then one number each BALL_MS (u8 numbers drawn, the newest first), then the draw settled:
+		/// the tickets of the draw paid, FINAL_WINNING_INFO (u8 best matches, u8 numbers, the numbers), when won the
+		/// REWARD (the prize's cheque, cs_ngui_message_check: u32 the draw's time, u64 the prizes, u8 best matches)
+		/// and the next draw's info.
 		/// </summary>
 		private static void Tick(Session s, State st)
 		{
@@ -163,8 +165,16 @@ namespace GameServer
 					st.Clock.Dispose();
 					return;
 				}
+				if (st.Ball == 0 && !st.Coming)
+				{
+					st.Coming = true;
+					Info(s, COMING, (int)(st.Next - Now()));
+					st.Clock.Change(System.Math.Max(0, (st.Next - (long)Now()) * 1000), Timeout.Infinite);
+					return;
+				}
 				if (st.Ball == 0)
 				{
+					st.Coming = false;
 					int[] fixedNumbers = NextNumbers;
 					NextNumbers = null;
 					st.Draws.Add(new Draw { Time = st.Next, Numbers = fixedNumbers ?? GameHandlers.Shuffled(s, NUMBERS).GetRange(0, OPEN_NUMBERS).ConvertAll(n => n + 1).ToArray() });
@@ -209,7 +219,7 @@ namespace GameServer
 				st.Ball = 0;
 				st.Next += (uint)Interval(s.Server);
 				Info(s, OPEN, (int)(st.Next - Now()));
-				st.Clock.Change(System.Math.Max(0, (st.Next - (long)Now()) * 1000), Timeout.Infinite);
+				st.Clock.Change(System.Math.Max(0, (st.Next - (long)Now()) * 1000 - BALL_MS), Timeout.Infinite);
 			}
 		}
 
@@ -317,14 +327,16 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		// u32 time stamp → u32 lottery id, i32 draws 0, u8 numbers, i32 count each
+		// u32 time stamp → u32 lottery id, i32 draws, u8 numbers, i32 count each (the settled draws)
 		private static void OnFrequencyChart(Session s, Request r)
 		{
-			Lot(s);
+			State st = Lot(s);
 			uint lottery = r.ReadUInt();
-			Reply m = new Reply(PRT_LOTTERY_FREQUENCY_CHART).UInt(lottery).Int(0).Byte(NUMBERS);
-			for (int i = 0; i < NUMBERS; i++)
-				m.Int(0);
+			List<Draw> draws;
+			lock (st) draws = st.Draws.Take(st.Draws.Count - (st.Ball > 0 ? 1 : 0)).ToList();
+			Reply m = new Reply(PRT_LOTTERY_FREQUENCY_CHART).UInt(lottery).Int(draws.Count).Byte(NUMBERS);
+			for (int i = 1; i <= NUMBERS; i++)
+				m.Int(draws.Count(d => d.Numbers.Contains(i)));
 			s.Send(m);
 		}
 	}
