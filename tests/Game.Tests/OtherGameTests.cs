@@ -213,7 +213,7 @@ namespace Game.Tests
 
 	public class BingoRoundTests : IClassFixture<BingoRoundFixture>
 	{
-		static Transform Card0 { get { return OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoinGame, "panel_bingo_match/card/content/Card0").transform; } }
+		internal static Transform Card0 { get { return OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoinGame, "panel_bingo_match/card/content/Card0").transform; } }
 
 		static Transform Deep(Transform t, string name)
 		{
@@ -226,13 +226,10 @@ namespace Game.Tests
 			return null;
 		}
 
-		// Job: Bingo: daub numbers & call bingo
-		[Fact]
-		public void DaubNumbersAndCallBingo()
+		/// <summary>The server calls the numbers: waits for a whole line of the card to be called and daubs the line's numbers; the line.</summary>
+		internal static int DaubCalledLine(cs_bingo_card_data card, out int[] cells)
 		{
 			cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
-			cs_bingo_card_data card = bingo.PlayCards[0];
-			// the server calls the numbers: wait for a whole line of the card to be called
 			int line = -1;
 			Assert.True(Harness.Until(() =>
 			{
@@ -242,12 +239,21 @@ namespace Game.Tests
 						line = l;
 				return line >= 0;
 			}, 12000), "a line of the card called");
-			int[] cells = cs_xml_data.getInstance.getBingoLines(line).Where(i => card.bingoCard[i].number != 0).ToArray();
-
-			// daub the line's numbers: each sent, none freezes the card
-			int mark = Harness.Mark();
+			cells = cs_xml_data.getInstance.getBingoLines(line).Where(i => card.bingoCard[i].number != 0).ToArray();
 			foreach (int i in cells)
 				Harness.Click(Card0.Find("Block" + i).gameObject);
+			return line;
+		}
+
+		// Job: Bingo: daub numbers & call bingo
+		[Fact]
+		public void DaubNumbersAndCallBingo()
+		{
+			cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
+			cs_bingo_card_data card = bingo.PlayCards[0];
+			// a whole line of the card called, its numbers daubed: each sent, none freezes the card
+			int mark = Harness.Mark();
+			int line = DaubCalledLine(card, out int[] cells);
 			Assert.True(Harness.Until(() => Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark).Length == cells.Length, 3000), "daubs sent");
 			GameServer.Request hit = Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark)[0];
 			Assert.Equal(1, hit.ReadByte());
@@ -333,16 +339,33 @@ namespace Game.Tests
 		[Fact]
 		public void LeaderboardButtonShowsTheTournamentRanking()
 		{
+			// a card bought in room 1 (bingo_info.xml: bet 1000, tournament 1) counts in tournament 1's round; a line
+			// daubed, bingo is called and the result's continue leads back to the menu
+			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
+			uint me = Harness.Server.AccountId("guest001");
+			double before = round.Entries.TryGetValue(me, out GameServer.Tournament.Entry was) ? was.Score : 0;
+			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
+			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 1, 3000), "card dealt");
+			BingoRoundTests.DaubCalledLine(cs_main.getInstance.getCsBingo.PlayCards[0], out _);
+			Harness.Click(BingoRoundTests.Card0.Find("button_bingo_click").gameObject);
+			GameObject next = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoResult, "content/goodResult/button_continue");
+			Assert.True(Harness.Until(() => next.activeInHierarchy, 3000), "bingo won");
+			Harness.Click(next);
+
 			int mark = Harness.Mark();
 			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_leaderborad"));
 			cs_ngui_bingo_tournament_ranking page = cs_bingo_main.getInstance.getNguiBingoTournamentRanking;
 			Assert.True(page.visible);
-			// the room's tournament (bingo_info.xml room 1: tournament 1) is asked, the ranking drawn at the page's refresh
-			Transform first = OtherGames.Find(page, "Scroll_btn/UIGrid").transform.GetChild(0);
-			Assert.True(Harness.Until(() => first.Find("Label_Name").GetComponent<UILabel>().text == "guest001", 3000), "ranking drawn");
+			// the room's tournament is asked, the ranking drawn at the page's refresh: the player's row with the score from
+			// play, the round's pool and its seconds left
+			Transform grid = OtherGames.Find(page, "Scroll_btn/UIGrid").transform;
+			Transform row = null;
+			Assert.True(Harness.Until(() => (row = grid.Cast<Transform>().FirstOrDefault(r => r.Find("Label_Name").GetComponent<UILabel>().text == "guest001")) != null, 4000), "ranking drawn");
 			Assert.Equal((4, 1), RewardsTests.Actions(41, mark)[0]);
-			Assert.Equal("1", first.Find("Label_Ranking").GetComponent<UILabel>().text);
-			Assert.Equal("0", first.Find("Label_Score").GetComponent<UILabel>().text);
+			Assert.Equal(GMethod.conversionCash(before + 1000, 1), row.Find("Label_Score").GetComponent<UILabel>().text);
+			Assert.Equal(string.Format(GMethod.getLocalizeString("404"), GMethod.conversionCash(round.Pool, 1)), OtherGames.Find(page, "label_tournament_prize").GetComponent<UILabel>().text);
+			double left = (round.End - DateTime.UtcNow).TotalSeconds;
+			Assert.InRange(TimeSpan.Parse(OtherGames.Find(page, "label_tournament_timer").GetComponent<UILabel>().text).TotalSeconds, left - 5, left + 5);
 		}
 	}
 

@@ -136,6 +136,7 @@ namespace GameServer
 				return;
 			}
 			st.Staked = stake;
+			Tournament.Count(s, (int)Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "tournament_id"), stake);
 			s.Send(new Reply(PRT_BINGO_BUY_CARD).Byte(0));
 			Coins.Send(s);
 

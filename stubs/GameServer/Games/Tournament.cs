@@ -11,8 +11,9 @@ namespace GameServer
 	/// <summary>
 	/// A spin at a tournament machine (data/patch slots.xml: tournament_machine 1, its
 	/// tournament_id) counts in that tournament's round: the stake is the player's score and goes
-	/// into the round's prize pool. After the spin the server tells the player the round
-	/// (TOURNAMENT_INFO), its ranking (TOURNAMENT_RANK) and the player's own place (TOURNAMENT_SELF).
+	/// into the round's prize pool (as a bingo room's cards bought do in the room's tournament).
+	/// After the spin the server tells the player the round (TOURNAMENT_INFO), its ranking
+	/// (TOURNAMENT_RANK) and the player's own place (TOURNAMENT_SELF).
 	/// </summary>
 	public static class Tournament
 	{
@@ -26,7 +27,7 @@ namespace GameServer
 		/// <summary>Ranking rows a TOURNAMENT_RANK carries (the panel's five, then the player's own).</summary>
 		public const int RANK_ROWS = 5;
 		public const int PERSON = 1;
-		public const int NAME_SIZE = 33;
+		public const int WEB_UID_BYTES = 33;
 
 		/// <summary>One player's part in a round.</summary>
 		public sealed class Entry
@@ -37,10 +38,11 @@ namespace GameServer
 			public int Spins;
 		}
 
-		/// <summary>A tournament's round: its pool and who has played.</summary>
+		/// <summary>A tournament's round: its pool, who has played and its end.</summary>
 		public sealed class Round
 		{
 			public double Pool;
+			public readonly System.DateTime End = System.DateTime.UtcNow.AddSeconds(Rewards.TOURNAMENT_SEC);
 			public readonly Dictionary<uint, Entry> Entries = new Dictionary<uint, Entry>();
 		}
 
@@ -86,13 +88,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// After a spin of the given stake: at a tournament machine, the stake counts; then
-		/// TOURNAMENT_INFO (u16 tournament, u64 pool, i32 seconds left, f64 event time, u8 1 = the
-		/// leader is a person: u32 id, 33-byte name, u8 icon type, u16 icon URL length), TOURNAMENT_RANK
-		/// (u16 tournament, u8 rows, each f64 score, i32 rank, i32 used and total spins, u8 1 person as
-		/// above; the player's own row last) and TOURNAMENT_SELF (f64 score, i32 used and total spins,
-		/// f64 ranked score (the panel's club score: a player's own outside a club), i32 rank, i32
-		/// spins left, u8 doubler, u8 lucky star).
+		/// After a spin of the given stake: at a tournament machine, the stake counts; then the round
+		/// (SendRound) and TOURNAMENT_SELF (f64 score, i32 used and total spins, f64 ranked score (the
+		/// panel's club score: a player's own outside a club), i32 rank, i32 spins left, u8 doubler,
+		/// u8 lucky star).
 		/// </summary>
 		public static void OnSpin(Session s, double stake)
 		{
@@ -100,22 +99,49 @@ namespace GameServer
 			if (t == 0)
 				return;
 			LuckyStar.Open(s);
+			Entry me = Count(s, t, stake);
+			int rank = SendRound(s, t);
+			s.Send(new Reply(PRT_TOURNAMENT_SELF).Double(me.Score).Int(me.Spins).Int(ROUND_SPINS).Double(me.Score)
+				.Int(rank).Int(ROUND_SPINS - me.Spins).Byte(0).Byte(0));
+		}
+
+		/// <summary>A play of the given stake in tournament t: the stake is the player's score and goes into the round's pool.</summary>
+		public static Entry Count(Session s, int t, double stake)
+		{
+			Round round = RoundOf(s.Server, t);
+			Entry me;
+			lock (round)
+			{
+				round.Entries[s.AccId] = me = EntryOf(round, s);
+				me.Score += stake;
+				me.Spins++;
+				round.Pool += stake;
+			}
+			return me;
+		}
+
+		/// <summary>
+		/// Tournament t's round to the player: TOURNAMENT_INFO (u16 tournament, u64 pool, i32 seconds
+		/// left, f64 event time, u8 1 = the leader is a person: u32 id, web UID[33] (none), u8 icon
+		/// type, u16 name length, name) and TOURNAMENT_RANK (u16 tournament, u8 rows, each f64 score,
+		/// i32 rank, i32 used and total spins, u8 1 person as above; the player's own row last, rank 0
+		/// when the player has not played). Returns the player's rank.
+		/// </summary>
+		public static int SendRound(Session s, int t)
+		{
 			Round round = RoundOf(s.Server, t);
 			Entry me;
 			Entry[] ranked;
 			lock (round)
 			{
-				if (!round.Entries.TryGetValue(s.AccId, out me))
-					round.Entries[s.AccId] = me = new Entry { AccId = s.AccId, Name = s.Account ?? string.Empty };
-				me.Score += stake;
-				me.Spins++;
-				round.Pool += stake;
+				me = EntryOf(round, s);
 				ranked = round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
 			}
 			int rank = System.Array.IndexOf(ranked, me) + 1;
 
+			int left = (int)System.Math.Max(0, (round.End - System.DateTime.UtcNow).TotalSeconds);
 			s.Send(Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(System.BitConverter.GetBytes((long)round.Pool))
-				.Int(Rewards.TOURNAMENT_SEC).Double(0).Byte(PERSON), ranked[0]));
+				.Int(left).Double(0).Byte(PERSON), ranked.FirstOrDefault() ?? me));
 
 			List<Entry> rows = ranked.Take(RANK_ROWS).Where(e => e != me).ToList();
 			rows.Add(me);
@@ -123,17 +149,20 @@ namespace GameServer
 			foreach (Entry e in rows)
 				Person(list.Double(e.Score).Int(System.Array.IndexOf(ranked, e) + 1).Int(e.Spins).Int(ROUND_SPINS).Byte(PERSON), e);
 			s.Send(list);
+			return rank;
+		}
 
-			s.Send(new Reply(PRT_TOURNAMENT_SELF).Double(me.Score).Int(me.Spins).Int(ROUND_SPINS).Double(me.Score)
-				.Int(rank).Int(ROUND_SPINS - me.Spins).Byte(0).Byte(0));
+		/// <summary>The player's entry in the round, a new one (not in it) when the player has not played.</summary>
+		private static Entry EntryOf(Round round, Session s)
+		{
+			Entry e;
+			return round.Entries.TryGetValue(s.AccId, out e) ? e : new Entry { AccId = s.AccId, Name = s.Account ?? string.Empty };
 		}
 
 		private static Reply Person(Reply m, Entry e)
 		{
 			byte[] name = Encoding.UTF8.GetBytes(e.Name);
-			byte[] fixedName = new byte[NAME_SIZE];
-			System.Array.Copy(name, fixedName, System.Math.Min(name.Length, NAME_SIZE - 1));
-			return m.UInt(e.AccId).Bytes(fixedName).Byte(0).Short(0);
+			return m.UInt(e.AccId).Bytes(new byte[WEB_UID_BYTES]).Byte(0).Short(name.Length).Bytes(name);
 		}
 	}
 }
