@@ -296,7 +296,7 @@ namespace Game.Tests
 
 	public class BingoFreezeTests : IClassFixture<BingoRoundFixture>
 	{
-		// Job: Bingo: daub numbers & call bingo (a wrong daub freezes the card for ten seconds)
+		// Job: Bingo: daub numbers & call bingo (a wrong daub freezes the card for ten seconds; a round nobody wins ends)
 		[Fact]
 		public void WrongDaubFreezesTheCardUntilItThaws()
 		{
@@ -314,6 +314,8 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => !mask.activeSelf, 1000), "thawed");
 			Assert.InRange(Time.time - daubed, 9.5f, 10.5f);
 			Assert.False(bad.activeSelf);
+			// nobody calls bingo: the round ends with the 75th number called, on the result page
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(5); return bingo.CurPage == 2; }, 12000), "result page after the last number");
 		}
 	}
 

@@ -175,10 +175,10 @@ namespace GameServer
 				st.Caller = new Timer(_ => CallNumber(session, st), null, CALL_MS, CALL_MS);
 		}
 
-		// u8 result 0, u8 number
+		// u8 numbers called so far (the menu's result page at the 75th), u8 number
 		private static void CallNumber(Session s, State st)
 		{
-			int ball;
+			int ball, count;
 			lock (st)
 			{
 				if (st.Balls.Count == 0)
@@ -189,8 +189,9 @@ namespace GameServer
 				ball = st.Balls[0] + 1;
 				st.Balls.RemoveAt(0);
 				st.Called.Add(ball);
+				count = st.Called.Count;
 			}
-			s.Send(new Reply(PRT_BINGO_NUMBER).Byte(0).Byte(ball));
+			s.Send(new Reply(PRT_BINGO_NUMBER).Byte(count).Byte(ball));
 		}
 
 		private static void StopCalls(State st)
