@@ -11,6 +11,17 @@ namespace Game.Tests
 		[Fact]
 		public void JoinTournament()
 		{
+			// a spin at slot 1 (tournament 1's machine) counts in tournament 1's round
+			Harness.StartToLobby();
+			Harness.JoinGame(3, 1, "_InGame");
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy), "spin button");
+			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
+			uint me = Harness.Server.AccountId("guest001");
+			double before = round.Entries.TryGetValue(me, out GameServer.Tournament.Entry entry) ? entry.Score : 0;
+			GameServer.Slots.Next = new GameServer.Slots.Outcome();   // no win
+			Harness.Click(Slot.SpinButton);
+			Assert.True(Harness.Until(() => round.Entries.TryGetValue(me, out entry) && entry.Score > before), "spin counted");
+
 			RewardsTests.InLobby();
 			int mark = Harness.Mark();
 			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_tournament"));
@@ -23,7 +34,12 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => RewardsTests.Ui(lobby, "panel_tournamentdetail").activeSelf
 				&& RewardsTests.Text(lobby, "panel_tournamentdetail/group_player/label_tournament_player_name") == "guest001"), "area detail");
 			Assert.Contains((1, 1), RewardsTests.Actions(41, mark));
-			Assert.Equal("NO. 1", RewardsTests.Text(lobby, "panel_tournamentdetail/group_player/label_tournament_player_ranking"));
+			// the area shows the round: its pool, its leader, the player's score and place
+			var ranked = round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToList();
+			Assert.Equal(GMethod.conversionCashPoint(round.Pool, 3, ","), RewardsTests.Text(lobby, "panel_tournamentdetail/bg_theme_title/Label_coin"));
+			Assert.Equal(ranked[0].Name, RewardsTests.Text(lobby, "panel_tournamentdetail/group_leader/label_tournament_leader"));
+			Assert.Equal(GMethod.conversionCash(entry.Score, 0), RewardsTests.Text(lobby, "panel_tournamentdetail/group_player/label_tournament_player_rankpoint"));
+			Assert.Equal("NO. " + (ranked.IndexOf(entry) + 1), RewardsTests.Text(lobby, "panel_tournamentdetail/group_player/label_tournament_player_ranking"));
 		}
 
 		// Job: Play tournament round / lucky star

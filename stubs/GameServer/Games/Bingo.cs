@@ -7,7 +7,8 @@ namespace GameServer
 	/// <summary>
 	/// Bingo (cs_net_sender_bingo, raw commands 58-66 → cs_main bingo handlers): the lobby's
 	/// rooms, a room's info, cards bought (the room's bet a card, from bingo_info.xml) and cancelled
-	/// (paid back), the numbers called from a seeded shuffled 1..75 every few seconds, a daubed
+	/// (paid back and taken out of the room's tournament round), the numbers called from a seeded
+	/// shuffled 1..75 every few seconds, a daubed
 	/// number answered, a bingo ranked first and paid the room's prize (slot_money), the item lists,
 	/// buy (the package's price, bingo_item_pack.xml) and use, and the exit.
 	/// </summary>
@@ -86,6 +87,7 @@ namespace GameServer
 				StopCalls(st);
 				s.Send(new Reply(PRT_BINGO_CANCEL_CARD).Byte(0));
 				Coins.Pay(s, st.Staked);
+				Tournament.Count(s, (int)Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "tournament_id"), -st.Staked, 0);
 				st.Staked = 0;
 			};
 			server.Commands[CMD_BINGO_HIT_NUMBER] = OnHitNumber;

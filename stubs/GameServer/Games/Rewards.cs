@@ -1,4 +1,5 @@
 // Stand-in for the game server: rewards, purchases and tournament replies.
+using System.Linq;
 using System.Text;
 
 namespace GameServer
@@ -126,11 +127,10 @@ namespace GameServer
 		/// <summary>The fan page's bonus on the day reward, for an account that liked the page.</summary>
 		public const int FAN_BONUS = 1000;
 
-		// The tournament lobby's three tournaments (tournamentdata.xml ids), their time left.
+		// The tournament lobby's three tournaments (tournamentdata.xml ids), a round's length.
 		public const int TOURNAMENTS = 3;
 		public const int TOURNAMENT_SEC = 1800;
 		public const int TOURNAMENT_PERSON = 1;
-		public const int NAME_SIZE = 33;
 
 		// The coin bank (coinbank.xml theme 1): empty, filled by play up to its limit; breaking it
 		// is bought (pay item 1).
@@ -454,32 +454,42 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// a 0: the three tournaments (TOURNAMENT_INFO each: u16 tournament, u64 prize pool, i32
-		/// seconds left, f64 leader's score, u8 1 = a person leads: u32 id, 33-byte name, u8 icon
-		/// type, u16 icon URL length); a 1, b area (1..3): the player's place there (TOURNAMENT_INFO_SELF:
-		/// u16 area, i32 rank, u8 1 person, f64 score, f64 rank, u16 name length, name); a 2: the
-		/// overall ranking (TOURNAMENT_OVERALL_RANK: u8 count, each f64 score, i32 rank, used and
-		/// total spins, u8 1 person, as above). Nobody has played, so the asker leads with 0.
+		/// The rounds Tournament keeps. a 0: the three tournaments (Tournament.Info each: pool, seconds
+		/// left, the top entry (else the asker) leading); a 1, b area (1..3): the player's place there
+		/// (TOURNAMENT_INFO_SELF: u16 area, i32 rank (0: not played), u8 1 person, f64 score, f64 rank,
+		/// u16 name length, name); a 2: the overall ranking, each player's scores of all rounds summed
+		/// (TOURNAMENT_OVERALL_RANK: u8 count, each f64 score, i32 rank, used and total spins, u8 1
+		/// person as Tournament.Person writes it).
 		/// </summary>
 		private static void OnTournament(Session s, int a, int b)
 		{
 			byte[] name = Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
+			Tournament.Entry me;
 			switch (a)
 			{
 				case 0:
 					for (int t = 1; t <= TOURNAMENTS; t++)
-						s.Send(Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(new byte[8]).Int(TOURNAMENT_SEC).Double(0)
-							.Byte(TOURNAMENT_PERSON), s, name));
+					{
+						Tournament.Round round = Tournament.RoundOf(s.Server, t);
+						s.Send(Tournament.Info(t, round, Tournament.Ranked(round, s, out me).FirstOrDefault() ?? me));
+					}
 					break;
 				case 1:
 					if (b < 1 || b > TOURNAMENTS)
 						break;
-					s.Send(new Reply(PRT_TOURNAMENT_INFO_SELF).Short(b).Int(1).Byte(TOURNAMENT_PERSON).Double(0).Double(1)
+					int rank = System.Array.IndexOf(Tournament.Ranked(Tournament.RoundOf(s.Server, b), s, out me), me) + 1;
+					s.Send(new Reply(PRT_TOURNAMENT_INFO_SELF).Short(b).Int(rank).Byte(TOURNAMENT_PERSON).Double(me.Score).Double(rank)
 						.Short(name.Length).Bytes(name));
 					break;
 				case 2:
-					s.Send(Person(new Reply(PRT_TOURNAMENT_OVERALL_RANK).Byte(1).Double(0).Int(1).Int(0).Int(0)
-						.Byte(TOURNAMENT_PERSON), s, name));
+					Tournament.Entry[] all = Enumerable.Range(1, TOURNAMENTS).SelectMany(t => Tournament.Ranked(Tournament.RoundOf(s.Server, t), s, out _))
+						.GroupBy(e => e.AccId).Select(g => new Tournament.Entry { AccId = g.Key, Name = g.First().Name, Score = g.Sum(e => e.Score), Spins = g.Sum(e => e.Spins) })
+						.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
+					Reply list = new Reply(PRT_TOURNAMENT_OVERALL_RANK).Byte(all.Length);
+					for (int i = 0; i < all.Length; i++)
+						Tournament.Person(list.Double(all[i].Score).Int(i + 1).Int(all[i].Spins).Int(Tournament.ROUND_SPINS * TOURNAMENTS)
+							.Byte(TOURNAMENT_PERSON), all[i]);
+					s.Send(list);
 					break;
 			}
 		}
@@ -503,13 +513,6 @@ namespace GameServer
 				board.Byte(0);
 			s.Send(board);
 			s.Send(new Reply(PRT_DAILY_BOARD_PRIZE_INFO).Byte(1).Short(BOARD_PRIZE_FIRST).Short(BOARD_PRIZE_LAST).Double(BOARD_PRIZE));
-		}
-
-		private static Reply Person(Reply m, Session s, byte[] name)
-		{
-			byte[] fixedName = new byte[NAME_SIZE];
-			System.Array.Copy(name, fixedName, System.Math.Min(name.Length, NAME_SIZE - 1));
-			return m.UInt(s.AccId).Bytes(fixedName).Byte(0).Short(0);
 		}
 	}
 }

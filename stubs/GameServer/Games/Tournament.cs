@@ -54,14 +54,14 @@ namespace GameServer
 
 		private static readonly ConditionalWeakTable<Server, Data> _all = new ConditionalWeakTable<Server, Data>();
 
-		/// <summary>The round of a tournament on this server (made when first asked).</summary>
+		/// <summary>The round of a tournament on this server (made when first asked, and anew once it has ended).</summary>
 		public static Round RoundOf(Server server, int tournament)
 		{
 			Data d = _all.GetValue(server, _ => new Data());
 			lock (d)
 			{
 				Round r;
-				if (!d.Rounds.TryGetValue(tournament, out r))
+				if (!d.Rounds.TryGetValue(tournament, out r) || r.End <= System.DateTime.UtcNow)
 					d.Rounds[tournament] = r = new Round();
 				return r;
 			}
@@ -105,8 +105,11 @@ namespace GameServer
 				.Int(rank).Int(ROUND_SPINS - me.Spins).Byte(0).Byte(0));
 		}
 
-		/// <summary>A play of the given stake in tournament t: the stake is the player's score and goes into the round's pool.</summary>
-		public static Entry Count(Session s, int t, double stake)
+		/// <summary>
+		/// Plays (one by default) of the given stake in tournament t: the stake is the player's score and goes
+		/// into the round's pool (a stake taken back: negative, no play).
+		/// </summary>
+		public static Entry Count(Session s, int t, double stake, int plays = 1)
 		{
 			Round round = RoundOf(s.Server, t);
 			Entry me;
@@ -114,7 +117,7 @@ namespace GameServer
 			{
 				round.Entries[s.AccId] = me = EntryOf(round, s);
 				me.Score += stake;
-				me.Spins++;
+				me.Spins += plays;
 				round.Pool += stake;
 			}
 			return me;
@@ -122,7 +125,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Tournament t's round to the player: TOURNAMENT_INFO (u16 tournament, u64 pool, i32 seconds
-		/// left, f64 event time, u8 1 = the leader is a person: u32 id, web UID[33] (none), u8 icon
+		/// left, f64 leader's score, u8 1 = the leader is a person: u32 id, web UID[33] (none), u8 icon
 		/// type, u16 name length, name) and TOURNAMENT_RANK (u16 tournament, u8 rows, each f64 score,
 		/// i32 rank, i32 used and total spins, u8 1 person as above; the player's own row last, rank 0
 		/// when the player has not played). Returns the player's rank.
@@ -131,17 +134,9 @@ namespace GameServer
 		{
 			Round round = RoundOf(s.Server, t);
 			Entry me;
-			Entry[] ranked;
-			lock (round)
-			{
-				me = EntryOf(round, s);
-				ranked = round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
-			}
+			Entry[] ranked = Ranked(round, s, out me);
 			int rank = System.Array.IndexOf(ranked, me) + 1;
-
-			int left = (int)System.Math.Max(0, (round.End - System.DateTime.UtcNow).TotalSeconds);
-			s.Send(Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(System.BitConverter.GetBytes((long)round.Pool))
-				.Int(left).Double(0).Byte(PERSON), ranked.FirstOrDefault() ?? me));
+			s.Send(Info(t, round, ranked.FirstOrDefault() ?? me));
 
 			List<Entry> rows = ranked.Take(RANK_ROWS).Where(e => e != me).ToList();
 			rows.Add(me);
@@ -152,6 +147,24 @@ namespace GameServer
 			return rank;
 		}
 
+		/// <summary>The round's entries, highest score first, and the player's entry (a new one, not in them, when the player has not played).</summary>
+		public static Entry[] Ranked(Round round, Session s, out Entry me)
+		{
+			lock (round)
+			{
+				me = EntryOf(round, s);
+				return round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
+			}
+		}
+
+		/// <summary>TOURNAMENT_INFO (see SendRound) of tournament t's round led by the given entry.</summary>
+		public static Reply Info(int t, Round round, Entry lead)
+		{
+			int left = (int)System.Math.Max(0, (round.End - System.DateTime.UtcNow).TotalSeconds);
+			return Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(System.BitConverter.GetBytes((long)round.Pool))
+				.Int(left).Double(lead.Score).Byte(PERSON), lead);
+		}
+
 		/// <summary>The player's entry in the round, a new one (not in it) when the player has not played.</summary>
 		private static Entry EntryOf(Round round, Session s)
 		{
@@ -159,7 +172,7 @@ namespace GameServer
 			return round.Entries.TryGetValue(s.AccId, out e) ? e : new Entry { AccId = s.AccId, Name = s.Account ?? string.Empty };
 		}
 
-		private static Reply Person(Reply m, Entry e)
+		public static Reply Person(Reply m, Entry e)
 		{
 			byte[] name = Encoding.UTF8.GetBytes(e.Name);
 			return m.UInt(e.AccId).Bytes(new byte[WEB_UID_BYTES]).Byte(0).Short(name.Length).Bytes(name);
