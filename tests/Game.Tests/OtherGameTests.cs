@@ -377,7 +377,7 @@ namespace Game.Tests
 			// play, the round's pool and its seconds left
 			Transform grid = OtherGames.Find(page, "Scroll_btn/UIGrid").transform;
 			Transform row = null;
-			Assert.True(Harness.Until(() => (row = grid.Cast<Transform>().FirstOrDefault(r => r.Find("Label_Name").GetComponent<UILabel>().text == "guest001")) != null, 4000), "ranking drawn");
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(5); return (row = grid.Cast<Transform>().FirstOrDefault(r => r.Find("Label_Name").GetComponent<UILabel>().text == "guest001")) != null; }, 4000), "ranking drawn");
 			Assert.Equal((4, 1), RewardsTests.Actions(41, mark)[0]);
 			Assert.Equal(GMethod.conversionCash(before + 1000, 1), row.Find("Label_Score").GetComponent<UILabel>().text);
 			Assert.Equal(string.Format(GMethod.getLocalizeString("404"), GMethod.conversionCash(round.Pool, 1)), OtherGames.Find(page, "label_tournament_prize").GetComponent<UILabel>().text);
