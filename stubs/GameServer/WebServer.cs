@@ -10,8 +10,8 @@ using System.Threading;
 namespace GameServer
 {
 	/// <summary>
-	/// GET /login?route=console|external&amp;account=A, ?route=facebook&amp;uid=U&amp;token=T: the login answer
-	/// {"result","ip","port","uid","auth","patch_url","app_url"}; ?route=bind&amp;uid=U&amp;token=T&amp;account=A&amp;bind_token=B (B the game server's bind token of A): {"result","uid"}; ?route=report|gather:
+	/// GET /login?route=console|external&amp;account=A, ?route=facebook&amp;uid=U&amp;token=T (the account bound to U, else U): the login answer
+	/// {"result","ip","port","uid","auth","patch_url","app_url"}; ?route=bind&amp;uid=U&amp;token=T&amp;account=A&amp;bind_token=B (B the game server's bind token of A; binds A to U): {"result","uid"}; ?route=report|gather:
 	/// a small page. GET /patch/PATH: the file DataDir/patch/PATH. GET /app: the app's page, the link shares carry.
 	/// </summary>
 	public sealed class WebServer
@@ -93,9 +93,13 @@ namespace GameServer
 			if (route == "console" || route == "external")
 				account = Get(q, "account");
 			else if (route == "facebook")
-				account = string.IsNullOrEmpty(Get(q, "token")) ? null : Get(q, "uid");
+				account = string.IsNullOrEmpty(Get(q, "token")) ? null : Account.BoundTo(_server, Get(q, "uid"));
 			else if (route == "bind")
+			{
 				account = string.IsNullOrEmpty(Get(q, "token")) || !Account.CheckBindToken(_server, Get(q, "account"), Get(q, "bind_token")) ? null : Get(q, "uid");
+				if (account != null)
+					Account.Bind(_server, Get(q, "account"), account);
+			}
 			else if (route == "report" || route == "gather")
 			{
 				Respond(stream, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><body>" + route + "</body></html>"));

@@ -279,14 +279,28 @@ namespace Game.Tests
 			GameObject bind = Child(cs_lobby_main.getInstance.getNguiTopBar, "sub_menu_set/Scroll_menu/content/button_BindFB");
 			Assert.True(bind.activeInHierarchy);
 			int mark = Harness.Mark();
+			try
+			{
+				Harness.Click(bind);
 
-			Harness.Click(bind);
+				Assert.True(Harness.Until(() => cs_player_self_data.getInstance.UID == "100000000000001"), "bound, UID " + cs_player_self_data.getInstance.UID);
+				Assert.Single(Harness.Sent(CMD_GET_BIND_TOKEN, mark));
+				Assert.NotEqual(0, cs_player_self_data.getInstance.BindToken);
+				Assert.Equal(WEB_TYPE_FACEBOOK, cs_player_self_data.getInstance.WebType);
+				Assert.Equal(WEB_TYPE_FACEBOOK, cs_main.getInstance.getReConnectData.lastLoginMode);
 
-			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.UID == "100000000000001"), "bound, UID " + cs_player_self_data.getInstance.UID);
-			Assert.Single(Harness.Sent(CMD_GET_BIND_TOKEN, mark));
-			Assert.NotEqual(0, cs_player_self_data.getInstance.BindToken);
-			Assert.Equal(WEB_TYPE_FACEBOOK, cs_player_self_data.getInstance.WebType);
-			Assert.Equal(WEB_TYPE_FACEBOOK, cs_main.getInstance.getReConnectData.lastLoginMode);
+				// logged out, a Facebook login enters the bound account
+				Harness.Click("button_LogOut");
+				Assert.True(Harness.Until(() => MessageText() == GMethod.getLocalizeString("2018"), 3000), "logout question, now " + MessageText());
+				EngineHost.RunFrames(10);
+				Harness.Click(Child(cs_main.getInstance.getCsMM.GetNguiMessageObj(), "button_ok"));
+				Assert.True(Harness.Until(() => Harness.Scene == "_Login" && GameObject.Find("button_facebook") != null, 3000), "login, now " + Harness.Scene);
+				Harness.Click("button_facebook");
+				Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+				Assert.Equal(server.AccountId("tester001"), cs_player_self_data.getInstance.full_show_info.accID);
+				Assert.Equal("tester001", cs_player_self_data.getInstance.full_show_info.nickname);
+			}
+			finally { GameServer.Account.Forget(server, "tester001"); }   // the Facebook id logs in as itself again
 		}
 
 		// Job: Server move / cross-server

@@ -11,7 +11,7 @@ namespace GameServer
 	/// logins until it renames; the names and
 	/// pictures players pick (string action 1/2, client action 43) are kept for the profile
 	/// (PlayerReplies); a bind token is handed out for the Facebook bind (and
-	/// checked by the login web service); the games of a player on another server (settings:
+	/// checked by the login web service), and a bound account kept as its Facebook id's login; the games of a player on another server (settings:
 	/// other_server) are there: a join into a game moves the player to the other game server port
 	/// with a fresh auth code.
 	/// </summary>
@@ -47,6 +47,8 @@ namespace GameServer
 			public bool Liked;
 			public int ProfileImage;
 			public long BindToken;
+			/// <summary>The Facebook id the account is bound to (its Facebook login).</summary>
+			public string FacebookId;
 		}
 
 		private static readonly ConditionalWeakTable<Server, Dictionary<string, Picked>> _picked =
@@ -145,6 +147,23 @@ namespace GameServer
 				long t = Of(server, account).BindToken;
 				return t != 0 && t.ToString() == token;
 			}
+		}
+
+		/// <summary>Binds the account to the Facebook id: a Facebook login with the id enters the account.</summary>
+		public static void Bind(Server server, string account, string facebookId)
+		{
+			lock (_picked) Of(server, account).FacebookId = facebookId;
+		}
+
+		/// <summary>The account bound to the Facebook id; the id's own account when none is.</summary>
+		public static string BoundTo(Server server, string facebookId)
+		{
+			Dictionary<string, Picked> all = _picked.GetValue(server, _ => new Dictionary<string, Picked>());
+			lock (_picked) lock (all)
+				foreach (KeyValuePair<string, Picked> p in all)
+					if (facebookId != null && p.Value.FacebookId == facebookId)
+						return p.Key;
+			return facebookId;
 		}
 
 		/// <summary>Forgets what an account picked (a test's own changes put back).</summary>
