@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -342,6 +343,8 @@ namespace Game.Tests
 			Pachislot.Next = new Pachislot.Outcome { Movie = true };
 			PachislotSpin(MACHINE);
 			Assert.EndsWith("/" + movies + "_movie_n", movie.Path);
+			// what plays is the movie the patch server holds, fetched on joining
+			Assert.Equal(File.ReadAllBytes(Path.Combine(Harness.Server.DataDir, "patch/casino/pachislotMovieData", slot + "", movies + "_movie_n.ogv")), File.ReadAllBytes(movie.Path));
 			Assert.True(Harness.Until(() => spinCollider.enabled, 3000), "back to play");
 			Assert.EndsWith("/" + movies + "_standby_p", movie.Path);
 			Assert.Equal(coins - 2 * bet + won, Coins.Of(Harness.Server, "club001"));
