@@ -3,5 +3,5 @@
 /// </summary>
 public enum PlayInfoMsgCode
 {
-	REFRESH_CURRENT_PLAY_GAME_INFO = 1104,
+	REFRESH_CURRENT_PLAY_GAME_INFO = PlayInfoSubject.NotifyKind_SetLotJackpot,
 }

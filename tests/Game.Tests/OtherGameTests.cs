@@ -62,6 +62,9 @@ namespace Game.Tests
 		[Fact]
 		public void PickNumbersAndAutoBet()
 		{
+			// the top bar's lottery jackpot: the first prize, 10,000 ticket prices
+			UILabel jp = cs_lottery_main.getInstance.getNguiTopBar.panelGameObj.transform.Find("label_jp_num").GetComponent<cs_scroll_value>()._targetLable;
+			Assert.True(Harness.Until(() => jp.text == "10,000,000", 3000), "lottery jackpot, now " + jp.text);
 			int mark = Harness.Mark();
 			double coins = Money;
 			GameObject confirm = OtherGames.Find(Menu, "panel_lottery_dlg/Dlg_PickConfirm");

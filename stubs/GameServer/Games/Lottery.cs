@@ -90,7 +90,7 @@ namespace GameServer
 			server.Commands[CMD_GET_LOTTERY_BETTING_HISTORY] = OnHistory;
 			server.Commands[CMD_GET_LOTTERY_PAST_RESULTS] = OnPastResults;
 			server.Commands[CMD_GET_LOTTERY_FREQUENCY_CHART] = OnFrequencyChart;
-			// u8 state, i32 seconds to the draw, u64 jackpot, u64 donated
+			// u8 state, i32 seconds to the draw, u64 first prize, u64 second prize
 			Handler tableList = server.Commands[Cmd.GotoLobby];
 			server.Commands[Cmd.GotoLobby] = (s, r) =>
 			{
@@ -104,10 +104,11 @@ namespace GameServer
 			};
 		}
 
-		// u8 state, i32 seconds to the draw, u64 jackpot, u64 donated
+		// u8 state, i32 seconds to the draw, u64 first prize (six matches), u64 second prize (five matches)
 		private static void Info(Session s, int state, int seconds)
 		{
-			s.Send(new Reply(PRT_LOTTERY_INFO).Byte(state).Int(System.Math.Max(0, seconds)).Bytes(new byte[8]).Bytes(new byte[8]));
+			long pay = TicketPay(s.Server);
+			s.Send(new Reply(PRT_LOTTERY_INFO).Byte(state).Int(System.Math.Max(0, seconds)).Bytes(System.BitConverter.GetBytes(PAYS[6] * pay)).Bytes(System.BitConverter.GetBytes(PAYS[5] * pay)));
 		}
 
 		private static int Interval(Server server)
