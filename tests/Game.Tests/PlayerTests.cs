@@ -94,6 +94,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => RewardsTests.Text(Info, "object_profile/label_name") == "newpal"
 				&& RewardsTests.Ui(Info, "object_profile").activeInHierarchy), "other profile shown");
 			Assert.Equal(new[] { ((int)SocialWorld.NewPal.AccId, 1) }, RewardsTests.Actions(PlayerReplies.ACT_VIEW_OTHER_INFO, mark));
+			Assert.Equal(GMethod.conversionCashPoint(GameServer.Coins.Of(Harness.Server, "newpal"), 3, ","), RewardsTests.Text(Info, "object_profile/label_coin"));
 			Assert.True(RewardsTests.Ui(Info, "object_profile/button_add_friend").activeSelf);
 		}
 
@@ -201,7 +202,7 @@ namespace Game.Tests
 		public void RankTabShowsTheWeeksRankingAroundThePlayer()
 		{
 			PlayerReplies.Of(Harness.Server).Clear();
-			SocialWorld.Lobby();    // the server knows guest001, pal001, pal002 and newpal
+			SocialWorld.Lobby(setup: d => d.AddPlayer("club001"));    // the server knows guest001, pal001, pal002, newpal and club001 (level 15)
 			OpenOwnProfile();
 			int mark = Harness.Mark();
 			Harness.Click(RewardsTests.Ui(Info, "button_rank"));
@@ -215,7 +216,17 @@ namespace Game.Tests
 			cs_rank_manager ranks = cs_main.getInstance.getCsRM;
 			cs_rank_payer_info me = ranks.getDataPersonal(cs_rank_def.kind_personal_this)._info.Single(r => r._nAccID == Me);
 			Assert.Equal(ranks.RankThisWeek, me._nRank);
-			Assert.Subset(new System.Collections.Generic.HashSet<string> { "guest001", "pal001", "pal002", "newpal" }, names().ToHashSet());
+			Assert.Subset(new System.Collections.Generic.HashSet<string> { "guest001", "pal001", "pal002", "newpal", "club001" }, names().ToHashSet());
+			Assert.All(ranks.getDataLadder(cs_rank_def.kind_personal_this)._info.Where(r => r._nAccID != 0),
+				r => Assert.Equal(Coins.Of(Harness.Server, r._sNickName.TrimEnd('\0')), r._fScore));
+
+			// the level tab: by exp, each row at its player's level
+			EngineHost.RunFrames(1);
+			Harness.Click(RewardsTests.Ui(Info, "object_rank/button_rank_level"));
+			cs_rank_payer_info top = ranks.getDataLadder(cs_rank_def.kind_ladder_level)._info[0];
+			Assert.True(Harness.Until(() => top._sNickName.TrimEnd('\0') == "club001" && names().Contains("club001")), "level tab shown");
+			Assert.Equal(15, top._nLevel);
+			Assert.Equal(PlayerReplies.Exp(Harness.Server, (uint)top._nAccID, "club001") / 100, top._fScore);
 
 			// another tab, and back before it has loaded: the screen and its loading close
 			EngineHost.RunFrames(1);

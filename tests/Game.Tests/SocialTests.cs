@@ -160,6 +160,7 @@ namespace Game.Tests
 			Assert.NotEmpty(Harness.Sent(FriendReplies.CMD_SOCIAL_READY));
 			Assert.Contains(SocialWorld.Pal.AccId, gs.getFriendRoster());
 			Assert.Equal("pal001", gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getName());
+			Assert.Equal(Coins.Of(Harness.Server, "pal001"), gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getMoney());
 		}
 
 		// Job: Search a player by ID

@@ -31,6 +31,7 @@ namespace GameServer
 		public const int RANK_SWITCH = 3;
 		public const int REQ_OPEN_HITPARADE = 1;
 		public const int RANK_TYPE_EXP = 0;
+		public const int RANK_TYPE_THIS_WEEK = 1;
 		public const int RANK_ROWS = 3;
 		public const int RANK_NAME_SIZE = 33;
 		/// <summary>The seconds the week's ranking still runs when opened.</summary>
@@ -151,7 +152,7 @@ namespace GameServer
 		/// </summary>
 		private static void OnRank(Session s, int act, int type)
 		{
-			List<Player> ranked = Ranked(s);
+			List<Player> ranked = Ranked(s, act == RANK_OPEN ? RANK_TYPE_THIS_WEEK : type);
 			int self = ranked.FindIndex(p => p.AccId == s.AccId);
 			switch (act)
 			{
@@ -171,22 +172,25 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The players the server knows (and this one), by coins, then by account id.</summary>
-		private static List<Player> Ranked(Session s)
+		/// <summary>The players the server knows (and this one), by the type's score, then by account id.</summary>
+		private static List<Player> Ranked(Session s, int type)
 		{
 			SocialData social = SocialData.Of(s.Server);
 			List<Player> all;
 			lock (social) all = new List<Player>(social.Players.Values);
 			if (!all.Exists(p => p.AccId == s.AccId))
-				all.Add(new Player { AccId = s.AccId, Account = s.Account, WebType = s.WebType });
-			all.Sort((x, y) => x.Money != y.Money ? y.Money.CompareTo(x.Money) : x.AccId.CompareTo(y.AccId));
+				all.Add(new Player { Server = s.Server, AccId = s.AccId, Account = s.Account, WebType = s.WebType });
+			all.Sort((x, y) => Score(x, type) != Score(y, type) ? Score(y, type).CompareTo(Score(x, type)) : x.AccId.CompareTo(y.AccId));
 			return all;
 		}
+
+		/// <summary>A player's score in a rank type: its exp in the exp type, else its coins.</summary>
+		private static double Score(Player p, int type) { return type == RANK_TYPE_EXP ? Exp(p.Server, p.AccId, p.Account) : p.Money; }
 
 		/// <summary>
 		/// RANK_LADDER / RANK_PERSONAL: u16 type, u16 UID width, u16 name width, (ladder: u16 rows),
 		/// then each row u32, u32 acc id, name, u16 level, u8 profile image, UID, f64 score (coins;
-		/// exp x 100 for the exp type), u32 rank, u32 last rank. A row past the list is empty.
+		/// the exp, in hundreds, for the exp type), u32 rank, u32 last rank. A row past the list is empty.
 		/// </summary>
 		private static void SendRankList(Session s, int msg, int type, List<Player> ranked, int first, int rows, bool ladder)
 		{
@@ -202,8 +206,8 @@ namespace GameServer
 					byte[] b = Encoding.UTF8.GetBytes(p.Account);
 					System.Array.Copy(b, name, System.Math.Min(b.Length, RANK_NAME_SIZE - 1));
 				}
-				m.UInt(0).UInt(p == null ? 0 : p.AccId).Bytes(name).Short(p == null ? 0 : 1).Byte(0)
-					.Double(p == null || type == RANK_TYPE_EXP ? 0 : p.Money).UInt(p == null ? 0u : (uint)(i + 1)).UInt(0);
+				m.UInt(0).UInt(p == null ? 0 : p.AccId).Bytes(name).Short(p == null ? 0 : Level(s.Server, p.AccId, p.Account)).Byte(0)
+					.Double(p == null ? 0 : Score(p, type)).UInt(p == null ? 0u : (uint)(i + 1)).UInt(0);
 			}
 			s.Send(m);
 		}
@@ -340,6 +344,8 @@ namespace GameServer
 		/// <summary>The player's level (by its experience).</summary>
 		public static int Level(Session s) { return LevelOf(s.Server, Exp(s)); }
 
+		public static int Level(Server server, uint acc, string account) { return LevelOf(server, Exp(server, acc, account)); }
+
 		public static double TotalPay(Session s)
 		{
 			Data d = Of(s.Server);
@@ -436,7 +442,7 @@ namespace GameServer
 			HashSet<int> done = DoneOf(s, acc);
 			Reply m = new Reply(PRT_REQUEST_PLAYERINFO)
 				.Byte(0).UInt(acc).Short(0).Short(uid.Length).Short(nick.Length)
-				.Int(0).Int(0).Double(acc == s.AccId ? Exp(s) : 0).Short(acc == s.AccId ? Level(s) : 1).Short(0).UInt(0)
+				.Int(0).Int(0).Double(Exp(s.Server, acc, account)).Short(Level(s.Server, acc, account)).Short(0).UInt(0)
 				.Double(money).Double(0).UInt(AchievementPoints(s, done)).Double(money).Double(0);
 			for (int i = 0; i < 2 + 5; i++) m.Short(0);         // tournament best, special
 			List<int> recent = new List<int>(done);

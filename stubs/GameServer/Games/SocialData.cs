@@ -5,13 +5,15 @@ using System.Text;
 
 namespace GameServer
 {
-	/// <summary>A player the server knows: its account id, account (also its web UID and nickname), web type.</summary>
+	/// <summary>A player the server knows: its server, account id, account (also its web UID and nickname), web type.</summary>
 	public sealed class Player
 	{
+		public Server Server;
 		public uint AccId;
 		public string Account;
 		public int WebType;
-		public double Money = LoginHandlers.START_MONEY;
+		/// <summary>The account's coins now (its purse).</summary>
+		public double Money { get { return Coins.Of(Server, Account); } }
 		/// <summary>The player's last logout (Unix seconds): the last time the server saw it.</summary>
 		public double LogoutTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		/// <summary>The table a player without a connection sits at (set by a test): game 0 = none, play area.</summary>
@@ -100,7 +102,7 @@ namespace GameServer
 				Player p;
 				if (!Players.TryGetValue(acc, out p))
 				{
-					p = new Player { AccId = acc, Account = account, WebType = webType };
+					p = new Player { Server = Server, AccId = acc, Account = account, WebType = webType };
 					Players[acc] = p;
 				}
 				return p;
