@@ -22,6 +22,24 @@ namespace Game.Tests
 			Harness.Click(Slot.SpinButton);
 			Assert.True(Harness.Until(() => round.Entries.TryGetValue(me, out entry) && entry.Score > before), "spin counted");
 
+			// a card in bingo room 2 (bingo_info.xml: bet 5000, tournament 2, whose round runs 20 s) is the round's only play; at the
+			// round's end its first place gets half the pool (tournamentprize.xml 5000 / 10000), times the tournament's 120% and,
+			// the spin having opened the lucky star, its 200%: shown (message 53) and paid
+			Assert.True(Harness.Until(() => Slot.SpinButton.activeInHierarchy && !cs_main.getInstance.getCsGc.isSpin), "spun");
+			Harness.Click("button_back");
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 3000), "lobby, now " + Harness.Scene);
+			cs_lobby_main.getInstance.getNguiSelectTable.ShowBingoLobby(BingoTests.BINGO_GAME);
+			EngineHost.RunFrames(10);
+			Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_2"));
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
+			EngineHost.RunFrames(20);
+			double money = cs_player_self_data.getInstance.full_show_info.money;
+			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
+			cs_g_message_manager messages = cs_main.getInstance.getCsMM;
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(10); return messages.isWorkMsg() && messages.GetMsgType() == 53; }, 5000), "the round's reward");
+			Assert.Equal(string.Format(GMethod.getLocalizeString("401"), 1), RewardsTests.Text(messages.GetNguiMessageObj(), "message/Label_rank"));
+			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money - 5000 + 5000 * 0.5 * 1.2 * 2), "prize paid");
+
 			RewardsTests.InLobby();
 			int mark = Harness.Mark();
 			Harness.Click(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_tournament"));
@@ -79,8 +97,8 @@ namespace Game.Tests
 			Assert.Equal(GMethod.conversionCash(entry.Score, 1), rows[0].Find("label_score").GetComponent<UILabel>().text);
 			Assert.True(rows[0].Find("rank/Sprite").gameObject.activeSelf, "first place's star");
 			Assert.Equal("1280X800_tournament_other_n01", rows[0].Find("rank/Sprite").GetComponent<UISprite>().spriteName);
-			// the first place's prize: the pool (every stake of the round) times its share (tournamentprize.xml 100000 / 10000)
-			Assert.Equal(GMethod.conversionCash(round.Pool * 10, 1), prizes[0].Find("Label_prize").GetComponent<UILabel>().text);
+			// the first place's prize: the pool (every stake of the round) times its share (tournamentprize.xml 5000 / 10000)
+			Assert.Equal(GMethod.conversionCash(round.Pool * 0.5, 1), prizes[0].Find("Label_prize").GetComponent<UILabel>().text);
 		}
 
 		/// <summary>The rows the tournament panel made under the list of its rank or prize part.</summary>

@@ -33,13 +33,16 @@ namespace GameServer
 		public static double Of(Session s) { return Of(s.Server, s.Account); }
 
 		/// <summary>Adds (or with a negative amount takes) coins; the coins after.</summary>
-		public static double Add(Session s, double amount)
+		public static double Add(Session s, double amount) { return Add(s.Server, s.Account, amount); }
+
+		/// <summary>Adds coins to an account (online or not); the coins after.</summary>
+		public static double Add(Server server, string account, double amount)
 		{
-			Dictionary<string, double> all = _all.GetValue(s.Server, _ => new Dictionary<string, double>());
+			Dictionary<string, double> all = _all.GetValue(server, _ => new Dictionary<string, double>());
 			lock (all)
 			{
-				double coins = Of(s) + amount;
-				all[s.Account ?? string.Empty] = coins;
+				double coins = Of(server, account) + amount;
+				all[account ?? string.Empty] = coins;
 				return coins;
 			}
 		}

@@ -37,17 +37,23 @@ namespace GameServer
 				st.Opened = System.DateTime.UtcNow;
 		}
 
+		/// <summary>The seconds the session's star's bonus has left (0: it holds none).</summary>
+		public static int Left(Session s)
+		{
+			System.DateTime? opened = GameHandlers.State<State>(s).Opened;
+			return opened == null ? 0 : System.Math.Max(0, LUCKY_STAR_SEC - (int)(System.DateTime.UtcNow - opened.Value).TotalSeconds);
+		}
+
 		public static void Register(Server server)
 		{
 			server.ClientActions[ACT_LUCKY_STAR] = (s, a, b) =>
 			{
-				System.DateTime? opened = GameHandlers.State<State>(s).Opened;
-				int left = opened == null ? 0 : LUCKY_STAR_SEC - (int)(System.DateTime.UtcNow - opened.Value).TotalSeconds;
+				int left = Left(s);
 				int state = left > 0 ? STATE_COUNTING : STATE_CLOSED;
 				if (a == LUCKY_STAR_STATE)
 					s.SendRequire(REQ_TLUCKYSTAR_NOTIFY, state, 0);
 				else if (a == LUCKY_STAR_INFO)
-					s.Send(new Reply(PRT_TLUCKYSTAR_INFO).Byte(state).UInt((uint)System.Math.Max(left, 0)));
+					s.Send(new Reply(PRT_TLUCKYSTAR_INFO).Byte(state).UInt((uint)left));
 			};
 		}
 	}

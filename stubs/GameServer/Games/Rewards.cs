@@ -127,9 +127,8 @@ namespace GameServer
 		/// <summary>The fan page's bonus on the day reward, for an account that liked the page.</summary>
 		public const int FAN_BONUS = 1000;
 
-		// The tournament lobby's three tournaments (tournamentdata.xml ids), a round's length.
+		// The tournament lobby's three tournaments (tournamentdata.xml ids).
 		public const int TOURNAMENTS = 3;
-		public const int TOURNAMENT_SEC = 1800;
 		public const int TOURNAMENT_PERSON = 1;
 
 		// The coin bank (coinbank.xml theme 1): empty, filled by play up to its limit; breaking it

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading;
 using System.Xml;
 
 namespace GameServer
@@ -13,7 +14,8 @@ namespace GameServer
 	/// tournament_id) counts in that tournament's round: the stake is the player's score and goes
 	/// into the round's prize pool (as a bingo room's cards bought do in the room's tournament).
 	/// After the spin the server tells the player the round (TOURNAMENT_INFO), its ranking
-	/// (TOURNAMENT_RANK) and the player's own place (TOURNAMENT_SELF).
+	/// (TOURNAMENT_RANK) and the player's own place (TOURNAMENT_SELF). A round lasts its
+	/// tournamentdata.xml running_sec; at its end the ranked players are paid (End).
 	/// </summary>
 	public static class Tournament
 	{
@@ -21,6 +23,14 @@ namespace GameServer
 		public const int PRT_TOURNAMENT_RANK = 80;
 		public const int PRT_TOURNAMENT_SELF = 81;
 		public const int PRT_TOURNAMENT_INFO = 82;
+		public const int PRT_TOURNAMENT_REWARD = 84;
+
+		/// <summary>TOURNAMENT_REWARD's type: a tournament round's reward (0 is the weekly one).</summary>
+		public const int REWARD_ROUND = 1;
+		/// <summary>tournamentprize.xml's prize is the rank's share of the pool in parts of 10000 (the client's PRIZE_RATE).</summary>
+		public const double PRIZE_RATE = 0.0001;
+		/// <summary>tournamentdata.xml's activity_multiple and lucky_multiple are percents.</summary>
+		public const double PERCENT = 0.01;
 
 		/// <summary>The spins a player has in a round.</summary>
 		public const int ROUND_SPINS = 100;
@@ -42,7 +52,8 @@ namespace GameServer
 		public sealed class Round
 		{
 			public double Pool;
-			public readonly System.DateTime End = System.DateTime.UtcNow.AddSeconds(Rewards.TOURNAMENT_SEC);
+			public System.DateTime End;
+			public Timer Ender;
 			public readonly Dictionary<uint, Entry> Entries = new Dictionary<uint, Entry>();
 		}
 
@@ -54,17 +65,74 @@ namespace GameServer
 
 		private static readonly ConditionalWeakTable<Server, Data> _all = new ConditionalWeakTable<Server, Data>();
 
-		/// <summary>The round of a tournament on this server (made when first asked, and anew once it has ended).</summary>
+		/// <summary>
+		/// The round of a tournament on this server (made when first asked, and anew once it has ended),
+		/// lasting its running_sec; its timer ends it then (End).
+		/// </summary>
 		public static Round RoundOf(Server server, int tournament)
 		{
 			Data d = _all.GetValue(server, _ => new Data());
 			lock (d)
 			{
 				Round r;
-				if (!d.Rounds.TryGetValue(tournament, out r) || r.End <= System.DateTime.UtcNow)
-					d.Rounds[tournament] = r = new Round();
+				if (d.Rounds.TryGetValue(tournament, out r) && r.End <= System.DateTime.UtcNow)
+					End(server, tournament, r);
+				if (!d.Rounds.TryGetValue(tournament, out r))
+				{
+					int sec = int.Parse(Rows(server, "tournamentdata.xml", tournament).First().GetAttribute("running_sec"));
+					d.Rounds[tournament] = r = new Round { End = System.DateTime.UtcNow.AddSeconds(sec) };
+					Round round = r;
+					r.Ender = new Timer(_ => End(server, tournament, round), null, sec * 1000, Timeout.Infinite);
+				}
 				return r;
 			}
+		}
+
+		/// <summary>
+		/// Tournament t's round r ends, once (when still its round): each ranked player of a
+		/// tournamentprize.xml rank gets its prize added to its coins: its share of the pool, times the
+		/// tournament's activity_multiple, times its lucky_multiple when the player's lucky star counts
+		/// down. Online, the player is told TOURNAMENT_REWARD (u8 type, u16 tournament, u32 rank, u64
+		/// prize, u64 with the activity's multiple, f64 lucky star's multiple, u64 paid) and its coins.
+		/// </summary>
+		private static void End(Server server, int t, Round r)
+		{
+			Data d = _all.GetValue(server, _ => new Data());
+			lock (d)
+			{
+				Round now;
+				if (!d.Rounds.TryGetValue(t, out now) || now != r)
+					return;
+				d.Rounds.Remove(t);
+			}
+			r.Ender.Dispose();
+			XmlElement data = Rows(server, "tournamentdata.xml", t).First();
+			Entry[] ranked = Order(r);
+			foreach (XmlElement row in Rows(server, "tournamentprize.xml", t))
+			{
+				int rank = int.Parse(row.GetAttribute("rank"));
+				if (rank > ranked.Length)
+					continue;
+				Session[] online = server.LoggedIn().Where(s => s.AccId == ranked[rank - 1].AccId).ToArray();
+				double prize = System.Math.Floor(r.Pool * double.Parse(row.GetAttribute("prize")) * PRIZE_RATE);
+				double bonus = System.Math.Floor(prize * double.Parse(data.GetAttribute("activity_multiple")) * PERCENT);
+				double luck = online.Any(s => LuckyStar.Left(s) > 0) ? double.Parse(data.GetAttribute("lucky_multiple")) * PERCENT : 1;
+				Coins.Add(server, ranked[rank - 1].Name, System.Math.Floor(bonus * luck));
+				foreach (Session s in online)
+				{
+					s.Send(new Reply(PRT_TOURNAMENT_REWARD).Byte(REWARD_ROUND).Short(t).Int(rank).Bytes(Long(prize)).Bytes(Long(bonus))
+						.Double(luck).Bytes(Long(bonus * luck)));
+					Coins.Send(s);
+				}
+			}
+		}
+
+		/// <summary>The rows of tournament t in a tournament data file (common/setting).</summary>
+		private static IEnumerable<XmlElement> Rows(Server server, string file, int t)
+		{
+			XmlDocument doc = new XmlDocument { XmlResolver = null };
+			doc.Load(Path.Combine(server.DataDir, "patch", "casino", "common/setting", file));
+			return doc.SelectNodes("/data/row").Cast<XmlElement>().Where(row => row.GetAttribute("tournament_id") == t.ToString());
 		}
 
 		/// <summary>The tournament of the session's machine (its table's bet), 0 when it is no tournament machine.</summary>
@@ -153,15 +221,28 @@ namespace GameServer
 			lock (round)
 			{
 				me = EntryOf(round, s);
-				return round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
+				return Order(round);
 			}
+		}
+
+		/// <summary>The round's entries, highest score first.</summary>
+		private static Entry[] Order(Round round)
+		{
+			lock (round)
+				return round.Entries.Values.OrderByDescending(e => e.Score).ThenBy(e => e.AccId).ToArray();
+		}
+
+		/// <summary>A whole number of coins as a u64.</summary>
+		private static byte[] Long(double v)
+		{
+			return System.BitConverter.GetBytes((long)v);
 		}
 
 		/// <summary>TOURNAMENT_INFO (see SendRound) of tournament t's round led by the given entry.</summary>
 		public static Reply Info(int t, Round round, Entry lead)
 		{
 			int left = (int)System.Math.Max(0, (round.End - System.DateTime.UtcNow).TotalSeconds);
-			return Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(System.BitConverter.GetBytes((long)round.Pool))
+			return Person(new Reply(PRT_TOURNAMENT_INFO).Short(t).Bytes(Long(round.Pool))
 				.Int(left).Double(lead.Score).Byte(PERSON), lead);
 		}
 
