@@ -213,6 +213,16 @@ namespace Game.Tests
 			Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_1"));
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
 			EngineHost.RunFrames(20);
+			AutoOff();
+		}
+
+		/// <summary>Turns the menu's auto daub off (on as the room opens with auto rounds left), to daub by hand.</summary>
+		internal static void AutoOff()
+		{
+			GameObject auto = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_auto");
+			Assert.True(Harness.Until(() => auto.activeInHierarchy && auto.transform.Find("label_auto").GetComponent<UILabel>().text != "0", 300), "auto rounds");
+			if (auto.transform.Find("sprite_Background").GetComponent<UISlicedSprite>().spriteName == "bingo_button_auto_down")
+				Harness.Click(auto);
 		}
 	}
 
@@ -316,6 +326,60 @@ namespace Game.Tests
 			Assert.False(bad.activeSelf);
 			// nobody calls bingo: the round ends with the 75th number called, on the result page
 			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(5); return bingo.CurPage == 2; }, 12000), "result page after the last number");
+			// the round is over: continue leads to the menu, the room's answers since (polled each second) cancel nothing
+			GameObject next = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoResult, "content/badResult/button_continue");
+			Assert.True(Harness.Until(() => next.activeInHierarchy, 300), "continue");
+			Harness.Click(next);
+			Harness.Until(() => { System.Threading.Thread.Sleep(10); return cs_main.getInstance.getCsMM.isWorkMsg(); }, 300);
+			Assert.False(cs_main.getInstance.getCsMM.isWorkMsg(), "no round-cancelled box");
+			Assert.True(cs_bingo_main.getInstance.getNguiBingoMenu.visible);
+		}
+	}
+
+	public class BingoAutoTests : IClassFixture<BingoRoomFixture>
+	{
+		// Job: Bingo: daub numbers & call bingo (auto daub: the VIP level's auto rounds, their cool-down)
+		[Fact]
+		public void AutoDaubsTheDrawnNumbersUntilItsRoundsRunOutAndComeBackAfterTheCoolDown()
+		{
+			cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
+			cs_ngui_bingo_menu menu = cs_bingo_main.getInstance.getNguiBingoMenu;
+			GameObject auto = OtherGames.Find(menu, "button_auto"), timer = OtherGames.Find(menu, "auto_timer");
+			UILabel rounds = auto.transform.Find("label_auto").GetComponent<UILabel>(), back = timer.transform.Find("label_auto").GetComponent<UILabel>();
+			// VIP 1: vipfactor.xml's bingo_auto_times 10; auto turned on
+			Assert.Equal("10", rounds.text);
+			Harness.Click(auto);
+			Assert.Equal("bingo_button_auto_down", auto.transform.Find("sprite_Background").GetComponent<UISlicedSprite>().spriteName);
+			for (int left = 9; left >= 0; left--)
+			{
+				int mark = Harness.Mark();
+				GameServer.Bingo.Next = Enumerable.Range(0, GameServer.Bingo.BALLS).ToArray();   // a column of the card called by the 15th
+				Harness.Click(OtherGames.Find(menu, "button_cards_1"));
+				Assert.True(Harness.Until(() => bingo.CurPage == 1 && bingo.PlayCards.Count == 1, 3000), "card dealt");
+				cs_bingo_card_data card = bingo.PlayCards[0];
+				// the numbers called daubed with no touch, until a line is whole; bingo is called
+				int[] line = null;
+				Assert.True(Harness.Until(() =>
+				{
+					System.Threading.Thread.Sleep(5);
+					int[] daubed = Harness.Sent(GameServer.Bingo.CMD_BINGO_HIT_NUMBER, mark).Select(r => { r.ReadByte(); r.ReadDouble(); return (int)r.ReadByte(); }).ToArray();
+					line = Enumerable.Range(0, bingo.maxLine).Select(l => cs_xml_data.getInstance.getBingoLines(l).Where(i => card.bingoCard[i].number != 0).ToArray()).FirstOrDefault(l => l.All(i => daubed.Contains(i)));
+					return line != null;
+				}, 3000), "a line daubed");
+				Assert.True(line.All(i => bingo.CheckAnswer(card.bingoCard[i].number)));
+				Harness.Click(BingoRoundTests.Card0.Find("button_bingo_click").gameObject);
+				GameObject next = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoResult, "content/goodResult/button_continue");
+				Assert.True(Harness.Until(() => next.activeInHierarchy, 3000), "bingo won");
+				Harness.Click(next);
+				// the rounds left count down; at 0 the timer takes the button's place
+				Assert.True(Harness.Until(() => left > 0 ? rounds.text == left.ToString() && auto.activeSelf : timer.activeSelf, 300), left + " rounds left");
+			}
+			// the timer counts down bingo_info.xml's cool_down_sec (30) to the rounds' return
+			int first = (int)TimeSpan.Parse(back.text).TotalSeconds;
+			Assert.InRange(first, 20, 30);
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(20); return TimeSpan.Parse(back.text).TotalSeconds < first; }, 300), "counting");
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(20); return auto.activeSelf && rounds.text == "10"; }, 2000), "rounds back");
+			Assert.False(timer.activeSelf);
 		}
 	}
 

@@ -384,6 +384,7 @@ namespace Game.Tests
 				Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_1"));
 				Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
 				EngineHost.RunFrames(20);
+				BingoRoomFixture.AutoOff();
 				Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
 				cs_bingo_control bingo = cs_main.getInstance.getCsBingo;
 				Assert.True(Harness.Until(() => bingo.PlayCards.Count == 1), "card dealt");

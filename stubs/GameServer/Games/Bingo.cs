@@ -9,7 +9,9 @@ namespace GameServer
 	/// rooms, a room's info, cards bought (the room's bet a card, from bingo_info.xml) and cancelled
 	/// (paid back and taken out of the room's tournament round), the numbers called from a seeded
 	/// shuffled 1..75 every few seconds, a daubed
-	/// number answered, a bingo ranked first and paid the room's prize (slot_money), the item lists,
+	/// number answered, a bingo ranked first and paid the room's prize (slot_money), the auto rounds
+	/// (vipfactor.xml bingo_auto_times of the VIP level, one taken by a round bought with auto on,
+	/// all given again the room's cool_down_sec after the last was taken), the item lists,
 	/// buy (the package's price, bingo_item_pack.xml) and use, and the exit.
 	/// </summary>
 	public static class Bingo
@@ -52,6 +54,8 @@ namespace GameServer
 		public const int FREE_CELL = 12;
 		public const int BALLS = 75;
 		public const int CALL_MS = 250;
+		/// <summary>The next round's calls (the balls 0..74 in their order) in place of the seeded shuffle, once.</summary>
+		public static int[] Next;
 		/// <summary>The rank of a bingo called (the stand-in's room holds the one player).</summary>
 		public const int RANK = 1;
 		public const int BUY_ITEMS = 10;        // the item list of a bought package
@@ -75,6 +79,8 @@ namespace GameServer
 			public Timer Caller;
 			public long NextCardId = 1;
 			public double Staked;
+			public int AutoUsed;
+			public System.DateTime AutoBack;
 		}
 
 		public static void Register(Server server)
@@ -115,8 +121,12 @@ namespace GameServer
 			else
 			{
 				st.Room = value;
-				// u8 room, i32 players, u8 state, i32 state param, i32 auto times, i32 auto cool down
-				s.Send(new Reply(PRT_BINGO_INFO).Byte(value).Int(1).Byte(st.Caller != null ? STATE_PLAY : STATE_WAIT).Int(0).Int(0).Int(0));
+				int auto = AutoLeft(s, st);
+				// u8 room, i32 players, u8 state, i32 state param, i32 auto times, i32 auto cool down; the room waits
+				// for cards at any time (its one player's round ends with a bingo or the 75th number), as the
+				// client, in the bingo scene, takes a change from playing to waiting for a cancelled round (7977)
+				s.Send(new Reply(PRT_BINGO_INFO).Byte(value).Int(1).Byte(STATE_WAIT).Int(0).Int(auto)
+					.Int(auto == 0 ? (int)System.Math.Ceiling((st.AutoBack - System.DateTime.UtcNow).TotalSeconds) : 0));
 			}
 		}
 
@@ -131,6 +141,7 @@ namespace GameServer
 			r.ReadByte();
 			st.Room = r.ReadByte();
 			int count = r.ReadByte();
+			bool auto = r.ReadByte() == 1;
 			double stake = Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "bet") * count;
 			if (!Coins.Take(s, stake))
 			{
@@ -138,6 +149,11 @@ namespace GameServer
 				return;
 			}
 			st.Staked = stake;
+			if (auto && AutoLeft(s, st) > 0)
+			{
+				st.AutoUsed++;
+				st.AutoBack = System.DateTime.UtcNow.AddSeconds(Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "cool_down_sec"));
+			}
 			Tournament.Count(s, (int)Setting(s.Server, "common/setting/bingo_info.xml", st.Room, "tournament_id"), stake);
 			s.Send(new Reply(PRT_BINGO_BUY_CARD).Byte(0));
 			Coins.Send(s);
@@ -171,7 +187,8 @@ namespace GameServer
 			}
 			s.Send(m);
 
-			st.Balls = GameHandlers.Shuffled(s, BALLS);
+			st.Balls = Next != null ? new List<int>(Next) : GameHandlers.Shuffled(s, BALLS);
+			Next = null;
 			Session session = s;
 			lock (st)
 				st.Caller = new Timer(_ => CallNumber(session, st), null, CALL_MS, CALL_MS);
@@ -300,6 +317,21 @@ namespace GameServer
 					m.Int(got[i]);
 				}
 			s.Send(m);
+		}
+
+		/// <summary>
+		/// The auto rounds left: the VIP level's (vipfactor.xml bingo_auto_times) less those taken, all given
+		/// again once the cool-down after the last taken has passed.
+		/// </summary>
+		private static int AutoLeft(Session s, State st)
+		{
+			int full = 0;
+			foreach (System.Xml.XmlElement vip in PlayerReplies.Rows(s.Server, "common/setting/vipfactor.xml", "vip"))
+				if (vip.GetAttribute("id") == PlayerReplies.VipLevel(s).ToString())
+					full = int.Parse(vip.GetAttribute("bingo_auto_times"));
+			if (st.AutoUsed >= full && System.DateTime.UtcNow >= st.AutoBack)
+				st.AutoUsed = 0;
+			return System.Math.Max(0, full - st.AutoUsed);
 		}
 
 		/// <summary>A number of a bingo data file's row (by id), 0 when none.</summary>
