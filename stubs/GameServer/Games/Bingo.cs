@@ -325,10 +325,7 @@ namespace GameServer
 		/// </summary>
 		private static int AutoLeft(Session s, State st)
 		{
-			int full = 0;
-			foreach (System.Xml.XmlElement vip in PlayerReplies.Rows(s.Server, "common/setting/vipfactor.xml", "vip"))
-				if (vip.GetAttribute("id") == PlayerReplies.VipLevel(s).ToString())
-					full = int.Parse(vip.GetAttribute("bingo_auto_times"));
+			int full = int.Parse(PlayerReplies.VipRow(s).GetAttribute("bingo_auto_times"));
 			if (st.AutoUsed >= full && System.DateTime.UtcNow >= st.AutoBack)
 				st.AutoUsed = 0;
 			return System.Math.Max(0, full - st.AutoUsed);

@@ -365,6 +365,16 @@ namespace GameServer
 			return level;
 		}
 
+		/// <summary>The vipfactor.xml row of the player's VIP level.</summary>
+		public static XmlElement VipRow(Session s)
+		{
+			string level = VipLevel(s).ToString();
+			foreach (XmlElement row in Rows(s.Server, "common/setting/vipfactor.xml", "vip"))
+				if (row.GetAttribute("id") == level)
+					return row;
+			return null;
+		}
+
 		/// <summary>The level of an experience: the highest level.xml row whose exp it reaches.</summary>
 		private static int LevelOf(Server server, double exp)
 		{
@@ -375,12 +385,12 @@ namespace GameServer
 			return level;
 		}
 
-		/// <summary>The records of one of the patch server's data files (casino/PATH).</summary>
+		/// <summary>The records of one of the patch server's data files (casino/PATH), under its root.</summary>
 		internal static XmlNodeList Rows(Server server, string path, string record)
 		{
 			XmlDocument doc = new XmlDocument { XmlResolver = null };
 			doc.Load(Path.Combine(server.DataDir, "patch", "casino", path));
-			return doc.SelectNodes("/root/" + record);
+			return doc.SelectNodes("/*/" + record);
 		}
 
 		private static byte[] FlagsOf(Data d, uint acc)

@@ -399,10 +399,8 @@ namespace GameServer
 				// the collect: the day's total paid, once, with the fan bonus where the result said liked, and the
 				// VIP part the totals page adds (vipfactor.xml daily_reward_scale percent of the VIP level)
 				if (!st.DayRewardPaid)
-					foreach (System.Xml.XmlElement vip in PlayerReplies.Rows(s.Server, "common/setting/vipfactor.xml", "vip"))
-						if (vip.GetAttribute("id") == PlayerReplies.VipLevel(s).ToString())
-							Coins.Pay(s, (DAY_BONUS_BASE + (st.DayRewardLiked ? FAN_BONUS : 0))
-								* (100 + double.Parse(vip.GetAttribute("daily_reward_scale"))) / 100);
+					Coins.Pay(s, (DAY_BONUS_BASE + (st.DayRewardLiked ? FAN_BONUS : 0))
+						* (100 + double.Parse(PlayerReplies.VipRow(s).GetAttribute("daily_reward_scale"))) / 100);
 				st.DayRewardPaid = true;
 				s.Send(new Reply(PRT_GET_DAY_REWARD));
 				return;

@@ -130,9 +130,7 @@ namespace GameServer
 		/// <summary>The rows of tournament t in a tournament data file (common/setting).</summary>
 		private static IEnumerable<XmlElement> Rows(Server server, string file, int t)
 		{
-			XmlDocument doc = new XmlDocument { XmlResolver = null };
-			doc.Load(Path.Combine(server.DataDir, "patch", "casino", "common/setting", file));
-			return doc.SelectNodes("/data/row").Cast<XmlElement>().Where(row => row.GetAttribute("tournament_id") == t.ToString());
+			return PlayerReplies.Rows(server, "common/setting/" + file, "row").Cast<XmlElement>().Where(row => row.GetAttribute("tournament_id") == t.ToString());
 		}
 
 		/// <summary>The tournament of the session's machine (its table's bet), 0 when it is no tournament machine.</summary>
