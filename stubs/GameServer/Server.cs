@@ -205,9 +205,15 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>Told of each connection that closes (the games and the online list let its player go).</summary>
+		public event Action<Session> Closed;
+
 		internal void Remove(Session session)
 		{
 			lock (_sessions) _sessions.Remove(session);
+			Action<Session> closed = Closed;
+			if (closed != null)
+				closed(session);
 		}
 
 		private void AcceptLoop(TcpListener listener)
