@@ -89,23 +89,60 @@ namespace Game.Tests
 			return null;
 		}
 
-		/// <summary>
-		/// Another player at its own connection (plain frames of the client's layout): logs in as the account with an
-		/// auth code the server issues, sends the request (command and fixed fields) and runs the program until done.
-		/// </summary>
-		public static bool OtherPlayerSends(string account, int cmd, byte[] fields, System.Func<bool> done)
+		/// <summary>Another player at its own connection (plain frames of the client's layout) sends the request and runs the program until done.</summary>
+		public static bool OtherPlayerSends(string account, int cmd, byte[] fields, System.Func<bool> done, int strings = 0)
 		{
-			byte[] acc = System.Text.Encoding.UTF8.GetBytes(account), code = System.Text.Encoding.UTF8.GetBytes(Harness.Server.IssueAuthCode(account));
-			// LoginFrom: i16 web type 1, the UID, version and auth code (string fields 0-2), u8, u8, 3 × i32, i16; the strings
-			byte[] login = new byte[] { Cmd.LoginFrom, 0, 3, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }.Concat(new byte[16])
-				.Concat(System.BitConverter.GetBytes((short)(acc.Length + 1))).Concat(System.BitConverter.GetBytes((short)1))
-				.Concat(System.BitConverter.GetBytes((short)(code.Length + 1))).Concat(acc).Concat(new byte[2]).Concat(code).Concat(new byte[1]).ToArray();
-			using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", Harness.Server.TcpPort))
+			using (OtherPlayer p = new OtherPlayer(account))
 			{
-				foreach (byte[] payload in new[] { login, new byte[] { (byte)cmd, (byte)(cmd >> 8), 0 }.Concat(fields).ToArray() })
-					c.GetStream().Write(Frame.Encode(payload, false));
+				p.Send(cmd, fields, strings);
 				return Harness.Until(done);
 			}
+		}
+
+		/// <summary>Another player's connection, logged in as the account with an auth code the server issues; its messages read decrypted.</summary>
+		public sealed class OtherPlayer : System.IDisposable
+		{
+			private readonly System.Net.Sockets.TcpClient _c = new System.Net.Sockets.TcpClient("127.0.0.1", Harness.Server.TcpPort) { ReceiveTimeout = 5000 };
+			private readonly RollingKey _key;
+
+			public OtherPlayer(string account)
+			{
+				byte[] acc = System.Text.Encoding.UTF8.GetBytes(account), code = System.Text.Encoding.UTF8.GetBytes(Harness.Server.IssueAuthCode(account));
+				int flags;
+				// the key frame: u32 key length, the key
+				_key = new RollingKey(Frame.Read(_c.GetStream(), out flags).Skip(4).ToArray(), 2);
+				// LoginFrom: i16 web type 1, the UID, version and auth code (string fields 0-2), u8, u8, 3 × i32, i16; the strings
+				Send(Cmd.LoginFrom, new byte[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }.Concat(new byte[16])
+					.Concat(System.BitConverter.GetBytes((short)(acc.Length + 1))).Concat(System.BitConverter.GetBytes((short)1))
+					.Concat(System.BitConverter.GetBytes((short)(code.Length + 1))).Concat(acc).Concat(new byte[2]).Concat(code).Concat(new byte[1]).ToArray(), 3);
+			}
+
+			/// <summary>A request: the command, its string count and fields.</summary>
+			public void Send(int cmd, byte[] fields, int strings = 0)
+			{
+				_c.GetStream().Write(Frame.Encode(new byte[] { (byte)cmd, (byte)(cmd >> 8), (byte)strings }.Concat(fields).ToArray(), false));
+			}
+
+			/// <summary>The body (after the u16 type) of the next message of the type.</summary>
+			public byte[] Next(int type)
+			{
+				int flags;
+				for (byte[] m; ; )
+				{
+					_key.Apply(m = Frame.Read(_c.GetStream(), out flags));
+					if (System.BitConverter.ToUInt16(m, 0) == type)
+						return m.Skip(2).ToArray();
+				}
+			}
+
+			public void Dispose() { _c.Close(); }
+		}
+
+		/// <summary>A chat request's fields after its type: str content (string 0), i32 item 0, the string.</summary>
+		public static byte[] Line(string text)
+		{
+			byte[] t = System.Text.Encoding.UTF8.GetBytes(text);
+			return new byte[8].Concat(System.BitConverter.GetBytes((short)(t.Length + 1))).Concat(t).Concat(new byte[1]).ToArray();
 		}
 
 		public static cs_ngui_friends_menu FriendsMenu { get { return cs_lobby_main.getInstance.getNguiFriendsMenu; } }
@@ -144,13 +181,23 @@ namespace Game.Tests
 			Assert.Equal(0, say.ReadInt());
 			Assert.Equal("hello table", say.Strings()[0]);
 			Assert.Equal("hello table", cs_main.getInstance.getChatMgr.RecvDate_N.GetChatBuf.Last().Content);
+			// pal001's line in the same channel (the first room) shows too
+			Assert.True(SocialWorld.OtherPlayerSends("pal001", Social.CMD_CHANNEL_SAY, new byte[] { Social.CHAT_TYPE_LOBBY }.Concat(SocialWorld.Line("hi all")).ToArray(),
+				() => view.GetComponentsInChildren<UILabel>(false).Any(l => l.name == "Label_content" && l.text.Contains("hi all")), 1), "other's line shown");
 		}
 
 		// Job: Sync Facebook friends
 		[Fact]
 		public void SyncFriendsAtLogin()
 		{
-			SocialWorld.Lobby();
+			SocialWorld.OtherPlayer pal = null;
+			SocialWorld.Lobby(setup: d =>
+			{
+				// pal001 plays at its own connection
+				pal = new SocialWorld.OtherPlayer("pal001");
+				pal.Send(FriendReplies.CMD_SOCIAL_READY, new byte[0]);
+				pal.Next(FriendReplies.PRT_FRIEND_ONLINE_UPDATE);
+			});
 			cs_game_social gs = cs_main.getInstance.getCsGs;
 
 			GameServer.Request share = Harness.Sent(FriendReplies.CMD_FRIEND_SHARE_ACCID).First();
@@ -161,6 +208,12 @@ namespace Game.Tests
 			Assert.Contains(SocialWorld.Pal.AccId, gs.getFriendRoster());
 			Assert.Equal("pal001", gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getName());
 			Assert.Equal(Coins.Of(Harness.Server, "pal001"), gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getMoney());
+			// the SNS bar shows it online; it logs out (its connection closes): offline
+			Transform page = SocialWorld.Obj(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/panel_friend/sns_page_0").transform;
+			System.Func<string> light = () => page.Cast<Transform>().First(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("pal001")).Find("sprite_online").GetComponent<UISprite>().spriteName;
+			Assert.Equal("green", light());
+			pal.Dispose();
+			Assert.True(Harness.Until(() => light() == "red"), "friend who left shown offline");
 		}
 
 		// Job: Search a player by ID
@@ -357,6 +410,12 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => (bj = cs_blackjack_main.getInstance) != null && bj.getIsSelfSeat(0)), "seated");
 			SocialWorld.Click(bj._cs_ngui_blackjack_bgInfo, "btn_emotion");
 			Assert.True(SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "tween").activeSelf, "emotion list open");
+			using SocialWorld.OtherPlayer pal = new SocialWorld.OtherPlayer("pal001");
+			// pal001 visits the player's table; its table chat line reaches the player
+			pal.Send(Cmd.VisitFriendGame, System.BitConverter.GetBytes(cs_player_self_data.getInstance.full_show_info.accID));
+			pal.Next(Msg.ChangeGameTable);
+			pal.Send(Social.CMD_SAY, SocialWorld.Line("hi table"), 1);
+			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_T.GetChatBuf.Any(c => c.Content == "hi table")), "table line");
 			int mark = Harness.Mark();
 			// the list's fourth emotion button ("<x>_emotion_<type>"), its clicks forwarded to the panel
 			SocialWorld.ClickRow(SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "tween/btn_emotion_3").transform);
@@ -364,6 +423,9 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => shown.activeSelf), "emotion shown at the seat");
 
 			Assert.Equal(new[] { (4, 0) }, RewardsTests.Actions(TableSocial.ACT_PLAY_EMOTION, mark));
+			// and pal001 (REQUIRE EMOTION: the player's net id, the item)
+			byte[] emotion = pal.Next(Msg.Require);
+			Assert.Equal((TableSocial.REQ_EMOTION, (int)cs_player_self_data.getInstance.net_id, 4), (System.BitConverter.ToInt16(emotion, 0), System.BitConverter.ToInt32(emotion, 2), System.BitConverter.ToInt32(emotion, 6)));
 		}
 
 		// Job: Share to Facebook (screenshots/feeds)

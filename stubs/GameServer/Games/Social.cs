@@ -67,8 +67,9 @@ namespace GameServer
 		/// <summary>REQUIRE code of an award taken (DefReqType.REQ_TYPE_DAY_QUIZ: the save id, the multiplier).</summary>
 		public const int REQ_DAY_QUIZ = 30;
 
-		/// <summary>Chat: the lobby channel type, a success ack (cs_chat_manager).</summary>
+		/// <summary>Chat: the lobby and club channel types, a success ack (cs_chat_manager).</summary>
 		public const int CHAT_TYPE_LOBBY = 9;
+		public const int CHAT_TYPE_CLUB = 5;
 		public const int CHAT_LANGUAGE = 0;
 		public const int CHAT_FIRST_ROOM = 1;
 		public const int ACK_SUCCESS = 0;
@@ -83,6 +84,7 @@ namespace GameServer
 			server.Commands[CMD_CHANNEL_LANGALLOWSTATE] = (s, r) =>
 				s.Send(new Reply(PRT_CHANNEL_LANGALLOWSTATE).Short(r.ReadShort()).Int(0).Short(0));
 			server.Commands[CMD_CHANNEL_SILENTTIME] = (s, r) => s.Send(new Reply(PRT_CHANNEL_SILENTTIME).UInt(0));
+			server.Closed += s => SocialData.Of(s.Server).Leave(s);
 			// After the login data the player is put into the lobby chat's first room.
 			Handler login = server.Commands[Cmd.StartPlaying];
 			server.Commands[Cmd.StartPlaying] = (s, r) =>
@@ -116,19 +118,20 @@ namespace GameServer
 				server.ClientActions[type] = handler;
 		}
 
-		// str content, i32 item → ANSWER: u32 net id, i32 seat, u16 length, i32 emotion, the text
+		// str content, i32 item → ANSWER to the table: u32 net id, i32 seat, u16 length, i32 emotion, the text
 		private static void OnSay(Session s, Request r)
 		{
 			r.ReadString();
 			int item = r.ReadInt();
 			string[] strings = r.Strings();
 			byte[] text = Encoding.UTF8.GetBytes(strings.Length > 0 ? strings[0] : string.Empty);
-			s.Send(new Reply(PRT_ANSWER).UInt(s.NetId).Int(-1).Short(text.Length).Int(item).Bytes(text));
+			TableSocial.ToTable(s, new Reply(PRT_ANSWER).UInt(s.NetId).Int(-1).Short(text.Length).Int(item).Bytes(text));
 		}
 
 		/// <summary>
 		/// u8 type, str content, i32 item → CHAT: u8 type, u8 face, u16 login type, u32 account,
-		/// i16 name, content and web UID lengths, i32 emotion, the three texts.
+		/// i16 name, content and web UID lengths, i32 emotion, the three texts; a club line (type 5)
+		/// to the club's members online, a lobby line to those in the sender's channel.
 		/// </summary>
 		private static void OnChannelSay(Session s, Request r)
 		{
@@ -138,9 +141,21 @@ namespace GameServer
 			string[] strings = r.Strings();
 			byte[] name = Encoding.UTF8.GetBytes(s.Account ?? string.Empty);
 			byte[] text = Encoding.UTF8.GetBytes(strings.Length > 0 ? strings[0] : string.Empty);
-			s.Send(new Reply(PRT_CHANNEL_CHAT).Byte(type).Byte(0).Short(s.WebType).UInt(s.AccId)
+			Reply m = new Reply(PRT_CHANNEL_CHAT).Byte(type).Byte(0).Short(s.WebType).UInt(s.AccId)
 				.Short(name.Length).Short(text.Length).Short(name.Length).Int(item)
-				.Bytes(name).Bytes(text).Bytes(name));
+				.Bytes(name).Bytes(text).Bytes(name);
+			Club club = SocialData.Of(s.Server).ClubOf(s.AccId);
+			Channel ch = GameHandlers.State<Channel>(s);
+			foreach (Session to in s.Server.LoggedIn())
+				if (to == s || (type == CHAT_TYPE_CLUB ? club != null && club.Members.ContainsKey(to.AccId) : GameHandlers.State<Channel>(to).Same(ch)))
+					to.Send(m);
+		}
+
+		/// <summary>A connection's lobby chat channel: the first room until it changes.</summary>
+		private sealed class Channel
+		{
+			public int Language = CHAT_LANGUAGE, Room = CHAT_FIRST_ROOM;
+			public bool Same(Channel o) { return o.Language == Language && o.Room == Room; }
 		}
 
 		// i16 language, i16 room → i16 ack, u8 lobby type, i32 language, i32 room
@@ -148,6 +163,9 @@ namespace GameServer
 		{
 			int language = r.ReadShort();
 			int room = r.ReadShort();
+			Channel ch = GameHandlers.State<Channel>(s);
+			ch.Language = language;
+			ch.Room = room;
 			s.Send(new Reply(PRT_CHANNEL_ENTERCHL).Short(ACK_SUCCESS).Byte(CHAT_TYPE_LOBBY).Int(language).Int(room));
 		}
 

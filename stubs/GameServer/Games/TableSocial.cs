@@ -2,7 +2,7 @@
 namespace GameServer
 {
 	/// <summary>
-	/// A played emotion is shown to the table (REQUIRE EMOTION: the player's net id and the item);
+	/// A played emotion is shown to everyone at the table (REQUIRE EMOTION: the player's net id and the item);
 	/// the club table joined (a new one made when the table id is 0).
 	/// </summary>
 	public static class TableSocial
@@ -17,10 +17,18 @@ namespace GameServer
 
 		public static void Register(Server server)
 		{
-			// a = the emotion item; the player is the only one at the table.
-			server.ClientActions[ACT_PLAY_EMOTION] = (s, a, b) => s.SendRequire(REQ_EMOTION, (int)s.NetId, a);
+			// a = the emotion item
+			server.ClientActions[ACT_PLAY_EMOTION] = (s, a, b) => ToTable(s, new Reply(Msg.Require).Short(REQ_EMOTION).Int((int)s.NetId).Int(a));
 			server.ClientActions[ACT_CLUB_TABLE_JOIN] = OnClubTableJoin;
 			server.ClientActions[ACT_CLUB_TABLE_KICK] = OnClubTableKick;
+		}
+
+		/// <summary>A message to the player and everyone logged in at its table (the same GameTableId).</summary>
+		public static void ToTable(Session s, Reply m)
+		{
+			foreach (Session to in s.Server.LoggedIn())
+				if (to == s || (s.GameTableId != 0 && to.GameTableId == s.GameTableId))
+					to.Send(m);
 		}
 
 		/// <summary>
