@@ -82,6 +82,8 @@ namespace Start
 		// the win popups' coin counters (PREFABS): it counts on from its label's text
 		const string COIN = ":label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
 		const string BIG_WIN = "/panelMessageBigWin" + COIN, MEGA_WIN = "/panelMessageMegaWin" + COIN, JACKPOT = "/panelMessageJackPot" + COIN;
+		// a pachislot light bulb (PREFABS): its color and center sprites, which its pattern lights, and its light's control
+		const string BULB = " +Color +Center ! cs_pachi_light_bulb lightControl=Light";
 
 		/// <summary>
 		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when a
@@ -154,6 +156,9 @@ namespace Start
 			"platefivepoker/bonusGame:vpk_bonus_bg/bonus_score_num UILabel text=0 cs_scroll_value _targetLable=vpk_bonus_bg/bonus_score_num",
 			// pachislot: the mark over the locked bet button, whose click offers to open the bet
 			"plate64/ui +Mark_Button_bet", "plate73/ui +Mark_Button_bet",
+			// pachislot: the menu's light, its five bulbs the light events play (pachislotLight.xml light_num)
+			"plate64/ui:Light/bulb_1" + BULB, "plate64/ui:Light/bulb_2" + BULB, "plate64/ui:Light/bulb_3" + BULB, "plate64/ui:Light/bulb_4" + BULB, "plate64/ui:Light/bulb_5" + BULB,
+			"plate73/ui:Light/bulb_1" + BULB, "plate73/ui:Light/bulb_2" + BULB, "plate73/ui:Light/bulb_3" + BULB, "plate73/ui:Light/bulb_4" + BULB, "plate73/ui:Light/bulb_5" + BULB,
 			// the classic machines' prize plates, one for each of the layers a line win lays over the reels
 			"plate7/prize +prize0 +prize1 +prize2 !", "plate83/prize +prize0 +prize1 +prize2 !",
 			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
