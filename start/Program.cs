@@ -191,6 +191,9 @@ namespace Start
 			"plate1" + JACKPOT, "plate2" + JACKPOT, "plate7" + JACKPOT, "plate21" + JACKPOT, "plate33" + JACKPOT, "plate58" + JACKPOT, "plate64" + JACKPOT,
 			"plate71" + JACKPOT, "plate73" + JACKPOT, "plate79" + JACKPOT, "plate82" + JACKPOT, "plate83" + JACKPOT, "plate84" + JACKPOT, "plate85" + JACKPOT,
 			"plate86" + JACKPOT, "plate87" + JACKPOT, "plate88" + JACKPOT, "plate89" + JACKPOT, "plate90" + JACKPOT, "platefivepoker" + JACKPOT,
+			// the tournament reward window's prize and star rate count on from their label's text
+			"_prefab/ngui/message/panel_message_getReward_new:message/Label_coin UILabel text=0 cs_scroll_value _targetLable=message/Label_coin",
+			"_prefab/ngui/message/panel_message_getReward_new:message/Sprite_bonus_star/Label_bonusRate UILabel text=0 cs_scroll_value _targetLable=message/Sprite_bonus_star/Label_bonusRate",
 			// windows that play their show/hide animation themselves (GMethod.showMsg/hideMsg), not on start
 			"_prefab/ngui/share/panel_InAppPurchase FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/panel_activity FenmeRel_HOTweenAnimation startRun=False",

@@ -39,6 +39,9 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(10); return messages.isWorkMsg() && messages.GetMsgType() == 53; }, 5000), "the round's reward");
 			Assert.Equal(string.Format(GMethod.getLocalizeString("401"), 1), RewardsTests.Text(messages.GetNguiMessageObj(), "message/Label_rank"));
 			Assert.True(Harness.Until(() => cs_player_self_data.getInstance.full_show_info.money == money - 5000 + 5000 * 0.5 * 1.2 * 2), "prize paid");
+			// the window counts up to the prize paid and shows the star's multiple of the rate
+			Assert.True(Harness.Until(() => RewardsTests.Text(messages.GetNguiMessageObj(), "message/Label_coin") == "6,000", 600), "prize shown");
+			Assert.Equal("2.4", RewardsTests.Text(messages.GetNguiMessageObj(), "message/Sprite_bonus_star/Label_bonusRate"));
 
 			RewardsTests.InLobby();
 			int mark = Harness.Mark();
