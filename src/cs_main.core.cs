@@ -172,7 +172,7 @@ public partial class cs_main : cs_proc_base
 				_remain_sec--;
 			}
 		}
-		// 幸運星倒數
+		// 幸運星倒數: each second counted is told (1012), as the top bar and the lucky-star window show it
 		if (_luckystar_timer_remain_sec > 0)
 		{
 			_luckystar_tick += Time.deltaTime;
@@ -180,6 +180,7 @@ public partial class cs_main : cs_proc_base
 			{
 				_luckystar_tick -= 1f;
 				_luckystar_timer_remain_sec--;
+				TournamentSubject.Instance.SubjectNotify(TournamentSubject.NotifyKind_LuckyStarFreshTime, null);
 			}
 		}
 	}

@@ -130,6 +130,9 @@ namespace Game.Tests
 			GameObject time = RewardsTests.Ui(bar, "label_luckystar_time");
 			Assert.True(Harness.Until(() => time.activeSelf && RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, start).Length == 2), "lucky star icon");
 			Assert.Equal(new[] { (1, 0), (0, 0) }, RewardsTests.Actions(GameServer.LuckyStar.ACT_LUCKY_STAR, start));
+			// its time counts down on the top bar as frames pass
+			string shown = RewardsTests.Text(bar, "label_luckystar_time");
+			Assert.True(Harness.Until(() => string.CompareOrdinal(RewardsTests.Text(bar, "label_luckystar_time"), shown) < 0, 300), "the star's time counts down");
 
 			int mark = Harness.Mark();
 			Harness.Click(RewardsTests.Ui(bar, "button_level"));
