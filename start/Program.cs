@@ -82,6 +82,8 @@ namespace Start
 		// the win popups' coin counters (PREFABS): it counts on from its label's text
 		const string COIN = ":label_coin UILabel text=0 cs_scroll_value _targetLable=label_coin";
 		const string BIG_WIN = "/panelMessageBigWin" + COIN, MEGA_WIN = "/panelMessageMegaWin" + COIN, JACKPOT = "/panelMessageJackPot" + COIN;
+		// a pachislot light bulb (PREFABS): its color and center sprites, which its pattern lights, and its light's control
+		const string BULB = " +Color +Center ! cs_pachi_light_bulb lightControl=Light";
 
 		/// <summary>
 		/// What the shipped prefabs hold that the game's code counts on, put on the prefab's blank placeholder when a
@@ -154,6 +156,9 @@ namespace Start
 			"platefivepoker/bonusGame:vpk_bonus_bg/bonus_score_num UILabel text=0 cs_scroll_value _targetLable=vpk_bonus_bg/bonus_score_num",
 			// pachislot: the mark over the locked bet button, whose click offers to open the bet
 			"plate64/ui +Mark_Button_bet", "plate73/ui +Mark_Button_bet",
+			// pachislot: the menu's light, its five bulbs the light events play (pachislotLight.xml light_num)
+			"plate64/ui:Light/bulb_1" + BULB, "plate64/ui:Light/bulb_2" + BULB, "plate64/ui:Light/bulb_3" + BULB, "plate64/ui:Light/bulb_4" + BULB, "plate64/ui:Light/bulb_5" + BULB,
+			"plate73/ui:Light/bulb_1" + BULB, "plate73/ui:Light/bulb_2" + BULB, "plate73/ui:Light/bulb_3" + BULB, "plate73/ui:Light/bulb_4" + BULB, "plate73/ui:Light/bulb_5" + BULB,
 			// the classic machines' prize plates, one for each of the layers a line win lays over the reels
 			"plate7/prize +prize0 +prize1 +prize2 !", "plate83/prize +prize0 +prize1 +prize2 !",
 			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
@@ -186,6 +191,9 @@ namespace Start
 			"plate1" + JACKPOT, "plate2" + JACKPOT, "plate7" + JACKPOT, "plate21" + JACKPOT, "plate33" + JACKPOT, "plate58" + JACKPOT, "plate64" + JACKPOT,
 			"plate71" + JACKPOT, "plate73" + JACKPOT, "plate79" + JACKPOT, "plate82" + JACKPOT, "plate83" + JACKPOT, "plate84" + JACKPOT, "plate85" + JACKPOT,
 			"plate86" + JACKPOT, "plate87" + JACKPOT, "plate88" + JACKPOT, "plate89" + JACKPOT, "plate90" + JACKPOT, "platefivepoker" + JACKPOT,
+			// the tournament reward window's prize and star rate count on from their label's text
+			"_prefab/ngui/message/panel_message_getReward_new:message/Label_coin UILabel text=0 cs_scroll_value _targetLable=message/Label_coin",
+			"_prefab/ngui/message/panel_message_getReward_new:message/Sprite_bonus_star/Label_bonusRate UILabel text=0 cs_scroll_value _targetLable=message/Sprite_bonus_star/Label_bonusRate",
 			// windows that play their show/hide animation themselves (GMethod.showMsg/hideMsg), not on start
 			"_prefab/ngui/share/panel_InAppPurchase FenmeRel_HOTweenAnimation startRun=False",
 			"_prefab/ngui/activity/panel_activity FenmeRel_HOTweenAnimation startRun=False",
