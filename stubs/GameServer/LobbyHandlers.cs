@@ -64,6 +64,7 @@ namespace GameServer
 		/// </summary>
 		public static void ChangeTable(Session s, int game, int playArea)
 		{
+			Tables.Leave(s);
 			s.GameId = game;
 			s.PlayAreaId = playArea;
 			s.GameTableId = game == 0 ? 0u : (uint)(game * 1000 + (playArea & 0xFF));

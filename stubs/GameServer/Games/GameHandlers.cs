@@ -38,6 +38,7 @@ namespace GameServer
 			PlayerReplies.Register(server);
 			PayOffers.Register(server);
 			HorseTable.Register(server);
+			Tables.Register(server);
 		}
 
 		/// <summary>
