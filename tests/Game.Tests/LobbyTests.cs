@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -335,17 +336,89 @@ namespace Game.Tests
 			pal.PlayAreaId = 0x1001;
 			SocialWorld.Data.MakeFriends(SocialWorld.Me, pal.AccId);
 			Harness.StartToLobby();
-			Transform page = SocialWorld.Obj(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/panel_friend/sns_page_0").transform;
-			Func<Transform> join = () => page.Cast<Transform>().Where(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("pal001")).Select(r => r.Find("button_join")).FirstOrDefault();
-			Assert.True(Harness.Until(() => join() != null && join().GetComponent<UIButton>().isEnabled), "friend at a table");
 			int mark = Harness.Mark();
 
-			SocialWorld.ClickRow(join());
+			JoinPal("_InGameRoulette");
 
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGameRoulette", 6000), "roulette scene, now " + Harness.Scene);
 			Assert.Equal(pal.AccId, Assert.Single(Harness.Sent(GameServer.Cmd.VisitFriendGame, mark)).ReadUInt());
 			// the friend's table (the stand-in numbers tables game × 1000 + bet)
 			Assert.Equal(5001u, cs_player_self_data.getInstance.table_Info.game_table_id);
+		}
+
+		/// <summary>The user's Join on pal001's row of the lobby's friend bar, once it shows pal001 at a table; runs to the game's scene.</summary>
+		static void JoinPal(string scene)
+		{
+			Transform page = SocialWorld.Obj(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/panel_friend/sns_page_0").transform;
+			Func<Transform> join = () => page.Cast<Transform>().Where(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("pal001")).Select(r => r.Find("button_join")).FirstOrDefault();
+			Assert.True(Harness.Until(() => join() != null && join().GetComponent<UIButton>().isEnabled), "friend at a table");
+			SocialWorld.ClickRow(join());
+			Assert.True(Harness.Until(() => Harness.Scene == scene, 6000), scene + ", now " + Harness.Scene);
+		}
+
+		/// <summary>The label of another seat's info panel in a game's other-players menu (the panels skip the player's seat).</summary>
+		static UILabel SeatLabel(cs_ngui_base menu, int seat, string label)
+		{
+			int mine = cs_player_self_data.getInstance.SeatID;
+			return SocialWorld.Obj(menu, "info_" + (seat < mine ? seat : seat - 1) + "/" + label).GetComponent<UILabel>();
+		}
+
+		static string PalLevel { get { return PlayerReplies.Level(Harness.Server, Harness.Server.AccountId("pal001"), "pal001").ToString(); } }
+
+		// Job: Shared tables
+		[Fact]
+		public void AFriendsSlotTableIsSharedTheirSeatsSpinAndLeaveShowToEachOther()
+		{
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				// slot 84: a tournament machine (slot 1) shows no other seats (GameConfig.TOURNAMENT_LOBBY)
+				SocialWorld.Lobby(setup: d => pal.Sits(3, 84, Slots.CMD_ACTION, Slots.ACT_JOIN_GAME, Slots.ACT_BUYIN_AND_SITDOWN, Slots.REQ_PLAYER_SIT_DOWN));
+				int seat = pal.Told(3, Slots.REQ_PLAYER_SIT_DOWN).Last(t => t[0] == pal.NetId)[1];
+
+				JoinPal("_InGame");
+
+				// the program sits in another seat, and shows pal001 in its seat with its level and coins
+				cs_player_self_data me = cs_player_self_data.getInstance;
+				Func<cs_ngui_slot_other_menu> menu = () => cs_slot_main.getInstance.getNguiSlotOtherMenu;
+				Assert.True(Harness.Until(() => me.SeatID >= 0 && menu() != null && menu().panelGameObj != null && SeatLabel(menu(), seat, "label_gold_num").text != "0"), "pal001 shown");
+				Assert.NotEqual(seat, me.SeatID);
+				Assert.Equal(PalLevel, SeatLabel(menu(), seat, "label_level_num").text);
+				Assert.Equal(GMethod.conversionCash(Coins.Of(Harness.Server, "pal001")), SeatLabel(menu(), seat, "label_gold_num").text);
+				string nickname;
+				int image;
+				GameServer.Account.PickedBy(Harness.Server, "pal001", out nickname, out image);
+				Assert.Equal(nickname, cs_main.getInstance.getCsGc.getSlotsPlayerData(pal.NetId).full_show_info.nickname);
+				// pal001 is told of the program's player and its seat
+				Assert.Contains(pal.Told(3, Slots.REQ_PLAYER_SIT_DOWN), t => t[0] == me.net_id && t[1] == me.SeatID);
+				Assert.Contains(pal.Got(Tables.PRT_PLAYER), r => r.ReadUInt() == me.net_id);
+
+				// pal001's winning spin plays on its machine, its win shown at its seat
+				Slots.Next = new Slots.Outcome { Win = 500 };
+				pal.Send(18, (byte)3, (short)Slots.CMD_SPIN, (byte)1, 100, (byte)1, (byte)0);
+				Assert.True(Harness.Until(() => menu().panelGameObj.GetComponentsInChildren<UILabel>().Any(l => l.text == "+ 500")), "pal001's win shown");
+
+				// pal001 leaves: its seat is cleared
+				pal.Dispose();
+				Assert.True(Harness.Until(() => SeatLabel(menu(), seat, "label_gold_num").text == "0"), "seat cleared");
+			}
+		}
+
+		[Fact]
+		public void AtAFriendsRouletteTableEachSeesTheOtherSeated()
+		{
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				SocialWorld.Lobby(setup: d => pal.Sits(Roulette.GAME, 1, Roulette.CMD_ACTION, Roulette.ACT_SIT_DOWN, Roulette.ACT_BUY_IN_AND_SIT_DOWN, Roulette.REQ_UPDATE_SEAT_INFO));
+				int seat = pal.Told(Roulette.GAME, Roulette.REQ_UPDATE_SEAT_INFO).Last(t => t[1] == pal.NetId)[0];
+
+				JoinPal("_InGameRoulette");
+
+				cs_player_self_data me = cs_player_self_data.getInstance;
+				Func<cs_ngui_roulette_other_menu> menu = () => cs_roulette_main.getInstance.getNguiRouletteOtherMenu;
+				Assert.True(Harness.Until(() => me.SeatID >= 0 && me.SeatID < Roulette.SEATS && menu() != null && menu().panelGameObj != null
+					&& SeatLabel(menu(), seat, "label_level_num").text == PalLevel), "pal001 seated");
+				Assert.NotEqual(seat, me.SeatID);
+				Assert.Contains(pal.Told(Roulette.GAME, Roulette.REQ_UPDATE_SEAT_INFO), t => t[0] == me.SeatID && t[1] == me.net_id);
+			}
 		}
 
 		// Job: See jackpots

@@ -95,15 +95,9 @@ namespace Game.Tests
 		/// </summary>
 		public static bool OtherPlayerSends(string account, int cmd, byte[] fields, System.Func<bool> done)
 		{
-			byte[] acc = System.Text.Encoding.UTF8.GetBytes(account), code = System.Text.Encoding.UTF8.GetBytes(Harness.Server.IssueAuthCode(account));
-			// LoginFrom: i16 web type 1, the UID, version and auth code (string fields 0-2), u8, u8, 3 × i32, i16; the strings
-			byte[] login = new byte[] { Cmd.LoginFrom, 0, 3, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }.Concat(new byte[16])
-				.Concat(System.BitConverter.GetBytes((short)(acc.Length + 1))).Concat(System.BitConverter.GetBytes((short)1))
-				.Concat(System.BitConverter.GetBytes((short)(code.Length + 1))).Concat(acc).Concat(new byte[2]).Concat(code).Concat(new byte[1]).ToArray();
-			using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", Harness.Server.TcpPort))
+			using (OtherPlayer other = new OtherPlayer(account))
 			{
-				foreach (byte[] payload in new[] { login, new byte[] { (byte)cmd, (byte)(cmd >> 8), 0 }.Concat(fields).ToArray() })
-					c.GetStream().Write(Frame.Encode(payload, false));
+				other.Send(cmd, fields.Cast<object>().ToArray());
 				return Harness.Until(done);
 			}
 		}

@@ -137,16 +137,18 @@ namespace GameServer
 			switch (type)
 			{
 				case ACT_SIT_DOWN:
+					Tables.Join(s, seat => Require(REQ_USER_LEAVE, seat, 0));
 					SendJoin(s, st);
 					break;
 				case ACT_BUY_IN_AND_SIT_DOWN:
-					st.Place = a >= 0 && a < SEATS ? a : 0;
+					st.Place = Tables.Sit(s, a, SEATS);
 					s.Send(Require(REQ_UPDATE_PLACE, st.Place, 0));
-					s.Send(Require(REQ_UPDATE_SEAT_INFO, st.Place, (int)s.NetId));
+					Tables.Send(s, Require(REQ_UPDATE_SEAT_INFO, st.Place, (int)s.NetId));
 					s.Send(BetClock());
 					break;
 				case ACT_STAND_UP:
 					s.Send(Require(REQ_USER_LEAVE, st.Place, 0));
+					Tables.Leave(s);
 					st.Place = VIEWER;
 					break;
 				case ACT_CLEAR_BET:
@@ -180,8 +182,8 @@ namespace GameServer
 
 		/// <summary>
 		/// u8 place (viewer), i32 server state, u8 game type, u32 banker net id, u8 tempo, f64 max
-		/// bet, min bet, max buy-in, min buy-in, base chip, 6 × u32 seat net ids (all free), i32
-		/// history count, the history bytes, oldest first (the idle state carries nothing more).
+		/// bet, min bet, max buy-in, min buy-in, base chip, 6 × u32 seat net ids (the seats others at the table
+		/// hold), i32 history count, the history bytes, oldest first (the idle state carries nothing more).
 		/// </summary>
 		private static void SendJoin(Session s, State st)
 		{
@@ -192,8 +194,8 @@ namespace GameServer
 			double max = LobbyHandlers.RoomMaxBet(s.Server, GAME, s.PlayAreaId & 0xFF);
 			Reply m = GameHandlers.Ctrl(GAME, PRT_JOIN_GAME).Byte(VIEWER).Int(SERVER_STATE_IDLE).Byte(0).UInt(0).Byte(1)
 				.Double(max).Double(max / 100).Double(max * 10).Double(max / 10).Double(BASE_CHIP);
-			for (int i = 0; i < SEATS; i++)
-				m.UInt(0);
+			foreach (uint seat in Tables.Seats(s, SEATS))
+				m.UInt(seat);
 			m.Int(st.History.Count);
 			foreach (int number in st.History)
 				m.Byte(number);

@@ -165,14 +165,16 @@ namespace GameServer
 			switch (type)
 			{
 				case ACT_JOIN_GAME:
+					Tables.Join(s, seat => Require(game, REQ_PLAYER_STAND_UP, (int)s.NetId, seat));
 					SendJoin(s, game);
 					break;
 				case ACT_BUYIN_AND_SITDOWN:
-					st.Seat = a >= 0 && a < 5 ? a : 0;
-					s.Send(Require(game, REQ_PLAYER_SIT_DOWN, (int)s.NetId, st.Seat));
+					st.Seat = Tables.Sit(s, a, 5);
+					Tables.Send(s, Require(game, REQ_PLAYER_SIT_DOWN, (int)s.NetId, st.Seat));
 					break;
 				case ACT_STAND_UP:
 					s.Send(Require(game, REQ_PLAYER_STAND_UP, (int)s.NetId, st.Seat));
+					Tables.Leave(s);
 					break;
 				case ACT_FINISH_SPIN:
 					// Slots ask for the next state (9) once the spin's show is over, a free spin's too
@@ -220,8 +222,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (all free; all taken at
-		/// the first join of a session of an account the settings name in full_tables), the bets, u8 machine count (one a seat), per machine
+		/// u8 bet size (classic: slot id), u8 bet count, 5 × u32 seat net ids (the seats others at the table hold;
+		/// all taken at the first join of a session of an account the settings name in full_tables), the bets, u8 machine count (one a seat), per machine
 		/// u8 layout size + symbols; nine-square then adds per machine u8 star, u8 bell.
 		/// </summary>
 		private static void SendJoin(Session s, int game)
@@ -230,8 +232,9 @@ namespace GameServer
 			State st = GameHandlers.State<State>(s);
 			bool full = !st.FoundFull && s.Server.Listed("full_tables", s.Account);
 			st.FoundFull = true;
+			uint[] seats = Tables.Seats(s, 5);
 			for (int i = 0; i < 5; i++)
-				m.UInt(full ? s.Server.NewNetId() : 0);
+				m.UInt(full ? s.Server.NewNetId() : seats[i]);
 			foreach (uint bet in BETS)
 				m.UInt(bet);
 			m.Byte(5);
@@ -309,7 +312,7 @@ namespace GameServer
 			}
 			AddSpinResult(s, m, game, st, stake);
 			Coins.Add(s, st.LastWin);
-			s.Send(m);
+			Tables.Send(s, m);
 			Coins.Send(s);
 			Tournament.OnSpin(s, stake);
 			PlayerReplies.OnSpinPlayed(s, stake);

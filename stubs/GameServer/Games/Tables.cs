@@ -30,7 +30,10 @@ namespace GameServer
 			server.Closed += Leave;
 		}
 
-		/// <summary>Joins the player's table (keeping its seat there); leave makes the notice the others get of its seat when it leaves.</summary>
+		/// <summary>
+		/// Joins the player's table (keeping its seat there) and sends it the others' player data; leave makes the
+		/// notice the others get of its seat when it leaves.
+		/// </summary>
 		public static void Join(Session s, Func<int, Reply> leave)
 		{
 			Dictionary<Session, Place> places = Places(s);
@@ -41,19 +44,27 @@ namespace GameServer
 					places[s] = p = new Place { Table = s.GameTableId };
 				p.Leave = leave;
 			}
+			foreach (Session o in Others(s))
+				SendPlayer(s, o);
 		}
 
-		/// <summary>Takes a seat of count for the player: the asked one if free, else the first free (-1: none).</summary>
+		/// <summary>
+		/// Takes a seat of count for the player: the asked one if free, else the first free (-1: none); the others
+		/// are sent its player data.
+		/// </summary>
 		public static int Sit(Session s, int asked, int count)
 		{
 			Dictionary<Session, Place> places = Places(s);
+			int seat;
 			lock (places)
 			{
 				uint[] held = Seats(s, count);
-				int seat = asked >= 0 && asked < count && held[asked] == 0 ? asked : Array.IndexOf(held, 0u);
+				seat = asked >= 0 && asked < count && held[asked] == 0 ? asked : Array.IndexOf(held, 0u);
 				places[s].Seat = seat;
-				return seat;
 			}
+			foreach (Session o in Others(s))
+				SendPlayer(o, s);
+			return seat;
 		}
 
 		/// <summary>The net ids at each of count seats that the table's others hold (0: free).</summary>
@@ -117,7 +128,7 @@ namespace GameServer
 		/// u32 flag, u32 achievement points, f64 exp, f64 money, f64 chips, u8 profile image), 20 doll shorts,
 		/// the UID and nickname bytes (cs_main.loadPlayerData).
 		/// </summary>
-		public static void SendPlayer(Session to, Session of)
+		private static void SendPlayer(Session to, Session of)
 		{
 			byte[] uid = System.Text.Encoding.UTF8.GetBytes(of.Account);
 			string nickname;
