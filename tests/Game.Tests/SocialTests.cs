@@ -99,45 +99,6 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>Another player's connection, logged in as the account with an auth code the server issues; its messages read decrypted.</summary>
-		public sealed class OtherPlayer : System.IDisposable
-		{
-			private readonly System.Net.Sockets.TcpClient _c = new System.Net.Sockets.TcpClient("127.0.0.1", Harness.Server.TcpPort) { ReceiveTimeout = 5000 };
-			private readonly RollingKey _key;
-
-			public OtherPlayer(string account)
-			{
-				byte[] acc = System.Text.Encoding.UTF8.GetBytes(account), code = System.Text.Encoding.UTF8.GetBytes(Harness.Server.IssueAuthCode(account));
-				int flags;
-				// the key frame: u32 key length, the key
-				_key = new RollingKey(Frame.Read(_c.GetStream(), out flags).Skip(4).ToArray(), 2);
-				// LoginFrom: i16 web type 1, the UID, version and auth code (string fields 0-2), u8, u8, 3 × i32, i16; the strings
-				Send(Cmd.LoginFrom, new byte[] { 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0 }.Concat(new byte[16])
-					.Concat(System.BitConverter.GetBytes((short)(acc.Length + 1))).Concat(System.BitConverter.GetBytes((short)1))
-					.Concat(System.BitConverter.GetBytes((short)(code.Length + 1))).Concat(acc).Concat(new byte[2]).Concat(code).Concat(new byte[1]).ToArray(), 3);
-			}
-
-			/// <summary>A request: the command, its string count and fields.</summary>
-			public void Send(int cmd, byte[] fields, int strings = 0)
-			{
-				_c.GetStream().Write(Frame.Encode(new byte[] { (byte)cmd, (byte)(cmd >> 8), (byte)strings }.Concat(fields).ToArray(), false));
-			}
-
-			/// <summary>The body (after the u16 type) of the next message of the type.</summary>
-			public byte[] Next(int type)
-			{
-				int flags;
-				for (byte[] m; ; )
-				{
-					_key.Apply(m = Frame.Read(_c.GetStream(), out flags));
-					if (System.BitConverter.ToUInt16(m, 0) == type)
-						return m.Skip(2).ToArray();
-				}
-			}
-
-			public void Dispose() { _c.Close(); }
-		}
-
 		/// <summary>A chat request's fields after its type: str content (string 0), i32 item 0, the string.</summary>
 		public static byte[] Line(string text)
 		{
@@ -190,13 +151,13 @@ namespace Game.Tests
 		[Fact]
 		public void SyncFriendsAtLogin()
 		{
-			SocialWorld.OtherPlayer pal = null;
+			OtherPlayer pal = null;
 			SocialWorld.Lobby(setup: d =>
 			{
 				// pal001 plays at its own connection
-				pal = new SocialWorld.OtherPlayer("pal001");
-				pal.Send(FriendReplies.CMD_SOCIAL_READY, new byte[0]);
-				pal.Next(FriendReplies.PRT_FRIEND_ONLINE_UPDATE);
+				pal = new OtherPlayer("pal001");
+				pal.Send(FriendReplies.CMD_SOCIAL_READY);
+				Assert.True(System.Threading.SpinWait.SpinUntil(() => pal.Got(FriendReplies.PRT_FRIEND_ONLINE_UPDATE).Length > 0, 5000), "pal001 online");
 			});
 			cs_game_social gs = cs_main.getInstance.getCsGs;
 
@@ -410,10 +371,10 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => (bj = cs_blackjack_main.getInstance) != null && bj.getIsSelfSeat(0)), "seated");
 			SocialWorld.Click(bj._cs_ngui_blackjack_bgInfo, "btn_emotion");
 			Assert.True(SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "tween").activeSelf, "emotion list open");
-			using SocialWorld.OtherPlayer pal = new SocialWorld.OtherPlayer("pal001");
+			using OtherPlayer pal = new OtherPlayer("pal001");
 			// pal001 visits the player's table; its table chat line reaches the player
-			pal.Send(Cmd.VisitFriendGame, System.BitConverter.GetBytes(cs_player_self_data.getInstance.full_show_info.accID));
-			pal.Next(Msg.ChangeGameTable);
+			pal.Send(Cmd.VisitFriendGame, System.BitConverter.GetBytes(cs_player_self_data.getInstance.full_show_info.accID), 0);
+			Assert.True(Harness.Until(() => pal.Got(Msg.ChangeGameTable).Length > 0), "pal001 visits");
 			pal.Send(Social.CMD_SAY, SocialWorld.Line("hi table"), 1);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_T.GetChatBuf.Any(c => c.Content == "hi table")), "table line");
 			int mark = Harness.Mark();
@@ -424,8 +385,7 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { (4, 0) }, RewardsTests.Actions(TableSocial.ACT_PLAY_EMOTION, mark));
 			// and pal001 (REQUIRE EMOTION: the player's net id, the item)
-			byte[] emotion = pal.Next(Msg.Require);
-			Assert.Equal((TableSocial.REQ_EMOTION, (int)cs_player_self_data.getInstance.net_id, 4), (System.BitConverter.ToInt16(emotion, 0), System.BitConverter.ToInt32(emotion, 2), System.BitConverter.ToInt32(emotion, 6)));
+			Assert.True(Harness.Until(() => pal.Got(Msg.Require).Any(r => r.ReadShort() == TableSocial.REQ_EMOTION && r.ReadInt() == (int)cs_player_self_data.getInstance.net_id && r.ReadInt() == 4)), "pal001 told");
 		}
 
 		// Job: Share to Facebook (screenshots/feeds)
