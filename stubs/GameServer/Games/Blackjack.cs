@@ -58,6 +58,7 @@ namespace GameServer
 		public const int UPD_CLEAR_SEAT = 6;
 		public const int UPD_M_WAIT_BET = 12;
 		public const int UPD_M_PLAYING = 13;
+		public const int UPD_REMOVE_SEAT = 17;
 		public const int UPD_CLOSE_INSURE_MSG = 15;
 		public const int UPD_INIT_DONE = 20;
 		public const int UPD_BANKER_DONE = 21;
@@ -145,24 +146,30 @@ namespace GameServer
 			switch (type)
 			{
 				case ACT_TRY_SITDOWN:
-					// a = the seat: the table's info the first time at the table, then the player in the seat.
+					// a = the seat: the table's info and the others' seats the first time at the table, then
+					// the player in the seat (a free one), told to everyone at the table
 					if (!st.Joined)
+					{
+						Tables.Join(s, seat => Update(UPD_REMOVE_SEAT, seat, 0));
 						SendBankerInfo(s);
-					if (a >= 0 && a < SEATS)
+						SendOthersSeats(s);
+					}
+					if (a >= 0 && a < SEATS && (a = Tables.Sit(s, a, SEATS)) >= 0)
 					{
 						st.Seated[a] = true;
-						s.Send(Update(UPD_SEAT, (int)s.NetId, a));
+						Tables.Send(s, Update(UPD_SEAT, (int)s.NetId, a));
 					}
 					if (!st.Joined)
 						s.Send(Update(UPD_INIT_DONE, 0, 0));
 					st.Joined = true;
 					break;
 				case ACT_INFO:
-					// the table's info and the player's seats
+					// the table's info, the player's seats and the others'
 					SendBankerInfo(s);
 					for (int i = 0; i < SEATS; i++)
 						if (st.Seated[i])
 							s.Send(Update(UPD_SEAT, (int)s.NetId, i));
+					SendOthersSeats(s);
 					s.Send(Update(UPD_INIT_DONE, 0, 0));
 					break;
 				case ACT_BET:
@@ -233,6 +240,15 @@ namespace GameServer
 					NextTurn(s, st);
 				}
 			}
+		}
+
+		/// <summary>The seats the others at the player's table hold (bets and rounds stay each player's own).</summary>
+		private static void SendOthersSeats(Session s)
+		{
+			uint[] held = Tables.Seats(s, SEATS);
+			for (int i = 0; i < SEATS; i++)
+				if (held[i] != 0)
+					s.Send(Update(UPD_SEAT, (int)held[i], i));
 		}
 
 		/// <summary>

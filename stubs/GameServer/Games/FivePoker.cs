@@ -99,7 +99,7 @@ namespace GameServer
 		{
 			GameHandlers.On(server, GAME, CMD_REQ_INIT_INFO, OnInitInfo);
 			GameHandlers.On(server, GAME, CMD_REQ_SIT_DOWN, OnSitDown);
-			GameHandlers.On(server, GAME, CMD_REQ_STAND_UP, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_RES_STAND_UP).UInt(s.NetId)));
+			GameHandlers.On(server, GAME, CMD_REQ_STAND_UP, (s, r) => { s.Send(GameHandlers.Ctrl(GAME, PRT_RES_STAND_UP).UInt(s.NetId)); Tables.Leave(s); });
 			GameHandlers.On(server, GAME, CMD_REQ_BEGIN, OnBegin);
 			GameHandlers.On(server, GAME, CMD_REQ_PEEK, OnPeek);
 			GameHandlers.On(server, GAME, CMD_REQ_CHANGE, OnChange);
@@ -122,25 +122,25 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u8 layout type, 5 seats × (u32 net id, 5 cards, u8 type, u8 reward), all free,
-		/// u32 bet limit, u8 bet count, the bets.
+		/// u8 layout type, 5 seats × (u32 net id, 5 cards, u8 type, u8 reward), the seats others at
+		/// the table hold (their cards face down), u32 bet limit, u8 bet count, the bets.
 		/// </summary>
 		private static void OnInitInfo(Session s, Request r)
 		{
+			Tables.Join(s, seat => GameHandlers.Ctrl(GAME, PRT_RES_STAND_UP).UInt(s.NetId));
 			Reply m = GameHandlers.Ctrl(GAME, PRT_RES_INIT_INFO).Byte(0);
-			for (int i = 0; i < 5; i++)
-				m.UInt(0).Bytes(new byte[5]).Byte(0).Byte(0);
+			foreach (uint seat in Tables.Seats(s, 5))
+				m.UInt(seat).Bytes(new byte[5]).Byte(0).Byte(0);
 			m.UInt(BETS[BETS.Length - 1]).Byte(BETS.Length);
 			foreach (uint bet in BETS)
 				m.UInt(bet);
 			s.Send(m);
 		}
 
-		// u8 seat → u32 net id, u8 seat
+		// u8 seat → u32 net id, u8 seat (a hand's replies by net id go to everyone at the table)
 		private static void OnSitDown(Session s, Request r)
 		{
-			int seat = r.ReadByte();
-			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_SIT_DOWN).UInt(s.NetId).Byte(seat >= 0 && seat < 5 ? seat : 0));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_RES_SIT_DOWN).UInt(s.NetId).Byte(Tables.Sit(s, r.ReadByte(), 5)));
 		}
 
 		// u32 bet, u8 AI type [, u8 auto] → PEEK_POINT (u8 peeks), BEGIN (u32 net id, u8 jackpot)
@@ -160,7 +160,7 @@ namespace GameServer
 			st.Peeks = PEEKS;
 			// The peeks first: the hand's first step deals at once when it finds none.
 			s.Send(GameHandlers.Ctrl(GAME, PRT_UPD_PEEK_POINT).Byte(st.Peeks));
-			s.Send(GameHandlers.Ctrl(GAME, PRT_RES_BEGIN).UInt(s.NetId).Byte(0));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_RES_BEGIN).UInt(s.NetId).Byte(0));
 		}
 
 		/// <summary>
@@ -234,7 +234,7 @@ namespace GameServer
 				st.Shown[index] = true;
 			if (st.Peeks > 0)
 				st.Peeks--;
-			s.Send(Cards(PRT_RES_PEEK, s, st));
+			Tables.Send(s, Cards(PRT_RES_PEEK, s, st));
 			s.Send(GameHandlers.Ctrl(GAME, PRT_UPD_PEEK_POINT).Byte(st.Peeks));
 		}
 
@@ -248,7 +248,7 @@ namespace GameServer
 				st.Hand[index] = Draw(st);
 				st.Shown[index] = true;
 			}
-			s.Send(Cards(PRT_RES_CHANGE, s, st));
+			Tables.Send(s, Cards(PRT_RES_CHANGE, s, st));
 		}
 
 		/// <summary>
@@ -265,8 +265,8 @@ namespace GameServer
 			bool bonus = rank < NO_HAND && (NextBonus ?? GameHandlers.Next(s, 0, BONUS_ODDS) == 0);
 			NextBonus = null;
 			st.BonusMultiple = bonus ? GameHandlers.Next(s, BONUS_MULTIPLE_MIN / 10, BONUS_MULTIPLE_MAX / 10 + 1) * 10 : 0;
-			s.Send(Cards(PRT_RES_DEAL, s, st));
-			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(rank).Byte(rank).Byte(bonus ? 1 : 0).Double(st.Win));
+			Tables.Send(s, Cards(PRT_RES_DEAL, s, st));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_BEGIN).UInt(s.NetId).Byte(rank).Byte(rank).Byte(bonus ? 1 : 0).Double(st.Win));
 		}
 
 		// u8 display type → u32 net id, u8 display type
@@ -290,7 +290,7 @@ namespace GameServer
 
 		private static void SendDisplayEnd(Session s, int type)
 		{
-			s.Send(GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_END).UInt(s.NetId).Byte(type));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_IND_DISPLAY_END).UInt(s.NetId).Byte(type));
 		}
 
 		/// <summary>

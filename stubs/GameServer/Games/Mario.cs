@@ -35,6 +35,10 @@ namespace GameServer
 		public const int PRT_GAMBLE_RESULT = 13;
 		public const int PRT_GAMBLE_END = 14;
 		public const int PRT_GET_MONEY = 15;
+		// the others at the table: u32 net id, then as the player's own
+		public const int PRT_OTHER_SIT_DOWN = 16;
+		public const int PRT_OTHER_STAND_UP = 17;
+		public const int PRT_OTHER_SPIN_NOTHING = 19;
 
 		public const int LAMPS = 24;
 		public const int ODDS = 11;
@@ -55,7 +59,7 @@ namespace GameServer
 		{
 			GameHandlers.On(server, GAME, CMD_REQ_INIT_INFO, OnInitInfo);
 			GameHandlers.On(server, GAME, CMD_TRY_SIT_DOWN, OnSitDown);
-			GameHandlers.On(server, GAME, CMD_TRY_STAND_UP, (s, r) => s.Send(GameHandlers.Ctrl(GAME, PRT_STAND_UP)));
+			GameHandlers.On(server, GAME, CMD_TRY_STAND_UP, (s, r) => { s.Send(GameHandlers.Ctrl(GAME, PRT_STAND_UP)); Tables.Leave(s); });
 			GameHandlers.On(server, GAME, CMD_ON_SPIN, OnSpin);
 			GameHandlers.On(server, GAME, CMD_ON_SPIN_END, OnSpinEnd);
 			GameHandlers.On(server, GAME, CMD_ON_GAMBLE_OPEN, OnGambleOpen);
@@ -66,14 +70,15 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u8 bet count, u8 layout type, 5 × u32 seat net ids (all free), 5 × 3 light bytes,
-		/// 24 lamp icons, 11 × u16 odds, u32 bet limit, the bets.
+		/// u8 bet count, u8 layout type, 5 × u32 seat net ids (the seats others at the table hold), 5 × 3
+		/// light bytes, 24 lamp icons, 11 × u16 odds, u32 bet limit, the bets.
 		/// </summary>
 		private static void OnInitInfo(Session s, Request r)
 		{
+			Tables.Join(s, seat => GameHandlers.Ctrl(GAME, PRT_OTHER_STAND_UP).UInt(s.NetId).Byte(seat));
 			Reply m = GameHandlers.Ctrl(GAME, PRT_INFO_INIT).Byte(BETS.Length).Byte(0);
-			for (int i = 0; i < 5; i++)
-				m.UInt(0);
+			foreach (uint seat in Tables.Seats(s, 5))
+				m.UInt(seat);
 			for (int i = 0; i < 5 * 3; i++)
 				m.Byte(0);
 			for (int i = 0; i < LAMPS; i++)
@@ -90,14 +95,15 @@ namespace GameServer
 		private static void OnSitDown(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
-			int seat = r.ReadByte();
-			st.Seat = seat >= 0 && seat < 5 ? seat : 0;
+			st.Seat = Tables.Sit(s, r.ReadByte(), 5);
 			s.Send(GameHandlers.Ctrl(GAME, PRT_SIT_DOWN).Byte(st.Seat));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_OTHER_SIT_DOWN).UInt(s.NetId).Byte(st.Seat), true);
 		}
 
 		/// <summary>
 		/// u32 bet, 9 line bytes, u8 auto → SPIN_NOTHING (u8 lamp, u8 odds type, u16 show seed,
-		/// 3 slot icons). The lamp's icon (OnInitInfo: lamp % ODDS) pays its stake × its odds × the bet.
+		/// 3 slot icons), the others at the table OTHER_SPIN_NOTHING (u32 net id, the same). The lamp's
+		/// icon (OnInitInfo: lamp % ODDS) pays its stake × its odds × the bet.
 		/// </summary>
 		private static void OnSpin(Session s, Request r)
 		{
@@ -116,13 +122,12 @@ namespace GameServer
 			}
 			int lamp = GameHandlers.Next(s, 0, LAMPS), icon = lamp % ODDS;
 			st.Win = icon < stakes.Length ? (double)bet * stakes[icon] * (icon + 1) * 2 : 0;
-			Reply m = GameHandlers.Ctrl(GAME, PRT_SPIN_NOTHING)
-				.Byte(lamp)
-				.Byte(0)
-				.Short(GameHandlers.Next(s, 0, 0x8000));
+			int seed = GameHandlers.Next(s, 0, 0x8000);
+			byte[] icons = new byte[3];
 			for (int i = 0; i < 3; i++)
-				m.Byte(GameHandlers.Next(s, 0, 8));
-			s.Send(m);
+				icons[i] = (byte)GameHandlers.Next(s, 0, 8);
+			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_NOTHING).Byte(lamp).Byte(0).Short(seed).Bytes(icons));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_OTHER_SPIN_NOTHING).UInt(s.NetId).Byte(lamp).Byte(0).Short(seed).Bytes(icons), true);
 		}
 
 		// u8 stop lamp, u8 left odds, u8 right odds → GET_MONEY (f64 win, u8 big-win page), then

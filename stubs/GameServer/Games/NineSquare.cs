@@ -65,14 +65,16 @@ namespace GameServer
 			switch (type)
 			{
 				case Slots.ACT_JOIN_GAME:
+					Tables.Join(s, seat => Require(game, Slots.REQ_PLAYER_STAND_UP, (int)s.NetId, seat));
 					SendJoin(s, game, st);
 					break;
 				case Slots.ACT_BUYIN_AND_SITDOWN:
-					st.Seat = a >= 0 && a < SEATS ? a : 0;
-					s.Send(Require(game, Slots.REQ_PLAYER_SIT_DOWN, (int)s.NetId, st.Seat));
+					st.Seat = Tables.Sit(s, a, SEATS);
+					Tables.Send(s, Require(game, Slots.REQ_PLAYER_SIT_DOWN, (int)s.NetId, st.Seat));
 					break;
 				case Slots.ACT_STAND_UP:
 					s.Send(Require(game, Slots.REQ_PLAYER_STAND_UP, (int)s.NetId, st.Seat));
+					Tables.Leave(s);
 					break;
 				case Slots.ACT_FINISH_SPIN:
 				case Slots.ACT_REQUEST_NEXT_STATE:
@@ -98,14 +100,14 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// u8 (unused), u8 bet count, 5 × u32 seat net ids (all free), the bets, u8 machine count (one a
-		/// seat), per machine u8 layout size + symbols, then per machine u8 star, u8 bell.
+		/// u8 (unused), u8 bet count, 5 × u32 seat net ids (the seats others at the table hold), the bets,
+		/// u8 machine count (one a seat), per machine u8 layout size + symbols, then per machine u8 star, u8 bell.
 		/// </summary>
 		private static void SendJoin(Session s, int game, State st)
 		{
 			Reply m = GameHandlers.Ctrl(game, Slots.PRT_JOIN_GAME_RESPONSE).Byte(Slots.BETS.Length).Byte(Slots.BETS.Length);
-			for (int i = 0; i < SEATS; i++)
-				m.UInt(0);
+			foreach (uint seat in Tables.Seats(s, SEATS))
+				m.UInt(seat);
 			foreach (uint bet in Slots.BETS)
 				m.UInt(bet);
 			m.Byte(SEATS);
@@ -172,10 +174,10 @@ namespace GameServer
 				m.Byte(1).Byte(0);
 			m.UInt(0).Byte(0).Byte(0);
 			m.Byte(0).Byte(0).Byte(st.Star).Byte(st.Bell);
-			s.Send(m);
+			Tables.Send(s, m);
 			Coins.Pay(s, win);
-			// the fever counts: u8 seat, u8 bell, u8 star
-			s.Send(GameHandlers.Ctrl(game, Slots.PRT_UPDATE_FEVER).Byte(st.Seat).Byte(st.Bell).Byte(st.Star));
+			// the fever counts: u8 seat, u8 bell, u8 star (the spin and its counts go to everyone at the table)
+			Tables.Send(s, GameHandlers.Ctrl(game, Slots.PRT_UPDATE_FEVER).Byte(st.Seat).Byte(st.Bell).Byte(st.Star));
 			if (bonus)
 				st.Bell = 0;
 			if (scatter)

@@ -23,6 +23,7 @@ namespace GameServer
 		public const int PRT_REQUIRE = 2;
 		public const int PRT_SPIN = 3;
 		public const int PRT_FINISH_SPIN = 4;
+		public const int PRT_ROOMMATE_SPIN = 5;
 		public const int PRT_IDLE = 7;
 
 		// Actions (src/DefPachiSlot.cs PACHISLOT_ACT_TYPE_*)
@@ -77,7 +78,10 @@ namespace GameServer
 			GameHandlers.On(server, GAME, CMD_ACTION, OnAction);
 			GameHandlers.On(server, GAME, CMD_SPIN, OnSpin);
 			GameHandlers.On(server, GAME, CMD_LEAVE, (s, r) =>
-				s.Send(Require(REQ_STANDUP, (int)s.NetId, GameHandlers.State<State>(s).Seat)));
+			{
+				s.Send(Require(REQ_STANDUP, (int)s.NetId, GameHandlers.State<State>(s).Seat));
+				Tables.Leave(s);
+			});
 		}
 
 		private static Reply Require(int code, int a, int b)
@@ -96,21 +100,23 @@ namespace GameServer
 			{
 				case ACT_JOIN_GAME:
 				{
-					// u8 layout type, u8 bet count, 5 × u32 seat net ids (all free), the bets
+					// u8 layout type, u8 bet count, 5 × u32 seat net ids (the seats others at the table hold), the bets
+					Tables.Join(s, seat => Require(REQ_STANDUP, (int)s.NetId, seat));
 					Reply m = GameHandlers.Ctrl(GAME, PRT_INIT_INFO).Byte(0).Byte(BETS.Length);
-					for (int i = 0; i < 5; i++)
-						m.UInt(0);
+					foreach (uint seat in Tables.Seats(s, 5))
+						m.UInt(seat);
 					foreach (uint bet in BETS)
 						m.UInt(bet);
 					s.Send(m);
 					break;
 				}
 				case ACT_SITDOWN:
-					st.Seat = a >= 0 && a < 5 ? a : 0;
-					s.Send(Require(REQ_SITDOWN, (int)s.NetId, st.Seat));
+					st.Seat = Tables.Sit(s, a, 5);
+					Tables.Send(s, Require(REQ_SITDOWN, (int)s.NetId, st.Seat));
 					break;
 				case ACT_STAND_UP:
 					s.Send(Require(REQ_STANDUP, (int)s.NetId, st.Seat));
+					Tables.Leave(s);
 					break;
 				case ACT_FINISH_SPIN:
 				{
@@ -147,8 +153,10 @@ namespace GameServer
 
 		/// <summary>
 		/// u32 bet, u8 auto → u8 seat, u32 game id, u8 phase, u8 result + 1, u8 state count, per state
-		/// (u8 reward icon, f64 win, i32 movie flow), u8 bonus reward (0: none). A stake over the
-		/// player's coins is refused: the coins are told again and no spin comes.
+		/// (u8 reward icon, f64 win, i32 movie flow), u8 bonus reward (0: none); the others at the table
+		/// ROOMMATE_SPIN (u8 seat, u8 show: 3 a win, 0 none, i32 reel key: 0 the reels stop where they
+		/// are, i32 result line, f64 win). A stake over the player's coins is refused: the coins are told
+		/// again and no spin comes.
 		/// </summary>
 		private static void OnSpin(Session s, Request r)
 		{
@@ -170,6 +178,8 @@ namespace GameServer
 				.Byte((o.Prize > 0 ? RESULT_WIN : RESULT_NONE) + 1)
 				.Byte(1).Byte(icon).Double(st.Win).Int(flow)
 				.Byte(0));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_ROOMMATE_SPIN).Byte(st.Seat).Byte(st.Win > 0 ? 3 : 0).Int(0)
+				.Int(o.Prize > 0 ? RESULT_WIN : RESULT_NONE).Double(st.Win), true);
 		}
 
 		private static Outcome Draw(Session s)
