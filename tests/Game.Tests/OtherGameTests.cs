@@ -91,6 +91,13 @@ namespace Game.Tests
 			Assert.Equal(10, auto.ReadInt());
 			Assert.True(OtherGames.Find(Menu, "panel_pick_dlg/Dlg_PickRepone").activeSelf);
 			Assert.Equal(coins - 11 * 1000, Money);
+
+			// back to the lobby, the tile again: the top bar shows the first prize again
+			Harness.Click(OtherGames.Find(cs_lottery_main.getInstance.getNguiTopBar, "button_back"));
+			Assert.True(Harness.Until(() => Harness.Scene == "_Lobby" && cs_lobby_main.getInstance != null, 6000), "lobby, now " + Harness.Scene);
+			OtherGames.OpenLottery();
+			jp = cs_lottery_main.getInstance.getNguiTopBar.panelGameObj.transform.Find("label_jp_num").GetComponent<cs_scroll_value>()._targetLable;
+			Assert.True(Harness.Until(() => jp.text == "10,000,000", 3000), "second visit's jackpot, now " + jp.text);
 		}
 
 		// Job: Lottery: history, past results, trend chart, draw show

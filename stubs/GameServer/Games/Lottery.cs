@@ -10,11 +10,12 @@ namespace GameServer
 	/// or automatic tickets accepted, their price (lotteryinfo.xml's ticket_pay a six-number combination)
 	/// taken from the coins, and kept; the betting history of the tickets kept (the drawn numbers and the
 	/// prize once drawn), the past results of a month (the connection's draws, their winners and prizes)
-	/// and the frequency chart (the settled draws, each number's count); with the lobby's first table list
-	/// (the slots', game 3) the lottery's info (open, the seconds to the next draw), which opens the lobby's
-	/// lottery tile. From the connection's first lottery request a draw every settings.json lottery_draw_sec:
-	/// the info coming one BALL_MS ahead, the info drawing, the six numbers (seeded random, or NextNumbers)
-	/// one by one, the final winning info, the tickets paid (PAYS), the reward and the info of the next draw.
+	/// and the frequency chart (the settled draws, each number's count); with it (each visit asks at its start)
+	/// and with the lobby's first table list (the slots', game 3) the lottery's info (open, the seconds to the
+	/// next draw), which opens the lobby's lottery tile. From the connection's first lottery request a draw
+	/// every settings.json lottery_draw_sec: the info coming one BALL_MS ahead, the info drawing, the six
+	/// numbers (seeded random, or NextNumbers) one by one, the final winning info, the tickets paid (PAYS),
+	/// the reward and the info of the next draw.
 	/// </summary>
 	public static class Lottery
 	{
@@ -145,7 +146,6 @@ namespace GameServer
 					int sec = Interval(s.Server);
 					st.Next = Now() + (uint)sec;
 					st.Clock = new Timer(_ => Tick(s, st), null, sec * 1000L - BALL_MS, Timeout.Infinite);
-					Info(s, OPEN, sec);
 				}
 			return st;
 		}
@@ -328,10 +328,11 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		// u32 time stamp → u32 lottery id, i32 draws, u8 numbers, i32 count each (the settled draws)
+		// u32 time stamp → the info, u32 lottery id, i32 draws, u8 numbers, i32 count each (the settled draws)
 		private static void OnFrequencyChart(Session s, Request r)
 		{
 			State st = Lot(s);
+			lock (st) Info(s, st.Ball > 0 ? DRAWING : OPEN, (int)(st.Next - Now()));
 			uint lottery = r.ReadUInt();
 			List<Draw> draws;
 			lock (st) draws = st.Draws.Take(st.Draws.Count - (st.Ball > 0 ? 1 : 0)).ToList();
