@@ -23,9 +23,10 @@ public class DefObserver
 		NOTIFY_COMBO_START = GameStateSubject.NotifyKind_Match3SetComboUI,
 		// (seat)
 		NOTIFY_COMBO_NEXT = GameStateSubject.NotifyKind_Match3SetComboUI_Add,
-		// Nothing sends these two yet; they take the next free kinds (after the 1095-1105 that the
-		// Mario, nine-square and five-card poker panels use).
-		NOTIFY_COMBO_SHOW_TOTAL_SCORE = 1106,
+		// (seat, win, free spin, any win): Medusa's spin end (cs_slot_manager_medusa).
+		NOTIFY_COMBO_SHOW_TOTAL_SCORE = GameStateSubject.NotifyKind_MedusaSpinEnd,
+		// Nothing sends this yet; it takes a free kind (after the 1095-1105 that the Mario, nine-square
+		// and five-card poker panels use).
 		NOTIFY_ALL_COMBO_FINISH = 1107,
 	}
 }

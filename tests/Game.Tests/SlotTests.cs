@@ -308,6 +308,7 @@ namespace Game.Tests
 
 			Slot.LosingSpin(3, Slot.SpinButton);
 			Assert.Equal(money - stake, cs_player_self_data.getInstance.full_show_info.money);
+			Slot.WinShown();
 		}
 	}
 
@@ -391,6 +392,7 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Slot.Menu != null && Slot.SpinButton.activeInHierarchy), "spin button");
 
 			Slot.LosingSpin(game, Slot.SpinButton);
+			Slot.WinShown();
 		}
 	}
 
@@ -577,6 +579,15 @@ namespace Game.Tests
 			spin.ReadByte();
 			spin.ReadShort();
 			return spin;
+		}
+
+		/// <summary>The user's spin on a line win of the stake (below the big-win tiers): the menu's win label shows it.</summary>
+		public static void WinShown()
+		{
+			string stake = Label("menu_info/label_total_num");
+			Slots.Next = new Slots.Outcome { Win = Number("menu_info/label_total_num") };
+			Harness.Click(SpinButton);
+			Assert.True(Harness.Until(() => Label("menu_info/label_win_num") == stake), "the win shown, now " + Label("menu_info/label_win_num"));
 		}
 
 		/// <summary>The symbol each of the player's plates shows (0-based frame of its "slot" animation), by plate id.</summary>

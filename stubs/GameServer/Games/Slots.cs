@@ -383,7 +383,7 @@ namespace GameServer
 				m.Byte(3).Byte(3).Byte(2).Byte(5).Byte(8);
 			m.UInt(0).Byte(0).Byte(0);
 			if (game == 13)
-				m.Bytes(new byte[8]).Int(0).Int(0).Double(0);       // multiplier, start, steps, original win
+				m.Bytes(new byte[8]).Int(0).Int(0).Double(st.LastWin);   // multiplier, start, steps, original win (the menu's win label)
 			else if (game == 17)
 				m.Byte(0).Double(0).Double(0);                      // combo multiple, combo win, combo total
 			else if (game == CLASSIC)
