@@ -2811,11 +2811,9 @@ public class cs_xml_data
                             isgame_tournament = _xmlTournamentDataList[i].getGameSlot;
                             break;
                         }
-                    // game_type 1 reads the slot flag here, whereas getTournamentIDByGameType
-                    // reads the bingo flag for 1.
-                    case 1:  // 老虎機、拉霸
+                    case 1:  // 賓果賓果
                         {
-                            isgame_tournament = _xmlTournamentDataList[i].getGameSlot;
+                            isgame_tournament = _xmlTournamentDataList[i].getGameBingo;
                             break;
                         }
                     case 2:  // 賽馬

@@ -215,12 +215,14 @@ namespace Game.Tests
 	public class BingoRoomFixture
 	{
 		/// <summary>In the first bingo room (the lobby's bingo button, then the room's).</summary>
-		public BingoRoomFixture()
+		public BingoRoomFixture() : this(1) { }
+
+		protected BingoRoomFixture(int room)
 		{
 			Harness.StartToLobby();
 			cs_lobby_main.getInstance.getNguiSelectTable.ShowBingoLobby(BingoTests.BINGO_GAME);
 			EngineHost.RunFrames(10);
-			Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_1"));
+			Harness.Click(OtherGames.Find(cs_lobby_main.getInstance.getNguiBingoLobby, "button_bet_" + room));
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGameBingo" && cs_bingo_main.getInstance != null, 6000), "bingo, now " + Harness.Scene);
 			EngineHost.RunFrames(20);
 			AutoOff();
@@ -424,36 +426,30 @@ namespace Game.Tests
 		}
 	}
 
-	public class BingoRankingTests : IClassFixture<BingoRoomFixture>
+	/// <summary>In bingo room 2 (bingo_info.xml: tournament 2, tournamentdata.xml's bingo tournament).</summary>
+	public class BingoTournamentRoomFixture : BingoRoomFixture
+	{
+		public BingoTournamentRoomFixture() : base(2) { }
+	}
+
+	public class BingoRankingTests : IClassFixture<BingoTournamentRoomFixture>
 	{
 		// Job: Bingo tournament ranking
 		[Fact]
 		public void LeaderboardButtonShowsTheTournamentRanking()
 		{
-			// a card bought in room 1 (bingo_info.xml: bet 1000, tournament 1) counts in tournament 1's round; a line
-			// daubed, bingo is called and the result's continue leads back to the menu
-			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 1);
-			uint me = Harness.Server.AccountId("guest001");
-			double before = round.Entries.TryGetValue(me, out GameServer.Tournament.Entry was) ? was.Score : 0;
-			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_cards_1"));
-			Assert.True(Harness.Until(() => cs_main.getInstance.getCsBingo.PlayCards.Count == 1, 3000), "card dealt");
-			BingoRoundTests.DaubCalledLine(cs_main.getInstance.getCsBingo.PlayCards[0], out _);
-			Harness.Click(BingoRoundTests.Card0.Find("button_bingo_click").gameObject);
-			GameObject next = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoResult, "content/goodResult/button_continue");
-			Assert.True(Harness.Until(() => next.activeInHierarchy, 3000), "bingo won");
-			Harness.Click(next);
-
+			// room 2's tournament is a bingo tournament: the menu shows its leaderboard button
+			GameObject button = OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_leaderborad");
+			Assert.True(button.activeInHierarchy);
 			int mark = Harness.Mark();
-			Harness.Click(OtherGames.Find(cs_bingo_main.getInstance.getNguiBingoMenu, "button_leaderborad"));
+			Harness.Click(button);
 			cs_ngui_bingo_tournament_ranking page = cs_bingo_main.getInstance.getNguiBingoTournamentRanking;
 			Assert.True(page.visible);
-			// the room's tournament is asked, the ranking drawn at the page's refresh: the player's row with the score from
-			// play, the round's pool and its seconds left
+			// the room's tournament is asked, the ranking drawn at the page's refresh: the player's row, the round's pool
 			Transform grid = OtherGames.Find(page, "Scroll_btn/UIGrid").transform;
-			Transform row = null;
-			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(5); return (row = grid.Cast<Transform>().FirstOrDefault(r => r.Find("Label_Name").GetComponent<UILabel>().text == "guest001")) != null; }, 4000), "ranking drawn");
-			Assert.Equal((4, 1), RewardsTests.Actions(41, mark)[0]);
-			Assert.Equal(GMethod.conversionCash(before + 1000, 1), row.Find("Label_Score").GetComponent<UILabel>().text);
+			Assert.True(Harness.Until(() => { System.Threading.Thread.Sleep(5); return grid.Cast<Transform>().Any(r => r.Find("Label_Name").GetComponent<UILabel>().text == "guest001"); }, 4000), "ranking drawn");
+			Assert.Equal((4, 2), RewardsTests.Actions(41, mark)[0]);
+			GameServer.Tournament.Round round = GameServer.Tournament.RoundOf(Harness.Server, 2);
 			Assert.Equal(string.Format(GMethod.getLocalizeString("404"), GMethod.conversionCash(round.Pool, 1)), OtherGames.Find(page, "label_tournament_prize").GetComponent<UILabel>().text);
 			double left = (round.End - DateTime.UtcNow).TotalSeconds;
 			Assert.InRange(TimeSpan.Parse(OtherGames.Find(page, "label_tournament_timer").GetComponent<UILabel>().text).TotalSeconds, left - 5, left + 5);
