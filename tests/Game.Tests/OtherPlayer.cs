@@ -62,23 +62,27 @@ namespace Game.Tests
 
 		public uint NetId { get { return Got(Msg.Self).First().ReadUInt(); } }
 
-		/// <summary>The (a, b) of each of the game's requires (GAME_CTRL 2: i16 code, i32 a, i32 b) of the code told so far.</summary>
-		public int[][] Told(int game, int code)
+		/// <summary>The (a, b) of each of the game's requires (GAME_CTRL prt, 2 or blackjack's update: i16 code, i32 a, i32 b) of the code told so far.</summary>
+		public int[][] Told(int game, int code, int prt = 2)
 		{
-			return Got(Msg.GameCtrlHead).Where(r => r.ReadByte() == game && r.ReadShort() == 2 && r.ReadShort() == code).Select(r => new[] { r.ReadInt(), r.ReadInt() }).ToArray();
+			return Got(Msg.GameCtrlHead).Where(r => r.ReadByte() == game && r.ReadShort() == prt && r.ReadShort() == code).Select(r => new[] { r.ReadInt(), r.ReadInt() }).ToArray();
 		}
 
 		/// <summary>
-		/// Starts playing, moves to the game's table of the area (game, type 1, bet) and joins its game and sits at
-		/// seat 0 by the game's actions (command, join and sit types): the program runs until it is told a seat of code.
+		/// Starts playing, moves to the game's table of the area (game, type 1, bet; or visits the friend's of that
+		/// account id) and joins its game and sits at seat 0 by the game's actions (command, join and sit types): the
+		/// program runs until it is told a seat of code (of prt).
 		/// </summary>
-		public void Sits(int game, int bet, int cmd, int join, int sit, int code)
+		public void Sits(int game, int bet, int cmd, int join, int sit, int code, uint friend = 0, int prt = 2)
 		{
 			Send(Cmd.StartPlaying);
-			Send(Cmd.ClientAction, (short)Act.JoinGameByArea, game << 16 | 0x1000 | bet, 0);
+			if (friend != 0)
+				Send(Cmd.VisitFriendGame, (int)friend);
+			else
+				Send(Cmd.ClientAction, (short)Act.JoinGameByArea, game << 16 | 0x1000 | bet, 0);
 			foreach (int type in new[] { join, sit })
 				Send(Cmd.GameCtrlHead, (byte)game, (short)cmd, (short)type, 0, 0);
-			Xunit.Assert.True(Harness.Until(() => Told(game, code).Any(t => t.Contains((int)NetId))), "other player seated");
+			Xunit.Assert.True(Harness.Until(() => Told(game, code, prt).Any(t => t.Contains((int)NetId))), "other player seated");
 		}
 
 		public void Dispose() { _c.Close(); }

@@ -372,9 +372,17 @@ namespace Game.Tests
 			SocialWorld.Click(bj._cs_ngui_blackjack_bgInfo, "btn_emotion");
 			Assert.True(SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "tween").activeSelf, "emotion list open");
 			using OtherPlayer pal = new OtherPlayer("pal001");
-			// pal001 visits the player's table; its table chat line reaches the player
-			pal.Send(Cmd.VisitFriendGame, System.BitConverter.GetBytes(cs_player_self_data.getInstance.full_show_info.accID), 0);
-			Assert.True(Harness.Until(() => pal.Got(Msg.ChangeGameTable).Length > 0), "pal001 visits");
+			cs_player_self_data me = cs_player_self_data.getInstance;
+			// the player takes seat 2 too; pal001 visits its table and sits (seat 1), told both of the player's seats
+			SocialWorld.Click(bj._cs_ngui_blackjack_bgInfo, "btn_sithere/btn_sithere_2");
+			Assert.True(Harness.Until(() => bj.getIsSelfSeat(2)), "second seat");
+			pal.Sits(Blackjack.GAME, 0, Blackjack.CMD_ACTION, Blackjack.ACT_INFO, Blackjack.ACT_TRY_SITDOWN, Blackjack.UPD_SEAT, me.full_show_info.accID, Blackjack.PRT_UPDATE);
+			Assert.Equal(new[] { 0, 2 }, pal.Told(Blackjack.GAME, Blackjack.UPD_SEAT, Blackjack.PRT_UPDATE).Where(t => t[0] == me.net_id).Select(t => t[1]));
+			// the player shows pal001 at its seat; pal001's table chat line reaches the player (blackjack shows no table chat)
+			string nickname;
+			int image;
+			GameServer.Account.PickedBy(Harness.Server, "pal001", out nickname, out image);
+			Assert.True(Harness.Until(() => SocialWorld.Obj(bj._cs_ngui_blackjack_game, "info/info_1/Label_name").GetComponent<UILabel>().text == nickname), "pal001 shown");
 			pal.Send(Social.CMD_SAY, SocialWorld.Line("hi table"), 1);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getChatMgr.RecvDate_T.GetChatBuf.Any(c => c.Content == "hi table")), "table line");
 			int mark = Harness.Mark();
@@ -385,7 +393,10 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { (4, 0) }, RewardsTests.Actions(TableSocial.ACT_PLAY_EMOTION, mark));
 			// and pal001 (REQUIRE EMOTION: the player's net id, the item)
-			Assert.True(Harness.Until(() => pal.Got(Msg.Require).Any(r => r.ReadShort() == TableSocial.REQ_EMOTION && r.ReadInt() == (int)cs_player_self_data.getInstance.net_id && r.ReadInt() == 4)), "pal001 told");
+			Assert.True(Harness.Until(() => pal.Got(Msg.Require).Any(r => r.ReadShort() == TableSocial.REQ_EMOTION && r.ReadInt() == (int)me.net_id && r.ReadInt() == 4)), "pal001 told");
+			// pal001's emotion shows at its seat
+			pal.Send(Cmd.ClientAction, (short)TableSocial.ACT_PLAY_EMOTION, 2, 0);
+			Assert.True(Harness.Until(() => SocialWorld.Obj(bj._cs_ngui_blackjack_emotion, "ani_emotion/motion1/motion2_1").activeSelf), "pal001's emotion at its seat");
 		}
 
 		// Job: Share to Facebook (screenshots/feeds)

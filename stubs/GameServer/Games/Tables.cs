@@ -7,16 +7,16 @@ using System.Runtime.CompilerServices;
 namespace GameServer
 {
 	/// <summary>
-	/// One record, per server, of the players at each table (by Session.GameTableId) and the seat each
-	/// holds: a game's join, sit-down and replies go through it; a player leaves on a table change and on a
-	/// closed connection, the others told by the game's own leave notice.
+	/// One record, per server, of the players at each table (by Session.GameTableId) and the seats each
+	/// holds (a blackjack player may take several): a game's join, sit-down and replies go through it; a player
+	/// leaves on a table change and on a closed connection, the others told by the game's own leave notice.
 	/// </summary>
 	public static class Tables
 	{
 		private sealed class Place
 		{
 			public uint Table;
-			public int Seat = -1;
+			public readonly List<int> Seats = new List<int>();
 			public Func<int, Reply> Leave;
 		}
 
@@ -49,8 +49,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Takes a seat of count for the player: the asked one if free, else the first free (-1: none); the others
-		/// are sent its player data.
+		/// Takes a seat of count for the player (one more it holds): the asked one if free, else the first free
+		/// (-1: none); the others are sent its player data.
 		/// </summary>
 		public static int Sit(Session s, int asked, int count)
 		{
@@ -60,7 +60,8 @@ namespace GameServer
 			{
 				uint[] held = Seats(s, count);
 				seat = asked >= 0 && asked < count && held[asked] == 0 ? asked : Array.IndexOf(held, 0u);
-				places[s].Seat = seat;
+				if (seat >= 0 && !places[s].Seats.Contains(seat))
+					places[s].Seats.Add(seat);
 			}
 			foreach (Session o in Others(s))
 				SendPlayer(o, s);
@@ -71,21 +72,12 @@ namespace GameServer
 		public static uint[] Seats(Session s, int count)
 		{
 			uint[] seats = new uint[count];
-			foreach (Session o in Others(s))
-			{
-				int seat = Seat(o);
-				if (seat >= 0 && seat < count)
-					seats[seat] = o.NetId;
-			}
-			return seats;
-		}
-
-		/// <summary>The player's seat (-1: none).</summary>
-		public static int Seat(Session s)
-		{
 			Dictionary<Session, Place> places = Places(s);
-			Place p;
-			lock (places) return places.TryGetValue(s, out p) ? p.Seat : -1;
+			lock (places)
+				foreach (Session o in Others(s))
+					foreach (int seat in places[o].Seats.Where(i => i < count))
+						seats[seat] = o.NetId;
+			return seats;
 		}
 
 		/// <summary>The others at the player's table.</summary>
@@ -108,7 +100,7 @@ namespace GameServer
 				o.Send(m);
 		}
 
-		/// <summary>Leaves the player's table; the others are told of its seat by the game's leave notice.</summary>
+		/// <summary>Leaves the player's table; the others are told of each of its seats by the game's leave notice.</summary>
 		public static void Leave(Session s)
 		{
 			Session[] others = Others(s);
@@ -117,9 +109,9 @@ namespace GameServer
 			lock (places)
 				if (!places.Remove(s, out p))
 					return;
-			if (p.Seat >= 0)
+			foreach (int seat in p.Seats)
 				foreach (Session o in others)
-					o.Send(p.Leave(p.Seat));
+					o.Send(p.Leave(seat));
 		}
 
 		/// <summary>
