@@ -125,7 +125,7 @@ namespace GameServer
 			int item = r.ReadInt();
 			string[] strings = r.Strings();
 			byte[] text = Encoding.UTF8.GetBytes(strings.Length > 0 ? strings[0] : string.Empty);
-			TableSocial.ToTable(s, new Reply(PRT_ANSWER).UInt(s.NetId).Int(-1).Short(text.Length).Int(item).Bytes(text));
+			Tables.Send(s, new Reply(PRT_ANSWER).UInt(s.NetId).Int(-1).Short(text.Length).Int(item).Bytes(text));
 		}
 
 		/// <summary>

@@ -18,17 +18,9 @@ namespace GameServer
 		public static void Register(Server server)
 		{
 			// a = the emotion item
-			server.ClientActions[ACT_PLAY_EMOTION] = (s, a, b) => ToTable(s, new Reply(Msg.Require).Short(REQ_EMOTION).Int((int)s.NetId).Int(a));
+			server.ClientActions[ACT_PLAY_EMOTION] = (s, a, b) => Tables.Send(s, new Reply(Msg.Require).Short(REQ_EMOTION).Int((int)s.NetId).Int(a));
 			server.ClientActions[ACT_CLUB_TABLE_JOIN] = OnClubTableJoin;
 			server.ClientActions[ACT_CLUB_TABLE_KICK] = OnClubTableKick;
-		}
-
-		/// <summary>A message to the player and everyone logged in at its table (the same GameTableId).</summary>
-		public static void ToTable(Session s, Reply m)
-		{
-			foreach (Session to in s.Server.LoggedIn())
-				if (to == s || (s.GameTableId != 0 && to.GameTableId == s.GameTableId))
-					to.Send(m);
 		}
 
 		/// <summary>
