@@ -161,7 +161,8 @@ namespace Start
 			"plate73/ui:Light/bulb_1" + BULB, "plate73/ui:Light/bulb_2" + BULB, "plate73/ui:Light/bulb_3" + BULB, "plate73/ui:Light/bulb_4" + BULB, "plate73/ui:Light/bulb_5" + BULB,
 			// the classic machines' prize plates, one for each of the layers a line win lays over the reels
 			"plate7/prize +prize0 +prize1 +prize2 !", "plate83/prize +prize0 +prize1 +prize2 !",
-			// the diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
+			// the classic, diamond classic, Match3, DiamondStardust, PaylineMag and Poseidon machines' own reel managers
+			"_prefab/sm2/inGame/panel_slot_kind_1 cs_classic_manager _width=3 _height=3",
 			"_prefab/sm2/inGame/panel_slot_kind_3 cs_classic_manager_diamond _width=3 _height=3",
 			"_prefab/sm2/inGame/panel_slot_kind_2 cs_slot_manager_match3 _width=5 _height=4",
 			"_prefab/sm2/inGame/panel_slot_kind_diamondstardust cs_slot_manager_diamondstardust _width=4 _height=5",

@@ -403,6 +403,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AtAFriendsClassicTableTheirWinShowsAtTheirSeat()
+		{
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				SocialWorld.Lobby(setup: d => pal.Sits(Slots.CLASSIC, 7, Slots.CMD_ACTION, Slots.ACT_JOIN_GAME, Slots.ACT_BUYIN_AND_SITDOWN, Slots.REQ_PLAYER_SIT_DOWN));
+				int seat = pal.Told(Slots.CLASSIC, Slots.REQ_PLAYER_SIT_DOWN).Last(t => t[0] == pal.NetId)[1];
+
+				JoinPal("_InGameClassic");
+
+				cs_player_self_data me = cs_player_self_data.getInstance;
+				Func<cs_ngui_classic_other_menu> menu = () => cs_classic_main.getInstance.getNguiClassicOtherMenu;
+				Assert.True(Harness.Until(() => me.SeatID >= 0 && cs_classic_main.getInstance != null && menu() != null && menu().panelGameObj != null && SeatLabel(menu(), seat, "label_gold_num").text != "0"), "pal001 shown");
+
+				// pal001's winning spin plays on its machine, its win shown at its seat, and the program stays in the game
+				Slots.Next = new Slots.Outcome { Win = 500 };
+				pal.Send(18, (byte)Slots.CLASSIC, (short)Slots.CMD_SPIN, (byte)1, 100, (byte)1, (byte)0);
+				Assert.True(Harness.Until(() => menu().panelGameObj.GetComponentsInChildren<UILabel>().Any(l => l.text == "+ 500")), "pal001's win shown");
+				EngineHost.RunFrames(300);
+				Assert.Equal("_InGameClassic", Harness.Scene);
+
+				pal.Dispose();
+				Assert.True(Harness.Until(() => SeatLabel(menu(), seat, "label_gold_num").text == "0"), "seat cleared");
+			}
+		}
+
+		[Fact]
 		public void AtAFriendsRouletteTableEachSeesTheOtherSeated()
 		{
 			using (OtherPlayer pal = new OtherPlayer("pal001"))
