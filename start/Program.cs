@@ -211,6 +211,8 @@ namespace Start
 			"_prefab/ngui/club/list_club_invitation +button_join +button_reject",
 			// the chat view's scrolled panel starts where the view's clear() puts it back; its scroll bar (the one shown is another)
 			"_prefab/ngui/lobby/panel_chatView:scroll_content localPosition=0,-55,0 UIScrollView verticalScrollBar=scroll_bar",
+			// the chat's emotion list's buttons, "btn_emotion_<i>" for the eight emotions
+			"_prefab/ngui/lobby/panel_chat:panel_chat_main/chat_main/panel_input/tween +btn_emotion_0 +btn_emotion_#7",
 			// the GM console's command line: the GM types into it
 			"_prefab/ngui/GM_Publish/panel_publish_log_menu:GM_cmd/cmd UIInput label=GM_cmd/cmd/Label_cmd",
 			// the club's join rules, one of them on at a time

@@ -396,6 +396,24 @@ namespace Game.Tests
 				pal.Send(18, (byte)3, (short)Slots.CMD_SPIN, (byte)1, 100, (byte)1, (byte)0);
 				Assert.True(Harness.Until(() => menu().panelGameObj.GetComponentsInChildren<UILabel>().Any(l => l.text == "+ 500")), "pal001's win shown");
 
+				// pal001's table chat line shows once, in a bubble at its seat, and the program stays at the table
+				pal.Send(Social.CMD_SAY, SocialWorld.Line("hi table"), 1);
+				Assert.True(Harness.Until(() => SeatLabel(menu(), seat, "label_level_num").transform.parent.Find("chat_obj").gameObject.activeSelf), "bubble at pal001's seat");
+				EngineHost.RunFrames(10);
+				Assert.Single(cs_main.getInstance.getChatMgr.RecvDate_T.GetChatBuf, c => c.Content == "hi table");
+				Assert.Equal("_InGame", Harness.Scene);
+				// the program's chat emotion (the fourth, item 4) reaches pal001 from the program's seat
+				cs_ngui_chat chat = cs_slot_main.getInstance.getNguiChat;
+				SocialWorld.Click(chat, "button_chat");
+				SocialWorld.Click(chat, "panel_chat_main/chat_main/panel_input/button_emotion");
+				Transform list = SocialWorld.Obj(chat, "panel_chat_main/chat_main/panel_input/tween").transform;
+				Assert.True(list.gameObject.activeSelf, "emotion list open");
+				SocialWorld.ClickRow(list.Cast<Transform>().FirstOrDefault(b => b.name == "btn_emotion_3"));
+				Assert.True(Harness.Until(() => pal.Got(Social.PRT_ANSWER).Any(r => r.ReadUInt() == me.net_id && r.ReadInt() == me.SeatID && r.ReadShort() == 0 && r.ReadInt() == 4)), "pal001 told");
+				// and plays in the table's chat view, as it does in pal001's
+				GameObject view = SocialWorld.Obj(chat, "panel_chat_main/chat_main/chatViewAnchor/chatView_Table");
+				Assert.True(Harness.Until(() => view.GetComponentsInChildren<Transform>(false).Any(t => t.name == "motion4_1")), "emotion played");
+
 				// pal001 leaves: its seat is cleared
 				pal.Dispose();
 				Assert.True(Harness.Until(() => SeatLabel(menu(), seat, "label_gold_num").text == "0"), "seat cleared");

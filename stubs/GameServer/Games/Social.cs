@@ -118,14 +118,14 @@ namespace GameServer
 				server.ClientActions[type] = handler;
 		}
 
-		// str content, i32 item → ANSWER to the table: u32 net id, i32 seat, u16 length, i32 emotion, the text
+		// str content, i32 item → ANSWER to the table: u32 net id, i32 seat (the speaker's at its table), u16 length, i32 emotion, the text
 		private static void OnSay(Session s, Request r)
 		{
 			r.ReadString();
 			int item = r.ReadInt();
 			string[] strings = r.Strings();
 			byte[] text = Encoding.UTF8.GetBytes(strings.Length > 0 ? strings[0] : string.Empty);
-			Tables.Send(s, new Reply(PRT_ANSWER).UInt(s.NetId).Int(-1).Short(text.Length).Int(item).Bytes(text));
+			Tables.Send(s, new Reply(PRT_ANSWER).UInt(s.NetId).Int(Tables.SeatOf(s)).Short(text.Length).Int(item).Bytes(text));
 		}
 
 		/// <summary>

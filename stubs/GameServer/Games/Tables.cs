@@ -134,5 +134,14 @@ namespace GameServer
 		}
 
 		public const int PRT_PLAYER = 1;
+
+		/// <summary>The player's seat at its table (its first, of several), as its sit-down told it; -1: none.</summary>
+		public static int SeatOf(Session s)
+		{
+			Dictionary<Session, Place> places = Places(s);
+			Place p;
+			lock (places)
+				return places.TryGetValue(s, out p) && p.Seats.Count > 0 ? p.Seats[0] : -1;
+		}
 	}
 }
