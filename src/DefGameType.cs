@@ -10,7 +10,7 @@ public static class DefGameType
 	public const int BINGO_TABLE = DefGameID.BINGO;
 	public const int SCRATCH = DefGameID.SCRATCH;
 	public const int HORSE_RACE = DefGameID.HORSERACING;
-	public const int HAPPY_PAI_GOW = 18;
+	public const int HAPPY_PAI_GOW = DefGameID.FIVEPOKER;
 	public const int VIP_MACHINE = 20;
 	public const int VIP_SELECTTABLE = 21;
 }

@@ -273,9 +273,10 @@ namespace Game.Tests
 		{
 			Harness.StartToLobbyAs("club001");
 			Harness.JoinGame(12, slot, "_InGamePachiSlot");
-			// the join plays the gameflow's light event on the menu's light, its bulbs lit beat by beat
+			// the join plays the gameflow's light event on the menu's light, all five bulbs lit beat by beat
 			cs_pachi_light_bulb[] bulbs = GameObject.Find(UI_ANCHOR + "ui(Clone)/Light").GetComponentsInChildren<cs_pachi_light_bulb>();
-			Assert.True(Harness.Until(() => bulbs[1].currentPattern != null && bulbs[2].currentPattern != null, 300), "the lights play");
+			Assert.Equal(5, bulbs.Length);
+			Assert.True(Harness.Until(() => bulbs.All(b => b.currentPattern != null), 300), "the lights play");
 			GameObject bet = GameObject.Find(UI_ANCHOR + "ui(Clone)/Button_bet");
 			cs_mario_bet_data data = cs_main.getInstance.getCsPachiSlot.BetData;
 			Assert.False(bet.GetComponent<BoxCollider>().enabled, "the bet locked");

@@ -29,7 +29,10 @@ namespace Game.Tests
 	{
 		public CardGameFivePokerFixture()
 		{
-			CardGames.Join(cs_5Poker_control.GAME_ID, "_InGame5Poker");
+			// the lobby's fivepoker tile (lobby.xml's eighth) opens 5-poker
+			Harness.StartToLobby();
+			LobbyTests.OpenTile(8);
+			Assert.True(Harness.Until(() => Harness.Scene == "_InGame5Poker", 6000), "5-poker, now " + Harness.Scene);
 			Assert.True(Harness.Until(() => cs_main.getInstance.getCs5Poker.isSitDown && cs_5Poker_main.getInstance != null), "seated");
 		}
 	}
@@ -40,7 +43,7 @@ namespace Game.Tests
 
 		static cs_5Poker_main Main { get { return cs_5Poker_main.getInstance; } }
 
-		static GameObject Card(int i) { return GameObject.Find(MENU + "Parent_0/Card_" + i); }
+		static GameObject Card(int i, int ui = 0) { return GameObject.Find(MENU + "Parent_" + ui + "/Card_" + i); }
 
 		/// <summary>Back at the bet step: a hand left at its result is taken (the start button ends it).</summary>
 		internal static void ToBetStep()
@@ -135,6 +138,45 @@ namespace Game.Tests
 			}
 
 			Assert.Equal(2, CardGames.GameSent(9, 4, mark).Length);
+		}
+
+		// Job: Shared tables
+		[Fact]
+		public void AtASharedTableEachSeesTheOtherAndItsHand()
+		{
+			ToBetStep();
+			cs_player_self_data me = cs_player_self_data.getInstance;
+			cs_5Poker_control poker = cs_main.getInstance.getCs5Poker;
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				// pal001 joins the tile's table (bet 1) and sits; the others' hands come to it by net id (u32, 5 cards)
+				pal.Send(GameServer.Cmd.StartPlaying);
+				pal.Send(GameServer.Cmd.ClientAction, (short)GameServer.Act.JoinGameByArea, GameServer.FivePoker.GAME << 16 | 0x1000 | 1, 0);
+				pal.Send(GameServer.Cmd.GameCtrlHead, (byte)GameServer.FivePoker.GAME, (short)GameServer.FivePoker.CMD_REQ_INIT_INFO);
+				pal.Send(GameServer.Cmd.GameCtrlHead, (byte)GameServer.FivePoker.GAME, (short)GameServer.FivePoker.CMD_REQ_SIT_DOWN, (byte)0);
+				System.Func<int, uint, GameServer.Request> told = (prt, id) => pal.Got(GameServer.Msg.GameCtrlHead).LastOrDefault(r => r.ReadByte() == GameServer.FivePoker.GAME && r.ReadShort() == prt && (id == 0 || r.ReadUInt() == id));
+				System.Func<uint, int[]> hand = id => { GameServer.Request r = told(GameServer.FivePoker.PRT_RES_DEAL, id); return r == null ? null : Enumerable.Range(0, 5).Select(_ => r.ReadByte()).ToArray(); };
+
+				// the program shows pal001 at a seat of its own, with its coins
+				int ui = -1;
+				Assert.True(Harness.Until(() => told(GameServer.FivePoker.PRT_RES_SIT_DOWN, 0) != null && (ui = poker.getUIIdFromSeatID(poker.getSeatIdFromNetId(pal.NetId))) > 0
+					&& SocialWorld.Obj(Main.get5PokerOtherMeau, "info_" + (ui - 1) + "/label_gold_num").GetComponent<UILabel>().text == GMethod.conversionCash(GameServer.Coins.Of(Harness.Server, "pal001"), 0)), "pal001 shown");
+				// pal001 was told the program's seat (u8 layout, 5 seats × (u32 net id, 5 cards, u8, u8))
+				GameServer.Request info = told(GameServer.FivePoker.PRT_RES_INIT_INFO, 0);
+				info.ReadByte();
+				Assert.Equal(me.net_id, Enumerable.Range(0, 5).Select(_ => { uint id = info.ReadUInt(); for (int i = 0; i < 7; i++) info.ReadByte(); return id; }).ElementAt(me.SeatID));
+
+				// pal001's hand turns at its seat
+				pal.Send(GameServer.Cmd.GameCtrlHead, (byte)GameServer.FivePoker.GAME, (short)GameServer.FivePoker.CMD_REQ_BEGIN, 100, (byte)0);
+				pal.Send(GameServer.Cmd.GameCtrlHead, (byte)GameServer.FivePoker.GAME, (short)GameServer.FivePoker.CMD_REQ_DEAL);
+				Assert.True(Harness.Until(() => hand(pal.NetId) != null && hand(pal.NetId).SequenceEqual(poker.get5PokerCardData[ui])
+					&& Enumerable.Range(0, 5).All(i => Card(i, ui).transform.Find("cardBack").GetComponent<UISprite>().spriteName == "vpk_poker_bg")), "pal001's hand shown");
+
+				// the program's hand reaches pal001
+				int[] cards = PlayHand();
+				Assert.True(Harness.Until(() => hand(me.net_id) != null && hand(me.net_id).SequenceEqual(cards)), "pal001 told the hand");
+			}
+			ToBetStep();
 		}
 
 		// Job: 5-poker gamble & bonus

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -267,47 +266,18 @@ namespace Game.Tests
 			Assert.True(RewardsTests.Ui(cs_lobby_main.getInstance.getNguiSelectTable, "panel_drag").activeInHierarchy, "tiles");
 		}
 
-		/// <summary>
-		/// The lobby's horse racing tile (lobby.xml's twelfth, opened by the server's horse racing table), downloaded,
-		/// then clicked.
-		/// </summary>
-		public static void OpenHorseTile()
-		{
-			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[12];
-			Assert.True(Harness.Until(() => !tile.isLock), "horse tile open");
-			Harness.Click(tile.getBtnDownload);
-			Assert.True(Harness.Until(() => tile.isDownload, 3000), "horse racing downloaded");
-			EngineHost.RunFrames(1);
-			Harness.Click(tile.getBtn);
-		}
+		/// <summary>The lobby's horse racing tile (lobby.xml's twelfth, opened by the server's horse racing table).</summary>
+		public static void OpenHorseTile() { OpenTile(12); }
 
-		// Job: "Happy Pai Gow" button
-		[Fact]
-		public void HappyPaiGowButtonAsksForAGameTheClientHasNoSceneFor()
+		/// <summary>The lobby's tile (lobby.xml's index-th, opened by the server's table), downloaded, then clicked.</summary>
+		public static void OpenTile(int index)
 		{
-			Harness.StartToLobby();
-			// lobby.xml's eighth tile (fivepoker) is the activity button
-			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[8];
+			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[index];
 			Assert.True(Harness.Until(() => !tile.isLock), "tile open");
 			Harness.Click(tile.getBtnDownload);
 			Assert.True(Harness.Until(() => tile.isDownload, 3000), "downloaded");
-			int mark = Harness.Mark();
-			TextWriter console = Console.Out;
-			StringWriter log = new StringWriter();
-			Console.SetOut(log);
-			try
-			{
-				Harness.Click(tile.getBtn);
-				Assert.True(Harness.Until(() => log.ToString().Contains("onChangeGameTable().no game id.")), "table change refused");
-			}
-			finally { Console.SetOut(console); }
-
-			GameServer.Request join = Assert.Single(Harness.Sent(CMD_CLIENT_ACTION, mark), r => r.ReadShort() == ACT_JOIN_GAME_BY_AREA);
-			int area = join.ReadInt();
-			Assert.Equal(DefGameType.HAPPY_PAI_GOW, area >> 16);
-			Assert.Equal(1, area & 0xFF);
-			Assert.Equal("_Lobby", Harness.Scene);
-			Assert.Equal(0, (int)cs_player_self_data.getInstance.table_Info.game_id);
+			EngineHost.RunFrames(1);
+			Harness.Click(tile.getBtn);
 		}
 
 		// Job: Try another room (table full)
