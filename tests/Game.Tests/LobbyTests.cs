@@ -421,6 +421,37 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void AtAFriendsLittleMaryTableTheirWinAndCoinsShowAtTheirSeat()
+		{
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				// Little Mary, bet 201 (the lobby's bet 1 of game 7)
+				SocialWorld.Lobby(setup: d =>
+				{
+					pal.Send(Cmd.StartPlaying);
+					pal.Send(Cmd.ClientAction, (short)Act.JoinGameByArea, Mario.GAME << 16 | 0x1000 | 1, 0);
+					pal.Send(Cmd.GameCtrlHead, (byte)Mario.GAME, (short)Mario.CMD_REQ_INIT_INFO);
+					pal.Send(Cmd.GameCtrlHead, (byte)Mario.GAME, (short)Mario.CMD_TRY_SIT_DOWN, (byte)0);
+					Assert.True(Harness.Until(() => pal.Got(Msg.GameCtrlHead).Any(r => r.ReadByte() == Mario.GAME && r.ReadShort() == Mario.PRT_SIT_DOWN)), "pal001 seated");
+				});
+
+				JoinPal("_InGameMario");
+
+				cs_player_self_data me = cs_player_self_data.getInstance;
+				Func<cs_ngui_mario_other_menu> menu = () => cs_mario_main.getInstance.getNguiMarioOtherMenu;
+				Assert.True(Harness.Until(() => me.SeatID > 0 && menu() != null && menu().panelGameObj != null && SeatLabel(menu(), 0, "label_level_num").text == PalLevel), "pal001 shown");
+
+				// pal001 spins, one on each of the nine stakes, and its light stops on icon 0's lamp: 100 × 1 × 2
+				Mario.NextLamp = 0;
+				pal.Send(Cmd.GameCtrlHead, new byte[] { Mario.GAME, Mario.CMD_ON_SPIN, 0, 100, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0 }, 0);
+				pal.Send(Cmd.GameCtrlHead, (byte)Mario.GAME, (short)Mario.CMD_ON_SPIN_END, (byte)0, (byte)0, (byte)0);
+				Assert.True(Harness.Until(() => menu().panelGameObj.GetComponentsInChildren<UILabel>().Any(l => l.text == "+ 200")), "pal001's win shown");
+				// and its seat's coins follow its play
+				Assert.True(Harness.Until(() => SeatLabel(menu(), 0, "label_gold_num").text == GMethod.conversionCash(Coins.Of(Harness.Server, "pal001"))), "pal001's coins follow its spin");
+			}
+		}
+
 		// Job: See jackpots
 		[Fact]
 		public void JackpotCounterShowsTheServersJackpotInTheLobbyAndMovesWithTheSpinsInAGame()

@@ -67,13 +67,13 @@ namespace GameServer
 			lock (all) all.Remove(account);
 		}
 
-		/// <summary>UPDATE_DATA money: u32 net id, u32 account, u16 type, i32, i32, f64 coins.</summary>
+		/// <summary>UPDATE_DATA money (u32 net id, u32 account, u16 type, i32, i32, f64 coins), to the player and the others at its table.</summary>
 		public static void Send(Session s)
 		{
-			s.Send(new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(Of(s)));
+			Tables.Send(s, new Reply(PRT_UPDATE_DATA).UInt(s.NetId).UInt(s.AccId).Short(UPDATE_MONEY).Int(0).Int(0).Double(Of(s)));
 		}
 
-		/// <summary>Adds the amount and tells the player.</summary>
+		/// <summary>Adds the amount and tells the player and its table.</summary>
 		public static void Pay(Session s, double amount)
 		{
 			Add(s, amount);

@@ -39,6 +39,7 @@ namespace GameServer
 		public const int PRT_OTHER_SIT_DOWN = 16;
 		public const int PRT_OTHER_STAND_UP = 17;
 		public const int PRT_OTHER_SPIN_NOTHING = 19;
+		public const int PRT_OTHER_GET_MONEY = 25;
 
 		public const int LAMPS = 24;
 		public const int ODDS = 11;
@@ -47,6 +48,9 @@ namespace GameServer
 
 		/// <summary>Whether the next gamble wins (one gamble; the seeded draw decides otherwise).</summary>
 		public static bool? NextGambleWins;
+
+		/// <summary>The lamp the next spin's light stops on (one spin; the seeded draw decides otherwise).</summary>
+		public static int? NextLamp;
 
 		private sealed class State
 		{
@@ -120,7 +124,8 @@ namespace GameServer
 				s.Send(GameHandlers.Ctrl(GAME, PRT_STATE_WAIT));
 				return;
 			}
-			int lamp = GameHandlers.Next(s, 0, LAMPS), icon = lamp % ODDS;
+			int lamp = NextLamp ?? GameHandlers.Next(s, 0, LAMPS), icon = lamp % ODDS;
+			NextLamp = null;
 			st.Win = icon < stakes.Length ? (double)bet * stakes[icon] * (icon + 1) * 2 : 0;
 			int seed = GameHandlers.Next(s, 0, 0x8000);
 			byte[] icons = new byte[3];
@@ -130,13 +135,14 @@ namespace GameServer
 			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_OTHER_SPIN_NOTHING).UInt(s.NetId).Byte(lamp).Byte(0).Short(seed).Bytes(icons), true);
 		}
 
-		// u8 stop lamp, u8 left odds, u8 right odds → GET_MONEY (f64 win, u8 big-win page), then
-		// SPIN_END (u8 can gamble: a win, u8 flag)
+		// u8 stop lamp, u8 left odds, u8 right odds → GET_MONEY (f64 win, u8 big-win page), the others
+		// OTHER_GET_MONEY (u32 net id, u8, u8 big-win page, f64 win), then SPIN_END (u8 can gamble: a win, u8 flag)
 		private static void OnSpinEnd(Session s, Request r)
 		{
 			State st = GameHandlers.State<State>(s);
 			st.Bank = st.Win;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_GET_MONEY).Double(st.Win).Byte(0));
+			Tables.Send(s, GameHandlers.Ctrl(GAME, PRT_OTHER_GET_MONEY).UInt(s.NetId).Byte(0).Byte(0).Double(st.Win), true);
 			Coins.Pay(s, st.Win);
 			st.Win = 0;
 			s.Send(GameHandlers.Ctrl(GAME, PRT_SPIN_END).Byte(st.Bank > 0 ? 1 : 0).Byte(0));
