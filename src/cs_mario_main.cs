@@ -769,6 +769,7 @@ public class cs_mario_main : cs_proc_base {
         {
             _cs_mario_manager[nSeat].OnGetBigWin(fGetMoney, cBigWinType);
         }
+        GameStateSubject.Instance.SubjectNotify((int)EnumSendType.OTHER_WIN, new ArrayList { nSeat, fGetMoney });
     }
 
     /*********調整BET************/
