@@ -259,6 +259,29 @@ namespace Game.Tests
 			lock (World) Assert.Equal(ClubReplies.APPLY_MANUAL, mine.Apply);
 		}
 
+		// Job: Chat (lobby/club/in-game)
+		[Fact]
+		public void ClubChatReachesTheMembersOnline()
+		{
+			using (OtherPlayer pres = new OtherPlayer("pres005"))
+			{
+				Start(d => MyClub(d, "ChatClub", d.AddPlayer("pres005")));
+				pres.Send(Cmd.StartPlaying);
+				// the lobby's chat button, the club page: a line typed there reaches pres005
+				cs_ngui_chat chat = cs_lobby_main.getInstance.getNguiChat;
+				SocialWorld.Click(cs_lobby_main.getInstance.getNguiSelectTable, "sub_menu/button_chat");
+				SocialWorld.Click(chat, "panel_chat_main/button_goChatClub");
+				Harness.TypeInto(SocialWorld.Obj(chat, "panel_chat_main/chat_main/panel_input/Input"), "hello club");
+				SocialWorld.Click(chat, "panel_chat_main/chat_main/panel_input/button_enter");
+				Assert.True(Harness.Until(() => pres.Got(Social.PRT_CHANNEL_CHAT).Any(r => r.ReadByte() == Social.CHAT_TYPE_CLUB && Encoding.UTF8.GetString(r.Payload).Contains("hello club"))), "pres005 got the line");
+
+				// pres005's club line shows on the program's club page
+				pres.Send(Social.CMD_CHANNEL_SAY, new byte[] { Social.CHAT_TYPE_CLUB }.Concat(SocialWorld.Line("hi club")).ToArray(), 1);
+				GameObject view = SocialWorld.Obj(chat, "panel_chat_main/chat_main/chatViewAnchor/chatView_Club");
+				Assert.True(Harness.Until(() => view.GetComponentsInChildren<UILabel>(false).Any(l => l.name == "Label_content" && l.text.Contains("hi club"))), "pres005's line shown");
+			}
+		}
+
 		// Job: Club ranking & rank reward
 		[Fact]
 		public void ClubRanking()

@@ -151,14 +151,7 @@ namespace Game.Tests
 		[Fact]
 		public void SyncFriendsAtLogin()
 		{
-			OtherPlayer pal = null;
-			SocialWorld.Lobby(setup: d =>
-			{
-				// pal001 plays at its own connection
-				pal = new OtherPlayer("pal001");
-				pal.Send(FriendReplies.CMD_SOCIAL_READY);
-				Assert.True(System.Threading.SpinWait.SpinUntil(() => pal.Got(FriendReplies.PRT_FRIEND_ONLINE_UPDATE).Length > 0, 5000), "pal001 online");
-			});
+			SocialWorld.Lobby();
 			cs_game_social gs = cs_main.getInstance.getCsGs;
 
 			GameServer.Request share = Harness.Sent(FriendReplies.CMD_FRIEND_SHARE_ACCID).First();
@@ -169,12 +162,27 @@ namespace Game.Tests
 			Assert.Contains(SocialWorld.Pal.AccId, gs.getFriendRoster());
 			Assert.Equal("pal001", gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getName());
 			Assert.Equal(Coins.Of(Harness.Server, "pal001"), gs.getGameSocialUserDataByAccID(SocialWorld.Pal.AccId).getMoney());
-			// the SNS bar shows it online; it logs out (its connection closes): offline
+			// the SNS bar shows pal001 offline; it logs in at its own connection: online; it logs out: offline
 			Transform page = SocialWorld.Obj(cs_lobby_main.getInstance.getNguiSnsBar, "obj_panel_sns_bar/panel_friend/sns_page_0").transform;
-			System.Func<string> light = () => page.Cast<Transform>().First(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("pal001")).Find("sprite_online").GetComponent<UISprite>().spriteName;
-			Assert.Equal("green", light());
-			pal.Dispose();
+			System.Func<Transform> row = () => page.Cast<Transform>().First(r => r.Find("label_id").GetComponent<UILabel>().text.StartsWith("pal001"));
+			System.Func<string> light = () => row().Find("sprite_online").GetComponent<UISprite>().spriteName;
+			Assert.Equal("red", light());
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				pal.Send(Cmd.StartPlaying);
+				Assert.True(Harness.Until(() => light() == "green"), "friend who logged in shown online");
+			}
 			Assert.True(Harness.Until(() => light() == "red"), "friend who left shown offline");
+
+			// pal001 sits at slot 84: the row's Join takes the program to its table
+			using (OtherPlayer pal = new OtherPlayer("pal001"))
+			{
+				pal.Sits(3, 84, Slots.CMD_ACTION, Slots.ACT_JOIN_GAME, Slots.ACT_BUYIN_AND_SITDOWN, Slots.REQ_PLAYER_SIT_DOWN);
+				Assert.True(Harness.Until(() => row().Find("button_join").GetComponent<UIButton>().isEnabled), "friend at a table");
+				SocialWorld.ClickRow(row().Find("button_join"));
+				Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
+				Assert.Equal(SocialWorld.Data.Online[SocialWorld.Pal.AccId].GameTableId, cs_player_self_data.getInstance.table_Info.game_table_id);
+			}
 		}
 
 		// Job: Search a player by ID

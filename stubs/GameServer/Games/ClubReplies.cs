@@ -230,7 +230,7 @@ namespace GameServer
 		/// u8 apply → CREATE_CLUB_SUCCESS: u32 club, u16 length + title, u8 apply, u16 members,
 		/// u16 banner, u32 president, i32 level, u8 success, the club's price (clubsetting.xml
 		/// CREATE_COST) taken; or CREATE_CLUB_FAILED (u8 0, i32 code) for a player already in a club
-		/// or short of the price.
+		/// or short of the price; the player joins the club's chat channel.
 		/// </summary>
 		private static void OnCreate(Session s, Request r)
 		{
@@ -256,6 +256,7 @@ namespace GameServer
 			c.Apply = apply;
 			s.Send(new Reply(PRT_CREATE_CLUB_SUCCESS).UInt(c.Id).ShortString(c.Title).Byte(c.Apply)
 				.Short(c.Members.Count).Short(c.Banner).UInt(c.President).Int(c.Level).Byte(1));
+			SendChannel(s.Server, s.AccId);
 		}
 
 		private static string Text(Request r)
@@ -274,6 +275,7 @@ namespace GameServer
 				.Int(MEMBER).Int(0).Byte(code == OK ? 1 : 0).Byte(code));
 		}
 
+		/// <summary>The club's new member joins its club's chat channel, when online.</summary>
 		private static void Join(SocialData d, Club c, uint acc)
 		{
 			lock (d)
@@ -282,6 +284,18 @@ namespace GameServer
 				c.Applicants.Remove(acc);
 				d.InvitationsOf(acc).Remove(c.Id);
 			}
+			SendChannel(d.Server, acc);
+		}
+
+		/// <summary>CHANNEL_ENTERCHL of the player's club's chat to the player, when online and in a club: i16 ack, u8 type 5, i32 club, i32 room.</summary>
+		public static void SendChannel(Server server, uint acc)
+		{
+			SocialData d = SocialData.Of(server);
+			Club c = d.ClubOf(acc);
+			Session s;
+			lock (d) d.Online.TryGetValue(acc, out s);
+			if (c != null && s != null)
+				s.Send(new Reply(Social.PRT_CHANNEL_ENTERCHL).Short(Social.ACK_SUCCESS).Byte(Social.CHAT_TYPE_CLUB).Int((int)c.Id).Int(Social.CHAT_FIRST_ROOM));
 		}
 
 		// u32 club → APPLY result (u8 1 taken, else refused); a club that joins at once adds the player

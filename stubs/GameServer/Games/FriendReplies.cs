@@ -106,11 +106,12 @@ namespace GameServer
 			s.Send(m);
 		}
 
-		/// <summary>FRIEND_ROSTER after the login: u32 count, the friends' account ids.</summary>
+		/// <summary>FRIEND_ROSTER after the login: u32 count, the friends' account ids; the friends online are told it is online.</summary>
 		public static void SendRoster(Session s)
 		{
 			SocialData d = SocialData.Of(s.Server);
 			d.See(s);
+			d.TellFriends(s);
 			List<uint> friends;
 			lock (d) friends = new List<uint>(d.FriendsOf(s.AccId));
 			Reply m = new Reply(PRT_FRIEND_ROSTER).UInt((uint)friends.Count);

@@ -85,13 +85,15 @@ namespace GameServer
 				s.Send(new Reply(PRT_CHANNEL_LANGALLOWSTATE).Short(r.ReadShort()).Int(0).Short(0));
 			server.Commands[CMD_CHANNEL_SILENTTIME] = (s, r) => s.Send(new Reply(PRT_CHANNEL_SILENTTIME).UInt(0));
 			server.Closed += s => SocialData.Of(s.Server).Leave(s);
-			// After the login data the player is put into the lobby chat's first room.
+			// After the login data the player is put into the lobby chat's first room, and a club's member into its club's channel.
 			Handler login = server.Commands[Cmd.StartPlaying];
 			server.Commands[Cmd.StartPlaying] = (s, r) =>
 			{
 				login(s, r);
-				if (s.LoggedIn)
-					s.Send(new Reply(PRT_CHANNEL_ENTERCHL).Short(ACK_SUCCESS).Byte(CHAT_TYPE_LOBBY).Int(CHAT_LANGUAGE).Int(CHAT_FIRST_ROOM));
+				if (!s.LoggedIn)
+					return;
+				s.Send(new Reply(PRT_CHANNEL_ENTERCHL).Short(ACK_SUCCESS).Byte(CHAT_TYPE_LOBBY).Int(CHAT_LANGUAGE).Int(CHAT_FIRST_ROOM));
+				ClubReplies.SendChannel(s.Server, s.AccId);
 			};
 
 			FriendReplies.Register(server);

@@ -123,23 +123,35 @@ namespace GameServer
 
 		/// <summary>
 		/// A closed connection's player is online no more (unless a newer connection holds it): its logout
-		/// time is now, and its friends online are told it is at no table (FRIEND_ONLINE_UPDATE).
+		/// time is now, and its friends online are told it is at no table.
 		/// </summary>
 		public void Leave(Session s)
 		{
-			Player p;
-			List<Session> told = new List<Session>();
 			lock (this)
 			{
 				Session online;
 				if (!Online.TryGetValue(s.AccId, out online) || online != s)
 					return;
 				Online.Remove(s.AccId);
+				Find(s.AccId).LogoutTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			}
+			TellFriends(s);
+		}
+
+		/// <summary>The player's friends online are told where it plays now (FRIEND_ONLINE_UPDATE: its place).</summary>
+		public void TellFriends(Session s)
+		{
+			Player p;
+			List<Session> told = new List<Session>();
+			lock (this)
+			{
 				p = Find(s.AccId);
-				p.LogoutTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 				foreach (uint acc in FriendsOf(s.AccId))
+				{
+					Session online;
 					if (Online.TryGetValue(acc, out online))
 						told.Add(online);
+				}
 			}
 			foreach (Session f in told)
 				f.Send(OnlineBlock(new Reply(FriendReplies.PRT_FRIEND_ONLINE_UPDATE).Short(1).UInt(s.AccId), p));
