@@ -60,7 +60,7 @@ namespace GameServer
 
 		/// <summary>
 		/// CHANGE_GAMETABLE into the game: u32 table id, u8 game, u16 play area, u16 address length,
-		/// u16 port, u16 code length, address, code. The address stays empty: same server.
+		/// u16 port, u16 code length, address, code. The address stays empty: same server. The player's friends online are told its place.
 		/// </summary>
 		public static void ChangeTable(Session s, int game, int playArea)
 		{
@@ -72,6 +72,7 @@ namespace GameServer
 				.UInt(s.GameTableId).Byte(game).Short(playArea)
 				.Short(0).Short(0).Short(0));
 			s.Server.Log(string.Format("{0} -> game {1}, play area 0x{2:X}", s.Account, game, playArea));
+			SocialData.Of(s.Server).TellFriends(s);
 		}
 
 		/// <summary>

@@ -50,7 +50,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Takes a seat of count for the player (one more it holds): the asked one if free, else the first free
-		/// (-1: none); the others are sent its player data, its friends told of its place.
+		/// (-1: none); the others are sent its player data.
 		/// </summary>
 		public static int Sit(Session s, int asked, int count)
 		{
@@ -65,7 +65,6 @@ namespace GameServer
 			}
 			foreach (Session o in Others(s))
 				SendPlayer(o, s);
-			SocialData.Of(s.Server).TellFriends(s);
 			return seat;
 		}
 
@@ -101,7 +100,7 @@ namespace GameServer
 				o.Send(m);
 		}
 
-		/// <summary>Leaves the player's table; the others are told of each of its seats by the game's leave notice, its friends of its place.</summary>
+		/// <summary>Leaves the player's table; the others are told of each of its seats by the game's leave notice.</summary>
 		public static void Leave(Session s)
 		{
 			Session[] others = Others(s);
@@ -113,7 +112,6 @@ namespace GameServer
 			foreach (int seat in p.Seats)
 				foreach (Session o in others)
 					o.Send(p.Leave(seat));
-			SocialData.Of(s.Server).TellFriends(s);
 		}
 
 		/// <summary>
