@@ -113,7 +113,7 @@ namespace BonusGame.Fantasia
             }
 
             // random some note prevent everyone has same sort
-            RandomShuffleArrayByIndex( result, CLEAN_GAME_NOTE_COUNT, result.Length - CLEAN_GAME_NOTE_COUNT - 1 );
+            RandomShuffleArrayByIndex( result, CLEAN_GAME_NOTE_COUNT, result.Length - 1 );
             NoteColor[] finalResult = new NoteColor[ totalNote ];
             Array.Copy( result, finalResult, finalResult.Length );
 
