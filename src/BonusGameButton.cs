@@ -3,8 +3,8 @@ using UnityEngine;
 class BonusGameButton : BonusGameSprite,IBonusGameEventButton
 {
 	/// <summary>
-	/// Starts false while the collider keeps its scene state, so the first SetButtonEnable(false)
-	/// does nothing.
+	/// Starts false while the collider keeps its scene state; SetButtonEnable also compares
+	/// the collider's own state.
 	/// </summary>
 	bool _ButtonEnable;
     BoxCollider _BoxCollider;
@@ -28,7 +28,7 @@ class BonusGameButton : BonusGameSprite,IBonusGameEventButton
     public void SetButtonEnable(bool enable)
     {
         // Collider and V_SetButtonEnable change only on a real state change.
-        if (_ButtonEnable != enable)
+        if (_ButtonEnable != enable || (_BoxCollider != null && _BoxCollider.enabled != enable))
         {
             _ButtonEnable = enable;
             // Disabling the BoxCollider stops touches from reaching this button.
