@@ -773,6 +773,9 @@ void resetObject()
 
     m_state = action.non;
 
+    isHitTime = false;
+    birdFly = false;
+
     ShowScore(_totalScore, 0);
 
     step = 0;
