@@ -218,7 +218,7 @@ public class BonusGameObject
 	{
 		// The new GameObject is parented before construction so the wrapper sees its final
 		// transform parent.
-		GameObject go = new GameObject();	
+		GameObject go = new GameObject(name);	
 		go.transform.parent = _tr;
 
 		System.Type t = typeof(T);		
