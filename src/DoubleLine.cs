@@ -7,8 +7,8 @@ public class DoubleLine : RacingFuncBase
 
     public override Dictionary<int, float> GetFinalDiffZ(int _spacMax, int specMin, int rankingCount)
     {
-        // Integer division on the sum of the bounds: 100 and 20 over 6 gives a band of 20.
-        int diff = (_spacMax + specMin) / rankingCount;
+        // Integer division on the span of the bounds: 100 and 20 over 6 gives a band of 13.
+        int diff = (_spacMax - specMin) / rankingCount;
         Dictionary<int, float> result = new Dictionary<int, float>();
         // Places are 1-based keys; place 2 must follow place 1 so result[1] already exists.
         for (int i = 1; i <= mgr.ranking.Count; i++)
