@@ -28,13 +28,13 @@ public static class GMethod
     }
 
     /// <summary>
-    /// Formats num with at most point decimals by truncating, not rounding: the "#." mask keeps
+    /// Formats num with at most point decimals by truncating, not rounding: the "0." mask keeps
     /// point+3 places, then the string is cut after point digits. Example: checkPoint(1.2399, 2)
     /// formats to "1.2399" and is cut to "1.23".
     /// </summary>
     public static string checkPoint(double num, int point)
     {
-        string format = "#.";
+        string format = "0.";
         for (int i = 0; i < point; ++i)
         {
             format += "#";
@@ -56,8 +56,7 @@ public static class GMethod
             result = result.Substring(0, show_index);
         }
         
-        // The "#" mask renders zero as an empty string, so zero is formatted without a mask to
-        // give "0".
+        // Zero is formatted without a mask to give "0".
         if (num == 0.0d)
         {
             result = num.ToString();
