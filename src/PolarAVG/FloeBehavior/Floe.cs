@@ -297,15 +297,15 @@ namespace PolarAVG.FloeBehavior
             DataMgr.MusicPlay(3);
             string[] floes = DataMgr.GetFloeNearby(Name);
             object[] isCrack = DataMgr.GetFloeNearbyShake(Name);
-            // The second element is read as the number of nearby floes to crack.
-            int crackNum = (int)isCrack[1];
-            if (crackNum == 2)
+            // The first element tells whether nearby floes crack; the second tells how many.
+            if ((bool)isCrack[0])
             {
-                // Random.Range(0, 1) with ints always returns 0, so the first nearby floe is
-                // picked.
-                string randomFloe = floes[Random.Range(0, 1)];
-                Floe floe = DataMgr.GetFloe(randomFloe);
-                floe.PlayNearbyCrackAnim();
+                int crackNum = (int)isCrack[1];
+                for (int i = 0; i < crackNum; i++)
+                {
+                    Floe floe = DataMgr.GetFloe(floes[i]);
+                    floe.PlayNearbyCrackAnim();
+                }
             }
         }
 
