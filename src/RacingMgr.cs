@@ -676,11 +676,17 @@ public class RacingMgr : MonoBehaviour
             countdown -= 1;
         }
 
-        // Only _racingSound is used here without a null check, unlike in Start.
-        _racingSound.PlaygunSound();
+        // _racingSound is checked for null here, as in Start.
+        if (_racingSound != null)
+        {
+            _racingSound.PlaygunSound();
+        }
         yield return new WaitForSeconds(0.1f);
-        _racingSound.MusicStart();
-        _racingSound.PlaycheerSound();
+        if (_racingSound != null)
+        {
+            _racingSound.MusicStart();
+            _racingSound.PlaycheerSound();
+        }
 
         yield return new WaitForSeconds(0.1f);
         InitRacingData();
