@@ -44,11 +44,11 @@ public class ShowButtonState
 		TweenPlayGroup2 = 112,
 
 		/// <summary>
-		/// All three AnimationPlay values are 120, so they cannot be told apart.
+		/// The AnimationPlay values, one per animation variant.
 		/// </summary>
 		AnimationPlay0 = 120,
-		AnimationPlay1 = 120,
-		AnimationPlay2 = 120,
+		AnimationPlay1 = 121,
+		AnimationPlay2 = 122,
 
 		Customized = 99
 	}
