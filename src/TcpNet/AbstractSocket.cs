@@ -270,6 +270,7 @@ namespace TcpNet
 		{
 			int size = 0;
 			byte[] buf = _write_packet.getTop(out size);
+			if(buf == null && _write_offset > 0) buf = _write_buffer;
 			if(buf == null)	return 0;
 			
 			if(_write_offset + FlashPacket.PACKET_HEAD_SIZE < MAX_PACKET_LEN && !_write_packet.isEmpty())
