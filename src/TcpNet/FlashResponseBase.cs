@@ -135,8 +135,8 @@ namespace TcpNet
             {
                 if (buffer[index] == 0)
                 {
-                    byte[] newBt = new byte[index + 1];
-                    Array.Copy(buffer, newBt, index + 1);
+                    byte[] newBt = new byte[index];
+                    Array.Copy(buffer, newBt, index);
                     return Encoding.UTF8.GetString(newBt);
                 }
             }
@@ -161,7 +161,7 @@ namespace TcpNet
 				 buffer[charLen] = 0;
 			}
 
-            string tempStr = Encoding.UTF8.GetString(buffer);
+            string tempStr = Encoding.GetEncoding(charSet).GetString(buffer).TrimEnd('\0');
 
 			return tempStr;
 			
