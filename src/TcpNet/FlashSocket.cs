@@ -16,9 +16,10 @@ namespace TcpNet
 		{
 		}
 	
-        private static bool is_connection_successful = false;
-        private static System.Exception socket_exception;
-        private static ManualResetEvent TimeoutObject = new ManualResetEvent(false);
+        private bool is_connection_successful = false;
+        private System.Exception socket_exception;
+        private ManualResetEvent TimeoutObject = new ManualResetEvent(false);
+        private Socket _pending_socket = null;
 
         protected override bool _Connect(string host, int port)
         {
@@ -47,7 +48,16 @@ namespace TcpNet
             }
             else
             {
-                addressList = Dns.GetHostAddresses(host);
+                try
+                {
+                    addressList = Dns.GetHostAddresses(host);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning(e);
+                    state = FAIL;
+                    return false;
+                }
             }
 
             //      這部分是在處理dns解析相關的socket連線問題
@@ -73,6 +83,7 @@ namespace TcpNet
 
                     TimeoutObject.Reset();
                     socket_exception = null;
+                    _pending_socket = s;
                     //            嘗試對指定的主機建立異步連接。
                     s.BeginConnect(IP, connectCallback, s);
                     //超時處理
@@ -119,8 +130,10 @@ namespace TcpNet
 			return false;
 		}
 
-        private static void connectCallback(IAsyncResult asyncresult)
+        private void connectCallback(IAsyncResult asyncresult)
         {
+            if (asyncresult.AsyncState != _pending_socket)
+                return;
             try
             {
                 Socket s = asyncresult.AsyncState as Socket;
@@ -155,7 +168,7 @@ namespace TcpNet
 	            return_flag = false;
 	        }
 
-	        if (_socket.Poll(0, SelectMode.SelectWrite))
+	        if (_socket != null && _socket.Poll(0, SelectMode.SelectWrite))
 	        {
 	            if (!HandleWrite())
 	            {
@@ -163,14 +176,14 @@ namespace TcpNet
 	            }
 	        }
 
-	        if (_socket.Poll(0, SelectMode.SelectError))
+	        if (_socket != null && _socket.Poll(0, SelectMode.SelectError))
 	        {
 	            if(_eventHandler!=null)
 					_eventHandler.onError("[Socket Error]: Socket Run() Error");
 	            return_flag = false;
 	        }
 
-	        if (_socket.Poll(0, SelectMode.SelectRead))
+	        if (_socket != null && _socket.Poll(0, SelectMode.SelectRead))
 	        {
 	            if (!HandleRead())
 	            {
