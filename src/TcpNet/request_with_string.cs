@@ -160,6 +160,7 @@ namespace TcpNet
 		{
 			base.reset();
 			_stringCount = 0;
+			_strings.Clear();
 			_bRefactorString = false;
 		}
 		
