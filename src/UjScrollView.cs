@@ -212,6 +212,7 @@ public class UjScrollView : UIScrollView {
 			if (mCurrentRow < 0) {
 				mCurrentRow = 0;
 			}
+			mLastDraggedRow = mCurrentRow;
 
 			if (pos != mTrans.localPosition) {
 				SpringPanel.Begin(mPanel.gameObject, pos, 13f);
