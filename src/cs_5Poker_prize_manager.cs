@@ -16,6 +16,7 @@ public class cs_5Poker_prize_manager : MonoBehaviour
 	private GameObject _effect_coin_copper;
 	private Material _DynamicMat;
 	private int _coin_type = -1;
+	private Coroutine _coin_routine;
 	
 	
 	/// <summary>
@@ -36,6 +37,13 @@ public class cs_5Poker_prize_manager : MonoBehaviour
 			return;
 		if(_effect_coin_org == null)
 			return;
+
+		// A burst still waiting on its timer is removed before the next one is shown.
+		if(_coin_routine != null){
+			StopCoroutine(_coin_routine);
+			_coin_routine = null;
+			destroyCoin();
+		}
 
 		_coin_type = coinType;
 
@@ -86,7 +94,7 @@ public class cs_5Poker_prize_manager : MonoBehaviour
 		// With the default of zero the burst stays until hideCoin and destroyCoin are called by
 		// the caller.
 		if(coinTime > 0f)
-			StartCoroutine(IEnumeratorCoin(coinTime));
+			_coin_routine = StartCoroutine(IEnumeratorCoin(coinTime));
 	}
 	
 	/// <summary>
@@ -140,5 +148,6 @@ public class cs_5Poker_prize_manager : MonoBehaviour
 		// The 3 seconds give non-looping particles time to die out before the object is removed.
 		yield return new WaitForSeconds(3f);
 		destroyCoin();
+		_coin_routine = null;
 	}
 }
