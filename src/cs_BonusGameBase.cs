@@ -114,8 +114,8 @@ public class cs_BonusGameBase : MonoBehaviour{
 			return;
 		}
 		
-		// Hides the top howManyDigits+1 digit slots; with 5 slots and howManyDigits 2 it hides
-		// Number4, Number3 and Number2.
+		// Hides the top howManyDigits digit slots; with 5 slots and howManyDigits 2 it hides
+		// Number4 and Number3, and howManyDigits equal to the slot count hides them all.
 		for(int i = digitNumber - howManyDigits - 1, j = digitNumber - 1;
 			i < j; --j){
 			scoreGObj.transform.Find("Anchor/Number" + j.ToString() + isClone).GetComponentInChildren<PackedSprite>().Hide(true);
@@ -212,6 +212,12 @@ public class cs_BonusGameBase : MonoBehaviour{
 		string isClone = string.Empty;
 		if(scoreGObj.name.EndsWith("(Clone)")){
 			isClone = "(Clone)";
+		}
+		PackedSprite[] pss = scoreGObj.GetComponentsInChildren<PackedSprite>();
+		for(int g = 0; g < pss.Length ; ++g){
+			if(pss[g].name.EndsWith("(Clone)")){
+				isClone = "(Clone)";
+			}	
 		}
 		
 		
