@@ -53,6 +53,7 @@ public class cs_BonusGameBeach : cs_BonusGameBase
 
 	private GameObject CatchBall_Light;
 	private PackedSprite _packedSprite_CatchBall_Light;
+	private bool _bCatchBallLightLowered = false;
 
 	private GameObject Fail_Face;
 	private PackedSprite _packedSprite_Fail_Face;
@@ -245,6 +246,11 @@ public class cs_BonusGameBeach : cs_BonusGameBase
 		Surprise_Mark.SetActive(false);
 		_packedSprite_Surprise_Mark.color = new Color(_packedSprite_Surprise_Mark.color.r, _packedSprite_Surprise_Mark.color.g, _packedSprite_Surprise_Mark.color.b, 1);
 		CatchBall_Light.SetActive(false);
+		if (_bCatchBallLightLowered)
+		{
+			CatchBall_Light.transform.localPosition = new Vector3(CatchBall_Light.transform.localPosition.x, CatchBall_Light.transform.localPosition.y + 50, CatchBall_Light.transform.localPosition.z);
+			_bCatchBallLightLowered = false;
+		}
 		_packedSprite_CatchBall_Light.color = new Color(_packedSprite_CatchBall_Light.color.r, _packedSprite_CatchBall_Light.color.g, _packedSprite_CatchBall_Light.color.b, 1);
 		Fail_Face.SetActive(false);
 
@@ -605,9 +611,10 @@ public class cs_BonusGameBeach : cs_BonusGameBase
 		if (_bCatchBallThisRound)
 		{
 			CatchBall_Light.SetActive(true);
-			// The catch flash is moved down 50 units for this route. That offset is undone only by
-			// Reset, not by ResetObj, because ResetObj never moves CatchBall_Light.
+			// The catch flash is moved down 50 units for this route. ResetObj raises it back
+			// before the next round.
 			CatchBall_Light.transform.localPosition = new Vector3(CatchBall_Light.transform.localPosition.x, CatchBall_Light.transform.localPosition.y - 50, CatchBall_Light.transform.localPosition.z);
+			_bCatchBallLightLowered = true;
 			HOTween.To(_packedSprite_CatchBall_Light, 0.3f, "Color", new Color(_packedSprite_CatchBall_Light.color.r, _packedSprite_CatchBall_Light.color.g, _packedSprite_CatchBall_Light.color.b, 0));
 			HOTween.To(actor_girl_L.transform, 0.8f, new TweenParms().Prop("localPosition", new Vector3(actor_girl_L.transform.localPosition.x, actor_girl_L.transform.localPosition.y, actor_girl_L.transform.localPosition.z)).OnComplete(actor_girl_L_Choose_2_4));
 			_packedSprite_girl_R.PlayAnim(3);
@@ -675,9 +682,10 @@ public class cs_BonusGameBeach : cs_BonusGameBase
 		if (_bCatchBallThisRound)
 		{
 			CatchBall_Light.SetActive(true);
-			// The same 50-unit drop as route 2 applies, and it likewise carries over between
-			// rounds until Reset.
+			// The same 50-unit drop as route 2 applies, and ResetObj likewise undoes it
+			// before the next round.
 			CatchBall_Light.transform.localPosition = new Vector3(CatchBall_Light.transform.localPosition.x, CatchBall_Light.transform.localPosition.y - 50, CatchBall_Light.transform.localPosition.z);
+			_bCatchBallLightLowered = true;
 			HOTween.To(_packedSprite_CatchBall_Light, 0.3f, "Color", new Color(_packedSprite_CatchBall_Light.color.r, _packedSprite_CatchBall_Light.color.g, _packedSprite_CatchBall_Light.color.b, 0));
 			_packedSprite_girl_R.PlayAnim(3);
 		}
