@@ -172,9 +172,9 @@ public class cs_BonusGameCatsParty : cs_AbstractBonusGameBase {
 		_tempTime += Time.deltaTime;
 		if(_tempTime >= _intervalTime){
 
-			bool bStop = false;
-			// Keeps picking random holes until an idle rat is found. If all six are busy the loop
-			// never ends and Update freezes the frame.
+			bool bStop = Array.TrueForAll(_allRat, r => r.aniIndex != ANI_RAT_IDLE);
+			// Keeps picking random holes until an idle rat is found. If all six are busy no rat is
+			// started and the next Update tries again.
 			while(!bStop){
 				int index = UnityEngine.Random.Range(0, 6);
 				if(_allRat[index].aniIndex == ANI_RAT_IDLE){
@@ -290,7 +290,7 @@ public class cs_BonusGameCatsParty : cs_AbstractBonusGameBase {
 
 			bool bSuccess = _bonusRewardCatsParty.IsSuccess(_roundNum);
 
-			if(!bSuccess){
+			if(!bSuccess && _fishNum < 3){
 				_fishNum ++;
 				StartCoroutine("ChangeFishImage");
 
@@ -315,10 +315,10 @@ public class cs_BonusGameCatsParty : cs_AbstractBonusGameBase {
 
 	// 魚的圖片
 	IEnumerator ChangeFishImage(){
+		int index = _fishNum - 1;
 		yield return new WaitForSeconds(1.0f);
-		// Runs 1 s later and reads _fishNum then; if another fish is lost in that second, both
-		// coroutines mark the same newest fish.
-		_allFish[_fishNum-1].GetComponent<PackedSprite>().PlayAnim("fishImage", 1);
+		// Runs 1 s later and marks the fish that was lost when this coroutine started.
+		_allFish[index].GetComponent<PackedSprite>().PlayAnim("fishImage", 1);
 	}
 
 	// 分數跳動
@@ -383,6 +383,7 @@ public class cs_BonusGameCatsParty : cs_AbstractBonusGameBase {
 			_allRat[i].Reset();
 		}
 
+		StopCoroutine("ChangeFishImage");
 		for(int i = 0; i < _allFish.Length; i++){
 			_allFish[i].GetComponent<PackedSprite>().RevertToStatic();
 		}
