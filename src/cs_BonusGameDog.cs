@@ -68,8 +68,8 @@ public class cs_BonusGameDog : cs_BonusGameBase {
     /// </summary>
     private void showAllScore()
     {
-        // Unpicked boxes show GetScore at their own box index, unlike picked boxes, which use the
-        // eat order.
+        // Unpicked boxes continue the eat order, so they show the scores not yet paid.
+        int scoreIndex = nowEatTime;
         for (int i = 0; i < foodChoosed.Length; i++)
         {
             if (!foodChoosed[i])
@@ -77,7 +77,7 @@ public class cs_BonusGameDog : cs_BonusGameBase {
                 var objectBox = _foreground.transform.Find("TouchBox"+i).gameObject;
                 GameObject boardScoreTemp = Instantiate(_score, _score.transform.position, _score.transform.rotation) as GameObject;
                 boardScoreTemp.transform.parent = _foreground.transform;
-                ShowScore(boardScoreTemp, _bonusRewardDog.GetScore(i), "PopIn");
+                ShowScore(boardScoreTemp, _bonusRewardDog.GetScore(scoreIndex++), "PopIn");
                 // The offset (-55, -136) puts the label under the box, and z - 1 draws it in
                 // front.
                 boardScoreTemp.transform.position = new Vector3(objectBox.transform.position.x - 55, objectBox.transform.position.y - 136f, objectBox.transform.position.z - 1);
