@@ -1428,6 +1428,11 @@ public class cs_BonusGameDragonAndHero : cs_AbstractBonusGameBase
         _transArrow.localPosition = new Vector3(580, -50, 0);
     }
 
+    private static void destroyOnAnimEnd(SpriteBase sprite)
+    {
+        Destroy(sprite.gameObject);
+    }
+
     private void playSound(soundType soundId)
     {
         int tmp_id = (int) soundId;
@@ -2509,6 +2514,9 @@ public class cs_BonusGameDragonAndHero : cs_AbstractBonusGameBase
 
             tranform3.localPosition = posFinal2;
 
+            _sp8.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            _sp7.SetAnimCompleteDelegate(destroyOnAnimEnd);
+
             _sp8.PlayAnim("play");
 
             _sp7.PlayAnim("play");
@@ -2573,6 +2581,10 @@ public class cs_BonusGameDragonAndHero : cs_AbstractBonusGameBase
             PackedSprite sp2 = boom2.GetComponent<PackedSprite>();
             PackedSprite sp3 = boom3.GetComponent<PackedSprite>();
 
+            sp1.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp2.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp3.SetAnimCompleteDelegate(destroyOnAnimEnd);
+
             // Explosions use fixed positions on the dragon's side and go off 0.1 seconds apart.
             Vector3 pos1 = new Vector3(1175, 0, -10);
             Vector3 pos2 = new Vector3(1350, 65, -10);
@@ -2629,6 +2641,13 @@ public class cs_BonusGameDragonAndHero : cs_AbstractBonusGameBase
             PackedSprite sp4 = boom4.GetComponent<PackedSprite>();
             PackedSprite sp5 = boom5.GetComponent<PackedSprite>();
             PackedSprite sp6 = boom6.GetComponent<PackedSprite>();
+
+            sp1.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp2.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp3.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp4.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp5.SetAnimCompleteDelegate(destroyOnAnimEnd);
+            sp6.SetAnimCompleteDelegate(destroyOnAnimEnd);
 
             Vector3 pos1 = new Vector3(850, -30, -10);
             Vector3 pos2 = new Vector3(760, 200, -10);
