@@ -266,17 +266,21 @@ public class cs_BonusGameEgypt : cs_BonusGameBase {
 			// pyramid, and only near the planned landing point (within 1000).
 			if(centerObj.name.Substring(0, Mathf.Clamp(5, 0, centerObj.name.Length)) == "Floor" && ball.getBallLocalX() - JUMP_START_X + 1000 > allDistance && _bonusRewardEgypt.getDestPositionPercent() < 1f) {
 				int targetScore = _bonusRewardEgypt.GetTotalScore() - totalScore;
-				// Nothing left to pay, so the floor contact is ignored.
-				if (targetScore <= 0) break;
+				// The round ends on the first such landing; later floor contacts are ignored.
+				if (alreadyEnd) break;
+				alreadyEnd = true;
 				
 				cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)Egyptians_SOUND.LAND), false);
 				
-				scoreFloor.transform.parent = _move.transform;
-				ShowScore(scoreFloor, targetScore, "Pop");
-				scoreFloor.transform.position = new Vector3(ball.getBallX(), ball.getBallY() + 70f, ball.getBallZ());
-				totalScore += targetScore;
-				_bonusRewardEgypt.AddPlayerGotScore(targetScore);
-				ShowScore(scoreBoard, _bonusRewardEgypt.GetPlayerGotScore());
+				// With nothing left to pay, only the payout is skipped.
+				if (targetScore > 0) {
+					scoreFloor.transform.parent = _move.transform;
+					ShowScore(scoreFloor, targetScore, "Pop");
+					scoreFloor.transform.position = new Vector3(ball.getBallX(), ball.getBallY() + 70f, ball.getBallZ());
+					totalScore += targetScore;
+					_bonusRewardEgypt.AddPlayerGotScore(targetScore);
+					ShowScore(scoreBoard, _bonusRewardEgypt.GetPlayerGotScore());
+				}
 				
 				ball.Stop();
 				StartCoroutine("PreEnd");
@@ -299,15 +303,15 @@ public class cs_BonusGameEgypt : cs_BonusGameBase {
 						cs_main.getInstance.getCsAudioM.playEffectSound(string.Format("bonus_{0}", (int)Egyptians_SOUND.GET_BONUS_WIN), false);
 						
 						int targetScore = _bonusRewardEgypt.GetTotalScore() - totalScore;
-						// Leaving here still keeps alreadyEnd set, so no further payout or end is
-						// attempted.
-						if (targetScore <= 0) break;
-						scoreFloor.transform.parent = _move.transform;
-						ShowScore(scoreFloor, targetScore, "Pop");
-						scoreFloor.transform.position = new Vector3(ball.getBallX(), ball.getBallY() + 70f, ball.getBallZ() - 2f);
-						totalScore += targetScore;
-						_bonusRewardEgypt.AddPlayerGotScore(targetScore);
-						ShowScore(scoreBoard, _bonusRewardEgypt.GetPlayerGotScore());
+						// With nothing left to pay, only the payout is skipped.
+						if (targetScore > 0) {
+							scoreFloor.transform.parent = _move.transform;
+							ShowScore(scoreFloor, targetScore, "Pop");
+							scoreFloor.transform.position = new Vector3(ball.getBallX(), ball.getBallY() + 70f, ball.getBallZ() - 2f);
+							totalScore += targetScore;
+							_bonusRewardEgypt.AddPlayerGotScore(targetScore);
+							ShowScore(scoreBoard, _bonusRewardEgypt.GetPlayerGotScore());
+						}
 						
 						ball.Stop();
 						StartCoroutine("PreEnd");
@@ -334,7 +338,7 @@ public class cs_BonusGameEgypt : cs_BonusGameBase {
 		} else if(tempTarget == 0) {
 			tempForce = ball.setFire(arrow.getAngle(), JUMP_TARGET_TREE_1_X - JUMP_START_X + (JUMP_TARGET_TREE_1_Y - JUMP_START_Y) / Mathf.Tan(arrow.getAngle()));
 		} else if(tempTarget == 1) {
-			tempForce = ball.setFire(arrow.getAngle(), JUMP_TARGET_TREE_2_X - JUMP_START_X + (JUMP_TARGET_TREE_1_Y - JUMP_START_Y) / Mathf.Tan(arrow.getAngle()));
+			tempForce = ball.setFire(arrow.getAngle(), JUMP_TARGET_TREE_2_X - JUMP_START_X + (JUMP_TARGET_TREE_2_Y - JUMP_START_Y) / Mathf.Tan(arrow.getAngle()));
 		} else {
 			tempForce = ball.setFire(arrow.getAngle(), allDistance);
 		}
