@@ -1190,9 +1190,9 @@ public class cs_BonusGameFilmAwards : cs_AbstractBonusGameBase
         // such as 2.25 is displayed rounded.
         int _doubleRule = (int)this.doubleRule;
         this.spScoreDoubleRuleAni[0].SetFrame("Number", _doubleRule);
-        string _str0 = this.doubleRule.ToString("f1");
-        // This split on '.' expects the decimal separator in ToString to be a dot; with a culture
-        // that uses a comma, _str1 has no second element.
+        string _str0 = this.doubleRule.ToString("f1", System.Globalization.CultureInfo.InvariantCulture);
+        // This split on '.' relies on the invariant culture in ToString, which always uses a dot
+        // as the decimal separator.
         string[] _str1 = _str0.Split('.');
         int _doubleRule2 = int.Parse(_str1[1]);
         this.spScoreDoubleRuleAni[1].SetFrame("Number", _doubleRule2);
