@@ -495,6 +495,9 @@ public class cs_BonusGameGangster : cs_BonusGameBase
 		}
 
 		nDrawTime = 0;
+		isStart = false;
+		unityAnimeDone = false;
+		scriptAnimeDone = false;
 		
 		// Fresh arrays make the nulling loop above redundant, but it is harmless.
 		_nLightObject = new GameObject[6, 3];
