@@ -181,7 +181,9 @@ public class cs_BonusGameGhost : cs_BonusGameBase {
 		yield return new WaitForSeconds(1);
 		// Steps back over the three entries used by the three ghost taps, so the ghost beds
 		// revealed next reuse those entries with the true flag.
-		nowIndex-=3;
+		if(_bonusRewardGhost.GetIsHidden()) {
+			nowIndex-=3;
+		}
 
 		for(int i=0;i<Bed.Length; i++) {
 			// Only beds that played anime 0 are ghost beds that were lifted; gold beds keep 2 and
