@@ -320,9 +320,9 @@ public class cs_BonusGameJinpingmei : cs_AbstractBonusGameSimplifyBase
 		// Reset runs first because it needs the reward object; the reward object is set to null
 		// just below.
 		Reset ();
-		// The value sent when leaving is one less than the value sent by sendCollectBonusGame in
+		// The value sent when leaving is the same as the value sent by sendCollectBonusGame in
 		// End.
-		cs_net_sender_slots.getInstance.sendLeaveBonusGame(m_BonusRewardJinpingmei.GetPlayerNowTotalReward() - 1d);
+		cs_net_sender_slots.getInstance.sendLeaveBonusGame(m_BonusRewardJinpingmei.GetPlayerNowTotalReward());
         m_BonusRewardJinpingmei.reset();
         // After Close the reward object is gone, so Init must run again before the next round.
         m_BonusRewardJinpingmei = null;
