@@ -73,7 +73,7 @@ public partial class cs_BonusGameKaitensushi : cs_AbstractBonusGameBase
 					m_DisappearEffectList[i].PauseAnim();
 					m_DisappearEffectList[i].Hide(true);
 					m_SushiColliderList[i].enabled = false;
-					m_ArrowList[i].Hide(false);
+					m_ArrowList[i].Hide(true);
 					m_ArrowList[i].StopAnim();
 				}
 				else
