@@ -474,11 +474,11 @@ public class cs_BonusGameMyth : cs_BonusGameBase {
                 Kid.StartSpeedJump();
                 int tempScoreIndex = ScoreIndex;
                 // Speed-jumps from the current cloud through cloud 14. For example, from
-                // ScoreIndex 9 this runs 6 steps, adding clouds 10 to 14.
-                for(int i=0; i<(14-tempScoreIndex + 1); i++) {                
+                // ScoreIndex 9 this runs 5 steps, adding clouds 10 to 14.
+                for(int i=0; i<(14-tempScoreIndex); i++) {                
                     yield return new WaitForSeconds(Kid.GetSpeedJumpTime());
                     // No coin sound on the final step, the landing on cloud 14.
-                    if(i != (14-tempScoreIndex)) {
+                    if(i != (14-tempScoreIndex - 1)) {
                         cs_main.getInstance.getCsAudioM.playEffectSound("bonus_get_monay");
                     }
                     ScoreIndex++;
@@ -542,9 +542,8 @@ public class cs_BonusGameMyth : cs_BonusGameBase {
             }
         }
         
-        // AnimeLock is released before the end delay, but TouchAction already returns once End
-        // clears _isStart.
-        AnimeLock = false;
+        // AnimeLock stays held through the end delay when the round is ending; Reset releases it.
+        if(!canCallEnd) AnimeLock = false;
         if(canCallEnd) {
             yield return new WaitForSeconds(1.5f);
             End();
@@ -1085,9 +1084,9 @@ public class cs_BonusGameMyth : cs_BonusGameBase {
             } else {
                 // Dice wraps off one screen edge: this first leg runs from StartX to the edge at
                 // relayX (±640), timed by its share of DistanceX so horizontal speed stays
-                // constant. With a negative DistanceX the ratios turn negative, so only the
-                // positive direction gives positive durations here.
-                seqX.Append(HOTween.To(DiceH.transform,SpringTimeX*Mathf.Abs(relayX-StartX)/DistanceX,
+                // constant. The magnitude of DistanceX is used so both directions give positive
+                // durations here.
+                seqX.Append(HOTween.To(DiceH.transform,SpringTimeX*Mathf.Abs(relayX-StartX)/Mathf.Abs(DistanceX),
                                             new TweenParms()
                                             .Prop("localPosition",new Vector3(relayX,DiceH.transform.localPosition.y,DiceH.transform.localPosition.z))
                                             .Ease(EaseType.Linear)
@@ -1096,7 +1095,7 @@ public class cs_BonusGameMyth : cs_BonusGameBase {
                 // Second leg covers the rest of DistanceX after wrapping. The target folds
                 // StartX+DistanceX back into [-640,640) by a 1280-wide modulo; for example
                 // StartX=300, DistanceX=1100 gives 640-(3320%1280)=640-760=-120.
-                seqX.Append(HOTween.To(DiceH.transform,SpringTimeX*(DistanceX-Mathf.Abs(relayX-StartX))/DistanceX,
+                seqX.Append(HOTween.To(DiceH.transform,SpringTimeX*(Mathf.Abs(DistanceX)-Mathf.Abs(relayX-StartX))/Mathf.Abs(DistanceX),
                                             new TweenParms()
                                             .Prop("localPosition",new Vector3(640-(1920+StartX+DistanceX)%1280,DiceH.transform.localPosition.y,DiceH.transform.localPosition.z))
                                             .Ease(EaseType.Linear)
