@@ -288,6 +288,8 @@ public class cs_BonusGameNewYear : cs_BonusGameBase
 			// without revealing scores. There are no unjumped fish left to show.
 			if (jumpCount == FISH_NUM && AniPerfType == ANI_PREF_OK) {
 				AniPerfType = ANI_PREF_BUG;
+			} else if (jumpCount == FISH_NUM && AniPerfType == ANI_PREF_NO) {
+				AniPerfType = ANI_PREF_END;
 			}
 			
 			StartCoroutine ("GameAnimationPerformances");
@@ -341,6 +343,8 @@ public class cs_BonusGameNewYear : cs_BonusGameBase
 			break;
 		case (3) :
 			yield return new WaitForSeconds (1);
+			_bonusRewardNewYear.AddPlayerGotScore (_bonusRewardNewYear.GetFishScore (jumpCount - 1));
+			ShowScore (BoardScore, _bonusRewardNewYear.GetPlayerGotScore ());
 			
 			End ();
 			break;
