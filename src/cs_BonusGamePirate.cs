@@ -204,9 +204,9 @@ public class cs_BonusGamePirate : cs_BonusGameBase
                 }
                 break;
             case 4:
-                // Unopened boxes take box scores from index 1 onward, one for each box that was
-                // not opened.
-                int counter2 = 1;
+                // Unopened boxes take box scores from index openNum + 1 onward, after the indices
+                // used by the opened boxes, one for each box that was not opened.
+                int counter2 = openNum + 1;
                 for (int i = 0; i < isOpen.Length; i++)
                 {
                     if (isOpen[i])
@@ -344,7 +344,8 @@ public class cs_BonusGamePirate : cs_BonusGameBase
                             Effect.showEffect(OpenBox.transform.position, 1);
                             StartCoroutine("GameAnimationPerformances");
                             // The ending box leaves openNum unchanged, so the ShowAllScore call
-                            // that follows reads GetBoxScore from index 1 for the unopened boxes.
+                            // that follows reads GetBoxScore from index openNum + 1 for the
+                            // unopened boxes.
                             break;
 
                         }
