@@ -140,8 +140,10 @@ public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
 
     IEnumerator ProcShipAddList(ShipCtrl.Ship ShipObj, float sec)
     {
+        int _FlyCount = ShipObj.m_FlyCount;
         yield return new WaitForSeconds(sec);
-        m_ShipCtrl.ResetShipToList(ShipObj);
+        if (_FlyCount == ShipObj.m_FlyCount)
+            m_ShipCtrl.ResetShipToList(ShipObj);
     }
 
     IEnumerator ProcShipFly(float sec)
@@ -202,11 +204,11 @@ public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
             case ESpaceWarsState.ST_SUCCESS:
 
                 // Gives the score tweens and sound three seconds before ending. StopAllCoroutines
-                // runs after ChangeStep, so it also stops the game-over ProcStep started inside
-                // it, and End is reached directly through that call before the stop.
+                // runs before ChangeStep, so the coroutines started by the game-over step keep
+                // running.
                 yield return new WaitForSeconds(3);
-                ChangeStep(ESpaceWarsState.ST_GAMEOVER);
                 StopAllCoroutines();
+                ChangeStep(ESpaceWarsState.ST_GAMEOVER);
 
                 break;
 
@@ -314,6 +316,7 @@ public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
             public int m_Counter;
             public int m_Track;            
             public bool m_IsFlying;
+            public int m_FlyCount;
 
             public Ship(GameObject AssignObject)
             {
@@ -348,6 +351,7 @@ public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
                 m_Counter = Counter;
                 m_Track = Track;
                 m_IsFlying = true;
+                m_FlyCount++;
             }
         }
 
