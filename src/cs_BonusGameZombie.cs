@@ -773,6 +773,7 @@ public class cs_BonusGameZombie : cs_AbstractBonusGameBase {
 			}
 
 			_zombieScript.PlayAnim ("run");
+			_act = action.run;
 		}
 		
 		void init()
@@ -918,6 +919,7 @@ public class cs_BonusGameZombie : cs_AbstractBonusGameBase {
 			parms3.Prop ("Color", new Color(1, 1, 1, 0));
 			parms3.Ease (EaseType.Linear);
 			parms3.OnComplete(this.callOver);
+			parms3.Id("zombieMove" + _ID);
 
 			// The fade waits until the zombie reaches x = -400, then runs for the same time as the
 			// last leg. It reaches alpha 0 at about the moment the zombie arrives at -750, and its
@@ -1236,6 +1238,7 @@ public class cs_BonusGameZombie : cs_AbstractBonusGameBase {
 				
 				b.clear();
 			}
+			_bulletList.Clear();
 
 			init();
 		}
