@@ -11,6 +11,7 @@ public class cs_BonusReward5Poker : cs_BonusRewardBase
     private int m_allScore;     //總分數
     private int m_gamePlay;     //玩法 
     private int m_diceCount;    //骰子數
+    private int m_initGamePlay; //game play given at construction
     private int m_fortune;      //幸運數
     private int m_change;       //變壓數
     private int m_normal;       //普通數
@@ -28,6 +29,7 @@ public class cs_BonusReward5Poker : cs_BonusRewardBase
         : base(gameLevel, gamePlay, rewardParams, maxContainerNum)
     {
         m_gamePlay = gamePlay;
+        m_initGamePlay = gamePlay;
         // Rounds the total down to a multiple of 10, so 1234 becomes 1230. This keeps the per-die
         // shares in setRandGameRule in tens.
         m_allScore = GetTotalScore() / 10 * 10;
@@ -411,19 +413,20 @@ public class cs_BonusReward5Poker : cs_BonusRewardBase
     }
 
     /// <summary>
-    /// Clears every list so that initGameRule can rebuild the board. m_scoreIndex is not cleared
+    /// Clears every list so that initGameRule can rebuild the board. m_scoreIndex is also cleared
     /// here.
     /// </summary>
     public void reset()
     {
-        m_allScore = 0;     //總分數
-        m_gamePlay = 0;     //玩法 
+        m_allScore = GetTotalScore() / 10 * 10;     //總分數
+        m_gamePlay = m_initGamePlay;     //玩法 
         m_diceCount = 0;    //骰子數
-        m_fortune = 0;      //幸運數
+        m_fortune = GetParam1();      //幸運數
         m_change = 0;       //變壓數
         m_normal = 0;       //普通數
         m_step = 0;         //位移數
         lastStep = 0;
+        m_scoreIndex = 0;
         m_rewardType.Clear();   //格子類型
         m_rewardScore.Clear();  //格子分數
         _maps.Clear();          //地圖格子類型
