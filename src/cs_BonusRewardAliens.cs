@@ -97,6 +97,7 @@ public class cs_BonusRewardAliens : cs_BonusRewardBase
 
     private void initGameSeed()
     {
+        seedRand.Clear();
         for(int i=0; i < TOTAL_GOAL; i++)
         {
             seedRand.Add(i);
