@@ -18,7 +18,7 @@ public class cs_BonusRewardBaseBall : cs_BonusRewardBase
     float _fly = 0;
     float _miss = 0;
     int _addSetResultIndex = 0;
-    int[] _resultArray = null;
+    int[] _resultArray = new int[5];
     #endregion
 
     /*
@@ -107,8 +107,8 @@ public class cs_BonusRewardBaseBall : cs_BonusRewardBase
 
     private void AddSetResult(int result)
     {
-        // The array is created on the first add, so if param1 is 0 it stays null and the shuffle
-        // and CreateScoreList get null.
+        // The array is created with the field, so when param1 is 0 the shuffle and CreateScoreList
+        // see five PLAY_RESULT_NONE entries.
         if (_resultArray == null)
         {
             _resultArray = new int[5];
