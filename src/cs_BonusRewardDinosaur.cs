@@ -72,7 +72,7 @@ public class cs_BonusRewardDinosaur : cs_BonusRewardBase
     /// <returns></returns>
     public int GetBoneParts( int nIndex )
     {
-        if( nIndex >= 0 && nIndex < _nPlayTimes )
+        if( nIndex >= 0 && nIndex < _nBoneParts.Length )
         {
             return _nBoneParts[ nIndex ];
         }
