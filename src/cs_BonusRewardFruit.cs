@@ -100,11 +100,11 @@ public class cs_BonusRewardFruit : cs_BonusRewardBase {
 			}
 
 		}
-		// Leftover is handed out one point at a time to small paid slots, from the end, for at
-		// most ten passes.
-		for (int r = 0; r < 10 && totalScore > 0; r ++) {
+		// Leftover is handed out one point at a time to small paid slots, from the end, for
+		// ten passes; any remainder then goes one point at a time to every paid slot.
+		for (int r = 0; totalScore > 0; r ++) {
 			for (int i = containerCount - 1; totalScore > 0 && i >= 0; i--) {
-				if (_scoreContainer[i] > 0 && _scoreContainer[i] <= baseScore) {
+				if (r < 10 ? (_scoreContainer[i] > 0 && _scoreContainer[i] <= baseScore) : !_wormIndex.Contains(i)) {
 					int tempScore = 1;
 					if (tempScore > totalScore) {
 						tempScore = totalScore;
