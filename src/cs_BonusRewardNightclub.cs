@@ -168,8 +168,8 @@ public class cs_BonusRewardNightclub : cs_BonusRewardBase {
 					playerGetScore[i] = _nScoreBoardList[0];
 				}
 
-				if (_nGetTypeList[i] > _nScoreBoardList[7]) {
-					playerGetScore[minPlayer] += _nGetTypeList[i] - _nScoreBoardList[7];
+				if (playerGetScore[i] > _nScoreBoardList[7]) {
+					playerGetScore[minPlayer] += playerGetScore[i] - _nScoreBoardList[7];
 					playerGetScore[i] = _nScoreBoardList[7];
 				}
 			}
