@@ -307,14 +307,14 @@ public class cs_BonusRewardNinja : cs_BonusRewardBase {
 
 			int nLoopTimes = 0;
 			// Full floors (4 or more coins) and the bomb floor are stepped over; after 10 steps
-			// the coin falls to nWanaPos.
-			while (_vnGoldNum[nRandNum] >= 4 && nLoopTimes < 10 || nRandNum == nWanaPos) {
+			// the coin falls to nWanaPos, or stays on the current floor when there is no bomb.
+			while (nLoopTimes < 10 && (_vnGoldNum[nRandNum] >= 4 || nRandNum == nWanaPos)) {
 				nLoopTimes ++;
 				nRandNum ++;
 				if (nRandNum > 4) {
 					nRandNum = 0;
 				}
-				if (nLoopTimes >= 10) {
+				if (nLoopTimes >= 10 && nWanaPos != -1) {
 					nRandNum = nWanaPos;
 				}
 			}
