@@ -46,6 +46,7 @@ public class cs_BonusRewardPolarAVG : cs_BonusRewardBase {
             _rewardScore = GetTotalScore();
             // Example: a total of 1000 on play 1 gives 4 jumps and a base of 1000 / 5 = 200.
             _baseScore = _rewardScore / (_jumpLim + 1);
+            _floeScore = _baseScore;
             Debug.Log(string.Format("[PolarAVG] script({0}), jumpLim({1}),  reward({2}), base_score({3})",_script,_jumpLim,_rewardScore,_baseScore));
             CreateScoreList();
         }
