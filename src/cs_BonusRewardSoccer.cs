@@ -64,6 +64,7 @@ public class cs_BonusRewardSoccer : cs_BonusRewardBase {
 	}
 
 	private void initGameRule() {
+		seedRand.Clear();
 		for (int i = 0 ; i < TOTAL_GOAL ; i++) {
 			seedRand.Add(i);
             _gameRule1[i] = false;
