@@ -41,11 +41,11 @@ public class cs_BonusRewardWest : cs_BonusRewardBase {
     void SetBombNotFirst3()
     {
         _withMonry = new List<bool>(5) { false,false,false,false,false};
-        int numOfMonry = UnityEngine.Random.Range(0, 3);
+        int numOfMonry = UnityEngine.Random.Range(1, 3);
        
         for(int i = 0 ; i < 3 ; i ++)
         {
-            // numOfMonry is 0 to 2 and gives the count of bombs in slots 0 to 2. Slots 3 and 4
+            // numOfMonry is 1 to 2 and gives the count of bombs in slots 0 to 2. Slots 3 and 4
             // then take 3 - numOfMonry bombs, so there are always 3 bombs and at least one sits in
             // slots 3 to 4.
             _withMonry[i] = (i < numOfMonry)? false : true;
