@@ -81,9 +81,8 @@ public class cs_activity_weekly_icon_event : cs_activity_base_event,cs_activity_
 	}
 	public void Progress (ArrayList args) {
 		int slotID = (int)args[0];
-		// This compares the incoming slot id with _game_id, unlike the week icons event, which
-		// compares with _slot_id.
-		if (_game_id == slotID) {
+		// This compares the incoming slot id with _slot_id, like the week icons event.
+		if (_slot_id == slotID) {
 			if ((bool)args [2]) {
 				GMethod.tryJoinGameAreaActivity (_game_id, _slot_id);
 			}
