@@ -475,10 +475,9 @@ public class cs_bingo_control
             Debug.Log("Can be Choose :" + _numberCanbeChoose[i].number);
         }
 
-        for (int i = 0; i < value; ++i)
+        for (int i = 0; i < value && _numberCanbeChoose.Count > 0; ++i)
         {
-            // If value is greater than the candidate count, Range(0, 0) returns 0 and the indexer
-            // throws.
+            // Stops early when fewer candidates remain than value.
             _highlightNumber = _numberCanbeChoose[UnityEngine.Random.Range(0, _numberCanbeChoose.Count)];
             this._playCards[cardIndex].GetContentByNumber(_highlightNumber.number).itemType = type;
             _numberCanbeChoose.Remove(_highlightNumber);
