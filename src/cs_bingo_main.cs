@@ -53,6 +53,7 @@ public class cs_bingo_main : cs_proc_base
     private cs_ngui_news _cs_ngui_news;
 
     private GameObject _main;
+    private Vector3 _main_pos;
     private GameObject _other_game;
 
 	public cs_bingo_main()
@@ -155,6 +156,7 @@ public class cs_bingo_main : cs_proc_base
         HOTween.Init(true, true, true);
 
 		_main = GameObject.Find("bingo_main_game");
+		_main_pos = _main.transform.localPosition;
 
 		// <select>
 		_cs_ngui_bingo_menu = new cs_ngui_bingo_menu();
@@ -600,14 +602,15 @@ public class cs_bingo_main : cs_proc_base
 
     /// <summary>
     /// When false, the top bar, the menu and the main game object are moved 1000 units down, out of
-    /// view. When true, only the top bar and the menu return to 0,0 and the main object stays where
-    /// it is.
+    /// view. When true, the top bar and the menu return to 0,0 and the main object returns to the
+    /// position it had at load.
     /// </summary>
     public override void isGoOutsideScene(bool display)
 	{
 		if(display){
 			_cs_ngui_top_bar.setPosition(0,0);
 			_cs_ngui_bingo_menu.setPosition(0,0);
+			_main.transform.localPosition = _main_pos;
 		}else{
 			_cs_ngui_top_bar.setPosition(0,-1000);
 			_cs_ngui_bingo_menu.setPosition(0,-1000);
