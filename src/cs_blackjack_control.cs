@@ -415,9 +415,9 @@ public class cs_blackjack_control
 
         if (!isBanker && AniPair > 0)
         {
-            // The any-pair amount read here is placed on the INSURANCE pile. In onNetRebet, subBet
-            // goes to ANY_PAIR instead.
-            cs_blackjack_main.getInstance.addBetTo(nSeatID, (int)PileUid.INSURANCE, AniPair);
+            // The any-pair amount read here is placed on the ANY_PAIR pile, as subBet is in
+            // onNetRebet.
+            cs_blackjack_main.getInstance.addBetTo(nSeatID, (int)PileUid.ANY_PAIR, AniPair);
         }
 
         // Only the player's own seat shows a running clock during seat selection; every other mode
