@@ -61,6 +61,7 @@ public class cs_blackjack_poker_manager
 		public void reset()
 		{
 			_counter = 0u;
+			_dtCnt = 0;
 			_dirtyUID = null;
 			_dirtyUID = new System.Collections.Generic.List<uint>();
 		}
@@ -212,7 +213,7 @@ public class cs_blackjack_poker_manager
 	public void createAllCard(int packNum, int maxCardNum)
 	{
 		int cardCount = packNum * 52;
-		_cardPool = new cs_blackjack_pokercard[cardCount + 1];
+		_cardPool = new cs_blackjack_pokercard[System.Math.Max(cardCount, maxCardNum) + 1];
 		for (int i = 1; i <= maxCardNum; i++)
 		{
 			_cardPool[i] = new cs_blackjack_pokercard(i, _plane, _style);
