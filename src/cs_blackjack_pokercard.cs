@@ -288,14 +288,14 @@ public class cs_blackjack_pokercard
 	}
 	
 	/// <summary>
-	/// Only the suffix is stored. A face-up card keeps its face, and the new back takes effect the
+	/// A face-down card redraws its back at once. A face-up card keeps its face, and the new back takes effect the
 	/// next time the back is drawn.
 	/// </summary>
 	public void changeCardBack(int color)
 	{
 		_cardBackName = "_" + color;
 		if(_dark){
-			_cardSprite.spriteName = string.Empty;
+			_cardSprite.spriteName = creatIcon(0,0);
 		}
 	}
 	
@@ -501,27 +501,32 @@ public class cs_blackjack_pokercard
 		if (toObject == null){
 			// 原位置
 			toPos3 = new Vector3(0,0, tmpZ);
-		}
+		}else{
 		float toPosX = (float)toObject[0];
 		float toPosY = (float)toObject[1];		
 		
 		toPos3 = new Vector3(toPosX, toPosY, tmpZ);
 		
-		object[] _toObject = new object[2]{(int)toObject[4], (int)toObject[5]};
+		}
+		object[] _toObject = (toObject == null) ? null : new object[2]{(int)toObject[4], (int)toObject[5]};
 		
 		Vector3 fromPos3 ;
 		
+		if(fromObject != null)
+		{
 		float fromPosX	= (float)fromObject[0];
 		float fromPosY	= (float)fromObject[1];
 		fromPos3 = new Vector3(fromPosX, fromPosY,	tmpZ);
 		cardAni.transform.localPosition = fromPos3;
+		}
 		
 		
 		
 		TweenParms parms = new TweenParms();	
         parms.Prop("localPosition", toPos3);
 		
-		parms.OnComplete(miCardTween, _toObject);
+		if(_toObject != null)
+			parms.OnComplete(miCardTween, _toObject);
 	 
 		HOTween.To(cardAni.transform, time, parms);
 	}
