@@ -510,8 +510,8 @@ public class cs_blackjack_tablebet_manager
 	 */
 	public void removeSeatBets(int seat)
 	{
-		// The loop bound is SeatNum, yet i is passed as the pile id.
-		for (int i = 0; i < SeatNum; i++)
+		// Every pile of the seat is cleared, i being the pile id.
+		for (int i = 0; i < pileTagNum; i++)
 		{
 			loseAllBet(seat,  i);		
 		}
@@ -532,8 +532,9 @@ public class cs_blackjack_tablebet_manager
 	public void showOtherPlayerBet(int seat, int pileTagID, double addBet)
 	{
 		uint _uid = this._betVect[seat][pileTagID];
-		// This overwrites the stored amount with addBet, unlike onAddBet, which adds to it.
-		this.addBetData(seat, addBet);
+		// For piles other than 5 this overwrites the stored amount with addBet, unlike onAddBet, which adds to it.
+		if(pileTagID != 5)
+			this.addBetData(seat, addBet);
 		double _insuBet = _insu_data[seat];
 	
 		if(_uid == 0)
