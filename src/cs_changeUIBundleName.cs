@@ -22,7 +22,8 @@ public class cs_changeUIBundleName : MonoBehaviour {
 		if(slot_id > 0 && ms != null)
 		{
 			slot_name = whichUIBundleName(slot_id);
-			ms.atlas_name = slot_name;
+			if (!string.IsNullOrEmpty(slot_name))
+				ms.atlas_name = slot_name;
 		}
 	}
 	
