@@ -158,7 +158,7 @@ public class cs_classic_effect : MonoBehaviour {
 			if(obj_data[i].TypeData == obj_type) {
 				GameObject obj = obj_data[i].GoData;
 				PackedSprite[] ps = null;
-				ps = obj.GetComponentsInChildren<PackedSprite>();
+				ps = obj.GetComponentsInChildren<PackedSprite>(true);
 				if(ps != null) {
 					obj.SetActive(true);
 					foreach(PackedSprite p in ps){
