@@ -420,9 +420,8 @@ public class cs_classic_main : cs_proc_base
 			_cs_ngui_tournament_inGame.destroy ();
 		_cs_ngui_news.destroy ();
 		_cs_ngui_hint.destroy ();
-		// This re-checks the activity time instead of testing for null. If the activity window
-		// opened after Awake, the panel is null at this point.
-		if(cs_main.getInstance.getCsActivityManager.isActivityTime())
+		// The activity panel exists only if the activity window was open during Awake.
+		if(_cs_ngui_activity != null)
 			_cs_ngui_activity.destroy ();
 		_cs_ngui_club.destroy();
 		if(_cs_ngui_activity_money_rebound != null)
@@ -1224,17 +1223,20 @@ public class cs_classic_main : cs_proc_base
 	{
 		cs_reconnect_data _reconnect_data = cs_main.getInstance.getReConnectData;
 		// The reconnect target is refreshed only when reconnect is already enabled, but the
-		// auto-spin and slot settings are saved on every close.
+		// auto-spin and slot settings are saved on every close while reconnect data exists.
 		if(_reconnect_data != null && _reconnect_data.isEnableReConnect)
 		{
 			_reconnect_data.EnableReConnect(3,_playerSelfData.table_Info.getBetID(),_playerSelfData.SeatID);
 		}
-		_reconnect_data.saveReConnectAutoSpin(
-			cs_main.getInstance.getCsClassic.AutoSpinSwitch,
-			cs_main.getInstance.getCsClassic.autoSpinCount);
-		_reconnect_data.saveSlotData(
-			_current_line_num,_current_bet_index,_current_coin_num,
-			cs_main.getInstance.getCsGc.isFastSpin);
+		if(_reconnect_data != null)
+		{
+			_reconnect_data.saveReConnectAutoSpin(
+				cs_main.getInstance.getCsClassic.AutoSpinSwitch,
+				cs_main.getInstance.getCsClassic.autoSpinCount);
+			_reconnect_data.saveSlotData(
+				_current_line_num,_current_bet_index,_current_coin_num,
+				cs_main.getInstance.getCsGc.isFastSpin);
+		}
 	}
 
 	public override void initDisplayInfo(int seat_id)
