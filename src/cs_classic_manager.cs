@@ -269,7 +269,7 @@ public class cs_classic_manager : MonoBehaviour
 		// Each wild doubles the shown coins once, so the base is the win divided by 2 per wild.
 		// With 2 wilds and a win of 400 the base is 100, and the counter then runs 100→200→400,
 		// ending on the full win.
-		int _coin_base_value = (int)this._slots_result_data.win_line_value / (_wild_ID.Count * 2);
+		int _coin_base_value = (int)this._slots_result_data.win_line_value / (1 << _wild_ID.Count);
 		for (int i = 0; i < _wild_ID.Count; i++) {
 			// Wild plates are hidden while the prize layer draws its icons over them, and shown
 			// again a second later.
