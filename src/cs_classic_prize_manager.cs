@@ -39,7 +39,7 @@ public class cs_classic_prize_manager : MonoBehaviour
 			return;
 		}
 
-		GameObject prizeObject_Hangul = null;
+		GameObject prizeObject_Hangul = prizeObject;
 
 		int prize_child_num = prizeObject.transform.childCount;
 		_prize_buffer = new GameObject[prize_child_num];
