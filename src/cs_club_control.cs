@@ -767,7 +767,7 @@ public class cs_club_control
 	}
 	public bool ReceivedRankOnce()
 	{
-		if (GetRankTop3(2) != null)
+		if (GetRankTop3(2).Count > 0)
 			return true;
 		return false;
 	}
@@ -960,7 +960,7 @@ public class cs_club_control
 		// recv fail
 		ArrayList arrList_1 = new ArrayList();
 		arrList_1.Add(RecvType.Create);
-		arrList_1.Add(kSuccess);
+		arrList_1.Add(kErrCode);
 		onRecvFailed(arrList_1);
 	}
 	
