@@ -144,7 +144,7 @@ public class cs_coinbank_manager
     public void selectCoinBankType(int _type)
     {
         _activityType = _type;
-        // Only NORMAL builds a display. LIMITED leaves the current one unchanged, and any other
+        // NORMAL and LIMITED each build their own display, and any other
         // value resets the type to -1.
         switch (_activityType)
         {
@@ -152,6 +152,7 @@ public class cs_coinbank_manager
                 _coinbank_base = new cs_coinbank_normal();
                 break;
             case LIMITED://限時小豬
+                _coinbank_base = new cs_coinbank_limitedActivity();
                 break;
             default:
                 Debug.LogError("error coinbank act ID: " + _activityType);
