@@ -267,6 +267,8 @@ public class cs_g_assetbundle_manager : MonoBehaviour {
         else {
             isMovieReady = true;
         }
+        // Kept per run, because the other queue's run may overwrite the shared field while this one waits.
+        bool movieReady = isMovieReady;
 
         if (!string.IsNullOrEmpty(download_name)) {
 
@@ -328,12 +330,20 @@ public class cs_g_assetbundle_manager : MonoBehaviour {
                         }
                     }
                     else {
-                        if (isNeedDownLoadMovie && !isMovieReady)//影片資料沒有下完
+                        if (isNeedDownLoadMovie && !movieReady)//影片資料沒有下完
                         {
-                            StartCoroutine("downLoadMovie", id);
+                            yield return StartCoroutine("downLoadMovie", id);
+                            ArrayList movieInfo = GMethod.loadFile(Application.persistentDataPath, id + "MovieFileVersion.txt");
+                            movieReady = movieInfo != null && movieInfo.Count > 0;
+                            if (!movieReady)
+                            {
+                                DownloadHandlerAssetBundle.GetContent(www).Unload(false);
+                                error_msg = "Download fail";
+                                break;
+                            }
                         }
                         //兩者都要存在
-                        while (!isMovieReady && isNeedDownLoadMovie)//水果都只有下載assetbundle
+                        while (!movieReady && isNeedDownLoadMovie)//水果都只有下載assetbundle
                         {
                             yield return null;
                         }
