@@ -88,7 +88,7 @@ public class cs_g_message_manager : MonoBehaviour {
 
     /// <summary>
     /// Only TOTO1, TOTO1_OK and TOTO1_OK_CANCEL can be shown before entering the lobby, and only
-    /// when their first argument is the int 1; every other id is held. The cast throws if that
+    /// when their first argument is not the int 1; every other id is held. The cast throws if that
     /// first element is not a boxed int, and indexing throws on an empty list.
     /// </summary>
     public bool checkLoginBefore() {
@@ -183,12 +183,12 @@ public class cs_g_message_manager : MonoBehaviour {
   /// calling showMessage until the end.
   /// </summary>
   public void addMessage(int id, ArrayList text = null, MsgUniqueType type = MsgUniqueType.NORMAL) {
-    if (type != MsgUniqueType.NORMAL && isWorkMsg()) {//如果當前有彈出 判斷當前顯示的彈窗是否是同一個類型的
-      if (_message_obj.type == MsgUniqueType.TOURNAMENT) {//需要強制刪除當前正在播放的錦標賽結算彈匡
+    if (type != MsgUniqueType.NORMAL) {//如果當前有彈出 判斷當前顯示的彈窗是否是同一個類型的
+      if (isWorkMsg() && _message_obj.type == MsgUniqueType.TOURNAMENT) {//需要強制刪除當前正在播放的錦標賽結算彈匡
         clearTournamentMessage();
       }
       else {
-        if (_message_obj.type == type) {
+        if (isWorkMsg() && _message_obj.type == type) {
           if (GameConfig.DEBUG) {
             Debug.LogError("_message_obj.type == type...return");
           }
