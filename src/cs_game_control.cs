@@ -1465,10 +1465,11 @@ public class cs_game_control
 		// 轉換運算 每4 bit一組
 		byte bits_mask = 0xf;//15
 		int[] results = new int[16];
+		long value = (long)dlMultiplier;
 		for( int i=0; i<16; ++i )
 		{
-			results[ i ] = (byte)dlMultiplier & bits_mask;
-			dlMultiplier = (int)dlMultiplier >> 4;
+			results[ i ] = (int)( value & bits_mask );
+			value = value >> 4;
 		}
 
 		return results;
