@@ -271,9 +271,9 @@ public class cs_game_social : MonoBehaviour
 		if( gsUserDat != null )
 		{
 			gsUserDat.setFriendSharedData (fsData);
-			// This Add runs even when gsUserDat was found under account_id, so share data arriving
-			// twice for one account throws here.
-			_mapAccID2User.Add(account_id, gsUserDat);
+			// This runs even when gsUserDat was found under account_id, so share data arriving
+			// twice for one account replaces the existing entry.
+			_mapAccID2User[account_id] = gsUserDat;
 			if(fsData.login_web_type != cs_game_social_user_data.LOGIN_WEB_TYPE_GUEST) 
 			{
 				_vAppFriendUids.Add ( fsData.login_web_UID );
