@@ -157,7 +157,8 @@ public class cs_horsebet_main : cs_proc_base
         // tournaments
         if (_isTournament)
         {
-            _cs_ngui_tournament_inGame.setAllPrizes((int)E_GAME_NUM.E_GN_H_BET);    // 設定獎金
+            if (GameConfig.TOURNAMENT_LOBBY)
+                _cs_ngui_tournament_inGame.setAllPrizes((int)E_GAME_NUM.E_GN_H_BET);    // 設定獎金
 
             int _tournament_id = cs_main.getInstance.getCsHorseRacing.TournamentID;
             // -1 is the "no tournament" value that cs_horseracing_control.init sets, so no state
@@ -281,6 +282,7 @@ public class cs_horsebet_main : cs_proc_base
         _i_isUp++;
         if (_isPress)
         {
+            _i_isUp = 0;
             _isUp_coroutine = StartCoroutine(grow());
         }
         else
@@ -334,6 +336,7 @@ public class cs_horsebet_main : cs_proc_base
         _i_isUp2++;
         if (_isPress)
         {
+            _i_isUp2 = 0;
             _isUp2_coroutine = StartCoroutine(decrease());
         }
         else
