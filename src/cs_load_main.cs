@@ -557,7 +557,7 @@ public class cs_load_main : cs_proc_base {
       if (cs_main.getInstance.getCsBjc.isChangeRoom) {
         _change_timer++;
         if (_change_timer > CHANGE_TIMER) {
-          cs_main.getInstance.getCsNSc.tryJoinOtherRoom();
+          cs_main.getInstance.getCsBjc.tryJoinOtherRoom();
           _change_timer = 0;
         }
       }
@@ -2894,6 +2894,7 @@ public class cs_load_main : cs_proc_base {
       }
       break;
     case DefGameID.GAME_ID_NINE_SQUARE:
+    case DefGameID.GAME_ID_NINE_SQUARE_LUCKYDINER:
       if (cs_main.getInstance.getCsNSc.isChangeRoom) {
         cs_load_main load = getInstance;
         if (load != null) {
