@@ -38,6 +38,7 @@ public class cs_lottery_main : cs_proc_base
 	private cs_ngui_club _cs_ngui_club = null;
 	
 	private GameObject _main = null;				// 遊戲物件收集
+	private Vector3 _mainPos = Vector3.zero;
 	
 
 	public cs_ngui_lottery_menu getNguilotteryMenu {
@@ -116,6 +117,7 @@ public class cs_lottery_main : cs_proc_base
 		}
 
 		GameObject mobj = _main.transform.Find("main_object").gameObject;
+		_mainPos = _main.transform.localPosition;
 		_cs_ngui_top_bar = new cs_ngui_top_bar(true);
 		_cs_ngui_top_bar.create (DefNguiNameID.TOP_BAR, true);
 		_cs_ngui_top_bar.setOrder(DefNguiOrder.LOTTERY_TOP_BAR);
@@ -296,6 +298,7 @@ public class cs_lottery_main : cs_proc_base
 		{
 			_cs_ngui_top_bar.setPosition(0, 0);
 			_cs_ngui_lottery_menu.setPosition(0, 0);
+			_main.transform.localPosition = _mainPos;
 		}
 		// 關閉所有功能(給大廳當前使用)
 		else
