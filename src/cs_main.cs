@@ -34,32 +34,35 @@ public partial class cs_main : cs_proc_base
 						if(false == cs_xml_data.getInstance.XmlMachineList.Contains(a.getRuleParam(1)) && 
 						false == cs_xml_data.getInstance.XmlVipMachineList.Contains(a.getRuleParam(1))
 						){
-							// Here return ends showActivities, so no later announcement in the
-							// list is queued either.
-							return;
+							// Here continue skips only this announcement; later ones in the
+							// list are still checked.
+							continue;
 						}
 						int lockLV = 0;
 						// The slot currently in the slot event uses the event's server level limit
 						// instead of the level from the xml data.
 						if(a.getRuleParam(1) == cs_xml_data.getInstance.getSlotID(_slot_event_data.nBetID)){
 							lockLV = (int)_slot_event_data.dwLvLimit;
+							if((long)_cs_player_self_data.full_show_info.main_level < lockLV){
+								continue;
+							}
 						}else if(cs_xml_data.getInstance.XmlVipMachineList.Contains(a.getRuleParam(1))){
 							// VIP machines are gated by VIP level; ordinary machines are gated by
 							// main level.
 							lockLV = cs_xml_data.getInstance.getSlotData(a.getRuleParam(1)).getVipLevel;
 							if(_cs_player_self_data.vip_level < lockLV){
-								return;
+								continue;
 							}
 						}else{
 							lockLV = cs_xml_data.getInstance.getSlotData(a.getRuleParam(1)).getLevel;
 							if((long)_cs_player_self_data.full_show_info.main_level < lockLV){
-								return;
+								continue;
 							}
 						}
 					}else{
 						// 沒實作slot_event_data判定 先不開放機台
 						if(false == DefOtherGame.OPEN_MACHINE.Contains(otherG_id)){
-							return;
+							continue;
 						}
 
 						//===
