@@ -88,6 +88,7 @@ public class cs_mario_char_ctrl : MonoBehaviour
 		case "Paper":
 			if(animeLockPaper)
 				return;
+			animeLockPaper = true;
 			_nowPaperGroupSeqIndex = 0;
 			
 			PlayPaperGroupAnim();
@@ -617,7 +618,7 @@ public class cs_mario_char_ctrl : MonoBehaviour
 		HOTween.To(_paper[_nowPaperGroupSeqIndex], PAPER.PAPER_NUM / 10, new TweenParms().Prop("PaperAnim", PAPER.PAPER_NUM).Ease(EaseType.Linear));
 		
 		
-		_paperGroupSeq[_nowPaperGroupSeqIndex].Play();
+		_paperGroupSeq[_nowPaperGroupSeqIndex].Restart();
 		
 		_nowPaperGroupSeqIndex++;
 
