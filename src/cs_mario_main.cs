@@ -1076,9 +1076,12 @@ public class cs_mario_main : cs_proc_base {
 			} else {
 				_cs_ngui_news.InGmaeTo("mario");
 			}
-            // Returning to the normal layout always brings back the other seats' panel.
-            _other_game.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-            _cs_ngui_mario_other_menu.changeMode(false);
+            // Returning to the normal layout brings back the other seats' panel outside tournaments.
+            if (!_isTournament)
+            {
+                _other_game.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+                _cs_ngui_mario_other_menu.changeMode(false);
+            }
         }
         _cs_ngui_top_bar.visible = true;
         cs_main.getInstance.getCsAudioM.playBGMusic(3);
@@ -1100,12 +1103,15 @@ public class cs_mario_main : cs_proc_base {
         cs_reconnect_data reconnect_data = cs_main.getInstance.getReConnectData;
         if (reconnect_data != null && reconnect_data.isEnableReConnect)
         {
-            // Reconnect data is re-armed only if it is already enabled. The saves below assume
-            // reconnect_data is not null.
+            // Reconnect data is re-armed only if it is already enabled. The saves below run
+            // whenever reconnect_data exists.
             reconnect_data.EnableReConnect(7, _playerSelfData.table_Info.getBetID(), _playerSelfData.SeatID);
         }
-        reconnect_data.saveReConnectAutoSpin(cs_main.getInstance.getCsMc.AutoSpinSwitch, cs_main.getInstance.getCsMc.autoSpinCount);
-        reconnect_data.saveMarioData(cs_main.getInstance.getCsMc.BetData.BetLevel, cs_main.getInstance.getCsMc.BetData.BetValue);
+        if (reconnect_data != null)
+        {
+            reconnect_data.saveReConnectAutoSpin(cs_main.getInstance.getCsMc.AutoSpinSwitch, cs_main.getInstance.getCsMc.autoSpinCount);
+            reconnect_data.saveMarioData(cs_main.getInstance.getCsMc.BetData.BetLevel, cs_main.getInstance.getCsMc.BetData.BetValue);
+        }
     }
 
     public override void initDisplayInfo(int seat_id)
@@ -1164,13 +1170,13 @@ public class cs_mario_main : cs_proc_base {
             _cs_ngui_mario_menu.setPosition(0.0f, 0.0f);
             if (_full)
             {
-                _cs_ngui_mario_other_menu.setPosition(0.0f, -1000.0f);
+                if (!_isTournament) _cs_ngui_mario_other_menu.setPosition(0.0f, -1000.0f);
                 _main.transform.localPosition = new Vector3(0.0f, -65.0f, 0.0f);
                 _other_game.transform.localPosition = new Vector3(0.0f, -1000.0f, 0.0f);
             }
             else
             {
-                _cs_ngui_mario_other_menu.setPosition(0.0f, 0.0f);
+                if (!_isTournament) _cs_ngui_mario_other_menu.setPosition(0.0f, 0.0f);
                 _main.transform.localPosition = new Vector3(-162.0f, 0.0f, 0.0f);
                 _other_game.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             }
@@ -1179,7 +1185,7 @@ public class cs_mario_main : cs_proc_base {
         {
             _cs_ngui_top_bar.setPosition(0.0f, -1000.0f);
             _cs_ngui_mario_menu.setPosition(0.0f, -1000.0f);
-            _cs_ngui_mario_other_menu.setPosition(0.0f, -1000.0f);
+            if (!_isTournament) _cs_ngui_mario_other_menu.setPosition(0.0f, -1000.0f);
             _main.transform.localPosition = new Vector3(-162.0f, -1000.0f, 0.0f);
             _other_game.transform.localPosition = new Vector3(0.0f, -1000.0f, 0.0f);
         }
