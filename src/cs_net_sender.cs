@@ -20,9 +20,8 @@ public class cs_net_sender
     private string _login_auth_code = string.Empty;
 
     /// <summary>
-    /// The login packet sent on the most recent connectToServer or connectToServerByExternalAcc.
-    /// The quick-retry path of connectToLastServer replays it as it stands, so it still carries the
-    /// auth code from that connect, not any newer one set by connectToOtherServer.
+    /// The login packet sent on the most recent connectToServer, connectToServerByExternalAcc or
+    /// connectToOtherServer. The quick-retry path of connectToLastServer replays it as it stands.
     /// </summary>
     private FlashRequestWithStr _lastFirstRequestPacket = null;
     /// <summary>
@@ -179,9 +178,9 @@ public class cs_net_sender
                      _IP, _port, _login_web_type, _login_web_UID, "***"));
             }
 
-            // A fresh packet is built and handed to connect, but it is not stored in
-            // _lastFirstRequestPacket.
-            cs_net_agent.getInstance.connect(_IP, _port, getFirstRequestPacket(_login_web_type, _login_web_UID, _login_auth_code));
+            // A fresh packet is built, stored in _lastFirstRequestPacket and handed to connect.
+            _lastFirstRequestPacket = getFirstRequestPacket(_login_web_type, _login_web_UID, _login_auth_code);
+            cs_net_agent.getInstance.connect(_IP, _port, _lastFirstRequestPacket);
         }
         else
         {
@@ -192,7 +191,8 @@ public class cs_net_sender
                      _IP, _port, _login_web_type, _external_account, "***"));
             }
 
-            cs_net_agent.getInstance.connect(_IP, _port, getFirstRequestPacketByExternalAcc(_external_account, _login_auth_code));
+            _lastFirstRequestPacket = getFirstRequestPacketByExternalAcc(_external_account, _login_auth_code);
+            cs_net_agent.getInstance.connect(_IP, _port, _lastFirstRequestPacket);
         }
     }
 
