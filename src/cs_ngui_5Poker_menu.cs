@@ -840,7 +840,7 @@ public class cs_ngui_5Poker_menu : cs_ngui_base
 
     public void setWinNum(double num)
     {
-        TopCoin[0].gameObject.GetComponent<cs_scroll_value>().PlayScrollValue(num, 0.6f);
+        TopCoin[1].gameObject.GetComponent<cs_scroll_value>().PlayScrollValue(num, 0.6f);
     }
 
     /// <summary>
