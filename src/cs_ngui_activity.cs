@@ -1001,7 +1001,7 @@ public sealed class cs_ngui_activity : cs_ngui_base
             setRemainSec();
         }
         // 第幾天
-        int chooseDate = 6 - (dwRemainSecn / (24 * 60 * 60));//用UTC計算倒退回第幾天
+        int chooseDate = Mathf.Clamp(6 - (dwRemainSecn / (24 * 60 * 60)), 0, 6);//用UTC計算倒退回第幾天
         setDate(chooseDate);
         chooseAccu = chooseDate;
     }
