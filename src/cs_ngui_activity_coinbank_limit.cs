@@ -389,6 +389,7 @@ public sealed class cs_ngui_activity_coinbank_limit : cs_ngui_base
             { // fadeout때 흰줄 방지를 위한 배경 Panel 저장
                 save_reserve_background.transform.parent = save_reserve_background.transform.parent.parent;
             }
+            origin_page_go.name = "page_1_old";
             MonoBehaviour.Destroy(origin_page_go);
         }
         
