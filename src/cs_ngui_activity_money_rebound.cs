@@ -234,11 +234,11 @@ public class cs_ngui_activity_money_rebound : cs_ngui_base {
 	}
 
 	private void show() {
-		// When the server has not marked the screen open, close runs first, but the block below
-		// still makes the screen visible.
+		// When the server has not marked the screen open, close runs and the screen stays hidden.
 		if (!_isOpen)
 		{
 			close();
+			return;
 		}
 		if (!visible)
 		{
@@ -294,6 +294,10 @@ public class cs_ngui_activity_money_rebound : cs_ngui_base {
 				if (i >= newCount)
 				{
 					hideReboundInfo(i);
+				}
+				else
+				{
+					addNewReboundInfo(i);
 				}
 			}
 		}
