@@ -240,6 +240,7 @@ public sealed class cs_ngui_activity_timed_offer : cs_ngui_base
             {
                 reserve_background.transform.parent = reserve_background.transform.parent.parent;
             }
+            content_page1.transform.parent = null;
             Object.Destroy(content_page1);
         }
 
