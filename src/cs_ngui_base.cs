@@ -332,6 +332,7 @@ public abstract class cs_ngui_base
         {
             obsrv.DetachOpCb(_obsrvCb);
         }
+        _obsrv.Clear();
 	}
 
 	public void onNguiWndEvent( aNguiEvent e )
