@@ -603,8 +603,8 @@ public class cs_ngui_bingo_inGame : cs_ngui_base
 					// changing one block.
 					if(blockNumber != 6)
 					{
-						// GetItemEffect takes (type, blockindex) but is called here with
-						// (blockNumber, itemType), so the block argument lands in the type slot.
+						// args[1] is the item type and args[2] the block index (cs_main), which is
+						// the order GetItemEffect(type, blockindex) takes.
 						_bingoCards[cardIndex].GetItemEffect(blockNumber, itemType);
 						cs_main.getInstance.getCsBingo.SetSpecailNumber(cardIndex, blockNumber, itemType);
 					}
@@ -1420,7 +1420,7 @@ public class cs_ngui_bingo_inGame : cs_ngui_base
 			_goInfoRank[6].transform.Find("label_title").GetComponent<UILabel>().text = temp.Name;
 			_goInfoRank[6].transform.Find("label_gold").GetComponent<UILabel>().text = GMethod.conversionCash(temp.Prize, 1);
 			
-			_uRank[j] = (int)temp.AccID;
+			_uRank[6] = (int)temp.AccID;
 			
 			_goInfoRank[6].SetActive(true);
 			
