@@ -92,8 +92,7 @@ public class cs_ngui_blackjack_game : cs_ngui_base {
   private int[,] chipType = new int[5,5];
   /// <summary>
   /// Shared scratch reference, reassigned by each public method to whichever seat/pile list it
-  /// works on. onAddBet's tag-6 branch reads it without reassigning it, so it depends on the last
-  /// call that set it.
+  /// works on. onAddBet's tag-6 branch works on chipAnyPairList instead.
   /// </summary>
   private List<GameObject> chipList;
   private int[,] chipAnyPairType = new int[5,5];
@@ -1174,17 +1173,17 @@ public class cs_ngui_blackjack_game : cs_ngui_base {
       newTag = "Anypair";
       chipAnyPairList = whichOneChipModelData(seatID, pileTagID);
       var chipsParent = chipsDown[seatID];
-      // This loop walks chipList, not the any-pair list just fetched. It copies whatever pile was
-      // set by the previous call, offset by +10 x and -10 y, onto the seat's chipsDown parent.
-      for (var i = 0; i < chipList.Count; i++) {
-        var xPos = chipList[i].transform.localPosition.x + 10;
-        var yPos = chipList[i].transform.localPosition.y - 10;
-        var zPos = chipList[i].transform.localPosition.z;
+      // This loop walks the any-pair list just fetched. It copies that pile, offset by +10 x and
+      // -10 y, onto the seat's chipsDown parent.
+      for (var i = 0; i < chipAnyPairList.Count; i++) {
+        var xPos = chipAnyPairList[i].transform.localPosition.x + 10;
+        var yPos = chipAnyPairList[i].transform.localPosition.y - 10;
+        var zPos = chipAnyPairList[i].transform.localPosition.z;
         var newPos = new Vector3(xPos, yPos, zPos);
         
         // The copy keeps the source chip's sprite, so the added stack shows the same chip kinds as
         // the one it copies.
-        var sideHolder = bindGameObject(chipList[i], chipsParent, "chips" + newTag);
+        var sideHolder = bindGameObject(chipAnyPairList[i], chipsParent, "chips" + newTag);
         sideHolder.transform.localPosition = newPos;
         newChipList.Add(sideHolder);
       }
@@ -1628,12 +1627,10 @@ public class cs_ngui_blackjack_game : cs_ngui_base {
     var canHit = (nMode & 4u) != 0 ? true : false;
     var canSurrander = (nMode & 32u) != 0 ? true : false;
     enableDouble(canDouble);
-    // The stand flag drives enableHit, and line 1474 sends the hit flag to enableStand, so each
-    // bit greys the other button. If the buttons behave swapped, check this pairing against the
-    // server's bit meanings before changing it.
-    enableHit(canStand);
+    // Each flag drives its own button.
+    enableHit(canHit);
     enableSplit(canSplit);
-    enableStand(canHit);
+    enableStand(canStand);
     enableSurrander(canSurrander);
   }
 
