@@ -314,7 +314,7 @@ public sealed class cs_ngui_classic_menu : cs_ngui_base
 			return (bool)e.value;
 		}
 		else if (e.evnetType == NguiEventType.onDrag) {
-			{
+			if (e.fromGameObj.Equals (_btn_bet) && _dragHintH.activeSelf) {
 				// Each 0.121012 world units of horizontal drag from the press point moves one bet
 				// step; e.g. a drag of +0.25 gives floor(2.07) = 2 steps up, and -0.05 gives
 				// floor(-0.41) = -1. The result is clamped at 0 only; no upper clamp is applied
