@@ -3128,13 +3128,13 @@ public class cs_ngui_club : cs_ngui_base
                     _waitSelfClubInfo = WaitSelfClubInfo.Create;
                     break;
                 case cs_ngui_csc_pubMsgHandler.NotifyEditAnnoucementFromCC:
-                    if (_currentClubInfo.club_id == cs_main.getInstance.getCC.myClub.club_id)
+                    if (_currentClubInfo != null && _currentClubInfo.club_id == cs_main.getInstance.getCC.myClub.club_id)
                     {
                         _input_im_announce.value = cs_main.getInstance.getCC.myClub.announcement;
                     }
                     break;
                 case cs_ngui_csc_pubMsgHandler.NotifyUpgradeClubLevelFromCC:
-                    if (_currentClubInfo.club_id == cs_main.getInstance.getCC.myClub.club_id)
+                    if (_currentClubInfo != null && _currentClubInfo.club_id == cs_main.getInstance.getCC.myClub.club_id)
                     {
                         FillInfoMain(cs_main.getInstance.getCC.myClub);
                     }
@@ -4354,7 +4354,7 @@ public class cs_ngui_club : cs_ngui_base
                     cs_friend_share_data member = myClub.club_table_member[temp_num];
                     _member_name[i].text = member.nickname;
 
-                    Transform img = _obj_member_face[temp_num].transform.GetChild(0);
+                    Transform img = _obj_member_face[i].transform.GetChild(0);
                     if (img != null)
                     {
                         showFace(img.gameObject, member.login_web_type, member.login_web_UID, member.profileImage, member.nickname);
