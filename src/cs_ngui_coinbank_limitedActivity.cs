@@ -381,12 +381,12 @@ public sealed class cs_ngui_coinbank_limitedActivity : cs_ngui_base
         double[] _maxValue = new double[2];
 
         #region 重置數字
-        if (_typeAry_size == 1)
+        if (_typeAry_size >= 1)
         {
             _value[(int)CoinbankType.NODE_NORMAL_BANK]   =   cs_main.getInstance.getCsCBManager.getCoinBankData[(int)CoinbankType.NODE_NORMAL_BANK].NowCoin;
             _maxValue[(int)CoinbankType.NODE_NORMAL_BANK] =   cs_main.getInstance.getCsCBManager.getCoinBankData[(int)CoinbankType.NODE_NORMAL_BANK].UpLimitCoin;            
         }            
-        else
+        if (_typeAry_size >= 2)
         {
             _value[(int)CoinbankType.NODE_ACTIVITY_BANK]     =    cs_main.getInstance.getCsCBManager.getCoinBankData[(int)CoinbankType.NODE_ACTIVITY_BANK].NowCoin;
             _maxValue[(int)CoinbankType.NODE_ACTIVITY_BANK]   =    cs_main.getInstance.getCsCBManager.getCoinBankData[(int)CoinbankType.NODE_ACTIVITY_BANK].UpLimitCoin;            
