@@ -260,6 +260,7 @@ public sealed class cs_ngui_coinbank_normal : cs_ngui_base {
     //以象徵f付錢動畫
     private void openBigCoinBank() {
         updateData();
+        checkNeedSimpleMoneyObj();
         _panelMark.SetActive(true);       
         TweenParms parms = new TweenParms();
         parms.Prop("localScale", Vector3.one);
