@@ -799,14 +799,14 @@ public class cs_ngui_dailylogin : cs_ngui_base
                 string _itemname = cs_xml_data.getInstance.getStr(cs_xml_data.getInstance.getItemCardData(nRec[2, _reward] - 1).name_id);
                 showtext = cs_xml_data.getInstance.getStr(9110).Replace("%S1", _itemname).Replace("%S2", nValue[2, _reward].ToString());
             }
-            temp = bindLabel("Panel_Message/Reward/label2");
+            temp = bindLabel("Panel_Message/Reward/label1");
             temp.text = cs_xml_data.getInstance.getStr(9103);
-            temp = bindLabel("Panel_Message/Reward/label2-1");
+            temp = bindLabel("Panel_Message/Reward/label1-1");
             temp.text = showtext;
         }
 
-        // The second reward lines are always blanked at the end, so any text written in the else
-        // branch above is overwritten.
+        // The second reward lines are always blanked at the end; both branches above write only
+        // the first lines.
         temp = bindLabel("Panel_Message/Reward/label2");
         temp.text = " ";
         temp = bindLabel("Panel_Message/Reward/label2-1");
