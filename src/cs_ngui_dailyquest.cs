@@ -570,6 +570,7 @@ public class cs_ngui_dailyquest : cs_ngui_base
 				if((int)args[0] == slot_id && (bool)args[2] == (bool)true && _join_game == true)
 				{
 					GMethod.tryJoinGameAreaActivity(_game_id,_slot_id);
+					_join_game = false;
 				}
 
 				break;
