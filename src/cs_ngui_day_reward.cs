@@ -240,6 +240,9 @@ public sealed class cs_ngui_day_reward : cs_ngui_base
 	{
 		// The first four entries of _score are the multipliers the player's four picks reveal, in
 		// that order; the remaining entries fill the unpicked boxes.
+		_score.Clear();
+		_life_count = LIFE;
+		_label_life.text = "" + _life_count;
 		_score.Add( (int) data.days_multiply);
 		_score.Add( (int) data.friend_multiply);
 		_score.Add( (int) data.active_friend_multiply);
