@@ -814,10 +814,13 @@ public sealed class cs_ngui_gift : cs_ngui_base
                 if (count == _receive_gift_buffer.Count)
                 {
                     addReceiveGiftToList(data);
-                    // add last item
-                    _receive_gift_buffer[count].root.transform.localPosition = new Vector3(0f, -56 - 195 * (count + 1), 0f);
-                    TweenPosition.Begin(_receive_gift_buffer[count].root, 0.15f, new Vector3(0f, -56 - 195 * count, 0f)).method = UITweener.Method.Linear;
-                    return;
+                    if (_receive_gift_buffer.Count > count)
+                    {
+                        // add last item
+                        _receive_gift_buffer[count].root.transform.localPosition = new Vector3(0f, -56 - 195 * (count + 1), 0f);
+                        TweenPosition.Begin(_receive_gift_buffer[count].root, 0.15f, new Vector3(0f, -56 - 195 * count, 0f)).method = UITweener.Method.Linear;
+                        return;
+                    }
                 }
             }
         }
@@ -1306,7 +1309,7 @@ public sealed class cs_ngui_gift : cs_ngui_base
                                     string arg_value = string.Empty;
                                     if (args[i].StartsWith("%s"))
                                     {
-                                        arg_value = cs_xml_data.getInstance.getStr(int.Parse(args[i].Substring(1)));
+                                        arg_value = cs_xml_data.getInstance.getStr(int.Parse(args[i].Substring(2)));
                                     }
                                     else
                                     {
