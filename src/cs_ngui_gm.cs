@@ -103,6 +103,7 @@ public sealed class cs_ngui_gm : cs_ngui_base {
     System.Timers.Timer _timer_vip_down_num = null;
     private int _vip_pa_num = 0;
     private int _tempInterval = 0;
+    private System.Threading.SynchronizationContext _mainContext = null;
 
     /***********************************/
     GameObject _button_open;
@@ -270,6 +271,7 @@ public sealed class cs_ngui_gm : cs_ngui_base {
     /// and sorts above other NGUI windows.
     /// </summary>
     protected override void V_Create() {
+        _mainContext = System.Threading.SynchronizationContext.Current;
         _GM_info = bindGameObject("GM_info");
         _GM_cmd = bindGameObject("GM_cmd");
         _GM_login = bindGameObject("GM_login");
@@ -1735,6 +1737,13 @@ public sealed class cs_ngui_gm : cs_ngui_base {
     /// three fast ticks.
     /// </summary>
     private void ContinuedControlNum(object source, ElapsedEventArgs e) {
+        if (_mainContext != null && System.Threading.SynchronizationContext.Current != _mainContext) {
+            _mainContext.Post(delegate { ContinuedControlNum(source, e); }, null);
+            return;
+        }
+        if (!((System.Timers.Timer)source).Enabled) {
+            return;
+        }
         if (source == _timer_vip_up_num) {
             if (_tempInterval == 0) {
                 _tempInterval++;
