@@ -120,7 +120,7 @@ public class cs_ngui_gm_publish : cs_ngui_base{
 
    // print water data(CModelPublishLog.)
     public void outputWaterResult(int type, string data, string note){
-        this.enablePanel(false);
+        this.enablePanel(true);
         this._button_gridData.SetActive(true);
 
         // Every call is stored in the record with '*' after it, whatever the type; only type 2 is
