@@ -354,6 +354,7 @@ public sealed class cs_ngui_hint : cs_ngui_base
 	private void onShow()
 	{
 		// Slides the anchor to y 0 over 0.3 s; onHide slides it back to y -170 over 0.1 s.
+		this.coin_lock = true;
 		Vector3 pos = new Vector3(posAnchor.transform.localPosition.x, 0, posAnchor.transform.localPosition.z);
 		Holoville.HOTween.HOTween.To(
 			posAnchor.transform,
