@@ -127,8 +127,8 @@ public partial class cs_ngui_horseracing_bet : cs_ngui_base {
         }
 
         /// <summary>
-        /// Unlike init, this leaves the name and money labels as they are; updateContent overwrites
-        /// them right after.
+        /// Unlike init, this leaves the money label as it is; updateContent overwrites it right
+        /// after. The name label is reset to dashes.
         /// </summary>
         public void clean() {
 
@@ -136,6 +136,8 @@ public partial class cs_ngui_horseracing_bet : cs_ngui_base {
             _acc_id = -1;
             _rank = 0;
             string _start = "--------";
+
+            _lbl_name.text = _start;
 
             _btn_face.SetActive(false);
             _face.SetActive(false);
