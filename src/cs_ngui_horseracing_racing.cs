@@ -93,6 +93,13 @@ public class cs_ngui_horseracing_racing : cs_ngui_base
 	public System.Collections.IEnumerator InitPanel()
 	{
 		yield return null;
+		foreach (UnityEngine.GameObject bet in this.Bets.Values)
+		{
+			bet.transform.parent = null;
+			UnityEngine.Object.Destroy(bet);
+			this._enderPos.localPosition -= this.dis;
+		}
+		this._movingThing.localPosition = UnityEngine.Vector3.zero;
 		this.BrightBets = new System.Collections.Generic.List<UnityEngine.GameObject>();
 		this.Bets = new System.Collections.Generic.Dictionary<string, UnityEngine.GameObject>();
 		this.dis = new UnityEngine.Vector3(90f, 0f, 0f);
