@@ -802,9 +802,9 @@ public class cs_ngui_horseracing_settle : cs_ngui_base
         }
 
 
-        // _num refers to the same list as _racingMgr.ranking, so RemoveAt(0) trims the manager's
-        // ranking as well, dropping its head until it is no longer than LotteryNum.
-        List<int> _num = _racingMgr.ranking;
+        // _num is a copy of _racingMgr.ranking, so RemoveAt(0) trims only the copy, dropping its
+        // head until it is no longer than LotteryNum.
+        List<int> _num = new List<int>(_racingMgr.ranking);
         while (_num.Count > LotteryNum.Count)
         {
             _num.RemoveAt(0);
