@@ -83,8 +83,8 @@ public class TableState
             }
         } 
 
-        //	Validation for Table is on standby
-        if (state == eTableState.comingsoon)
+        //	Validation for Table is on standby or was locked
+        if (state == eTableState.comingsoon || state == eTableState.lvlocked || state == eTableState.viplocked)
         {		
             //	Check for Cache
             if (checkCacheData(nBetID))
