@@ -398,7 +398,7 @@ public sealed class cs_ngui_lottery_menu : cs_ngui_base
             yyyymm[i].SetYear(PastResultsTime.AddMonths(i - YYYYMM_COUNT + 1).Year);
             yyyymm[i].SetMonth(PastResultsTime.AddMonths(i - YYYYMM_COUNT + 1).Month);
             var time = PastResultsTime.AddMonths(i - YYYYMM_COUNT + 1);
-            if (time < new DateTime(0).AddYears(2014).AddMonths(7))
+            if (time < new DateTime(2014, 8, 1))
             {
                 yyyymm[i].SetActive(false);
             }
@@ -1914,9 +1914,9 @@ public sealed class cs_ngui_lottery_menu : cs_ngui_base
         PastResultsTime = PastResultsTime.AddMonths(-selected_value);
         // Months before August 2014 are clamped to August 2014, which is the earliest data the
         // list shows.
-        if (PastResultsTime < new DateTime(0).AddYears(2014).AddMonths(7))
+        if (PastResultsTime < new DateTime(2014, 8, 1))
         {
-            PastResultsTime = new DateTime(0).AddYears(2014).AddMonths(7);
+            PastResultsTime = new DateTime(2014, 8, 1);
             selected_value = nowmonths - STARTMONTHS;
             newValue = 1 - selected_value * barPoint - 0.01f;
         }
@@ -2055,6 +2055,10 @@ public sealed class cs_ngui_lottery_menu : cs_ngui_base
         for (int i = 0; i < 5; i++)
         {
             tNum = cs_main.getInstance.getCsLo._nHotNum[i];
+            if (tNum == 0)
+            {
+                continue;
+            }
             TableNum[i].text = "" + tNum;
             TableFrequency[i].text = "" + cs_main.getInstance.getCsLo._nNumTimes[tNum - 1];
             // This shows the percent of total draws for each of the top five numbers, truncated. A
