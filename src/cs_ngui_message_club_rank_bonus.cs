@@ -69,6 +69,7 @@ public sealed class cs_ngui_message_club_rank_bonus : cs_ngui_base
 		if( _rewardTier > cs_rank_def.getRewardListCount() - 1 )		// 沒有獎勵可領
 		{
 			_btn_turn.SetActive( false );
+			setOrder(DefNguiOrder.MESSAGE);
 			return;
 		}
 		else
@@ -94,7 +95,7 @@ public sealed class cs_ngui_message_club_rank_bonus : cs_ngui_base
 			
 			changeState( STATE_WAIT );
 		}
-		// Only reached when a tier exists; the early return above skips the draw order.
+		// Only reached when a tier exists; the early return above sets the draw order itself.
 		setOrder(DefNguiOrder.MESSAGE);
 	} // V_Create
 
