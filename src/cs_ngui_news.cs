@@ -565,9 +565,8 @@ public sealed class cs_ngui_news : cs_ngui_base {
 	*  1. 即將關機公告，隨時都能覆蓋所有公告。  
 	*/
 	private bool CanAllAreaWinOverride(cs_news_content newNewsContent, cs_news_content orgNewsContent) {
-		// This returns false whenever the new item's game id is non-zero, so only game-id-0 items
-		// whose original also has game id 0 get past it.
-		if (newNewsContent.news_game_id != 0 || newNewsContent.news_game_id != orgNewsContent.news_game_id) {
+		// This returns false when the new item's game id differs from the original's game id.
+		if (newNewsContent.news_game_id != orgNewsContent.news_game_id) {
 			return false;
 		}
 		uint newPlayAreaId = newNewsContent.news_play_area_id;
