@@ -1096,6 +1096,7 @@ public sealed class cs_ngui_player_info : cs_ngui_base
         if (visible == true) //開啟載入
         {
             hideAllPage();
+            _current_page = -1;
 
             this.visible = true;
             _load_frame = 0;
