@@ -1072,7 +1072,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
       new[] { 32, 66, 69, 92, 109, 129, 131, 142, 143, 145, 150, 151, 154, 156 },
       new[] { 33, 67, 70, 92, 93, 109, 129, 130, 131, 132, 142, 143, 146, 150, 152, 153, 156 }, // 16
       new[] { 34, 68, 71, 93, 109, 130, 132, 142, 143, 147, 150, 151, 154, 156 },
-      new[] { 35, 79, 94, 110, 131, 143, 145, 150, 152, 153, 156 }, // 17
+      new[] { 35, 69, 94, 110, 131, 143, 145, 150, 152, 153, 156 }, // 17
       new[] { 36, 70, 94, 95, 110, 131, 132, 143, 146, 150, 151, 154, 156 },
       new[] { 37, 71, 95, 110, 132, 143, 147, 150, 152, 153, 156 }, // 18
       new[] { 1, 38, 97, 98, 144 },            //  0
@@ -1787,7 +1787,7 @@ public sealed class cs_ngui_roulette_menu : cs_ngui_base
                     {
                         // One-finger mode keeps only the current touch: every slot it covers is
                         // cleared before it is re-added, so stale points cannot pull the centre.
-                        mousePos[touchid] = Vector2.zero;
+                        mousePos[j] = Vector2.zero;
                     }
 
                     if (touchid >= mousePos.Count)
