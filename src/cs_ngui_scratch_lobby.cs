@@ -490,6 +490,7 @@ public class cs_ngui_scratch_lobby : cs_ngui_select_table_base
         private UILabel _lab_max;
         private GameObject _bet_area;
         private int _cardId;
+        private Vector3 _downloadColliderSize;
 
 		public scratch_info()
         {
@@ -507,6 +508,7 @@ public class cs_ngui_scratch_lobby : cs_ngui_select_table_base
             _progress.text = " ";
 
             _fill = btn_download.transform.Find("Background").GetComponent<UISprite>();
+            _downloadColliderSize = btn_download.GetComponent<BoxCollider>().size;
 
             _obj_lock = obj_lock;
             _unlock_info = unlock_info;
@@ -626,6 +628,7 @@ public class cs_ngui_scratch_lobby : cs_ngui_select_table_base
 
                 _progress.text = string.Empty;
                 _fill.fillAmount = 1.0f;
+                _button_download.GetComponent<BoxCollider>().size = _downloadColliderSize;
             }
         }
 
