@@ -366,10 +366,13 @@ public class cs_ngui_scratch_menu : cs_ngui_base
     {
         GameObject[] btn_buf = null;
 
-        // Auto and skip buttons are not in this list, so they are never disabled here.
+        // Auto buttons are in this list too, so they are disabled here with the rest; skip
+        // buttons are not, so skip can be toggled during a round.
         btn_buf = new GameObject[] { _btn_claim,
+                                     _btn_auto,
                                      _btn_info,
                                      _btn_tClaim,
+                                     _btn_tAuto,
                                      _btn_tInfo,
                                      _btn_tBetUp,
                                      _btn_tBetDown };
