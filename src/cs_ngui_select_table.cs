@@ -244,15 +244,16 @@ public sealed class cs_ngui_select_table : cs_ngui_select_table_base
 		_collect_bonus_info.getBtn.GetComponent<UIButton>().isEnabled = false;
 	
 
-        // The menu object is created only when a timed activity is running or the table defines
-        // activity buttons.
-        if (cs_main.getInstance.getCsActivityManager.isActivityTime() || cs_xml_data.getInstance.getActBtnCount() > 0)
+        // The menu object is always created, but it is shown only when a timed activity is running
+        // or the table defines activity buttons.
+        _activity_object_menu = new cs_activity_object(_panelGameObj,false);
+		_activity_object_menu.getObj.transform.localPosition = new Vector3(-560,220,0);
+        _activity_object_menu.setIcon("lobby_icon_active_menu");
+		_activity_object_menu.getObj.AddComponent<UIPanel>();
+		_activity_object_menu.getObj.GetComponent<UIPanel>().depth = 100;
+        if (!(cs_main.getInstance.getCsActivityManager.isActivityTime() || cs_xml_data.getInstance.getActBtnCount() > 0))
         {
-            _activity_object_menu = new cs_activity_object(_panelGameObj,false);
-			_activity_object_menu.getObj.transform.localPosition = new Vector3(-560,220,0);
-            _activity_object_menu.setIcon("lobby_icon_active_menu");
-			_activity_object_menu.getObj.AddComponent<UIPanel>();
-			_activity_object_menu.getObj.GetComponent<UIPanel>().depth = 100;
+            _activity_object_menu.getObj.SetActive(false);
         }
 
 		_menuBG = _activity_object_menu.getObj.transform.Find("background").gameObject;
@@ -1329,12 +1330,14 @@ public sealed class cs_ngui_select_table : cs_ngui_select_table_base
 			if(n >= cs_player_self_data.getInstance.count)
 			{
 				firstActive = !firstActive;
+				_activity_object.getBtn.SetActive(firstActive);
 				return;
 			}
 			firstActive = !firstActive;
 			time = time.AddSeconds(cs_player_self_data.getInstance.leftTime[n]);
 			n++;
 		}
+		_activity_object.getBtn.SetActive(firstActive);
 		// This tween only works as a timer. It runs a zero-length tween on the public field
 		// checkInt (looked up by name, so the field must stay public and keep its name) after a 10
 		// second delay, which re-runs this method about every 10 seconds.
