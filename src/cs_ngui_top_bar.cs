@@ -678,10 +678,6 @@ public sealed class cs_ngui_top_bar : cs_ngui_base
 				{
 					this.playShares((int)args[0], (int)args[1], (int)args[2], (int)args[3], (double)args[4]);
 				}
-				if (this._in_Table)
-				{
-					this.playShares((int)args[0], (int)args[1], (int)args[2], (int)args[3], (double)args[4]);
-				}
 				break;
 			case 1034:
 			{
