@@ -566,7 +566,7 @@ public class cs_ngui_tournament_lobby : cs_ngui_base
 					
 					// A live event with a game id overrides the XML unlock level with its own
 					// level limit.
-					if (tempEvent != null && tempEvent.cGameID != 0)
+					if (tempEvent != null && tempEvent.cGameID != 0 && tempEvent.nBetID == bet_id)
 					{
 						otherLv = tempEvent.dwLvLimit;
 					}
@@ -1866,7 +1866,7 @@ public class cs_ngui_tournament_lobby : cs_ngui_base
 					
 				case 1:
 					cs_tournament_person_data getPersonData = (cs_tournament_person_data)args[5];
-					_tournament_buf[ tounamentType ].updateContent(prize, sec, getPersonData.ShowName, wScore);
+					_tournament_buf[ tounamentType ].updateContent(prize, sec, getPersonData != null ? getPersonData.ShowName : string.Empty, wScore);
 					_tournament_buf[ tounamentType ].cs_tournament_person_data = getPersonData;
 					_btn_area[ tounamentType ].transform.Find("Icon/obj_club_flag").gameObject.SetActive(false);
 					_btn_area[ tounamentType ].transform.Find("Icon").transform.GetChild(0).gameObject.SetActive(true);
