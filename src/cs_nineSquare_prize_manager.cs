@@ -144,6 +144,7 @@ public class cs_nineSquare_prize_manager : MonoBehaviour {
 		// Every call makes a new instance. Only the last one is tracked, and destroyCoin removes
 		// each child named effect_coin.
 		_effect_coin = (GameObject)GameObject.Instantiate( _effect_coin_org ) ;
+		_effect_coin.name = "effect_coin" ;
 		_effect_coin.transform.parent = this.gameObject.transform ;
 		if ( GameConfig.DEBUG ){
 			Debug.Log ( _effect_coin.transform.parent ) ;
