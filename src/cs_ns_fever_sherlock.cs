@@ -44,10 +44,12 @@ public class cs_ns_fever_sherlock : cs_ns_fever_base
 
 	public override void playFever(int fever_type, GameObject prize_object)
 	{
-		// Both objects are looked up by full scene path on each play. They must exist under
+		// Both objects are looked up by full scene path when not yet known. They must exist under
 		// slot_game_0's panel_sherlock_kind(Clone).
-		_obj_newspaper = GameObject.Find("SpriteLayer_Root/SpriteLayer_Camera/nineSquare_main_game/slot_game_0/panel_sherlock_kind(Clone)/newspaper");
-		_obj_magnifier = GameObject.Find ("SpriteLayer_Root/SpriteLayer_Camera/nineSquare_main_game/slot_game_0/panel_sherlock_kind(Clone)/Magnifier_sm2");
+		if (_obj_newspaper == null)
+			_obj_newspaper = GameObject.Find("SpriteLayer_Root/SpriteLayer_Camera/nineSquare_main_game/slot_game_0/panel_sherlock_kind(Clone)/newspaper");
+		if (_obj_magnifier == null)
+			_obj_magnifier = GameObject.Find ("SpriteLayer_Root/SpriteLayer_Camera/nineSquare_main_game/slot_game_0/panel_sherlock_kind(Clone)/Magnifier_sm2");
 		// The object is deactivated here, not activated. Only the newspaper and magnifier are
 		// visible during this celebration.
 		gameObject.SetActive (false);
