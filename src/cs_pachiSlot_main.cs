@@ -2071,6 +2071,7 @@ public class cs_pachiSlot_main : cs_proc_base
     public override void onSvrConnectClose(bool is_client_drive)
     {
         cs_reconnect_data _data = cs_main.getInstance.getReConnectData;
+        if (_data == null) return;
 
         if (_data != null && _data.isEnableReConnect)
         {
