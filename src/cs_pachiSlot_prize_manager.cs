@@ -118,10 +118,22 @@ public class cs_pachiSlot_prize_manager : MonoBehaviour {
 
     private IEnumerator IEnumeratorCoin( float coinTime ) {
         // Hide, then wait 3 s so the falling particles can finish before the object is destroyed.
+        GameObject effect = _effect_coin;
         yield return new WaitForSeconds( coinTime );
-        hideCoin();
+        if( effect == _effect_coin ) {
+            hideCoin();
+        } else if( effect != null ) {
+            foreach( ParticleSystem ps in effect.GetComponentsInChildren<ParticleSystem>() ) {
+                var main = ps.main;
+                main.loop = false;
+            }
+        }
         yield return new WaitForSeconds( 3 );
-        destroyCoin();
+        if( effect == _effect_coin ) {
+            destroyCoin();
+        } else if( effect != null ) {
+            Destroy( effect );
+        }
     }
 
 }
