@@ -59,8 +59,7 @@ public class cs_pachi_light_bulb : MonoBehaviour
 	{
 		int nInt = 0;
 		int nColorSprite = 0;
-		// Sized to the total child count, so slots stay null if fewer named children exist than
-		// children overall.
+		// Sized to the total child count, then trimmed to the named children actually found.
 		_lightSpriteArr = new UISprite[this.transform.childCount];
 		_colorSpriteArr = new UISprite[nColorSprite];
 
@@ -99,6 +98,7 @@ public class cs_pachi_light_bulb : MonoBehaviour
 			nInt++;
 		}
 
+		System.Array.Resize(ref _lightSpriteArr, nInt);
 		_twParamCache = new Dictionary<byte, TweenParms>();
 	}
 	
