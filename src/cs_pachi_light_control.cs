@@ -139,6 +139,7 @@ public class cs_pachi_light_control : MonoBehaviour
 				}
 				else
 				{
+					curLightEventID = -1;
 					break;
 				}
 			}
