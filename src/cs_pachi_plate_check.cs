@@ -287,14 +287,16 @@ public class cs_pachi_plate_check {
     int wrong_i = wrongList[0];
     for(int i=0;i<num;i++) {
         for (int j = 0; j < 3; j++) {
+          copy [0] = _plateData [_plate_i];
+          copy [1] = _plateData [_plate_j];
           copy [2] = list_spicalRewardData [i] [j];
-          // Sorting copy moves the known symbols around, so later candidates in the loop are put
-          // over whichever value ended up in copy[2].
+          // The known symbols are put back before each sort, so every candidate is checked
+          // against the same two values.
           sortArray (copy);
           if(copy[0] == list_spicalRewardData[i][0] && copy[1] == list_spicalRewardData[i][1] && copy[2] == list_spicalRewardData[i][2]) {
-            // On a match this returns the largest symbol after sorting, which is not always the
-            // missing one; 0 means no special combination fits.
-            spical_num = copy [2];
+            // On a match this returns the candidate that filled the missing position; 0 means no
+            // special combination fits.
+            spical_num = list_spicalRewardData [i] [j];
             return spical_num;
           }
         }
