@@ -211,6 +211,7 @@ public class cs_pachislot_movie_form
 
 
 		//演出プールに振り分けて、辞書を初期化
+		changeMovieCheckClip();
 		dict_movie_setting_poolClip.Add(_key, dict_movie_settingClip);
 		dict_movie_settingClip = null;
 		//スロット用やつ
@@ -389,7 +390,10 @@ public class cs_pachislot_movie_form
    
 	public void clearPachiSlotMovieSettingData()
 	{
-		dict_movie_setting.Clear();
+		if (null != dict_movie_setting)
+		{
+			dict_movie_setting.Clear();
+		}
 	}
 	//演出の分解
 	private cs_pachislot_movie_data analyzeMovieData(string _pachislot_str)
