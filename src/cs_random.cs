@@ -71,12 +71,12 @@ public class cs_random {
             return;
         }
         
-        // Swaps each slot with any index, not only the remaining ones, so permutations are not
+        // Swaps each slot with a random index from the remaining ones, so every permutation is
         // equally likely.
         for (int _i = 0; _i < _vector_count; _i++)
         {
             // 隨機取出索引值
-            _suffle_index = UnityEngine.Random.Range(0, _vector_count);
+            _suffle_index = UnityEngine.Random.Range(_i, _vector_count);
             // 依據隨機取出的索引值，將該索引值所儲存的內容跟目前Loop中的索引值內容交換
             _item = vVector[_suffle_index];
             vVector[_suffle_index] = vVector[_i];
