@@ -580,6 +580,7 @@ public class cs_rank_manager {
 		_nAwardLevel 									= nAwardLevel;
 		_nGetAward 										= nGetMoney;
 		if (_bCanAward && _nAwardList != null && vListInt != null) {
+			_nAwardGetIndex								= -1;
 			for (int i = 0 ; i < cs_rank_def.RANK_AWARD_LIST_NUM ; ++i) {
 				_nAwardList[i]							= vListInt[i];
 				if (_nAwardList[i] == nGetMoney) {
@@ -588,8 +589,8 @@ public class cs_rank_manager {
 				}
 			}
 
-			// _nAwardGetIndex is not reset here, so a value left by an earlier award skips this
-			// fallback.
+			// _nAwardGetIndex is reset above, so it is still -1 here only when the amount is
+			// missing.
 			if (_nAwardGetIndex == -1) {
 				_nAwardList[0]							= nGetMoney;
 				_nAwardGetIndex							= 0;
