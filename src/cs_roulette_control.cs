@@ -371,11 +371,7 @@ public class cs_roulette_control {
         cs_player_self_data player = cs_player_self_data.getInstance;
         // If another player took the seat this client just asked for, checkSitDown(true) skips the
         // empty-seat search. It goes straight to the change-table branch.
-        if ((player.net_id != (uint) nNetID) && (player.ReadySeatID == nSeatID))
-        {
-            checkSitDown(true);
-        }
-        else
+        bool bSeatTaken = (player.net_id != (uint) nNetID) && (player.ReadySeatID == nSeatID);
         {
             // The seat index comes from the server and indexes the six-slot buffer, so
             // out-of-range values are ignored.
@@ -397,6 +393,10 @@ public class cs_roulette_control {
                 args = new ArrayList();
                 args.Add(nSeatID);
                 InGameTableSubject.Instance.SubjectNotify(1001, args);
+            }
+            if (bSeatTaken)
+            {
+                checkSitDown(true);
             }
         }
     }
@@ -560,7 +560,10 @@ public class cs_roulette_control {
         initNetRouletteCallbackFunctions();
         // This runs last, after the seat buffer has been filled from the packet, so checkSitDown
         // sees the current empty seats.
-        checkSitDown();
+        if (_selfInfo.getPlace() >= 6)
+        {
+            checkSitDown();
+        }
     }
     protected void onSvr_ConfirmBet(FlashResponseBase prt)
     {
