@@ -277,7 +277,8 @@ public class cs_roulette_main : cs_proc_base
         _cs_ngui_InAppPurchase.destroy();
         // The paytable is created only inside loadPatchData when the asset manager exists, so
         // without it this field is null here.
-        _cs_ngui_paytable.destroy();
+        if (_cs_ngui_paytable != null)
+            _cs_ngui_paytable.destroy();
         _cs_ngui_hint.destroy();
 
         _cs_ngui_club.destroy();
@@ -441,13 +442,15 @@ public class cs_roulette_main : cs_proc_base
 
     public void showPaytable()
     {
-        _cs_ngui_paytable.Show();
+        if (_cs_ngui_paytable != null)
+            _cs_ngui_paytable.Show();
     }
 
     public void ShowRoulette()
     {
         _main.SetActive(true);
-        _cs_ngui_paytable.Init();
+        if (_cs_ngui_paytable != null)
+            _cs_ngui_paytable.Init();
         _cs_ngui_hint.visible = true;
         _cs_ngui_roulette_menu.visible = true;
 
