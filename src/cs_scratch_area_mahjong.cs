@@ -548,6 +548,9 @@ public class cs_scratch_area_mahjong : cs_scratch_area_base
     {
         for (int i = 0; i < _winTypeAry.Length; ++i)
         {
+            if (_winTypeAry[i] == 10)
+                continue;
+
             if (_winTypeAry[i] == 11)
             {
                 _hidePrizeAnim.gameObject.SetActive(true);
@@ -558,8 +561,7 @@ public class cs_scratch_area_mahjong : cs_scratch_area_base
             }
             else
             {
-                // Reads the dictionary key for type 10, which init never adds, so the caller must
-                // not pass 10 here.
+                // Type 10 has no dictionary key in init, so it is skipped above.
                 GameObject prize = _winPrizetDic[_winTypeAry[i]];
                 prize.gameObject.SetActive(true);
                 prize.GetComponent<UILabel>().text = "$" + GMethod.conversionCashPoint(_winMoneyAry[i], 3, ",");
