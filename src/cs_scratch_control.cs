@@ -267,8 +267,27 @@ public class cs_scratch_control
             info3[i] = prt.readInt();
         }
 
+        int   [] own   = new int   [total_num];
+        double[] prize = new double[total_num];
+        double[] price = new double[total_num];
+        int   [] oldID = _scratchLobbyData.lobbyAllScratchID;
+
+        for(int i=0; i<total_num; i++)
+        {
+            own[i] = info3[i];
+            int idx = (oldID == null) ? -1 : Array.IndexOf(oldID, info1[i]);
+            if(idx >= 0)
+            {
+                prize[i] = _scratchLobbyData.lobbyAllScratchMaxprize[idx];
+                price[i] = _scratchLobbyData.lobbyAllSalePrice[idx];
+            }
+        }
+
         _scratchLobbyData.lobbyTotalNum = total_num;
         _scratchLobbyData.lobbyAllScratchID        = info1;
+        _scratchLobbyData.lobbyAllScratchOwn       = own;
+        _scratchLobbyData.lobbyAllScratchMaxprize  = prize;
+        _scratchLobbyData.lobbyAllSalePrice        = price;
 
         if(cs_scratch_main.getInstance != null)
         {
