@@ -1153,7 +1153,7 @@ public class cs_scratch_main : cs_proc_base
                         case 11:
                             // Only the first money prize of the card is marked as the first prize.
                             OnGetMoney(_curScratchInGameData.getPrize(_curBet, curType), curType, (_checkRewardIndex == 0) ? true : false);
-                            _checkRewardIndex++;
+                            _checkRewardIndex = i + 1;
                             yield break;
                         default:
                             break;
