@@ -27,9 +27,8 @@ public class cs_scroll_valueTexture : MonoBehaviour
         _spNum = gameObject.GetComponentsInChildren<UISprite>();
         _coinBase = _coin;
 
-        // The (int) cast truncates the time first, so 1.9 seconds gives 30 steps and a time under
-        // 1 gives 0.
-        int _countForSec = 30 * (int)_frameTime;    //一秒需要滾動30次
+        // The step count is rounded from the whole time, with at least one step.
+        int _countForSec = Mathf.Max(1, Mathf.RoundToInt(30 * _frameTime));    //一秒需要滾動30次
         _frameNum = _coin / _countForSec;             //基礎金額 = 實際需要金額 / 滾動次數
 
         // Splitting on '.' drops the fraction, e.g. 1000/30 = 33.33 becomes 33. A value printed in
@@ -37,6 +36,8 @@ public class cs_scroll_valueTexture : MonoBehaviour
         string _frame = string.Empty + _frameNum;
         string[] _newValue = _frame.Split('.');
         _frameNum = double.Parse(_newValue[0]);
+        if (_frameNum < 1)
+            _frameNum = 1;
 
         //每次滾動0.03秒 * 30次 = 播放金額一秒
         InvokeRepeating("scrollTextureAni", 0.0f, 0.03f);
