@@ -813,7 +813,7 @@ public class cs_slot_main : cs_proc_base
         }
 
         // Menus created only under conditions are destroyed under the same conditions or after
-        // null checks. The activity menu is rechecked by activity time, not by whether it exists.
+        // null checks. The activity menu is destroyed only when it exists.
         _cs_ngui_slot_menu.destroy();
 
         if (!_isTournament || !GameConfig.TOURNAMENT_LOBBY)
@@ -842,7 +842,7 @@ public class cs_slot_main : cs_proc_base
 
         _cs_ngui_hint.destroy();
 
-        if (cs_main.getInstance.getCsActivityManager.isActivityTime())
+        if (_cs_ngui_activity != null)
         {
             _cs_ngui_activity.destroy();
         }
@@ -1248,7 +1248,10 @@ public class cs_slot_main : cs_proc_base
         _cs_slot_manager[_seat_id].setBetLight(_current_line_num, false);
 
         _cs_ngui_slot_menu.setLineNum(_current_line_num);
-        _light.SetLightNum(_current_line_num);
+        if (_game_id != 17)
+        {
+            _light.SetLightNum(_current_line_num);
+        }
 
         if (_game_id != 17)
         {
@@ -1318,7 +1321,10 @@ public class cs_slot_main : cs_proc_base
         _cs_slot_manager[_seat_id].setBetLight(_current_line_num, false);
 
         _cs_ngui_slot_menu.setLineNum(_current_line_num);
-        _light.SetLightNum(_current_line_num);
+        if (_game_id != 17)
+        {
+            _light.SetLightNum(_current_line_num);
+        }
 
         if (_game_id != 17)
         {
@@ -2337,8 +2343,11 @@ public class cs_slot_main : cs_proc_base
             }
         }
         // Auto-spin and slot settings are saved even when reconnect is not enabled.
-        _reConnectData.saveReConnectAutoSpin(cs_main.getInstance.getCsGc.AutoSpinSwitch, cs_main.getInstance.getCsGc.autoSpinCount);
-        _reConnectData.saveSlotData(_current_line_num, _current_bet_index, _current_coin_num, cs_main.getInstance.getCsGc.isFastSpin);
+        if (_reConnectData != null)
+        {
+            _reConnectData.saveReConnectAutoSpin(cs_main.getInstance.getCsGc.AutoSpinSwitch, cs_main.getInstance.getCsGc.autoSpinCount);
+            _reConnectData.saveSlotData(_current_line_num, _current_bet_index, _current_coin_num, cs_main.getInstance.getCsGc.isFastSpin);
+        }
     }
 
     /// <summary>
