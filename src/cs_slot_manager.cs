@@ -1242,9 +1242,12 @@ public class cs_slot_manager : MonoBehaviour
 					case 2:	
 						StartCoroutine(playVipAction_mode2(isPlayer()));
 						break;
-					// Mode 3 starts nothing here, so afterStop is not called for it from this
-					// method.
+					// Modes 3 and 4 reach afterStop through their own coroutines.
 					case 3:	
+						StartCoroutine(playVipAction_mode3(isPlayer()));
+						break;
+					case 4:	
+						StartCoroutine(playVipAction_mode4(isPlayer()));
 						break;
 					}
 				}else {
