@@ -487,8 +487,8 @@ public class cs_slot_manager_match3 : cs_slot_manager
         }
 
         SlotsWinScatterData Scatter_data = _slots_result_data.win_scatter_data;
-        // This expects at least one win line, because it reads the locations of line 0.
-        for (int i = 0; i < _slots_result_data.win_line_datas[0].win_locIDs.Length; i++)
+        // The locations of line 0 are read only when there is at least one win line.
+        for (int i = 0; win_line.Length > 0 && i < _slots_result_data.win_line_datas[0].win_locIDs.Length; i++)
         {
             _slot_plate[_slots_result_data.win_line_datas[0].win_locIDs[i]].SetActive(false);
         }
@@ -499,7 +499,7 @@ public class cs_slot_manager_match3 : cs_slot_manager
 
         getM3PrizeManager().hideMatchPrizeLayer();
 
-        for (int i = 0; i < _slots_result_data.win_line_datas[0].win_locIDs.Length; i++)
+        for (int i = 0; win_line.Length > 0 && i < _slots_result_data.win_line_datas[0].win_locIDs.Length; i++)
         {
             _slot_plate[_slots_result_data.win_line_datas[0].win_locIDs[i]].SetActive(true);
         }
