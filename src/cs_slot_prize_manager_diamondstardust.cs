@@ -238,9 +238,9 @@ public class cs_slot_prize_manager_diamondstardust : cs_slot_prize_manager
                 // which flips this beam to point the opposite way from the idRev_X beam.
                 raw_plate.transform.localRotation = new Quaternion(0, 0, 180, 0);
                 raw_plate.SetActive(true);
-                // The fixed keys 20..23 make a second call, while the first beams are still
-                // registered, throw ArgumentException on Add. clearMatchPrizeLayer empties them.
-                _prizeDic.Add(20, raw_plate);
+                // The fixed keys 20..23 hold the most recent beams; a later call replaces the
+                // entries. clearMatchPrizeLayer empties them.
+                _prizeDic[20] = raw_plate;
 
                 PackedSprite animation = raw_plate.GetComponent<PackedSprite>();
                 animation.PlayAnim(0);
@@ -261,7 +261,7 @@ public class cs_slot_prize_manager_diamondstardust : cs_slot_prize_manager
                 raw_plate.transform.localScale = Vector3.one * 1.2f;
                 raw_plate.transform.localPosition = new Vector3(_prize_position[locID].x, _prize_position[locID].y + 40, _prize_position[locID].z);
                 raw_plate.SetActive(true);
-                _prizeDic.Add(21, raw_plate);
+                _prizeDic[21] = raw_plate;
 
                 PackedSprite animation = raw_plate.GetComponent<PackedSprite>();
                 animation.PlayAnim(0);
@@ -282,7 +282,7 @@ public class cs_slot_prize_manager_diamondstardust : cs_slot_prize_manager
                 // starts at the cell's middle.
                 raw_plate.transform.localPosition = new Vector3(_prize_position[locID].x + 40, _prize_position[locID].y, _prize_position[locID].z);
                 raw_plate.SetActive(true);
-                _prizeDic.Add(22, raw_plate);
+                _prizeDic[22] = raw_plate;
 
                 PackedSprite animation = raw_plate.GetComponent<PackedSprite>();
                 animation.PlayAnim(0);
@@ -302,7 +302,7 @@ public class cs_slot_prize_manager_diamondstardust : cs_slot_prize_manager
                 // A 180 degree turn about y mirrors the row beam to face left.
                 raw_plate.transform.localRotation = new Quaternion(0, 180, 0, 0);
                 raw_plate.SetActive(true);
-                _prizeDic.Add(23, raw_plate);
+                _prizeDic[23] = raw_plate;
 
                 PackedSprite animation = raw_plate.GetComponent<PackedSprite>();
                 animation.PlayAnim(0);
@@ -427,10 +427,10 @@ public class cs_slot_prize_manager_diamondstardust : cs_slot_prize_manager
                 {
                     case 0://scatter
                         {
-                            // Uses locIDs[0..3] whatever i is, so a win with fewer than four cells
-                            // throws IndexOutOfRangeException here. If all four cells are symbol
+                            // Uses locIDs[0..3] whatever i is; a win with fewer than four cells
+                            // gets the crash effect. If all four cells are symbol
                             // 1, the freespin marker (slot 0) is used instead of the crash effect.
-                            if (symbol[locIDs[0]] == 1 && symbol[locIDs[1]] == 1 && symbol[locIDs[2]] == 1 && symbol[locIDs[3]] == 1) // symbol H1
+                            if (locIDs.Length >= 4 && symbol[locIDs[0]] == 1 && symbol[locIDs[1]] == 1 && symbol[locIDs[2]] == 1 && symbol[locIDs[3]] == 1) // symbol H1
                             {
                                 type = 0;
                             }
