@@ -83,9 +83,9 @@ public class cs_slot_prize_manager_italiancuisine : cs_slot_prize_manager {
 			int showType = 0;
 			if( source_symbol_types==null ){
 				if( symbol > 2 ){
-					// Symbols above 2 share the generic frames 3 to 6, picked by nowRandom; for
-					// example nowRandom 9 gives 3 + 9 % 4 = 4.
-					showType = 3 + nowRandom % 4;
+					// Symbols above 2 share the generic frames from 3 to the last buffer entry,
+					// picked by nowRandom; for example nowRandom 10 gives 3 + 10 % 3 = 4.
+					showType = 3 + nowRandom % (_prize_buffer.Length - 3);
 				}
 				else {
 					showType = symbol;
