@@ -242,7 +242,7 @@ public class cs_slot_prize_manager_match3 : cs_slot_prize_manager
 				//      symbol==1     => 2個相同
 				//      symbol>3      => 3個相同以上
 				if( symbol < 2 ) {
-					showType = symbol;
+					showType = Math.Max( symbol, 0 );
 				} else if( symbol == 2 ) {
 					// Symbol 2 stops the whole method, so no frames are created for later
 					// positions either; the layer is also left in its current active state.
