@@ -44,14 +44,19 @@ public class cs_timer : MonoBehaviour {
     }
 
     private IEnumerator TimerHeartbeat(PELMEVOTimer t) {
+        Coroutine self = null;
         do {
             // Interval is in milliseconds. For example, 100 waits 0.1 seconds.
             yield return new WaitForSeconds((float)(t.Interval / 1000d));
+            if (self == null)
+                _LiveTimers.TryGetValue(t.Id, out self);
             if (t.Elapsed != null)
                 t.Elapsed(t, new EventArgs() as ElapsedEventArgs);
         } while (t.AutoReset && t.Enabled);
         // On a natural finish, removes its own entry so a later Start adds a fresh one.
-        _LiveTimers.Remove(t.Id);
+        Coroutine cur;
+        if (_LiveTimers.TryGetValue(t.Id, out cur) && cur == self)
+            _LiveTimers.Remove(t.Id);
     }
 }
 
