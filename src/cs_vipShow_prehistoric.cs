@@ -75,6 +75,7 @@ public class cs_vipShow_prehistoric : cs_vipShow_base {
 	}
 	
 	private void resetSub(){
+		HOTween.Kill(_subPeople.transform);
 		_subPeoplePS.StopAnim();
 		_subPeoplePS.Color = new Color(1f,1f,1f,1f);
 		// The layer is reparented and repositioned on every reset, so the replay always starts at
