@@ -307,7 +307,7 @@ namespace Game.Tests
 			Assert.Equal((uint)body.Length, r.BufferLength);
 			int len = r.readC_StringLen();
 			Assert.Equal(5, len);
-			Assert.Equal("ab\0\0\0", r.readC_String(len)); // cut at the first NUL, the width kept
+			Assert.Equal("ab", r.readC_String(len)); // cut at the first NUL
 			Assert.Equal("hi", FlashResponseBase.readString(r));
 			Assert.Equal(0x80, r.readUnsignedByte());
 			// Past the end: bytes read -1, wider values 0, strings empty.
