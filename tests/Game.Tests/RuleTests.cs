@@ -503,5 +503,19 @@ namespace Game.Tests
 			Assert.Equal(903, slot.getSlotRewardNumber(900, 3));
 			Assert.Equal(900, slot.getSlotRewardNumber(900));
 		}
+
+		[Fact]
+		public void FruitBonusBoardPaysItsWholeTotal()
+		{
+			// Story 6 spreads a total of 1,000,000 over some 36 to 40 boxes; the boxes before the last worm pay it all.
+			for (int round = 0; round < 5; round++)
+			{
+				cs_BonusRewardFruit fruit = new cs_BonusRewardFruit(1, 6, new[] { 1000000, 1, 0, 0 }, 100);
+				int sum = 0;
+				for (int i = 0; i < 100; i++)
+					sum += fruit.GetScore(i);
+				Assert.Equal(1000000, sum);
+			}
+		}
 	}
 }
