@@ -699,17 +699,15 @@ public class cs_5Poker_main : cs_proc_base
          // check bet and auto play
          // ready for login data and check line
         cs_reconnect_data reconnect_data = cs_main.getInstance.getReConnectData;
-        // Only the EnableReConnect call is inside the null check. The two save calls below
-        // dereference reconnect_data without a check.
         if (reconnect_data != null)
         {
           if (reconnect_data.isEnableReConnect)
           {
               reconnect_data.EnableReConnect((int)DefGameType.FIVE_POKER, _playerSelfData.table_Info.getBetID(), _playerSelfData.SeatID);
           }
-       }
         reconnect_data.saveReConnectAutoSpin(cs_main.getInstance.getCs5Poker.AutoSpinSwitch, cs_main.getInstance.getCs5Poker.autoSpinCount);
         reconnect_data.saveFivePokerData(cs_main.getInstance.getCs5Poker.BetData.BetLevel,this._5PokerMeau.SelectMode);
+       }
     }
 
     /// <summary>
