@@ -1520,9 +1520,11 @@ public class cs_nineSquare_main : cs_proc_base
         {
             rc.EnableReConnect(gameID, _playerSelfData.table_Info.getBetID(), _playerSelfData.SeatID);
         }
-        // rc is used here even when it is null.
-        rc.saveReConnectAutoSpin(cs_main.getInstance.getCsNSc.AutoSpinSwitch, cs_main.getInstance.getCsNSc.autoSpinCount);
-        rc.saveNineSquareData(_current_bet_index, _cs_nineSquare_manager[_playerSelfData.SeatID].isFastSpin);
+        if (rc != null)
+        {
+            rc.saveReConnectAutoSpin(cs_main.getInstance.getCsNSc.AutoSpinSwitch, cs_main.getInstance.getCsNSc.autoSpinCount);
+            rc.saveNineSquareData(_current_bet_index, _cs_nineSquare_manager[_playerSelfData.SeatID].isFastSpin);
+        }
     }
 
     /// <summary>
