@@ -235,8 +235,7 @@ public class cs_slot_manager_italiancuisine : cs_slot_manager {
 			GameStateSubject.Instance.SubjectNotify( 1015, null );	// 輪子滾完
 
 			// Seats with alternate shows use the VIP mode to decide what runs before the normal
-			// result handling. Mode 3 does nothing here, so afterStop is not reached from this
-			// method.
+			// result handling.
 			if (_isChangeShowSlot && _slots_result_data.vipAnim > 0) 
 			{
                 switch(_vipMode)
@@ -261,6 +260,11 @@ public class cs_slot_manager_italiancuisine : cs_slot_manager {
 					break;
 
                     case 3:
+                        StartCoroutine(playVipAction_mode3(isPlayer()));
+                        break;
+
+                    case 4:
+                        StartCoroutine(playVipAction_mode4(isPlayer()));
                         break;
 				}
 			}
