@@ -309,6 +309,11 @@ public class cs_slot_manager_poseidon : cs_slot_manager
 						break;
 
 					case (int)cs_changeshow_data_xml.changeShow.FREEZE:
+						StartCoroutine( playVipAction_mode3( isPlayer() ) );
+						break;
+
+					case 4:
+						StartCoroutine( playVipAction_mode4( isPlayer() ) );
 						break;
 
 					// An unknown nonzero _vipMode does nothing here, so afterStop is never reached
