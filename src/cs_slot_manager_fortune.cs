@@ -695,7 +695,10 @@ public class cs_slot_manager_fortune : cs_slot_manager
 							StartCoroutine(playVipAction_mode2(isPlayer()));
 							break;
 						case 3:
-							// Mode 3 does nothing here, so afterStop is not called from this path.
+							StartCoroutine(playVipAction_mode3(isPlayer()));
+							break;
+						case 4:
+							StartCoroutine(playVipAction_mode4(isPlayer()));
 							break;
 					}
 				}else{
