@@ -838,6 +838,12 @@ public class cs_slot_manager_medusa : cs_slot_manager
 					case 2:
 						base.StartCoroutine(this.playVipAction_mode2(this.isPlayer()));
 						break;
+					case 3:
+						base.StartCoroutine(this.playVipAction_mode3(this.isPlayer()));
+						break;
+					case 4:
+						base.StartCoroutine(this.playVipAction_mode4(this.isPlayer()));
+						break;
 					}
 				}
 				else
