@@ -570,9 +570,7 @@ public class cs_nineSquare_main : cs_proc_base
         
         _cs_ngui_hint.destroy();
 
-        // This rechecks activity time at destroy; if the activity window opened after Awake,
-        // _cs_ngui_activity is null here.
-        if (cs_main.getInstance.getCsActivityManager.isActivityTime())
+        if (_cs_ngui_activity != null)
         {
             _cs_ngui_activity.destroy();
         }
