@@ -225,6 +225,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BlackjackCardUidsStartAgainAtOneAfterAResetWithRecycledIds()
+		{
+			var ids = new cs_blackjack_poker_manager.SerialNumProducer();
+			ids.getID(); ids.getID(); ids.getID();
+			ids.releaseID(1);
+			ids.reset();
+			Assert.Equal(new uint[] { 1, 2 }, new[] { ids.getID(), ids.getID() });
+		}
+
+		[Fact]
 		public void HorseOddsFromServerPayStakeTimesOddsPerHorseOrPair()
 		{
 			EngineHost.Reset();
