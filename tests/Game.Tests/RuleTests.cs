@@ -235,6 +235,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DoubleLineFinishKeepsEveryPlaceWithinTheSpreadBounds()
+		{
+			EngineHost.Reset();
+			RacingMgr mgr = new GameObject("racing").AddComponent<RacingMgr>();
+			mgr.ranking = new List<int> { 1, 2, 3, 4, 5, 6 };
+			Dictionary<int, float> diff = new DoubleLine(mgr).GetFinalDiffZ(100, 20, 6);
+			for (int place = 1; place <= 6; place++)
+				Assert.InRange(diff[place], 20f, 100f);
+		}
+
+		[Fact]
 		public void HorseOddsFromServerPayStakeTimesOddsPerHorseOrPair()
 		{
 			EngineHost.Reset();
