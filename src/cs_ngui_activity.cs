@@ -569,6 +569,7 @@ public sealed class cs_ngui_activity : cs_ngui_base
 			{
 				reserve_background.transform.parent = reserve_background.transform.parent.parent;
 			}
+			page1_origin.transform.parent = null;
 			UnityEngine.Object.Destroy(page1_origin);
 		}
 
