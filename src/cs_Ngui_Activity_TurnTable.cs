@@ -313,6 +313,7 @@ sealed public class cs_ngui_activity_turntable : cs_ngui_base
                 old_reserve_background.transform.parent = old_reserve_background.transform.parent.parent;
             }
 
+            old_page1.transform.parent = null;
             UnityEngine.Object.Destroy(old_page1);
         }
 
