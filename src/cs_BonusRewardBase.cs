@@ -252,9 +252,9 @@ public class cs_BonusRewardBase
         int tmpValue=0;
         for( i=start ; i<end ; i++ )
         {
-            // Each slot swaps with a random index anywhere in [start, end), not only the part not
-            // yet visited. Random.Range(int,int) excludes end.
-            ranIndex = UnityEngine.Random.Range( start ,end);
+            // Each slot swaps with a random index in [i, end), the part not yet visited.
+            // Random.Range(int,int) excludes end.
+            ranIndex = UnityEngine.Random.Range( i ,end);
             tmpValue = _scoreContainer[ranIndex];
             _scoreContainer[ranIndex] = _scoreContainer[i];
             _scoreContainer[i] = tmpValue;
@@ -400,7 +400,7 @@ public class cs_BonusRewardBase
         int tmpValue = 0;
         for (i = start; i < end; i++)
         {
-            ranIndex = UnityEngine.Random.Range(start, end);
+            ranIndex = UnityEngine.Random.Range(i, end);
             tmpValue = intArray[ranIndex];
             intArray[ranIndex] = intArray[i];
             intArray[i] = tmpValue;
@@ -434,7 +434,7 @@ public class cs_BonusRewardBase
         float tmpValue = 0.0f;
         for (i = start; i < end; i++)
         {
-            ranIndex = UnityEngine.Random.Range(start, end);
+            ranIndex = UnityEngine.Random.Range(i, end);
             tmpValue = intArray[ranIndex];
             intArray[ranIndex] = intArray[i];
             intArray[i] = tmpValue;
@@ -547,7 +547,7 @@ public class cs_BonusRewardBase
         // RandomIntArrayByRange.
         for (i = nFromIndex; i <= nToIndex; i++)
         {
-            nRandomIndex = RandomIntBy(nFromIndex, nToIndex);
+            nRandomIndex = RandomIntBy(i, nToIndex);
             nTemp = vnVector[nRandomIndex];
             vnVector[nRandomIndex] = vnVector[i];
             vnVector[i] = nTemp;
