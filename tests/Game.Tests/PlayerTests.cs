@@ -150,6 +150,39 @@ namespace Game.Tests
 			}
 		}
 
+		// Job: Achievements & share
+		[Fact]
+		public void AchievementHintAfterAnUnclaimedOneTakesNoClickWhileSlidingIn()
+		{
+			try
+			{
+				SlotWithPlayRecords();
+				cs_ngui_hint hint = cs_slot_main.getInstance.getNguiHint;
+				GameObject enter = RewardsTests.Ui(hint, "posAnchor/achi/button_enter");
+				UISprite icon = RewardsTests.Ui(hint, "posAnchor/achi/sprite_achi").GetComponent<UISprite>();
+				// the first spin's hint (achievement.xml 4) is left to time out; the tenth spin's (achievement.xml 1) follows it
+				Slot.LosingSpin(3, Slot.SpinButton);
+				Assert.True(Harness.Until(() => enter.activeInHierarchy && icon.spriteName == "itemicon_4"), "first hint");
+				lock (PlayerReplies.Of(Harness.Server)) PlayerReplies.Of(Harness.Server).Spins[Me] = 9;
+				Slot.LosingSpin(3, Slot.SpinButton);
+				Assert.True(Harness.Until(() => icon.spriteName == "itemicon_1" && enter.activeInHierarchy
+					&& Holoville.HOTween.HOTween.IsTweening(hint.posAnchor.transform), 6000), "second hint sliding in");
+
+				// a click while it slides in is not taken; the click once it is in place claims it, once
+				int mark = Harness.Mark();
+				Harness.Click(enter);
+				Assert.True(Harness.Until(() => !Holoville.HOTween.HOTween.IsTweening(hint.posAnchor.transform)), "in place");
+				Harness.Click(enter);
+				Assert.True(Harness.Until(() => RewardsTests.Actions(PlayerReplies.ACT_SHARE_ACHIEVEMENT, mark).Length > 0), "shared");
+				EngineHost.RunFrames(300);
+				Assert.Equal(new[] { (1, 1) }, RewardsTests.Actions(PlayerReplies.ACT_SHARE_ACHIEVEMENT, mark));
+			}
+			finally
+			{
+				PlayerReplies.Of(Harness.Server).Clear();
+			}
+		}
+
 		// Job: Level-up / big-win popups & share
 		[Fact]
 		public void SpinPastALevelShowsTheLevelUpPopup()
