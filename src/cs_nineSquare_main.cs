@@ -570,9 +570,7 @@ public class cs_nineSquare_main : cs_proc_base
         
         _cs_ngui_hint.destroy();
 
-        // This rechecks activity time at destroy; if the activity window opened after Awake,
-        // _cs_ngui_activity is null here.
-        if (cs_main.getInstance.getCsActivityManager.isActivityTime())
+        if (_cs_ngui_activity != null)
         {
             _cs_ngui_activity.destroy();
         }
@@ -1520,9 +1518,11 @@ public class cs_nineSquare_main : cs_proc_base
         {
             rc.EnableReConnect(gameID, _playerSelfData.table_Info.getBetID(), _playerSelfData.SeatID);
         }
-        // rc is used here even when it is null.
-        rc.saveReConnectAutoSpin(cs_main.getInstance.getCsNSc.AutoSpinSwitch, cs_main.getInstance.getCsNSc.autoSpinCount);
-        rc.saveNineSquareData(_current_bet_index, _cs_nineSquare_manager[_playerSelfData.SeatID].isFastSpin);
+        if (rc != null)
+        {
+            rc.saveReConnectAutoSpin(cs_main.getInstance.getCsNSc.AutoSpinSwitch, cs_main.getInstance.getCsNSc.autoSpinCount);
+            rc.saveNineSquareData(_current_bet_index, _cs_nineSquare_manager[_playerSelfData.SeatID].isFastSpin);
+        }
     }
 
     /// <summary>

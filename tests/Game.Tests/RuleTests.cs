@@ -225,6 +225,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BlackjackCardUidsStartAgainAtOneAfterAResetWithRecycledIds()
+		{
+			var ids = new cs_blackjack_poker_manager.SerialNumProducer();
+			ids.getID(); ids.getID(); ids.getID();
+			ids.releaseID(1);
+			ids.reset();
+			Assert.Equal(new uint[] { 1, 2 }, new[] { ids.getID(), ids.getID() });
+		}
+
+		[Fact]
+		public void DoubleLineFinishKeepsEveryPlaceWithinTheSpreadBounds()
+		{
+			EngineHost.Reset();
+			RacingMgr mgr = new GameObject("racing").AddComponent<RacingMgr>();
+			mgr.ranking = new List<int> { 1, 2, 3, 4, 5, 6 };
+			Dictionary<int, float> diff = new DoubleLine(mgr).GetFinalDiffZ(100, 20, 6);
+			for (int place = 1; place <= 6; place++)
+				Assert.InRange(diff[place], 20f, 100f);
+		}
+
+		[Fact]
 		public void HorseOddsFromServerPayStakeTimesOddsPerHorseOrPair()
 		{
 			EngineHost.Reset();
@@ -502,6 +523,20 @@ namespace Game.Tests
 			Assert.Equal(804, reward(scatter, 800, null));
 			Assert.Equal(903, slot.getSlotRewardNumber(900, 3));
 			Assert.Equal(900, slot.getSlotRewardNumber(900));
+		}
+
+		[Fact]
+		public void FruitBonusBoardPaysItsWholeTotal()
+		{
+			// Story 6 spreads a total of 1,000,000 over some 36 to 40 boxes; the boxes before the last worm pay it all.
+			for (int round = 0; round < 5; round++)
+			{
+				cs_BonusRewardFruit fruit = new cs_BonusRewardFruit(1, 6, new[] { 1000000, 1, 0, 0 }, 100);
+				int sum = 0;
+				for (int i = 0; i < 100; i++)
+					sum += fruit.GetScore(i);
+				Assert.Equal(1000000, sum);
+			}
 		}
 	}
 }
