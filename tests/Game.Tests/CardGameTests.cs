@@ -173,6 +173,7 @@ namespace Game.Tests
 					&& Enumerable.Range(0, 5).All(i => Card(i, ui).transform.Find("cardBack").GetComponent<UISprite>().spriteName == "vpk_poker_bg")), "pal001's hand shown");
 
 				// the program's hand reaches pal001
+				GameServer.FivePoker.NextBonus = false;    // no bonus game after the hand
 				int[] cards = PlayHand();
 				Assert.True(Harness.Until(() => hand(me.net_id) != null && hand(me.net_id).SequenceEqual(cards)), "pal001 told the hand");
 			}
