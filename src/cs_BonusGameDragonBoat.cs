@@ -607,12 +607,12 @@ public class cs_BonusGameDragonBoat : cs_AbstractBonusGameBase
 		GameObject fish = (GameObject)((object[])data.parms)[0];
 		PackedSprite fishSprite = fish.GetComponent("PackedSprite") as PackedSprite;
 		int index=(int)((object[])data.parms)[1];
-		int ekakekakeka=(int)((object[])data.parms)[2];
+		int _dir=(int)((object[])data.parms)[2];
 		
 		fishSprite.PlayAnim(0);
 	
 		GameObject _lightball = CreateObject(_lightBall, new Vector3(-40, 0, -5), fish);
-		if(ekakekakeka != 0)
+		if(_dir != 0)
 		{
 			_lightball.transform.localPosition=new Vector3(-40, 0, 1);
 			_lightball.transform.localRotation = Quaternion.Euler(-40 ,180 , -5);
