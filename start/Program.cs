@@ -349,7 +349,7 @@ namespace Start
 						target.SetActive(bool.Parse(text));
 						continue;
 					}
-					object on = c != null ? c : (object)target.transform;
+					object on = c != null ? c : target.transform;
 					// a serialized field may be private
 					System.Reflection.FieldInfo f = on.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
 					System.Reflection.PropertyInfo p = f == null ? on.GetType().GetProperty(name) : null;
