@@ -320,41 +320,23 @@ namespace Game.Tests
 			Assert.True(Harness.Until(() => Harness.Scene == "_InGame", 6000), "slot scene, now " + Harness.Scene);
 			GameServer.Request login = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
 			Assert.Equal(1, login.ReadShort());
-			Assert.Equal("mover001", LoginStrings(login)[0]);
+			string[] strings = LoginStrings(login);
+			Assert.Equal("mover001", strings[0]);
 			Assert.Single(Harness.Sent(CMD_START_PLAYING, mark));
 			var sessions = (System.Collections.Generic.List<GameServer.Session>)typeof(GameServer.Server)
 				.GetField("_sessions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server);
 			lock (sessions) Assert.Contains(sessions, s => s.Port == server.OtherTcpPort && s.LoggedIn && s.Account == "mover001");
 			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
-		}
-
-		// Job: Server move / cross-server
-		[Fact]
-		public void LostConnectionAfterAServerMoveLogsInAgainWithTheMovesCode()
-		{
-			GameServer.Server server = Harness.Server;
-			Harness.StartToLobbyAs("mover001");
-			cs_table_info tile = cs_lobby_main.getInstance.getNguiSelectTable.btn_lobby[4];
-			Assert.True(Harness.Until(() => !tile.isLock), "machine open");
-			Harness.Click(tile.getBtnDownload);
-			Assert.True(Harness.Until(() => tile.isDownload, 3000), "machine downloaded");
-			int mark = Harness.Mark();
-			Harness.Click(tile.getBtn);
-			Assert.True(Harness.Until(() => Harness.Scene == "_InGame" && server.LoggedIn().Length == 1, 6000), "slot scene, now " + Harness.Scene);
-			GameServer.Request moved = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
-			moved.ReadShort();
-			string code = LoginStrings(moved)[2];
 
 			// The other server drops the connection: the quick reconnect logs in there with the code the move gave.
+			Assert.True(Harness.Until(() => server.LoggedIn().Length == 1, 6000), "one connection");
 			mark = Harness.Mark();
-			var sessions = (System.Collections.Generic.List<GameServer.Session>)typeof(GameServer.Server)
-				.GetField("_sessions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server);
 			lock (sessions) foreach (GameServer.Session s in sessions.ToArray()) s.Close();
 			Assert.True(Harness.Until(() => Harness.Sent(CMD_LOGIN_FROM, mark).Length > 0 && server.LoggedIn().Length == 1, 6000), "logged in again");
 			Harness.Until(() => false, 200);
 			GameServer.Request again = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
 			again.ReadShort();
-			Assert.Equal(code, LoginStrings(again)[2]);
+			Assert.Equal(strings[2], LoginStrings(again)[2]);
 		}
 	}
 }
