@@ -2073,7 +2073,7 @@ public class cs_pachiSlot_main : cs_proc_base
         cs_reconnect_data _data = cs_main.getInstance.getReConnectData;
         if (_data == null) return;
 
-        if (_data != null && _data.isEnableReConnect)
+        if (_data.isEnableReConnect)
         {
             // Game 12, bet and seat are saved so Start can tell whether a later reconnect is to
             // this same table.
