@@ -248,10 +248,11 @@ public class cs_BonusGameBasketball : cs_AbstractBonusGameBase
 
             case EBasketballState.ST_SUCCESS:
                 // After the last ball, the game waits 1 second, then moves to game over.
-                // StopAllCoroutines also stops this coroutine, so the code after it never runs.
+                // Coroutines are stopped before the game-over step starts, so the CheckSkipEnd
+                // coroutine that End starts there keeps running; this one ends at its next yield.
                 yield return new WaitForSeconds(1);
-                ChangeStep(EBasketballState.ST_GAMEOVER);
                 StopAllCoroutines();
+                ChangeStep(EBasketballState.ST_GAMEOVER);
                 break;
 
             case EBasketballState.ST_GAMEOVER:
