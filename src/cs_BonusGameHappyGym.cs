@@ -262,11 +262,10 @@ public class cs_BonusGameHappyGym : cs_AbstractBonusGameBase
                 m_nTotalScore = m_TotalGameScore;
                 Invoke("SetTotalScore",2f);
                 yield return new WaitForSeconds(3f);
-                ChangeStep(EHappyGymState.ST_GAMEOVER);   
-                // Entering ST_GAMEOVER starts its own coroutine, which calls End, before this
-                // stops all coroutines. End runs on that call, and only the CheckSkipEnd coroutine
-                // started there, or anything begun after it, can be stopped here.
+                // Coroutines are stopped before ST_GAMEOVER is entered, so the CheckSkipEnd
+                // coroutine that its End starts keeps running; this one ends at its next yield.
                 StopAllCoroutines();             
+                ChangeStep(EHappyGymState.ST_GAMEOVER);   
                 break;
             case EHappyGymState.ST_SUCCESS_SHOW:
                 yield return new WaitForSeconds(1f);
@@ -278,10 +277,10 @@ public class cs_BonusGameHappyGym : cs_AbstractBonusGameBase
                 m_GymPlayer.Reset();
 
                 yield return new WaitForSeconds(1f);
-                ChangeStep(EHappyGymState.ST_GAMEOVER); 
-                // The same order as the failure path: the ST_GAMEOVER step has already been
-                // entered before coroutines are stopped.
+                // The same order as the failure path: coroutines are stopped before the
+                // ST_GAMEOVER step is entered.
                 StopAllCoroutines();  
+                ChangeStep(EHappyGymState.ST_GAMEOVER); 
                 break;
             case EHappyGymState.ST_GAMEOVER:
                 End();
