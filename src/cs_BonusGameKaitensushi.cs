@@ -261,18 +261,18 @@ public partial class cs_BonusGameKaitensushi : cs_AbstractBonusGameBase {
 			yield return new WaitForSeconds(0.2f);
 			m_Girl.GirlSuccess();
 			yield return new WaitForSeconds(1.5f);
-			// StopAllCoroutines after ChangeStep ends this coroutine too, so the final zero-second
-			// wait never runs; the ST_GAMEOVER coroutine started inside ChangeStep has already
-			// called End by then, since End runs before its first yield.
-			ChangeStep(EKaitenSushiState.ST_GAMEOVER);
+			// StopAllCoroutines before ChangeStep ends this coroutine too, so the final zero-second
+			// wait never runs; the ST_GAMEOVER coroutine started inside ChangeStep, and the
+			// CheckSkipEnd coroutine its End starts, begin after it and keep running.
 			StopAllCoroutines();
+			ChangeStep(EKaitenSushiState.ST_GAMEOVER);
 			break;
 		case EKaitenSushiState.ST_FAILED:
 			yield return new WaitForSeconds(0.1f);
 			m_Girl.GirlFailed();
 			yield return new WaitForSeconds(1.5f);
-			ChangeStep(EKaitenSushiState.ST_GAMEOVER);
 			StopAllCoroutines();
+			ChangeStep(EKaitenSushiState.ST_GAMEOVER);
 			break;
 		case EKaitenSushiState.ST_GAMEOVER:
 			End();
