@@ -142,13 +142,13 @@ public class cs_BonusGameJinpingmei : cs_AbstractBonusGameSimplifyBase
                     _PlayOtherScore("InitialFinalScore", 2);
                 }
                 yield return new WaitForSeconds(2);
+                // This stops every coroutine on this component, this one at its next yield. It runs
+                // before ST_GAMEOVER is entered, so the CheckSkipEnd coroutine that End starts
+                // there keeps running.
+                StopAllCoroutines();
+
                 // ST_GAMEOVER is entered here, which starts its own coroutine that calls End.
                 ChangeStep(EBonusGameState.ST_GAMEOVER);
-
-                // This stops every coroutine on this component, including the one just started for
-                // ST_GAMEOVER. End still runs because a coroutine's code runs up to its first
-                // yield when it is started, and End is called before that yield.
-                StopAllCoroutines();
                 break;
             case EBonusGameState.ST_GAMEOVER:
                 End();
