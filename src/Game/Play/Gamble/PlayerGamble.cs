@@ -102,19 +102,18 @@ namespace Game.Play.Gamble
                 whrData = new WhrData();
                 whrData.gameTableID = gameTableID;
                 this.whrDataList.Add(whrData);
-
-                // Sorting happens before this entry's times are set, so the new item sorts as 0,
-                // and later updates never re-sort.
-                whrDataList.Sort((WhrData x, WhrData y) =>
-                {
-                    return x.whrStartTime.CompareTo(y.whrStartTime);
-                });
             }
             
             // Delays arrive in seconds and are turned into absolute local ticks; for example, a
             // delay of 90 gives now + 900,000,000 ticks.
             whrData.whrStartTime = localTicksTime + startDelayTime * (long)TimeSpan.TicksPerSecond;
             whrData.whrEndTime = localTicksTime + endDelayTime * (long)TimeSpan.TicksPerSecond;
+
+            // Sorted by start time once this entry's times are set, whether it is new or updated.
+            whrDataList.Sort((WhrData x, WhrData y) =>
+            {
+                return x.whrStartTime.CompareTo(y.whrStartTime);
+            });
 
             if (startDelayTime > 0)
             {
