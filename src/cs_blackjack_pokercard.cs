@@ -352,7 +352,7 @@ public class cs_blackjack_pokercard
 			
 			_cardSprite.enabled = bShow;
 		}else{
-			_cardSprite.enabled = bShow;
+			_cardSprite.enabled = false;
 		}
 		
 	}
@@ -445,7 +445,7 @@ public class cs_blackjack_pokercard
 		if(playerID < 0)
             return;
 		
-		// The card's face or back is drawn before it moves, so it is visible for the whole glide.
+		// The card's face or back is drawn before it moves, so an enabled card is visible for the whole glide.
 		drawCardIcon(true);
 		
 		Vector3 toPos3;
