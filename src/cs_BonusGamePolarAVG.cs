@@ -107,7 +107,7 @@ public class cs_BonusGamePolarAVG:cs_AbstractBonusGameBase
             GameObject waterLevel = _middle.transform.Find(GObjName.waterLevel).gameObject;
             // The floe is stored in the map under its own Name. TouchAction later finds it by the
             // touched object's name, so the two must match.
-            Floe floe = new Floe(obj, floePosList[i-1], otherFadeOutErray[i-1], this.StartCoroutine, _gameScroll.SetScrollDis, waterLevel, _cs_BonusRewardPolarAVG.GetFloeRewardScore);
+            Floe floe = new Floe(obj, floePosList[i-1], otherFadeOutErray[i-1], this.StartCoroutine, _gameScroll.SetScrollDis, waterLevel, () => _cs_BonusRewardPolarAVG.GetFloeRewardScore());
             DataMgr.SetFloeMap(floe.Name, floe);
             floe.SetFloeColorActive(false);
 
@@ -252,7 +252,7 @@ public class cs_BonusGamePolarAVG:cs_AbstractBonusGameBase
             GameObject gameObj = _middle.transform.Find(GObjName.waterLevel).Find(objName).gameObject;
 
             Shoreside shoreside = new Shoreside(waterLevel, gameObj, localPositionArray[i-1],
-                                                rotationArray[i-1], _cs_BonusRewardPolarAVG.GetFloeRewardScore);
+                                                rotationArray[i-1], () => _cs_BonusRewardPolarAVG.GetFloeRewardScore());
 
 
             string objName2 = string.Format("glacier_{0}", i);
@@ -348,9 +348,8 @@ public class cs_BonusGamePolarAVG:cs_AbstractBonusGameBase
         CreateFloatingPlate();
         CreateShoreside();
         CreatePlayer();
-        // Floes are created last because each one binds to _gameScroll, _bgScroll, _player and the
-        // reward object, so those must already exist. CreatePlayer likewise needs _ripple from
-        // CreatRipple.
+        // Floes are created last because each one binds to _gameScroll, _bgScroll and _player, so
+        // those must already exist. CreatePlayer likewise needs _ripple from CreatRipple.
         CreateFloe();
 
         _isCreate = true;
@@ -361,8 +360,8 @@ public class cs_BonusGamePolarAVG:cs_AbstractBonusGameBase
 
     public override void Init(int gameLevel, int gamePlay, int[] rewardParams, int maxContainerNum)
     {
-        // A new reward object is built on every Init, before Create, because the first Create
-        // hands its GetFloeRewardScore to floes and shoresides.
+        // A new reward object is built on every Init, before Create. Floes and shoresides get a
+        // delegate that reads this field on each call, so they use the object of the latest Init.
         _cs_BonusRewardPolarAVG = new cs_BonusRewardPolarAVG(gameLevel, gamePlay, rewardParams, maxContainerNum);
 
         // The scene objects are built once. Later Init calls only reset data and recompute which
