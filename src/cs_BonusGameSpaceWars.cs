@@ -72,8 +72,8 @@ public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
 
             case ESpaceWarsState.ST_START:
 
-                // The total is credited once, on leaving ST_START, so it is counted only when the
-                // round actually moves to success.
+                // The total is credited once, on leaving ST_START, whether the round moves to
+                // success or is reset.
                 m_BonusRewardSpaceWars.AddPlayerGotScore(m_nTotalScore);
                 break;
 
@@ -808,10 +808,10 @@ public class cs_BonusGameSpaceWars : cs_AbstractBonusGameBase
     public override void Reset()
     {
         m_ShowPeopleNumber = 0;
-        m_nTotalScore = 0;
         // Resetting to ST_INITIAL runs the leave handler of the current state first, so a reset
-        // from ST_START also credits the total.
+        // from ST_START also credits the total; it is cleared only after that.
         ChangeStep(ESpaceWarsState.ST_INITIAL);
+        m_nTotalScore = 0;
 
         _bonusGame_info.SetStartInfo();
         _objScoreBoard.Init();
