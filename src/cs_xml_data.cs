@@ -1699,6 +1699,7 @@ public class cs_xml_data
         }
 
         _xmlSlotDataDic.Clear();
+        _xmlSlotList.Clear();
         _xmlMachineList.Clear();
         _xmlVipMachineList.Clear();
         _xmlHotMachineList.Clear();

@@ -144,6 +144,8 @@ namespace Game.Tests
 			GameServer.Request login = Assert.Single(Harness.Sent(CMD_LOGIN_FROM, mark));
 			Assert.Equal(1, login.ReadShort());
 			Assert.True(TcpNet.cs_net_agent.getInstance.isConnected());
+			// the login loaded the data afresh: each machine is listed once
+			Assert.Equal(cs_xml_data.getInstance.getSlotMaxNum(), cs_xml_data.getInstance.XmlSlotList.Count);
 		}
 
 		// Job: Auto-reconnect / resume last table
