@@ -549,6 +549,11 @@ public class cs_audio_manager : MonoBehaviour
 			breakSound (string.Format (EFFECT_BONUS, i));		
 		}
 
+		// A pack may have replaced the built-in win sounds; they are bound back before it goes.
+		bindSound (EFFECT_SLOT_MEGA_WIN, gameObject, "effect_slot_mega_win");
+		bindSound (EFFECT_SLOT_BIG_WIN, gameObject, "effect_slot_big_win_copper");
+		bindSound (EFFECT_SLOT_BIG_WIN_SILVER, gameObject, "effect_slot_big_win_silver");
+
 		Destroy (_patch_music);
 		
 		// Destroy only takes effect at the end of the frame. Clearing the reference now makes
