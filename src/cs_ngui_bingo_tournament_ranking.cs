@@ -159,8 +159,8 @@ public class cs_ngui_bingo_tournament_ranking : cs_ngui_base
         {
             switch (notify_kind)
             {
-                // Tournament status: args are id, prize pool, seconds left. The pool is stored
-                // even for other tournament ids, and zero seconds means the round is between runs.
+                // Tournament status: args are id, prize pool, seconds left. Only this panel's
+                // tournament counts, and zero seconds means the round is between runs.
                 case 1000:
                 {
                     int id = (int) args[0];
@@ -168,6 +168,7 @@ public class cs_ngui_bingo_tournament_ranking : cs_ngui_base
                     int sec = (int) args[2];
                     if (id == this.tournament_id)
                     {
+                        this._totalPrize = prize;
                         if (sec != 0)
                         {
                             this.updateTimer(sec);
@@ -177,7 +178,6 @@ public class cs_ngui_bingo_tournament_ranking : cs_ngui_base
                             this.pending();
                         }
                     }
-                    this._totalPrize = prize;
                     break;
                 }
                 case 1002:
