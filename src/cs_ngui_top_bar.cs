@@ -752,8 +752,8 @@ public sealed class cs_ngui_top_bar : cs_ngui_base
 
 
 	/// <summary>
-	/// The timer runs on its own thread, so it must be stopped and closed here or onDecSec keeps
-	/// firing after the panel is gone.
+	/// The timer's coroutine runs on a shared host that outlives scenes, so it must be stopped and
+	/// closed here or onDecSec keeps firing after the panel is gone.
 	/// </summary>
 	protected override void V_Destroy()
 	{
@@ -1035,7 +1035,7 @@ public sealed class cs_ngui_top_bar : cs_ngui_base
 
 
 	/// <summary>
-	/// Runs on the timer thread, not Unity's main thread; each tick removes one second until zero,
+	/// Runs on the main thread from the timer's coroutine; each tick removes one second until zero,
 	/// then calls TimeUp.
 	/// </summary>
 	private void onDecSec(object source, System.Timers.ElapsedEventArgs e)
