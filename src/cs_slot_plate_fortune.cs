@@ -480,11 +480,8 @@ public class cs_slot_plate_fortune : cs_slot_plate
         //슬롯머신을 멈추기 위해 계속 true 값을 반환하는 함수를 호출
         if(_final_plate_first == -1)
         {
-            //최종 타일 이미지를 변경하기 위해 함수 호출
-            changeFinalEndPlate();
-
             // On the first landing, bottom-row tiles drop every child, which clears the fake bars
-            // that were added during the spin.
+            // that were added during the spin, before the result below can add the real one.
             if(gameObject.transform.childCount > 0)
             {
                 for(int i=0; i<gameObject.transform.childCount; ++i)
@@ -497,6 +494,9 @@ public class cs_slot_plate_fortune : cs_slot_plate
                     }
                 }
             }
+
+            //최종 타일 이미지를 변경하기 위해 함수 호출
+            changeFinalEndPlate();
         }
         else
         {
