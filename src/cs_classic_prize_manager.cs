@@ -180,17 +180,17 @@ public class cs_classic_prize_manager : MonoBehaviour
 	{
 		if( slots_result_data.win_line_number > 0 )
 		{
-			// Slot i holds the ani_type 0 layer for line i and slot i + 1 the ani_type 1 layer.
-			// The array has win_line_number + 1 entries so that i + 1 stays in range on the last
-			// line.
-			_prize_layer = new GameObject[slots_result_data.win_line_number + 1];
+			// Slot 2 * i holds the ani_type 0 layer for line i and slot 2 * i + 1 its ani_type 1
+			// layer, so slots 0 and 1 are the first line's pair and every layer is kept for
+			// clearPrizeLayer.
+			_prize_layer = new GameObject[slots_result_data.win_line_number * 2];
 
 			for (int i=0; i<slots_result_data.win_line_number; i++ )
 			{
 				SlotsWinLineData line_data = slots_result_data.win_line_datas[i];
 
-				_prize_layer[i] 				= creatClassicPrizeLayer(line_data.win_symbol_number, line_data.win_locIDs, 	slots_result_data.source_symbol_types, 0);
-				_prize_layer[i + 1] 		= creatClassicPrizeLayer(line_data.win_symbol_number, line_data.win_locIDs, 	slots_result_data.source_symbol_types, 1);
+				_prize_layer[i * 2] 			= creatClassicPrizeLayer(line_data.win_symbol_number, line_data.win_locIDs, 	slots_result_data.source_symbol_types, 0);
+				_prize_layer[i * 2 + 1] 	= creatClassicPrizeLayer(line_data.win_symbol_number, line_data.win_locIDs, 	slots_result_data.source_symbol_types, 1);
 			}
 		}
 	}

@@ -495,6 +495,47 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ClassicPrizeLayersShowTheFirstWinningLineAndAllClearWithTheNextSpin()
+		{
+			// The classic slot (slot 7: 3 reels of 3, 5 lines) with its two prize images under prize_object, plate i
+			// at x = 10·(i / 3), y = i % 3.
+			EngineHost.Reset();
+			cs_main.Create();
+			cs_xml_data data = new cs_xml_data();
+			data.initXMLData();
+			data.loadSlot("<root><ALIAS slots=\"slot\"/><slot id=\"7\" bet=\"7\" order=\"1\" symbol=\"6\" reel=\"3\" row=\"3\" line=\"5\"/></root>");
+			cs_player_self_data.getInstance.table_Info.play_area_id = 7;
+			GameObject images = new GameObject("prize_object");
+			for (int n = 0; n < 2; n++) new GameObject("prize" + n).transform.parent = images.transform;
+			cs_classic_prize_manager prizes = new GameObject("slot_prize_manager").AddComponent<cs_classic_prize_manager>();
+			for (int i = 0; i < 9; i++) prizes._prize_position.Add(new Vector3(10 * (i / 3), i % 3, 0));
+			EngineHost.RunFrames(1); // the prize layer's Start takes up the images
+			// The layer the classic reels show by its index, "cell:image" per lit cell.
+			Func<int, string> shown = index =>
+			{
+				prizes.showClassicPrize(index);
+				var cells = new List<string>();
+				foreach (Transform layer in prizes.transform)
+					if (layer.gameObject.activeSelf)
+						foreach (Transform c in layer)
+							cells.Add((int)(c.localPosition.x / 10 * 3 + c.localPosition.y) + ":" + c.name.Replace("(Clone)", ""));
+				prizes.hidePrize(index);
+				return string.Join(",", cells);
+			};
+			// Two lines win: the middle row (cells 1, 4, 7, type 1 on cell 1) and the top row (cells 0, 3, 6, type 1
+			// on cell 3). Layer 0 lights the first line's cells, layer 1 its type 1 cells.
+			prizes.registerClassicPrizeLayer(new cs_slots_result_data { win_line_number = 2, source_symbol_types = new[] { 2, 1, 0, 1, 2, 0, 2, 2, 0 },
+				win_line_datas = new[] { new SlotsWinLineData { win_line_id = 1, win_symbol_number = 3, win_locIDs = new[] { 1, 4, 7 } },
+					new SlotsWinLineData { win_line_id = 2, win_symbol_number = 3, win_locIDs = new[] { 0, 3, 6 } } } });
+			Assert.Equal("1:prize0,4:prize0,7:prize0", shown(0));
+			Assert.Equal("1:prize1", shown(1));
+			// The next spin clears every layer the two lines made.
+			prizes.clearPrizeLayer();
+			EngineHost.RunFrames(1);
+			Assert.Equal(0, prizes.transform.childCount);
+		}
+
+		[Fact]
 		public void SlotRewardTierFollowsWinOverBetTimesLinesTimesMultiple()
 		{
 			cs_slot_manager slot = SlotBoard();
