@@ -1171,11 +1171,9 @@ public class cs_ngui_diamondstardust_menu : cs_ngui_nineSquare_menu
         TweenParms flyToPos = new TweenParms();
         flyToPos.Prop("localPosition", new Vector3(310, -200, 0));
         flyToPos.Ease(EaseType.EaseOutSine);
-        // Only a positive combo win hands the amount on when the flight completes. With zero,
-        // setComboWinNum is not called, so the star and the held free spin message are not reset
-        // here.
-        if (winMoney > 0)
-            flyToPos.OnComplete(ShowComboWinMoney, winMoney);
+        // The combo win, zero too, is handed on when the flight completes: setComboWinNum resets
+        // the star, finishes the combo and sends any held free spin message.
+        flyToPos.OnComplete(ShowComboWinMoney, winMoney);
         HOTween.To(_powerStar.transform.parent, 0.8f, flyToPos);
 
         TweenParms scaleUp = new TweenParms();
