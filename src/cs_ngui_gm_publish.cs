@@ -148,10 +148,9 @@ public class cs_ngui_gm_publish : cs_ngui_base{
 		if(string.IsNullOrEmpty(data))
             return;
 
-		// The label gets the space-aligned text and then the raw tab text as well, but only the
-		// raw text is kept in the log record.
+		// The label gets the space-aligned text as one line, while the log record keeps the raw
+		// tab text.
 		this._label_log_content.text = this._label_log_content.text + this.convertTabToSpace(data) + "\n";
-		this._label_log_content.text += data;
 		this._str_log_record += data;
 		// Moves the scroll bar to 1, its far end, so the newest lines are shown after each append.
 		this._uiScrollBar.value = 1;

@@ -595,7 +595,8 @@ namespace Game.Tests
 			GameServer.Request cmd = Assert.Single(Harness.Sent(GameServer.Gm.CMD_STRCMD, mark));
 			cmd.ReadString();
 			Assert.Equal(new[] { "addmoney 500" }, cmd.Strings());
-			Assert.StartsWith("exec > addmoney 500\n", log.text);
+			// the command line, then the answer once, ended by its newline
+			Assert.Equal("exec > addmoney 500\n" + GameServer.Gm.DONE + "addmoney 500\n", log.text);
 		}
 
 		// Job: Dev login: pick server/account (GM)
