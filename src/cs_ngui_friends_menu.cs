@@ -191,8 +191,9 @@ public class cs_ngui_friends_menu : cs_ngui_base
                         break;
                     case _PAGE_FRIEND_REQUEST:
                         // Accept and decline return right away. A removal triggered by them can
-                        // change the list while this loop is running.
-                        for (int i = 0; i < _receive_friend_request_gift_buffer.Count; i++)
+                        // change the list while this loop is running. The list is null until a
+                        // request has been listed.
+                        for (int i = 0; _receive_friend_request_gift_buffer != null && i < _receive_friend_request_gift_buffer.Count; i++)
                         {
                             if (e.fromGameObj.Equals(_receive_friend_request_gift_buffer[i].BtnYes))
                             {
@@ -820,11 +821,11 @@ public class cs_ngui_friends_menu : cs_ngui_base
                 if (noItem == _receive_friend_request_gift_buffer.Count)
                 {
                     AddReceiveFriendRequestToList(GRDatas[i]);
+                    // A nameless request is discarded by the add; the next hidden one is tried.
+                    if (noItem == _receive_friend_request_gift_buffer.Count) continue;
 
                     // AddReceiveFriendRequestToList placed the new row at index noItem. Here it is
                     // moved one slot lower and then tweened up into its slot, so it slides in.
-                    // This assumes the add succeeded; if the add returned early, the index is past
-                    // the end of the list.
                     _receive_friend_request_gift_buffer[noItem].Root.transform.localPosition = new Vector3(0.0f, _obj_FR_request_init - _obj_FR_request_space * (noItem+1), 0.0f);
                     TweenPosition tp = TweenPosition.Begin(_receive_friend_request_gift_buffer[noItem].Root,
                         0.15f,

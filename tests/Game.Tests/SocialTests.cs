@@ -308,6 +308,29 @@ namespace Game.Tests
 			Assert.Equal(3001u, cs_player_self_data.getInstance.table_Info.game_table_id);
 		}
 
+		// Job: Add friend (request / accept)
+		[Fact]
+		public void DecliningTheShownRequestWhileANamelessOneWaitsShowsTheEmptyPage()
+		{
+			SocialWorld.Lobby();
+			// newpal's friend request, and one from a sender the server does not know: it comes without a name and is not listed
+			SocialWorld.Data.Give(SocialWorld.NewPal.AccId, SocialWorld.Me, FriendReplies.REASON_INVITE, 0, 598, 1);
+			SocialWorld.Data.Give(999999, SocialWorld.Me, FriendReplies.REASON_INVITE, 0, 598, 1);
+			SocialWorld.OpenFriendsMenu();
+			SocialWorld.Click(SocialWorld.FriendsMenu, "object_tween_friends_menu/button_friend_request");
+			const string LIST = "object_tween_friends_menu/object_friend_request/scroll_view_request/content";
+			Assert.True(Harness.Until(() => SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_no", "newpal") != null), "request listed");
+			GameObject empty = SocialWorld.Obj(SocialWorld.FriendsMenu, "object_tween_friends_menu/object_friend_request/obj_no_friend_request");
+			Assert.False(empty.activeSelf);
+
+			int mark = Harness.Mark();
+			SocialWorld.ClickRow(SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_no", "newpal").Find("button_no"));
+			Assert.True(Harness.Until(() => Harness.Sent(FriendReplies.CMD_GIFT_HEAD, mark).Length > 0), "refusal sent");
+			Assert.Null(SocialWorld.Row(SocialWorld.FriendsMenu, LIST, "button_no", "newpal"));
+			// no request can be listed, so the page shows its empty-state text again
+			Assert.True(empty.activeSelf, "no-request text shown");
+		}
+
 		// Job: Delete friend
 		[Fact]
 		public void DeleteFriend()
