@@ -180,7 +180,7 @@ public class cs_ngui_gm_publish : cs_ngui_base{
 		if( data.IndexOf("\t") == -1 ) return data; // if not found, return data.
 		// Each tab-separated field is left-padded with spaces so that it ends at column 12,
 		// counting bytes and not characters: "abc" gets 9 spaces, and a field whose byte count is
-		// over 12 is dropped entirely, not printed unpadded.
+		// over 12 gets a single space in place of its tab.
 		const int PRINT_LOG_LEFT_ALIGN_SIZE = 12;
 		string resultToPrint = string.Empty;
 
@@ -200,7 +200,7 @@ public class cs_ngui_gm_publish : cs_ngui_base{
 			calculatedLength = countWordByte(data_parsing);
 			// if not found, align only '\t'
 			if((PRINT_LOG_LEFT_ALIGN_SIZE-calculatedLength)<0)
-				continue;
+				resultToPrint += " ";
 			else{
 				for(int a=0; a<PRINT_LOG_LEFT_ALIGN_SIZE-calculatedLength; a++)
 					resultToPrint += " ";

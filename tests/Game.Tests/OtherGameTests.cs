@@ -597,6 +597,13 @@ namespace Game.Tests
 			Assert.Equal(new[] { "addmoney 500" }, cmd.Strings());
 			// the command line, then the answer once, ended by its newline
 			Assert.Equal("exec > addmoney 500\n" + GameServer.Gm.DONE + "addmoney 500\n", log.text);
+
+			// an answer of tab-separated fields: a short one is padded to column 12, a longer one follows after a space
+			Harness.Click(console.transform.Find("GM_publishLog/button_clear").gameObject);
+			Harness.TypeInto(console.transform.Find("GM_cmd/cmd").gameObject, "/stat\tcoins_paid_today");
+			Harness.Click(console.transform.Find("GM_cmd/button_cmd").gameObject);
+			Assert.True(Harness.Until(() => log.text.Contains(GameServer.Gm.DONE + "stat"), 3000), "tab answer printed");
+			Assert.Equal("exec > stat\tcoins_paid_today\n  " + GameServer.Gm.DONE + "stat coins_paid_today\n", log.text);
 		}
 
 		// Job: Dev login: pick server/account (GM)
