@@ -761,8 +761,8 @@ public class cs_ngui_dailylogin : cs_ngui_base
                 // Bet-rate values are displayed multiplied by 10000, the same scale
                 // SetDailyWheelInfo uses for them. The bonus is taken on that scale, so a
                 // bet-rate of 3 with a 10% bonus gives 30000 + 300*10 = 33000.
-                long _xmastotalbonus = _payspin_RewardValue[_reward] * 10000L + _payspin_RewardValue[_reward] * 10000L / 100 * vipbonus;
                 long _xmas = _payspin_RewardValue[_reward] * 10000L;
+                long _xmastotalbonus = _xmas + _xmas / 100 * vipbonus;
                 temp = bindLabel("Panel_Message/Reward/label1");
                 temp.text = add_bonusstr[0] + add_bonusstr[1].Replace("S1", _xmas.ToString());
                 temp = bindLabel("Panel_Message/Reward/label1-1");
