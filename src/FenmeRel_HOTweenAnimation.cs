@@ -102,16 +102,16 @@ public class FenmeRel_HOTweenAnimation : MonoBehaviour
 	/// those copies instead.
 	/// </summary>
 	public bool checkShowTween() {
-		if (showTweenMediator == null) {
-			return false;
-		}
-
 		if (target == null) {
 			return false;
 		}
 		
 		target.SetActive(true);
 		
+		if (showTweenMediator == null) {
+			return false;
+		}
+
 		// Loading happens once, so tweens added to or enabled on the mediator after the first run
 		// are not picked up.
 		if (_isLoadShowTween == false) {
