@@ -5459,6 +5459,8 @@ public class cs_xml_data
     private System.Collections.Generic.List<cs_bet_setting_data_xml> _xmlTargetBetSettingDatas = null;
     private System.Collections.Generic.Dictionary<uint, cs_bet_setting_data_xml> _xmlTargetBetSettingDatasKeyIsBet = null;
     private System.Collections.Generic.Dictionary<int, cs_bet_setting_data_xml> _xmlTargetBetSettingDatasKeyIsBetID = null;
+    // The game and theme each keyed map was last built for; the shared target cache may since hold another theme.
+    private int _keyIsBetGameID, _keyIsBetThemeID, _keyIsBetIDGameID, _keyIsBetIDThemeID;
 
     private void initBetSettingDic()
     {
@@ -5522,11 +5524,14 @@ public class cs_xml_data
 
     public System.Collections.Generic.Dictionary<uint, cs_bet_setting_data_xml> getTargetBetSettingDatasKeyIsBet(int targetGameID, int themeID)
     {
-        // The keyed map is rebuilt when the cache is stale or when the map is empty. An empty
-        // result is logged below but still returned, so callers must handle an empty dictionary.
-        if (checkTargetBetsDataIsUpdate(targetGameID, themeID) || _xmlTargetBetSettingDatasKeyIsBet.Count == 0)
+        // The keyed map is rebuilt when the cache is stale, when the map is empty or when it was
+        // built for another game or theme. An empty result is logged below but still returned, so
+        // callers must handle an empty dictionary.
+        if (checkTargetBetsDataIsUpdate(targetGameID, themeID) || _xmlTargetBetSettingDatasKeyIsBet.Count == 0 || _keyIsBetGameID != targetGameID || _keyIsBetThemeID != themeID)
         {
             updateTargetBetSettingDatas(targetGameID, themeID);
+            _keyIsBetGameID = targetGameID;
+            _keyIsBetThemeID = themeID;
             _xmlTargetBetSettingDatasKeyIsBet.Clear();
             for (int i = 0; i < _xmlTargetBetSettingDatas.Count; i++)
             {
@@ -5545,9 +5550,11 @@ public class cs_xml_data
 
     public System.Collections.Generic.Dictionary<int, cs_bet_setting_data_xml> getTargetBetSettingDatasKeyIsBetID(int targetGameID, int themeID)
     {
-        if (checkTargetBetsDataIsUpdate(targetGameID, themeID) || _xmlTargetBetSettingDatasKeyIsBetID.Count == 0)
+        if (checkTargetBetsDataIsUpdate(targetGameID, themeID) || _xmlTargetBetSettingDatasKeyIsBetID.Count == 0 || _keyIsBetIDGameID != targetGameID || _keyIsBetIDThemeID != themeID)
         {
             updateTargetBetSettingDatas(targetGameID, themeID);
+            _keyIsBetIDGameID = targetGameID;
+            _keyIsBetIDThemeID = themeID;
             _xmlTargetBetSettingDatasKeyIsBetID.Clear();
             for (int i = 0; i < _xmlTargetBetSettingDatas.Count; i++)
             {
